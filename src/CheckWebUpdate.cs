@@ -1,0 +1,113 @@
+using System;
+using System.Windows.Forms;
+using System.Deployment.Application;
+using System.Runtime.InteropServices;
+
+partial class CheckWebUpdate : Form
+{
+	private UIStrings	ui_strings;
+
+	private Label	progress_label;
+	/// <summary>
+	/// update_completed is set as soon as the check reports back. user_cancelled is set if the form
+	/// closes before that.
+	/// </summary>
+	private bool	update_completed, user_cancelled;
+	private CheckForUpdateCompletedEventArgs	update_info;
+
+	private
+	void detach()
+	{
+	this.Load-= on_load;
+	this.FormClosed-= on_form_closed;
+
+	// The progress handler removed here is on_progress_changed_worker_thread. detach_from_update
+	// removes on_progress_changed instead.
+	Module1.get_application_deployment().CheckForUpdateCompleted-= 
+																	on_update_completed;
+	Module1.get_application_deployment().CheckForUpdateProgressChanged-= 
+																	on_progress_changed_worker_thread;
+	}
+
+public
+CheckForUpdateCompletedEventArgs get_update_info()
+	{
+	return update_info;
+	}
+
+		//called when the update check has finished; the result is kept
+		//unless the check was cancelled or the user cancelled the dialog
+private
+void on_update_completed(object sender, CheckForUpdateCompletedEventArgs e)
+	{
+	// Unsubscribe first so that no further progress or completion events reach this form while it
+	// closes.
+	detach_from_update();           //stop processing all events from Update
+
+	if (!e.Cancelled && !user_cancelled)
+		{
+		if (e.Error != null)
+			{
+			Module1.warning_box(e.Error.Message, this.Text);
+			// On an error, the result closes the dialog as cancelled and update_info stays null.
+			this.DialogResult = DialogResult.Cancel;
+			return;
+			}
+
+		update_info = e;
+
+	  // Only reached when there is no error and nobody cancelled. update_info is set before the
+	  // dialog closes, so callers can read it after ShowDialog returns.
+	  this.DialogResult = DialogResult.OK;
+		}
+	} //on_update_completed
+
+private
+void on_form_closed(Object a, FormClosedEventArgs b)
+	{
+	// Closing before completion means the user gave up, so the background check is cancelled. A
+	// completion that still arrives is then ignored because user_cancelled is set.
+	if (!this.update_completed)            //the update has not completed yet
+		{
+		this.user_cancelled = true;
+
+																	//cancel the background update check
+		Module1.get_application_deployment().CheckForUpdateAsyncCancel();    
+ 		}
+
+//else dialog is closing after the update check has completed
+	}
+
+
+private
+void detach_from_update()
+	{
+	update_completed = true;
+
+	Module1.get_application_deployment().CheckForUpdateCompleted-= 
+																	on_update_completed;
+
+	Module1.get_application_deployment().CheckForUpdateProgressChanged-= 
+																	on_progress_changed;
+	} //detach_from_update
+
+
+protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+	if (disposing)
+		{
+		// detach runs first, and base disposal still happens if it throws. The return inside the
+		// try skips Dispose(false).
+		try
+			{
+			this.detach();
+			return;
+			}
+		finally
+			{
+			base.Dispose(true);
+			}
+		}
+	base.Dispose(false);
+	}
+}

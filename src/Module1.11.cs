@@ -1,0 +1,1018 @@
+using System;
+using System.Diagnostics;
+using System.Xml.XPath;
+using System.Xml.Serialization;
+using System.Xml.Schema;
+using System.Data.OleDb;
+using System.Drawing.Text;
+using System.Runtime.InteropServices;
+using System.Drawing.Imaging;
+using System.Drawing;
+using System.Windows.Forms;
+
+internal partial class Module1 {
+
+   internal static unsafe System.Drawing.Rectangle
+   ReadTabRectangle (TreeTabPageTitlePositionVertex* vertex) {
+      System.Drawing.Rectangle rectangle;
+      // The tab rectangle is read from raw offsets: x at 104, y at 108, width at 96 and height at
+      // 100. Each offset must match the layout of the vertex.
+      System.Drawing.Point location = new System.Drawing.Point (*(int*)((nint)vertex + 104), *(int*)((nint)vertex + 108));
+      System.Drawing.Size size = new System.Drawing.Size (*(int*)((nint)vertex + 96), *(int*)((nint)vertex + 100));
+      rectangle = new System.Drawing.Rectangle (location, size);
+      return rectangle;
+   }
+
+   internal static unsafe void
+   FreeHandleAtOffset4 (BaseTabPainter* painter) {
+      HandleSlot* slot;
+      // The GCHandle lives at offset 4 of the painter. The slot is zeroed after Free, so a later
+      // call sees 0 instead of a freed handle.
+      slot = (HandleSlot*)((nint)painter + 4);
+      nint pointer = new System.IntPtr (*(int*)slot);
+      System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+      handle.Free ();
+      *(int*)slot = 0;
+   }
+
+   [System.Diagnostics.DebuggerStepThrough]
+   internal static unsafe void
+   FreeGcHandleSlot (HandleSlot* slot) {
+      // The slot holds a GCHandle as a 32-bit value. After Free it is reset to 0 so it cannot be
+      // freed twice.
+      nint pointer = new System.IntPtr (*(int*)slot);
+      System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+      handle.Free ();
+      *(int*)slot = 0;
+   }
+
+
+   [System.Diagnostics.DebuggerStepThrough]
+   internal static unsafe void
+   FreeGcHandleSlotAlt (HandleSlotAlt* slot) {
+      nint pointer = new System.IntPtr (*(int*)slot);
+      System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+      handle.Free ();
+      *(int*)slot = 0;
+   }
+
+   internal static unsafe void
+   ReverseTabTitles (std.NativeTitleVector* vector, TreeTabPageTitleInfo* _First, TreeTabPageTitleInfo* _Last) {
+      // Reverses [_First, _Last) in place by swapping 84-byte records from both ends inward. _Last
+      // is stepped back before each swap because it is an end pointer. The middle check stops an
+      // odd-length range without swapping its centre record with itself. Example: 3 records swap
+      // only the first and third.
+      if (_First != _Last) {
+         do {
+            _Last = (TreeTabPageTitleInfo*)((nint)_Last - 84);
+            if (_First == _Last) {
+               break;
+            }
+            ujd (_First, _Last);
+            _First = (TreeTabPageTitleInfo*)((nint)_First + 84);
+         } while (_First != _Last);
+      }
+   }
+
+   internal static unsafe TreeTabPageTitleInfo*
+   CopyTabTitles (TreeTabPageTitleInfo* _First, TreeTabPageTitleInfo* _Last, TreeTabPageTitleInfo* _Dest, std.forward_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag) {
+      // Copies 84-byte records field by field: the wide string at 0, the optional path at 28, the
+      // vector at 56 and the flag byte at 80. The nested members go through their own copy
+      // routines rather than a raw block copy. Returns one past the last written record, so an
+      // empty range returns _Dest unchanged.
+      if (_First != _Last) {
+         do {
+            wtd((std.NativeWideString*)_Dest, (std.NativeWideString*)_First);
+            nav((boost.optional_detail.OptionalPath*)((nint)_Dest + 28), (boost.OptionalRelativePath*)((nint)_First + 28));
+            CopyFromVector((std.NativeKm*)((nint)_Dest + 56), (std.NativeKm*)((nint)_First + 56));
+            *(byte*)((nint)_Dest + 80) = *(byte*)((nint)_First + 80);
+            _Dest = (TreeTabPageTitleInfo*)((nint)_Dest + 84);
+            _First = (TreeTabPageTitleInfo*)((nint)_First + 84);
+         } while (_First != _Last);
+      }
+      return _Dest;
+   }
+
+   internal static unsafe FileName*
+   GetFileNameAt (std.FileList* files, uint _Pos) {
+      // Bounds check against the element count. The count is (end - begin) / 28 bytes. For
+      // example, begin 1000 and end 1084 gives 3 entries, so _Pos must be 0 to 2. The comparison
+      // is unsigned.
+      if (_Pos >= (uint)((*(int*)((nint)files + 16) - *(int*)((nint)files + 12)) / 28)) {
+         _invalid_parameter_noinfo();
+      }
+      // Address of element _Pos = begin + _Pos * 28, so entry 2 of the example above is at 1056.
+      return (FileName*)((int)(_Pos * 28u) + *(int*)((nint)files + 12));
+   }
+
+   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+   internal static unsafe bool
+   TryApplyVisitor (int which, boost.detail.variant.bnp* storage, void* visitorState, boost.detail.variant.apply_visitor_unrolled* unrolled, boost.RawBlock.has_fallback_type_ fallbackTag, int step) {
+      return false;
+   }
+
+   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+   internal static unsafe bool
+   TryApplyVisitorFallback (int which, int step, boost.detail.variant.bnp* storage, void* visitorState, boost.mpl.EmptyTag emptyTag, boost.RawBlock.has_fallback_type_ fallbackTag, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag) {
+
+      return false;
+   }
+
+   internal static unsafe void
+   DeleteIntBuffer (std.bnu* buffer) {
+      delete(*(int*)buffer);
+   }
+
+   internal static unsafe TreeTabPageTitlePositionVertex**
+   CopyTabPointers (std.bnr* allocator, TreeTabPageTitlePositionVertex** _Ptr, uint _Count, TreeTabPageTitlePositionVertex** _Val) {
+      TreeTabPageTitlePositionVertex** cursor;
+      // Writes the same pointer value into _Count consecutive 4-byte slots. Returns _Ptr + _Count
+      // * 4, and with a count of 0 nothing is written and _Ptr comes back.
+      uint remaining = _Count;
+      cursor = _Ptr;
+      if (0u < _Count) {
+         do {
+            *(int*)cursor = *(int*)_Val;
+            remaining -= 1u;
+            cursor = (TreeTabPageTitlePositionVertex**)((nint)cursor + 4);
+         } while (remaining > 0u);
+      }
+      return (TreeTabPageTitlePositionVertex**)((int)(_Count * 4u) + (nint)_Ptr);
+   }
+
+   internal static unsafe void
+   FreeTabPointerBuffer (std.bnt* allocator, TreeTabPageTitlePositionVertex** _Ptr, uint count) {
+      delete((void*)_Ptr);
+   }
+
+   internal static unsafe TreeTabPageTitlePositionVertex**
+   MoveTabPointersForward (std.bnr* allocator, TreeTabPageTitlePositionVertex** _First, TreeTabPageTitlePositionVertex** _Last, TreeTabPageTitlePositionVertex** _Ptr) {
+      int byteCount;
+      // The element count is the byte distance divided by 4 (pointer size). For example, 12 bytes
+      // gives 3 pointers. The return value is _Ptr + 12, the end of the destination.
+      uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
+      byteCount = (int)count * 4;
+      nint end = byteCount + (nint)_Ptr;
+      if (count > 0u) {
+         // memmove_s copes with overlapping source and destination, and it is skipped when the
+         // range is empty.
+         memmove_s((void*)_Ptr, (uint)byteCount, (void*)_First, (uint)byteCount);
+      }
+      return (TreeTabPageTitlePositionVertex**)end;
+   }
+
+   internal static unsafe TreeTabPageTitlePositionVertex**
+   MoveTabPointersBackward (TreeTabPageTitlePositionVertex** _First, TreeTabPageTitlePositionVertex** _Last, TreeTabPageTitlePositionVertex** _Dest) {
+      int byteCount;
+      TreeTabPageTitlePositionVertex** start;
+      int count = (int)((nint)_Last - (nint)_First >> 2);
+      byteCount = count * 4;
+      // The backward move writes so that the block ends at _Dest, and returns its start. For
+      // example, 3 pointers into _Dest 1000 start at 988.
+      start = (TreeTabPageTitlePositionVertex**)((nint)_Dest - byteCount);
+      if (count > 0) {
+         memmove_s((void*)start, (uint)byteCount, (void*)_First, (uint)byteCount);
+      }
+      return start;
+   }
+
+   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+   internal static unsafe bool
+   AreTabFlagsSet (TreeTabPageTitlePositionVertex* v, TreeTabPageTitleInfo* info) {
+      int result;
+      // True only when both the vertex flag at offset 88 and the title flag at offset 80 are
+      // nonzero.
+      if (*(byte*)((nint)v + 88) != 0 && *(byte*)((nint)info + 80) != 0) {
+         result = 1;
+      } else {
+         result = 0;
+      }
+      return (byte)result != 0;
+   }
+
+   internal static double
+   TruncateTowardZero (double s) {
+      double result;
+      if (s < 0d) {
+         result = System.Math.Ceiling(s);
+      } else {
+         result = System.Math.Floor(s);
+      }
+      return result;
+   }
+
+   internal static System.Drawing.Color
+   AdjustColorBrightness (System.Drawing.Color c, byte amount) {
+      // Each channel is raised by amount but capped at wzm(). Any channel at or above max - amount
+      // goes straight to max. With max 255 and amount 40, B = 230 gives 255 and B = 100 gives 140.
+      // Alpha is not carried over, so the result is opaque.
+      byte max = wzm();
+      int limit = max - amount;
+      int green, blue;
+      if (c.B >= limit) {
+         blue = max;
+      } else {
+         blue = c.B + amount;
+      }
+
+      if (c.G >= limit) {
+         green = max;
+      } else {
+         green = c.G + amount;
+      }
+
+      uint red;
+      if (c.R >= limit) {
+         red = max;
+      } else {
+         red = (uint)c.R + (uint)amount;
+      }
+
+      return System.Drawing.Color.FromArgb((int)red, green, blue);
+   }
+
+   internal static unsafe void
+   DrawTabText (NonThemedTab* tab, std.NativeWideString* s, System.Drawing.Rectangle rect, BaseTabPainter.State state, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bold, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool underlined) {
+      System.Drawing.FontStyle style;
+      System.Drawing.Font font = null;
+      System.Drawing.StringFormat format;
+      nint formatPointer;
+      System.Drawing.RectangleF layout;
+      System.Drawing.Font styledFont;
+      nint fontPointer;
+      // The brush and the styled font are created here and disposed in nested finally blocks, so
+      // both are released even if DrawString throws. The shared font and StringFormat reached
+      // through GCHandles at offsets 8 and 12 are borrowed and are not disposed.
+      System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.SystemColors.WindowText);
+      try {
+         style = System.Drawing.FontStyle.Regular;
+         if (bold) {
+            style = System.Drawing.FontStyle.Bold;
+         }
+
+         if (underlined) {
+            style = style | System.Drawing.FontStyle.Underline;
+         }
+
+         fontPointer = new System.IntPtr(*(int*)((nint)tab + 8));
+         System.Runtime.InteropServices.GCHandle fontHandle = (System.Runtime.InteropServices.GCHandle)fontPointer;
+         // A new Font is built from the shared one so that bold or underline apply to this draw
+         // only.
+         styledFont = new System.Drawing.Font((System.Drawing.Font)fontHandle.Target, style);
+         try {
+            font = styledFont;
+            layout = (System.Drawing.RectangleF)rect;
+            formatPointer = new System.IntPtr(*(int*)((nint)tab + 12));
+            System.Runtime.InteropServices.GCHandle formatHandle = (System.Runtime.InteropServices.GCHandle)formatPointer;
+            format = (System.Drawing.StringFormat)formatHandle.Target;
+            ukq((BaseTabPainter*)tab).DrawString(wstring_to_cli(s), font, brush, layout, format);
+         } finally {
+            font.Dispose();
+         }
+      } finally {
+         brush.Dispose();
+      }
+   }
+
+   internal static unsafe BaseTabPainter*
+   SelectTabPainter (TabPainterSelector* selector) {
+      // The themed painter sits at offset 16 of the selector. It is used when the theme flag is
+      // set, and otherwise the selector itself acts as the painter.
+      TabPainterSelector* themed = (TabPainterSelector*)((nint)selector + 16);
+      if (IsThemeEnabled((ThemedTab*)themed))
+         return (BaseTabPainter*)themed;
+      return (BaseTabPainter*)selector;
+   }
+
+   internal static unsafe void
+   ReleaseSelectedFont (am.AutoFont* font) {
+      uint createdFont;
+      // Puts back the previously selected object before deleting the created font. A GDI object
+      // should not be deleted while it is still selected into a DC. Zero fields are skipped.
+      uint previousFont = (uint)(*(int*)((nint)font + 4));
+      if (previousFont != 0u) {
+         SelectObject(*(int*)font, previousFont);
+      }
+
+      createdFont = (uint)(*(int*)((nint)font + 8));
+      if (createdFont != 0u) {
+         DeleteObject(createdFont);
+      }
+   }
+
+   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+   internal static unsafe bool
+   IsThemeEnabled (ThemedTab* tab) {
+      return *(byte*)((nint)tab + 100) != 0;
+   }
+
+   [System.Diagnostics.DebuggerStepThrough]
+   internal static unsafe void
+   FreeGcHandleRef (HandleSlotRef* slot) {
+      nint pointer = new System.IntPtr(*(int*)slot);
+      System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+      handle.Free ();
+      *(int*)slot = 0;
+   }
+
+   internal static unsafe boost.rj*
+   AssignOptionalValue (boost.rj* optional, ulong* val) {
+      *(sbyte *)optional = 0;
+      ulong *storage = (ulong *)((nint)optional + 8);
+      if (storage != null) {
+	 *(long *)storage = *(long *)val;
+      }
+      *(sbyte *)optional = 1;
+      return optional;
+   }
+
+   internal static unsafe FileNameMask*
+   ToLowerMask (FileNameMask* target, std.NativeWideString* mask) {
+      lower_string((std.NativeWideString*)target, mask);
+      return target;
+   }
+
+   internal static unsafe void
+   DeleteOwnedIntBuffer (std.bog* buffer) {
+      delete(*(int *)buffer);
+   }
+
+   internal static unsafe void
+   DisposeSpiritBuffer (boost.spirit.impl.bok* buffer) {
+      umr((boost.bom *)buffer);
+   }
+
+   internal static unsafe void
+   DeleteIntPointer (std.bol* pointer) {
+      delete(*(int*)pointer);
+   }
+
+   internal static unsafe void
+   FreeSpiritArray (std.bop* allocator, boost.spirit.impl.boq** _Ptr, uint count) {
+      delete((void*)_Ptr);
+   }
+
+   internal static unsafe bool**
+   MoveBoolRange (bool** _First, bool** _Last, bool** _Dest, std.boo* _Al) {
+      int byteCount;
+      uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
+      byteCount = (int)count * 4;
+      nint end = byteCount + (nint)_Dest;
+      if (count > 0u) {
+	 memmove_s((void *)_Dest, (uint)byteCount, (void*)_First, (uint)byteCount);
+      }
+      return (bool**)end;
+   }
+
+   internal static unsafe void
+   DestroyOwnedSpiritNode (boost.detail.bpd* owner) {
+      // The owned node pointer is at offset 12. When it is non-null, the node's contents are
+      // released before its memory is freed.
+      boost.spirit.impl.bou *node = (boost.spirit.impl.bou *)*(int *)((nint)owner + 12);
+      if (node != null) {
+	 uny(node);
+	 delete((void *)node);
+      }
+   }
+
+   internal static unsafe void*
+   GetSpiritTypeIdStub (boost.detail.bpd* owner, type_info* type) {
+      return null;
+   }
+
+   internal static unsafe void
+   DestroySpiritNode (boost.spirit.impl.bou* x) {
+      if (x != null) {
+	 uny(x);
+	 delete((void*)x);
+      }
+   }
+
+   internal static unsafe void
+   DestroyGrammarNode (std.bpj* holder) {
+      // The node is destroyed first and then freed. A null holder value is skipped.
+      ah.Grammar.GrammarNode* node = (ah.Grammar.GrammarNode*)*(int*)holder;
+      if (node != null) {
+	 uoi(node);
+	 delete((void *)node);
+      }
+   }
+
+   internal static unsafe void
+   DeleteGrammarBuffer (std.bpl* buffer) {
+      delete(*(int*)buffer);
+   }
+
+   internal static unsafe void
+   ReleaseStringOwner (boost.spirit.bpm* owner) {
+      wrw((std.NativeWideString*)owner);
+   }
+
+   internal static unsafe void
+   ReleaseEvalName (ah.EvalName* name) {
+      wrw((std.NativeWideString *)((nint)name + 4));
+   }
+
+   internal static unsafe void
+   ReleaseSpiritParser (boost.spirit.bpo* parser) {
+      uos((boost.spirit.bpn*)parser);
+   }
+
+   internal static unsafe void
+   ReleaseSpiritSlot (boost.spirit.bpp* slot) {
+      wrw((std.NativeWideString*)slot);
+   }
+
+   internal static unsafe boost.spirit.impl.boq**
+   CopySpiritImplPointers (std.boj* allocator, boost.spirit.impl.boq** _Ptr, uint _Count, boost.spirit.impl.boq** _Val) {
+      boost.spirit.impl.boq** cursor;
+      uint remaining = _Count;
+      cursor = _Ptr;
+      if (0u < _Count) {
+	 do {
+	    *(int *)cursor = *(int *)_Val;
+	    remaining -= 1u;
+	    cursor = (boost.spirit.impl.boq**)((nint)cursor + 4);
+	 } while (remaining > 0u);
+      }
+      return (boost.spirit.impl.boq**)((int)(_Count * 4u) + (nint)_Ptr);
+   }
+
+   internal static unsafe void
+   FreeGrammarPointers (std.bpk* allocator, ah.Grammar.GrammarNode** _Ptr, uint count) {
+      delete((void*)_Ptr);
+   }
+
+   internal static unsafe ah.Grammar.GrammarNode**
+   CopyGrammarNodePointers (std.bpi* allocator, ah.Grammar.GrammarNode** _Ptr, uint _Count, ah.Grammar.GrammarNode** _Val) {
+      ah.Grammar.GrammarNode** cursor;
+      uint remaining = _Count;
+      cursor = _Ptr;
+      if (0u < _Count) {
+	 do {
+	    *(int *)cursor = *(int *)_Val;
+	    remaining -= 1u;
+	    cursor = (ah.Grammar.GrammarNode**)((nint)cursor + 4);
+	 } while (remaining > 0u);
+      }
+      return (ah.Grammar.GrammarNode**)((int)(_Count * 4u) + (nint)_Ptr);
+   }
+
+   internal static unsafe ah.Grammar.GrammarNode**
+   MoveGrammarNodesForward (std.bpi* allocator, ah.Grammar.GrammarNode** _First, ah.Grammar.GrammarNode** _Last, ah.Grammar.GrammarNode** _Ptr) {
+      int byteCount;
+      uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
+      byteCount = (int)count * 4;
+      nint end = byteCount + (nint)_Ptr;
+      if (count > 0u) {
+         memmove_s((void *)_Ptr, (uint)byteCount, (void*)_First, (uint)byteCount);
+      }
+      return (ah.Grammar.GrammarNode**)end;
+   }
+
+   internal static unsafe ah.Grammar.GrammarNode**
+   MoveGrammarNodesBackward (ah.Grammar.GrammarNode** _First, ah.Grammar.GrammarNode** _Last, ah.Grammar.GrammarNode** _Dest) {
+      int byteCount;
+      ah.Grammar.GrammarNode** start;
+      int count = (int)((nint)_Last - (nint)_First >> 2);
+      byteCount = count * 4;
+      start = (ah.Grammar.GrammarNode**)((nint)_Dest - byteCount);
+      if (count > 0) {
+	 memmove_s((void *)start, (uint)byteCount, (void*)_First, (uint)byteCount);
+      }
+      return start;
+   }
+
+   internal static unsafe boost.spirit.impl.boq**
+   MoveSpiritImplForward (std.boj* allocator, boost.spirit.impl.boq** _First, boost.spirit.impl.boq** _Last, boost.spirit.impl.boq** _Ptr) {
+      int byteCount;
+      uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
+      byteCount = (int)count * 4;
+      nint end = byteCount + (nint)_Ptr;
+      if (count > 0u) {
+         memmove_s((void *)_Ptr, (uint)byteCount, (void*)_First, (uint)byteCount);
+      }
+      return (boost.spirit.impl.boq**)end;
+   }
+
+   internal static unsafe boost.spirit.impl.boq**
+   MoveSpiritImplBackward (boost.spirit.impl.boq** _First, boost.spirit.impl.boq** _Last, boost.spirit.impl.boq** _Dest) {
+      int byteCount;
+      boost.spirit.impl.boq** start;
+      int count = (int)((nint)_Last - (nint)_First >> 2);
+      byteCount = count * 4;
+      start = (boost.spirit.impl.boq**)((nint)_Dest - byteCount);
+      if (count > 0) {
+	 memmove_s((void*)start, (uint)byteCount, (void*)_First, (uint)byteCount);
+      }
+      return start;
+   }
+
+   internal static unsafe boost.spirit.abg*
+   ScanSpiritSequence (boost.spirit.impl.bqf* parser, boost.spirit.abg* result, boost.spirit.bpa* scan) {
+      uqx(result, (boost.spirit.bpn *)((nint)parser + 4), scan, (boost.spirit.bpc *)scan);
+      return result;
+   }
+
+   internal static unsafe boost.spirit.abg*
+   ScanSpiritAlternative (boost.spirit.impl.bqg* parser, boost.spirit.abg* result, boost.spirit.bpa* scan) {
+      uqp((boost.spirit.bpz*)((nint)parser + 4), result, scan);
+      return result;
+   }
+
+   internal static unsafe boost.spirit.abg*
+   ScanSpiritRepeat (boost.spirit.impl.bqh* parser, boost.spirit.abg* result, boost.spirit.bpa* scan) {
+      uqq((boost.spirit.bqe*)((nint)parser + 4), result, scan);
+      return result;
+   }
+
+   internal static unsafe void*
+   GetSpiritTypeId (boost.detail.bqi* owner, type_info* type) {
+      return null;
+   }
+
+   internal static unsafe void
+   ResetSpiritFlag (boost.spirit.bql* holder) {
+      boost.bqm* flag = (boost.bqm*)((nint)holder + 4);
+      // The flag byte at offset 4 is cleared only when it is set.
+      if (*(byte*)flag != 0) {
+         *(sbyte*)flag = 0;
+      }
+   }
+
+   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+   internal static unsafe bool
+   TryParseDateTime (std.NativeWideString* time) {
+      // Only FormatException counts as "not a date". Any other exception from DateTime.Parse, such
+      // as one for a null string, reaches the caller. Parsing uses the current culture.
+      try {
+         System.DateTime parsed = System.DateTime.Parse(wstring_to_cli(time));
+         return true;
+      } catch (System.FormatException) {
+      }
+
+      return false;
+   }
+
+   internal static unsafe void
+   DisposeBindHolder (boost._bi.brp* holder) {
+      boost._bi.brt* state = (boost._bi.brt*)((nint)holder + 8);
+      usp((boost._bi.brw*)state);
+   }
+
+   internal static unsafe void
+   ReleaseBindMember (boost._bi.brs* bind) {
+      boost._bi.NestedTextBuffer* text;
+      boost._bi.brv* target = (boost._bi.brv*)((nint)bind + 4);
+      text = (boost._bi.NestedTextBuffer*)((nint)target + 4);
+      wrw((std.NativeWideString*)text);
+   }
+
+   internal static unsafe void
+   DisposeBindState (boost._bi.brt* state) {
+      usp((boost._bi.brw *)state);
+   }
+
+   internal static unsafe void
+   ReleaseBindTarget (boost._bi.brv* target) {
+      boost._bi.NestedTextBuffer* text = (boost._bi.NestedTextBuffer*)((nint)target + 4);
+      wrw((std.NativeWideString*)text);
+   }
+
+   internal static unsafe void
+   ReleaseBindArgument (boost._bi.brz* argument) {
+      boost._bi.NestedTextBuffer* text = (boost._bi.NestedTextBuffer*)((nint)argument + 8);
+      wrw((std.NativeWideString*)text);
+   }
+
+   internal static unsafe void
+   ReleaseDimensionalSize (boost._bi.bsa* size) {
+      nvi((DimensionalSize*)size);
+   }
+
+   internal static unsafe void
+   ReleaseBindValue (boost._bi.bsb* value) {
+      boost._bi.NestedTextBuffer* text = (boost._bi.NestedTextBuffer*)((nint)value + 4);
+      wrw((std.NativeWideString*)text);
+   }
+
+   internal static unsafe ae.ParsedExpression*
+   GetParsedExpression (boost.brn* optional) {
+      return (ae.ParsedExpression*)((nint)optional + 4);
+   }
+
+   internal static unsafe boost.bro* ResetOptional(boost.bro* optional) {
+      *(sbyte*)optional = 0;
+      return optional;
+   }
+
+   /// <summary>
+   /// The flag stays 0 while utq constructs the value. If utq throws, the storage is released and
+   /// the exception is passed on, so the optional is left empty.
+   /// </summary>
+   internal static unsafe boost.bro* ResetOptional(boost.bro* optional, boost.brq* val) {
+      *(sbyte*)optional = 0;
+      boost.brq* v = (boost.brq*)((nint)optional + 8);
+      if (v != null) {
+         try {
+            utq(v, val);
+         } catch	{
+            delete((void*)v, (void*)v);
+            throw;
+         }
+      }
+
+      *(sbyte*)optional = 1;
+      return optional;
+   }
+
+   internal static unsafe void
+   DeleteSpiritBlock (std.bsg* block) {
+      delete(*(int*)block);
+   }
+
+   internal static unsafe void
+   DeleteSpiritPointer (std.bsj* pointer) {
+      delete(*(int*)pointer);
+   }
+
+   internal static unsafe void
+   RemoveLastElement (std.bsd* deque) {
+      uint newSize;
+      // Size is at offset 28 and the start offset at 24. On an empty container nothing happens.
+      // When the last element goes, the offset is reset to 0.
+      uint size = (uint)(*(int*)((nint)deque + 28));
+      if ((byte)(size == 0u ? 1 : 0) == 0) {
+	 newSize = size - 1u;
+         *(int*)((nint)deque + 28) = (int)newSize;
+         if (newSize == 0u) {
+	    *(int*)((nint)deque + 24) = 0;
+	 }
+      }
+   }
+
+   internal static unsafe void
+   FreeSpiritPointers (std.bsm* allocator, boost.spirit.impl.bsn** _Ptr, uint count) {
+      delete((void *)_Ptr);
+   }
+
+   internal static unsafe char***
+   MoveCharPointerRange (char*** _First, char*** _Last, char*** _Dest, std.bsk* _Al) {
+      int byteCount;
+      uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
+      byteCount = (int)count * 4;
+      nint end = byteCount + (nint)_Dest;
+      if (count > 0u) {
+         memmove_s((void*)_Dest, (uint)byteCount, (void*)_First, (uint)byteCount);
+      }
+      return (char***)end;
+   }
+
+   internal static unsafe std.brh*
+   GetSubrange (std.bsd* deque, std.brh* result) {
+      uint start;
+      uint offset = (uint)(*(int*)((nint)deque + 24));
+      start = offset;
+      *(int*)result = 0;
+      // The check fails only if offset + size wraps around in unsigned arithmetic.
+      if (start > (uint)(*(int*)((nint)deque + 28) + (int)offset)) {
+	 _invalid_parameter_noinfo();
+      }
+      *(int*)result = *(int*)deque;
+      *(int*)((nint)result + 4) = (int)start;
+      return result;
+   }
+
+   internal static unsafe std.brf*
+   GetSubrange (std.bsd* deque, std.brf* result) {
+      uint start;
+      uint offset = (uint)(*(int*)((nint)deque + 24));
+      start = offset;
+      *(int*)result = 0;
+      if (start > (uint)(*(int*)((nint)deque + 28) + (int)offset)) {
+         _invalid_parameter_noinfo();
+      }
+      *(int*)result = *(int*)deque;
+      *(int*)((nint)result + 4) = (int)start;
+      return result;
+   }
+
+   internal static unsafe std.brf*
+   GetSubrangeEnd (std.bsd* deque, std.brf* result) {
+      uint end;
+      uint offset = (uint)(*(int *)((nint)deque + 24));
+      // The end position is offset + size. The check catches that sum wrapping below the offset.
+      end = (uint)(*(int*)((nint)deque + 28)) + offset;
+      *(int*)result = 0;
+      if (offset > end) {
+	 _invalid_parameter_noinfo();
+      }
+      *(int*)result = *(int*)deque;
+      *(int*)((nint)result + 4) = (int)end;
+      return result;
+   }
+
+   internal static unsafe void
+   InsertRange (std.bsd* deque, std.brf _Where, std.brf _First, std.brf _Last) {
+      std.input_iterator_tag tag = default;
+      uvo(deque, _Where, _First, _Last, tag);
+   }
+
+   internal static unsafe void
+   PopFront (std.bsd* deque) {
+      uint remaining;
+      uint size = (uint)(*(int*)((nint)deque + 28));
+      if ((byte)(size == 0u ? 1 : 0) == 0) {
+         *(int*)((nint)deque + 24) = *(int*)((nint)deque + 24) + 1;
+         uint offset = (uint)(*(int*)((nint)deque + 24));
+         if ((uint)(*(int*)((nint)deque + 20) << 2) <= offset) {
+	    *(int*)((nint)deque + 24) = 0;
+	 }
+         remaining = size - 1u;
+         *(int*)((nint)deque + 28) = (int)remaining;
+         if (remaining == 0u) {
+	    *(int*)((nint)deque + 24) = 0;
+	 }
+      }
+   }
+
+   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+   internal static unsafe bool
+   IsEqualRange (std.brf* iterator, std.brf* _Right) {
+      uint container = (uint)(*(int *)iterator);
+      int valid;
+      if (container == 0u) {
+         valid = 0;
+      } else {
+         valid = 1;
+      }
+      // Both iterators must belong to the same non-null container before their positions are
+      // compared. The result is true when the positions differ.
+      if ((byte)valid == 0 || (byte)((int)container == *(int *)_Right ? 1 : 0) == 0) {
+	 _invalid_parameter_noinfo();
+      }
+      // Returns true when the positions differ, not when they match.
+      return (byte)((byte)(*(int*)((nint)iterator + 4) == *(int*)((nint)_Right + 4) ? 1 : 0) == 0 ? 1 : 0) != 0;
+   }
+
+   internal static unsafe void*
+   ReleaseBindBuffer (boost._bi.brs* bind, uint flags) {
+      boost._bi.NestedTextBuffer* text;
+      boost._bi.brv* target = (boost._bi.brv*)((nint)bind + 4);
+      text = (boost._bi.NestedTextBuffer*)((nint)target + 4);
+      wrw((std.NativeWideString*)text);
+      // Bit 0 of flags decides whether the object's own memory is freed after its string is
+      // released. Either way the original pointer is returned.
+      if ((flags & 1u) != 0u) {
+	 delete((void*)bind);
+      }
+      return (void*)bind;
+   }
+
+   internal static unsafe void
+   InsertRangeAtPosition (std.VectorBase* vector, std.dk _Where, std.brh _First, std.brh _Last) {
+      std.forward_iterator_tag tag = default;
+      uwr(vector, _Where, _First, _Last, tag);
+   }
+
+   internal static unsafe void
+   DestroyFilterNode (std.bsv* holder) {
+      ae.FilterGrammar.FilterNode* node = (ae.FilterGrammar.FilterNode*)*(int*)holder;
+      if (node != null) {
+         uxb(node);
+         delete((void *)node);
+      }
+   }
+
+   internal static unsafe void
+   DeleteFilterBuffer (std.bsx* buffer) {
+      delete(*(int*)buffer);
+   }
+
+   internal static unsafe void
+   DisposeSpiritNode (boost.spirit.bsz* node) {
+      uxj((boost.spirit.bsy*)node);
+   }
+
+   internal static unsafe void
+   ReleaseSpiritTarget (boost.spirit.bta* target) {
+      wrw((std.NativeWideString*)target);
+   }
+
+   internal static unsafe boost.spirit.impl.bsn**
+   CopySpiritNodePointers (std.bsi* allocator, boost.spirit.impl.bsn** _Ptr, uint _Count, boost.spirit.impl.bsn** _Val) {
+      boost.spirit.impl.bsn** cursor;
+      uint remaining = _Count;
+      cursor = _Ptr;
+      if (0u < _Count) {
+	 do {
+            *(int *)cursor = *(int *)_Val;
+	    remaining -= 1u;
+	    cursor = (boost.spirit.impl.bsn**)((nint)cursor + 4);
+	 } while (remaining > 0u);
+      }
+      return (boost.spirit.impl.bsn**)((int)(_Count * 4u) + (nint)_Ptr);
+   }
+
+   internal static unsafe void
+   FreeSpiritNodePointers (std.bsw* allocator, ae.FilterGrammar.FilterNode** _Ptr, uint count) {
+      delete((void *)_Ptr);
+   }
+
+   internal static unsafe ae.FilterGrammar.FilterNode**
+   CopyFilterNodePointers (std.bsu* allocator, ae.FilterGrammar.FilterNode** _Ptr, uint _Count, ae.FilterGrammar.FilterNode** _Val) {
+      ae.FilterGrammar.FilterNode** cursor;
+      uint remaining = _Count;
+      cursor = _Ptr;
+      if (0u < _Count) {
+	 do {
+	    *(int *)cursor = *(int *)_Val;
+	    remaining -= 1u;
+	    cursor = (ae.FilterGrammar.FilterNode**)((nint)cursor + 4);
+	 } while (remaining > 0u);
+      }
+      return (ae.FilterGrammar.FilterNode**)((int)(_Count * 4u) + (nint)_Ptr);
+   }
+
+   internal static unsafe std.NativeWideString*
+   FindInRange (std.VectorBase* vector, std.brh _First, std.brh _Last, std.NativeWideString* _Ptr) {
+      return uyt(_First, _Last, _Ptr, (std.el*)((nint)vector + 8));
+   }
+
+   internal static unsafe ae.FilterGrammar.FilterNode**
+   MoveFilterNodesForward (std.bsu* allocator, ae.FilterGrammar.FilterNode** _First, ae.FilterGrammar.FilterNode** _Last, ae.FilterGrammar.FilterNode** _Ptr) {
+      int byteCount;
+      uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
+      byteCount = (int)count * 4;
+      nint end = byteCount + (nint)_Ptr;
+      if (count > 0u) {
+         memmove_s((void*)_Ptr, (uint)byteCount, (void*)_First, (uint)byteCount);
+      }
+      return (ae.FilterGrammar.FilterNode**)end;
+   }
+
+   internal static unsafe ae.FilterGrammar.FilterNode**
+   MoveFilterNodesBackward (ae.FilterGrammar.FilterNode** _First, ae.FilterGrammar.FilterNode** _Last, ae.FilterGrammar.FilterNode** _Dest) {
+      int byteCount;
+      ae.FilterGrammar.FilterNode** start;
+      int count = (int)((nint)_Last - (nint)_First >> 2);
+      byteCount = count * 4;
+      start = (ae.FilterGrammar.FilterNode**)((nint)_Dest - byteCount);
+      if (count > 0) {
+	 memmove_s((void*)start, (uint)byteCount, (void*)_First, (uint)byteCount);
+      }
+      return start;
+   }
+
+   internal static unsafe boost.spirit.impl.bsn**
+   MoveSpiritNodesForward (std.bsi* allocator, boost.spirit.impl.bsn** _First, boost.spirit.impl.bsn** _Last, boost.spirit.impl.bsn** _Ptr) {
+      int byteCount;
+      uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
+      byteCount = (int)count * 4;
+      nint end = byteCount + (nint)_Ptr;
+      if (count > 0u) {
+         memmove_s((void*)_Ptr, (uint)byteCount, (void*)_First, (uint)byteCount);
+      }
+      return (boost.spirit.impl.bsn**)end;
+   }
+
+   internal static unsafe boost.spirit.impl.bsn**
+   MoveSpiritNodesBackward (boost.spirit.impl.bsn** _First, boost.spirit.impl.bsn** _Last, boost.spirit.impl.bsn** _Dest) {
+      int byteCount;
+      boost.spirit.impl.bsn** start;
+      int count = (int)((nint)_Last - (nint)_First >> 2);
+      byteCount = count * 4;
+      start = (boost.spirit.impl.bsn**)((nint)_Dest - byteCount);
+      if (count > 0) {
+	 memmove_s((void*)start, (uint)byteCount, (void*)_First, (uint)byteCount);
+      }
+      return start;
+   }
+
+   internal static unsafe boost.spirit.abg*
+   ScanSpiritOptional (boost.spirit.impl.btf* parser, boost.spirit.abg* result, boost.spirit.bpa* scan) {
+      uzd(result, (boost.spirit.bsy*)((nint)parser + 8), scan, (boost.spirit.bpc*)scan);
+      return result;
+   }
+
+   internal static unsafe boost.spirit.abg*
+   ScanSpiritGroup (boost.spirit.impl.btg* parser, boost.spirit.abg* result, boost.spirit.bpa* scan) {
+      uyv((boost.spirit.bte*)((nint)parser + 4), result, scan);
+      return result;
+   }
+
+   internal static unsafe void*
+   GetSpiritTypeIdStubAlt (boost.detail.bth* owner, type_info* type) {
+      return null;
+   }
+
+   [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+   internal static unsafe bool
+   IsSameKey (std.bti* key, std.bti* _Right) {
+      // True when the values at offset 4 differ.
+      return (byte)((byte)(*(int*)((nint)key + 4) == *(int*)((nint)_Right + 4) ? 1 : 0) == 0 ? 1 : 0) != 0;
+   }
+
+   internal static unsafe void
+   ReleaseLocaleFacet (boost.algorithm.detail.is_classifiedF* predicate) {
+      wur((std.locale*)((nint)predicate + 4));
+   }
+
+   internal static unsafe void
+   RegisterExitHandler () {
+      // Registers uzl to run at process exit.
+      _atexit_m((delegate*<void>)(&uzl));
+   }
+
+   internal static unsafe tm*
+   ToLocalTime2 (long* _Time) {
+      // Converts a 64-bit time to local broken-down time.
+      return _localtime64((long *)_Time);
+   }
+
+   internal static unsafe tm*
+   ToUniversalTime2 (long* _Time) {
+      // Converts a 64-bit time to UTC broken-down time.
+      return _gmtime64((long *)_Time);
+   }
+
+   internal static unsafe void
+   DestroySafeArray (ATL.SafeArrayAccessor* accessor) {
+      uint array = (uint)(*(int *)accessor);
+      // The && chain runs the calls in order: destroy runs only after a successful unlock, and the
+      // slot is zeroed only after both succeed. If a call fails, the handle is kept and no error
+      // is reported.
+      if (array != 0u && SafeArrayUnlock(array) >= 0 && SafeArrayDestroy(*(int*)accessor) >= 0) {
+	 *(int *)accessor = 0;
+      }
+   }
+
+   internal static unsafe ATL.SafeArrayElement*
+   GetSafeArrayHandle (ATL.SafeArrayHolder* holder) {
+      return (ATL.SafeArrayElement*)*(int*)holder;
+   }
+
+   internal static unsafe ATL.SafeArrayWrapper*
+   CopySafeArray (ATL.SafeArrayWrapper* wrapper, tagSAFEARRAY* psaSrc) {
+      *(int *)wrapper = 0;
+      int result = vad(wrapper, psaSrc);
+      if (result < 0) {
+	 oim(result);
+      }
+      return wrapper;
+   }
+
+   internal static unsafe void
+   ReleaseSafeArray (ATL.SafeArrayWrapper* wrapper) {
+      uint array = (uint)(*(int *)wrapper);
+      if (array != 0u && SafeArrayUnlock(array) >= 0 && SafeArrayDestroy(*(int*)wrapper) >= 0) {
+	 *(int *)wrapper = 0;
+      }
+   }
+
+   /// <summary>
+   /// Unlocks and then destroys the held array, and returns the first failing HRESULT. It returns 0
+   /// when the slot is already empty. The slot is cleared only when both calls succeed, so after a
+   /// failure the handle is still there for a retry.
+   /// </summary>
+   internal static unsafe int
+   TryDestroySafeArray (ATL.SafeArrayWrapper* wrapper) {
+      int result = 0;
+      uint array = (uint)(*(int *)wrapper);
+      if (array != 0u) {
+         result = SafeArrayUnlock(array);
+	 if (result >= 0) {
+            result = SafeArrayDestroy(*(int*)wrapper);
+	    if (result >= 0) {
+               *(int*)wrapper = 0;
+	    }
+	 }
+      }
+      return result;
+   }
+
+   internal static unsafe int
+   GetSafeArrayVartype (tagSAFEARRAY* psaArray, ushort* pvtType) {
+      // A failure code goes straight back to the caller, and *pvtType is not inspected.
+      int result = SafeArrayGetVartype(psaArray, pvtType);
+      if (result < 0) {
+         return result;
+      }
+      if (pvtType != null) {
+         // A reported type of 13 becomes 9 only when the array's feature word at offset 2 has both
+         // bit 64 and bit 1024 set. Any other type, a null array, or a null out pointer leaves the
+         // reported value as it is.
+         if (*pvtType == 13) {
+            if (psaArray != null) {
+               ushort features = *(ushort *)((nint)psaArray + 2);
+               if ((ushort)(features & 64) != 0 && (ushort)(features & 1024) != 0) {
+                  *(short*)pvtType = 9;
+               }
+            }
+         }
+      }
+      // Returns the result of SafeArrayGetVartype unchanged. The stored type can only change when
+      // that call succeeds.
+      return result;
+   }
+}

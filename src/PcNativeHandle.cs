@@ -1,0 +1,15 @@
+using System;
+
+internal partial class PcNativeHandle : IDisposable
+{
+    private unsafe std.FileTypeRange* m_ptr;
+
+    /// <summary>
+    /// Only an explicit Dispose releases the native range; finalization leaves it untouched.
+    /// </summary>
+    protected virtual void Dispose(bool disposing) { if (disposing) { release(); } }
+    public void Dispose() { Dispose(true); GC.SuppressFinalize(this); }
+    public unsafe PcNativeHandle(std.FileTypeRange* ptr) => m_ptr = ptr;
+    public unsafe std.FileTypeRange* op_PointerDereference() => m_ptr;
+    public unsafe std.FileTypeRange* op_MemberSelection() => m_ptr;
+}

@@ -1,0 +1,329 @@
+using System;
+using System.ComponentModel.Design;
+using System.Windows.Forms;
+using System.Windows.Forms.VisualStyles;
+using std;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// Tells which page was pressed and with which mouse button.
+/// </summary>
+internal class MouseOnPageEventArgs
+{
+	// Fields
+	public TreeTabPage Page;
+	public MouseButtons Button;
+
+	// Methods
+	public MouseOnPageEventArgs()
+	{
+	}
+}
+
+internal partial class PathHandle : IDisposable
+{
+	// Fields
+	private unsafe AbsoluteServerPath* m_ptr;
+
+	// Methods
+	public void Dispose()
+	{
+		this.Dispose(true);
+		GC.SuppressFinalize(this);
+	}
+
+
+	public unsafe PathHandle(AbsoluteServerPath* ptr)
+	{
+	this.m_ptr = ptr;
+	}
+
+	[SpecialName]
+	public unsafe AbsoluteServerPath* op_PointerDereference()
+	{
+	return this.m_ptr;
+	}
+}
+
+/// <summary>
+/// Owns the path handle, which is disposed along with the event args.
+/// </summary>
+internal class DoubleClickVirtualTabEventArgs : IDisposable
+{
+	// Fields
+	public readonly PathHandle path;
+
+	// Methods
+public void Release()
+	{
+	}
+
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			this.path.Dispose();
+		}
+	}
+
+	public void Dispose()
+	{
+		this.Dispose(true);
+		GC.SuppressFinalize(this);
+	}
+
+}
+
+internal partial class PagesHandle : IDisposable
+{
+	// Fields
+	private unsafe NativePageVector* m_ptr;
+
+	// Methods
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			this.DeleteTarget();
+		}
+	}
+
+	public void Dispose()
+	{
+		this.Dispose(true);
+		GC.SuppressFinalize(this);
+	}
+
+	public unsafe PagesHandle(NativePageVector* ptr)
+	{
+		this.m_ptr = ptr;
+	}
+
+	[SpecialName]
+	public unsafe NativePageVector* op_MemberSelection()
+	{
+		return this.m_ptr;
+	}
+}
+
+internal partial class TreeTabControl : UserControl
+{
+	// Events
+	private EventHandler selected_index_changed_handler;
+	private MouseDownOnPageEventHandler mouse_down_on_page_handler;
+	private DoubleClickVirtualTabEventHandler double_click_virtual_tab_handler;
+
+	// Fields
+	private readonly PagesHandle pages;
+	private readonly TreeTabPageTitles page_titles;
+	private readonly TreeTabPageContainer page_container;
+	private readonly Panel panel;
+	private TreeTabPage selected_page;
+	private TreeTabPage last_selected_page;
+
+	// Methods
+	//number of pages: the page vector's (last - first) divided by the pointer size
+	public unsafe uint get_count()
+	{
+	NativePageVector* vector = pages.op_MemberSelection();
+	return (uint)((*(int*)((byte*)vector + 16) - *(int*)((byte*)vector + 12)) >> 2);
+	}
+
+public
+TreeTabPage get_selected_page()
+	{
+	return this.selected_page;
+	}
+
+public void select_last_page()
+	{
+	TreeTabPage last_page = this.last_selected_page;
+	// Nothing happens when no page has been selected before.
+	if (last_page != null)
+		{
+		this.set_selected_page(last_page);
+		}
+	} //select_last_page
+
+	public event EventHandler SelectedIndexChanged
+	{
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		add
+		{
+			this.selected_index_changed_handler = (EventHandler) Delegate.Combine(this.selected_index_changed_handler, value);
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		remove
+		{
+			this.selected_index_changed_handler = (EventHandler) Delegate.Remove(this.selected_index_changed_handler, value);
+		}
+	}
+
+	[SpecialName]
+protected
+void raise_SelectedIndexChanged(object value0, EventArgs value1)
+	{
+		EventHandler handler = this.selected_index_changed_handler;
+		if (handler != null)
+		{
+			handler(value0, value1);
+		}
+	}
+
+	public event MouseDownOnPageEventHandler MouseDownOnPage
+	{
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		add
+		{
+			this.mouse_down_on_page_handler = (MouseDownOnPageEventHandler) Delegate.Combine(this.mouse_down_on_page_handler, value);
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		remove
+		{
+			this.mouse_down_on_page_handler = (MouseDownOnPageEventHandler) Delegate.Remove(this.mouse_down_on_page_handler, value);
+		}
+	}
+
+	[SpecialName]
+protected
+void raise_MouseDownOnPage(object value0, MouseOnPageEventArgs value1)
+	{
+		MouseDownOnPageEventHandler handler = this.mouse_down_on_page_handler;
+		if (handler != null)
+		{
+			handler(value0, value1);
+		}
+	}
+
+	public event DoubleClickVirtualTabEventHandler DoubleClickVirtualTab
+	{
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		add
+		{
+			this.double_click_virtual_tab_handler = (DoubleClickVirtualTabEventHandler) Delegate.Combine(this.double_click_virtual_tab_handler, value);
+		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		remove
+		{
+			this.double_click_virtual_tab_handler = (DoubleClickVirtualTabEventHandler) Delegate.Remove(this.double_click_virtual_tab_handler, value);
+		}
+	}
+
+	[SpecialName]
+protected
+void raise_DoubleClickVirtualTab(object value0, DoubleClickVirtualTabEventArgs value1)
+	{
+		DoubleClickVirtualTabEventHandler handler = this.double_click_virtual_tab_handler;
+		if (handler != null)
+		{
+			handler(value0, value1);
+		}
+	}
+
+private
+void on_page_title_changed(object a, EventArgs b)
+	{
+	this.update_titles();
+	}
+
+private
+void on_got_focus(object a, EventArgs b)
+	{
+	// Passes focus on to the first child so that keys reach the page area.
+	if (1 <= this.Controls.Count)
+		{
+		this.Controls[0].Focus();
+		}
+	}
+
+private unsafe
+void on_key_down(object sender, KeyEventArgs e)
+	{
+	uint num = this.get_count();
+	// Ctrl+Tab moves forward and Ctrl+Shift+Tab moves back, only when there are at least two
+	// pages. Alt+Ctrl+Tab is ignored.
+	if ((1 < num) && ((!e.Alt && e.Control) && (e.KeyCode == Keys.Tab)))
+		{
+		uint next_index;
+		uint index = this.get_page_index(this.selected_page);
+		if (e.Shift)
+			{
+			// Wrapping around at the ends is left to the titles control.
+			next_index = this.page_titles.get_previous_index(index);
+			}
+		else
+			{
+			next_index = this.page_titles.get_next_index(index);
+			}
+
+		//each page slot holds a GCHandle to its TreeTabPage
+		NativePageSlot* slot = Module1.PageVectorAt(pages.op_MemberSelection(), next_index);
+		// The slot's first int is a GCHandle value, read as 32 bits.
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)slot);
+		this.set_selected_page((TreeTabPage)handle.Target);
+		}
+	}
+
+private
+void on_mouse_down(object sender, MouseEventArgs e)
+	{
+	MouseOnPageEventArgs args;
+	// Clicks outside every page raise nothing.
+	TreeTabPage page = this.find_page_position(e.X, e.Y);
+	if (page != null)
+		{
+		args = new MouseOnPageEventArgs();
+		args.Button = e.Button;
+		args.Page = page;
+		this.raise_MouseDownOnPage(this, args);
+		}
+	}
+
+
+public void Reinitialize()
+	{
+	}
+
+	protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		// The child controls and then the native page vector are disposed last, each in its own
+		// finally.
+		if (disposing)
+		{
+			try
+			{
+				base.Dispose(true);
+			}
+			finally
+			{
+				try
+				{
+					this.panel.Dispose();
+				}
+				finally
+				{
+					try
+					{
+						this.page_container.Dispose();
+					}
+					finally
+					{
+						try
+						{
+							this.page_titles.Dispose();
+						}
+						finally
+						{
+							this.pages.Dispose();
+						}
+					}
+				}
+			}
+		}
+		else
+		{
+			base.Dispose(false);
+		}
+	}
+}

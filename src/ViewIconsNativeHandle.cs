@@ -1,0 +1,15 @@
+using System;
+
+internal partial class ViewIconsNativeHandle : IDisposable
+{
+    private unsafe std.NativeViewIconList* m_ptr;
+
+    /// <summary>
+    /// The icon list is released only through an explicit Dispose.
+    /// </summary>
+    protected virtual void Dispose(bool disposing) { if (disposing) { release(); } }
+    public void Dispose() { Dispose(true); GC.SuppressFinalize(this); }
+    public unsafe ViewIconsNativeHandle(std.NativeViewIconList* ptr) => m_ptr = ptr;
+    public unsafe std.NativeViewIconList* op_PointerDereference() => m_ptr;
+    public unsafe std.NativeViewIconList* op_MemberSelection() => m_ptr;
+}

@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Microsoft.VisualC;
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+
+partial class NativeListHandle : IDisposable
+{
+  /// <summary>
+  /// Native list owned by this handle. ReleaseHandle is defined in another part of this partial
+  /// class.
+  /// </summary>
+  private unsafe std.NativeKm* m_ptr;
+
+  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+  {
+    if (disposing)
+      this.ReleaseHandle();
+  }
+
+  public void Dispose()
+  {
+    this.Dispose(true);
+    GC.SuppressFinalize(this);
+  }
+
+  public unsafe NativeListHandle(std.NativeKm* ptr)
+  {
+    this.m_ptr = ptr;
+  }
+
+  [SpecialName]
+  public unsafe std.NativeKm* op_PointerDereference()
+  {
+    return this.m_ptr;
+  }
+
+  [SpecialName]
+  public unsafe std.NativeKm* op_MemberSelection()
+  {
+    return this.m_ptr;
+  }
+}
+
+partial class BaseFileTabPage : TreeTabPage, IBaseFileListViewHost
+{
+  private BaseFileListView list;
+  private readonly NativeListHandle prefix_images;
+  private UIStrings ui_strings;
+  private readonly ImageList2 images;
+  private TabManager tab_manager;
+
+  public event TabBrowseEventHandler browse;
+
+  [SpecialName]
+  protected void raise_browse(string value0)
+  {
+    TabBrowseEventHandler browse = this.browse;
+    if (browse == null)
+      return;
+    browse(value0);
+  }
+
+  /// <summary>
+  /// Detaches the list control before closing it, then drops the reference so the tab no longer
+  /// points at a closed list.
+  /// </summary>
+  public void remove_list()
+  {
+    this.Controls.Remove((Control) this.list);
+    this.list.Close();
+    this.list = (BaseFileListView) null;
+  }
+
+  public virtual void waiting_failed(Exception e)
+  {
+    this.tab_manager.tab_waiting_failed((TreeTabPage) this, e);
+  }
+
+  public virtual void indicate_operation()
+  {
+    base.blink();
+  }
+
+  public virtual unsafe void show_warning_tooltip(std.NativeWideString* title, std.NativeWideString* text)
+  {
+    this.tab_manager.show_warning_tooltip(title, text);
+  }
+
+  public virtual unsafe void show_info_tooltip(std.NativeWideString* title, std.NativeWideString* text)
+  {
+    this.tab_manager.show_info_tooltip(title, text);
+  }
+
+  public void ReleaseNativeResources()
+  {
+  }
+
+  /// <summary>
+  /// The same pattern as the list view: images are disposed before prefix_images even when an
+  /// earlier step throws.
+  /// </summary>
+  protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+  {
+    if (disposing)
+    {
+      try
+      {
+        base.Dispose(true);
+      }
+      finally
+      {
+        try
+        {
+          ((IDisposable) this.images).Dispose();
+        }
+        finally
+        {
+          ((IDisposable) this.prefix_images).Dispose();
+        }
+      }
+    }
+    else
+      base.Dispose(false);
+  }
+}

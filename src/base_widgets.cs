@@ -1,0 +1,414 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+using Microsoft.VisualC;
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+
+/// <summary>
+/// Owns one native AbsolutePath and frees it on Dispose. There is no finalizer, so an undisposed
+/// handle leaks the native object.
+/// </summary>
+class AbsolutePathHandle : IDisposable
+{
+  private unsafe AbsolutePath* m_ptr;
+
+  /// <summary>
+  /// Clearing m_ptr after deletion makes a second call a no-op, so repeated Dispose never
+  /// double-frees.
+  /// </summary>
+  private unsafe void ReleaseHandle()
+  {
+    AbsolutePath* ptr = this.m_ptr;
+    if (ptr == null)
+      return;
+    // Module1.mkj runs before the raw delete, and the pointer must not be used after this block.
+    Module1.mkj(ptr);
+    Module1.delete((void*) ptr);
+    this.m_ptr = null;
+  }
+
+  /// <summary>
+  /// Only the disposing path frees native memory, since Dispose(false) does nothing here.
+  /// </summary>
+  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+  {
+    if (disposing)
+      this.ReleaseHandle();
+  }
+
+  public void Dispose()
+  {
+    this.Dispose(true);
+    GC.SuppressFinalize(this);
+  }
+
+  public unsafe AbsolutePathHandle(AbsolutePath* ptr)
+  {
+    this.m_ptr = ptr;
+  }
+
+  /// <summary>
+  /// Returns the raw pointer without transferring ownership. Callers must not delete it or keep it
+  /// past Dispose.
+  /// </summary>
+  [SpecialName]
+  public unsafe AbsolutePath* op_MemberSelection()
+  {
+    return this.m_ptr;
+  }
+
+  [SpecialName]
+  public unsafe AbsolutePath* op_PointerDereference()
+  {
+    return this.m_ptr;
+  }
+}
+
+/// <summary>
+/// Owns one native AutoScrollHelper with the same release rules as AbsolutePathHandle: free once,
+/// null afterwards, no finalizer.
+/// </summary>
+class AutoScrollHelperHandle : IDisposable
+{
+  private unsafe AutoScrollHelper* m_ptr;
+
+  private unsafe void ReleaseHandle()
+  {
+    AutoScrollHelper* ptr = this.m_ptr;
+    if (ptr == null)
+      return;
+    Module1.mwo(ptr);
+    Module1.delete((void*) ptr);
+    this.m_ptr = null;
+  }
+
+  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+  {
+    if (disposing)
+      this.ReleaseHandle();
+  }
+
+  public void Dispose()
+  {
+    this.Dispose(true);
+    GC.SuppressFinalize(this);
+  }
+
+  public unsafe AutoScrollHelperHandle(AutoScrollHelper* ptr)
+  {
+    this.m_ptr = ptr;
+  }
+
+  [SpecialName]
+  public unsafe AutoScrollHelper* op_MemberSelection()
+  {
+    return this.m_ptr;
+  }
+}
+
+/// <summary>
+/// Owns one native PresentationParameters. Both accessors hand out the same borrowed pointer.
+/// </summary>
+class PresentationParametersHandle : IDisposable
+{
+  private unsafe PresentationParameters* m_ptr;
+
+  private unsafe void ReleaseHandle()
+  {
+    PresentationParameters* ptr = this.m_ptr;
+    if (ptr == null)
+      return;
+    Module1.mvt(ptr);
+    Module1.delete((void*) ptr);
+    this.m_ptr = null;
+  }
+
+  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+  {
+    if (disposing)
+      this.ReleaseHandle();
+  }
+
+  public void Dispose()
+  {
+    this.Dispose(true);
+    GC.SuppressFinalize(this);
+  }
+
+  public unsafe PresentationParametersHandle(PresentationParameters* ptr)
+  {
+    this.m_ptr = ptr;
+  }
+
+  [SpecialName]
+  public unsafe PresentationParameters* op_PointerDereference()
+  {
+    return this.m_ptr;
+  }
+
+  [SpecialName]
+  public unsafe PresentationParameters* op_MemberSelection()
+  {
+    return this.m_ptr;
+  }
+}
+
+/// <summary>
+/// Owns one native boost.dg. It is released with Module1.mkh before the delete.
+/// </summary>
+class DgHandle : IDisposable
+{
+  private unsafe boost.dg* m_ptr;
+
+  private unsafe void ReleaseHandle()
+  {
+    boost.dg* ptr = this.m_ptr;
+    if (ptr == null)
+      return;
+    Module1.mkh(ptr);
+    Module1.delete((void*) ptr);
+    this.m_ptr = null;
+  }
+
+  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+  {
+    if (disposing)
+      this.ReleaseHandle();
+  }
+
+  public void Dispose()
+  {
+    this.Dispose(true);
+    GC.SuppressFinalize(this);
+  }
+
+  public unsafe DgHandle(boost.dg* ptr)
+  {
+    this.m_ptr = ptr;
+  }
+
+  [SpecialName]
+  public unsafe boost.dg* op_PointerDereference()
+  {
+    return this.m_ptr;
+  }
+}
+
+partial class BaseFileListView : FileContextMenuListView
+{
+  private FileDropHelper fileDropHelper;
+  private bool monitoring;
+  private bool monitoring_subdirectories;
+  /// <summary>
+  /// The leading @ is needed because fixed is a C# keyword.
+  /// </summary>
+  private bool @fixed;
+  private bool item_rename_in_progress;
+  private unsafe DirectoryManager* directory_manager;
+  private unsafe CustomSettings* custom_settings;
+  private readonly AbsolutePathHandle path;
+  /// <summary>
+  /// Callbacks from the directory manager can arrive after teardown. Handlers check this flag
+  /// before touching host.
+  /// </summary>
+  private bool object_destroyed;
+  private readonly AutoScrollHelperHandle auto_scroll_helper;
+  private readonly PresentationParametersHandle presentation_parameters;
+  private readonly DgHandle presentation_parameters_ref;
+  private IBaseFileListViewHost host;
+  private UIStrings ui_strings;
+  private ControllableContextMenuStrip controllable_background_menu;
+
+  public event ListBrowseEventHandler browse;
+
+  /// <summary>
+  /// Copies the delegate to a local so that an unsubscribe between the null check and the call
+  /// cannot cause a null invoke.
+  /// </summary>
+  [SpecialName]
+  protected void raise_browse(string value0)
+  {
+    ListBrowseEventHandler browseEventHandler = this.browse;
+    if (browseEventHandler == null)
+      return;
+    browseEventHandler(value0);
+  }
+
+  /// <summary>
+  /// Pastes into the directory this list currently shows.
+  /// </summary>
+  public unsafe void paste_shortcuts(std.ShortcutFileList* files)
+  {
+    this.paste_shortcuts(this.path.op_PointerDereference(), files);
+  }
+
+  public void waiting_failed(Exception e)
+  {
+    if (this.object_destroyed)
+      return;
+    this.host.waiting_failed(e);
+  }
+
+  public void waiting_succeeded()
+  {
+    if (this.object_destroyed)
+      return;
+    this.host.update();
+  }
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  public bool get_monitoring()
+  {
+    return this.monitoring;
+  }
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  public bool get_monitoring_subdirectories()
+  {
+    return this.monitoring_subdirectories;
+  }
+
+  /// <summary>
+  /// The host refreshes before Module1.qmf applies the new state to the directory manager.
+  /// </summary>
+  public unsafe void set_monitoring([MarshalAs(UnmanagedType.U1)] bool enable)
+  {
+    this.monitoring = enable;
+    this.host.update();
+    Module1.qmf(this.directory_manager, enable);
+  }
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  public bool is_fixed()
+  {
+    return this.@fixed;
+  }
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  public unsafe bool is_waiting()
+  {
+    return Module1.HasRunningWorker(this.directory_manager);
+  }
+
+  public unsafe SelectedFilesOperations selected_files_operations()
+  {
+    IBaseFileListViewHost host = this.host;
+    return new SelectedFilesOperations(this, Module1.GetPresenter(this.directory_manager), this.ui_strings, host, (IShowToolTip) host, this.custom_settings, (IWin32Window) this);
+  }
+
+  public unsafe void select_all_files()
+  {
+    Module1.rau(Module1.GetPresenter(this.directory_manager));
+  }
+
+  public unsafe void select_all()
+  {
+    Module1.rat(Module1.GetPresenter(this.directory_manager));
+  }
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+  {
+    // While a label edit is active, returning false lets the edit box receive keys that would
+    // otherwise act as list shortcuts.
+    return !this.item_rename_in_progress && base.ProcessCmdKey(ref msg, keyData);
+  }
+
+  private void double_click_handler(object sender, EventArgs e)
+  {
+    this.open_selected_items();
+  }
+
+  private void key_down_handler(object sender, KeyEventArgs e)
+  {
+    // The key checks are independent ifs, so one key press can trigger several actions. The event
+    // is always forwarded to the host at the end.
+    if (e.Control && !e.Alt && !e.Shift)
+      this.process_key_with_control(e);
+    if (e.Modifiers == Keys.None && e.KeyCode == Keys.Back)
+      this.browse_to_parent();
+    if (!e.Alt && e.Shift && !e.Control && e.KeyCode == Keys.Insert)
+      this.selected_files_operations().paste_files_simple();
+    // Enter opens the selection with no modifier, or with Ctrl or Shift held, but never with Alt.
+    if (e.KeyCode == Keys.Return && !e.Alt && (e.Modifiers == Keys.None || e.Control || e.Shift))
+      this.open_selected_items();
+    this.host.raise_key_down(e);
+  }
+
+  private unsafe void drop_feedback_helper(object o, DropFeedbackEventArgs e)
+  {
+    // Drag coordinates arrive in screen space and must be converted to client space before they
+    // reach the scroller.
+    Point pnt = this.PointToClient(new Point(e.e.X, e.e.Y));
+    Module1.UpdateScrollers(this.auto_scroll_helper.op_MemberSelection(), pnt);
+  }
+
+  private unsafe void on_got_focus(object sender, EventArgs e)
+  {
+    if (this.object_destroyed)
+      return;
+    // On focus, monitoring resumes only if the user enabled it. Losing focus always pauses it, so
+    // inactive lists never watch.
+    Module1.qmf(this.directory_manager, this.monitoring);
+  }
+
+  private unsafe void on_lost_focus(object sender, EventArgs e)
+  {
+    if (this.object_destroyed)
+      return;
+    Module1.qmf(this.directory_manager, false);
+  }
+
+  private void on_context_menu_opened_via_mouse()
+  {
+    this.controllable_background_menu?.block_opening_once();
+  }
+
+  public void ReleaseNativeResources()
+  {
+  }
+
+  /// <summary>
+  /// The nested finally blocks make sure every native handle is released even if base.Dispose or an
+  /// earlier handle throws. The order is presentation_parameters_ref, presentation_parameters,
+  /// auto_scroll_helper, then path.
+  /// </summary>
+  protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+  {
+    if (disposing)
+    {
+      try
+      {
+        base.Dispose(true);
+      }
+      finally
+      {
+        try
+        {
+          ((IDisposable) this.presentation_parameters_ref).Dispose();
+        }
+        finally
+        {
+          try
+          {
+            ((IDisposable) this.presentation_parameters).Dispose();
+          }
+          finally
+          {
+            try
+            {
+              ((IDisposable) this.auto_scroll_helper).Dispose();
+            }
+            finally
+            {
+              ((IDisposable) this.path).Dispose();
+            }
+          }
+        }
+      }
+    }
+    else
+      base.Dispose(false);
+  }
+}
