@@ -111,3 +111,24 @@ protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	base.Dispose(false);
 	}
 }
+
+partial class CheckWebUpdate
+{
+private
+void on_load(object sender, EventArgs e)
+	{
+	throw new NotImplementedException();
+	}
+
+private
+void on_progress_changed_worker_thread(object sender, DeploymentProgressChangedEventArgs e)
+	{
+	throw new NotImplementedException();
+	}
+
+private
+void on_progress_changed(object sender, DeploymentProgressChangedEventArgs e)
+	{
+	throw new NotImplementedException();
+	}
+}

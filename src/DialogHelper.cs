@@ -263,7 +263,7 @@ void change_enable_status(Control control, [MarshalAs(UnmanagedType.U1)] bool en
 /// Keeps the dialog result to apply once the close fade ends, along with timers for fading in and
 /// out.
 /// </summary>
-class FadeHelper
+partial class FadeHelper
 {
 	private   DialogResult	dialog_result;
 	private   Form      dialog;
@@ -286,3 +286,11 @@ class FadeHelper
 	dialog.DialogResult = dialog_result; // hide the dialog
 	}
 } //FadeHelper
+
+partial class FadeHelper
+{
+	public FadeHelper(Form dialog)
+	{
+	throw new NotImplementedException();
+	}
+}

@@ -12,3 +12,11 @@ internal partial class FileAttributeNamesHandle : IDisposable
     public unsafe FileAttributeNamesHandle(FileAttributesNames* ptr) => m_ptr = ptr;
     public unsafe FileAttributesNames* op_MemberSelection() => m_ptr;
 }
+
+internal partial class FileAttributeNamesHandle
+{
+    private unsafe void release()
+    {
+        throw new NotImplementedException();
+    }
+}

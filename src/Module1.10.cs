@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
+using Point = System.Drawing.Point;
+using Size = System.Drawing.Size;
 
 internal unsafe partial class Module1
 {

@@ -1,4 +1,4 @@
-internal class Module1 {
+internal partial class Module1 {
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool TryReserveNodes(std.PathEntryVector* vector, uint _Capacity) {
@@ -394,16 +394,6 @@ internal class Module1 {
 
     }
 
-    /// <summary>
-    /// Frees the GC handle and zeroes the slot, so a second release does not free the same handle
-    /// twice.
-    /// </summary>
-    internal static unsafe void FreeGcHandle(GcHandleHolder* holder) {
-            nint pointer = new System.IntPtr(*(int*)holder);
-            System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
-                            handle.Free();
-                            *(int*)holder = 0;
-        }
 
     internal static unsafe void FreeGcHandleForPath(AbsolutePathHandle* holder, AbsolutePath* path) {
             nint pointer = new System.IntPtr(*(int*)holder);

@@ -618,13 +618,13 @@ internal partial class Module1
 
     internal static unsafe std.ItemIdConstIterator* InitSequence(std.ItemIdVector* vector, std.ItemIdConstIterator* iterator)
     {
-        InitIterator(iterator, *(ItemIdList**)((byte*)vector + 12), (std._Container_base_aux*)vector);
+        InitIterator((std.aia*)iterator, *(ItemIdList**)((byte*)vector + 12), (std._Container_base_aux*)vector);
         return iterator;
     }
 
     internal static unsafe std.ItemIdConstIterator* InitSequenceEnd(std.ItemIdVector* vector, std.ItemIdConstIterator* iterator)
     {
-        InitIterator(iterator, *(ItemIdList**)((byte*)vector + 16), (std._Container_base_aux*)vector);
+        InitIterator((std.aia*)iterator, *(ItemIdList**)((byte*)vector + 16), (std._Container_base_aux*)vector);
         return iterator;
     }
 
@@ -907,7 +907,7 @@ internal partial class Module1
     internal static unsafe boost.tuples.TieTail* AssignTupleItems(boost.tuples.TieTail* target, boost.tuples.ItemTupleTail* source)
     {
         AssignItemId(*(ItemIdList**)target, (ItemIdList*)source);
-        AssignTuple1((boost.tuples.TieLast*)((byte*)target + 4), (boost.tuples.ItemTupleLast*)((byte*)source + 4));
+        AssignTuple1((boost.tuples.aji*)((byte*)target + 4), (boost.tuples.ajd*)((byte*)source + 4));
         return target;
     }
 

@@ -562,16 +562,7 @@ internal partial class Module1
     }
 
     [System.Diagnostics.DebuggerStepThrough]
-    internal static unsafe void FreeGcHandle(GcHandleHolder* holder)
-    {
-        // The handle is freed before the word is zeroed, and the zero marks the holder as empty.
-        nint handlePointer = new System.IntPtr(*(int*)holder);
-        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePointer;
-        handle.Free();
-        *(int*)holder = 0;
-    }
 
-    [System.Diagnostics.DebuggerStepThrough]
     internal static unsafe void FreeGcHandleW(GcHandleHolderW* holder)
     {
         nint handlePointer = new System.IntPtr(*(int*)holder);

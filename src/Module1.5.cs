@@ -1,3 +1,4 @@
+using std;
 internal partial class Module1
 {
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -1072,7 +1073,7 @@ internal partial class Module1
 
 	internal static unsafe void ThrowSurfException(SurfException* exception)
 	{
-		vxt((Exception*)exception);
+		vxt((std.exception*)exception);
 	}
 
 	internal static unsafe PointerElement* GetAtPosition(NativeColumnList* list, uint _Pos)

@@ -383,12 +383,12 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe LocalTimeStruct* ConvertToLocalTime(long* _Time)
+	internal static unsafe tm* ConvertToLocalTime(long* _Time)
 	{
 		return _localtime64(_Time);
 	}
 
-	internal static unsafe LocalTimeStruct* ConvertToUtcTime(long* _Time)
+	internal static unsafe tm* ConvertToUtcTime(long* _Time)
 	{
 		return _gmtime64(_Time);
 	}

@@ -811,9 +811,7 @@ internal partial class Module1
     }
 
     [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool HasValue(global::boost.optional_detail.OptionalStorage* a) => *(byte*)a != 0;
 
-    [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsMountPointData(global::ReparseData* a)
     {
         // The reparse buffer vector must be non-empty; an empty range is reported through the

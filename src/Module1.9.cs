@@ -68,16 +68,6 @@ internal partial class Module1
 		return optional;
 	}
 	
-	[DebuggerStepThrough]
-	internal unsafe static void FreeGcHandle(GcHandleHolder* holder)
-	{
-		IntPtr handle = new IntPtr(*(int*)holder);
-		GCHandle gcHandle = GCHandle.FromIntPtr(handle);
-		// Freeing the handle and then zeroing the slot keeps a second release from reusing a stale
-		// handle value.
-		gcHandle.Free();
-		*(int*)holder = 0;
-	}
 	
 	internal unsafe static void UnlockChangeNotification(ar.ChangeNotificationLock* changeLock)
 	{

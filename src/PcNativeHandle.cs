@@ -13,3 +13,11 @@ internal partial class PcNativeHandle : IDisposable
     public unsafe std.FileTypeRange* op_PointerDereference() => m_ptr;
     public unsafe std.FileTypeRange* op_MemberSelection() => m_ptr;
 }
+
+internal partial class PcNativeHandle
+{
+    private unsafe void release()
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -72,3 +72,20 @@ internal partial class SearchProgressControl : Control
         }
     }
 }
+
+/// <summary>
+/// Where the animation drew one found path.
+/// </summary>
+internal struct SearchProgressControlPathInfo
+{
+    public int x;
+    public int y;
+}
+
+internal partial class SearchProgressControl
+{
+    private void on_update_timer(object sender, EventArgs e)
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -327,3 +327,42 @@ public void Reinitialize()
 		}
 	}
 }
+
+internal partial class PathHandle
+{
+	protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		throw new NotImplementedException();
+	}
+}
+
+internal partial class PagesHandle
+{
+	private unsafe void DeleteTarget()
+	{
+		throw new NotImplementedException();
+	}
+}
+
+internal partial class TreeTabControl
+{
+	public void set_selected_page(TreeTabPage page)
+	{
+		throw new NotImplementedException();
+	}
+
+	public uint get_page_index(TreeTabPage page)
+	{
+		throw new NotImplementedException();
+	}
+
+	private TreeTabPage find_page_position(int x, int y)
+	{
+		throw new NotImplementedException();
+	}
+
+	private void update_titles()
+	{
+		throw new NotImplementedException();
+	}
+}

@@ -52,7 +52,7 @@ internal partial class TitleInfoHandle : IDisposable
 /// One page of the tab control. It raises events when its title changes and when it gains or loses
 /// selection.
 /// </summary>
-internal class TreeTabPage : UserControl, IChangeableSelection, IKeyDown
+internal partial class TreeTabPage : UserControl, IChangeableSelection, IKeyDown
 {
 	// Events
 	private EventHandler title_changed_handler;
@@ -183,5 +183,21 @@ public void Reset()
 		{
 			base.Dispose(false);
 		}
+	}
+}
+
+internal partial class TreeTabPage
+{
+	public void blink()
+	{
+		throw new NotImplementedException();
+	}
+}
+
+internal partial class TitleInfoHandle
+{
+	private unsafe void DeleteTarget()
+	{
+		throw new NotImplementedException();
 	}
 }

@@ -13,3 +13,11 @@ internal partial class ViewIconsNativeHandle : IDisposable
     public unsafe std.NativeViewIconList* op_PointerDereference() => m_ptr;
     public unsafe std.NativeViewIconList* op_MemberSelection() => m_ptr;
 }
+
+internal partial class ViewIconsNativeHandle
+{
+    private unsafe void release()
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -103,3 +103,16 @@ internal partial class ViewSettingsDialog : Form
         }
     }
 }
+
+internal partial class ViewSettingsDialog
+{
+    private void on_OK(object a, EventArgs b)
+    {
+        throw new NotImplementedException();
+    }
+
+    private void update_sort_column()
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -126,3 +126,11 @@ internal partial class ViewsManagerDialog : Form
         }
     }
 }
+
+internal partial class ViewsManagerDialog
+{
+    private void update_views_list()
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -125,3 +125,27 @@ partial class BaseFileTabPage : TreeTabPage, IBaseFileListViewHost
       base.Dispose(false);
   }
 }
+
+partial class BaseFileTabPage
+{
+  public void update()
+  {
+    throw new NotImplementedException();
+  }
+}
+
+partial class NativeListHandle
+{
+  private unsafe void ReleaseHandle()
+  {
+    throw new NotImplementedException();
+  }
+}
+
+partial class BaseFileTabPage
+{
+  public BaseFileListView get_list()
+  {
+    return this.list;
+  }
+}

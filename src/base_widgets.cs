@@ -412,3 +412,51 @@ partial class BaseFileListView : FileContextMenuListView
       base.Dispose(false);
   }
 }
+
+partial class BaseFileListView
+{
+  public void Close()
+  {
+    throw new NotImplementedException();
+  }
+
+  public void browse_to_parent()
+  {
+    throw new NotImplementedException();
+  }
+
+  public void open_selected_items()
+  {
+    throw new NotImplementedException();
+  }
+
+  private void process_key_with_control(KeyEventArgs e)
+  {
+    throw new NotImplementedException();
+  }
+
+  public unsafe void paste_shortcuts(AbsolutePath* directory, std.ShortcutFileList* files)
+  {
+    throw new NotImplementedException();
+  }
+
+  public void refresh_tab()
+  {
+    throw new NotImplementedException();
+  }
+
+  public void increase_icons_size()
+  {
+    throw new NotImplementedException();
+  }
+
+  public void decrease_icons_size()
+  {
+    throw new NotImplementedException();
+  }
+
+  public void set_monitoring_subdirectories([MarshalAs(UnmanagedType.U1)] bool enable)
+  {
+    throw new NotImplementedException();
+  }
+}

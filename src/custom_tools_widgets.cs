@@ -6,7 +6,7 @@ using Microsoft.VisualC;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
-class FavoritesDialog : Form
+partial class FavoritesDialog : Form
 {
   private unsafe Favorites* favorites;
   private DataGridView grid;
@@ -206,6 +206,14 @@ class PanelHost : Panel
   }
 }
 
+class FlowPanelHost : FlowLayoutPanel
+{
+  public FlowPanelHost()
+  {
+    this.DoubleBuffered = true;
+  }
+}
+
 class FileParametersDialog : Form
 {
   private string parameters;
@@ -301,5 +309,13 @@ class ColorPicker : ComboBox
   {
     Color color = ((Control) this).BackColor;
     ((Control) this).Text = color.Name;
+  }
+}
+
+partial class GridDragHelper
+{
+  private bool is_valid_drag_for_target(DragEventArgs e)
+  {
+    throw new NotImplementedException();
   }
 }

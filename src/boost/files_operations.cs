@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using Microsoft.VisualC;
 using System.Runtime.InteropServices;
@@ -100,5 +101,18 @@ partial class SelectedFilesOperations
   public void run_in_console_with_parameters()
   {
     this.run_focused_file(true, true);
+  }
+}
+
+partial class SelectedFilesOperations
+{
+  private void run_focused_file(bool console, bool parameters)
+  {
+    throw new NotImplementedException();
+  }
+
+  public void paste_files_simple()
+  {
+    throw new NotImplementedException();
   }
 }

@@ -1,0 +1,1407 @@
+// Generated: native types the code reads by byte offset.
+using System.Runtime.InteropServices;
+internal unsafe partial struct _ITEMIDLIST { }
+[StructLayout(LayoutKind.Sequential, Size = 16)]
+internal unsafe partial struct _REPARSE_DATA_BUFFER { }
+namespace aa
+{
+    [StructLayout(LayoutKind.Sequential, Size = 324)]
+    internal unsafe partial struct TextTransitionsView { }
+}
+[StructLayout(LayoutKind.Sequential, Size = 620)]
+internal unsafe partial struct AbsolutePath { }
+[StructLayout(LayoutKind.Sequential, Size = 664)]
+internal unsafe partial struct AbsoluteServerPath { }
+namespace ac
+{
+    internal unsafe partial struct MatchScoreCompare { }
+}
+namespace ae
+{
+    namespace FilterGrammar
+    {
+        internal unsafe partial struct FilterNode { }
+    }
+    internal unsafe partial struct ParsedExpression { }
+}
+namespace ah
+{
+    [StructLayout(LayoutKind.Sequential, Size = 316)]
+    internal unsafe partial struct EvalName { }
+    namespace Grammar
+    {
+        internal unsafe partial struct GrammarNode { }
+    }
+}
+internal unsafe partial struct alk { }
+internal unsafe partial struct all { }
+namespace am
+{
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal unsafe partial struct AutoFont { }
+}
+internal unsafe partial struct ane { }
+internal unsafe partial struct anf { }
+internal unsafe partial struct ang { }
+internal unsafe partial struct anq { }
+internal unsafe partial struct anr { }
+internal unsafe partial struct aoe { }
+namespace aq
+{
+    internal unsafe partial struct CountingDirImpl { }
+    internal unsafe partial struct DoNothing { }
+    internal unsafe partial struct FileShilImpl { }
+    internal unsafe partial struct GenericDirImpl { }
+    internal unsafe partial struct LuckyCountingDirImpl { }
+    internal unsafe partial struct OverlayImpl { }
+    internal unsafe partial struct ShareLinkOverlayImpl { }
+}
+namespace ar
+{
+    internal unsafe partial struct ChangeNotificationLock { }
+}
+namespace ATL
+{
+    internal unsafe partial struct CComBSTR { }
+    internal unsafe partial struct EnumIDListNoAddRef { }
+    internal unsafe partial struct EnumIDListPtr { }
+    internal unsafe partial struct EnumIDListPtrBase { }
+    internal unsafe partial struct SafeArrayAccessor { }
+    internal unsafe partial struct SafeArrayElement { }
+    internal unsafe partial struct SafeArrayHolder { }
+    internal unsafe partial struct SafeArrayWrapper { }
+    internal unsafe partial struct ShellFolderPtr { }
+    internal unsafe partial struct ShellFolderPtrBase { }
+}
+internal unsafe partial struct AutoCoInitialize { }
+internal unsafe partial struct AutoFileHandle { }
+internal unsafe partial struct AutoHandle { }
+internal unsafe partial struct AutoResetEvent { }
+[StructLayout(LayoutKind.Sequential, Size = 264)]
+internal unsafe partial struct AutoScrollHelper
+{
+    [StructLayout(LayoutKind.Sequential, Size = 64)]
+    internal unsafe partial struct Scroller { }
+}
+internal unsafe partial struct AutoWaitCursor { }
+[StructLayout(LayoutKind.Sequential, Size = 68)]
+internal unsafe partial struct BaseColumnInfo { }
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal unsafe partial struct BaseTabPainter
+{
+    internal unsafe partial struct State { }
+}
+[StructLayout(LayoutKind.Sequential, Size = 92)]
+internal unsafe partial struct BlockEntry { }
+namespace boost
+{
+    namespace _bi
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct agt { }
+        internal unsafe partial struct agu { }
+        internal unsafe partial struct agw { }
+        internal unsafe partial struct agx { }
+        internal unsafe partial struct agy { }
+        [StructLayout(LayoutKind.Sequential, Size = 568)]
+        internal unsafe partial struct ahf { }
+        internal unsafe partial struct ahg { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct anh { }
+        internal unsafe partial struct ani { }
+        internal unsafe partial struct anj { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct ans { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct ant { }
+        internal unsafe partial struct anv { }
+        internal unsafe partial struct anw { }
+        internal unsafe partial struct any { }
+        internal unsafe partial struct anz { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct aoa { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct aob { }
+        internal unsafe partial struct aoc { }
+        internal unsafe partial struct aod { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct aof { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct aog { }
+        internal unsafe partial struct aoh { }
+        internal unsafe partial struct aoi { }
+        internal unsafe partial struct aon { }
+        internal unsafe partial struct aoo { }
+        internal unsafe partial struct aoq { }
+        internal unsafe partial struct aor { }
+        internal unsafe partial struct aos { }
+        internal unsafe partial struct aot { }
+        internal unsafe partial struct aou { }
+        internal unsafe partial struct aov { }
+        [StructLayout(LayoutKind.Sequential, Size = 12)]
+        internal unsafe partial struct aqv { }
+        internal unsafe partial struct aqw { }
+        internal unsafe partial struct aqx { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct aqz { }
+        internal unsafe partial struct arb { }
+        internal unsafe partial struct ard { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct are { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct arf { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct arh { }
+        internal unsafe partial struct ari { }
+        [StructLayout(LayoutKind.Sequential, Size = 12)]
+        internal unsafe partial struct ark { }
+        internal unsafe partial struct arm { }
+        internal unsafe partial struct aro { }
+        [StructLayout(LayoutKind.Sequential, Size = 12)]
+        internal unsafe partial struct ars { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct art { }
+        internal unsafe partial struct AzqBinder { }
+        [StructLayout(LayoutKind.Sequential, Size = 12)]
+        internal unsafe partial struct BindHolder { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct BindStorage { }
+        internal unsafe partial struct BindTarget { }
+        internal unsafe partial struct BoundAdapter { }
+        internal unsafe partial struct BoundArguments { }
+        internal unsafe partial struct BoundBase { }
+        [StructLayout(LayoutKind.Sequential, Size = 28)]
+        internal unsafe partial struct BoundFunction { }
+        [StructLayout(LayoutKind.Sequential, Size = 316)]
+        internal unsafe partial struct BoundFunctionAlt { }
+        internal unsafe partial struct BoundHolder { }
+        internal unsafe partial struct BoundPart { }
+        internal unsafe partial struct BoundRef { }
+        internal unsafe partial struct BoundSlot { }
+        [StructLayout(LayoutKind.Sequential, Size = 316)]
+        internal unsafe partial struct BoundState { }
+        internal unsafe partial struct BoundWorker { }
+        [StructLayout(LayoutKind.Sequential, Size = 12)]
+        internal unsafe partial struct brp { }
+        [StructLayout(LayoutKind.Sequential, Size = 12)]
+        internal unsafe partial struct brs { }
+        internal unsafe partial struct brt { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct brv { }
+        internal unsafe partial struct brw { }
+        [StructLayout(LayoutKind.Sequential, Size = 12)]
+        internal unsafe partial struct brz { }
+        internal unsafe partial struct bsa { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct bsb { }
+        internal unsafe partial struct buw { }
+        internal unsafe partial struct CallbackListValue { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct NestedBindingFirst { }
+        [StructLayout(LayoutKind.Sequential, Size = 12)]
+        internal unsafe partial struct NestedBindingOuter { }
+        [StructLayout(LayoutKind.Sequential, Size = 12)]
+        internal unsafe partial struct NestedBindingSecond { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct NestedBindingText { }
+        internal unsafe partial struct NestedTextBuffer { }
+    }
+    namespace @foreach { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct abf { }
+    internal unsafe partial struct aib { }
+    internal unsafe partial struct akl { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct akn { }
+    [StructLayout(LayoutKind.Sequential, Size = 80)]
+    internal unsafe partial struct akt { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct akv { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct akx { }
+    namespace algorithm
+    {
+        namespace detail
+        {
+            [StructLayout(LayoutKind.Sequential, Size = 20)]
+            internal unsafe partial struct FunctionBuffer { }
+            [StructLayout(LayoutKind.Sequential, Size = 8)]
+            internal unsafe partial struct is_classifiedF { }
+            [StructLayout(LayoutKind.Sequential, Size = 20)]
+            internal unsafe partial struct SmallString { }
+        }
+        [StructLayout(LayoutKind.Sequential, Size = 64)]
+        internal unsafe partial struct SplitIterator { }
+        [StructLayout(LayoutKind.Sequential, Size = 64)]
+        internal unsafe partial struct StringState { }
+    }
+    internal unsafe partial struct aph { }
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
+    internal unsafe partial struct api { }
+    [StructLayout(LayoutKind.Sequential, Size = 3372)]
+    internal unsafe partial struct apw { }
+    internal unsafe partial struct AzoHandle { }
+    internal unsafe partial struct bom { }
+    [StructLayout(LayoutKind.Sequential, Size = 172)]
+    internal unsafe partial struct BoostElement { }
+    [StructLayout(LayoutKind.Sequential, Size = 568)]
+    internal unsafe partial struct BoostNativeObject { }
+    [StructLayout(LayoutKind.Sequential, Size = 108)]
+    internal unsafe partial struct BoostPathBuilder { }
+    internal unsafe partial struct BoundStorage { }
+    internal unsafe partial struct bqm { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct brn { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal unsafe partial struct bro { }
+    internal unsafe partial struct brq { }
+    internal unsafe partial struct BufferOwner { }
+    internal unsafe partial struct BufferStorage { }
+    [StructLayout(LayoutKind.Sequential, Size = 2064)]
+    internal unsafe partial struct bum { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct bva { }
+    internal unsafe partial struct CollectionState { }
+    namespace date_time
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct abd { }
+    }
+    namespace detail
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 16)]
+        internal unsafe partial struct aly { }
+        internal unsafe partial struct aps { }
+        internal unsafe partial struct apt { }
+        [StructLayout(LayoutKind.Sequential, Size = 36)]
+        internal unsafe partial struct BanHolder { }
+        [StructLayout(LayoutKind.Sequential, Size = 36)]
+        internal unsafe partial struct BoundThreadData { }
+        [StructLayout(LayoutKind.Sequential, Size = 16)]
+        internal unsafe partial struct bpd { }
+        internal unsafe partial struct bqi { }
+        internal unsafe partial struct bth { }
+        [StructLayout(LayoutKind.Sequential, Size = 16)]
+        internal unsafe partial struct ControllerHolder { }
+        internal unsafe partial struct DetailAdvancer { }
+        [StructLayout(LayoutKind.Sequential, Size = 16)]
+        internal unsafe partial struct EventHolder { }
+        [StructLayout(LayoutKind.Sequential, Size = 16)]
+        internal unsafe partial struct ExecutionInfoHolder { }
+        [StructLayout(LayoutKind.Sequential, Size = 44)]
+        internal unsafe partial struct FirstThreadData { }
+        namespace function
+        {
+            internal unsafe partial struct function_buffer { }
+        }
+        [StructLayout(LayoutKind.Sequential, Size = 16)]
+        internal unsafe partial struct HandleHolder { }
+        internal unsafe partial struct ii { }
+        [StructLayout(LayoutKind.Sequential, Size = 16)]
+        internal unsafe partial struct PayloadData { }
+        [StructLayout(LayoutKind.Sequential, Size = 44)]
+        internal unsafe partial struct SecondThreadData { }
+        internal unsafe partial struct shared_count { }
+        internal unsafe partial struct SharedCount { }
+        internal unsafe partial struct sp_any_pointer { }
+        internal unsafe partial struct sp_counted_base { }
+        internal unsafe partial struct thread_data_base { }
+        [StructLayout(LayoutKind.Sequential, Size = 16)]
+        internal unsafe partial struct ThreadData { }
+        [StructLayout(LayoutKind.Sequential, Size = 16)]
+        internal unsafe partial struct ThreadHolder { }
+        namespace variant
+        {
+            internal unsafe partial struct AbsolutePathComparer { }
+            internal unsafe partial struct AbsolutePathGetter { }
+            internal unsafe partial struct AbsolutePathStorage { }
+            internal unsafe partial struct apply_visitor_unrolled { }
+            internal unsafe partial struct assign_storage { }
+            internal unsafe partial struct bnp { }
+            internal unsafe partial struct btw { }
+            internal unsafe partial struct btx { }
+            internal unsafe partial struct bty { }
+            internal unsafe partial struct btz { }
+            internal unsafe partial struct ConstVisitor { }
+            internal unsafe partial struct copy_into { }
+            internal unsafe partial struct destroyer { }
+            internal unsafe partial struct equal_comp { }
+            internal unsafe partial struct ItemIdListAltVisitor { }
+            internal unsafe partial struct ItemIdListVisitor { }
+            internal unsafe partial struct MutableVisitor { }
+            internal unsafe partial struct PathVisitor { }
+            internal unsafe partial struct RelativePathGetter { }
+            internal unsafe partial struct ServerNameComparer { }
+            internal unsafe partial struct ServerNameGetter { }
+            internal unsafe partial struct ServerNameStorage { }
+            internal unsafe partial struct ServerVisitor { }
+            internal unsafe partial struct UnusedTagC { }
+            internal unsafe partial struct VariantResultTag { }
+            internal unsafe partial struct VariantStepTag { }
+            internal unsafe partial struct VariantVisitor { }
+            internal unsafe partial struct VisitorTag { }
+            internal unsafe partial struct vz { }
+            internal unsafe partial struct wa { }
+        }
+        namespace win32
+        {
+            internal unsafe partial struct handle_manager { }
+        }
+        internal unsafe partial struct WorkerThreadData { }
+        [StructLayout(LayoutKind.Sequential, Size = 36)]
+        internal unsafe partial struct WorkerThreadDataHolder { }
+    }
+    [StructLayout(LayoutKind.Sequential, Size = 172)]
+    internal unsafe partial struct dg { }
+    internal unsafe partial struct DoubleConverter { }
+    [StructLayout(LayoutKind.Sequential, Size = 172)]
+    internal unsafe partial struct ElementHandle { }
+    [StructLayout(LayoutKind.Sequential, Size = 356)]
+    internal unsafe partial struct ElementPtr { }
+    internal unsafe partial struct EmptyHandle { }
+    [StructLayout(LayoutKind.Sequential, Size = 1156)]
+    internal unsafe partial struct FileFlagBox { }
+    internal unsafe partial struct FinderFunction { }
+    internal unsafe partial struct FinderHolder { }
+    internal unsafe partial struct FinderStorage { }
+    internal unsafe partial struct FlagByte { }
+    internal unsafe partial struct FlagByte2 { }
+    internal unsafe partial struct FlagByteB { }
+    namespace @foreach
+    {
+        internal unsafe partial struct CountedTag { }
+        internal unsafe partial struct EnumerableTag { }
+    }
+    namespace foreach_detail_
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct auto_any_base { }
+        internal unsafe partial struct EnumeratorPair { }
+        internal unsafe partial struct ForeachState { }
+        internal unsafe partial struct ShortcutRange { }
+    }
+    internal unsafe partial struct function_base { }
+    internal unsafe partial struct FunctionBase { }
+    internal unsafe partial struct FunctionHolder { }
+    internal unsafe partial struct HandleSlot { }
+    internal unsafe partial struct HeldValue { }
+    internal unsafe partial struct HeldValueType { }
+    internal unsafe partial struct ic { }
+    internal unsafe partial struct ie { }
+    namespace io
+    {
+        internal unsafe partial struct bad_format_string { }
+        namespace detail
+        {
+            [StructLayout(LayoutKind.Sequential, Size = 32)]
+            internal unsafe partial struct FormatState { }
+            [StructLayout(LayoutKind.Sequential, Size = 3104)]
+            internal unsafe partial struct RecordEntry { }
+            [StructLayout(LayoutKind.Sequential, Size = 32)]
+            internal unsafe partial struct StreamState { }
+        }
+        internal unsafe partial struct format_error { }
+        [StructLayout(LayoutKind.Sequential, Size = 76)]
+        internal unsafe partial struct StreamBuffer { }
+        [StructLayout(LayoutKind.Sequential, Size = 76)]
+        internal unsafe partial struct StreamBuffer2 { }
+        internal unsafe partial struct too_few_args { }
+        internal unsafe partial struct too_many_args { }
+    }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct LocaleHolder { }
+    namespace mpl
+    {
+        internal unsafe partial struct CombinedState { }
+        internal unsafe partial struct EmptyTag { }
+        internal unsafe partial struct EnumeratorState { }
+        internal unsafe partial struct IteratorState { }
+        internal unsafe partial struct ObjectTag { }
+        internal unsafe partial struct ReturnTag { }
+        internal unsafe partial struct SequenceState { }
+        internal unsafe partial struct TransitionState { }
+        internal unsafe partial struct UnusedTagB { }
+    }
+    namespace multi_index
+    {
+        internal unsafe partial struct ArzIndexNode { }
+        internal unsafe partial struct AymKey { }
+        internal unsafe partial struct AynKey { }
+        namespace detail
+        {
+            internal unsafe partial struct AtjIndexBase { }
+            internal unsafe partial struct AxcIndexEntry { }
+            internal unsafe partial struct AxdIndexPointer { }
+            [StructLayout(LayoutKind.Sequential, Size = 124)]
+            internal unsafe partial struct AyiNode { }
+            [StructLayout(LayoutKind.Sequential, Size = 1180)]
+            internal unsafe partial struct EntryNode { }
+            [StructLayout(LayoutKind.Sequential, Size = 8)]
+            internal unsafe partial struct IndexHeader { }
+            [StructLayout(LayoutKind.Sequential, Size = 12)]
+            internal unsafe partial struct IndexLink { }
+            [StructLayout(LayoutKind.Sequential, Size = 140)]
+            internal unsafe partial struct IndexNode { }
+            [StructLayout(LayoutKind.Sequential, Size = 80)]
+            internal unsafe partial struct NameNode { }
+            internal unsafe partial struct NodeBuffer { }
+        }
+        internal unsafe partial struct EntryKey { }
+        [StructLayout(LayoutKind.Sequential, Size = 20)]
+        internal unsafe partial struct FileIndex { }
+        internal unsafe partial struct NameKey { }
+    }
+    internal unsafe partial struct mutex { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct NativeOptionalIndex { }
+    internal unsafe partial struct NodeOwner { }
+    namespace numeric
+    {
+        internal unsafe partial struct bad_numeric_cast { }
+        internal unsafe partial struct negative_overflow { }
+        internal unsafe partial struct positive_overflow { }
+    }
+    internal unsafe partial struct ObjectBase { }
+    namespace optional_detail
+    {
+        internal unsafe partial struct alb { }
+        internal unsafe partial struct alc { }
+        internal unsafe partial struct ald { }
+        internal unsafe partial struct ale { }
+        internal unsafe partial struct alf { }
+        internal unsafe partial struct alg { }
+        internal unsafe partial struct alh { }
+        internal unsafe partial struct alr { }
+        internal unsafe partial struct apk { }
+        internal unsafe partial struct apl { }
+        internal unsafe partial struct apm { }
+        internal unsafe partial struct apz { }
+        internal unsafe partial struct bvc { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct OptionalBase { }
+        internal unsafe partial struct OptionalEntryHeaderBase { }
+        internal unsafe partial struct OptionalFlag { }
+        internal unsafe partial struct OptionalFlag2 { }
+        internal unsafe partial struct OptionalFlag3 { }
+        internal unsafe partial struct OptionalFlag4 { }
+        internal unsafe partial struct OptionalFlagMi { }
+        internal unsafe partial struct OptionalLocale { }
+        [StructLayout(LayoutKind.Sequential, Size = 24)]
+        internal unsafe partial struct OptionalPath { }
+        internal unsafe partial struct OptionalStorage { }
+        [StructLayout(LayoutKind.Sequential, Size = 316)]
+        internal unsafe partial struct OptionalValueStore { }
+        internal unsafe partial struct ServerIpOptionalStore { }
+    }
+    internal unsafe partial struct OptionalAdjustment { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct OptionalBuffer { }
+    internal unsafe partial struct OptionalEntryHeader { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct OptionalEventInfo { }
+    internal unsafe partial struct OptionalFlag { }
+    internal unsafe partial struct OptionalItemId { }
+    [StructLayout(LayoutKind.Sequential, Size = 668)]
+    internal unsafe partial struct OptionalPath { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct OptionalPresentationParameters { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct OptionalRelativePath { }
+    internal unsafe partial struct OptionalServerIp { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct PathVariant
+    {
+        internal unsafe partial struct convert_copy_into { }
+        internal unsafe partial struct has_fallback_type_ { }
+    }
+    internal unsafe partial struct PidlHandle { }
+    internal unsafe partial struct PointerElement { }
+    internal unsafe partial struct RangePointer { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct RangeSource { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct RawBlock
+    {
+        internal unsafe partial struct has_fallback_type_ { }
+    }
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
+    internal unsafe partial struct rj { }
+    namespace SafeBool
+    {
+        internal unsafe partial struct dummy { }
+    }
+    internal unsafe partial struct SharedHandle { }
+    namespace SjHolder
+    {
+        internal unsafe partial struct dummy { }
+    }
+    namespace spirit
+    {
+        internal unsafe partial struct abg { }
+        internal unsafe partial struct bpa { }
+        internal unsafe partial struct bpc { }
+        internal unsafe partial struct bpm { }
+        internal unsafe partial struct bpn { }
+        internal unsafe partial struct bpo { }
+        internal unsafe partial struct bpp { }
+        internal unsafe partial struct bpz { }
+        internal unsafe partial struct bqe { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct bql { }
+        internal unsafe partial struct bsy { }
+        internal unsafe partial struct bsz { }
+        internal unsafe partial struct bta { }
+        internal unsafe partial struct bte { }
+        namespace impl
+        {
+            internal unsafe partial struct bok { }
+            internal unsafe partial struct boq { }
+            internal unsafe partial struct bou { }
+            [StructLayout(LayoutKind.Sequential, Size = 8)]
+            internal unsafe partial struct bqf { }
+            [StructLayout(LayoutKind.Sequential, Size = 8)]
+            internal unsafe partial struct bqg { }
+            [StructLayout(LayoutKind.Sequential, Size = 8)]
+            internal unsafe partial struct bqh { }
+            internal unsafe partial struct bsn { }
+            [StructLayout(LayoutKind.Sequential, Size = 12)]
+            internal unsafe partial struct btf { }
+            [StructLayout(LayoutKind.Sequential, Size = 8)]
+            internal unsafe partial struct btg { }
+        }
+    }
+    internal unsafe partial struct StreamAdapter { }
+    internal unsafe partial struct StreamImpl { }
+    [StructLayout(LayoutKind.Sequential, Size = 108)]
+    internal unsafe partial struct StreamState { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct sv
+    {
+        internal unsafe partial struct assigner { }
+        internal unsafe partial struct has_fallback_type_ { }
+    }
+    internal unsafe partial struct thread { }
+    internal unsafe partial struct ThreadState { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct ThreadStateHolder { }
+    internal unsafe partial struct timer { }
+    [StructLayout(LayoutKind.Sequential, Size = 316)]
+    internal unsafe partial struct TransitionsPath { }
+    internal unsafe partial struct TreeNode { }
+    namespace tuples
+    {
+        internal unsafe partial struct aie { }
+        internal unsafe partial struct ais { }
+        internal unsafe partial struct aiu { }
+        internal unsafe partial struct ajb { }
+        internal unsafe partial struct ajd { }
+        internal unsafe partial struct ajg { }
+        internal unsafe partial struct ajh { }
+        internal unsafe partial struct aji { }
+        internal unsafe partial struct BayTuple { }
+        internal unsafe partial struct BbaTuple { }
+        internal unsafe partial struct ItemTuple { }
+        [StructLayout(LayoutKind.Sequential, Size = 16)]
+        internal unsafe partial struct ItemTupleCons { }
+        internal unsafe partial struct ItemTupleHolder { }
+        internal unsafe partial struct ItemTupleHolderCons { }
+        internal unsafe partial struct ItemTupleLast { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct ItemTupleTail { }
+        internal unsafe partial struct null_type { }
+        [StructLayout(LayoutKind.Sequential, Size = 12)]
+        internal unsafe partial struct TieCons { }
+        internal unsafe partial struct TieLast { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct TieTail { }
+        internal unsafe partial struct TieTuple { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct UIntPair { }
+        internal unsafe partial struct VectorTuple { }
+    }
+    internal unsafe partial struct ValueHolder { }
+    internal unsafe partial struct VariantBase { }
+    internal unsafe partial struct VariantStorage { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct xi { }
+}
+internal unsafe partial struct boost_foreach_argument_dependent_lookup_hack { }
+[StructLayout(LayoutKind.Sequential, Size = 68)]
+internal unsafe partial struct ChangedFiles { }
+internal unsafe partial struct ColumnsManager
+{
+    internal unsafe partial struct Column { }
+}
+internal unsafe partial struct CompareFindFileData { }
+internal unsafe partial struct CompareInitialFileInfo { }
+[StructLayout(LayoutKind.Sequential, Size = 260)]
+internal unsafe partial struct CustomSettings { }
+namespace DelayedIconJobs
+{
+    [StructLayout(LayoutKind.Sequential, Size = 3724)]
+    internal unsafe partial struct DelayedIconJob { }
+}
+[StructLayout(LayoutKind.Sequential, Size = 256)]
+internal unsafe partial struct DeletableIcon { }
+internal unsafe partial struct DimensionalSize { }
+internal unsafe partial struct DirectoryContents { }
+[StructLayout(LayoutKind.Sequential, Size = 1180)]
+internal unsafe partial struct DirectoryManager { }
+internal unsafe partial struct DirectoryPresenter { }
+[StructLayout(LayoutKind.Sequential, Size = 796)]
+internal unsafe partial struct DirectorySize { }
+[StructLayout(LayoutKind.Sequential, Size = 248)]
+internal unsafe partial struct DirectoryWatcher
+{
+    internal unsafe partial struct EventFileInfo { }
+}
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal unsafe partial struct DynamicColumns
+{
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal unsafe partial struct Column { }
+}
+internal unsafe partial struct ExceptionHandle { }
+internal unsafe partial struct ExceptionRoot { }
+internal unsafe partial struct FavoriteList { }
+internal unsafe partial struct Favorites { }
+internal unsafe partial struct FavoritesMenu { }
+internal unsafe partial struct FileAttributes { }
+internal unsafe partial struct FileAttributesNames { }
+internal unsafe partial struct FileInfoLoader
+{
+    internal unsafe partial struct DirectorySizeCompare { }
+    internal unsafe partial struct Job { }
+    [StructLayout(LayoutKind.Sequential, Size = 172)]
+    internal unsafe partial struct Thread { }
+}
+[StructLayout(LayoutKind.Sequential, Size = 460)]
+internal unsafe partial struct FileListIndex
+{
+    internal unsafe partial struct FileSorter { }
+}
+[StructLayout(LayoutKind.Sequential, Size = 1152)]
+internal unsafe partial struct FileName { }
+internal unsafe partial struct FileNameMask { }
+namespace FileParameters
+{
+    [StructLayout(LayoutKind.Sequential, Size = 36)]
+    internal unsafe partial struct Size { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal unsafe partial struct Time { }
+}
+internal unsafe partial struct FileTypeCreateInfo { }
+[StructLayout(LayoutKind.Sequential, Size = 2264)]
+internal unsafe partial struct FindFileData { }
+internal unsafe partial struct FindFileDataFilter { }
+[StructLayout(LayoutKind.Sequential, Size = 16)]
+internal unsafe partial struct FirstSearchWordInfo { }
+internal unsafe partial struct FoundFile { }
+internal unsafe partial struct GcHandleHolder { }
+internal unsafe partial struct GcHandleHolder2 { }
+internal unsafe partial struct GcHandleHolderW { }
+internal unsafe partial struct GcHandleOwner { }
+internal unsafe partial struct GcHandleSharer { }
+[StructLayout(LayoutKind.Sequential, Size = 128)]
+internal unsafe partial struct GcHandleSlot { }
+internal unsafe partial struct GeneralSettings { }
+internal unsafe partial struct HandleOwner
+{
+    internal unsafe partial struct Payload { }
+}
+internal unsafe partial struct HandlerRoot { }
+internal unsafe partial struct HandleSlot { }
+internal unsafe partial struct HandleSlotAlt { }
+internal unsafe partial struct HandleSlotRef { }
+[StructLayout(LayoutKind.Sequential, Size = 108)]
+internal unsafe partial struct HighlightedFilesTimer { }
+internal unsafe partial struct HWND__ { }
+internal unsafe partial struct IEnumIDList { }
+internal unsafe partial struct ImageCollectionHolder { }
+[StructLayout(LayoutKind.Sequential, Size = 4)]
+internal unsafe partial struct IncrementalBool { }
+[StructLayout(LayoutKind.Sequential, Size = 32)]
+internal unsafe partial struct InitialFileInfo { }
+[StructLayout(LayoutKind.Sequential, Size = 208)]
+internal unsafe partial struct InvokeProxyHandle { }
+internal unsafe partial struct IShellFolder { }
+internal unsafe partial struct IShellIconExtraction { }
+[StructLayout(LayoutKind.Sequential, Size = 288)]
+internal unsafe partial struct ItemIdList { }
+namespace j
+{
+    internal unsafe partial struct NarrowText { }
+}
+internal unsafe partial struct kk { }
+[StructLayout(LayoutKind.Sequential, Size = 172)]
+internal unsafe partial struct KkItem { }
+internal unsafe partial struct kn { }
+internal unsafe partial struct ko { }
+internal unsafe partial struct ku { }
+[StructLayout(LayoutKind.Sequential, Size = 28)]
+internal unsafe partial struct ListIconsCache
+{
+    internal unsafe partial struct BitmapWithChecksum { }
+}
+namespace msclr
+{
+    internal unsafe partial struct EventHandleHolder { }
+    internal unsafe partial struct WatcherReference { }
+}
+[StructLayout(LayoutKind.Sequential, Size = 88)]
+internal unsafe partial struct NativePageSlot { }
+[StructLayout(LayoutKind.Sequential, Size = 16)]
+internal unsafe partial struct NonThemedTab { }
+[StructLayout(LayoutKind.Sequential, Size = 340)]
+internal unsafe partial struct PathMatchCharacteristics { }
+internal unsafe partial struct PhiSearchClient { }
+[StructLayout(LayoutKind.Sequential, Size = 32)]
+internal unsafe partial struct PictureIconInfo { }
+internal unsafe partial struct PicturesToIconInfo { }
+internal unsafe partial struct PointerElement { }
+internal unsafe partial struct PresentationParameters { }
+[StructLayout(LayoutKind.Sequential, Size = 28)]
+internal unsafe partial struct PresentationParametersList
+{
+    internal unsafe partial struct ReferenceValue { }
+}
+[StructLayout(LayoutKind.Sequential, Size = 76)]
+internal unsafe partial struct PriorityGroups
+{
+    [StructLayout(LayoutKind.Sequential, Size = 1136)]
+    internal unsafe partial struct Group { }
+}
+[StructLayout(LayoutKind.Sequential, Size = 68)]
+internal unsafe partial struct QuickPathTextTransitions { }
+internal unsafe partial struct RelativePath { }
+[StructLayout(LayoutKind.Sequential, Size = 20)]
+internal unsafe partial struct ReparseData { }
+internal unsafe partial struct SearchController
+{
+    [StructLayout(LayoutKind.Sequential, Size = 492)]
+    internal unsafe partial struct AbsolutePathData { }
+}
+[StructLayout(LayoutKind.Sequential, Size = 32)]
+internal unsafe partial struct SearchFilter { }
+internal unsafe partial struct SearchPathControllerImpl
+{
+    [StructLayout(LayoutKind.Sequential, Size = 324)]
+    internal unsafe partial struct ApplyScore { }
+}
+[StructLayout(LayoutKind.Sequential, Size = 2500)]
+internal unsafe partial struct SearchProgress { }
+internal unsafe partial struct ServerIP { }
+internal unsafe partial struct ServerName { }
+internal unsafe partial struct ServerPathLess { }
+[StructLayout(LayoutKind.Sequential, Size = 1180)]
+internal unsafe partial struct SettingValue { }
+[StructLayout(LayoutKind.Sequential, Size = 344)]
+internal unsafe partial struct ShareInfo { }
+internal unsafe partial struct ShellDirectoryWatcher { }
+internal unsafe partial struct ShellIconExtractionImpl { }
+internal unsafe partial struct ShellIconExtractionModel { }
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal unsafe partial struct SHGetImageListWrapper { }
+internal unsafe partial struct SizeColumnInfo { }
+internal unsafe partial struct Startup { }
+namespace std
+{
+    internal unsafe partial struct _Aux_cont { }
+    [StructLayout(LayoutKind.Sequential, Size = 20)]
+    internal unsafe partial struct _Container_base_aux { }
+    internal unsafe partial struct _Different_checked_iterator_base_type_tag { }
+    internal unsafe partial struct _Iterator_base_aux { }
+    internal unsafe partial struct _Nonscalar_ptr_iterator_tag { }
+    internal unsafe partial struct _Range_checked_iterator_tag { }
+    internal unsafe partial struct _Scalar_ptr_iterator_tag { }
+    internal unsafe partial struct _Swap_move_tag { }
+    internal unsafe partial struct _Unchanged_checked_iterator_base_type_tag { }
+    internal unsafe partial struct _Undefined_move_tag { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct abs { }
+    internal unsafe partial struct AbsFiller { }
+    internal unsafe partial struct ace { }
+    internal unsafe partial struct acf { }
+    internal unsafe partial struct acg { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct Adjustment { }
+    internal unsafe partial struct afh { }
+    internal unsafe partial struct aia { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal unsafe partial struct aik { }
+    internal unsafe partial struct ail { }
+    internal unsafe partial struct aim { }
+    internal unsafe partial struct ain { }
+    internal unsafe partial struct aio { }
+    internal unsafe partial struct aip { }
+    internal unsafe partial struct aiq { }
+    internal unsafe partial struct ajn { }
+    internal unsafe partial struct ajo { }
+    internal unsafe partial struct ajp { }
+    internal unsafe partial struct ajq { }
+    internal unsafe partial struct ajr { }
+    internal unsafe partial struct aju { }
+    internal unsafe partial struct ajv { }
+    internal unsafe partial struct ajz { }
+    internal unsafe partial struct aka { }
+    internal unsafe partial struct akc { }
+    internal unsafe partial struct ala { }
+    internal unsafe partial struct alj { }
+    internal unsafe partial struct Allocator { }
+    internal unsafe partial struct AllocatorHolder { }
+    internal unsafe partial struct AllocatorRef { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct amc { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct amd { }
+    [StructLayout(LayoutKind.Sequential, Size = 32)]
+    internal unsafe partial struct amg { }
+    internal unsafe partial struct amh { }
+    internal unsafe partial struct ami { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct amk { }
+    internal unsafe partial struct apq { }
+    internal unsafe partial struct apx { }
+    internal unsafe partial struct aqa { }
+    internal unsafe partial struct ArrayHolder { }
+    internal unsafe partial struct ArrayIterator { }
+    internal unsafe partial struct AskPosition { }
+    internal unsafe partial struct AuxContainerAllocator { }
+    internal unsafe partial struct AuxContainerHolder { }
+    internal unsafe partial struct AxyTree { }
+    namespace AydTree
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 324)]
+        internal unsafe partial struct _Node { }
+    }
+    internal unsafe partial struct AyoComparer { }
+    namespace AyrTree
+    {
+        internal unsafe partial struct const_iterator { }
+    }
+    namespace AyvTree
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 52)]
+        internal unsafe partial struct _Node { }
+    }
+    internal unsafe partial struct AyxAllocator { }
+    internal unsafe partial struct BacBuffer { }
+    internal unsafe partial struct bad_cast { }
+    internal unsafe partial struct BadBuffer { }
+    internal unsafe partial struct BaeAllocator { }
+    internal unsafe partial struct BafBuffer { }
+    internal unsafe partial struct BajAllocator { }
+    internal unsafe partial struct BaseIterator { }
+    internal unsafe partial struct BbsBuffer { }
+    internal unsafe partial struct BbvAllocator { }
+    internal unsafe partial struct BccBuffer { }
+    internal unsafe partial struct BcdAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct BcfView { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct BcgView { }
+    [StructLayout(LayoutKind.Sequential, Size = 32)]
+    internal unsafe partial struct BciRange { }
+    internal unsafe partial struct BcjBuffer { }
+    internal unsafe partial struct BckAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct BcnView { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct BcoView { }
+    [StructLayout(LayoutKind.Sequential, Size = 32)]
+    internal unsafe partial struct BcrRange { }
+    internal unsafe partial struct BcsBuffer { }
+    internal unsafe partial struct BctAllocator { }
+    internal unsafe partial struct BlockAllocator { }
+    internal unsafe partial struct BlockCursor { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct BlockEndCursor { }
+    internal unsafe partial struct BlockPosition { }
+    internal unsafe partial struct bnr { }
+    internal unsafe partial struct bnt { }
+    internal unsafe partial struct bnu { }
+    internal unsafe partial struct bog { }
+    internal unsafe partial struct boj { }
+    internal unsafe partial struct bol { }
+    internal unsafe partial struct boo { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct BoostVector { }
+    internal unsafe partial struct bop { }
+    internal unsafe partial struct bpi { }
+    internal unsafe partial struct bpj { }
+    internal unsafe partial struct bpk { }
+    internal unsafe partial struct bpl { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct brf { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct brh { }
+    [StructLayout(LayoutKind.Sequential, Size = 32)]
+    internal unsafe partial struct bsd { }
+    internal unsafe partial struct bsg { }
+    internal unsafe partial struct bsi { }
+    internal unsafe partial struct bsj { }
+    internal unsafe partial struct bsk { }
+    internal unsafe partial struct bsm { }
+    internal unsafe partial struct bsu { }
+    internal unsafe partial struct bsv { }
+    internal unsafe partial struct bsw { }
+    internal unsafe partial struct bsx { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct bti { }
+    [StructLayout(LayoutKind.Sequential, Size = 32)]
+    internal unsafe partial struct bud { }
+    internal unsafe partial struct BufferBlock { }
+    [StructLayout(LayoutKind.Sequential, Size = 32)]
+    internal unsafe partial struct BufferHeader { }
+    internal unsafe partial struct BufferHolder { }
+    internal unsafe partial struct BufferOwner { }
+    internal unsafe partial struct BufferOwnerB { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct BufferRange { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal unsafe partial struct BufferSource { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct BufferStorage { }
+    internal unsafe partial struct buh { }
+    internal unsafe partial struct bun { }
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
+    internal unsafe partial struct buo { }
+    internal unsafe partial struct bvd { }
+    internal unsafe partial struct bvg { }
+    internal unsafe partial struct bvh { }
+    internal unsafe partial struct ByteAllocator { }
+    internal unsafe partial struct ByteAllocatorB { }
+    internal unsafe partial struct ByteBufferBase { }
+    internal unsafe partial struct ByteCharHolder { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct ByteIterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct ByteVector { }
+    internal unsafe partial struct CallbackList { }
+    internal unsafe partial struct ChangedFileSetContainer
+    {
+        internal unsafe partial struct const_iterator { }
+    }
+    internal unsafe partial struct CharacterAllocator { }
+    internal unsafe partial struct CharacterFacet { }
+    internal unsafe partial struct CharBuffer { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct CharCursor { }
+    internal unsafe partial struct CharFacet { }
+    internal unsafe partial struct CharRange { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct CharRangeResult { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct CharSequence { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct CheckedIterator { }
+    internal unsafe partial struct CheckedIteratorWrapper { }
+    internal unsafe partial struct ConstIteratorBase
+    {
+        internal unsafe partial struct const_iterator { }
+    }
+    internal unsafe partial struct ContainerBase { }
+    internal unsafe partial struct DequeAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct DequeIterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct DequeStorage { }
+    internal unsafe partial struct DirectorySizeAllocator { }
+    namespace DirectorySizeTree
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 740)]
+        internal unsafe partial struct _Node { }
+    }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal unsafe partial struct DirectorySizeVector { }
+    internal unsafe partial struct dk { }
+    internal unsafe partial struct dl
+    {
+        internal unsafe partial struct const_iterator { }
+    }
+    internal unsafe partial struct dm
+    {
+        internal unsafe partial struct const_iterator { }
+    }
+    internal unsafe partial struct dn
+    {
+        internal unsafe partial struct const_iterator { }
+    }
+    namespace dp
+    {
+        internal unsafe partial struct const_iterator { }
+    }
+    internal unsafe partial struct dy { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct eb { }
+    [StructLayout(LayoutKind.Sequential, Size = 20)]
+    internal unsafe partial struct ee { }
+    internal unsafe partial struct el { }
+    internal unsafe partial struct ElementAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 316)]
+    internal unsafe partial struct ElementIterator { }
+    namespace et
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 324)]
+        internal unsafe partial struct _Node { }
+    }
+    namespace eu
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 324)]
+        internal unsafe partial struct _Node { }
+    }
+    namespace ev
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 324)]
+        internal unsafe partial struct _Node { }
+    }
+    namespace ew
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 16)]
+        internal unsafe partial struct _Node { }
+    }
+    internal unsafe partial struct exception { }
+    internal unsafe partial struct ez { }
+    internal unsafe partial struct fb { }
+    internal unsafe partial struct FileIconSetContainer { }
+    internal unsafe partial struct FileInfoVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 20)]
+    internal unsafe partial struct FileList { }
+    internal unsafe partial struct FileNameHolder { }
+    internal unsafe partial struct FileNameSet { }
+    namespace FileNameTree
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 1052)]
+        internal unsafe partial struct _Node { }
+    }
+    internal unsafe partial struct FileNameVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 28)]
+    internal unsafe partial struct FileSet
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct const_iterator { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct iterator { }
+    }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct FileTypeCursor { }
+    [StructLayout(LayoutKind.Sequential, Size = 20)]
+    internal unsafe partial struct FileTypeRange { }
+    internal unsafe partial struct FindFileAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct FindRangeHolder { }
+    internal unsafe partial struct fk { }
+    internal unsafe partial struct fl { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal unsafe partial struct FlagSet { }
+    internal unsafe partial struct fm { }
+    internal unsafe partial struct fn { }
+    internal unsafe partial struct forward_iterator_tag { }
+    internal unsafe partial struct FoundFileAllocator { }
+    internal unsafe partial struct GCHandleAllocator { }
+    internal unsafe partial struct HandleAllocator { }
+    internal unsafe partial struct HandleBlock { }
+    internal unsafe partial struct HandleBufferHolder { }
+    internal unsafe partial struct HandleStorage { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct HandleWrapper { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct IconJobQueue { }
+    internal unsafe partial struct IndexStorage { }
+    internal unsafe partial struct input_iterator_tag { }
+    internal unsafe partial struct InputIter { }
+    internal unsafe partial struct InputRange { }
+    internal unsafe partial struct InsertIter { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct InsertPos { }
+    internal unsafe partial struct InvokeProxyHandleAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct InvokeProxyHandleVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct InvokeProxyIterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct ItemBuffer { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal unsafe partial struct ItemContainer { }
+    internal unsafe partial struct ItemIdAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct ItemIdConstIterator { }
+    internal unsafe partial struct ItemIdIterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 20)]
+    internal unsafe partial struct ItemIdVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal unsafe partial struct ItemRange { }
+    internal unsafe partial struct IteratorBase { }
+    internal unsafe partial struct IteratorBaseAlt { }
+    internal unsafe partial struct IteratorBaseCore { }
+    internal unsafe partial struct IteratorBaseWrapper { }
+    internal unsafe partial struct IteratorHolder { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct IterCursor { }
+    internal unsafe partial struct kw { }
+    internal unsafe partial struct ky { }
+    namespace LinkList
+    {
+        internal unsafe partial struct _Node { }
+    }
+    internal unsafe partial struct LinkNodeAllocator { }
+    internal unsafe partial struct ListNodeBase
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 320)]
+        internal unsafe partial struct _Node { }
+    }
+    internal unsafe partial struct ListPointerBase { }
+    internal unsafe partial struct ListValueBase { }
+    internal unsafe partial struct locale
+    {
+        internal unsafe partial struct facet { }
+    }
+    [StructLayout(LayoutKind.Sequential, Size = 316)]
+    internal unsafe partial struct LocaleData { }
+    internal unsafe partial struct MarkerBuffer { }
+    internal unsafe partial struct NameComparer { }
+    internal unsafe partial struct NarrowStdString { }
+    [StructLayout(LayoutKind.Sequential, Size = 20)]
+    internal unsafe partial struct NativeColumnList { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct NativeKm { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct NativePageVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct NativePositionVector { }
+    internal unsafe partial struct NativeResultList { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct NativeTitleVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct NativeViewIconList { }
+    internal unsafe partial struct NativeViewList { }
+    [StructLayout(LayoutKind.Sequential, Size = 312)]
+    internal unsafe partial struct NativeWideString { }
+    internal unsafe partial struct NodeAllocator { }
+    internal unsafe partial struct NodeComparer { }
+    internal unsafe partial struct NodeLinkAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 28)]
+    internal unsafe partial struct NodeList
+    {
+        internal unsafe partial struct _Node { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct ListIterator { }
+        internal unsafe partial struct ListIteratorBase { }
+    }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct nr { }
+    internal unsafe partial struct ns { }
+    internal unsafe partial struct oh { }
+    internal unsafe partial struct OutputStream
+    {
+        internal unsafe partial struct sentry { }
+    }
+    internal unsafe partial struct OutStream { }
+    internal unsafe partial struct OwnedBlock { }
+    internal unsafe partial struct PairAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 424)]
+    internal unsafe partial struct PathEntry { }
+    internal unsafe partial struct PathEntryAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct PathEntryVector { }
+    namespace PathTree
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 508)]
+        internal unsafe partial struct _Node { }
+    }
+    [StructLayout(LayoutKind.Sequential, Size = 28)]
+    internal unsafe partial struct PathTreeMap
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct const_iterator { }
+    }
+    internal unsafe partial struct PathTreeNodeAllocator { }
+    internal unsafe partial struct PluginHandleAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct PluginHandleVector { }
+    internal unsafe partial struct PmHolder { }
+    internal unsafe partial struct PointerAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct PointerIterator2 { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct PointerRange { }
+    internal unsafe partial struct ProxyHolder { }
+    internal unsafe partial struct QcGuard { }
+    internal unsafe partial struct random_access_iterator_tag { }
+    internal unsafe partial struct RandomIteratorBase { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct RangeIterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 20)]
+    internal unsafe partial struct RangeVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal unsafe partial struct RangeView { }
+    internal unsafe partial struct RecordAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct RecordVector { }
+    internal unsafe partial struct ReferenceValueAllocator { }
+    internal unsafe partial struct RelativePathAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct RelativePathIterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct RelativePathVector { }
+    internal unsafe partial struct SearchProgressAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 20)]
+    internal unsafe partial struct SeekResult { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct SequenceCursor { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct SequenceCursorAlt { }
+    internal unsafe partial struct ServerPathAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal unsafe partial struct ServerPathDeque { }
+    internal unsafe partial struct ServerPathPosition { }
+    namespace ServerPathRange
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct Cursor { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct EndCursor { }
+    }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal unsafe partial struct ShortcutFileList { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct SliceCursor { }
+    [StructLayout(LayoutKind.Sequential, Size = 32)]
+    internal unsafe partial struct SliceRange { }
+    internal unsafe partial struct SlotStorage { }
+    internal unsafe partial struct StorageHolder { }
+    internal unsafe partial struct StorageHolderAlt { }
+    internal unsafe partial struct StoragePointer { }
+    internal unsafe partial struct StreamBufferBase { }
+    [StructLayout(LayoutKind.Sequential, Size = 12)]
+    internal unsafe partial struct StringBufferView { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct StringStorage { }
+    internal unsafe partial struct TableStorage { }
+    internal unsafe partial struct TitleVertexAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 20)]
+    internal unsafe partial struct UintBuffer { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct UintRange { }
+    namespace UIntSetTree
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 16)]
+        internal unsafe partial struct _Node { }
+    }
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
+    internal unsafe partial struct uz { }
+    internal unsafe partial struct ValueAllocator { }
+    internal unsafe partial struct ValueWrapper { }
+    internal unsafe partial struct VectorAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 20)]
+    internal unsafe partial struct VectorBase { }
+    internal unsafe partial struct VectorBuffer { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct VectorConstIterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct VectorIterator { }
+    internal unsafe partial struct VectorIteratorHolder { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct VectorStorage { }
+    [StructLayout(LayoutKind.Sequential, Size = 28)]
+    internal unsafe partial struct VectorTree
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct const_iterator { }
+        internal unsafe partial struct iterator { }
+    }
+    internal unsafe partial struct VertexAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    internal unsafe partial struct VertexIterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    internal unsafe partial struct VertexVector { }
+    internal unsafe partial struct ViewHandle { }
+    internal unsafe partial struct vl { }
+    internal unsafe partial struct vs { }
+    internal unsafe partial struct WideCharHolder { }
+    internal unsafe partial struct WrappedBlock { }
+}
+internal unsafe partial struct sy { }
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+internal unsafe partial struct SymbolicLink { }
+[StructLayout(LayoutKind.Sequential, Size = 180)]
+internal unsafe partial struct TabPainterSelector { }
+[StructLayout(LayoutKind.Sequential, Size = 4)]
+internal unsafe partial struct tagSAFEARRAY { }
+namespace tbb
+{
+    namespace @internal { }
+    internal unsafe partial struct AtomicCount { }
+    internal unsafe partial struct AtomicFlag { }
+    internal unsafe partial struct AtomicValue { }
+    internal unsafe partial struct auto_partitioner
+    {
+        internal unsafe partial struct partition_type { }
+    }
+    [StructLayout(LayoutKind.Sequential, Size = 20)]
+    internal unsafe partial struct BlockedRange { }
+    internal unsafe partial struct empty_task { }
+    namespace @internal
+    {
+        internal unsafe partial struct allocate_child_proxy { }
+        internal unsafe partial struct allocate_continuation_proxy { }
+        internal unsafe partial struct allocate_root_with_context_proxy { }
+        internal unsafe partial struct AtomicCounter { }
+        internal unsafe partial struct concurrent_vector_base_v3
+        {
+            internal unsafe partial struct segment_t { }
+        }
+        internal unsafe partial struct partition_type_base { }
+        [StructLayout(LayoutKind.Sequential, Size = 32)]
+        internal unsafe partial struct StartForTask { }
+        internal unsafe partial struct TaggedItem { }
+        [StructLayout(LayoutKind.Sequential, Size = 24)]
+        internal unsafe partial struct task_prefix { }
+        [StructLayout(LayoutKind.Sequential, Size = 12)]
+        internal unsafe partial struct VectorSegmentHeader { }
+        internal unsafe partial struct version_tag_v3 { }
+    }
+    internal unsafe partial struct SearchBlock { }
+    internal unsafe partial struct SegmentTableOwner { }
+    internal unsafe partial struct spin_mutex
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        internal unsafe partial struct scoped_lock { }
+    }
+    internal unsafe partial struct split { }
+    internal unsafe partial struct task { }
+    internal unsafe partial struct UnsignedBlock { }
+}
+[StructLayout(LayoutKind.Sequential, Size = 340)]
+internal unsafe partial struct TestErrors
+{
+    internal unsafe partial struct AutoPrefix { }
+}
+internal unsafe partial struct TestRunner
+{
+    internal unsafe partial struct Apply { }
+}
+internal unsafe partial struct TestsAutoDeleteFile { }
+[StructLayout(LayoutKind.Sequential, Size = 4)]
+internal unsafe partial struct TextTransitionsModel { }
+[StructLayout(LayoutKind.Sequential, Size = 104)]
+internal unsafe partial struct ThemedTab { }
+internal unsafe partial struct TimerDelay { }
+internal unsafe partial struct tm { }
+[StructLayout(LayoutKind.Sequential, Size = 2608)]
+internal unsafe partial struct TreeTabPageTitleInfo { }
+[StructLayout(LayoutKind.Sequential, Size = 2944)]
+internal unsafe partial struct TreeTabPageTitlePositionVertex { }
+[StructLayout(LayoutKind.Sequential, Size = 7756)]
+internal unsafe partial struct TreeTabPageTitleVertex { }
+internal unsafe partial struct type_info { }
+internal unsafe partial struct ViewsPicturesManager { }
+internal unsafe partial struct WaitHandleBase
+{
+    internal unsafe partial struct AznHandle { }
+}
+internal unsafe partial struct WatcherRoot { }
+internal unsafe partial struct WorkerThread
+{
+    internal unsafe partial struct ExecutionInfo { }
+}

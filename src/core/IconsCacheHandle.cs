@@ -1,0 +1,10 @@
+using System;
+using System.Runtime.InteropServices;
+
+internal partial class Module1
+{
+    internal static unsafe void nfv(ListIconsCache* m_ptr)
+    {
+        throw new NotImplementedException();
+    }
+}

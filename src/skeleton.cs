@@ -1,0 +1,99 @@
+using System;
+using System.Windows.Forms;
+
+internal class UIStrings
+{
+}
+
+internal class MainForm : Form
+{
+    [STAThread]
+    private static void Main(string[] args)
+    {
+        throw new NotImplementedException();
+    }
+}
+
+internal partial class TabManager
+{
+    public BaseFileTabPage get_active_tab() { throw new NotImplementedException(); }
+    public void browse_for_new_tab() { throw new NotImplementedException(); }
+    public void network_server_for_new_tab() { throw new NotImplementedException(); }
+    public void create_tab_from_clipboard() { throw new NotImplementedException(); }
+    public void detach_selected_tab() { throw new NotImplementedException(); }
+    public void close_selected_tab() { throw new NotImplementedException(); }
+    public void activate_previous_tab() { throw new NotImplementedException(); }
+    public void history_menu() { throw new NotImplementedException(); }
+    public void favorites_menu() { throw new NotImplementedException(); }
+    public unsafe void show_warning_tooltip(std.NativeWideString* title, std.NativeWideString* text) { throw new NotImplementedException(); }
+    public unsafe void show_info_tooltip(std.NativeWideString* title, std.NativeWideString* text) { throw new NotImplementedException(); }
+    public void tab_waiting_failed(TreeTabPage page, Exception e) { throw new NotImplementedException(); }
+}
+
+internal partial class FileContextMenuListView : ListView
+{
+}
+
+internal partial class ViewsListView : ListView
+{
+}
+
+internal partial class ControllableContextMenuStrip : ContextMenuStrip
+{
+    public void block_opening_once() { throw new NotImplementedException(); }
+}
+
+internal partial class ContextMenuHelper : IDisposable
+{
+    public void Dispose()
+    {
+    }
+}
+
+internal partial class FileDropHelper
+{
+}
+
+internal partial class FadeTimer : Timer
+{
+}
+
+internal partial class ImageList2 : IDisposable
+{
+    public void Dispose()
+    {
+    }
+}
+
+internal partial class InvokeProxyBase
+{
+}
+
+namespace j
+{
+    internal delegate void NativeCallback();
+}
+
+namespace ai
+{
+    internal class GridDragHelperData
+    {
+        public readonly int row_index;
+        public GridDragHelperData(int row_index) => this.row_index = row_index;
+    }
+}
+
+namespace SurfFileManagerExt
+{
+    internal interface ISurfPlugin
+    {
+    }
+}
+
+[Serializable]
+internal partial class SerializableViewsPicturesManager
+{
+    public unsafe SerializableViewsPicturesManager(ViewsPicturesManager* settings)
+    {
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-ins for the shell calls (shell32, shlwapi) that the native core imports.
+using System;
+using System.Runtime.InteropServices;
+
+internal partial class Module1
+{
+    internal static unsafe void ILFree(_ITEMIDLIST* arg0)
+    {
+        throw new NotImplementedException();
+    }
+
+    internal static unsafe int ILIsEqual(_ITEMIDLIST* pidl1, _ITEMIDLIST* pidl2)
+    {
+        throw new NotImplementedException();
+    }
+
+    internal static unsafe void SHChangeNotification_Unlock(int arg0)
+    {
+        throw new NotImplementedException();
+    }
+
+    internal static unsafe int SHGetIconOverlayIndexW(void* arg0, int icon_index)
+    {
+        throw new NotImplementedException();
+    }
+
+    internal static unsafe int StrCmpIW(char* arg0, char* arg1)
+    {
+        throw new NotImplementedException();
+    }
+
+    internal static unsafe int StrCmpLogicalW(char* arg0, char* arg1)
+    {
+        throw new NotImplementedException();
+    }
+}
