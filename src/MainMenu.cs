@@ -5,7 +5,7 @@ using System.Windows.Forms;
 /// Menu handlers that act on the tab manager's active tab; handlers that need a tab do nothing when
 /// none is active.
 /// </summary>
-internal class MainMenu : ISwitchToView, IDisposable
+internal partial class MainMenu : ISwitchToView, IDisposable
 {
     private UIStrings ui_strings;
     private TabManager tab_manager;

@@ -8,9 +8,9 @@ namespace aa
     [StructLayout(LayoutKind.Sequential, Size = 324)]
     internal unsafe partial struct TextTransitionsView { }
 }
-[StructLayout(LayoutKind.Sequential, Size = 620)]
+[StructLayout(LayoutKind.Sequential, Size = 56)]
 internal unsafe partial struct AbsolutePath { }
-[StructLayout(LayoutKind.Sequential, Size = 664)]
+[StructLayout(LayoutKind.Sequential, Size = 60)]
 internal unsafe partial struct AbsoluteServerPath { }
 namespace ac
 {
@@ -680,7 +680,7 @@ internal unsafe partial struct FileListIndex
 {
     internal unsafe partial struct FileSorter { }
 }
-[StructLayout(LayoutKind.Sequential, Size = 1152)]
+[StructLayout(LayoutKind.Sequential, Size = 28)]
 internal unsafe partial struct FileName { }
 internal unsafe partial struct FileNameMask { }
 namespace FileParameters
@@ -773,6 +773,7 @@ internal unsafe partial struct PriorityGroups
 }
 [StructLayout(LayoutKind.Sequential, Size = 68)]
 internal unsafe partial struct QuickPathTextTransitions { }
+[StructLayout(LayoutKind.Sequential, Size = 24)]
 internal unsafe partial struct RelativePath { }
 [StructLayout(LayoutKind.Sequential, Size = 20)]
 internal unsafe partial struct ReparseData { }
@@ -791,6 +792,7 @@ internal unsafe partial struct SearchPathControllerImpl
 [StructLayout(LayoutKind.Sequential, Size = 2500)]
 internal unsafe partial struct SearchProgress { }
 internal unsafe partial struct ServerIP { }
+[StructLayout(LayoutKind.Sequential, Size = 28)]
 internal unsafe partial struct ServerName { }
 internal unsafe partial struct ServerPathLess { }
 [StructLayout(LayoutKind.Sequential, Size = 1180)]
@@ -1175,7 +1177,7 @@ namespace std
     [StructLayout(LayoutKind.Sequential, Size = 24)]
     internal unsafe partial struct NativeViewIconList { }
     internal unsafe partial struct NativeViewList { }
-    [StructLayout(LayoutKind.Sequential, Size = 312)]
+    [StructLayout(LayoutKind.Sequential, Size = 28)]
     internal unsafe partial struct NativeWideString { }
     internal unsafe partial struct NodeAllocator { }
     internal unsafe partial struct NodeComparer { }

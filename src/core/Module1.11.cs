@@ -114,11 +114,6 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe void wrw(std.NativeWideString* arg0)
-    {
-        throw new NotImplementedException();
-    }
-
     internal static unsafe byte wzm()
     {
         throw new NotImplementedException();

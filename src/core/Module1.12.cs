@@ -133,11 +133,6 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe bool wuy(std.NativeWideString* _Left, std.NativeWideString* _Right)
-    {
-        throw new NotImplementedException();
-    }
-
     internal static unsafe AbsolutePath* xqp(boost.sv* arg0)
     {
         throw new NotImplementedException();

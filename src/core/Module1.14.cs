@@ -53,11 +53,6 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe string vuh(sbyte* begin, sbyte* end)
-    {
-        throw new NotImplementedException();
-    }
-
     internal static unsafe void vvb(std.acg* arg0)
     {
         throw new NotImplementedException();
@@ -204,21 +199,6 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe sbyte* wrr(std.NarrowStdString* _from_obj)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe char* wuw(std.NativeWideString* _from_obj)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe uint wvf(std.NativeWideString* _from_obj)
-    {
-        throw new NotImplementedException();
-    }
-
     internal static unsafe sbyte* wvh(std.VectorAllocator* arg0, uint _Capacity)
     {
         throw new NotImplementedException();
@@ -234,18 +214,7 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe sbyte* wzp(std.NarrowStdString* _from_obj)
-    {
-        throw new NotImplementedException();
-    }
-
     internal static unsafe uint wzr(std.VectorAllocator* arg0)
-    {
-        throw new NotImplementedException();
-    }
-
-    // FIXME Module1.14.cs:480 ret:ptr
-    internal static unsafe void* xra(std.NativeWideString* arg0, uint arg1)
     {
         throw new NotImplementedException();
     }

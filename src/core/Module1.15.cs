@@ -13,11 +13,6 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe void AppendWideString(std.NativeWideString* arg0, std.NativeWideString* info)
-    {
-        throw new NotImplementedException();
-    }
-
     internal static unsafe bool CompareAbsolutePath(int arg0, AbsolutePath* operand)
     {
         throw new NotImplementedException();
@@ -34,11 +29,6 @@ internal partial class Module1
     }
 
     internal static unsafe boost.DoubleConverter* ConvertHcValue(boost.DoubleConverter* converter, double* x)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void CopyWideString(std.NativeWideString* arg0, std.NativeWideString* path)
     {
         throw new NotImplementedException();
     }
@@ -80,11 +70,6 @@ internal partial class Module1
     }
 
     internal static unsafe ServerName* GetServerName(void* storage)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe char* GetWideChars(std.NativeWideString* fileName1)
     {
         throw new NotImplementedException();
     }
@@ -166,11 +151,6 @@ internal partial class Module1
     }
 
     internal static unsafe ServerName* VisitServerNameVariant(int internal_which, int logical_which, boost.detail.variant.ServerNameGetter* visitor, void* storage)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe bool WideStringHasText(std.NativeWideString* arg0)
     {
         throw new NotImplementedException();
     }

@@ -195,11 +195,6 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe void SwapWideStrings(std.NativeWideString* arg0, std.NativeWideString* text)
-    {
-        throw new NotImplementedException();
-    }
-
     internal static unsafe void ThrowIconVectorTooLong()
     {
         throw new NotImplementedException();
@@ -211,11 +206,6 @@ internal partial class Module1
     }
 
     internal static unsafe int ToIntType(void* arg0)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe bool WideStringsEqual(std.NativeWideString* arg0, std.NativeWideString* arg1)
     {
         throw new NotImplementedException();
     }

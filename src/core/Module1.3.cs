@@ -78,11 +78,6 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe void wux(std.NativeWideString* _First, std.NativeWideString* _Last)
-    {
-        throw new NotImplementedException();
-    }
-
     internal static unsafe void wvj(std.NarrowStdString* res, uint arg1, sbyte fill_char)
     {
         throw new NotImplementedException();

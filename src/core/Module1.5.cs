@@ -178,11 +178,6 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe void wtd(std.NativeWideString* arg0, std.NativeWideString* val)
-    {
-        throw new NotImplementedException();
-    }
-
     internal static unsafe void wuv(std.OutStream* os, int arg1)
     {
         throw new NotImplementedException();

@@ -215,8 +215,4 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe void wru(std.NativeWideString* target, std.NativeWideString* val)
-    {
-        throw new NotImplementedException();
-    }
 }

@@ -79,27 +79,7 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe void wsd(std.NativeWideString* res, uint arg1)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void wsf(std.NativeWideString* res, uint arg1, char fill_char)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void wsf(std.NativeWideString* res, char* beg, uint size)
-    {
-        throw new NotImplementedException();
-    }
-
     internal static unsafe sbyte wth(std.CharFacet* fac, char c, sbyte deflt)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void wti(std.NativeWideString* res, uint arg1)
     {
         throw new NotImplementedException();
     }
