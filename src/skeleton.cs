@@ -1,10 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-internal class UIStrings
-{
-}
-
 internal class MainForm : Form
 {
     [STAThread]
