@@ -132,3 +132,8 @@ internal partial class MainMenu : ISwitchToView, IDisposable
         GC.SuppressFinalize(this);
     }
 }
+
+internal partial class MainMenu
+{
+    private unsafe CustomSettings* custom_settings;
+}
