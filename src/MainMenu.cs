@@ -133,7 +133,134 @@ internal partial class MainMenu : ISwitchToView, IDisposable
     }
 }
 
+/// <summary>
+/// The main window's menu and toolbar; each item calls its on_menu_ handler.
+/// </summary>
 internal partial class MainMenu
 {
     private unsafe CustomSettings* custom_settings;
+    private ToolStripMenuItem tab_menu;
+    private ToolStripMenuItem edit_menu;
+    private ToolStripMenuItem go_menu;
+    private ToolStripMenuItem tools_menu;
+
+    public unsafe MainMenu(UIStrings ui_strings, TabManager tab_manager, MainForm main_form, CustomSettings* custom_settings)
+    {
+        this.ui_strings = ui_strings;
+        this.tab_manager = tab_manager;
+        this.main_form = main_form;
+        this.custom_settings = custom_settings;
+        this.view_menu_helper = new ContextMenuHelper();
+        this.background_context_menu_helper = new ContextMenuHelper();
+        this.menu = new MenuStrip();
+        this.toolbar = new ToolStrip();
+
+        this.tab_menu = this.add_menu("&Tab");
+        this.add_item(this.tab_menu, "&New tab...", Module1.control_key(Keys.T), null, this.on_menu_tab_new_browse);
+        this.add_item(this.tab_menu, "New tab from &network server...", Keys.None, null, this.on_menu_tab_new_network_server);
+        this.add_item(this.tab_menu, "New tab from &clipboard", Module1.control_shift_key(Keys.T), null, this.on_menu_tab_new_from_clipboard);
+        this.add_item(this.tab_menu, "&Detach tab", Keys.None, null, this.on_menu_tab_detach);
+        this.add_item(this.tab_menu, "&Close tab", Module1.control_key(Keys.W), null, this.on_menu_tab_close);
+        this.tab_menu.DropDownItems.Add(new ToolStripSeparator());
+        this.add_item(this.tab_menu, "&Previous tab", Module1.control_key(Keys.Q), null, this.on_menu_previous_tab);
+        this.add_item(this.tab_menu, "Next tab", Keys.None, "Ctrl+Tab", null);
+        this.add_item(this.tab_menu, "Tab before", Keys.None, "Ctrl+Shift+Tab", null);
+
+        this.edit_menu = this.add_menu("&Edit");
+        this.add_item(this.edit_menu, "Select &all", Keys.None, "Ctrl+A", this.on_menu_select_all);
+        this.add_item(this.edit_menu, "Select all &files", Module1.control_shift_key(Keys.A), null, this.on_menu_select_all_files);
+
+        this.go_menu = this.add_menu("&Go");
+        this.add_item(this.go_menu, "&Parent folder", Keys.None, "Backspace", this.on_menu_browse_to_parent);
+        this.add_item(this.go_menu, "&History...", Module1.control_key(Keys.H), null, this.on_menu_browse_history);
+
+        this.view_menu = this.add_menu("&View");
+        this.monitor_normal = this.add_item(this.view_menu, "&Monitor folder", Module1.control_key(Keys.M), null, this.on_menu_monitor);
+        this.check_subdirectories = this.add_item(this.view_menu, "Monitor &subfolders", Module1.control_shift_key(Keys.M), null, this.on_menu_check_subdirectories);
+        this.view_menu.DropDownItems.Add(new ToolStripSeparator());
+        this.add_item(this.view_menu, "&Larger icons", Module1.control_key(Keys.Oemplus), "Ctrl++", this.on_menu_view_increase_icons_size);
+        this.add_item(this.view_menu, "S&maller icons", Module1.control_key(Keys.OemMinus), "Ctrl+-", this.on_menu_view_decrease_icons_size);
+        this.view_menu.DropDownItems.Add(new ToolStripSeparator());
+        this.add_item(this.view_menu, "&Refresh", Keys.F5, null, this.on_menu_refresh_tab);
+
+        this.add_menu("F&avorites").Click += new EventHandler(this.on_menu_favorites);
+        this.tools_menu = this.add_menu("T&ools");
+
+        this.add_button("Up", this.on_menu_browse_to_parent);
+        this.add_button("Refresh", this.on_menu_refresh_tab);
+        this.add_button("History", this.on_menu_browse_history);
+        this.toolbar.Items.Add(new ToolStripSeparator());
+        this.add_button("New tab", this.on_menu_tab_new_browse);
+        this.add_button("Previous tab", this.on_menu_previous_tab);
+        this.add_button("Close tab", this.on_menu_tab_close);
+        this.toolbar.Items.Add(new ToolStripSeparator());
+        this.add_button("Monitor", this.on_menu_monitor);
+        this.add_button("Larger icons", this.on_menu_view_increase_icons_size);
+        this.add_button("Smaller icons", this.on_menu_view_decrease_icons_size);
+
+        this.tab_manager.get_tab_control().SelectedIndexChanged += new EventHandler(this.on_active_tab_changed);
+        this.update_monitor_menu();
+    }
+
+    public MenuStrip get_menu()
+    {
+        return this.menu;
+    }
+
+    public ToolStrip get_toolbar()
+    {
+        return this.toolbar;
+    }
+
+    private ToolStripMenuItem add_menu(string text)
+    {
+        ToolStripMenuItem item = new ToolStripMenuItem(text);
+        this.menu.Items.Add(item);
+        return item;
+    }
+
+    /// <summary>
+    /// An item with its shortcut, or with only the text of a key that the file list handles itself.
+    /// </summary>
+    private ToolStripMenuItem add_item(ToolStripMenuItem parent, string text, Keys shortcut, string shortcut_text, EventHandler handler)
+    {
+        ToolStripMenuItem item = new ToolStripMenuItem(text);
+        if (shortcut != Keys.None)
+            item.ShortcutKeys = shortcut;
+        if (shortcut_text != null)
+            Module1.add_shortcut_string(item, shortcut_text);
+        if (handler != null)
+            item.Click += handler;
+        else
+            item.Enabled = false;
+        parent.DropDownItems.Add(item);
+        return item;
+    }
+
+    private void add_button(string text, EventHandler handler)
+    {
+        ToolStripButton button = new ToolStripButton(text);
+        button.DisplayStyle = ToolStripItemDisplayStyle.Text;
+        button.Click += handler;
+        this.toolbar.Items.Add(button);
+    }
+
+    private void on_active_tab_changed(object sender, EventArgs e)
+    {
+        this.update_monitor_menu();
+    }
+
+    private void on_menu_select_all(object sender, EventArgs e)
+    {
+        BaseFileTabPage tab = this.tab_manager.get_active_tab();
+        if (null != tab)
+            tab.get_list().select_all();
+    }
+
+    private void on_menu_select_all_files(object sender, EventArgs e)
+    {
+        BaseFileTabPage tab = this.tab_manager.get_active_tab();
+        if (null != tab)
+            tab.get_list().select_all_files();
+    }
 }

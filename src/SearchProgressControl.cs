@@ -74,10 +74,11 @@ internal partial class SearchProgressControl : Control
 }
 
 /// <summary>
-/// Where the animation drew one found path.
+/// One found path (a native wide string) and where the animation drew it.
 /// </summary>
-internal struct SearchProgressControlPathInfo
+internal unsafe struct SearchProgressControlPathInfo
 {
+    public fixed byte path[28];
     public int x;
     public int y;
 }

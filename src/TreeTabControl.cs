@@ -340,29 +340,129 @@ internal partial class PagesHandle
 {
 	private unsafe void DeleteTarget()
 	{
-		throw new NotImplementedException();
+		if (this.m_ptr != null)
+		{
+			Module1.ReleaseGCHandleVector(this.m_ptr);
+			Module1.delete(this.m_ptr);
+			this.m_ptr = null;
+		}
 	}
 }
 
+/// <summary>
+/// The pages are kept in the native page vector, a GCHandle of each page in a 4-byte slot, in the
+/// order of their titles. Only the selected page is visible.
+/// </summary>
 internal partial class TreeTabControl
 {
-	public void set_selected_page(TreeTabPage page)
+	public unsafe TreeTabControl()
 	{
-		throw new NotImplementedException();
+		this.pages = new PagesHandle((NativePageVector*)Module1.@new(24));
+		this.page_titles = new TreeTabPageTitles();
+		this.page_titles.MouseDown += new MouseEventHandler(this.on_mouse_down);
+		this.page_container = new TreeTabPageContainer();
+		this.panel = new Panel();
+		this.panel.Dock = DockStyle.Top;
+		this.panel.AutoSize = true;
+		this.panel.Controls.Add(this.page_titles);
+		this.Controls.Add(this.page_container);
+		this.Controls.Add(this.panel);
+		this.GotFocus += new EventHandler(this.on_got_focus);
 	}
 
-	public uint get_page_index(TreeTabPage page)
+	public unsafe TreeTabPage get_page(uint index)
 	{
-		throw new NotImplementedException();
+		NativePageSlot* slot = Module1.PageVectorAt(this.pages.op_MemberSelection(), index);
+		return (TreeTabPage)((GCHandle)new IntPtr(*(int*)slot)).Target;
+	}
+
+	/// <summary>Adds the page after the others, its title last.</summary>
+	public unsafe void add_page(TreeTabPage page)
+	{
+		NativePageSlot* slot = (NativePageSlot*)Module1.vector_append_slot(this.pages.op_MemberSelection(), 4);
+		*(int*)slot = (int)(IntPtr)GCHandle.Alloc(page);
+		page.tree_tab_control = this;
+		page.TitleChanged += new EventHandler(this.on_page_title_changed);
+		page.KeyDown += new KeyEventHandler(this.on_key_down);
+		page.Visible = false;
+		this.page_container.Controls.Add(page);
+		this.update_titles();
+	}
+
+	/// <summary>
+	/// Takes the page out; when it was selected, the page that takes its place in the order is
+	/// selected instead.
+	/// </summary>
+	public unsafe void remove_page(TreeTabPage page)
+	{
+		uint index = this.get_page_index(page);
+		uint count = this.get_count();
+		if (index == count)
+			return;
+		NativePageSlot* slot = Module1.PageVectorAt(this.pages.op_MemberSelection(), index);
+		Module1.FreeGCHandleSlotValue(slot);
+		Module1.memmove_s(slot, (count - index) * 4, (byte*)slot + 4, (count - index - 1) * 4);
+		*(int*)((byte*)this.pages.op_MemberSelection() + 16) -= 4;
+		page.TitleChanged -= new EventHandler(this.on_page_title_changed);
+		page.KeyDown -= new KeyEventHandler(this.on_key_down);
+		this.page_container.Controls.Remove(page);
+		page.tree_tab_control = null;
+		if (this.last_selected_page == page)
+			this.last_selected_page = null;
+		if (this.selected_page == page)
+		{
+			this.selected_page = null;
+			if (count > 1)
+				this.set_selected_page(this.get_page(index < count - 1 ? index : index - 1));
+			else
+				this.raise_SelectedIndexChanged(this, new EventArgs());
+		}
+		this.update_titles();
+	}
+
+	public void set_selected_page(TreeTabPage page)
+	{
+		if (page == this.selected_page)
+			return;
+		TreeTabPage old_page = this.selected_page;
+		this.selected_page = page;
+		if (old_page != null)
+		{
+			old_page.Visible = false;
+			old_page.lost_selection();
+			this.last_selected_page = old_page;
+		}
+		if (page != null)
+		{
+			page.Visible = true;
+			page.got_selection();
+		}
+		this.update_titles();
+		this.raise_SelectedIndexChanged(this, new EventArgs());
+	}
+
+	/// <summary>The page's place in the order; the page count when it is not here.</summary>
+	public unsafe uint get_page_index(TreeTabPage page)
+	{
+		uint count = this.get_count();
+		for (uint index = 0; index < count; index++)
+			if (this.get_page(index) == page)
+				return index;
+		return count;
 	}
 
 	private TreeTabPage find_page_position(int x, int y)
 	{
-		throw new NotImplementedException();
+		int index = this.page_titles.find_title(x, y);
+		return index < 0 ? null : this.get_page((uint)index);
 	}
 
-	private void update_titles()
+	private unsafe void update_titles()
 	{
-		throw new NotImplementedException();
+		uint count = this.get_count();
+		TreeTabPageTitleInfo*[] infos = new TreeTabPageTitleInfo*[count];
+		for (uint index = 0; index < count; index++)
+			infos[index] = this.get_page(index).get_title_info();
+		this.page_titles.set_titles(infos, this.selected_page == null ? count : this.get_page_index(this.selected_page));
 	}
 }

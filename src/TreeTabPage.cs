@@ -186,11 +186,52 @@ public void Reset()
 	}
 }
 
+/// <summary>
+/// A page's title info (84 bytes): the folder shown (an AbsolutePath) at 0, the prefix images at
+/// 56 and, at 80, the flag that lights the title while the page blinks.
+/// </summary>
 internal partial class TreeTabPage
 {
-	public void blink()
+	private readonly Timer blink_timer;
+
+	public unsafe TreeTabPage()
 	{
-		throw new NotImplementedException();
+		this.title_info = new TitleInfoHandle((TreeTabPageTitleInfo*)Module1.@new(84));
+		Module1.cli_to_wstring((std.NativeWideString*)this.title_info.op_MemberSelection(), "");
+		this.blink_timer = new Timer();
+		this.blink_timer.Interval = 300;
+		this.blink_timer.Tick += new EventHandler(this.on_blink_timer);
+		this.Dock = DockStyle.Fill;
+	}
+
+	public unsafe TreeTabPageTitleInfo* get_title_info()
+	{
+		return this.title_info.op_MemberSelection();
+	}
+
+	/// <summary>The title shows this folder from now on.</summary>
+	public unsafe void set_title_path(string path)
+	{
+		AbsolutePath* title = (AbsolutePath*)this.title_info.op_MemberSelection();
+		Module1.absolute_path_destroy(title);
+		Module1.absolute_path_from_cli(title, path);
+		this.raise_TitleChanged(this, new EventArgs());
+	}
+
+	/// <summary>Lights the title for a moment, to show that the page did something.</summary>
+	public unsafe void blink()
+	{
+		*((byte*)this.title_info.op_MemberSelection() + 80) = 1;
+		this.raise_TitleChanged(this, new EventArgs());
+		this.blink_timer.Stop();
+		this.blink_timer.Start();
+	}
+
+	private unsafe void on_blink_timer(object sender, EventArgs e)
+	{
+		this.blink_timer.Stop();
+		*((byte*)this.title_info.op_MemberSelection() + 80) = 0;
+		this.raise_TitleChanged(this, new EventArgs());
 	}
 }
 
@@ -198,6 +239,13 @@ internal partial class TitleInfoHandle
 {
 	private unsafe void DeleteTarget()
 	{
-		throw new NotImplementedException();
+		TreeTabPageTitleInfo* info = this.m_ptr;
+		if (info != null)
+		{
+			std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
+			Module1.mvk(info, (TreeTabPageTitleInfo*)((byte*)info + 84), null, tag);
+			Module1.delete(info);
+			this.m_ptr = null;
+		}
 	}
 }

@@ -126,19 +126,67 @@ partial class BaseFileTabPage : TreeTabPage, IBaseFileListViewHost
   }
 }
 
+/// <summary>
+/// A tab showing one folder in a file list; the tab's title follows the list's folder.
+/// </summary>
 partial class BaseFileTabPage
 {
+  public unsafe BaseFileTabPage(TabManager tab_manager, UIStrings ui_strings, CustomSettings* custom_settings, string directory)
+  {
+    this.tab_manager = tab_manager;
+    this.ui_strings = ui_strings;
+    this.images = new ImageList2();
+    this.prefix_images = new NativeListHandle((std.NativeKm*)Module1.@new(24));
+    AbsolutePath* path = Module1.new_absolute_path(directory);
+    try
+    {
+      this.list = new BaseFileListView(this, path, ui_strings, custom_settings);
+    }
+    finally
+    {
+      Module1.mkj(path);
+      Module1.delete(path);
+    }
+    this.list.browse += new ListBrowseEventHandler(this.on_list_browse);
+    this.Controls.Add(this.list);
+    this.GotSelection += new EventHandler(this.on_got_selection);
+    this.update();
+  }
+
+  private void on_list_browse(string path)
+  {
+    this.raise_browse(path);
+  }
+
+  private void on_got_selection(object sender, EventArgs e)
+  {
+    this.list.Focus();
+  }
+
+  /// <summary>The title shows the list's folder.</summary>
   public void update()
   {
-    throw new NotImplementedException();
+    if (this.list != null)
+      this.set_title_path(this.list.get_path());
   }
 }
 
 partial class NativeListHandle
 {
+  /// <summary>Releases each 8-byte item, then the vector.</summary>
   private unsafe void ReleaseHandle()
   {
-    throw new NotImplementedException();
+    std.NativeKm* list = this.m_ptr;
+    if (list == null)
+      return;
+    int* fields = (int*)list;
+    if (fields[3] != 0)
+    {
+      Module1.DestroyHandleRange(list, (KkItem*)fields[3], (KkItem*)fields[4]);
+      Module1.delete((void*)fields[3]);
+    }
+    Module1.delete(list);
+    this.m_ptr = null;
   }
 }
 

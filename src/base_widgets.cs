@@ -415,24 +415,159 @@ partial class BaseFileListView : FileContextMenuListView
 
 partial class BaseFileListView
 {
-  public void Close()
+  private static readonly int[] icons_sizes = { 16, 24, 32, 48 };
+  private int icons_size_index;
+  private readonly Timer changes_timer;
+
+  public unsafe BaseFileListView(IBaseFileListViewHost host, AbsolutePath* directory, UIStrings ui_strings, CustomSettings* custom_settings)
   {
-    throw new NotImplementedException();
+    this.host = host;
+    this.ui_strings = ui_strings;
+    this.custom_settings = custom_settings;
+    this.path = new AbsolutePathHandle(Module1.new_absolute_path(Module1.absolute_path_to_cli(directory)));
+    this.auto_scroll_helper = new AutoScrollHelperHandle(null);
+    this.presentation_parameters = new PresentationParametersHandle(null);
+    this.presentation_parameters_ref = new DgHandle(null);
+    this.directory_manager = Module1.new_directory_manager(this, directory, custom_settings);
+    this.changes_timer = new Timer();
+    this.changes_timer.Interval = 300;
+    this.changes_timer.Tick += new EventHandler(this.on_changes_timer);
+    this.Columns.Add("Name", 240);
+    this.Columns.Add("Size", 90, HorizontalAlignment.Right);
+    this.Columns.Add("On disk", 90, HorizontalAlignment.Right);
+    this.Columns.Add("Modified", 120);
+    this.Columns.Add("Attributes", 70);
+    this.set_icons_size(0);
+    this.DoubleClick += new EventHandler(this.double_click_handler);
+    this.KeyDown += new KeyEventHandler(this.key_down_handler);
+    this.GotFocus += new EventHandler(this.on_got_focus);
+    this.LostFocus += new EventHandler(this.on_lost_focus);
+    this.ContextMenuOpenedViaMouse += new EventHandler((o, e) => this.on_context_menu_opened_via_mouse());
+    // The contents can reach the list only once it has a window.
+    if (this.IsHandleCreated)
+      Module1.load_directory(this.directory_manager);
+    else
+      this.HandleCreated += new EventHandler(this.on_first_handle_created);
   }
 
-  public void browse_to_parent()
+  private unsafe void on_first_handle_created(object sender, EventArgs e)
   {
-    throw new NotImplementedException();
+    this.HandleCreated -= new EventHandler(this.on_first_handle_created);
+    Module1.load_directory(this.directory_manager);
   }
 
-  public void open_selected_items()
+  /// <summary>The folder the list shows.</summary>
+  public unsafe string get_path()
   {
-    throw new NotImplementedException();
+    return Module1.absolute_path_to_cli(this.path.op_MemberSelection());
+  }
+
+  /// <summary>
+  /// Shows another folder: the list reloads and the browse event tells the host. Watching, when
+  /// on, follows the list to the new folder.
+  /// </summary>
+  public unsafe void browse_to(string directory)
+  {
+    AbsolutePath* new_path = Module1.new_absolute_path(directory);
+    try
+    {
+      Module1.set_directory(this.directory_manager, new_path);
+      Module1.absolute_path_destroy(this.path.op_MemberSelection());
+      Module1.absolute_path_copy(this.path.op_MemberSelection(), new_path);
+    }
+    finally
+    {
+      Module1.absolute_path_destroy(new_path);
+      Module1.delete(new_path);
+    }
+    if (this.monitoring)
+    {
+      Module1.qmf(this.directory_manager, false);
+      Module1.qmf(this.directory_manager, this.ContainsFocus);
+    }
+    Module1.load_directory(this.directory_manager);
+    this.host.update();
+    this.raise_browse(this.get_path());
+  }
+
+  /// <summary>The loaded contents arrive here, on the list's thread.</summary>
+  public unsafe void on_directory_loaded(IntPtr contents, int load, Exception error)
+  {
+    if (this.object_destroyed)
+      return;
+    if (error != null)
+    {
+      this.waiting_failed(error);
+      return;
+    }
+    if (Module1.take_contents(this.directory_manager, (std.FileInfoVector*)contents, load))
+      this.waiting_succeeded();
+  }
+
+  /// <summary>A change in the watched folder; changes are gathered and the list reloads once.</summary>
+  public void on_directory_changed(string name)
+  {
+    if (this.object_destroyed)
+      return;
+    try
+    {
+      this.BeginInvoke((MethodInvoker)(() => { this.changes_timer.Stop(); this.changes_timer.Start(); }));
+    }
+    catch (InvalidOperationException)
+    {
+    }
+  }
+
+  private unsafe void on_changes_timer(object sender, EventArgs e)
+  {
+    this.changes_timer.Stop();
+    if (!this.object_destroyed)
+      Module1.load_directory(this.directory_manager);
+  }
+
+  public unsafe void Close()
+  {
+    if (this.object_destroyed)
+      return;
+    this.object_destroyed = true;
+    this.changes_timer.Stop();
+    this.changes_timer.Dispose();
+    Module1.delete_directory_manager(this.directory_manager);
+    this.directory_manager = null;
+    this.Dispose();
+  }
+
+  public unsafe void browse_to_parent()
+  {
+    System.IO.DirectoryInfo parent = System.IO.Directory.GetParent(this.get_path());
+    if (parent != null)
+      this.browse_to(parent.FullName);
+  }
+
+  /// <summary>A folder among the selected items is browsed to; files are run.</summary>
+  public unsafe void open_selected_items()
+  {
+    ListViewItem item = this.FocusedItem;
+    if (item == null || !item.Selected)
+    {
+      if (this.SelectedItems.Count == 0)
+        return;
+      item = this.SelectedItems[0];
+    }
+    uint index = (uint)item.Tag;
+    if (Module1.entry_is_directory(this.directory_manager, index))
+      this.browse_to(Module1.entry_path(this.directory_manager, index));
+    else
+      this.selected_files_operations().Run();
   }
 
   private void process_key_with_control(KeyEventArgs e)
   {
-    throw new NotImplementedException();
+    if (e.KeyCode == Keys.A)
+    {
+      this.select_all();
+      e.Handled = true;
+    }
   }
 
   public unsafe void paste_shortcuts(AbsolutePath* directory, std.ShortcutFileList* files)
@@ -442,21 +577,48 @@ partial class BaseFileListView
 
   public void refresh_tab()
   {
-    throw new NotImplementedException();
+    unsafe
+    {
+      Module1.load_directory(this.directory_manager);
+    }
+  }
+
+  private void set_icons_size(int index)
+  {
+    this.icons_size_index = index;
+    int size = icons_sizes[index];
+    ImageList images = new ImageList();
+    images.ColorDepth = ColorDepth.Depth32Bit;
+    images.ImageSize = new Size(size, size);
+    // Shell icons are a host this machine lacks: every item gets a blank placeholder.
+    images.Images.Add(new Bitmap(size, size));
+    ImageList old = this.SmallImageList;
+    this.SmallImageList = images;
+    this.LargeImageList = images;
+    old?.Dispose();
   }
 
   public void increase_icons_size()
   {
-    throw new NotImplementedException();
+    if (this.icons_size_index + 1 < icons_sizes.Length)
+      this.set_icons_size(this.icons_size_index + 1);
   }
 
   public void decrease_icons_size()
   {
-    throw new NotImplementedException();
+    if (this.icons_size_index > 0)
+      this.set_icons_size(this.icons_size_index - 1);
   }
 
-  public void set_monitoring_subdirectories([MarshalAs(UnmanagedType.U1)] bool enable)
+  public int get_icons_size()
   {
-    throw new NotImplementedException();
+    return icons_sizes[this.icons_size_index];
+  }
+
+  public unsafe void set_monitoring_subdirectories([MarshalAs(UnmanagedType.U1)] bool enable)
+  {
+    this.monitoring_subdirectories = enable;
+    if (*(int*)((byte*)this.directory_manager + 8) != 0)
+      Module1.ConfigureWatcher(this.directory_manager, enable);
   }
 }

@@ -35,7 +35,6 @@ internal interface IKeyDown
 
 internal interface ISwitchToView
 {
-    void Reset();
 }
 
 internal delegate void ListBrowseEventHandler(string path);

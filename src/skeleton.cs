@@ -1,35 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-internal class MainForm : Form
-{
-    [STAThread]
-    private static void Main(string[] args)
-    {
-        throw new NotImplementedException();
-    }
-}
-
-internal partial class TabManager
-{
-    public BaseFileTabPage get_active_tab() { throw new NotImplementedException(); }
-    public void browse_for_new_tab() { throw new NotImplementedException(); }
-    public void network_server_for_new_tab() { throw new NotImplementedException(); }
-    public void create_tab_from_clipboard() { throw new NotImplementedException(); }
-    public void detach_selected_tab() { throw new NotImplementedException(); }
-    public void close_selected_tab() { throw new NotImplementedException(); }
-    public void activate_previous_tab() { throw new NotImplementedException(); }
-    public void history_menu() { throw new NotImplementedException(); }
-    public void favorites_menu() { throw new NotImplementedException(); }
-    public unsafe void show_warning_tooltip(std.NativeWideString* title, std.NativeWideString* text) { throw new NotImplementedException(); }
-    public unsafe void show_info_tooltip(std.NativeWideString* title, std.NativeWideString* text) { throw new NotImplementedException(); }
-    public void tab_waiting_failed(TreeTabPage page, Exception e) { throw new NotImplementedException(); }
-}
-
-internal partial class FileContextMenuListView : ListView
-{
-}
-
 internal partial class ViewsListView : ListView
 {
 }

@@ -29,8 +29,31 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe int StrCmpLogicalW(char* arg0, char* arg1)
+    /// <summary>Natural order, ignoring case: runs of digits compare by their value.</summary>
+    internal static unsafe int StrCmpLogicalW(char* psz1, char* psz2)
     {
-        throw new NotImplementedException();
+        while (*psz1 != 0 && *psz2 != 0)
+        {
+            if (char.IsDigit(*psz1) && char.IsDigit(*psz2))
+            {
+                while (*psz1 == '0') psz1++;
+                while (*psz2 == '0') psz2++;
+                char* a = psz1, b = psz2;
+                while (char.IsDigit(*a)) a++;
+                while (char.IsDigit(*b)) b++;
+                if (a - psz1 != b - psz2)
+                    return a - psz1 < b - psz2 ? -1 : 1;
+                for (; psz1 != a; psz1++, psz2++)
+                    if (*psz1 != *psz2)
+                        return *psz1 < *psz2 ? -1 : 1;
+                continue;
+            }
+            int c = string.Compare(new string(*psz1, 1), new string(*psz2, 1), StringComparison.CurrentCultureIgnoreCase);
+            if (c != 0)
+                return c < 0 ? -1 : 1;
+            psz1++;
+            psz2++;
+        }
+        return *psz1 == 0 ? (*psz2 == 0 ? 0 : -1) : 1;
     }
 }

@@ -1,14 +1,52 @@
 using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
+/// <summary>Runs the main window as the program starts it, on a folder made for the test.</summary>
 public class StartTests
 {
-    [Fact]
-    public unsafe void native_heap_addresses_fit_in_four_bytes()
+    internal static string make_folder()
     {
-        void* p = Module1.@new(100);
-        Assert.True((ulong)p < 0x80000000UL);
-        Assert.Equal((IntPtr)p, (IntPtr)(void*)(uint)(int)p);
-        Module1.delete(p);
+        string folder = Path.Combine(Path.GetTempPath(), "tabs-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(folder, "sub"));
+        File.WriteAllText(Path.Combine(folder, "file10.txt"), "ten");
+        File.WriteAllText(Path.Combine(folder, "file2.txt"), "two");
+        return folder;
+    }
+
+    /// <summary>Pumps the window's messages until the condition holds or 10 seconds pass.</summary>
+    internal static void wait_for(Func<bool> condition)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!condition() && watch.ElapsedMilliseconds < 10000)
+        {
+            Application.DoEvents();
+            System.Threading.Thread.Sleep(20);
+        }
+        Assert.True(condition());
+    }
+
+    [Fact]
+    public unsafe void start_lists_the_folder_in_one_tab()
+    {
+        string folder = make_folder();
+        using (UIStrings ui_strings = new UIStrings())
+        using (MainForm form = new MainForm(ui_strings, null, new[] { folder }, FormWindowState.Normal))
+        {
+            form.Show();
+            BaseFileTabPage tab = form.get_tab_manager().get_active_tab();
+            BaseFileListView list = tab.get_list();
+            wait_for(() => list.Items.Count == 3);
+            // Folders first, then the files in natural order.
+            Assert.Equal(new[] { "sub", "file2.txt", "file10.txt" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+            Assert.Equal("3", list.Items[2].SubItems[1].Text);
+            Assert.Equal(folder, form.Text);
+            Assert.Equal(1u, form.get_tab_manager().get_tab_control().get_count());
+            form.Close();
+        }
+        Directory.Delete(folder, true);
     }
 }

@@ -3,10 +3,8 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-    internal static unsafe void mkj(AbsolutePath* ptr)
-    {
-        throw new NotImplementedException();
-    }
+    /// <summary>Destroys an AbsolutePath: its root and its optional relative part.</summary>
+    internal static unsafe void mkj(AbsolutePath* ptr) => absolute_path_destroy(ptr);
 
     internal static unsafe void mri(std.OutStream* os, char* arg1)
     {

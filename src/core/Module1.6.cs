@@ -98,56 +98,6 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe void qzs(DirectoryPresenter* arg0, PriorityGroups* priorities)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void rag(DirectoryPresenter* arg0, AbsolutePath* file)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void ral(DirectoryPresenter* arg0, uint files_highlighting_duration_ms)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void rrf(FileInfoLoader* loader)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void rrg(FileInfoLoader* arg0, std.FileInfoVector* contents)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void rrh(FileInfoLoader* arg0, std.FileInfoVector* contents)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void rro(FileInfoLoader* arg0, PicturesToIconInfo* pictures_info)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void soo(DirectoryWatcher* watcher)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void svc(ShellDirectoryWatcher* shellWatcher)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe bool vrp(WorkerThread* arg0)
-    {
-        throw new NotImplementedException();
-    }
-
     internal static unsafe void wxu(int arg0)
     {
         throw new NotImplementedException();

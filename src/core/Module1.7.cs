@@ -124,11 +124,6 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe bool suc(FileAttributes* arg0, uint arg1)
-    {
-        throw new NotImplementedException();
-    }
-
     internal static unsafe void wyf(boost.thread* arg0)
     {
         throw new NotImplementedException();

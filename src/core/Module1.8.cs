@@ -38,12 +38,6 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    // FIXME Module1.8.cs:564 ret:num:long
-    internal static unsafe int compressed_file_size(AbsolutePath* @file, ulong pure_file_size)
-    {
-        throw new NotImplementedException();
-    }
-
     internal static unsafe void ConstructEntryVector(std.FindRangeHolder* arg0)
     {
         throw new NotImplementedException();
@@ -91,11 +85,6 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe void DestroyFindData(FindFileData* _Entry)
-    {
-        throw new NotImplementedException();
-    }
-
     internal static unsafe void DestroyFinder(boost.FinderStorage* arg0)
     {
         throw new NotImplementedException();
@@ -107,12 +96,6 @@ internal partial class Module1
     }
 
     internal static unsafe void DestroyTreeNode(boost.TreeNode* _Node)
-    {
-        throw new NotImplementedException();
-    }
-
-    // FIXME Module1.8.cs:564 ret:num:ulong
-    internal static unsafe int file_size_rounded_to_cluster(long arg0, long arg1)
     {
         throw new NotImplementedException();
     }

@@ -44,14 +44,32 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe void mvk(TreeTabPageTitleInfo* _First, TreeTabPageTitleInfo* _Last, std.ky* arg2, std._Nonscalar_ptr_iterator_tag forData)
+    /// <summary>
+    /// Destroys a range of 84-byte title infos: the folder at 0 and the prefix images at 56 (8-byte
+    /// items released with muk).
+    /// </summary>
+    internal static unsafe void mvk(TreeTabPageTitleInfo* _First, TreeTabPageTitleInfo* _Last, std.ky* allocator, std._Nonscalar_ptr_iterator_tag forData)
     {
-        throw new NotImplementedException();
+        for (; _First != _Last; _First = (TreeTabPageTitleInfo*)((byte*)_First + 84))
+        {
+            absolute_path_destroy((AbsolutePath*)_First);
+            uint* images = (uint*)((byte*)_First + 56);
+            if (images[3] != 0)
+            {
+                for (uint item = images[3]; item != images[4]; item += 8)
+                    muk((boost.ObjectBase*)item);
+                delete((void*)images[3]);
+            }
+            images[3] = images[4] = images[5] = 0;
+        }
     }
 
-    internal static unsafe void mvo(TreeTabPageTitlePositionVertex* pageTitlePositionVertexPtr3)
+    /// <summary>
+    /// Destroys a 140-byte title position: its text at 20 (see TreeTabPageTitles).
+    /// </summary>
+    internal static unsafe void mvo(TreeTabPageTitlePositionVertex* vertex)
     {
-        throw new NotImplementedException();
+        DestroyWideString((std.NativeWideString*)((byte*)vertex + 20));
     }
 
     internal static unsafe void mwz(boost.optional_detail.OptionalFlagMi* arg0, AbsolutePath* val)

@@ -1,0 +1,30 @@
+using System;
+using System.Windows.Forms;
+
+/// <summary>
+/// The list view the file lists build on: details with full-row selection, double buffered. A
+/// right click on an item opens the file's context menu and tells the list, so that the menu of
+/// the list's background does not open as well.
+/// </summary>
+internal partial class FileContextMenuListView : ListView
+{
+    public event EventHandler ContextMenuOpenedViaMouse;
+
+    public FileContextMenuListView()
+    {
+        this.View = View.Details;
+        this.FullRowSelect = true;
+        this.HideSelection = false;
+        this.AllowDrop = true;
+        this.DoubleBuffered = true;
+        this.Dock = DockStyle.Fill;
+    }
+
+    protected override void OnMouseUp(MouseEventArgs e)
+    {
+        base.OnMouseUp(e);
+        if (e.Button != MouseButtons.Right || this.GetItemAt(e.X, e.Y) == null)
+            return;
+        this.ContextMenuOpenedViaMouse?.Invoke(this, EventArgs.Empty);
+    }
+}
