@@ -20,6 +20,14 @@ internal partial class FileContextMenuListView : ListView
         this.Dock = DockStyle.Fill;
     }
 
+    /// <summary>Ctrl+Tab reaches the list's key handlers, which pass it on to the tabs.</summary>
+    protected override bool IsInputKey(Keys keyData)
+    {
+        if ((keyData & Keys.KeyCode) == Keys.Tab && (keyData & Keys.Control) != 0)
+            return true;
+        return base.IsInputKey(keyData);
+    }
+
     protected override void OnMouseUp(MouseEventArgs e)
     {
         base.OnMouseUp(e);

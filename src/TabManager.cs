@@ -171,9 +171,38 @@ internal partial class TabManager
         this.show_warning_tooltip(this.ui_strings.text("The folder could not be read"), this.ui_strings.text(e.Message));
     }
 
+    /// <summary>
+    /// Asks for one of the network's servers and opens a tab on it, its shares as folders.
+    /// </summary>
     public void network_server_for_new_tab()
     {
-        throw new NotImplementedException();
+        string[] servers = Module1.NetServerEnum();
+        using (Form dialog = new Form())
+        {
+            dialog.Text = "Network server";
+            dialog.FormBorderStyle = FormBorderStyle.FixedDialog;
+            dialog.StartPosition = FormStartPosition.CenterParent;
+            dialog.ClientSize = new Size(320, 80);
+            ComboBox server = new ComboBox();
+            server.DropDownStyle = ComboBoxStyle.DropDownList;
+            server.Items.AddRange(servers);
+            if (servers.Length != 0)
+                server.SelectedIndex = 0;
+            server.SetBounds(10, 10, 300, 24);
+            Button ok = new Button();
+            ok.Text = "OK";
+            ok.DialogResult = DialogResult.OK;
+            ok.SetBounds(150, 45, 75, 25);
+            Button cancel = new Button();
+            cancel.Text = "Cancel";
+            cancel.DialogResult = DialogResult.Cancel;
+            cancel.SetBounds(235, 45, 75, 25);
+            dialog.Controls.AddRange(new Control[] { server, ok, cancel });
+            dialog.AcceptButton = ok;
+            dialog.CancelButton = cancel;
+            if (dialog.ShowDialog(this.main_form) == DialogResult.OK && server.SelectedItem != null)
+                this.create_tab(Module1.NetServerPath((string)server.SelectedItem));
+        }
     }
 
     public void favorites_menu()
