@@ -9,9 +9,9 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
+    /// <summary>There is no COM apartment here to leave.</summary>
     internal static unsafe void CoUninitialize()
     {
-        throw new NotImplementedException();
     }
 
     internal static unsafe int SafeArrayDestroy(int arg0)

@@ -1,0 +1,114 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+/// <summary>The main window's jobs: browsing (J2), tabs (J3), icon size (J5) and selection (J6).</summary>
+public class MainWindowTests
+{
+    private static unsafe MainForm open(UIStrings ui_strings, params string[] folders)
+    {
+        MainForm form = new MainForm(ui_strings, null, folders, FormWindowState.Normal);
+        form.Show();
+        return form;
+    }
+
+    private static void click(MainForm form, string menu, string item)
+    {
+        ToolStripMenuItem top = form.MainMenuStrip.Items.Cast<ToolStripMenuItem>().First(i => i.Text == menu);
+        top.DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text == item).PerformClick();
+    }
+
+    /// <summary>A key pressed in the list, as its KeyDown handler gets it.</summary>
+    private static void press(BaseFileListView list, Keys keys)
+    {
+        typeof(BaseFileListView).GetMethod("key_down_handler", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { list, new KeyEventArgs(keys) });
+    }
+
+    private static BaseFileListView active_list(MainForm form) => form.get_tab_manager().get_active_tab().get_list();
+
+    private static string[] names(BaseFileListView list) => list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+
+    [Fact]
+    public void browse_opens_a_folder_goes_to_its_parent_refreshes_and_keeps_history()
+    {
+        string folder = StartTests.make_folder();
+        string sub = Path.Combine(folder, "sub");
+        using (UIStrings ui_strings = new UIStrings())
+        using (MainForm form = open(ui_strings, folder))
+        {
+            BaseFileListView list = active_list(form);
+            StartTests.wait_for(() => list.Items.Count == 3);
+            list.Items[0].Selected = true;
+            list.Items[0].Focused = true;
+            press(list, Keys.Return);
+            StartTests.wait_for(() => list.get_path() == sub && list.Items.Count == 0);
+            press(list, Keys.Back);
+            StartTests.wait_for(() => list.get_path() == folder && list.Items.Count == 3);
+            File.WriteAllText(Path.Combine(folder, "new.txt"), "");
+            click(form, "&View", "&Refresh");
+            StartTests.wait_for(() => list.Items.Count == 4);
+            Assert.Equal(new[] { folder, sub }, form.get_tab_manager().get_history());
+            form.Close();
+        }
+        Directory.Delete(folder, true);
+    }
+
+    [Fact]
+    public void tabs_open_from_the_clipboard_cycle_select_and_close()
+    {
+        string folder = StartTests.make_folder();
+        string sub = Path.Combine(folder, "sub");
+        using (UIStrings ui_strings = new UIStrings())
+        using (MainForm form = open(ui_strings, folder))
+        {
+            TabManager tabs = form.get_tab_manager();
+            TreeTabControl control = tabs.get_tab_control();
+            Clipboard.SetText(sub);
+            click(form, "&Tab", "New tab from &clipboard");
+            Assert.Equal(2u, control.get_count());
+            Assert.Equal(sub, active_list(form).get_path());
+            // Ctrl+Tab wraps round to the first tab; the previous tab goes back.
+            control.get_selected_page().raise_key_down(new KeyEventArgs(Keys.Control | Keys.Tab));
+            Assert.Equal(folder, active_list(form).get_path());
+            click(form, "&Tab", "&Previous tab");
+            Assert.Equal(sub, active_list(form).get_path());
+            control.get_selected_page().raise_key_down(new KeyEventArgs(Keys.Control | Keys.Shift | Keys.Tab));
+            Assert.Equal(folder, active_list(form).get_path());
+            click(form, "&Tab", "&Close tab");
+            Assert.Equal(1u, control.get_count());
+            Assert.Equal(sub, active_list(form).get_path());
+            // A path that is no folder leaves the tabs as they are.
+            Clipboard.SetText(Path.Combine(folder, "file2.txt"));
+            click(form, "&Tab", "New tab from &clipboard");
+            Assert.Equal(1u, control.get_count());
+            form.Close();
+        }
+        Directory.Delete(folder, true);
+    }
+
+    [Fact]
+    public void icons_grow_and_shrink_and_selection_takes_all_or_only_files()
+    {
+        string folder = StartTests.make_folder();
+        using (UIStrings ui_strings = new UIStrings())
+        using (MainForm form = open(ui_strings, folder))
+        {
+            BaseFileListView list = active_list(form);
+            StartTests.wait_for(() => list.Items.Count == 3);
+            click(form, "&View", "&Larger icons");
+            Assert.Equal(24, list.SmallImageList.ImageSize.Width);
+            click(form, "&View", "S&maller icons");
+            click(form, "&View", "S&maller icons");
+            Assert.Equal(16, list.SmallImageList.ImageSize.Width);
+            press(list, Keys.Control | Keys.A);
+            Assert.Equal(3, list.SelectedItems.Count);
+            click(form, "&Edit", "Select all &files");
+            Assert.Equal(new[] { "file2.txt", "file10.txt" }, list.SelectedItems.Cast<ListViewItem>().Select(i => i.Text));
+            form.Close();
+        }
+        Directory.Delete(folder, true);
+    }
+}
