@@ -21,8 +21,6 @@ partial class CheckWebUpdate : Form
 	this.Load-= on_load;
 	this.FormClosed-= on_form_closed;
 
-	// The progress handler removed here is on_progress_changed_worker_thread. detach_from_update
-	// removes on_progress_changed instead.
 	Module1.get_application_deployment().CheckForUpdateCompleted-= 
 																	on_update_completed;
 	Module1.get_application_deployment().CheckForUpdateProgressChanged-= 
@@ -88,7 +86,7 @@ void detach_from_update()
 																	on_update_completed;
 
 	Module1.get_application_deployment().CheckForUpdateProgressChanged-= 
-																	on_progress_changed;
+																	on_progress_changed_worker_thread;
 	} //detach_from_update
 
 
@@ -114,21 +112,60 @@ protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 
 partial class CheckWebUpdate
 {
+public unsafe
+CheckWebUpdate(UIStrings ui_strings)
+	{
+	this.ui_strings = ui_strings;
+	DialogHelper	helper = new DialogHelper(this);
+	helper.autoscale();
+	this.Text = Module1.wstring_to_cli(ui_strings.text("Check for updates"));
+	this.FormBorderStyle = FormBorderStyle.FixedDialog;
+	this.MaximizeBox     = false;
+	this.MinimizeBox     = false;
+	this.ShowInTaskbar   = false;
+	this.StartPosition   = FormStartPosition.CenterParent;
+	this.ClientSize      = new System.Drawing.Size(320, 90);
+
+	progress_label = helper.create_label(ui_strings.text("Checking for updates..."));
+	Panel	top = new PanelHost();
+	top.Dock = DockStyle.Fill;
+	top.Controls.Add(progress_label);
+
+	FlowLayoutPanel	bottom = new FlowPanelHost();
+	bottom.FlowDirection = FlowDirection.RightToLeft;
+	bottom.AutoSize = true;
+	bottom.Dock     = DockStyle.Bottom;
+	bottom.Controls.Add(helper.create_cancel_button(ui_strings.text("Cancel")));
+	helper.combine_panels(top, bottom);
+
+	this.Load+= on_load;
+	this.FormClosed+= on_form_closed;
+	}
+
+		//subscribe before starting, so no event of this check is missed
 private
 void on_load(object sender, EventArgs e)
 	{
-	throw new NotImplementedException();
+	Module1.get_application_deployment().CheckForUpdateCompleted+= 
+																	on_update_completed;
+	Module1.get_application_deployment().CheckForUpdateProgressChanged+= 
+																	on_progress_changed_worker_thread;
+	Module1.get_application_deployment().CheckForUpdateAsync();
 	}
 
 private
 void on_progress_changed_worker_thread(object sender, DeploymentProgressChangedEventArgs e)
 	{
-	throw new NotImplementedException();
+	if (this.InvokeRequired)
+		this.BeginInvoke(new DeploymentProgressChangedEventHandler(on_progress_changed), sender, e);
+	else
+		on_progress_changed(sender, e);
 	}
 
-private
+private unsafe
 void on_progress_changed(object sender, DeploymentProgressChangedEventArgs e)
 	{
-	throw new NotImplementedException();
+	progress_label.Text = String.Format(Module1.wstring_to_cli(ui_strings.text("Checking for updates... {0}%")), 
+																	e.ProgressPercentage);
 	}
 }

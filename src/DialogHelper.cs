@@ -14,6 +14,11 @@ class DialogHelper
 	private   Form            dialog;
 	private   FadeHelper      fader;
 
+	public DialogHelper(Form dialog)
+	{
+	this.dialog = dialog;
+	}
+
 	/// <summary>
 	/// The label fills its cell and centres its text vertically, so it lines up with controls
 	/// beside it in a layout panel.

@@ -1,11 +1,12 @@
 // Stand-in for ClickOnce's System.Deployment.Application, which Mono ships empty.
 // The update check reads a deployment manifest from a local file named by the environment
 // variable UPDATE_MANIFEST (never a network address) and compares the version of its
-// first assemblyIdentity with the running assembly's version.
+// first assemblyIdentity with the program's version. The program never counts as network
+// deployed: Mono has no application-scoped isolated storage, so the settings stay in the
+// assembly-scoped store (GetIsolatedStore).
 using System;
 using System.ComponentModel;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using System.Xml;
 
@@ -51,35 +52,22 @@ namespace System.Deployment.Application
 
     internal class ApplicationDeployment
     {
-        private static ApplicationDeployment current;
-        private readonly string manifest_path;
-        private int cancelled;
+        private static readonly ApplicationDeployment current = new ApplicationDeployment();
+        private volatile int cancelled;
         private bool busy;
 
         public event DeploymentProgressChangedEventHandler CheckForUpdateProgressChanged;
         public event CheckForUpdateCompletedEventHandler CheckForUpdateCompleted;
 
-        private ApplicationDeployment(string manifest_path)
+        private ApplicationDeployment()
         {
-            this.manifest_path = manifest_path;
         }
 
-        /// <summary>The program counts as deployed when a manifest location is set.</summary>
-        public static bool IsNetworkDeployed => !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UPDATE_MANIFEST"));
+        public static bool IsNetworkDeployed => false;
 
-        public static ApplicationDeployment CurrentDeployment
-        {
-            get
-            {
-                if (!IsNetworkDeployed)
-                    throw new InvalidDeploymentException("The application is not deployed: UPDATE_MANIFEST is not set.");
-                if (current == null)
-                    current = new ApplicationDeployment(Environment.GetEnvironmentVariable("UPDATE_MANIFEST"));
-                return current;
-            }
-        }
+        public static ApplicationDeployment CurrentDeployment => current;
 
-        public Version CurrentVersion => Assembly.GetEntryAssembly()?.GetName().Version ?? new Version(1, 0, 0, 0);
+        public Version CurrentVersion => typeof(ApplicationDeployment).Assembly.GetName().Version;
 
         public void CheckForUpdateAsync()
         {
@@ -88,21 +76,24 @@ namespace System.Deployment.Application
             busy = true;
             cancelled = 0;
             AsyncOperation operation = AsyncOperationManager.CreateOperation(null);
-            ThreadPool.QueueUserWorkItem(_ => check(operation));
+            string manifest_path = Environment.GetEnvironmentVariable("UPDATE_MANIFEST");
+            ThreadPool.QueueUserWorkItem(_ => check(operation, manifest_path));
         }
 
         public void CheckForUpdateAsyncCancel()
         {
-            Interlocked.Exchange(ref cancelled, 1);
+            cancelled = 1;
         }
 
-        private void check(AsyncOperation operation)
+        private void check(AsyncOperation operation, string manifest_path)
         {
             Exception error = null;
             bool available = false;
             Version version = null;
             try
             {
+                if (string.IsNullOrEmpty(manifest_path))
+                    throw new InvalidDeploymentException("No update manifest is set: UPDATE_MANIFEST is empty.");
                 byte[] data;
                 using (FileStream stream = File.OpenRead(manifest_path))
                 {
@@ -144,8 +135,12 @@ namespace System.Deployment.Application
             using (MemoryStream stream = new MemoryStream(data))
                 document.Load(stream);
             foreach (XmlElement element in document.GetElementsByTagName("*"))
-                if (element.LocalName == "assemblyIdentity" && element.HasAttribute("version"))
+                if (element.LocalName == "assemblyIdentity")
+                {
+                    if (!element.HasAttribute("version"))
+                        break;
                     return new Version(element.GetAttribute("version"));
+                }
             throw new InvalidDeploymentException("The manifest names no version.");
         }
     }

@@ -1,10 +1,10 @@
 using System;
-using System.Runtime.InteropServices;
+using System.Windows.Forms;
 
 internal partial class Module1
 {
-    internal static unsafe void warning_box(string arg0, string arg1)
+    internal static void warning_box(string text, string caption)
     {
-        throw new NotImplementedException();
+        System.Windows.Forms.MessageBox.Show(text, caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
     }
 }
