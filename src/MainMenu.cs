@@ -185,6 +185,7 @@ internal partial class MainMenu
 
         this.add_menu("F&avorites").Click += new EventHandler(this.on_menu_favorites);
         this.tools_menu = this.add_menu("T&ools");
+        this.add_item(this.tools_menu, "Check for &updates...", Keys.None, null, this.on_menu_check_for_updates);
 
         this.add_button("Up", this.on_menu_browse_to_parent);
         this.add_button("Refresh", this.on_menu_refresh_tab);
