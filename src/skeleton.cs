@@ -5,9 +5,29 @@ internal partial class ViewsListView : ListView
 {
 }
 
+/// <summary>
+/// A context menu whose next opening can be cancelled, for a right click that another menu has
+/// already answered.
+/// </summary>
 internal partial class ControllableContextMenuStrip : ContextMenuStrip
 {
-    public void block_opening_once() { throw new NotImplementedException(); }
+    private bool blocked;
+
+    public void block_opening_once()
+    {
+        this.blocked = true;
+    }
+
+    protected override void OnOpening(System.ComponentModel.CancelEventArgs e)
+    {
+        if (this.blocked)
+        {
+            this.blocked = false;
+            e.Cancel = true;
+            return;
+        }
+        base.OnOpening(e);
+    }
 }
 
 internal partial class ContextMenuHelper : IDisposable
