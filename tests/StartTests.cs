@@ -5,6 +5,9 @@ using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
+// Windows Forms tests share the application's open forms and message loop: one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>Runs the main window as the program starts it, on a folder made for the test.</summary>
 public class StartTests
 {
