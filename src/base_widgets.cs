@@ -418,6 +418,8 @@ partial class BaseFileListView
   private static readonly int[] icons_sizes = { 16, 24, 32, 48 };
   private int icons_size_index;
   private readonly Timer changes_timer;
+  /// <summary>The file to select once the folder has loaded, or null.</summary>
+  private string reveal_after_load;
 
   public unsafe BaseFileListView(IBaseFileListViewHost host, AbsolutePath* directory, UIStrings ui_strings, CustomSettings* custom_settings)
   {
@@ -501,7 +503,17 @@ partial class BaseFileListView
       return;
     }
     if (Module1.take_contents(this.directory_manager, (std.FileInfoVector*)contents, load))
+    {
+      if (this.reveal_after_load != null)
+      {
+        AbsolutePath* file = Module1.new_absolute_path(this.reveal_after_load);
+        this.reveal_after_load = null;
+        Module1.RevealFile(this.directory_manager, file);
+        Module1.mkj(file);
+        Module1.delete(file);
+      }
       this.waiting_succeeded();
+    }
   }
 
   /// <summary>A change in the watched folder; changes are gathered and the list reloads once.</summary>
@@ -537,11 +549,15 @@ partial class BaseFileListView
     this.Dispose();
   }
 
+  /// <summary>The parent folder opens with the folder left behind selected.</summary>
   public unsafe void browse_to_parent()
   {
-    System.IO.DirectoryInfo parent = System.IO.Directory.GetParent(this.get_path());
-    if (parent != null)
-      this.browse_to(parent.FullName);
+    string child = this.get_path();
+    System.IO.DirectoryInfo parent = System.IO.Directory.GetParent(child);
+    if (parent == null)
+      return;
+    this.reveal_after_load = child;
+    this.browse_to(parent.FullName);
   }
 
   /// <summary>A folder among the selected items is browsed to; files are run.</summary>

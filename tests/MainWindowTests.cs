@@ -46,7 +46,8 @@ public class MainWindowTests
             press(list, Keys.Return);
             StartTests.wait_for(() => list.get_path() == sub && list.Items.Count == 0);
             press(list, Keys.Back);
-            StartTests.wait_for(() => list.get_path() == folder && list.Items.Count == 3);
+            StartTests.wait_for(() => list.get_path() == folder && list.SelectedItems.Count == 1);
+            Assert.Equal("sub", list.SelectedItems[0].Text);
             File.WriteAllText(Path.Combine(folder, "new.txt"), "");
             click(form, "&View", "&Refresh");
             StartTests.wait_for(() => list.Items.Count == 4);
