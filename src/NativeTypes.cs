@@ -838,9 +838,12 @@ namespace std
     internal unsafe partial struct aip { }
     internal unsafe partial struct aiq { }
     internal unsafe partial struct ajn { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct ajo { }
     internal unsafe partial struct ajp { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct ajq { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct ajr { }
     internal unsafe partial struct aju { }
     internal unsafe partial struct ajv { }

@@ -9,6 +9,19 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
+    /// <summary>A copy of the id list (its items up to the zero terminator) on the native heap.</summary>
+    internal static unsafe _ITEMIDLIST* ILClone(_ITEMIDLIST* pidl)
+    {
+        if (pidl == null)
+            return null;
+        uint size = 2;
+        for (byte* item = (byte*)pidl; *(ushort*)item != 0; item += *(ushort*)item)
+            size += *(ushort*)item;
+        void* copy = @new(size);
+        Buffer.MemoryCopy(pidl, copy, size, size);
+        return (_ITEMIDLIST*)copy;
+    }
+
     internal static unsafe int ILIsEqual(_ITEMIDLIST* pidl1, _ITEMIDLIST* pidl2)
     {
         throw new NotImplementedException();

@@ -3,84 +3,225 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
+    /// <summary>
+    /// AbsolutePath's destructor: the optional RelativePath at +28 (flag byte, vector of FileNames
+    /// at +32) goes first, then the root string at +0.
+    /// </summary>
     internal static unsafe void mkj(AbsolutePath* ptr)
     {
-        throw new NotImplementedException();
+        if (*((byte*)ptr + 28) != 0)
+        {
+            DestroyFileList((std.FileList*)((byte*)ptr + 32));
+            *((byte*)ptr + 28) = 0;
+        }
+        DestroyWideString((std.NativeWideString*)ptr);
     }
 
-    internal static unsafe void mri(std.OutStream* os, char* arg1)
+    /// <summary>vector&lt;FileName&gt;'s destructor: each 28-byte name, then the block.</summary>
+    internal static unsafe void DestroyFileList(std.FileList* list)
     {
-        throw new NotImplementedException();
+        int* fields = (int*)list;
+        if (fields[3] != 0)
+        {
+            for (byte* name = (byte*)fields[3]; name != (byte*)fields[4]; name += 28)
+                DestroyWideString((std.NativeWideString*)name);
+            delete(fields[3]);
+        }
+        fields[3] = 0;
+        fields[4] = 0;
+        fields[5] = 0;
     }
+
+    internal static unsafe void mri(std.OutStream* os, char* text) => StreamInsert(os, text);
 
     internal static unsafe void ows(boost._bi.agx* arg0)
     {
         throw new NotImplementedException();
     }
 
-    internal static unsafe void ozz()
+    internal static void ozz() => ThrowIconVectorTooLong();
+
+    internal static void peg() => ThrowIconVectorTooLong();
+
+    internal static unsafe ItemIdList* pab(std.ain* allocator, uint _Capacity) => (ItemIdList*)allocate_elements(_Capacity, 4u);
+
+    internal static unsafe kk* peh(std.kw* allocator, uint _Capacity) => (kk*)allocate_elements(_Capacity, 8u);
+
+    /// <summary>
+    /// tie(folder, item, items) = k: the targets are referenced at +0, +4 and +8; k holds a shared
+    /// folder handle at +0, an item id at +8 and an item id list at +12.
+    /// </summary>
+    internal static unsafe void pam(boost.tuples.aiu* tuple, boost.tuples.aie* k)
     {
-        throw new NotImplementedException();
+        pco((boost.tuples.ajh*)tuple, (boost.tuples.ajb*)k);
+        AssignItemList(*(std.aik**)((byte*)tuple + 8), (std.aik*)((byte*)k + 12));
     }
 
-    internal static unsafe ItemIdList* pab(std.ain* arg0, uint _Capacity)
+    /// <summary>tie(folder, item) = k, laid out as in pam.</summary>
+    internal static unsafe void pco(boost.tuples.ajh* tuple, boost.tuples.ajb* k)
     {
-        throw new NotImplementedException();
+        AssignElementHandle(*(boost.ElementHandle**)tuple, (boost.ElementHandle*)k);
+        wlj(*(ItemIdList**)((byte*)tuple + 4), (ItemIdList*)((byte*)k + 8));
     }
 
-    internal static unsafe void pam(boost.tuples.aiu* arg0, boost.tuples.aie* k)
-    {
-        throw new NotImplementedException();
-    }
-
+    /// <summary>vector&lt;ItemIdList&gt;::clear: the ids are freed, the storage is kept.</summary>
     internal static unsafe void pbm(std.aik* self)
     {
-        throw new NotImplementedException();
+        int* fields = (int*)self;
+        ReleaseRange(self, (ItemIdList*)fields[3], (ItemIdList*)fields[4]);
+        fields[4] = fields[3];
     }
 
-    // FIXME Module1.4.cs:551, Module1.4.cs:570 ret:num:int
-    internal static unsafe int pbq(std.aik* self, ItemIdList* middle, ItemIdList* arg2, ItemIdList* arg3)
+    /// <summary>Copy-constructs [first, last) into the raw slots at dest; returns the end.</summary>
+    internal static unsafe ItemIdList* pbq(std.aik* self, ItemIdList* first, ItemIdList* last, ItemIdList* dest)
     {
-        throw new NotImplementedException();
+        for (; first != last; first = (ItemIdList*)((byte*)first + 4), dest = (ItemIdList*)((byte*)dest + 4))
+            ConstructItem((std.ain*)((byte*)self + 8), dest, first);
+        return dest;
     }
 
-    internal static unsafe void pco(boost.tuples.ajh* arg0, boost.tuples.ajb* k)
-    {
-        throw new NotImplementedException();
-    }
+    /// <summary>vector&lt;int&gt;::clear.</summary>
+    internal static unsafe void pdw(std.abs* self) => ((int*)self)[4] = ((int*)self)[3];
 
-    internal static unsafe void pdw(std.abs* self)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void peg()
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe kk* peh(std.kw* arg0, uint _Capacity)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void pey(std.ajv* deque, std.ajq _Where, std.ajq _First, std.ajq _Last, std.input_iterator_tag arg4)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void pfk(std.abs* vector, std.ajo _Where, std.ajr _First, std.ajr _Last, std.forward_iterator_tag arg4)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe int* pfo(std.ajr _First, std.ajr _Last, int* _Ptr, std.acf* arg3)
-    {
-        throw new NotImplementedException();
-    }
-
+    /// <summary>ItemIdList assignment: the target frees its list and keeps a copy of the source's.</summary>
     internal static unsafe void wlj(ItemIdList* dest, ItemIdList* source)
     {
-        throw new NotImplementedException();
+        if (dest == source)
+            return;
+        _ITEMIDLIST* copy = ILClone(*(_ITEMIDLIST**)source);
+        FreeItemId(dest);
+        *(_ITEMIDLIST**)dest = copy;
+    }
+
+    // deque<int> (std.ajv): the block map at +16, its size at +20, the offset of the first element
+    // at +24 and the size at +28, four ints per block. An iterator holds the container's proxy at +0
+    // (whose first word is the container, see AllocateContainerAux) and an element offset at +4.
+
+    private static unsafe int* deque_of(void* iterator) => (int*)*(int*)*(int*)iterator;
+
+    private static unsafe int* deque_element(int* deque, uint offset)
+    {
+        uint block = offset / 4u;
+        if ((uint)deque[5] <= block)
+            block -= (uint)deque[5];
+        return (int*)((int*)deque[4])[block] + offset % 4u;
+    }
+
+    /// <summary>
+    /// Adds at least count slots to the map (half its size, at least 8). Blocks from the first
+    /// element's keep their index; those before it move past the old end, wrapping to the start
+    /// when there are more of them than new slots, so every element keeps its offset.
+    /// </summary>
+    private static unsafe void deque_grow_map(int* deque, uint count)
+    {
+        uint map_size = (uint)deque[5];
+        if (1073741823u / 4u - map_size < count)
+            ThrowIconVectorTooLong();
+        uint increase = Math.Max(map_size / 2u, 8u);
+        if (count < increase && map_size <= 1073741823u / 4u - increase)
+            count = increase;
+        uint first_block = (uint)deque[6] / 4u;
+        int* old_map = (int*)deque[4];
+        // New storage comes zeroed: the added slots hold no block.
+        int* map = (int*)allocate_elements(map_size + count, 4u);
+        for (uint i = first_block; i < map_size; i++)
+            map[i] = old_map[i];
+        for (uint i = 0; i < first_block; i++)
+            map[i < count ? map_size + i : i - count] = old_map[i];
+        delete(old_map);
+        deque[4] = (int)map;
+        deque[5] = (int)(map_size + count);
+    }
+
+    private static unsafe void deque_push_back(int* deque, int value)
+    {
+        if (((uint)deque[6] + (uint)deque[7]) % 4u == 0u && (uint)deque[5] <= ((uint)deque[7] + 4u) / 4u)
+            deque_grow_map(deque, 1u);
+        uint offset = (uint)deque[6] + (uint)deque[7];
+        uint block = offset / 4u;
+        if ((uint)deque[5] <= block)
+            block -= (uint)deque[5];
+        if (((int*)deque[4])[block] == 0)
+            ((int*)deque[4])[block] = (int)allocate_elements(4u, 4u);
+        *deque_element(deque, offset) = value;
+        deque[7]++;
+    }
+
+    /// <summary>Reverses the elements at positions [first, last) from the front.</summary>
+    private static unsafe void deque_reverse(int* deque, uint first, uint last)
+    {
+        for (uint i = (uint)deque[6] + first, j = (uint)deque[6] + last; i + 1u < j; i++)
+        {
+            j--;
+            int* a = deque_element(deque, i), b = deque_element(deque, j);
+            int value = *a;
+            *a = *b;
+            *b = value;
+        }
+    }
+
+    /// <summary>
+    /// deque::insert(where, first, last): the values are appended, then rotated into place.
+    /// </summary>
+    internal static unsafe void pey(std.ajv* deque, std.ajq _Where, std.ajq _First, std.ajq _Last, std.input_iterator_tag tag)
+    {
+        int* self = (int*)deque;
+        int* source = deque_of(&_First);
+        uint position = ((uint*)&_Where)[1] - (uint)self[6], old_size = (uint)self[7];
+        for (uint offset = ((uint*)&_First)[1]; offset != ((uint*)&_Last)[1]; offset++)
+            deque_push_back(self, *deque_element(source, offset));
+        deque_reverse(self, position, old_size);
+        deque_reverse(self, old_size, (uint)self[7]);
+        deque_reverse(self, position, (uint)self[7]);
+    }
+
+    /// <summary>
+    /// vector&lt;int&gt;::insert(where, first, last) from a deque range. Without room the vector
+    /// moves to a block half as large again (or just large enough); with room the values are
+    /// appended and rotated into place.
+    /// </summary>
+    internal static unsafe void pfk(std.abs* vector, std.ajo _Where, std.ajr _First, std.ajr _Last, std.forward_iterator_tag tag)
+    {
+        int* fields = (int*)vector;
+        uint count = ((uint*)&_Last)[1] - ((uint*)&_First)[1];
+        int* position = (int*)((int*)&_Where)[1];
+        uint size = (uint)(fields[4] - fields[3]) >> 2;
+        uint capacity = fields[3] == 0 ? 0u : (uint)(fields[5] - fields[3]) >> 2;
+        if (count == 0u)
+            return;
+        if (1073741823u - size < count)
+            ThrowIconVectorTooLong();
+        if (capacity < size + count)
+        {
+            capacity = 1073741823u - capacity / 2u < capacity ? 0u : capacity + capacity / 2u;
+            if (capacity < size + count)
+                capacity = size + count;
+            int* buffer = (int*)allocate_elements(capacity, 4u);
+            int* next = MoveIntsForward(vector, (int*)fields[3], position, buffer);
+            next = pfo(_First, _Last, next, (std.acf*)((byte*)vector + 8));
+            MoveIntsForward(vector, position, (int*)fields[4], next);
+            delete(fields[3]);
+            fields[3] = (int)buffer;
+            fields[4] = (int)(buffer + size + count);
+            fields[5] = (int)(buffer + capacity);
+        }
+        else
+        {
+            int* last = (int*)fields[4];
+            pfo(_First, _Last, last, (std.acf*)((byte*)vector + 8));
+            ReverseRange(vector, position, last);
+            ReverseRange(vector, last, last + count);
+            ReverseRange(vector, position, last + count);
+            fields[4] = (int)(last + count);
+        }
+    }
+
+    /// <summary>Copies a deque range into the raw ints at _Ptr; returns the end.</summary>
+    internal static unsafe int* pfo(std.ajr _First, std.ajr _Last, int* _Ptr, std.acf* allocator)
+    {
+        int* source = deque_of(&_First);
+        for (uint offset = ((uint*)&_First)[1]; offset != ((uint*)&_Last)[1]; offset++)
+            *_Ptr++ = *deque_element(source, offset);
+        return _Ptr;
     }
 }
