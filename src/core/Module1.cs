@@ -1,177 +1,307 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
 
 internal partial class Module1
 {
+    /// <summary>
+    /// Destroys a boost::shared_ptr (+0 the pointer, +4 the shared count); optional's reset uses it.
+    /// </summary>
     internal static unsafe void mka(boost.PointerElement* arg0)
     {
-        throw new NotImplementedException();
+        muk((boost.ObjectBase*)arg0);
     }
 
     internal static unsafe void mnl(boost.io.detail.MoveOperations* hmPtr3)
     {
-        throw new NotImplementedException();
+        DestroyNative(hmPtr3);
     }
 
+    /// <summary>
+    /// Copy-constructs a format item in raw storage: the argument number, the two strings, the
+    /// format state with its locale, and the truncation and padding words at +92 and +96.
+    /// </summary>
     internal static unsafe void mnn(boost.io.detail.MoveOperations* _Ptr, boost.io.detail.MoveOperations* _Val)
     {
-        throw new NotImplementedException();
+        *(int*)_Ptr = *(int*)_Val;
+        ConstructWideString((std.NativeWideString*)((byte*)_Ptr + 4), (std.NativeWideString*)((byte*)_Val + 4));
+        ConstructWideString((std.NativeWideString*)((byte*)_Ptr + 32), (std.NativeWideString*)((byte*)_Val + 32));
+        AssignFormatState((boost.io.detail.FormatState*)((byte*)_Ptr + 60), (boost.io.detail.FormatState*)((byte*)_Val + 60));
+        *(int*)((byte*)_Ptr + 92) = *(int*)((byte*)_Val + 92);
+        *(int*)((byte*)_Ptr + 96) = *(int*)((byte*)_Val + 96);
     }
 
-    // FIXME Module1.cs:281 ret:ptr
-    internal static unsafe void* moa(std.FlagSet* self)
+    /// <summary>
+    /// A vector&lt;bool&gt; reference or iterator: +0 its container, +4 the 32-bit word, +8 the bit.
+    /// Returns the word; one that belongs to no container is an invalid parameter.
+    /// </summary>
+    internal static unsafe uint* moa(std.FlagSet* self)
     {
-        throw new NotImplementedException();
+        uint* word = (uint*)*(uint*)((byte*)self + 4);
+        if (*(int*)self == 0 || word == null)
+            _invalid_parameter_noinfo();
+        return word;
     }
 
-    internal static unsafe void mof(std.CharRange* arg0, int arg1)
+    /// <summary>Moves a vector&lt;bool&gt; iterator by off bits, either way.</summary>
+    internal static unsafe void mof(std.CharRange* arg0, int off)
     {
-        throw new NotImplementedException();
+        long bit = *(uint*)((byte*)arg0 + 8) + (long)off;
+        *(int*)((byte*)arg0 + 4) += (int)(bit >> 5) * 4;
+        *(int*)((byte*)arg0 + 8) = (int)(bit & 31);
     }
 
     internal static unsafe void mqt(boost.ie* arg0)
     {
-        throw new NotImplementedException();
+        muk((boost.ObjectBase*)arg0);
     }
 
+    /// <summary>Assigns an optional locale (flag at +0, locale at +4) whatever either side holds.</summary>
     internal static unsafe void mrm(boost.optional_detail.OptionalFlag4* arg0, boost.LocaleHolder* arg1)
     {
-        throw new NotImplementedException();
+        std.locale* target = (std.locale*)((byte*)arg0 + 4), source = (std.locale*)((byte*)arg1 + 4);
+        if (*(byte*)arg0 != 0 && (*(byte*)arg1 == 0 || *(uint*)target != *(uint*)source))
+        {
+            wur(target);
+            *(byte*)arg0 = 0;
+        }
+        if (*(byte*)arg0 == 0 && *(byte*)arg1 != 0)
+        {
+            wtj(target, source);
+            *(byte*)arg0 = 1;
+        }
     }
 
+    /// <summary>Destroys a boost::shared_ptr: the count at +4, when there is one, drops a reference.</summary>
     internal static unsafe void muk(boost.ObjectBase* arg0)
     {
-        throw new NotImplementedException();
+        uint count = *(uint*)((byte*)arg0 + 4);
+        if (count != 0)
+            ReleaseCount((boost.detail.sp_counted_base*)count);
     }
 
+    /// <summary>
+    /// Destroys 84-byte title records: the vector at +56, the optional relative path at +28 and the
+    /// title text at +0.
+    /// </summary>
     internal static unsafe void mvk(TreeTabPageTitleInfo* _First, TreeTabPageTitleInfo* _Last, std.ky* arg2, std._Nonscalar_ptr_iterator_tag forData)
     {
-        throw new NotImplementedException();
+        for (byte* info = (byte*)_First; info != (byte*)_Last; info += 84)
+        {
+            ReleaseHandleVector((std.NativeKm*)(info + 56));
+            if (*(info + 28) != 0)
+                destroy_file_list((std.FileList*)(info + 32));
+            *(info + 28) = 0;
+            DestroyWideString((std.NativeWideString*)info);
+        }
     }
 
+    /// <summary>
+    /// Destroys a 140-byte title position: plain values (the flag at +88, the rectangle at +96..+111)
+    /// and the text drawn in the rectangle, a wide string at +112.
+    /// </summary>
     internal static unsafe void mvo(TreeTabPageTitlePositionVertex* pageTitlePositionVertexPtr3)
     {
-        throw new NotImplementedException();
+        DestroyWideString((std.NativeWideString*)((byte*)pageTitlePositionVertexPtr3 + 112));
     }
 
+    /// <summary>Constructs the value of an optional absolute path from val and marks it present.</summary>
     internal static unsafe void mwz(boost.optional_detail.OptionalFlagMi* arg0, AbsolutePath* val)
     {
-        throw new NotImplementedException();
+        byte* path = (byte*)arg0 + 4;
+        ConstructWideString((std.NativeWideString*)path, (std.NativeWideString*)val);
+        CopyOptionalPath((boost.OptionalRelativePath*)(path + 28), (boost.OptionalRelativePath*)((byte*)val + 28));
+        *(byte*)arg0 = 1;
     }
 
     internal static unsafe void mxi(boost.optional_detail.OptionalFlagMi* arg0, AbsolutePath* arg1)
     {
-        throw new NotImplementedException();
+        mwz(arg0, arg1);
     }
 
+    /// <summary>Copy-constructs a vector of 28-byte names in raw storage.</summary>
     internal static unsafe void mxn(std.FileList* arg0, std.FileList* arg1)
     {
-        throw new NotImplementedException();
+        byte* first = (byte*)*(uint*)((byte*)arg1 + 12);
+        uint count = (uint)((*(int*)((byte*)arg1 + 16) - (int)first) / 28);
+        byte* items = count == 0 ? null : (byte*)@new(count * 28);
+        for (uint i = 0; i < count; i++)
+            ConstructWideString((std.NativeWideString*)(items + i * 28), (std.NativeWideString*)(first + i * 28));
+        int* fields = (int*)arg0;
+        fields[0] = fields[1] = fields[2] = 0;
+        fields[3] = (int)items;
+        fields[4] = fields[5] = (int)(items + count * 28);
     }
 
+    /// <summary>Destroys a vector of 28-byte names and leaves it empty.</summary>
+    private static unsafe void destroy_file_list(std.FileList* list)
+    {
+        byte* first = (byte*)*(uint*)((byte*)list + 12);
+        for (byte* name = first; name != (byte*)*(uint*)((byte*)list + 16); name += 28)
+            DestroyWideString((std.NativeWideString*)name);
+        delete(first);
+        *(int*)((byte*)list + 12) = *(int*)((byte*)list + 16) = *(int*)((byte*)list + 20) = 0;
+    }
+
+    /// <summary>locale::facet's destructor: a facet owns nothing; its count belongs to its locale.</summary>
     internal static unsafe void wra(std.locale.facet* self)
     {
-        throw new NotImplementedException();
     }
 
+    /// <summary>std::exception's destructor: the message at +4 is freed when the flag at +8 says it is owned.</summary>
     internal static unsafe void wry(std.exception* arg0)
     {
-        throw new NotImplementedException();
+        if (*(int*)((byte*)arg0 + 8) != 0)
+            delete(*(uint*)((byte*)arg0 + 4));
+        *(int*)((byte*)arg0 + 4) = 0;
+        *(int*)((byte*)arg0 + 8) = 0;
     }
 
+    /// <summary>ctype&lt;wchar_t&gt;::narrow: the one byte of c in the system code page, or deflt.</summary>
     internal static unsafe sbyte wth(std.CharFacet* fac, char c, sbyte deflt)
     {
-        throw new NotImplementedException();
+        byte[] bytes = Encoding.Default.GetBytes(new[] { c });
+        return bytes.Length == 1 && Encoding.Default.GetString(bytes) == c.ToString() ? (sbyte)bytes[0] : deflt;
     }
 
+    /// <summary>
+    /// std::locale's copy constructor. A locale holds its implementation, a facet with its count at
+    /// +4, its facet table at +8 and their number at +12.
+    /// </summary>
     internal static unsafe void wtj(std.locale* locale, std.locale* arg1)
     {
-        throw new NotImplementedException();
+        uint implementation = *(uint*)arg1;
+        *(uint*)locale = implementation;
+        if (implementation != 0 && *(uint*)(implementation + 4) != uint.MaxValue)
+            Interlocked.Increment(ref *(int*)(implementation + 4));
     }
 
+    /// <summary>std::numeric_limits&lt;std::streamsize&gt;::max(), the format items' "no truncation".</summary>
     internal static unsafe int wtk()
     {
-        throw new NotImplementedException();
+        return int.MaxValue;
     }
 
+    /// <summary>
+    /// ctype&lt;wchar_t&gt;::is: whether c has any class of mask (1 upper, 2 lower, 4 digit, 8 space,
+    /// 16 punctuation, 32 control, 64 blank, 128 hex digit, 256 alphabetic).
+    /// </summary>
     internal static unsafe bool wtp(std.CharFacet* fac, int arg1, char c)
     {
-        throw new NotImplementedException();
+        int classes = (char.IsUpper(c) ? 1 : 0) | (char.IsLower(c) ? 2 : 0) | (char.IsDigit(c) ? 4 : 0) | (char.IsWhiteSpace(c) ? 8 : 0)
+            | (char.IsPunctuation(c) || char.IsSymbol(c) ? 16 : 0) | (char.IsControl(c) ? 32 : 0) | (c == ' ' || c == '\t' ? 64 : 0)
+            | (Uri.IsHexDigit(c) ? 128 : 0) | (char.IsLetter(c) ? 256 : 0);
+        return (classes & arg1) != 0;
     }
 
+    // The wide stream buffer (basic_streambuf<wchar_t>, 32-bit MSVC) holds its areas in fields the
+    // pointers at +16..+52 point to: +8 eback, +12 pbase, +24 gptr, +28 pptr, +40 the chars from
+    // gptr to egptr, +44 those from pptr to epptr.
+
+    /// <summary>setp(first, last).</summary>
     internal static unsafe void wtw(std.CharBuffer* self, char* first, char* last)
     {
-        throw new NotImplementedException();
+        *(int*)((byte*)self + 12) = *(int*)((byte*)self + 28) = (int)first;
+        *(int*)((byte*)self + 44) = (int)(last - first);
     }
 
-    // FIXME Module1.cs:192 ret:ctx:ConditionalExpression
+    /// <summary>epptr().</summary>
     internal static unsafe char* wua(std.CharBuffer* self)
     {
-        throw new NotImplementedException();
+        return wuo(self) + *(int*)((byte*)self + 44);
     }
 
-    internal static unsafe void wuf(std.CharBuffer* arg0, void* arg1, void* arg2, int arg3)
+    /// <summary>setg(first, next, last).</summary>
+    internal static unsafe void wuf(std.CharBuffer* self, char* first, char* next, int last)
     {
-        throw new NotImplementedException();
+        *(int*)((byte*)self + 8) = (int)first;
+        *(int*)((byte*)self + 24) = (int)next;
+        *(int*)((byte*)self + 40) = (last - (int)next) >> 1;
     }
 
+    /// <summary>char_traits&lt;wchar_t&gt;::to_int_type.</summary>
     internal static unsafe ushort wug(char* arg0)
     {
-        throw new NotImplementedException();
+        return *arg0;
     }
 
-    // FIXME Module1.cs:160, Module1.cs:192 ret:num:uint
+    /// <summary>egptr().</summary>
     internal static unsafe char* wuh(std.CharBuffer* self)
     {
-        throw new NotImplementedException();
+        return wun(self) + *(int*)((byte*)self + 40);
     }
 
+    /// <summary>char_traits&lt;wchar_t&gt;::eof(), WEOF.</summary>
     internal static unsafe ushort wui()
     {
-        throw new NotImplementedException();
+        return 0xFFFF;
     }
 
-    // FIXME Module1.cs:130, Module1.cs:139, Module1.cs:597 ret:num:int
+    /// <summary>pbase().</summary>
     internal static unsafe char* wuj(std.CharBuffer* self)
     {
-        throw new NotImplementedException();
+        return (char*)*(uint*)((byte*)self + 12);
     }
 
+    /// <summary>pbump(off).</summary>
     internal static unsafe void wuk(std.CharBuffer* hpPtr, int off)
     {
-        throw new NotImplementedException();
+        *(int*)((byte*)hpPtr + 44) -= off;
+        *(int*)((byte*)hpPtr + 28) += off * 2;
     }
 
+    /// <summary>gbump(off).</summary>
     internal static unsafe void wul(std.CharBuffer* arg0, int off)
     {
-        throw new NotImplementedException();
+        *(int*)((byte*)arg0 + 40) -= off;
+        *(int*)((byte*)arg0 + 24) += off * 2;
     }
 
-    // FIXME Module1.cs:95, Module1.cs:106, Module1.cs:176, Module1.cs:193 ret:num:int
+    /// <summary>eback().</summary>
     internal static unsafe char* wum(std.CharBuffer* self)
     {
-        throw new NotImplementedException();
+        return (char*)*(uint*)((byte*)self + 8);
     }
 
-    // FIXME Module1.cs:88, Module1.cs:93, Module1.cs:95, Module1.cs:103 ret:ptr
+    /// <summary>gptr().</summary>
     internal static unsafe char* wun(std.CharBuffer* self)
     {
-        throw new NotImplementedException();
+        return (char*)*(uint*)((byte*)self + 24);
     }
 
-    // FIXME Module1.cs:86, Module1.cs:86, Module1.cs:87, Module1.cs:116 ret:ptr
+    /// <summary>pptr().</summary>
     internal static unsafe char* wuo(std.CharBuffer* self)
     {
-        throw new NotImplementedException();
+        return (char*)*(uint*)((byte*)self + 28);
     }
 
+    /// <summary>
+    /// std::locale's destructor: drops a reference to the implementation (counts of 0 and -1 are
+    /// not counted, as facet::_Decref does); at none left, its facets drop theirs and it is freed.
+    /// </summary>
     internal static unsafe void wur(std.locale* arg0)
     {
-        throw new NotImplementedException();
+        uint implementation = *(uint*)arg0;
+        if (implementation == 0 || !release_facet(implementation))
+            return;
+        uint* facets = (uint*)*(uint*)(implementation + 8);
+        for (uint i = 0; facets != null && i < *(uint*)(implementation + 12); i++)
+            if (facets[i] != 0 && release_facet(facets[i]))
+                delete(facets[i]);
+        delete(facets);
+        delete(implementation);
+    }
+
+    /// <summary>facet::_Decref: true when no reference is left.</summary>
+    private static unsafe bool release_facet(uint facet)
+    {
+        int* count = (int*)(facet + 4);
+        return *count == -1 ? false : *count == 0 || Interlocked.Decrement(ref *count) == 0;
     }
 
     internal static unsafe void wut(std.CharacterAllocator* allocator, char* ptr, uint count)
     {
-        throw new NotImplementedException();
+        delete(ptr);
     }
 }
