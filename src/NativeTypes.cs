@@ -1111,8 +1111,11 @@ namespace std
     internal unsafe partial struct IconJobQueue { }
     internal unsafe partial struct IndexStorage { }
     internal unsafe partial struct input_iterator_tag { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct InputIter { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct InputRange { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct InsertIter { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct InsertPos { }

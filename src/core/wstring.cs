@@ -140,12 +140,8 @@ internal partial class Module1
 
     internal static unsafe void wrw(std.NativeWideString* text) => DestroyWideString(text);
 
-    /// <summary>Destroys each string of a range of 28-byte strings.</summary>
-    internal static unsafe void wux(std.NativeWideString* _First, std.NativeWideString* _Last)
-    {
-        for (; _First != _Last; _First = (std.NativeWideString*)((byte*)_First + 28))
-            DestroyWideString(_First);
-    }
+    /// <summary>iter_swap of two strings, as the reversal in DestroyRecordRange uses it.</summary>
+    internal static unsafe void wux(std.NativeWideString* _First, std.NativeWideString* _Last) => SwapWideStrings(_First, _Last);
 
     internal static unsafe void ClearWideString(std.NativeWideString* text)
     {
