@@ -263,7 +263,11 @@ internal partial class Module1
         }
     }
 
-    /// <summary>Runs the window procedure of the control behind hWND__ on its own thread and returns its result.</summary>
+    /// <summary>
+    /// Runs the window procedure of the control behind hWND__ on the control's thread and returns its
+    /// result. Mono's controls scroll through scroll bars of their own, which WM_HSCROLL (0x114) and
+    /// WM_VSCROLL (0x115) do not reach, so these move the bar as Windows does.
+    /// </summary>
     internal static unsafe int SendMessageW(HWND__* hWND__, uint message, uint wParam, int lParam)
     {
         Control control = Control.FromHandle((IntPtr)hWND__);
@@ -274,11 +278,45 @@ internal partial class Module1
         }
         Func<IntPtr> send = () =>
         {
+            if (message == 0x114 || message == 0x115)
+            {
+                scroll(control, message == 0x115, wParam);
+                return IntPtr.Zero;
+            }
             object[] arguments = { Message.Create((IntPtr)hWND__, (int)message, (IntPtr)wParam, (IntPtr)lParam) };
             typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, arguments);
             return ((Message)arguments[0]).Result;
         };
         return (int)(control.InvokeRequired ? (IntPtr)control.Invoke(send) : send());
+    }
+
+    /// <summary>
+    /// Moves the control's scroll bar by a line (SB_LINEUP, SB_LINEDOWN: 0, 1) or a page (2, 3), to
+    /// the position in the high word of request (SB_THUMBPOSITION, SB_THUMBTRACK: 4, 5), or to the
+    /// top or the bottom (6, 7).
+    /// </summary>
+    private static void scroll(Control control, bool vertical, uint request)
+    {
+        ScrollBar bar = null;
+        for (Type type = control.GetType(); type != null && bar == null; type = type.BaseType)
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (typeof(ScrollBar).IsAssignableFrom(field.FieldType) && field.GetValue(control) is ScrollBar found && found is VScrollBar == vertical)
+                    bar = found;
+        if (bar == null)
+            return;
+        int last = bar.Maximum - bar.LargeChange + 1;
+        int value = (request & 0xFFFF) switch
+        {
+            0 => bar.Value - bar.SmallChange,
+            1 => bar.Value + bar.SmallChange,
+            2 => bar.Value - bar.LargeChange,
+            3 => bar.Value + bar.LargeChange,
+            4 or 5 => (int)(request >> 16),
+            6 => bar.Minimum,
+            7 => last,
+            _ => bar.Value,
+        };
+        bar.Value = Math.Max(bar.Minimum, Math.Min(value, last));
     }
 
     internal static unsafe int UnmapViewOfFile(void* view)
