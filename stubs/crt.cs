@@ -72,8 +72,22 @@ internal partial class Module1
                 d[i] = 0;
             return 34;
         }
-        Buffer.MemoryCopy(src, dest, number_of_elements, count);
+        memmove(dest, src, count);
         return 0;
+    }
+
+    /// <summary>
+    /// Copies count bytes, overlapping or not: Mono's Buffer.MemoryCopy copies front to back, so a
+    /// destination above an overlapping source is filled from the back.
+    /// </summary>
+    internal static unsafe void memmove(void* dest, void* src, uint count)
+    {
+        byte* d = (byte*)dest, s = (byte*)src;
+        if (d > s && d < s + count)
+            while (count-- > 0)
+                d[count] = s[count];
+        else
+            Buffer.MemoryCopy(s, d, count, count);
     }
 
     internal static unsafe tm* _localtime64(long* time) => to_tm(*time, true);

@@ -164,7 +164,7 @@ internal partial class Module1
             fields[2] = fields[0] + grown;
         }
         byte* at = (byte*)fields[0] + offset;
-        Buffer.MemoryCopy(at, at + bytes, size - offset, size - offset);
+        memmove(at + bytes, at, size - offset);
         Buffer.MemoryCopy(copy, at, bytes, bytes);
         fields[1] = fields[0] + size + bytes;
         delete(copy);
