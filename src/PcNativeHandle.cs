@@ -18,6 +18,10 @@ internal partial class PcNativeHandle
 {
     private unsafe void release()
     {
-        throw new NotImplementedException();
+        if (null != m_ptr)
+        {
+            Module1.destroy_file_types(m_ptr);
+            m_ptr = null;
+        }
     }
 }

@@ -210,7 +210,7 @@ internal partial class TabManager
         throw new NotImplementedException();
     }
 
-    private uint warning_tooltip_ms()
+    internal uint warning_tooltip_ms()
     {
         return 5000;
     }

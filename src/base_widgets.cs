@@ -427,7 +427,7 @@ partial class BaseFileListView
     this.ui_strings = ui_strings;
     this.custom_settings = custom_settings;
     this.path = new AbsolutePathHandle(Module1.new_absolute_path(Module1.absolute_path_to_cli(directory)));
-    this.auto_scroll_helper = new AutoScrollHelperHandle(null);
+    this.auto_scroll_helper = new AutoScrollHelperHandle(Module1.new_auto_scroll_helper(this));
     this.presentation_parameters = new PresentationParametersHandle(null);
     this.presentation_parameters_ref = new DgHandle(null);
     this.directory_manager = Module1.new_directory_manager(this, directory, custom_settings);
@@ -445,6 +445,7 @@ partial class BaseFileListView
     this.GotFocus += new EventHandler(this.on_got_focus);
     this.LostFocus += new EventHandler(this.on_lost_focus);
     this.ContextMenuOpenedViaMouse += new EventHandler((o, e) => this.on_context_menu_opened_via_mouse());
+    this.init_drag_and_drop();
     // The contents can reach the list only once it has a window.
     if (this.IsHandleCreated)
       Module1.load_directory(this.directory_manager);
@@ -523,7 +524,7 @@ partial class BaseFileListView
       return;
     try
     {
-      this.BeginInvoke((MethodInvoker)(() => { this.changes_timer.Stop(); this.changes_timer.Start(); }));
+      this.BeginInvoke((MethodInvoker)(() => { this.on_file_changed(name); this.changes_timer.Stop(); this.changes_timer.Start(); }));
     }
     catch (InvalidOperationException)
     {
@@ -584,11 +585,11 @@ partial class BaseFileListView
       this.select_all();
       e.Handled = true;
     }
-  }
-
-  public unsafe void paste_shortcuts(AbsolutePath* directory, std.ShortcutFileList* files)
-  {
-    throw new NotImplementedException();
+    else if (e.KeyCode == Keys.C || e.KeyCode == Keys.X)
+    {
+      this.copy_to_clipboard(e.KeyCode == Keys.X);
+      e.Handled = true;
+    }
   }
 
   public void refresh_tab()

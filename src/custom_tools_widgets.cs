@@ -224,6 +224,32 @@ class FileParametersDialog : Form
     this.parameters = this.params_box.Text;
     this.DialogResult = DialogResult.OK;
   }
+
+  /// <summary>Asks for the parameters to run the file with: a text box above OK and Cancel.</summary>
+  public unsafe FileParametersDialog(UIStrings ui_strings, string file_name)
+  {
+    DialogHelper helper = new DialogHelper(this);
+    helper.autoscale();
+    this.Text = Module1.wstring_to_cli(ui_strings.text("Run with parameters"));
+    this.FormBorderStyle = FormBorderStyle.Sizable;
+    this.MaximizeBox = false;
+    this.MinimizeBox = false;
+    this.ShowInTaskbar = false;
+    this.StartPosition = FormStartPosition.CenterParent;
+    this.ClientSize = new Size(400, 100);
+    TableLayoutPanel top = new TableLayoutHost();
+    top.Dock = DockStyle.Fill;
+    top.ColumnCount = 1;
+    top.Controls.Add(helper.create_label(ui_strings.text(String.Format(Module1.wstring_to_cli(ui_strings.text("Parameters for {0}:")), file_name))));
+    this.params_box = new TextBox();
+    this.params_box.Dock = DockStyle.Fill;
+    top.Controls.Add(this.params_box);
+    Button ok = helper.create_ok_button(ui_strings.text("OK"), new EventHandler(this.on_OK));
+    helper.combine_panels(top, helper.create_bottom_panel(ok, helper.create_cancel_button(ui_strings.text("Cancel"))));
+    this.MinimumSize = this.Size;
+  }
+
+  public string get_parameters() => this.parameters;
 }
 
 class GeneralSettingsDialog : Form

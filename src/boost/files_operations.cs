@@ -106,13 +106,57 @@ partial class SelectedFilesOperations
 
 partial class SelectedFilesOperations
 {
-  private void run_focused_file(bool console, bool parameters)
+  /// <summary>
+  /// Runs the focused file in its folder, in a console when asked, with the parameters typed in
+  /// FileParametersDialog when asked (cancelling it runs nothing).
+  /// </summary>
+  private unsafe void run_focused_file(bool console, bool parameters)
   {
-    throw new NotImplementedException();
+    string file = this.list.get_focused_path();
+    if (file == null)
+      return;
+    string arguments = "";
+    if (parameters)
+    {
+      using (FileParametersDialog dialog = new FileParametersDialog(this.ui_strings, System.IO.Path.GetFileName(file)))
+      {
+        if (dialog.ShowDialog(this.parent_window) != DialogResult.OK)
+          return;
+        arguments = dialog.get_parameters();
+      }
+    }
+    try
+    {
+      Module1.launch(file, arguments, this.list.get_path(), console);
+      this.indicate_operation.indicate_operation();
+    }
+    catch (Exception e) when (e is System.ComponentModel.Win32Exception || e is System.IO.IOException)
+    {
+      this.show_tooltip.show_warning_tooltip(this.ui_strings.text("The file could not be run"), this.ui_strings.text(e.Message));
+    }
   }
 
+  /// <summary>
+  /// Copies the files on the clipboard into the list's folder, or moves them when they were cut
+  /// (the preferred drop effect says move); moved files leave the clipboard.
+  /// </summary>
   public void paste_files_simple()
   {
-    throw new NotImplementedException();
+    IDataObject data = Clipboard.GetDataObject();
+    if (data == null || !data.GetDataPresent(DataFormats.FileDrop))
+      return;
+    bool move = Module1.get_preferred_drop_effect(data) == 2;
+    try
+    {
+      Module1.transfer_files((string[])data.GetData(DataFormats.FileDrop), this.list.get_path(), move);
+      if (move)
+        Clipboard.Clear();
+      this.indicate_operation.indicate_operation();
+    }
+    catch (Exception e) when (e is System.IO.IOException || e is UnauthorizedAccessException)
+    {
+      this.list.show_error(e);
+    }
+    this.list.refresh_tab();
   }
 }

@@ -53,6 +53,7 @@ internal partial class Module1
         }
         ShutdownDirectoryManager(manager);
         DirectoryPresenter* presenter = GetPresenter(manager);
+        destroy_highlight_timer(presenter);
         destroy_contents(GetContents(presenter));
         ((GCHandle)new IntPtr(*(int*)presenter)).Free();
         absolute_path_destroy(GetDirectory(manager));
@@ -207,6 +208,7 @@ internal partial class Module1
         Buffer.MemoryCopy(contents, GetContents(presenter), 24, 24);
         delete(contents);
         present(presenter, GetDirectory(manager));
+        paint_highlighted_files(presenter);
         return true;
     }
 

@@ -1,0 +1,106 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+/// <summary>
+/// The list's work on files: the changed files' highlight, the selected files for the clipboard,
+/// and files dragged out of the list or dropped on it.
+/// </summary>
+partial class BaseFileListView
+{
+  private unsafe void on_file_changed(string name)
+  {
+    if (!this.object_destroyed)
+      Module1.highlight_file(Module1.GetPresenter(this.directory_manager), name);
+  }
+
+  /// <summary>The paths of the selected items.</summary>
+  public unsafe string[] get_selected_paths()
+  {
+    return this.SelectedItems.Cast<ListViewItem>().Select(item => Module1.entry_path(this.directory_manager, (uint)item.Tag)).ToArray();
+  }
+
+  /// <summary>The focused item's path when it is selected, else the first selected item's, or null.</summary>
+  public unsafe string get_focused_path()
+  {
+    ListViewItem item = this.FocusedItem;
+    if (item == null || !item.Selected)
+      item = this.SelectedItems.Count == 0 ? null : this.SelectedItems[0];
+    return item == null ? null : Module1.entry_path(this.directory_manager, (uint)item.Tag);
+  }
+
+  /// <summary>Reads the folder again and selects the file once it is listed.</summary>
+  public void refresh_and_reveal(string file)
+  {
+    this.reveal_after_load = file;
+    this.refresh_tab();
+  }
+
+  /// <summary>Puts the selected files on the clipboard, to be copied or moved where they are pasted.</summary>
+  public void copy_to_clipboard(bool move)
+  {
+    string[] files = this.get_selected_paths();
+    if (files.Length != 0)
+      Clipboard.SetDataObject(Module1.file_drop_data(files, move), true);
+  }
+
+  /// <summary>
+  /// Makes a shortcut in the directory to each file, named after it with the link's extension, and
+  /// shows the directory again.
+  /// </summary>
+  public unsafe void paste_shortcuts(AbsolutePath* directory, std.ShortcutFileList* files)
+  {
+    string folder = Module1.absolute_path_to_cli(directory);
+    int count = (*(int*)((byte*)files + 16) - *(int*)((byte*)files + 12)) / 56;
+    try
+    {
+      for (uint i = 0; i < count; i++)
+      {
+        string target = Module1.absolute_path_to_cli(Module1.GetItemAt(files, i));
+        ShellLink link = new ShellLink();
+        link.SetPath(target);
+        link.Save(System.IO.Path.Combine(folder, System.IO.Path.GetFileName(target) + ".lnk"));
+      }
+    }
+    catch (Exception e) when (e is System.IO.IOException || e is UnauthorizedAccessException)
+    {
+      this.show_error(e);
+    }
+    this.refresh_tab();
+  }
+
+  public unsafe void show_error(Exception e)
+  {
+    this.host.show_warning_tooltip(this.ui_strings.text("The operation failed"), this.ui_strings.text(e.Message));
+  }
+
+  private void init_drag_and_drop()
+  {
+    this.fileDropHelper = new FileDropHelper(this, this.drop_directory);
+    this.fileDropHelper.drop_feedback += new DropFeedbackEventHandler(this.drop_feedback_helper);
+    this.fileDropHelper.dropped += new EventHandler((o, e) => this.refresh_tab());
+    this.fileDropHelper.failed += new Action<Exception>(this.show_error);
+    this.ItemDrag += new ItemDragEventHandler(this.on_item_drag);
+  }
+
+  /// <summary>A drop on a folder's item goes into that folder, anywhere else into the list's folder.</summary>
+  private unsafe string drop_directory(Point screen_point)
+  {
+    Point point = this.PointToClient(screen_point);
+    ListViewItem item = this.GetItemAt(point.X, point.Y);
+    if (item != null && !item.Selected && Module1.entry_is_directory(this.directory_manager, (uint)item.Tag))
+      return Module1.entry_path(this.directory_manager, (uint)item.Tag);
+    return this.get_path();
+  }
+
+  /// <summary>The selected files are dragged; once they have moved, the list shows its folder again.</summary>
+  private void on_item_drag(object sender, ItemDragEventArgs e)
+  {
+    string[] files = this.get_selected_paths();
+    if (files.Length == 0)
+      return;
+    if (this.DoDragDrop(new DataObject(DataFormats.FileDrop, files), DragDropEffects.Copy | DragDropEffects.Move) == DragDropEffects.Move && !this.object_destroyed)
+      this.refresh_tab();
+  }
+}
