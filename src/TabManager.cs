@@ -24,6 +24,7 @@ internal partial class TabManager
         this.custom_settings = custom_settings;
         this.main_form = main_form;
         this.tab_control.MouseDownOnPage += new MouseDownOnPageEventHandler(this.on_mouse_down_on_page);
+        this.accept_file_drops();
     }
 
     public TreeTabControl get_tab_control()

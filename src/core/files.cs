@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Specialized;
 using System.Drawing;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -153,10 +152,7 @@ internal partial class Module1
     /// </summary>
     internal static DataObject file_drop_data(string[] files, bool move)
     {
-        DataObject data = new DataObject();
-        StringCollection list = new StringCollection();
-        list.AddRange(files);
-        data.SetFileDropList(list);
+        DataObject data = new DataObject(DataFormats.FileDrop, files);
         data.SetData("Preferred DropEffect", new MemoryStream(new byte[] { move ? (byte)2 : (byte)1, 0, 0, 0 }));
         return data;
     }
