@@ -8,28 +8,28 @@ using Xunit;
 /// <summary>The main window's jobs: browsing (J2), tabs (J3), icon size (J5) and selection (J6).</summary>
 public class MainWindowTests
 {
-    private static unsafe MainForm open(UIStrings ui_strings, params string[] folders)
+    internal static unsafe MainForm open(UIStrings ui_strings, params string[] folders)
     {
         MainForm form = new MainForm(ui_strings, null, folders, FormWindowState.Normal);
         form.Show();
         return form;
     }
 
-    private static void click(MainForm form, string menu, string item)
+    internal static void click(MainForm form, string menu, string item)
     {
         ToolStripMenuItem top = form.MainMenuStrip.Items.Cast<ToolStripMenuItem>().First(i => i.Text == menu);
         top.DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text == item).PerformClick();
     }
 
     /// <summary>A key pressed in the list, as its KeyDown handler gets it.</summary>
-    private static void press(BaseFileListView list, Keys keys)
+    internal static void press(BaseFileListView list, Keys keys)
     {
         typeof(BaseFileListView).GetMethod("key_down_handler", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { list, new KeyEventArgs(keys) });
     }
 
     private static BaseFileListView active_list(MainForm form) => form.get_tab_manager().get_active_tab().get_list();
 
-    private static string[] names(BaseFileListView list) => list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+    internal static string[] names(BaseFileListView list) => list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
 
     [Fact]
     public void browse_opens_a_folder_goes_to_its_parent_refreshes_and_keeps_history()

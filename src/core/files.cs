@@ -86,9 +86,9 @@ internal partial class Module1
         foreach (ListViewItem item in presenter_list(presenter).Items)
         {
             FileName* name = (FileName*)((byte*)contents_at(contents, (uint)item.Tag) + 40);
-            Color color = file_set_contains(highlighted, name) ? highlight_color : Color.Empty;
-            if (item.BackColor != color)
-                item.BackColor = color;
+            bool highlight = file_set_contains(highlighted, name);
+            if (highlight != (item.BackColor == highlight_color))
+                item.BackColor = highlight ? highlight_color : Color.Empty;
         }
     }
 
