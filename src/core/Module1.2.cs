@@ -151,9 +151,9 @@ internal partial class Module1
     /// <summary>The destructor: the counter block (if any) loses one use.</summary>
     internal static unsafe void ReleaseElementHandle(boost.ElementHandle* current)
     {
-        int counter = *(int*)((byte*)current + 4);
-        if (counter != 0)
-            ReleaseCount((boost.detail.sp_counted_base*)counter);
+        // The shared count at +4 is released as ReleaseSharedCount releases one: by its address.
+        if (*(int*)((byte*)current + 4) != 0)
+            ReleaseCount((boost.detail.sp_counted_base*)((byte*)current + 4));
     }
 
     /// <summary>The stream's base holds the shared buffer: releasing it is the shared_ptr's.</summary>

@@ -8,16 +8,6 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe void mkh(boost.dg* ptr)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void mvt(PresentationParameters* ptr)
-    {
-        throw new NotImplementedException();
-    }
-
     internal static unsafe void qan(AutoScrollHelper.Scroller* arg0, System.Drawing.Point p)
     {
         throw new NotImplementedException();

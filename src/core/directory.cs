@@ -206,7 +206,7 @@ internal partial class Module1
         destroy_contents(GetContents(presenter));
         Buffer.MemoryCopy(contents, GetContents(presenter), 24, 24);
         delete(contents);
-        present(presenter, GetDirectory(manager));
+        present(presenter);
         return true;
     }
 
@@ -223,38 +223,50 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Shows the contents in the list: folders first, then by name in natural order, each entry's
-    /// item tagged with its index in the contents.
+    /// Shows the contents in the list by the view the presenter holds at +36: the hidden files only
+    /// when it says so, sorted by its column and direction, folders first and by file groups when
+    /// it says so, the name breaking ties in natural order. Each item is tagged with its entry's
+    /// index in the contents.
     /// </summary>
-    private static unsafe void present(DirectoryPresenter* presenter, AbsolutePath* directory)
+    internal static unsafe void present(DirectoryPresenter* presenter)
     {
-        BaseFileListView list = (BaseFileListView)((GCHandle)new IntPtr(*(int*)presenter)).Target;
+        BaseFileListView list = presenter_list(presenter);
         std.FileInfoVector* contents = GetContents(presenter);
+        PresentationParameters* view = (PresentationParameters*)*(int*)((byte*)presenter + 36);
+        PriorityGroups* groups = *view_flag(view, view_sort_groups) ? (PriorityGroups*)*(int*)((byte*)presenter + 32) : null;
+        int[] columns = view_column_ids(view);
+        int sort_column = *view_sort_column(view);
+        int direction = *view_flag(view, view_ascending) ? 1 : -1;
+        bool folders_first = *view_flag(view, view_folders_first);
+        System.Collections.Generic.List<uint> order = new System.Collections.Generic.List<uint>();
         uint count = contents_count(contents);
-        uint[] order = new uint[count];
         for (uint i = 0; i < count; i++)
-            order[i] = i;
-        Array.Sort(order, (a, b) =>
+            if (*view_flag(view, view_hidden_files) || !HasAttribute((FileAttributes*)contents_at(contents, i), 2u))
+                order.Add(i);
+        order.Sort((a, b) =>
         {
             FindFileData* x = contents_at(contents, a), y = contents_at(contents, b);
             bool x_directory = IsDirectory((FileAttributes*)x), y_directory = IsDirectory((FileAttributes*)y);
-            if (x_directory != y_directory)
+            if (folders_first && x_directory != y_directory)
                 return x_directory ? -1 : 1;
-            return StrCmpLogicalW(GetWideChars((std.NativeWideString*)((byte*)x + 40)), GetWideChars((std.NativeWideString*)((byte*)y + 40)));
+            int result = 0;
+            if (groups != null)
+                result = group_rank(groups, x).CompareTo(group_rank(groups, y));
+            if (result == 0)
+                result = direction * compare_by_column(x, y, sort_column);
+            if (result == 0)
+                result = compare_by_column(x, y, column_name);
+            return result;
         });
-        ListViewItem[] items = new ListViewItem[count];
-        for (uint i = 0; i < count; i++)
+        ListViewItem[] items = new ListViewItem[order.Count];
+        for (int i = 0; i < items.Length; i++)
         {
             FindFileData* data = contents_at(contents, order[i]);
-            bool is_directory = IsDirectory((FileAttributes*)data);
-            ListViewItem item = new ListViewItem(wstring_to_cli((std.NativeWideString*)((byte*)data + 40)), 0);
+            ListViewItem item = new ListViewItem(column_text(data, column_name), 0);
             item.Tag = order[i];
             item.ForeColor = file_color((FileAttributes*)data);
-            ulong size = find_data_size_of(data);
-            item.SubItems.Add(is_directory && size == 0 ? "" : size.ToString("N0"));
-            item.SubItems.Add(is_directory ? "" : (*(ulong*)((byte*)data + 96)).ToString("N0"));
-            item.SubItems.Add(DateTime.FromFileTimeUtc(*(long*)((byte*)data + 20)).ToLocalTime().ToString("yyyy-MM-dd HH:mm"));
-            item.SubItems.Add(attributes_text(*(uint*)data));
+            foreach (int column in columns)
+                item.SubItems.Add(column_text(data, column));
             items[i] = item;
         }
         list.BeginUpdate();
@@ -267,6 +279,94 @@ internal partial class Module1
         {
             list.EndUpdate();
         }
+    }
+
+    private static unsafe int compare_by_column(FindFileData* x, FindFileData* y, int column)
+    {
+        switch (column)
+        {
+            case column_name:
+                return StrCmpLogicalW(GetWideChars((std.NativeWideString*)((byte*)x + 40)), GetWideChars((std.NativeWideString*)((byte*)y + 40)));
+            case column_size:
+                return find_data_size_of(x).CompareTo(find_data_size_of(y));
+            case column_on_disk:
+                return (*(ulong*)((byte*)x + 96)).CompareTo(*(ulong*)((byte*)y + 96));
+            case column_modified:
+            case column_created:
+            case column_accessed:
+                int offset = column == column_modified ? 20 : column == column_created ? 4 : 12;
+                return (*(long*)((byte*)x + offset)).CompareTo(*(long*)((byte*)y + offset));
+            case column_attributes:
+                return (*(uint*)x).CompareTo(*(uint*)y);
+        }
+        return 0;
+    }
+
+    private static unsafe string column_text(FindFileData* data, int column)
+    {
+        bool is_directory = IsDirectory((FileAttributes*)data);
+        switch (column)
+        {
+            case column_name:
+                return wstring_to_cli((std.NativeWideString*)((byte*)data + 40));
+            case column_size:
+                ulong size = find_data_size_of(data);
+                return is_directory && size == 0 ? "" : size.ToString("N0");
+            case column_on_disk:
+                return is_directory ? "" : (*(ulong*)((byte*)data + 96)).ToString("N0");
+            case column_modified:
+            case column_created:
+            case column_accessed:
+                int offset = column == column_modified ? 20 : column == column_created ? 4 : 12;
+                return DateTime.FromFileTimeUtc(*(long*)((byte*)data + offset)).ToLocalTime().ToString("yyyy-MM-dd HH:mm");
+            case column_attributes:
+                return attributes_text(*(uint*)data);
+        }
+        return "";
+    }
+
+    /// <summary>
+    /// Where the file's group puts it: the top groups in their order, then the files of no group,
+    /// then the bottom groups in theirs. A group takes the files matching one of its masks.
+    /// </summary>
+    private static unsafe int group_rank(PriorityGroups* groups, FindFileData* data)
+    {
+        string name = wstring_to_cli((std.NativeWideString*)((byte*)data + 40));
+        int top = group_index((byte*)groups + 32, name);
+        if (top >= 0)
+            return top;
+        int top_count = (int)vector_count((byte*)groups + 32, 52);
+        int bottom = group_index((byte*)groups + 56, name);
+        return bottom >= 0 ? top_count + 1 + bottom : top_count;
+    }
+
+    private static unsafe int group_index(byte* group_vector, string name)
+    {
+        uint count = vector_count(group_vector, 52);
+        for (uint i = 0; i < count; i++)
+        {
+            byte* masks = (byte*)vector_at(group_vector, 52, i) + 28;
+            uint mask_count = vector_count(masks, 28);
+            for (uint m = 0; m < mask_count; m++)
+                if (mask_matches(wstring_to_cli((std.NativeWideString*)vector_at(masks, 28, m)), name))
+                    return (int)i;
+        }
+        return -1;
+    }
+
+    /// <summary>A file mask such as "*.txt" or "report?.doc": * stands for any run, ? for one character; case is ignored.</summary>
+    internal static bool mask_matches(string mask, string name)
+    {
+        string pattern = "^" + System.Text.RegularExpressions.Regex.Escape(mask).Replace("\\*", ".*").Replace("\\?", ".") + "$";
+        return System.Text.RegularExpressions.Regex.IsMatch(name, pattern, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+    }
+
+    /// <summary>The list now shows its contents by view.</summary>
+    internal static unsafe void set_presenter_view(DirectoryManager* manager, PresentationParameters* view)
+    {
+        DirectoryPresenter* presenter = GetPresenter(manager);
+        *(int*)((byte*)presenter + 36) = (int)view;
+        present(presenter);
     }
 
     private static string attributes_text(uint attributes)

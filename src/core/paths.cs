@@ -35,6 +35,10 @@ internal partial class Module1
         return slot;
     }
 
+    internal static unsafe uint vector_count(void* vector, uint element_size) => (((uint*)vector)[4] - ((uint*)vector)[3]) / element_size;
+
+    internal static unsafe byte* vector_at(void* vector, uint element_size, uint index) => (byte*)((uint*)vector)[3] + index * element_size;
+
     internal static unsafe void file_list_init(std.FileList* list)
     {
         uint* fields = (uint*)list;
