@@ -430,6 +430,7 @@ namespace boost
         namespace detail
         {
             internal unsafe partial struct AtjIndexBase { }
+            [StructLayout(LayoutKind.Sequential, Size = 4)]
             internal unsafe partial struct AxcIndexEntry { }
             internal unsafe partial struct AxdIndexPointer { }
             [StructLayout(LayoutKind.Sequential, Size = 124)]
@@ -870,6 +871,7 @@ namespace std
     internal unsafe partial struct aqa { }
     internal unsafe partial struct ArrayHolder { }
     internal unsafe partial struct ArrayIterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct AskPosition { }
     internal unsafe partial struct AuxContainerAllocator { }
     internal unsafe partial struct AuxContainerHolder { }
@@ -1316,6 +1318,7 @@ namespace std
     {
         [StructLayout(LayoutKind.Sequential, Size = 8)]
         internal unsafe partial struct const_iterator { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
         internal unsafe partial struct iterator { }
     }
     internal unsafe partial struct VertexAllocator { }

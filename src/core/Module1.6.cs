@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Threading;
 
 internal partial class Module1
 {
@@ -23,94 +24,96 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe void qcq(boost._bi.aod* arg0)
+    /// <summary>
+    /// A bind list's bound value, a gcroot, lets go of its handle; so do qcy, qcz, qkv, qlh and qlv.
+    /// qdd and qde assign such lists.
+    /// </summary>
+    internal static unsafe void qcq(boost._bi.aod* part) => FreeHandleValue((boost._bi.ani*)part);
+
+    internal static unsafe void qcy(boost._bi.aon* part) => FreeHandleValue((boost._bi.ani*)part);
+
+    internal static unsafe void qcz(boost._bi.aoo* part) => FreeHandleValue((boost._bi.ani*)part);
+
+    internal static unsafe void qdd(boost._bi.aoo* target, boost._bi.aoo* source)
     {
-        throw new NotImplementedException();
+        gcroot_assign(target, source);
     }
 
-    internal static unsafe void qcy(boost._bi.aon* arg0)
+    internal static unsafe void qde(boost._bi.aon* target, boost._bi.aon* source)
     {
-        throw new NotImplementedException();
+        gcroot_assign(target, source);
     }
 
-    internal static unsafe void qcz(boost._bi.aoo* arg0)
+    internal static unsafe void qfk(boost._bi.aoa* holder)
     {
-        throw new NotImplementedException();
+        ReleaseNestedSlotC(holder);
     }
 
-    internal static unsafe void qdd(boost._bi.aoo* arg0, boost._bi.aoo* arg1)
+    /// <summary>The three boxed times' handles, at 8, 4 and 0, are freed.</summary>
+    internal static unsafe void qgr(FileParameters.Time* time)
     {
-        throw new NotImplementedException();
+        for (int offset = 8; offset >= 0; offset -= 4)
+            FreeHandleValue((boost._bi.ani*)((nint)time + offset));
     }
 
-    internal static unsafe void qde(boost._bi.aon* arg0, boost._bi.aon* arg1)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void qfk(boost._bi.aoa* arg0)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void qgr(FileParameters.Time* arg0)
-    {
-        throw new NotImplementedException();
-    }
-
+    /// <summary>The set of columns has the nodes of set&lt;unsigned&gt;.</summary>
     internal static unsafe void qhh(std.dp.const_iterator* iterator)
     {
-        throw new NotImplementedException();
+        AdjustConstIterator((std.ConstIteratorBase.const_iterator*)iterator);
     }
 
+    /// <summary>Copy construction: the times get handles of their own to the same boxes.</summary>
     internal static unsafe void qib(DelayedIconJobs.DelayedIconJob* _Ptr, DelayedIconJobs.DelayedIconJob* val)
     {
-        throw new NotImplementedException();
+        initial_file_info_copy((InitialFileInfo*)_Ptr, (InitialFileInfo*)val);
+        CloneHandle((boost._bi.anj*)((nint)_Ptr + 112), (boost._bi.anj*)((nint)val + 112));
+        CloneHandle((boost._bi.anj*)((nint)_Ptr + 116), (boost._bi.anj*)((nint)val + 116));
     }
 
     internal static unsafe void qil(DelayedIconJobs.DelayedIconJob* current)
     {
-        throw new NotImplementedException();
+        FreeHandleValue((boost._bi.ani*)((nint)current + 116));
+        FreeHandleValue((boost._bi.ani*)((nint)current + 112));
+        initial_file_info_destroy((InitialFileInfo*)current);
     }
 
-    internal static unsafe void qjc(InitialFileInfo* arg0, InitialFileInfo* arg1)
+    internal static unsafe void qjc(InitialFileInfo* target, InitialFileInfo* source)
     {
-        throw new NotImplementedException();
+        AssignWideString((std.NativeWideString*)target, (std.NativeWideString*)source);
+        Buffer.MemoryCopy((byte*)source + 28, (byte*)target + 28, 84, 84);
     }
 
+    /// <summary>unique_lock::lock: waits until the mutex's lock word goes from 0 to 1, then owns it.</summary>
     internal static unsafe void qkn(boost.abf* guard)
     {
-        throw new NotImplementedException();
+        int* mutex = (int*)*(int*)guard;
+        SpinWait wait = default(SpinWait);
+        while (Interlocked.CompareExchange(ref *mutex, 1, 0) != 0)
+            wait.SpinOnce();
+        *(sbyte*)((nint)guard + 4) = 1;
     }
 
-    internal static unsafe void qkv(boost._bi.aqx* arg0)
+    internal static unsafe void qkv(boost._bi.aqx* part) => FreeHandleValue((boost._bi.ani*)part);
+
+    internal static unsafe void qlh(boost._bi.ard* part) => FreeHandleValue((boost._bi.ani*)part);
+
+    internal static unsafe void qlv(boost._bi.aro* part) => FreeHandleValue((boost._bi.ani*)part);
+
+    /// <summary>Unlocks the mutex at the address.</summary>
+    internal static unsafe void wxu(int mutex)
     {
-        throw new NotImplementedException();
+        Interlocked.Exchange(ref *(int*)mutex, 0);
     }
 
-    internal static unsafe void qlh(boost._bi.ard* arg0)
+    /// <summary>boost::date_time's negative infinity: the least 64-bit value.</summary>
+    internal static long wxy()
     {
-        throw new NotImplementedException();
+        return long.MinValue;
     }
 
-    internal static unsafe void qlv(boost._bi.aro* arg0)
+    /// <summary>Positive infinity: the greatest 64-bit value (one below it is not-a-date-time).</summary>
+    internal static long wxz()
     {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void wxu(int arg0)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe long wxy()
-    {
-        throw new NotImplementedException();
-    }
-
-    // FIXME Module1.6.cs:721, Module1.6.cs:729, Module1.6.cs:756 ret:int
-    internal static unsafe long wxz()
-    {
-        throw new NotImplementedException();
+        return long.MaxValue;
     }
 }

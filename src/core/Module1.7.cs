@@ -3,90 +3,173 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-    internal static unsafe void qbo(BaseColumnInfo* arg0)
+    internal static unsafe void qbo(BaseColumnInfo* info)
     {
-        throw new NotImplementedException();
+        DestroyWideString((std.NativeWideString*)((nint)info + 32));
+        DestroyWideString((std.NativeWideString*)((nint)info + 4));
     }
 
+    /// <summary>-- over the tree's 52-byte nodes, whose nil flag is at 49 (AyvTree).</summary>
     internal static unsafe void rpv(std.AyrTree.const_iterator* iterator)
     {
-        throw new NotImplementedException();
+        tree_iterator_step(iterator, 49, false);
     }
 
     internal static unsafe void rpw(std.AyrTree.const_iterator* iterator)
     {
-        throw new NotImplementedException();
+        tree_iterator_step(iterator, 49, true);
     }
 
-    internal static unsafe void rqg(boost.AzoHandle* arg0)
+    /// <summary>The wait handle's gcroot of its event lets go.</summary>
+    internal static unsafe void rqg(boost.AzoHandle* handle)
     {
-        throw new NotImplementedException();
+        FreeGcHandle((GcHandleHolder2*)handle);
     }
 
+    /// <summary>The loader thread's destructor: its thread, its job, then its event.</summary>
     internal static unsafe void rrd(FileInfoLoader.Thread* thread)
     {
-        throw new NotImplementedException();
+        DisposeThreadLock(thread);
+        ResetDelayedJob((boost.apw*)GetThreadJob(thread));
+        ReleaseAzoBase((WaitHandleBase*)((nint)thread + 8));
     }
 
+    /// <summary>The loader's threads are shared pointers.</summary>
     internal static unsafe void rre(boost.BoostElement* element)
     {
-        throw new NotImplementedException();
+        ReleaseElementHandle((boost.ElementHandle*)element);
     }
 
-    // FIXME Module1.7.cs:66 ret:ctx:SimpleMemberAccessExpression
     internal static unsafe System.Threading.EventWaitHandle rse(WaitHandleBase* handle)
     {
-        throw new NotImplementedException();
+        return (System.Threading.EventWaitHandle)((GCHandle)new IntPtr(*(int*)handle)).Target;
     }
 
-    internal static unsafe void rvo(boost._bi.AzqBinder* arg0)
+    /// <summary>The thread's function holds a gcroot.</summary>
+    internal static unsafe void rvo(boost._bi.AzqBinder* binder)
     {
-        throw new NotImplementedException();
+        FreeHandleValue((boost._bi.ani*)binder);
     }
 
     internal static unsafe void rvv(WaitHandleBase.AznHandle* handle)
     {
-        throw new NotImplementedException();
+        ReleaseAzoBase((WaitHandleBase*)handle);
     }
 
-    internal static unsafe void rwd(std.DirectorySizeVector* vector, std.AskPosition _Where, std.VectorTree.iterator _First, std.VectorTree.iterator _Last, std.forward_iterator_tag arg4)
+    /// <summary>
+    /// vector&lt;DirectorySize&gt;::insert(where, first, last) from a set's range. Without room the
+    /// vector moves to a block half as large again (or just large enough); with room the copies are
+    /// appended and rotated into place.
+    /// </summary>
+    internal static unsafe void rwd(std.DirectorySizeVector* vector, std.AskPosition _Where, std.VectorTree.iterator _First, std.VectorTree.iterator _Last, std.forward_iterator_tag tag)
     {
-        throw new NotImplementedException();
+        uint* fields = (uint*)vector;
+        byte* position = (byte*)((uint*)&_Where)[1];
+        uint count = 0, size = (fields[4] - fields[3]) / 72u, capacity = (fields[5] - fields[3]) / 72u;
+        for (byte* node = (byte*)((uint*)&_First)[1]; node != (byte*)((uint*)&_Last)[1]; node = tree_next(node, 89))
+            count++;
+        if (count == 0u)
+            return;
+        if (59652323u - size < count)
+            ThrowIconVectorTooLong();
+        if (capacity < size + count)
+        {
+            // Half as large again, unless that passes the largest size or is still too small.
+            capacity = Math.Max(59652323u - capacity / 2u < capacity ? 0u : capacity + capacity / 2u, size + count);
+            byte* buffer = (byte*)allocate_elements(capacity, 72u);
+            // A DirectorySize points nowhere into itself, so the old elements move as bytes.
+            uint before = (uint)position - fields[3], after = fields[4] - (uint)position;
+            Buffer.MemoryCopy((void*)fields[3], buffer, before, before);
+            byte* next = (byte*)FindDirectorySizeInRange(vector, _First, _Last, (DirectorySize*)(buffer + before));
+            Buffer.MemoryCopy(position, next, after, after);
+            delete(fields[3]);
+            fields[3] = (uint)buffer;
+            fields[5] = (uint)buffer + capacity * 72u;
+        }
+        else
+        {
+            DirectorySize* last = (DirectorySize*)fields[4];
+            DirectorySize* end = FindDirectorySizeInRange(vector, _First, _Last, last);
+            DestroyDirectorySizeRange2(vector, (DirectorySize*)position, last);
+            DestroyDirectorySizeRange2(vector, last, end);
+            DestroyDirectorySizeRange2(vector, (DirectorySize*)position, end);
+        }
+        fields[4] = fields[3] + (size + count) * 72u;
     }
 
-    internal static unsafe DirectorySize* rwo(std.VectorTree.iterator _First, std.VectorTree.iterator _Last, DirectorySize* _Ptr, std.DirectorySizeAllocator* arg3)
+    /// <summary>Copies the set's range into the raw storage at _Ptr; returns the end.</summary>
+    internal static unsafe DirectorySize* rwo(std.VectorTree.iterator _First, std.VectorTree.iterator _Last, DirectorySize* _Ptr, std.DirectorySizeAllocator* allocator)
     {
-        throw new NotImplementedException();
+        for (byte* node = (byte*)((uint*)&_First)[1]; node != (byte*)((uint*)&_Last)[1]; node = tree_next(node, 89))
+        {
+            directory_size_copy(_Ptr, (DirectorySize*)(node + 16));
+            _Ptr = (DirectorySize*)((nint)_Ptr + 72);
+        }
+        return _Ptr;
     }
 
+    /// <summary>iter_swap: the two records trade their bytes.</summary>
     internal static unsafe void rwp(DirectorySize* _First, DirectorySize* _Last)
     {
-        throw new NotImplementedException();
+        for (int i = 0; i < 18; i++)
+        {
+            int value = ((int*)_First)[i];
+            ((int*)_First)[i] = ((int*)_Last)[i];
+            ((int*)_Last)[i] = value;
+        }
     }
 
-    internal static unsafe bool rxb(FileListIndex.FileSorter* comp, InitialFileInfo* arg1, InitialFileInfo* x)
+    /// <summary>The list's order: folders before files, then names in natural order.</summary>
+    internal static unsafe bool rxb(FileListIndex.FileSorter* comp, InitialFileInfo* left, InitialFileInfo* right)
     {
-        throw new NotImplementedException();
+        bool folder = IsDirectory((FileAttributes*)((nint)left + 28));
+        if (folder != IsDirectory((FileAttributes*)((nint)right + 28)))
+            return folder;
+        return FileNameLess((FileName*)left, (FileName*)right);
     }
 
-    internal static unsafe void rxf(boost.tuples.BbaTuple* arg0)
+    /// <summary>
+    /// The sorted index's construction arguments: its key (the record itself) and its FileSorter,
+    /// neither of which owns anything to release.
+    /// </summary>
+    internal static unsafe void rxf(boost.tuples.BbaTuple* tuple)
     {
-        throw new NotImplementedException();
     }
 
-    internal static unsafe void rxv(boost.multi_index.detail.AtjIndexBase* arg0, boost.multi_index.detail.AxcIndexEntry* result, boost.multi_index.detail.AxcIndexEntry i)
+    /// <summary>
+    /// erase(i) by the index by name: the node leaves both indices and is freed; the result is the
+    /// node after it by name.
+    /// </summary>
+    internal static unsafe void rxv(boost.multi_index.detail.AtjIndexBase* index, boost.multi_index.detail.AxcIndexEntry* result, boost.multi_index.detail.AxcIndexEntry i)
     {
-        throw new NotImplementedException();
+        byte* list = (byte*)index - 12, header = pointer_at(list + 4), node = pointer_at(&i);
+        *(int*)result = (int)(link_next(node + index_by_name) - index_by_name);
+        link_erase(node + index_by_name, header + index_by_name);
+        link_erase(node + index_sorted, header + index_sorted);
+        initial_file_info_destroy((InitialFileInfo*)node);
+        delete(node);
+        (*(int*)(list + 176))--;
     }
 
-    internal static unsafe void rxx(boost.multi_index.ArzIndexNode* arg0)
+    /// <summary>clear(): every node is freed and both indices' header links point at themselves.</summary>
+    internal static unsafe void rxx(boost.multi_index.ArzIndexNode* list)
     {
-        throw new NotImplementedException();
+        byte* header = pointer_at((byte*)list + 4);
+        delete_index_nodes(link_parent(header + index_by_name));
+        foreach (int offset in new[] { index_by_name, index_sorted })
+        {
+            int* links = (int*)(header + offset);
+            links[0] = 0;
+            links[1] = links[2] = (int)links;
+        }
+        *(int*)((nint)list + 176) = 0;
     }
 
-    internal static unsafe void ryw(boost.multi_index.detail.AtjIndexBase* arg0, boost.multi_index.detail.AxcIndexEntry* result, FileName* name)
+    /// <summary>find(name) in the index by name: the node, or the header (end) when none has it.</summary>
+    internal static unsafe void ryw(boost.multi_index.detail.AtjIndexBase* index, boost.multi_index.detail.AxcIndexEntry* result, FileName* name)
     {
-        throw new NotImplementedException();
+        byte* header = pointer_at((byte*)index - 12 + 4), root = link_parent(header + index_by_name);
+        *(int*)result = (int)FindFileNameInsertPoint(root == null ? null : (boost.multi_index.detail.AyiNode*)(root - index_by_name), (boost.multi_index.detail.AyiNode*)header, null, name, null);
     }
 
     internal static unsafe void rzw(std.FileSet* arg0, FileName* name)
@@ -106,12 +189,16 @@ internal partial class Module1
 
     internal static unsafe void sbj(ListIconsCache.BitmapWithChecksum* _Ptr, ListIconsCache.BitmapWithChecksum* _Val)
     {
-        throw new NotImplementedException();
+        CloneHandle((boost._bi.anj*)_Ptr, (boost._bi.anj*)_Val);
+        *(uint*)((nint)_Ptr + 4) = *(uint*)((nint)_Val + 4);
     }
 
+    /// <summary>The cache's rule: one bitmap for each image of the collection, at the same index.</summary>
     internal static unsafe void sbq(ListIconsCache* cache)
     {
-        throw new NotImplementedException();
+        uint bitmaps = (uint)(*(int*)((nint)cache + 16) - *(int*)((nint)cache + 12)) / 8u;
+        if (bitmaps != (uint)GetIconImages((ImageCollectionHolder*)((nint)cache + 24)).Count)
+            throw new InvalidOperationException();
     }
 
     internal static unsafe void sbv(std.PmHolder* arg0)
@@ -119,13 +206,20 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe void sge(std.BciRange* range, std.BcfView _Where, std.BcfView _First, std.BcfView _Last, std.input_iterator_tag arg4)
+    /// <summary>The range is a deque of pointers, laid out as the deque of ints.</summary>
+    internal static unsafe void sge(std.BciRange* range, std.BcfView _Where, std.BcfView _First, std.BcfView _Last, std.input_iterator_tag tag)
     {
-        throw new NotImplementedException();
+        pey((std.ajv*)range, *(std.ajq*)&_Where, *(std.ajq*)&_First, *(std.ajq*)&_Last, tag);
     }
 
-    internal static unsafe void wyf(boost.thread* arg0)
+    /// <summary>~thread(): detaches; the thread runs on, unreferenced.</summary>
+    internal static unsafe void wyf(boost.thread* thread)
     {
-        throw new NotImplementedException();
+        int handle = *(int*)thread;
+        if (handle != 0)
+        {
+            ((GCHandle)new IntPtr(handle)).Free();
+            *(int*)thread = 0;
+        }
     }
 }
