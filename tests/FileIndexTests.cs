@@ -54,18 +54,20 @@ public unsafe class FileIndexTests
     public void directory_sizes_from_a_set_go_in_at_the_position_in_the_set_order()
     {
         int*[] set = SizeSet("a2", "a10", "b");
-        int* vector = (int*)Alloc(24), buffer = (int*)Alloc(4 * 72);
+        int* vector = (int*)Alloc(24), buffer = (int*)Alloc(5 * 72);
         Module1.cli_to_wstring((std.NativeWideString*)buffer, "x");
         Module1.cli_to_wstring((std.NativeWideString*)((byte*)buffer + 72), "y");
         vector[3] = (int)buffer;
         vector[4] = (int)buffer + 2 * 72;
-        vector[5] = (int)buffer + 4 * 72;
+        vector[5] = (int)buffer + 5 * 72;
+        // With room, the copies are appended and rotated into place.
         Insert(vector, 1, set[0], set[3]);
         Assert.Equal("x a2 a10 b y ", Names(vector));
-        Assert.Equal(6 * 72, vector[5] - vector[3]);
-        // With room left, the copy is rotated into place.
+        Assert.Equal((int)buffer, vector[3]);
+        // Without, the vector moves to a block half as large again.
         Insert(vector, 0, set[2], set[3]);
         Assert.Equal("b x a2 a10 b y ", Names(vector));
+        Assert.Equal(7 * 72, vector[5] - vector[3]);
     }
 
     // An InitialFileInfo node of the FileListIndex (140 bytes: name index links at 112, sorted at 128).
