@@ -428,18 +428,17 @@ partial class BaseFileListView
     this.custom_settings = custom_settings;
     this.path = new AbsolutePathHandle(Module1.new_absolute_path(Module1.absolute_path_to_cli(directory)));
     this.auto_scroll_helper = new AutoScrollHelperHandle(null);
-    this.presentation_parameters = new PresentationParametersHandle(null);
-    this.presentation_parameters_ref = new DgHandle(null);
+    boost.dg* view = (boost.dg*)Module1.@new(8);
+    Module1.default_view(custom_settings, view);
+    PresentationParameters* parameters = (PresentationParameters*)Module1.@new(64);
+    Module1.copy_view(parameters, Module1.shared_view(view));
+    this.presentation_parameters = new PresentationParametersHandle(parameters);
+    this.presentation_parameters_ref = new DgHandle(view);
     this.directory_manager = Module1.new_directory_manager(this, directory, custom_settings);
     this.changes_timer = new Timer();
     this.changes_timer.Interval = 300;
     this.changes_timer.Tick += new EventHandler(this.on_changes_timer);
-    this.Columns.Add("Name", 240);
-    this.Columns.Add("Size", 90, HorizontalAlignment.Right);
-    this.Columns.Add("On disk", 90, HorizontalAlignment.Right);
-    this.Columns.Add("Modified", 120);
-    this.Columns.Add("Attributes", 70);
-    this.set_icons_size(0);
+    this.apply_view();
     this.DoubleClick += new EventHandler(this.double_click_handler);
     this.KeyDown += new KeyEventHandler(this.key_down_handler);
     this.GotFocus += new EventHandler(this.on_got_focus);
@@ -456,6 +455,53 @@ partial class BaseFileListView
   {
     this.HandleCreated -= new EventHandler(this.on_first_handle_created);
     Module1.load_directory(this.directory_manager);
+  }
+
+  /// <summary>The list shows by this view (a shared pointer to one of the settings' views) from now on.</summary>
+  public unsafe void set_view(boost.dg* view)
+  {
+    Module1.AssignElementHandle((boost.ElementHandle*)this.presentation_parameters_ref.op_PointerDereference(), (boost.ElementHandle*)view);
+    this.set_view_parameters(Module1.shared_view(view));
+  }
+
+  /// <summary>The list's own parameters become a copy of these.</summary>
+  public unsafe void set_view_parameters(PresentationParameters* parameters)
+  {
+    PresentationParameters* own = this.presentation_parameters.op_MemberSelection();
+    if (own == parameters)
+      return;
+    Module1.mvt(own);
+    Module1.copy_view(own, parameters);
+    this.apply_view();
+  }
+
+  public unsafe PresentationParameters* get_view_parameters()
+  {
+    return this.presentation_parameters.op_MemberSelection();
+  }
+
+  /// <summary>The view in the settings the list follows.</summary>
+  public unsafe PresentationParameters* get_view()
+  {
+    return Module1.shared_view(this.presentation_parameters_ref.op_PointerDereference());
+  }
+
+  /// <summary>Columns, icon size and the contents' order as the list's parameters say.</summary>
+  private unsafe void apply_view()
+  {
+    PresentationParameters* view = this.presentation_parameters.op_MemberSelection();
+    this.BeginUpdate();
+    this.Columns.Clear();
+    this.Columns.Add(Module1.column_titles[Module1.column_name], 240);
+    foreach (int column in Module1.view_column_ids(view))
+    {
+      bool number = column == Module1.column_size || column == Module1.column_on_disk;
+      this.Columns.Add(Module1.column_titles[column], number ? 90 : column == Module1.column_attributes ? 70 : 120, number ? HorizontalAlignment.Right : HorizontalAlignment.Left);
+    }
+    this.EndUpdate();
+    int index = Array.IndexOf(icons_sizes, *Module1.view_icons_size(view));
+    this.set_icons_size(index < 0 ? 0 : index);
+    Module1.set_presenter_view(this.directory_manager, view);
   }
 
   /// <summary>The folder the list shows.</summary>
@@ -599,10 +645,11 @@ partial class BaseFileListView
     }
   }
 
-  private void set_icons_size(int index)
+  private unsafe void set_icons_size(int index)
   {
     this.icons_size_index = index;
     int size = icons_sizes[index];
+    *Module1.view_icons_size(this.presentation_parameters.op_MemberSelection()) = size;
     ImageList images = new ImageList();
     images.ColorDepth = ColorDepth.Depth32Bit;
     images.ImageSize = new Size(size, size);

@@ -137,9 +137,25 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// ~shared_count: the counted object (+0 a GCHandle to its dispose Action, called with the
+    /// object's address; +4 the use count; +8 the weak count) is disposed with the last use and
+    /// freed with the last weak reference.
+    /// </summary>
     internal static unsafe void ReleaseCount(boost.detail.sp_counted_base* arg0)
     {
-        throw new NotImplementedException();
+        byte* counted = (byte*)*(uint*)arg0;
+        if (counted == null || System.Threading.Interlocked.Decrement(ref *(int*)(counted + 4)) != 0)
+        {
+            return;
+        }
+        GCHandle dispose = GCHandle.FromIntPtr((IntPtr)(*(int*)counted));
+        ((Action<IntPtr>)dispose.Target)((IntPtr)counted);
+        if (System.Threading.Interlocked.Decrement(ref *(int*)(counted + 8)) == 0)
+        {
+            dispose.Free();
+            delete(counted);
+        }
     }
 
     internal static unsafe void ReleaseEnumInterface(ATL.EnumIDListPtrBase* arg0)

@@ -105,15 +105,26 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void add_default_views(PresentationParametersList* list)
     {
-        PresentationParameters*[] views =
-        {
-            new_view("Details", new[] { column_size, column_on_disk, column_modified, column_attributes }, column_name, true, 16),
-            new_view("Times", new[] { column_modified, column_created, column_accessed }, column_modified, false, 16),
-            new_view("Sizes", new[] { column_size, column_on_disk }, column_size, false, 16),
-        };
-        foreach (PresentationParameters* view in views)
-            share_view((boost.dg*)vector_append_slot(list, 8), view);
+        share_view((boost.dg*)vector_append_slot(list, 8), new_view("Details", new[] { column_size, column_on_disk, column_modified, column_attributes }, column_name, true, 16));
+        share_view((boost.dg*)vector_append_slot(list, 8), new_view("Times", new[] { column_modified, column_created, column_accessed }, column_modified, false, 16));
+        share_view((boost.dg*)vector_append_slot(list, 8), new_view("Sizes", new[] { column_size, column_on_disk }, column_size, false, 16));
         *(uint*)((byte*)list + 24) = 0;
+    }
+
+    /// <summary>
+    /// Makes slot a shared pointer to the settings' default view; without settings or views, to a
+    /// view of every detail.
+    /// </summary>
+    internal static unsafe void default_view(CustomSettings* settings, boost.dg* slot)
+    {
+        std.eb* views = settings == null ? null : (std.eb*)GetPresentationParameters(settings);
+        if (views != null && views_count(views) != 0)
+        {
+            uint index = *(uint*)((byte*)views + 24);
+            ConstructElementHandle((boost.ElementHandle*)slot, (boost.ElementHandle*)GetAtPositionEb(views, index < views_count(views) ? index : 0));
+            return;
+        }
+        share_view(slot, new_view("Details", new[] { column_size, column_on_disk, column_modified, column_attributes }, column_name, true, 16));
     }
 
     /// <summary>The vector of views' destructor: each shared pointer is released, then the block.</summary>
