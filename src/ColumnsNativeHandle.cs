@@ -12,11 +12,3 @@ internal partial class ColumnsNativeHandle : IDisposable
     public unsafe ColumnsNativeHandle(std.NativeColumnList* ptr) => m_ptr = ptr;
     public unsafe std.NativeColumnList* op_MemberSelection() => m_ptr;
 }
-
-internal partial class ColumnsNativeHandle
-{
-    private unsafe void release()
-    {
-        throw new NotImplementedException();
-    }
-}
