@@ -16,8 +16,19 @@ internal partial class ViewIconsNativeHandle : IDisposable
 
 internal partial class ViewIconsNativeHandle
 {
+    /// <summary>Frees each icon's GCHandle, then the vector.</summary>
     private unsafe void release()
     {
-        throw new NotImplementedException();
+        if (m_ptr == null)
+            return;
+        int* fields = (int*)m_ptr;
+        if (fields[3] != 0)
+        {
+            for (int icon = fields[3]; icon != fields[4]; icon += 8)
+                ((System.Runtime.InteropServices.GCHandle)new IntPtr(*(int*)icon)).Free();
+            Module1.delete(fields[3]);
+        }
+        Module1.delete(m_ptr);
+        m_ptr = null;
     }
 }

@@ -1,8 +1,16 @@
 using System;
 using System.Windows.Forms;
 
+/// <summary>A list of named entries with their icons, one selected at a time.</summary>
 internal partial class ViewsListView : ListView
 {
+    public ViewsListView()
+    {
+        this.MultiSelect = false;
+        this.HideSelection = false;
+        this.DoubleBuffered = true;
+        this.Dock = DockStyle.Fill;
+    }
 }
 
 /// <summary>
