@@ -201,6 +201,7 @@ internal partial class MainMenu
 
         this.tab_manager.get_tab_control().SelectedIndexChanged += new EventHandler(this.on_active_tab_changed);
         this.update_monitor_menu();
+        this.add_search_menu();
     }
 
     public MenuStrip get_menu()

@@ -83,10 +83,69 @@ internal unsafe struct SearchProgressControlPathInfo
     public int y;
 }
 
+/// <summary>
+/// Shows a search at work: collapsed until expand, then each tick of its timer takes the
+/// search's progress and draws every folder (dirs) and file (files) met so far as a small circle
+/// at a random place, until the search ends.
+/// </summary>
 internal partial class SearchProgressControl
 {
-    private void on_update_timer(object sender, EventArgs e)
+    private unsafe SearchController* controller;
+
+    public unsafe SearchProgressControl(SearchController* controller)
     {
-        throw new NotImplementedException();
+        this.controller = controller;
+        dirs = new SearchResultsHandle((std.NativeResultList*)Module1.@new(24));
+        files = new SearchResultsHandle((std.NativeResultList*)Module1.@new(24));
+        random = new Random();
+        update_timer = new Timer();
+        update_timer.Interval = 100;
+        update_timer.Tick += new EventHandler(on_update_timer);
+        DoubleBuffered = true;
+        Dock = DockStyle.Top;
+        Height = 0;
+    }
+
+    /// <summary>The progress's folders (+0, +48) go to dirs, its files (+24, +72) to files.</summary>
+    private unsafe void on_update_timer(object sender, EventArgs e)
+    {
+        SearchProgress* progress = (SearchProgress*)Module1.@new(96);
+        try
+        {
+            if (Module1.take_search_progress(controller, progress))
+                update_timer.Enabled = false;
+            for (int i = 0; i < 4; i++)
+            {
+                uint* paths = (uint*)((byte*)progress + 24 * i);
+                std.NativeResultList* list = (i % 2 == 0 ? dirs : files).op_MemberSelection();
+                for (uint path = paths[3]; path != paths[4]; path += 56)
+                {
+                    SearchProgressControlPathInfo* info = (SearchProgressControlPathInfo*)Module1.vector_append_slot(list, 36);
+                    Module1.cli_to_wstring((std.NativeWideString*)info, Module1.absolute_path_to_cli((AbsolutePath*)path));
+                    info->x = random.Next(3, Math.Max(4, Width - 3));
+                    info->y = random.Next(3, Math.Max(4, Height - 3));
+                }
+            }
+        }
+        finally
+        {
+            Module1.destroy_search_progress(progress);
+            Module1.delete(progress);
+        }
+        Invalidate();
+    }
+
+    protected override unsafe void OnPaint(PaintEventArgs e)
+    {
+        base.OnPaint(e);
+        draw_list(e.Graphics, dirs, Color.Goldenrod);
+        draw_list(e.Graphics, files, SystemColors.Highlight);
+    }
+
+    private unsafe void draw_list(Graphics g, SearchResultsHandle list, Color c)
+    {
+        uint* fields = (uint*)list.op_MemberSelection();
+        for (uint info = fields[3]; info != fields[4]; info += 36)
+            draw_file(g, (SearchProgressControlPathInfo*)info, c);
     }
 }

@@ -3,15 +3,16 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
+    /// <summary>Constructs arg0 as mask in lower case.</summary>
     internal static unsafe void lower_string(std.NativeWideString* arg0, std.NativeWideString* mask)
     {
-        throw new NotImplementedException();
+        ConstructWideString(arg0, mask);
+        char* text = GetWideChars(arg0);
+        for (uint i = 0, count = wvf(arg0); i < count; i++)
+            text[i] = char.ToLowerInvariant(text[i]);
     }
 
-    internal static unsafe void nav(boost.optional_detail.OptionalPath* arg0, boost.OptionalRelativePath* arg1)
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe void nav(boost.optional_detail.OptionalPath* arg0, boost.OptionalRelativePath* arg1) => AssignOptionalPath(arg0, arg1);
 
     internal static unsafe void nvi(DimensionalSize* arg0)
     {

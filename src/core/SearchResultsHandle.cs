@@ -3,8 +3,17 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
+    /// <summary>
+    /// The scalar deleting destructor of the progress control's list: a vector of 36-byte
+    /// SearchProgressControlPathInfo, each a path (wide string) and where it was drawn. Bit 0 of
+    /// the flags deletes the vector itself.
+    /// </summary>
     internal static unsafe void nfs(std.NativeResultList* m_ptr, uint arg1)
     {
-        throw new NotImplementedException();
+        destroy_vector(m_ptr, 36, &destroy_path_info);
+        if ((arg1 & 1u) != 0)
+            delete(m_ptr);
     }
+
+    private static unsafe void destroy_path_info(void* info) => DestroyWideString((std.NativeWideString*)info);
 }

@@ -1,0 +1,239 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+
+/// <summary>
+/// Searches the tree under a folder for the names that match a mask, within the size and write
+/// time bounds that are checked. The search runs on its controller's worker; the progress control
+/// shows it at work and the entries found are listed as they come. A found file opens (a folder
+/// opens in a new tab), or is shown selected in its folder in a new tab.
+/// </summary>
+internal class SearchDialog : Form
+{
+    private readonly TabManager tab_manager;
+    private readonly string folder;
+    private readonly TextBox mask = new TextBox();
+    private readonly CheckBox smallest_bound = new CheckBox(), largest_bound = new CheckBox();
+    private readonly NumericUpDown smallest = new NumericUpDown(), largest = new NumericUpDown();
+    private readonly DateTimePicker earliest = new DateTimePicker(), latest = new DateTimePicker();
+    private readonly Label status = new Label();
+    private readonly ListView results = new ListView();
+    private readonly Timer results_timer = new Timer();
+    private SearchControllerHandle controller;
+    private SearchProgressControl progress;
+
+    public SearchDialog(TabManager tab_manager, string folder)
+    {
+        this.tab_manager = tab_manager;
+        this.folder = folder;
+        Text = "Search in " + folder;
+        Size = new System.Drawing.Size(640, 480);
+        StartPosition = FormStartPosition.CenterParent;
+        ShowInTaskbar = false;
+
+        TableLayoutPanel fields = new TableLayoutPanel();
+        fields.ColumnCount = 2;
+        fields.AutoSize = true;
+        fields.Dock = DockStyle.Top;
+        mask.Text = "*";
+        mask.Width = 300;
+        mask.KeyDown += (o, e) => { if (e.KeyCode == Keys.Return) on_search(o, e); };
+        smallest_bound.Text = "At least (KB):";
+        largest_bound.Text = "At most (KB):";
+        foreach (NumericUpDown size in new[] { smallest, largest })
+            size.Maximum = 1000000000000m;
+        foreach (DateTimePicker date in new[] { earliest, latest })
+        {
+            date.ShowCheckBox = true;
+            date.Checked = false;
+            date.Format = DateTimePickerFormat.Short;
+        }
+        Button search = new Button();
+        search.Text = "&Search";
+        search.Click += new EventHandler(on_search);
+        Button stop = new Button();
+        stop.Text = "S&top";
+        stop.Click += new EventHandler(on_stop);
+        FlowLayoutPanel buttons = new FlowLayoutPanel();
+        buttons.AutoSize = true;
+        buttons.Controls.AddRange(new Control[] { search, stop, status });
+        status.AutoSize = true;
+        Control[] rows = { label("Name:"), mask, smallest_bound, smallest, largest_bound, largest, label("Modified from:"), earliest, label("Modified to:"), latest, new Label(), buttons };
+        fields.Controls.AddRange(rows);
+
+        results.View = View.Details;
+        results.FullRowSelect = true;
+        results.HideSelection = false;
+        results.Dock = DockStyle.Fill;
+        results.Columns.Add("Name", 180);
+        results.Columns.Add("In folder", 240);
+        results.Columns.Add("Size", 80, HorizontalAlignment.Right);
+        results.Columns.Add("Modified", 110);
+        results.DoubleClick += (o, e) => open_selected();
+        results.KeyDown += (o, e) => { if (e.KeyCode == Keys.Return) open_selected(); };
+
+        FlowLayoutPanel bottom = new FlowLayoutPanel();
+        bottom.FlowDirection = FlowDirection.RightToLeft;
+        bottom.AutoSize = true;
+        bottom.Dock = DockStyle.Bottom;
+        bottom.Controls.Add(button("Close", (o, e) => Close()));
+        bottom.Controls.Add(button("Show in &folder", (o, e) => show_selected()));
+        bottom.Controls.Add(button("&Open", (o, e) => open_selected()));
+
+        // Docking goes from the last control added to the first, so the list fills what is left.
+        Controls.Add(results);
+        Controls.Add(fields);
+        Controls.Add(bottom);
+        results_timer.Interval = 200;
+        results_timer.Tick += new EventHandler(on_results_timer);
+        FormClosed += (o, e) => end_search();
+    }
+
+    private static Label label(string text)
+    {
+        Label label = new Label();
+        label.Text = text;
+        label.AutoSize = true;
+        label.Anchor = AnchorStyles.Left;
+        return label;
+    }
+
+    private static Button button(string text, EventHandler handler)
+    {
+        Button button = new Button();
+        button.Text = text;
+        button.AutoSize = true;
+        button.Click += handler;
+        return button;
+    }
+
+    /// <summary>The timers stop before the controller goes, as the progress control reads it.</summary>
+    private void end_search()
+    {
+        results_timer.Stop();
+        if (progress != null)
+        {
+            Controls.Remove(progress);
+            progress.Dispose();
+            progress = null;
+        }
+        if (controller != null)
+        {
+            controller.Dispose();
+            controller = null;
+        }
+    }
+
+    /// <summary>A new search replaces the one before, its progress and its results.</summary>
+    private unsafe void on_search(object sender, EventArgs e)
+    {
+        end_search();
+        results.Items.Clear();
+        controller = new SearchControllerHandle(Module1.new_search_controller(folder, mask.Text,
+            smallest_bound.Checked ? (ulong?)(smallest.Value * 1024) : null,
+            largest_bound.Checked ? (ulong?)(largest.Value * 1024) : null,
+            earliest.Checked ? earliest.Value.Date : (DateTime?)null,
+            latest.Checked ? latest.Value.Date.AddDays(1).AddTicks(-1) : (DateTime?)null));
+        progress = new SearchProgressControl(controller.op_MemberSelection());
+        Controls.Add(progress);
+        Controls.SetChildIndex(progress, 1);
+        progress.expand();
+        status.Text = "Searching...";
+        results_timer.Start();
+    }
+
+    private unsafe void on_stop(object sender, EventArgs e)
+    {
+        if (controller != null)
+            Module1.stop_search(controller.op_MemberSelection());
+    }
+
+    /// <summary>Lists the entries found since the last tick; once the search is over, tells how many.</summary>
+    private unsafe void on_results_timer(object sender, EventArgs e)
+    {
+        bool done;
+        std.VectorBase* files = Module1.take_found_files(controller.op_MemberSelection(), out done);
+        try
+        {
+            uint count = Module1.found_files_count(files);
+            results.BeginUpdate();
+            for (uint i = 0; i < count; i++)
+            {
+                FoundFile* file = Module1.found_file_at(files, i);
+                string name = Module1.wstring_to_cli((std.NativeWideString*)((byte*)file + 40));
+                string directory = Module1.absolute_path_to_cli((AbsolutePath*)((byte*)file + 104));
+                ListViewItem item = new ListViewItem(name);
+                item.SubItems.Add(directory);
+                item.SubItems.Add(Module1.IsDirectory((FileAttributes*)file) ? "" : Module1.find_data_size_of((FindFileData*)file).ToString("N0"));
+                item.SubItems.Add(DateTime.FromFileTimeUtc(*(long*)((byte*)file + 20)).ToLocalTime().ToString("yyyy-MM-dd HH:mm"));
+                item.Tag = Path.Combine(directory, name);
+                results.Items.Add(item);
+            }
+            results.EndUpdate();
+        }
+        finally
+        {
+            Module1.delete_found_files(files);
+        }
+        if (done)
+        {
+            results_timer.Stop();
+            status.Text = results.Items.Count == 0 ? "Nothing found." : results.Items.Count + " found.";
+        }
+    }
+
+    private string selected_path()
+    {
+        return results.SelectedItems.Count == 0 ? null : (string)results.SelectedItems[0].Tag;
+    }
+
+    private void open_selected()
+    {
+        string path = selected_path();
+        if (path == null)
+            return;
+        if (Directory.Exists(path))
+        {
+            tab_manager.create_tab(path);
+            return;
+        }
+        ProcessStartInfo start = new ProcessStartInfo(path);
+        start.WorkingDirectory = Path.GetDirectoryName(path);
+        try
+        {
+            try
+            {
+                Process.Start(start)?.Dispose();
+            }
+            catch (Win32Exception)
+            {
+                // Mono's shell runs only programs: other files go to the desktop's opener.
+                start.Arguments = "'" + path.Replace("'", "'\\''") + "'";
+                start.FileName = "xdg-open";
+                Process.Start(start)?.Dispose();
+            }
+        }
+        catch (Win32Exception error)
+        {
+            MessageBox.Show(this, error.Message, path, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+    }
+
+    private void show_selected()
+    {
+        string path = selected_path();
+        if (path != null)
+            tab_manager.create_tab(Path.GetDirectoryName(path)).get_list().reveal_when_loaded(path);
+    }
+}
+
+partial class BaseFileListView
+{
+  /// <summary>Selects the file once the folder shown has loaded.</summary>
+  public void reveal_when_loaded(string file)
+  {
+    this.reveal_after_load = file;
+  }
+}
