@@ -85,12 +85,14 @@ internal unsafe struct SearchProgressControlPathInfo
 
 /// <summary>
 /// Shows a search at work: collapsed until expand, then each tick of its timer takes the
-/// search's progress and draws every folder (dirs) and file (files) met so far as a small circle
-/// at a random place, until the search ends.
+/// search's progress, draws every folder (dirs) and file (files) found so far as a small circle
+/// at a random place, and tells how many were searched, until the search ends.
 /// </summary>
 internal partial class SearchProgressControl
 {
     private unsafe SearchController* controller;
+    private uint folders_searched;
+    private uint files_searched;
 
     public unsafe SearchProgressControl(SearchController* controller)
     {
@@ -106,7 +108,7 @@ internal partial class SearchProgressControl
         Height = 0;
     }
 
-    /// <summary>The progress's folders (+0, +48) go to dirs, its files (+24, +72) to files.</summary>
+    /// <summary>The folders (+0) and files (+24) found go to dirs and files; those searched (+48, +72) are counted.</summary>
     private unsafe void on_update_timer(object sender, EventArgs e)
     {
         SearchProgress* progress = (SearchProgress*)Module1.@new(96);
@@ -114,10 +116,10 @@ internal partial class SearchProgressControl
         {
             if (Module1.take_search_progress(controller, progress))
                 update_timer.Enabled = false;
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 2; i++)
             {
                 uint* paths = (uint*)((byte*)progress + 24 * i);
-                std.NativeResultList* list = (i % 2 == 0 ? dirs : files).op_MemberSelection();
+                std.NativeResultList* list = (i == 0 ? dirs : files).op_MemberSelection();
                 for (uint path = paths[3]; path != paths[4]; path += 56)
                 {
                     SearchProgressControlPathInfo* info = (SearchProgressControlPathInfo*)Module1.vector_append_slot(list, 36);
@@ -126,6 +128,9 @@ internal partial class SearchProgressControl
                     info->y = random.Next(3, Math.Max(4, Height - 3));
                 }
             }
+            uint* counts = (uint*)((byte*)progress + 48);
+            folders_searched += (counts[4] - counts[3]) / 56;
+            files_searched += (counts[10] - counts[9]) / 56;
         }
         finally
         {
@@ -138,8 +143,15 @@ internal partial class SearchProgressControl
     protected override unsafe void OnPaint(PaintEventArgs e)
     {
         base.OnPaint(e);
+        if (Height == 0)
+            return;
         draw_list(e.Graphics, dirs, Color.Goldenrod);
         draw_list(e.Graphics, files, SystemColors.Highlight);
+        string searched = String.Format("{0:N0} folders and {1:N0} files searched", folders_searched, files_searched);
+        Rectangle place = new Rectangle(new Point(2, Height - Font.Height - 2), TextRenderer.MeasureText(searched, Font));
+        using (Brush back = new SolidBrush(BackColor))
+            e.Graphics.FillRectangle(back, place);
+        TextRenderer.DrawText(e.Graphics, searched, Font, place.Location, SystemColors.GrayText);
     }
 
     private unsafe void draw_list(Graphics g, SearchResultsHandle list, Color c)

@@ -12,7 +12,7 @@ using System.Threading;
 /// FoundFile (200 bytes): +0 its FindFileData, +104 its folder (an AbsolutePath); the last 40
 /// bytes are not used here.
 /// SearchProgress (96 bytes): four vectors of AbsolutePath met since the progress was last taken:
-/// +0 the folders and +24 the files that do not match, +48 the folders and +72 the files found.
+/// +0 the folders and +24 the files found, +48 the folders and +72 the files searched (all of them).
 /// SearchController (280 bytes): +0 a GCHandle of the worker thread, +4 set to stop the worker,
 /// +5 set by the worker when it is done, +8 the filter, +100 the folder searched, +156 the files
 /// found (a vector of FoundFile) and +180 the progress, both guarded by the lock object whose
@@ -48,13 +48,23 @@ internal partial class Module1
         return (SearchController*)controller;
     }
 
-    /// <summary>The next entry of a folder, or an empty result at its end.</summary>
+    /// <summary>
+    /// The next entry of a folder, or an empty result at its end; an entry that cannot be read (a
+    /// link to nothing) is passed over.
+    /// </summary>
     private static unsafe bool next_entry(IEnumerator<FileSystemInfo> entries, boost.bum* entry, FindFileData* scratch)
     {
         ResetFindResult(entry);
-        if (entries.MoveNext())
+        while (IsFindResultEmpty(entry) && entries.MoveNext())
         {
-            fill_find_data(scratch, entries.Current);
+            try
+            {
+                fill_find_data(scratch, entries.Current);
+            }
+            catch (IOException)
+            {
+                continue;
+            }
             InitFindResult(entry, scratch);
             DestroyFindData(scratch);
         }
@@ -63,7 +73,8 @@ internal partial class Module1
 
     /// <summary>
     /// Walks the tree, folder by folder, until it ends or the controller asks to stop. Every entry
-    /// goes to the progress; those the filter lets through also go to the files found. Folders
+    /// goes to the progress as searched; those the filter lets through also go to the progress and
+    /// to the files as found. Folders
     /// that cannot be read are passed over, and links to folders are not followed.
     /// </summary>
     private static unsafe void search_worker(SearchController* controller)
@@ -94,11 +105,15 @@ internal partial class Module1
                                 folders.Push(name);
                             if (matches)
                                 oyp((FindFileData*)found, data);
+                            byte* progress = c + 180 + ((attributes & 0x10u) != 0 ? 0 : 24);
                             lock (guard)
                             {
                                 if (matches)
+                                {
                                     ConstructFoundFile(null, (FoundFile*)vector_append_slot(c + 156, found_file_size), found);
-                                absolute_path_from_cli((AbsolutePath*)vector_append_slot(c + 180 + ((attributes & 0x10u) != 0 ? 0 : 24) + (matches ? 48 : 0), 56), name);
+                                    absolute_path_from_cli((AbsolutePath*)vector_append_slot(progress, 56), name);
+                                }
+                                absolute_path_from_cli((AbsolutePath*)vector_append_slot(progress + 48, 56), name);
                             }
                             if (matches)
                                 DestroyFindData((FindFileData*)found);
