@@ -28,13 +28,7 @@ internal partial class Module1
         throw Marshal.GetExceptionForHR(result);
     }
 
-    /// <summary>FindFileData's copy construction into raw storage.</summary>
-    internal static unsafe void oyp(FindFileData* arg0, FindFileData* val)
-    {
-        Buffer.MemoryCopy(val, arg0, find_data_size, find_data_size);
-        ConstructWideString((std.NativeWideString*)((byte*)arg0 + 40), (std.NativeWideString*)((byte*)val + 40));
-        ConstructWideString((std.NativeWideString*)((byte*)arg0 + 68), (std.NativeWideString*)((byte*)val + 68));
-    }
+    internal static unsafe void oyp(FindFileData* arg0, FindFileData* val) => CopyConstructFindData(arg0, val);
 
     /// <summary>The vector's length_error: more elements than it can hold.</summary>
     internal static unsafe void vas()

@@ -59,9 +59,12 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
+    /// <summary>FindFileData's copy construction into raw storage.</summary>
     internal static unsafe void CopyConstructFindData(FindFileData* _Ptr, FindFileData* _Val)
     {
-        throw new NotImplementedException();
+        Buffer.MemoryCopy(_Val, _Ptr, find_data_size, find_data_size);
+        ConstructWideString((std.NativeWideString*)((byte*)_Ptr + 40), (std.NativeWideString*)((byte*)_Val + 40));
+        ConstructWideString((std.NativeWideString*)((byte*)_Ptr + 68), (std.NativeWideString*)((byte*)_Val + 68));
     }
 
     // FIXME Module1.8.cs:366, Module1.8.cs:383 ret:void
