@@ -78,7 +78,9 @@ internal class SearchDialog : Form
         bottom.FlowDirection = FlowDirection.RightToLeft;
         bottom.AutoSize = true;
         bottom.Dock = DockStyle.Bottom;
-        bottom.Controls.Add(button("Close", (o, e) => Close()));
+        Button close = button("Close", (o, e) => Close());
+        CancelButton = close;
+        bottom.Controls.Add(close);
         bottom.Controls.Add(button("Show in &folder", (o, e) => show_selected()));
         bottom.Controls.Add(button("&Open", (o, e) => open_selected()));
 

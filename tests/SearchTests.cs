@@ -94,4 +94,27 @@ public class SearchTests
         Assert.True(matches("readme", "README"));
         Assert.False(matches("readme", "readme.md"));
     }
+
+    [Fact]
+    public unsafe void the_size_and_time_bounds_are_inclusive_and_unset_ones_let_everything_through()
+    {
+        FindFileData* data = (FindFileData*)Module1.@new(104);
+        FindFileDataFilter* filter = (FindFileDataFilter*)Module1.@new(64);
+        *(uint*)((byte*)data + 32) = 2048;
+        *(ulong*)((byte*)data + 20) = 5000;
+        Assert.True(Module1.MatchesDataFilter(filter, data));
+        // The smallest size, the largest, the earliest write time, the latest: an optional each.
+        ulong[][] bounds = { new ulong[] { 2048, 2049 }, new ulong[] { 2048, 2047 }, new ulong[] { 5000, 5001 }, new ulong[] { 5000, 4999 } };
+        for (int i = 0; i < 4; i++)
+        {
+            ulong inside = bounds[i][0], outside = bounds[i][1];
+            Module1.AssignOptionalValue((boost.rj*)((byte*)filter + 16 * i), &inside);
+            Assert.True(Module1.MatchesDataFilter(filter, data));
+            Module1.AssignOptionalValue((boost.rj*)((byte*)filter + 16 * i), &outside);
+            Assert.False(Module1.MatchesDataFilter(filter, data));
+            *((byte*)filter + 16 * i) = 0;
+        }
+        Module1.delete(filter);
+        Module1.delete(data);
+    }
 }
