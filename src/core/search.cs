@@ -74,8 +74,8 @@ internal partial class Module1
     /// <summary>
     /// Walks the tree, folder by folder, until it ends or the controller asks to stop. Every entry
     /// goes to the progress as searched; those the filter lets through also go to the progress and
-    /// to the files as found. Folders
-    /// that cannot be read are passed over, and links to folders are not followed.
+    /// to the files as found. Folders that cannot be read are passed over, and links to folders
+    /// are not followed.
     /// </summary>
     private static unsafe void search_worker(SearchController* controller)
     {
