@@ -15,8 +15,13 @@ internal partial class FileAttributeNamesHandle : IDisposable
 
 internal partial class FileAttributeNamesHandle
 {
+    /// <summary>No core function tears the names down, so the object is only deleted.</summary>
     private unsafe void release()
     {
-        throw new NotImplementedException();
+        if (null != m_ptr)
+        {
+            Module1.delete(m_ptr);
+            m_ptr = null;
+        }
     }
 }

@@ -918,9 +918,11 @@ namespace std
     internal unsafe partial struct BcsBuffer { }
     internal unsafe partial struct BctAllocator { }
     internal unsafe partial struct BlockAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct BlockCursor { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct BlockEndCursor { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct BlockPosition { }
     internal unsafe partial struct bnr { }
     internal unsafe partial struct bnt { }
@@ -1019,6 +1021,7 @@ namespace std
     }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
     internal unsafe partial struct DirectorySizeVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct dk { }
     internal unsafe partial struct dl
     {
@@ -1262,6 +1265,7 @@ namespace std
     internal unsafe partial struct ServerPathAllocator { }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
     internal unsafe partial struct ServerPathDeque { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct ServerPathPosition { }
     namespace ServerPathRange
     {

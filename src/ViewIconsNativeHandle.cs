@@ -16,8 +16,14 @@ internal partial class ViewIconsNativeHandle : IDisposable
 
 internal partial class ViewIconsNativeHandle
 {
+    /// <summary>The 8-byte shared pointers are released and their block freed, then the vector itself.</summary>
     private unsafe void release()
     {
-        throw new NotImplementedException();
+        if (null != m_ptr)
+        {
+            Module1.ReleaseHandleVector((std.NativeKm*)m_ptr);
+            Module1.delete(m_ptr);
+            m_ptr = null;
+        }
     }
 }

@@ -102,4 +102,39 @@ internal partial class Module1
         if (bstr != 0)
             delete((byte*)(uint)bstr - 4);
     }
+
+    internal static unsafe int SafeArrayLock(uint array)
+    {
+        if (array == 0)
+            return E_INVALIDARG;
+        (*(uint*)(array + 8))++;
+        return 0;
+    }
+
+    /// <summary>
+    /// A copy of the array in new blocks of its own, unlocked, its strings copied under FADF_BSTR;
+    /// its address goes to the 4-byte slot at ppsaOut.
+    /// </summary>
+    internal static unsafe int SafeArrayCopy(tagSAFEARRAY* psa, uint* ppsaOut)
+    {
+        *ppsaOut = 0;
+        if (psa == null)
+            return 0;
+        byte* source = (byte*)psa;
+        uint descriptor = 16 + 16 + 8u * *(ushort*)source, count = 1, size = *(uint*)(source + 4);
+        for (int i = 0; i < *(ushort*)source; i++)
+            count *= *(uint*)(source + 16 + 8 * i);
+        byte* array = (byte*)@new(descriptor) + 16;
+        Buffer.MemoryCopy(source - 16, array - 16, descriptor, descriptor);
+        *(ushort*)(array + 2) &= unchecked((ushort)~0x2007);
+        *(uint*)(array + 8) = 0;
+        byte* data = (byte*)@new(count * size);
+        *(uint*)(array + 12) = (uint)data;
+        Buffer.MemoryCopy((void*)*(uint*)(source + 12), data, count * size, count * size);
+        if ((*(ushort*)(array + 2) & 0x100) != 0)
+            for (uint i = 0; i < count; i++)
+                ((int*)data)[i] = (int)SysAllocString((char*)((int*)data)[i]);
+        *ppsaOut = (uint)array;
+        return 0;
+    }
 }

@@ -3,30 +3,36 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
+    /// <summary>Constructs arg0 as mask in lower case.</summary>
     internal static unsafe void lower_string(std.NativeWideString* arg0, std.NativeWideString* mask)
     {
-        throw new NotImplementedException();
+        ConstructWideString(arg0, mask);
+        char* text = GetWideChars(arg0);
+        for (uint i = 0, count = wvf(arg0); i < count; i++)
+            text[i] = char.ToLowerInvariant(text[i]);
     }
 
-    internal static unsafe void nav(boost.optional_detail.OptionalPath* arg0, boost.OptionalRelativePath* arg1)
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe void nav(boost.optional_detail.OptionalPath* arg0, boost.OptionalRelativePath* arg1) => AssignOptionalPath(arg0, arg1);
 
+    /// <summary>
+    /// A size as a filter gives it (36 bytes): the 8-byte number at +0, its unit as typed, a wide
+    /// string, at +8 (hence its 8-byte place in an optional). The destructor frees the unit.
+    /// </summary>
     internal static unsafe void nvi(DimensionalSize* arg0)
     {
-        throw new NotImplementedException();
+        DestroyWideString((std.NativeWideString*)((byte*)arg0 + 8));
     }
 
+    /// <summary>Swaps two 84-byte title infos.</summary>
     internal static unsafe void ujd(TreeTabPageTitleInfo* _First, TreeTabPageTitleInfo* _Last)
     {
-        throw new NotImplementedException();
+        swap_block((byte*)_First, (byte*)_Last, 84);
     }
 
-    // FIXME Module1.11.cs:268 ret:ctx:SimpleMemberAccessExpression
+    /// <summary>The Graphics the painter draws on, held by the GCHandle at +4 (see FreeHandleAtOffset4).</summary>
     internal static unsafe System.Drawing.Graphics ukq(BaseTabPainter* painter)
     {
-        throw new NotImplementedException();
+        return (System.Drawing.Graphics)((GCHandle)new IntPtr(*(int*)((byte*)painter + 4))).Target;
     }
 
     internal static unsafe void umr(boost.bom* arg0)
@@ -34,9 +40,15 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// A grammar's helper (held by a shared_ptr, see DestroyOwnedSpiritNode) is destroyed: its shared
+    /// pointer to itself at +32, then the block of its definitions vector (at +4, its first element
+    /// at +16). The vtable sits at +0 and the use count at +28.
+    /// </summary>
     internal static unsafe void uny(boost.spirit.impl.bou* node)
     {
-        throw new NotImplementedException();
+        ReleaseElementHandle((boost.ElementHandle*)((byte*)node + 32));
+        delete(*(int*)((byte*)node + 16));
     }
 
     internal static unsafe void uoi(ah.Grammar.GrammarNode* node)
@@ -69,19 +81,23 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
+    /// <summary>Copy-constructs a DimensionalSize (see nvi): the number, then the unit.</summary>
     internal static unsafe void utq(boost.brq* v, boost.brq* val)
     {
-        throw new NotImplementedException();
+        *(double*)v = *(double*)val;
+        ConstructWideString((std.NativeWideString*)((byte*)v + 8), (std.NativeWideString*)((byte*)val + 8));
     }
 
+    /// <summary>deque::insert(_Where, _First, _Last): the deque holds 4-byte elements (see PopFront), as std.ajv.</summary>
     internal static unsafe void uvo(std.bsd* deque, std.brf _Where, std.brf _First, std.brf _Last, std.input_iterator_tag tag)
     {
-        throw new NotImplementedException();
+        pey((std.ajv*)deque, *(std.ajq*)&_Where, *(std.ajq*)&_First, *(std.ajq*)&_Last, tag);
     }
 
+    /// <summary>vector::insert(_Where, _First, _Last) of the 4-byte elements of a deque range (see uvo).</summary>
     internal static unsafe void uwr(std.VectorBase* vector, std.dk _Where, std.brh _First, std.brh _Last, std.forward_iterator_tag tag)
     {
-        throw new NotImplementedException();
+        pfk((std.abs*)vector, *(std.ajo*)&_Where, *(std.ajr*)&_First, *(std.ajr*)&_Last, tag);
     }
 
     internal static unsafe void uxb(ae.FilterGrammar.FilterNode* node)
@@ -94,9 +110,10 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
+    /// <summary>Copies the 4-byte elements of a deque range into the raw slots at _Ptr; returns the end.</summary>
     internal static unsafe std.NativeWideString* uyt(std.brh _First, std.brh _Last, std.NativeWideString* _Ptr, std.el* arg3)
     {
-        throw new NotImplementedException();
+        return (std.NativeWideString*)pfo(*(std.ajr*)&_First, *(std.ajr*)&_Last, (int*)_Ptr, (std.acf*)arg3);
     }
 
     internal static unsafe void uyv(boost.spirit.bte* arg0, boost.spirit.abg* result, boost.spirit.bpa* scan)
@@ -109,14 +126,29 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// CComSafeArray's CopyFrom: the source must tell its element type; the held array is destroyed,
+    /// and a copy of the source is held, locked. Returns the first failing HRESULT.
+    /// </summary>
     internal static unsafe int vad(ATL.SafeArrayWrapper* wrapper, tagSAFEARRAY* psaSrc)
     {
-        throw new NotImplementedException();
+        if (psaSrc == null)
+            return E_INVALIDARG;
+        ushort type;
+        int result = GetSafeArrayVartype(psaSrc, &type);
+        if (result >= 0)
+            result = TryDestroySafeArray(wrapper);
+        if (result >= 0)
+            result = SafeArrayCopy(psaSrc, (uint*)wrapper);
+        if (result >= 0 && *(int*)wrapper != 0)
+            result = SafeArrayLock(*(uint*)wrapper);
+        return result;
     }
 
+    /// <summary>The largest value of a colour channel.</summary>
     internal static unsafe byte wzm()
     {
-        throw new NotImplementedException();
+        return byte.MaxValue;
     }
 
     internal static void uzl()
