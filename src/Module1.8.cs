@@ -56,8 +56,8 @@ internal partial class Module1
     {
         if (a != _Right)
         {
-            global::BlockEntry* _Right_last = *(global::BlockEntry**)((byte*)_Right + 16);
-            global::BlockEntry* _Right_first = *(global::BlockEntry**)((byte*)_Right + 12);
+            global::BlockEntry* _Right_last = (global::BlockEntry*)*(uint*)((byte*)_Right + 16);
+            global::BlockEntry* _Right_first = (global::BlockEntry*)*(uint*)((byte*)_Right + 12);
             // Elements here are 8 bytes, so the byte distance shifted right by 3 gives the count.
             // For example, 48 bytes gives 6 blocks.
             int _Newsize = (int)((byte*)_Right_last - (byte*)_Right_first) >> 3;
@@ -65,39 +65,39 @@ internal partial class Module1
                 TidyBlocks(a);
             else
             {
-                global::BlockEntry* _Mylast = *(global::BlockEntry**)((byte*)a + 16);
-                global::BlockEntry* _Myfirst = *(global::BlockEntry**)((byte*)a + 12);
+                global::BlockEntry* _Mylast = (global::BlockEntry*)*(uint*)((byte*)a + 16);
+                global::BlockEntry* _Myfirst = (global::BlockEntry*)*(uint*)((byte*)a + 12);
                 int _Mysize = (int)((byte*)_Mylast - (byte*)_Myfirst) >> 3;
                 // Same three-way assign as AssignEntries: overwrite and shrink, fill within
                 // capacity, or free and reallocate.
                 if ((uint)_Newsize <= (uint)_Mysize)
                 {
                     global::BlockEntry* _Copied = CopyBlocks(_Right_first, _Right_last, _Myfirst);
-                    DestroyBlocks(a, _Copied, *(global::BlockEntry**)((byte*)a + 16));
-                    *(global::BlockEntry**)((byte*)a + 16) = (global::BlockEntry*)((byte*)*(global::BlockEntry**)((byte*)a + 12) + (uint)_Newsize * 8u);
+                    DestroyBlocks(a, _Copied, (global::BlockEntry*)*(uint*)((byte*)a + 16));
+                    *(uint*)((byte*)a + 16) = *(uint*)((byte*)a + 12) + (uint)_Newsize * 8u;
                 }
                 else
                 {
                     // A null first pointer means no buffer was ever allocated, so capacity counts
                     // as zero and the reallocation path is taken.
-                    int _Capacity = _Myfirst == null ? 0 : (int)(*(byte**)((byte*)a + 20) - (byte*)_Myfirst) >> 3;
+                    int _Capacity = _Myfirst == null ? 0 : (int)((byte*)*(uint*)((byte*)a + 20) - (byte*)_Myfirst) >> 3;
                     if ((uint)_Newsize <= (uint)_Capacity)
                     {
-                        global::BlockEntry* _Source = *(global::BlockEntry**)((byte*)_Right + 12);
+                        global::BlockEntry* _Source = (global::BlockEntry*)*(uint*)((byte*)_Right + 12);
                         global::BlockEntry* _Mid = (global::BlockEntry*)((byte*)_Source + (uint)_Mysize * 8u);
                         CopyBlocks(_Source, _Mid, _Myfirst);
-                        *(global::BlockEntry**)((byte*)a + 16) = UninitializedCopyBlocks(a, _Mid, *(global::BlockEntry**)((byte*)_Right + 16), *(global::BlockEntry**)((byte*)a + 16));
+                        *(uint*)((byte*)a + 16) = (uint)UninitializedCopyBlocks(a, _Mid, (global::BlockEntry*)*(uint*)((byte*)_Right + 16), (global::BlockEntry*)*(uint*)((byte*)a + 16));
                     }
                     else
                     {
                         if (_Myfirst != null)
                         {
                             DestroyBlocks(a, _Myfirst, _Mylast);
-                            delete(*(void**)((byte*)a + 12));
+                            delete(*(uint*)((byte*)a + 12));
                         }
-                        uint _Count = (uint)((int)(*(byte**)((byte*)_Right + 16) - *(byte**)((byte*)_Right + 12)) >> 3);
+                        uint _Count = (uint)((int)((byte*)*(uint*)((byte*)_Right + 16) - (byte*)*(uint*)((byte*)_Right + 12)) >> 3);
                         if (AllocateDeque(a, _Count))
-                            *(global::BlockEntry**)((byte*)a + 16) = UninitializedCopyBlocks(a, *(global::BlockEntry**)((byte*)_Right + 12), *(global::BlockEntry**)((byte*)_Right + 16), *(global::BlockEntry**)((byte*)a + 12));
+                            *(uint*)((byte*)a + 16) = (uint)UninitializedCopyBlocks(a, (global::BlockEntry*)*(uint*)((byte*)_Right + 12), (global::BlockEntry*)*(uint*)((byte*)_Right + 16), (global::BlockEntry*)*(uint*)((byte*)a + 12));
                     }
                 }
             }
@@ -115,7 +115,7 @@ internal partial class Module1
         return *(int*)((byte*)a + 4) != *(int*)((byte*)_Right + 4);
     }
 
-    internal static unsafe void ReleaseBuffer(global::std.ProxyHolder* a) => delete(*(void**)a);
+    internal static unsafe void ReleaseBuffer(global::std.ProxyHolder* a) => delete(*(uint*)a);
 
     internal static unsafe global::std.ProxyHolder* AllocateControlBlock(global::std.ProxyHolder* a, global::std.ServerPathAllocator* _Al)
     {
@@ -129,7 +129,7 @@ internal partial class Module1
         {
             if (_Ptr != null)
             {
-                *(global::std.ProxyHolder**)_Ptr = a;
+                *(uint*)_Ptr = (uint)a;
                 _Result = (global::std._Aux_cont*)_Ptr;
             }
 
@@ -141,7 +141,7 @@ internal partial class Module1
                 delete(_Ptr, _Ptr);
         }
 
-        *(global::std._Aux_cont**)a = _Result;
+        *(uint*)a = (uint)_Result;
         return a;
     }
 
@@ -150,7 +150,7 @@ internal partial class Module1
     [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool AreEndsEqual(global::std.ServerPathRange.EndCursor* a, global::std.ServerPathRange.EndCursor* _Right) => *(int*)((byte*)a + 4) != *(int*)((byte*)_Right + 4);
 
-    internal static unsafe AbsoluteServerPath* GetSentinel(global::std.ServerPathRange.EndCursor* a) => (AbsoluteServerPath*)(*(byte**)((byte*)a + 4) + 8);
+    internal static unsafe AbsoluteServerPath* GetSentinel(global::std.ServerPathRange.EndCursor* a) => (AbsoluteServerPath*)((byte*)*(uint*)((byte*)a + 4) + 8);
 
     internal static unsafe void EraseRange(global::std.ServerPathDeque* a, global::std.ServerPathPosition _Where, global::std.ServerPathRange.Cursor _First, global::std.ServerPathRange.Cursor _Last) { global::std.forward_iterator_tag _Itag = default(global::std.forward_iterator_tag); InsertServerPaths(a, _Where, _First, _Last, _Itag); }
 
@@ -289,9 +289,9 @@ internal partial class Module1
         if (41297762 < _Capacity)
             ThrowEntriesTooLong();
         FindFileData* _Result = AllocateFindData((global::std.FindFileAllocator*)((byte*)a + 8), _Capacity);
-        *(FindFileData**)((byte*)a + 12) = _Result;
-        *(FindFileData**)((byte*)a + 16) = _Result;
-        *(FindFileData**)((byte*)a + 20) = (FindFileData*)((byte*)_Result + _Capacity * 104u);
+        *(uint*)((byte*)a + 12) = (uint)_Result;
+        *(uint*)((byte*)a + 16) = (uint)_Result;
+        *(uint*)((byte*)a + 20) = (uint)_Result + _Capacity * 104u;
         return true;
     }
 
@@ -346,8 +346,8 @@ internal partial class Module1
     {
         if (a != _Right)
         {
-            FindFileData* _Right_last = *(FindFileData**)((byte*)_Right + 16);
-            FindFileData* _Right_first = *(FindFileData**)((byte*)_Right + 12);
+            FindFileData* _Right_last = (FindFileData*)*(uint*)((byte*)_Right + 16);
+            FindFileData* _Right_first = (FindFileData*)*(uint*)((byte*)_Right + 12);
             // Sizes are element counts at 104 bytes per FindFileData. For example, 520 bytes
             // between first and last means 5 entries.
             int _Newsize = (int)(((byte*)_Right_last - (byte*)_Right_first) / 104);
@@ -355,8 +355,8 @@ internal partial class Module1
                 TidyEntries(a);
             else
             {
-                FindFileData* _Mylast = *(FindFileData**)((byte*)a + 16);
-                FindFileData* _Myfirst = *(FindFileData**)((byte*)a + 12);
+                FindFileData* _Mylast = (FindFileData*)*(uint*)((byte*)a + 16);
+                FindFileData* _Myfirst = (FindFileData*)*(uint*)((byte*)a + 12);
                 int _Mysize = (int)(((byte*)_Mylast - (byte*)_Myfirst) / 104);
                 // The first case: the source fits in the elements already built. They are
                 // overwritten, the surplus tail is destroyed, and last is moved back to first plus
@@ -364,24 +364,24 @@ internal partial class Module1
                 if ((uint)_Newsize <= (uint)_Mysize)
                 {
                     FindFileData* _Copied = CopyEntries(_Right_first, _Right_last, _Myfirst);
-                    FindFileData* _Old_last = *(FindFileData**)((byte*)a + 16);
+                    FindFileData* _Old_last = (FindFileData*)*(uint*)((byte*)a + 16);
                     for (FindFileData* _Entry = _Copied; _Entry != _Old_last; _Entry = (FindFileData*)((byte*)_Entry + 104))
                         DestroyFindData(_Entry);
 
-                    *(FindFileData**)((byte*)a + 16) = (FindFileData*)((byte*)*(FindFileData**)((byte*)a + 12) + (uint)_Newsize * 104u);
+                    *(uint*)((byte*)a + 16) = *(uint*)((byte*)a + 12) + (uint)_Newsize * 104u;
                 }
                 else
                 {
-                    int _Capacity = _Myfirst == null ? 0 : (int)((*(byte**)((byte*)a + 20) - (byte*)_Myfirst) / 104);
+                    int _Capacity = _Myfirst == null ? 0 : (int)(((byte*)*(uint*)((byte*)a + 20) - (byte*)_Myfirst) / 104);
                     // The second case: the source fits in capacity but exceeds the current size.
                     // The first _Mysize elements are assigned in place and the rest are
                     // copy-constructed into raw storage past last.
                     if ((uint)_Newsize <= (uint)_Capacity)
                     {
-                        FindFileData* _Source = *(FindFileData**)((byte*)_Right + 12);
+                        FindFileData* _Source = (FindFileData*)*(uint*)((byte*)_Right + 12);
                         FindFileData* _Mid = (FindFileData*)((byte*)_Source + (uint)_Mysize * 104u);
                         CopyEntries(_Source, _Mid, _Myfirst);
-                        *(FindFileData**)((byte*)a + 16) = UninitializedCopyEntries(a, _Mid, *(FindFileData**)((byte*)_Right + 16), *(FindFileData**)((byte*)a + 16));
+                        *(uint*)((byte*)a + 16) = (uint)UninitializedCopyEntries(a, _Mid, (FindFileData*)*(uint*)((byte*)_Right + 16), (FindFileData*)*(uint*)((byte*)a + 16));
                     }
                     else
                     {
@@ -394,11 +394,11 @@ internal partial class Module1
                             for (FindFileData* _Entry = _Myfirst; _Entry != _Mylast; _Entry = (FindFileData*)((byte*)_Entry + 104))
                                 DestroyFindData(_Entry);
 
-                            delete(*(void**)((byte*)a + 12));
+                            delete(*(uint*)((byte*)a + 12));
                         }
-                        uint _Count = (uint)((*(byte**)((byte*)_Right + 16) - *(byte**)((byte*)_Right + 12)) / 104);
+                        uint _Count = (uint)(((byte*)*(uint*)((byte*)_Right + 16) - (byte*)*(uint*)((byte*)_Right + 12)) / 104);
                         if (AllocateEntries(a, _Count))
-                            *(FindFileData**)((byte*)a + 16) = UninitializedCopyEntries(a, *(FindFileData**)((byte*)_Right + 12), *(FindFileData**)((byte*)_Right + 16), *(FindFileData**)((byte*)a + 12));
+                            *(uint*)((byte*)a + 16) = (uint)UninitializedCopyEntries(a, (FindFileData*)*(uint*)((byte*)_Right + 12), (FindFileData*)*(uint*)((byte*)_Right + 16), (FindFileData*)*(uint*)((byte*)a + 12));
                     }
                 }
             }
@@ -426,7 +426,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void ReleaseNodeBuffer(global::boost.multi_index.detail.NodeBuffer* a) => delete(*(void**)a);
+    internal static unsafe void ReleaseNodeBuffer(global::boost.multi_index.detail.NodeBuffer* a) => delete(*(uint*)a);
 
     [global::System.Diagnostics.DebuggerStepThrough]
     internal static unsafe void DisposeHandle(global::ExceptionRoot* a) { global::System.Runtime.InteropServices.GCHandle gch = (global::System.Runtime.InteropServices.GCHandle)new global::System.IntPtr(*(int*)a); gch.Free(); *(int*)a = 0; }
@@ -438,13 +438,13 @@ internal partial class Module1
         // The header sits 9 bytes into the index object, so stepping back 9 recovers the owning
         // index. A null header maps to null rather than to an address 9 bytes before zero.
         byte* _Other = a != null ? (byte*)a - 9 : null;
-        global::boost.multi_index.detail.NameNode** _Root_x = (global::boost.multi_index.detail.NameNode**)((byte*)x + 4);
-        global::boost.multi_index.detail.NameNode** _Root_other = (global::boost.multi_index.detail.NameNode**)(_Other + 4);
+        uint* _Root_x = (uint*)((byte*)x + 4);
+        uint* _Root_other = (uint*)(_Other + 4);
         // The self-swap guard skips work when both roots are the same storage, and likewise for
         // the node counts below.
         if (_Root_other != _Root_x)
         {
-            global::boost.multi_index.detail.NameNode* std___swap_tmp___ = *_Root_other;
+            uint std___swap_tmp___ = *_Root_other;
             *_Root_other = *_Root_x;
             *_Root_x = std___swap_tmp___;
         }
@@ -473,14 +473,14 @@ internal partial class Module1
                 if (!FileNameLess((FileName*)top, x))
                 {
                     y = top;
-                    global::boost.multi_index.detail.IndexLink* left = *(global::boost.multi_index.detail.IndexLink**)((byte*)top + 72);
+                    global::boost.multi_index.detail.IndexLink* left = (global::boost.multi_index.detail.IndexLink*)*(uint*)((byte*)top + 72);
                     if (left == null)
                         break;
                     top = (global::boost.multi_index.detail.NameNode*)((byte*)left - 68);
                 }
                 else
                 {
-                    global::boost.multi_index.detail.IndexLink* right = *(global::boost.multi_index.detail.IndexLink**)((byte*)top + 76);
+                    global::boost.multi_index.detail.IndexLink* right = (global::boost.multi_index.detail.IndexLink*)*(uint*)((byte*)top + 76);
                     if (right == null)
                         break;
                     top = (global::boost.multi_index.detail.NameNode*)((byte*)right - 68);
@@ -509,14 +509,14 @@ internal partial class Module1
                 if (!FileNameLess((FileName*)((byte*)top + 28), x))
                 {
                     y = top;
-                    global::boost.multi_index.detail.IndexLink* left = *(global::boost.multi_index.detail.IndexLink**)((byte*)top + 60);
+                    global::boost.multi_index.detail.IndexLink* left = (global::boost.multi_index.detail.IndexLink*)*(uint*)((byte*)top + 60);
                     if (left == null)
                         break;
                     top = (global::boost.multi_index.detail.EntryNode*)((byte*)left - 56);
                 }
                 else
                 {
-                    global::boost.multi_index.detail.IndexLink* right = *(global::boost.multi_index.detail.IndexLink**)((byte*)top + 64);
+                    global::boost.multi_index.detail.IndexLink* right = (global::boost.multi_index.detail.IndexLink*)*(uint*)((byte*)top + 64);
                     if (right == null)
                         break;
                     top = (global::boost.multi_index.detail.EntryNode*)((byte*)right - 56);
@@ -569,29 +569,29 @@ internal partial class Module1
 
     internal static unsafe void ClearBuffer(global::boost.BufferOwner* a) => ClearBufferStorage((global::boost.BufferStorage*)a);
 
-    internal static unsafe void FreeStorage(global::std.StoragePointer* a) => delete(*(void**)a);
+    internal static unsafe void FreeStorage(global::std.StoragePointer* a) => delete(*(uint*)a);
 
     internal static unsafe global::std.RelativePathIterator* CreateBeginIterator(global::std.RelativePathVector* a, global::std.RelativePathIterator* b)
     {
-        RelativePath* _Ptr = *(RelativePath**)((byte*)a + 12);
+        RelativePath* _Ptr = (RelativePath*)*(uint*)((byte*)a + 12);
         *(int*)b = 0;
         // Begin must not lie past last. The owner word is cleared first so a failed check leaves
         // an unowned iterator.
-        if (_Ptr > *(RelativePath**)((byte*)a + 16))
+        if (_Ptr > (RelativePath*)*(uint*)((byte*)a + 16))
             _invalid_parameter_noinfo();
         *(int*)b = *(int*)a;
-        *(RelativePath**)((byte*)b + 4) = _Ptr;
+        *(uint*)((byte*)b + 4) = (uint)_Ptr;
         return b;
     }
 
     internal static unsafe global::std.RelativePathIterator* CreateEndIterator(global::std.RelativePathVector* a, global::std.RelativePathIterator* b)
     {
-        RelativePath* _Ptr = *(RelativePath**)((byte*)a + 16);
+        RelativePath* _Ptr = (RelativePath*)*(uint*)((byte*)a + 16);
         *(int*)b = 0;
-        if (*(RelativePath**)((byte*)a + 12) > _Ptr)
+        if ((RelativePath*)*(uint*)((byte*)a + 12) > _Ptr)
             _invalid_parameter_noinfo();
         *(int*)b = *(int*)a;
-        *(RelativePath**)((byte*)b + 4) = _Ptr;
+        *(uint*)((byte*)b + 4) = (uint)_Ptr;
         return b;
     }
 
@@ -608,22 +608,22 @@ internal partial class Module1
         if (178956970 < _Capacity)
             ThrowPathsTooLong();
         RelativePath* _Result = AllocateRelativePathBuffer((global::std.RelativePathAllocator*)((byte*)a + 8), _Capacity);
-        *(RelativePath**)((byte*)a + 12) = _Result;
-        *(RelativePath**)((byte*)a + 16) = _Result;
-        *(RelativePath**)((byte*)a + 20) = (RelativePath*)((byte*)_Result + _Capacity * 24u);
+        *(uint*)((byte*)a + 12) = (uint)_Result;
+        *(uint*)((byte*)a + 16) = (uint)_Result;
+        *(uint*)((byte*)a + 20) = (uint)_Result + _Capacity * 24u;
         return true;
     }
 
     internal static unsafe void DeallocateAll(global::std.RelativePathVector* a)
     {
-        RelativePath* _First = *(RelativePath**)((byte*)a + 12);
+        RelativePath* _First = (RelativePath*)*(uint*)((byte*)a + 12);
         // Elements are destroyed before the block is freed. The three pointers are always zeroed,
         // so calling this on an empty vector is harmless.
         if (_First != null)
         {
             global::std._Nonscalar_ptr_iterator_tag __unused = default(global::std._Nonscalar_ptr_iterator_tag);
-            DestroyRelativePaths(_First, *(RelativePath**)((byte*)a + 16), (global::std.RelativePathAllocator*)((byte*)a + 8), __unused);
-            delete(*(void**)((byte*)a + 12));
+            DestroyRelativePaths(_First, (RelativePath*)*(uint*)((byte*)a + 16), (global::std.RelativePathAllocator*)((byte*)a + 8), __unused);
+            delete(*(uint*)((byte*)a + 12));
         }
 
         *(int*)((byte*)a + 12) = 0;
@@ -658,11 +658,11 @@ internal partial class Module1
         return _Result;
     }
 
-    internal static unsafe void ReleaseStorage(global::std.StringStorage* a) => delete(*(void**)a);
+    internal static unsafe void ReleaseStorage(global::std.StringStorage* a) => delete(*(uint*)a);
 
     internal static unsafe void DestroyAndFree(global::boost.NodeOwner* a)
     {
-        global::boost.TreeNode* _Node = *(global::boost.TreeNode**)a;
+        global::boost.TreeNode* _Node = (global::boost.TreeNode*)*(uint*)a;
         // A null node is skipped; otherwise the node is destroyed and then its memory released.
         if (_Node != null)
         {
@@ -695,7 +695,7 @@ internal partial class Module1
         // The handle keeps the exception reachable from native memory. It must be released later
         // through a matching Free, as DisposeHandle does.
         global::System.IntPtr handlePtr = (global::System.IntPtr)global::System.Runtime.InteropServices.GCHandle.Alloc(t);
-        *(void**)a = handlePtr.ToPointer();
+        *(int*)a = (int)handlePtr;
         return a;
     }
 
@@ -746,7 +746,7 @@ internal partial class Module1
 
     internal static unsafe global::boost.foreach_detail_.ForeachState* InitializeForeachState(global::boost.foreach_detail_.ForeachState* a, global::std.ShortcutFileList* t, global::boost.mpl.ObjectTag* __unnamed001)
     {
-        *(global::std.ShortcutFileList**)a = t;
+        *(uint*)a = (uint)t;
         return a;
     }
 
@@ -821,7 +821,7 @@ internal partial class Module1
             _invalid_parameter_noinfo();
         }
 
-        _REPARSE_DATA_BUFFER* _Rdata = *(_REPARSE_DATA_BUFFER**)((byte*)a + 12);
+        _REPARSE_DATA_BUFFER* _Rdata = (_REPARSE_DATA_BUFFER*)*(uint*)((byte*)a + 12);
         // Only the mount-point reparse tag 0xA0000003 is accepted. Any other tag, such as a
         // symbolic link, yields false without the length fields being looked at.
         if (*(uint*)_Rdata != 0xA0000003u)

@@ -62,9 +62,9 @@ internal partial class Module1
     internal static unsafe void ConstructEntryVector(std.FindRangeHolder* arg0, std.FindRangeHolder* contents)
     {
         file_list_init((std.FileList*)arg0);
-        FindFileData* first = *(FindFileData**)((byte*)contents + 12), last = *(FindFileData**)((byte*)contents + 16);
+        FindFileData* first = (FindFileData*)*(uint*)((byte*)contents + 12), last = (FindFileData*)*(uint*)((byte*)contents + 16);
         if (AllocateEntries(arg0, (uint)((byte*)last - (byte*)first) / find_data_size))
-            *(FindFileData**)((byte*)arg0 + 16) = UninitializedCopyEntries(arg0, first, last, *(FindFileData**)((byte*)arg0 + 12));
+            *(uint*)((byte*)arg0 + 16) = (uint)UninitializedCopyEntries(arg0, first, last, (FindFileData*)*(uint*)((byte*)arg0 + 12));
     }
 
     /// <summary>Assigns [_Right_first, _Right_last) over the live handles at _Myfirst; returns the end of the copy.</summary>
@@ -131,10 +131,10 @@ internal partial class Module1
     /// <summary>Inserts copies of the handles [_First, _Last) before _Where; each copy adds a use.</summary>
     internal static unsafe void InsertBlocks(std.NativeKm* a, std.BlockPosition _Where, std.BlockCursor _First, std.BlockCursor _Last, std.forward_iterator_tag _Itag)
     {
-        uint offset = (uint)(cursor_position(&_Where) - *(byte**)((byte*)a + 12));
+        uint offset = (uint)cursor_position(&_Where) - *(uint*)((byte*)a + 12);
         byte* first = cursor_position(&_First), last = cursor_position(&_Last);
         insert_elements(a, cursor_position(&_Where), first, last, 8u);
-        byte* inserted = *(byte**)((byte*)a + 12) + offset;
+        byte* inserted = (byte*)*(uint*)((byte*)a + 12) + offset;
         for (byte* item = inserted; item != inserted + (last - first); item += 8)
             ConstructElementHandle((boost.ElementHandle*)item, (boost.ElementHandle*)item);
     }
