@@ -315,7 +315,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Tags the path with the mount-point reparse tag, the same tag that IsMountPointData accepts.
+    /// Deletes the path's mount-point reparse point, of the tag that IsMountPointData accepts.
     /// </summary>
     internal static unsafe void MarkAsDefault(global::AbsolutePath* path) => SetReparseTag(path, 0xA0000003u);
 

@@ -151,8 +151,11 @@ internal partial class Module1
         return byte.MaxValue;
     }
 
+    /// <summary>
+    /// The exit handler that RegisterExitHandler registers for a static object of the module. Nothing
+    /// calls RegisterExitHandler and no code constructs that object, so there is nothing to tear down.
+    /// </summary>
     internal static void uzl()
     {
-        throw new NotImplementedException();
     }
 }
