@@ -14,6 +14,11 @@ class DialogHelper
 	private   Form            dialog;
 	private   FadeHelper      fader;
 
+	public DialogHelper(Form dialog)
+	{
+	this.dialog = dialog;
+	}
+
 	/// <summary>
 	/// The label fills its cell and centres its text vertically, so it lines up with controls
 	/// beside it in a layout panel.
@@ -289,8 +294,87 @@ partial class FadeHelper
 
 partial class FadeHelper
 {
+	//fades the dialog in when it loads and out when it closes, while the settings ask for fading
 	public FadeHelper(Form dialog)
 	{
-	throw new NotImplementedException();
+	this.dialog = dialog;
+	first_time_closing = true;
+	load_timer  = new FadeTimer(dialog, true);
+	close_timer = new FadeTimer(dialog, false);
+	close_timer.stopped += on_close_timer_stopped;
+	dialog.Load        += on_load;
+	dialog.FormClosing += on_closing;
+	dialog.Disposed    += (sender, e) => { load_timer.Dispose(); close_timer.Dispose(); };
+	}
+
+	private unsafe uint fade_duration_ms()
+	{
+	if (settings == null || !*Module1.general_flag(settings, GeneralFlag.use_fading))
+		return 0;
+	return *Module1.general_value(settings, GeneralValue.fade_duration_ms);
+	}
+
+	private void on_load(object sender, EventArgs e)
+	{
+	if (0 != fade_duration_ms())
+		load_timer.start(fade_duration_ms());
+	}
+
+	// The first close is held back while the dialog fades out; on_close_timer_stopped closes it
+	// again with the result it was closing with. Closing for the application or Windows is not held.
+	private void on_closing(object sender, FormClosingEventArgs e)
+	{
+	if (e.CloseReason != CloseReason.UserClosing && e.CloseReason != CloseReason.None)
+		disable_fade_out = true;
+	if (e.Cancel || !first_time_closing || disable_fade_out || 0 == fade_duration_ms())
+		return;
+	first_time_closing = false;
+	dialog_result = dialog.DialogResult;
+	e.Cancel = true;
+	load_timer.Stop();
+	close_timer.start(fade_duration_ms());
+	}
+} //FadeHelper
+
+/// <summary>
+/// Steps the form's opacity from 0 to 1 (fading in) or from its current opacity to 0 over a
+/// duration, then raises stopped.
+/// </summary>
+partial class FadeTimer
+{
+	private readonly Form form;
+	private readonly bool fade_in;
+	private double step;
+
+	public event MethodInvoker stopped;
+
+	public FadeTimer(Form form, [MarshalAs(UnmanagedType.U1)] bool fade_in)
+	{
+	this.form = form;
+	this.fade_in = fade_in;
+	Interval = 20;
+	Tick += on_tick;
+	}
+
+	public void start(uint duration_ms)
+	{
+	step = Interval / (double)duration_ms;
+	if (fade_in)
+		form.Opacity = 0;
+	Start();
+	}
+
+	private void on_tick(object sender, EventArgs e)
+	{
+	double opacity = form.Opacity + (fade_in ? step : -step);
+	if (opacity > 0 && opacity < 1)
+		{
+		form.Opacity = opacity;
+		return;
+		}
+	Stop();
+	form.Opacity = fade_in ? 1 : 0;
+	if (stopped != null)
+		stopped();
 	}
 }

@@ -332,7 +332,12 @@ internal partial class PathHandle
 {
 	protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		throw new NotImplementedException();
+		if (disposing && this.m_ptr != null)
+		{
+			Module1.destroy_server_path((byte*)this.m_ptr);
+			Module1.delete(this.m_ptr);
+			this.m_ptr = null;
+		}
 	}
 }
 

@@ -13,6 +13,28 @@ partial class FavoritesDialog : Form
   private UIStrings ui_strings;
   private uint warning_tooltip_display_time_ms;
 
+  /// <summary>Edits favorites, a list of folder or server paths.</summary>
+  public unsafe FavoritesDialog(Favorites* favorites, GeneralSettings* settings, UIStrings ui_strings)
+  {
+    this.favorites = favorites;
+    this.ui_strings = ui_strings;
+    this.warning_tooltip_display_time_ms = *Module1.general_value(settings, GeneralValue.warning_tooltip_ms);
+    List<string> paths = new List<string>();
+    for (uint i = 0; i < Module1.vector_count(favorites, 60); i++)
+      paths.Add(Module1.server_path_to_cli((AbsoluteServerPath*) Module1.vector_at(favorites, 60, i)));
+    this.grid = PathsGrid.create(this, ui_strings, settings, "Favorites", paths, this.on_OK, this.grid_escape_handler);
+  }
+
+  private unsafe void on_OK(object sender, EventArgs e)
+  {
+    if (!PathsGrid.validate(this.grid, this.ui_strings, this.warning_tooltip_display_time_ms))
+      return;
+    Module1.vector_clear(this.favorites, 60, Module1.destroy_server_path);
+    foreach (string path in PathsGrid.paths(this.grid))
+      Module1.server_path_from_cli((AbsoluteServerPath*) Module1.vector_append_slot(this.favorites, 60), path);
+    this.DialogResult = DialogResult.OK;
+  }
+
   private void grid_escape_handler(
     object sender,
     KeyEventArgs e)
@@ -25,9 +47,106 @@ partial class FavoritesDialog : Form
   }
 }
 
+/// <summary>
+/// The favorites and startup dialogs: one column of paths whose rows are dragged to a new place. A
+/// cell that is not a full path is warned about and kept from being left or accepted.
+/// </summary>
+static class PathsGrid
+{
+  public static unsafe DataGridView create(Form dialog, UIStrings ui_strings, GeneralSettings* settings, string title, List<string> paths, EventHandler on_ok, KeyEventHandler escape_handler)
+  {
+    DialogHelper helper = new DialogHelper(dialog);
+    dialog.Text = title;
+    dialog.ClientSize = new Size(480, 300);
+    helper.init_sizable_dialog(settings);
+    DataGridView grid = new DataGridView();
+    grid.Dock = DockStyle.Fill;
+    grid.ColumnCount = 1;
+    grid.Columns[0].HeaderText = "Path";
+    grid.Columns[0].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+    foreach (string path in paths)
+      grid.Rows.Add(path);
+    uint warning_ms = *Module1.general_value(settings, GeneralValue.warning_tooltip_ms);
+    grid.CellValidating += (sender, e) =>
+    {
+      if (!grid.Rows[e.RowIndex].IsNewRow && !is_full_path(e.FormattedValue as string))
+      {
+        e.Cancel = true;
+        warn(grid, ui_strings, warning_ms);
+      }
+    };
+    grid.KeyDown += escape_handler;
+    new GridDragHelper(grid);
+    Panel top = new PanelHost();
+    top.Dock = DockStyle.Fill;
+    top.Controls.Add(grid);
+    helper.combine_panels(top, helper.create_bottom_panel(helper.create_ok_button(ui_strings.text("OK"), on_ok), helper.create_cancel_button(ui_strings.text("Cancel"))));
+    return grid;
+  }
+
+  private static bool is_full_path(string text) => !string.IsNullOrWhiteSpace(text) && (text.StartsWith("\\\\") || System.IO.Path.IsPathRooted(text));
+
+  private static unsafe void warn(DataGridView grid, UIStrings ui_strings, uint warning_ms) => ToolTipHelper.show_warning_tooltip_for_grid(ui_strings.text("Enter the full path of a folder"), grid, warning_ms);
+
+  /// <summary>False, with the bad cell made current and warned about, when a row is not a full path.</summary>
+  public static bool validate(DataGridView grid, UIStrings ui_strings, uint warning_ms)
+  {
+    if (!grid.EndEdit())
+      return false;
+    foreach (DataGridViewRow row in grid.Rows)
+    {
+      if (!row.IsNewRow && !is_full_path(row.Cells[0].Value as string))
+      {
+        grid.CurrentCell = row.Cells[0];
+        warn(grid, ui_strings, warning_ms);
+        return false;
+      }
+    }
+    return true;
+  }
+
+  public static List<string> paths(DataGridView grid)
+  {
+    List<string> paths = new List<string>();
+    foreach (DataGridViewRow row in grid.Rows)
+      if (!row.IsNewRow)
+        paths.Add((string) row.Cells[0].Value);
+    return paths;
+  }
+}
+
 partial class GridDragHelper
 {
   private DataGridView grid;
+
+  /// <summary>Lets the rows of grid be dragged to a new place.</summary>
+  public GridDragHelper(DataGridView grid)
+  {
+    this.grid = grid;
+    grid.AllowDrop = true;
+    grid.CellMouseMove += this.mouse_move_handler;
+    grid.DragEnter += this.drag_enter_handler;
+    grid.DragOver += this.drag_over_handler;
+    grid.DragDrop += this.drag_drop_handler;
+  }
+
+  /// <summary>The dragged row is taken out and put back at the row it was dropped on.</summary>
+  private void drag_drop_handler(object sender, DragEventArgs e)
+  {
+    if (!this.is_valid_drag_for_target(e))
+      return;
+    int target = this.target_row(e);
+    DataGridViewRow row = this.grid.Rows[((ai.GridDragHelperData) e.Data.GetData(typeof (ai.GridDragHelperData))).row_index];
+    this.grid.Rows.Remove(row);
+    this.grid.Rows.Insert(target, row);
+    this.grid.CurrentCell = row.Cells[0];
+  }
+
+  private int target_row(DragEventArgs e)
+  {
+    Point point = this.grid.PointToClient(new Point(e.X, e.Y));
+    return this.grid.HitTest(point.X, point.Y).RowIndex;
+  }
 
   private void drag_enter_handler(object sender, DragEventArgs e)
   {
@@ -56,6 +175,19 @@ class FavoritesMenuHandler : IDisposable
   private unsafe FavoritesMenu* handler_instance;
   private j.NativeCallback native_callback;
   private readonly PathHandle parameter;
+
+  /// <summary>Calls native_callback on handler_instance with a copy of parameter, which it owns.</summary>
+  public unsafe FavoritesMenuHandler(FavoritesMenu* handler_instance, j.NativeCallback native_callback, AbsoluteServerPath* parameter)
+  {
+    this.handler_instance = handler_instance;
+    this.native_callback = native_callback;
+    this.parameter = new PathHandle(Module1.new_server_path_copy(parameter));
+  }
+
+  public unsafe void invoke(object sender, EventArgs e)
+  {
+    this.native_callback(this.handler_instance, this.parameter.op_PointerDereference());
+  }
 
   public void ReleaseNativeResources()
   {
@@ -246,6 +378,97 @@ class GeneralSettingsDialog : Form
   private UIStrings ui_strings;
   private DialogHelper helper;
 
+  /// <summary>Edits settings; OK writes the controls back to it.</summary>
+  public unsafe GeneralSettingsDialog(GeneralSettings* settings, UIStrings ui_strings)
+  {
+    this.settings = settings;
+    this.ui_strings = ui_strings;
+    this.duration_suffix = " ms";
+    this.helper = new DialogHelper(this);
+    this.Text = "General settings";
+    this.ClientSize = new Size(440, 400);
+    this.helper.init_sizable_dialog(settings);
+    TableLayoutPanel table = new TableLayoutHost();
+    table.ColumnCount = 2;
+    table.Dock = DockStyle.Fill;
+    this.useCustomColor = this.add_check(table, "Use a custom colour", GeneralFlag.use_custom_color);
+    this.colorPicker = new ColorPicker(Color.FromArgb((int) *Module1.general_value(settings, GeneralValue.custom_color)));
+    table.Controls.Add(this.colorPicker);
+    this.useHotkey = this.add_check(table, "Hotkey: Ctrl+Alt+", GeneralFlag.use_hotkey);
+    this.hotkey = new MaskedTextBox(">L");
+    this.hotkey.Text = ((char) *Module1.general_value(settings, GeneralValue.hotkey)).ToString();
+    table.Controls.Add(this.hotkey);
+    this.useNotifyIcon = this.add_check(table, "Show an icon in the notification area", GeneralFlag.use_notify_icon);
+    table.SetColumnSpan(this.useNotifyIcon, 2);
+    this.useToolbar = this.add_check(table, "Show the toolbar", GeneralFlag.use_toolbar);
+    table.SetColumnSpan(this.useToolbar, 2);
+    this.hideWhenMinimized = this.add_check(table, "Hide when minimized", GeneralFlag.hide_when_minimized);
+    table.SetColumnSpan(this.hideWhenMinimized, 2);
+    table.Controls.Add(this.helper.create_label(ui_strings.text("Start window state")));
+    this.startWindowState = new ComboBox();
+    this.startWindowState.DropDownStyle = ComboBoxStyle.DropDownList;
+    this.startWindowState.Items.AddRange(new object[] { "Normal", "Maximized", "Minimized" });
+    this.startWindowState.SelectedIndex = Math.Max(0, Array.IndexOf(GeneralSettingsDialog.window_states, *Module1.general_value(settings, GeneralValue.start_window_state)));
+    table.Controls.Add(this.startWindowState);
+    this.use_fading = this.add_check(table, "Fade dialogs in and out", GeneralFlag.use_fading);
+    this.fade_duration_ms = this.add_duration(table, null, GeneralValue.fade_duration_ms);
+    this.files_highlighting_ms = this.add_duration(table, "Highlight changed files for", GeneralValue.files_highlighting_ms);
+    this.warning_tooltip_ms = this.add_duration(table, "Show warnings for", GeneralValue.warning_tooltip_ms);
+    this.information_tooltip_ms = this.add_duration(table, "Show information for", GeneralValue.information_tooltip_ms);
+    this.helper.combine_panels(table, this.helper.create_bottom_panel(this.helper.create_ok_button(ui_strings.text("OK"), this.on_OK), this.helper.create_cancel_button(ui_strings.text("Cancel"))));
+  }
+
+  /// <summary>The show-window codes of the start window states, in the order of the combo box.</summary>
+  private static readonly uint[] window_states = new uint[] { 1U, 3U, 7U };
+
+  private unsafe CheckBox add_check(TableLayoutPanel table, string text, GeneralFlag flag)
+  {
+    CheckBox check = new CheckBox();
+    check.AutoSize = true;
+    check.Text = text;
+    check.Checked = *Module1.general_flag(this.settings, flag);
+    table.Controls.Add(check);
+    return check;
+  }
+
+  /// <summary>A box of up to five digits followed by the suffix, after a label unless text is null.</summary>
+  private unsafe MaskedTextBox add_duration(TableLayoutPanel table, string text, GeneralValue value)
+  {
+    if (text != null)
+      table.Controls.Add(this.helper.create_label(this.ui_strings.text(text)));
+    MaskedTextBox box = new MaskedTextBox("99999" + this.duration_suffix);
+    box.Text = (*Module1.general_value(this.settings, value)).ToString();
+    table.Controls.Add(box);
+    return box;
+  }
+
+  /// <summary>A box without a number keeps the dialog open with a warning under it.</summary>
+  private unsafe void on_OK(object sender, EventArgs e)
+  {
+    MaskedTextBox[] boxes = new MaskedTextBox[] { this.fade_duration_ms, this.files_highlighting_ms, this.warning_tooltip_ms, this.information_tooltip_ms };
+    GeneralValue[] values = new GeneralValue[] { GeneralValue.fade_duration_ms, GeneralValue.files_highlighting_ms, GeneralValue.warning_tooltip_ms, GeneralValue.information_tooltip_ms };
+    uint[] durations = new uint[boxes.Length];
+    for (int i = 0; i < boxes.Length; i++)
+    {
+      if (!uint.TryParse(this.duration_text(boxes[i]), out durations[i]))
+      {
+        boxes[i].Focus();
+        ToolTipHelper.show_warning_tooltip(this.ui_strings.text("Enter a duration in milliseconds"), boxes[i], *Module1.general_value(this.settings, GeneralValue.warning_tooltip_ms));
+        return;
+      }
+    }
+    for (int i = 0; i < boxes.Length; i++)
+      *Module1.general_value(this.settings, values[i]) = durations[i];
+    CheckBox[] checks = new CheckBox[] { this.useCustomColor, this.useHotkey, this.useNotifyIcon, this.useToolbar, this.hideWhenMinimized, this.use_fading };
+    for (int i = 0; i < checks.Length; i++)
+      *Module1.general_flag(this.settings, (GeneralFlag) i) = checks[i].Checked;
+    *Module1.general_value(this.settings, GeneralValue.custom_color) = (uint) this.colorPicker.get_selected_color().ToArgb();
+    if (this.hotkey.Text.Trim().Length == 1)
+      *Module1.general_value(this.settings, GeneralValue.hotkey) = (uint) this.hotkey.Text.Trim()[0];
+    *Module1.general_value(this.settings, GeneralValue.start_window_state) = GeneralSettingsDialog.window_states[this.startWindowState.SelectedIndex];
+    this.DialogResult = DialogResult.OK;
+  }
+
   private string duration_text(MaskedTextBox box)
   {
     // Strips the fixed suffix. For example, "250 ms" with the suffix " ms" gives "250". Text
@@ -314,8 +537,11 @@ class ColorPicker : ComboBox
 
 partial class GridDragHelper
 {
+  /// <summary>Only a row of this grid, over another of its rows that is not the new-row placeholder.</summary>
   private bool is_valid_drag_for_target(DragEventArgs e)
   {
-    throw new NotImplementedException();
+    ai.GridDragHelperData data = e.Data.GetData(typeof (ai.GridDragHelperData)) as ai.GridDragHelperData;
+    int target = this.target_row(e);
+    return data != null && target >= 0 && target < this.grid.RowCount && !this.grid.Rows[target].IsNewRow && target != data.row_index;
   }
 }

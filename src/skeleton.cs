@@ -67,7 +67,7 @@ internal partial class InvokeProxyBase
 
 namespace j
 {
-    internal delegate void NativeCallback();
+    internal unsafe delegate void NativeCallback(FavoritesMenu* instance, AbsoluteServerPath* parameter);
 }
 
 namespace ai
@@ -86,10 +86,29 @@ namespace SurfFileManagerExt
     }
 }
 
+/// <summary>
+/// The views' pictures as SOAP writes them: arrays, since the SOAP formatter takes no generic types.
+/// </summary>
 [Serializable]
 internal partial class SerializableViewsPicturesManager
 {
+    private readonly uint[] views;
+    private readonly System.Drawing.Image[] pictures;
+
     public unsafe SerializableViewsPicturesManager(ViewsPicturesManager* settings)
     {
+        var nodes = new System.Collections.Generic.List<IntPtr>();
+        for (byte* node = Module1.tree_first((byte*)settings); node != Module1.tree_end((byte*)settings); node = Module1.tree_next(node, 8))
+            nodes.Add((IntPtr)node);
+        views = nodes.ConvertAll(node => *(uint*)((byte*)node + 12)).ToArray();
+        pictures = nodes.ConvertAll(node => (System.Drawing.Image)((System.Runtime.InteropServices.GCHandle)(IntPtr)(*(int*)((byte*)node + 16))).Target).ToArray();
+    }
+
+    /// <summary>Puts the pictures back into settings, over those it holds.</summary>
+    public unsafe void restore(ViewsPicturesManager* settings)
+    {
+        Module1.men(settings);
+        for (int i = 0; i < views.Length; i++)
+            Module1.set_view_picture(settings, views[i], pictures[i]);
     }
 }

@@ -28,10 +28,6 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
-    internal static unsafe void AssignPathVector(std.ShortcutFileList* arg0, std.ShortcutFileList* arg1)
-    {
-        throw new NotImplementedException();
-    }
 
     internal static unsafe void ClearPluginVector(std.PluginHandleVector* target)
     {

@@ -1,220 +1,259 @@
 using System;
+using System.IO;
 using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-    internal static unsafe void AssignFavoriteList(FavoriteList* arg0, FavoriteList* arg1)
+    internal static unsafe void AssignFavoriteList(FavoriteList* target, FavoriteList* source) => vector_assign(target, source, 60, copy_server_path, destroy_server_path);
+
+    internal static unsafe void AssignGroupVector(std.ee* target, std.ee* source) => vector_assign(target, source, 52, copy_group, destroy_group);
+
+    internal static unsafe void AssignPathVector(std.ShortcutFileList* target, std.ShortcutFileList* source) => vector_assign(target, source, 56, copy_absolute_path, destroy_absolute_path);
+
+    internal static unsafe std.VectorBase* AssignVector(std.VectorBase* self, std.VectorBase* _Right)
     {
-        throw new NotImplementedException();
+        vector_assign(self, _Right, 28, copy_wstring, destroy_wstring);
+        return self;
     }
 
-    internal static unsafe void AssignGroupVector(std.ee* arg0, std.ee* arg1)
+    /// <summary>GeneralSettings holds plain values only, so there is nothing to free.</summary>
+    internal static unsafe void mei(GeneralSettings* settings)
     {
-        throw new NotImplementedException();
     }
 
-    internal static unsafe void mei(GeneralSettings* arg0)
+    internal static unsafe void mel(PriorityGroups* groups)
     {
-        throw new NotImplementedException();
+        tree_free((byte*)groups, 32, destroy_string_pair);
+        vector_free((byte*)groups + 32, 52, destroy_group);
+        vector_free((byte*)groups + 56, 52, destroy_group);
     }
 
-    internal static unsafe void mel(PriorityGroups* arg0)
+    internal static unsafe void mem(PicturesToIconInfo* info) => tree_free((byte*)info, 32, destroy_string_pair);
+
+    internal static unsafe void men(ViewsPicturesManager* pictures) => tree_free((byte*)pictures, 8, destroy_picture);
+
+    /// <summary>Releases a shared pointer to PresentationParameters (object at 0, counts at 4).</summary>
+    internal static unsafe void mkh(boost.dg* ptr)
     {
-        throw new NotImplementedException();
+        byte* counts = pointer_at(ptr, 4);
+        if (counts != null && --*(int*)(counts + 4) == 0)
+        {
+            DestroyPresentationParameters((boost.detail.aly*)counts);
+            if (--*(int*)(counts + 8) == 0)
+                delete(counts);
+        }
     }
 
-    internal static unsafe void men(ViewsPicturesManager* arg0)
+    internal static unsafe void ndl(std.dl* target, std.dl* source) => tree_assign((byte*)target, (byte*)source, 32, string_pair_less, copy_string_pair, destroy_string_pair);
+
+    internal static unsafe void nmc(std.dm* target, std.dm* source) => tree_assign((byte*)target, (byte*)source, 32, string_pair_less, copy_string_pair, destroy_string_pair);
+
+    /// <summary>Copy construction: target is raw storage.</summary>
+    internal static unsafe void pnc(std.dm* target, std.dm* source)
     {
-        throw new NotImplementedException();
+        *(ulong*)((byte*)target + 24) = 0;
+        nmc(target, source);
     }
 
-    internal static unsafe void ndl(std.dl* arg0, std.dl* arg1)
+    internal static unsafe void pne(std.dn* target, std.dn* source) => tree_assign((byte*)target, (byte*)source, 8, picture_less, copy_picture, destroy_picture);
+
+    /// <summary>Copy construction: target is raw storage.</summary>
+    internal static unsafe void ppj(std.dn* target, std.dn* source)
     {
-        throw new NotImplementedException();
+        *(ulong*)((byte*)target + 24) = 0;
+        pne(target, source);
     }
 
-    internal static unsafe void nmc(std.dm* arg0, std.dm* arg1)
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe void npr(std.ShortcutFileList* list, AbsolutePath* absolute_path) => absolute_path_copy((AbsolutePath*)vector_append_slot(list, 56), absolute_path);
 
-    internal static unsafe void npr(std.ShortcutFileList* arg0, AbsolutePath* absolute_path)
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe void pfs() => throw new InvalidOperationException("vector<T> too long");
 
-    internal static unsafe void pfs()
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe void pob() => throw new InvalidOperationException("vector<T> too long");
 
-    internal static unsafe int* pft(std.acf* arg0, uint _Capacity)
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe int* pft(std.acf* arg0, uint _Capacity) => (int*)@new(_Capacity * 4);
 
-    internal static unsafe void pmy(CustomSettings* custom)
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe boost.dg* poc(std.ez* arg0, uint _Capacity) => (boost.dg*)@new(_Capacity * 8);
 
+    /// <summary>Reads the settings file into custom, over what it holds.</summary>
     internal static unsafe void pmz(CustomSettings* custom, AbsolutePath* file)
     {
-        throw new NotImplementedException();
+        int holder;
+        StoreFileStreamHandle((ane*)&holder, new FileStream(absolute_path_to_cli(file), FileMode.Open, FileAccess.Read));
+        try
+        {
+            read_settings(custom, (Stream)((GCHandle)(IntPtr)holder).Target);
+        }
+        finally
+        {
+            FreeStreamHandle((all*)&holder);
+        }
     }
 
-    internal static unsafe void pnc(std.dm* arg0, std.dm* arg1)
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe void pnx(std.eb* target) => vector_clear(target, 8, destroy_shared_pointer);
 
-    internal static unsafe void pne(std.dn* arg0, std.dn* arg1)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void pnx(std.eb* target)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void pob()
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe boost.dg* poc(std.ez* arg0, uint _Capacity)
-    {
-        throw new NotImplementedException();
-    }
-
+    /// <summary>Assigns the shared pointers of [sourceBegin, sourceEnd) over those at targetBegin.</summary>
     internal static unsafe boost.dg* ppa(int sourceBegin, int sourceEnd, int targetBegin)
     {
-        throw new NotImplementedException();
+        for (; sourceBegin != sourceEnd; sourceBegin += 8, targetBegin += 8)
+        {
+            ulong old = *(ulong*)targetBegin;
+            copy_shared_pointer((byte*)targetBegin, (byte*)sourceBegin);
+            mkh((boost.dg*)&old);
+        }
+        return (boost.dg*)targetBegin;
     }
 
-    internal static unsafe void ppa(int rightBegin, boost.dg* sourceMiddle, int targetBegin)
+    internal static unsafe void ppa(int rightBegin, boost.dg* sourceMiddle, int targetBegin) => ppa(rightBegin, (int)sourceMiddle, targetBegin);
+
+    /// <summary>Copies the shared pointers of [first, last) into raw storage at dest; returns its end.</summary>
+    internal static unsafe int ppb(std.eb* target, int first, int last, int dest)
     {
-        throw new NotImplementedException();
+        for (; first != last; first += 8, dest += 8)
+            copy_shared_pointer((byte*)dest, (byte*)first);
+        return dest;
     }
 
-    internal static unsafe int ppb(std.eb* target, boost.dg* sourceMiddle, int arg2, int arg3)
+    internal static unsafe int ppb(std.eb* target, boost.dg* sourceMiddle, int arg2, int arg3) => ppb(target, (int)sourceMiddle, arg2, arg3);
+
+    /// <summary>Writes the pictures to file in the isolated store with SOAP; a failure is shown under title.</summary>
+    internal static unsafe void ppw(SerializableViewsPicturesManager pictures, std.NativeWideString* title, std.NativeWideString* file)
     {
-        throw new NotImplementedException();
+        try
+        {
+            using (System.IO.IsolatedStorage.IsolatedStorageFile store = GetIsolatedStore())
+            using (Stream stream = new System.IO.IsolatedStorage.IsolatedStorageFileStream(wstring_to_cli(file), FileMode.Create, FileAccess.Write, store))
+                new System.Runtime.Serialization.Formatters.Soap.SoapFormatter().Serialize(stream, pictures);
+        }
+        catch (Exception e) when (e is IOException || e is System.Runtime.Serialization.SerializationException)
+        {
+            System.Windows.Forms.MessageBox.Show(e.Message, wstring_to_cli(title), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+        }
     }
 
-    internal static unsafe int ppb(std.eb* target, int arg1, int arg2, int arg3)
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe void prn(GeneralSettings* target, GeneralSettings* settings) => Buffer.MemoryCopy(settings, target, 36, 36);
 
-    internal static unsafe void ppj(std.dn* arg0, std.dn* arg1)
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe void ptg(std.dm.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)tree_next(pointer_at(iterator, 4), 32);
 
-    internal static unsafe void ppw(SerializableViewsPicturesManager arg0, std.NativeWideString* title, std.NativeWideString* file)
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe void pvi(std.dl.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)tree_next(pointer_at(iterator, 4), 32);
 
-    internal static unsafe void prn(GeneralSettings* arg0, GeneralSettings* settings)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void ptg(std.dm.const_iterator* iterator)
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe void pyv(std.dn.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)tree_next(pointer_at(iterator, 4), 8);
 
     internal static unsafe void ptp(PresentationParametersList* arg0, std.NativeViewList* new_parameters, uint default_parameters_index)
     {
-        throw new NotImplementedException();
+        AssignVector((std.eb*)arg0, (std.eb*)new_parameters);
+        *(uint*)((byte*)arg0 + 24) = default_parameters_index;
     }
 
-    internal static unsafe void pvi(std.dl.const_iterator* iterator)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void pwk(std.amg* container, std.amc _Where, std.amc _First, std.amc _Last, std.input_iterator_tag category)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void pwu(AbsolutePath* _First, AbsolutePath* _Last)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void pww(std.ShortcutFileList* list, std.oh _Where, std.amd _First, std.amd _Last, std.forward_iterator_tag category)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe AbsolutePath* pwz(std.amd _First, std.amd _Last, AbsolutePath* _Ptr, std.fb* arg3)
-    {
-        throw new NotImplementedException();
-    }
-
+    /// <summary>The pictures become those of new_bitmaps, each under its view's index.</summary>
     internal static unsafe void pyl(ViewsPicturesManager* arg0, std.NativeViewIconList* new_bitmaps)
     {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void pyv(std.dn.const_iterator* iterator)
-    {
-        throw new NotImplementedException();
+        tree_clear((byte*)arg0, 8, destroy_picture);
+        for (uint i = 0; i < vector_count(new_bitmaps, 8); i++)
+            set_view_picture(arg0, i, ((GCHandle)(IntPtr)(*(int*)vector_at(new_bitmaps, 8, i))).Target);
     }
 
     internal static unsafe void pzh(boost.optional_detail.alh* arg0, PresentationParametersList* val)
     {
-        throw new NotImplementedException();
+        if (*(byte*)arg0 == 0)
+        {
+            for (int i = 1; i <= 7; i++)
+                ((uint*)arg0)[i] = 0;
+            *(byte*)arg0 = 1;
+        }
+        AssignPresentationParameters((PresentationParametersList*)((byte*)arg0 + 4), val);
     }
 
-    internal static unsafe void vxt(std.exception* arg0)
+    internal static unsafe void vxt(std.exception* arg0) => throw new ExternalException("SurfException", *(int*)((byte*)arg0 + 4));
+
+    internal static unsafe void wuv(std.OutStream* os, int arg1) => stream_write(os, arg1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+
+    internal static unsafe void wuv(std.OutStream* os, uint arg1) => stream_write(os, arg1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+
+    internal static unsafe void wuv(std.OutStream* os, long arg1) => stream_write(os, arg1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+
+    internal static unsafe void wuv(std.OutStream* os, ulong arg1) => stream_write(os, arg1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+
+    /// <summary>As an ostream without boolalpha: 1 or 0.</summary>
+    internal static unsafe void wuv(std.OutStream* os, bool arg1) => stream_write(os, arg1 ? "1" : "0");
+
+    internal static unsafe void xrb(std.OutStream* os, uint arg1) => wuv(os, arg1);
+
+    internal static unsafe bool wxk(std.NativeWideString* actualKey, std.NativeWideString* targetKey) => WideStringEquals(actualKey, targetKey);
+
+    // std::deque<AbsolutePath> (std.amg): +0 a word pointing at a word that holds the deque's address,
+    // the block map at 16, its size at 20, the first position at 24 and the size at 28; a block holds
+    // one path. Its iterators (std.amc, std.amd) hold the deque's word at 0 and a position at 4.
+
+    private static unsafe byte* deque_of(void* iterator) => pointer_at(pointer_at(iterator, 0), 0);
+
+    private static unsafe AbsolutePath* deque_at(byte* deque, uint position) => (AbsolutePath*)pointer_at(pointer_at(deque, 16), (int)(position % *(uint*)(deque + 20) * 4));
+
+    private static unsafe void deque_push_back(byte* deque, AbsolutePath* path)
     {
-        throw new NotImplementedException();
+        uint* fields = (uint*)deque;
+        if (fields[7] == fields[5])
+        {
+            uint size = fields[5] < 4 ? 8 : fields[5] * 2;
+            uint* map = (uint*)@new(size * 4);
+            for (uint i = 0; i < fields[7]; i++)
+                map[(fields[6] + i) % size] = (uint)deque_at(deque, fields[6] + i);
+            delete((void*)fields[4]);
+            fields[4] = (uint)map;
+            fields[5] = size;
+        }
+        uint* slot = (uint*)(fields[4] + (fields[6] + fields[7]) % fields[5] * 4);
+        if (*slot == 0)
+            *slot = (uint)@new(56);
+        absolute_path_copy((AbsolutePath*)*slot, path);
+        fields[7]++;
     }
 
-    internal static unsafe void wuv(std.OutStream* os, int arg1)
+    private static unsafe void deque_reverse(byte* deque, uint first, uint last)
     {
-        throw new NotImplementedException();
+        for (; first + 1 < last; first++, last--)
+            pwu(deque_at(deque, first), deque_at(deque, last - 1));
     }
 
-    internal static unsafe void wuv(std.OutStream* os, uint arg1)
+    /// <summary>insert(_Where, _First, _Last): the copies go to the back, then rotate into place.</summary>
+    internal static unsafe void pwk(std.amg* container, std.amc _Where, std.amc _First, std.amc _Last, std.input_iterator_tag category)
     {
-        throw new NotImplementedException();
+        byte* deque = (byte*)container;
+        uint where = *(uint*)((byte*)&_Where + 4), old_end = *(uint*)(deque + 24) + *(uint*)(deque + 28);
+        byte* source = deque_of(&_First);
+        for (uint p = *(uint*)((byte*)&_First + 4); p != *(uint*)((byte*)&_Last + 4); p++)
+            deque_push_back(deque, deque_at(source, p));
+        uint end = *(uint*)(deque + 24) + *(uint*)(deque + 28);
+        deque_reverse(deque, where, old_end);
+        deque_reverse(deque, old_end, end);
+        deque_reverse(deque, where, end);
     }
 
-    internal static unsafe void wuv(std.OutStream* os, long arg1)
+    internal static unsafe void pwu(AbsolutePath* _First, AbsolutePath* _Last)
     {
-        throw new NotImplementedException();
+        byte* buffer = stackalloc byte[56];
+        Buffer.MemoryCopy(_First, buffer, 56, 56);
+        Buffer.MemoryCopy(_Last, _First, 56, 56);
+        Buffer.MemoryCopy(buffer, _Last, 56, 56);
     }
 
-    internal static unsafe void wuv(std.OutStream* os, ulong arg1)
+    /// <summary>insert(_Where, _First, _Last) on a vector of paths from a deque's range.</summary>
+    internal static unsafe void pww(std.ShortcutFileList* list, std.oh _Where, std.amd _First, std.amd _Last, std.forward_iterator_tag category)
     {
-        throw new NotImplementedException();
+        uint offset = (*(uint*)((byte*)&_Where + 4) - ((uint*)list)[3]) / 56, old_count = vector_count(list, 56);
+        byte* source = deque_of(&_First);
+        for (uint p = *(uint*)((byte*)&_First + 4); p != *(uint*)((byte*)&_Last + 4); p++)
+            absolute_path_copy((AbsolutePath*)vector_append_slot(list, 56), deque_at(source, p));
+        AbsolutePath* first = (AbsolutePath*)vector_at(list, 56, offset), middle = (AbsolutePath*)vector_at(list, 56, old_count), last = (AbsolutePath*)((uint*)list)[4];
+        ReverseAbsolutePaths(list, first, middle);
+        ReverseAbsolutePaths(list, middle, last);
+        ReverseAbsolutePaths(list, first, last);
     }
 
-    internal static unsafe void wuv(std.OutStream* os, bool arg1)
+    internal static unsafe AbsolutePath* pwz(std.amd _First, std.amd _Last, AbsolutePath* _Ptr, std.fb* arg3)
     {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe bool wxk(std.NativeWideString* actualKey, std.NativeWideString* targetKey)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void xrb(std.OutStream* os, uint arg1)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe std.VectorBase* AssignVector(std.VectorBase* self, std.VectorBase* _Right)
-    {
-        throw new NotImplementedException();
+        byte* source = deque_of(&_First);
+        for (uint p = *(uint*)((byte*)&_First + 4); p != *(uint*)((byte*)&_Last + 4); p++, _Ptr++)
+            absolute_path_copy(_Ptr, deque_at(source, p));
+        return _Ptr;
     }
 }

@@ -3,15 +3,7 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-    internal static unsafe void mem(PicturesToIconInfo* arg0)
-    {
-        throw new NotImplementedException();
-    }
 
-    internal static unsafe void mkh(boost.dg* ptr)
-    {
-        throw new NotImplementedException();
-    }
 
     internal static unsafe void mvt(PresentationParameters* ptr)
     {
