@@ -5,6 +5,9 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
+// The tests show forms, and Application.OpenForms is one for all threads: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class SettingsTests : IDisposable
 {
     private readonly UIStrings ui = new UIStrings();
