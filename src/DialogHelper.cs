@@ -320,16 +320,18 @@ partial class FadeHelper
 		load_timer.start(fade_duration_ms());
 	}
 
-	// The first close is held back while the dialog fades out; on_close_timer_stopped closes it
-	// again with the result it was closing with. Closing for the application or Windows is not held.
+	// The first close of a modal dialog is held back while it fades out; on_close_timer_stopped
+	// closes it again with the result it was closing with. Closing for the application or Windows
+	// is not held.
 	private void on_closing(object sender, FormClosingEventArgs e)
 	{
-	if (e.CloseReason != CloseReason.UserClosing && e.CloseReason != CloseReason.None)
+	if (!dialog.Modal || (e.CloseReason != CloseReason.UserClosing && e.CloseReason != CloseReason.None))
 		disable_fade_out = true;
 	if (e.Cancel || !first_time_closing || disable_fade_out || 0 == fade_duration_ms())
 		return;
 	first_time_closing = false;
-	dialog_result = dialog.DialogResult;
+	// A dialog closed without a result (its close box) ends as cancelled.
+	dialog_result = dialog.DialogResult == DialogResult.None ? DialogResult.Cancel : dialog.DialogResult;
 	e.Cancel = true;
 	load_timer.Stop();
 	close_timer.start(fade_duration_ms());

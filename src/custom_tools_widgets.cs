@@ -69,7 +69,8 @@ static class PathsGrid
     uint warning_ms = *Module1.general_value(settings, GeneralValue.warning_tooltip_ms);
     grid.CellValidating += (sender, e) =>
     {
-      if (!grid.Rows[e.RowIndex].IsNewRow && !is_full_path(e.FormattedValue as string))
+      string text = e.FormattedValue as string;
+      if (!is_full_path(text) && !(grid.Rows[e.RowIndex].IsNewRow && string.IsNullOrEmpty(text)))
       {
         e.Cancel = true;
         warn(grid, ui_strings, warning_ms);
@@ -386,13 +387,14 @@ class GeneralSettingsDialog : Form
     this.duration_suffix = " ms";
     this.helper = new DialogHelper(this);
     this.Text = "General settings";
-    this.ClientSize = new Size(440, 400);
+    this.ClientSize = new Size(440, 330);
     this.helper.init_sizable_dialog(settings);
     TableLayoutPanel table = new TableLayoutHost();
     table.ColumnCount = 2;
-    table.Dock = DockStyle.Fill;
+    table.AutoSize = true;
+    table.Dock = DockStyle.Top;
     this.useCustomColor = this.add_check(table, "Use a custom colour", GeneralFlag.use_custom_color);
-    this.colorPicker = new ColorPicker(Color.FromArgb((int) *Module1.general_value(settings, GeneralValue.custom_color)));
+    this.colorPicker = new ColorPicker(GeneralSettingsDialog.named_color(*Module1.general_value(settings, GeneralValue.custom_color)));
     table.Controls.Add(this.colorPicker);
     this.useHotkey = this.add_check(table, "Hotkey: Ctrl+Alt+", GeneralFlag.use_hotkey);
     this.hotkey = new MaskedTextBox(">L");
@@ -416,6 +418,18 @@ class GeneralSettingsDialog : Form
     this.warning_tooltip_ms = this.add_duration(table, "Show warnings for", GeneralValue.warning_tooltip_ms);
     this.information_tooltip_ms = this.add_duration(table, "Show information for", GeneralValue.information_tooltip_ms);
     this.helper.combine_panels(table, this.helper.create_bottom_panel(this.helper.create_ok_button(ui_strings.text("OK"), this.on_OK), this.helper.create_cancel_button(ui_strings.text("Cancel"))));
+  }
+
+  /// <summary>The colour by the name ColorPicker lists, when one has this value.</summary>
+  private static Color named_color(uint argb)
+  {
+    foreach (KnownColor known in Enum.GetValues(typeof (KnownColor)))
+    {
+      Color color = Color.FromKnownColor(known);
+      if (!color.IsSystemColor && (uint) color.ToArgb() == argb)
+        return color;
+    }
+    return Color.FromArgb((int) argb);
   }
 
   /// <summary>The show-window codes of the start window states, in the order of the combo box.</summary>

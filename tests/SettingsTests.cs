@@ -127,15 +127,25 @@ public class SettingsTests : IDisposable
         var settings = (GeneralSettings*)custom;
         *Module1.general_flag(settings, GeneralFlag.use_fading) = true;
         *Module1.general_value(settings, GeneralValue.fade_duration_ms) = 300;
-        using (var dialog = new Form())
+        foreach (DialogResult result in new[] { DialogResult.OK, DialogResult.Cancel })
         {
-            new DialogHelper(dialog).init_sizable_dialog(settings);
-            var close = new Timer { Interval = 400 };
-            close.Tick += (s, e) => { close.Stop(); dialog.DialogResult = DialogResult.OK; };
-            dialog.Shown += (s, e) => close.Start();
-            var watch = Stopwatch.StartNew();
-            Assert.Equal(DialogResult.OK, dialog.ShowDialog());
-            Assert.True(watch.ElapsedMilliseconds >= 650, watch.ElapsedMilliseconds.ToString());
+            using (var dialog = new Form())
+            {
+                new DialogHelper(dialog).init_sizable_dialog(settings);
+                var close = new Timer { Interval = 400 };
+                close.Tick += (s, e) =>
+                {
+                    close.Stop();
+                    if (result == DialogResult.OK)
+                        dialog.DialogResult = result;
+                    else
+                        dialog.Close();
+                };
+                dialog.Shown += (s, e) => close.Start();
+                var watch = Stopwatch.StartNew();
+                Assert.Equal(result, dialog.ShowDialog());
+                Assert.True(watch.ElapsedMilliseconds >= 650, watch.ElapsedMilliseconds.ToString());
+            }
         }
     }
 
@@ -147,11 +157,12 @@ public class SettingsTests : IDisposable
         Module1.server_path_from_cli((AbsoluteServerPath*)Module1.vector_append_slot((byte*)custom + 36, 60), "/srv/files");
         AbsolutePath* folder = Module1.new_absolute_path("/home");
         Module1.SetStartupPath((Startup*)((byte*)custom + 60), folder);
-        byte* group = Module1.vector_append_slot((byte*)custom + 116, 52);
-        Module1.cli_to_wstring((std.NativeWideString*)group, "Documents");
-        Module1.cli_to_wstring((std.NativeWideString*)Module1.vector_append_slot(group + 28, 28), "txt");
         Module1.set_view_picture(Module1.GetPicturesManager(custom), 2, new Bitmap(3, 2));
-        Module1.pmy(custom);
+        string file = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllText(file, "<settings><top_groups><group name='Documents'><extension>txt</extension></group></top_groups>"
+            + "<pictures><setting name='*.png' value='48'/><setting name='*.jpg' value='96'/></pictures></settings>");
+        Module1.SetFile(custom, Module1.new_absolute_path(file));
+        System.IO.File.Delete(file);
 
         CustomSettings* loaded = Module1.load_custom_settings();
         Assert.Equal((uint)'K', *Module1.general_value((GeneralSettings*)loaded, GeneralValue.hotkey));
@@ -162,6 +173,9 @@ public class SettingsTests : IDisposable
         byte* loaded_group = Module1.vector_at((byte*)loaded + 116, 52, 0);
         Assert.Equal("Documents", Module1.wstring_to_cli((std.NativeWideString*)loaded_group));
         Assert.Equal("txt", Module1.wstring_to_cli((std.NativeWideString*)Module1.vector_at(loaded_group + 28, 28, 0)));
+        byte* mask = Module1.tree_first((byte*)loaded + 164);
+        Assert.Equal("*.jpg", Module1.wstring_to_cli((std.NativeWideString*)(mask + 12)));
+        Assert.Equal(48u, *(uint*)(Module1.tree_next(mask, 32) + 40));
         byte* picture = Module1.tree_first((byte*)Module1.GetPicturesManager(loaded));
         Assert.Equal(2u, *(uint*)(picture + 12));
         Assert.Equal(3, ((Image)((System.Runtime.InteropServices.GCHandle)(IntPtr)(*(int*)(picture + 16))).Target).Width);
