@@ -219,10 +219,10 @@ internal partial class Module1
 
     // std::ostream as the core's writers use it: a GCHandle of a StringWriter at 0.
 
-    internal unsafe delegate void StreamWriter(std.OutStream* os);
+    internal unsafe delegate void StreamWrite(std.OutStream* os);
 
     /// <summary>What write puts on a new stream, as text.</summary>
-    internal static unsafe string stream_text(StreamWriter write)
+    internal static unsafe string stream_text(StreamWrite write)
     {
         int handle = (int)(IntPtr)GCHandle.Alloc(new StringWriter(System.Globalization.CultureInfo.InvariantCulture));
         try
