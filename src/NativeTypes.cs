@@ -430,6 +430,7 @@ namespace boost
         namespace detail
         {
             internal unsafe partial struct AtjIndexBase { }
+            [StructLayout(LayoutKind.Sequential, Size = 4)]
             internal unsafe partial struct AxcIndexEntry { }
             internal unsafe partial struct AxdIndexPointer { }
             [StructLayout(LayoutKind.Sequential, Size = 124)]
@@ -838,9 +839,12 @@ namespace std
     internal unsafe partial struct aip { }
     internal unsafe partial struct aiq { }
     internal unsafe partial struct ajn { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct ajo { }
     internal unsafe partial struct ajp { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct ajq { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct ajr { }
     internal unsafe partial struct aju { }
     internal unsafe partial struct ajv { }
@@ -867,6 +871,7 @@ namespace std
     internal unsafe partial struct aqa { }
     internal unsafe partial struct ArrayHolder { }
     internal unsafe partial struct ArrayIterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct AskPosition { }
     internal unsafe partial struct AuxContainerAllocator { }
     internal unsafe partial struct AuxContainerHolder { }
@@ -1111,8 +1116,11 @@ namespace std
     internal unsafe partial struct IconJobQueue { }
     internal unsafe partial struct IndexStorage { }
     internal unsafe partial struct input_iterator_tag { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct InputIter { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct InputRange { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct InsertIter { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct InsertPos { }
@@ -1310,6 +1318,7 @@ namespace std
     {
         [StructLayout(LayoutKind.Sequential, Size = 8)]
         internal unsafe partial struct const_iterator { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
         internal unsafe partial struct iterator { }
     }
     internal unsafe partial struct VertexAllocator { }

@@ -89,7 +89,7 @@ internal partial class SerializableViewsPicturesManager
     public unsafe SerializableViewsPicturesManager(ViewsPicturesManager* settings)
     {
         var nodes = new System.Collections.Generic.List<IntPtr>();
-        for (byte* node = Module1.tree_first((byte*)settings); node != Module1.tree_end((byte*)settings); node = Module1.tree_next(node, 8))
+        for (byte* node = Module1.tree_first((byte*)settings); node != Module1.tree_end((byte*)settings); node = Module1.map_next(node, 8))
             nodes.Add((IntPtr)node);
         views = nodes.ConvertAll(node => *(uint*)((byte*)node + 12)).ToArray();
         pictures = nodes.ConvertAll(node => (System.Drawing.Image)((System.Runtime.InteropServices.GCHandle)(IntPtr)(*(int*)((byte*)node + 16))).Target).ToArray();

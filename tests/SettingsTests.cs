@@ -5,9 +5,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
-// The tests show forms, and Application.OpenForms is one for all threads: they run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class SettingsTests : IDisposable
 {
     private readonly UIStrings ui = new UIStrings();
@@ -158,6 +155,9 @@ public class SettingsTests : IDisposable
         AbsolutePath* folder = Module1.new_absolute_path("/home");
         Module1.SetStartupPath((Startup*)((byte*)custom + 60), folder);
         Module1.set_view_picture(Module1.GetPicturesManager(custom), 2, new Bitmap(3, 2));
+        var views = (std.eb*)Module1.GetPresentationParameters(custom);
+        *Module1.view_flag(Module1.shared_view(Module1.GetAtPositionEb(views, 1)), Module1.view_hidden_files) = true;
+        *(uint*)((byte*)views + 24) = 1;
         string file = System.IO.Path.GetTempFileName();
         System.IO.File.WriteAllText(file, "<settings><top_groups><group name='Documents'><extension>txt</extension></group></top_groups>"
             + "<pictures><setting name='*.png' value='48'/><setting name='*.jpg' value='96'/></pictures></settings>");
@@ -173,9 +173,14 @@ public class SettingsTests : IDisposable
         byte* loaded_group = Module1.vector_at((byte*)loaded + 116, 52, 0);
         Assert.Equal("Documents", Module1.wstring_to_cli((std.NativeWideString*)loaded_group));
         Assert.Equal("txt", Module1.wstring_to_cli((std.NativeWideString*)Module1.vector_at(loaded_group + 28, 28, 0)));
+        views = (std.eb*)Module1.GetPresentationParameters(loaded);
+        Assert.Equal(1u, *(uint*)((byte*)views + 24));
+        PresentationParameters* view = Module1.shared_view(Module1.GetAtPositionEb(views, 1));
+        Assert.True(*Module1.view_flag(view, Module1.view_hidden_files));
+        Assert.Equal(new[] { Module1.column_modified, Module1.column_created, Module1.column_accessed }, Module1.view_column_ids(view));
         byte* mask = Module1.tree_first((byte*)loaded + 164);
         Assert.Equal("*.jpg", Module1.wstring_to_cli((std.NativeWideString*)(mask + 12)));
-        Assert.Equal(48u, *(uint*)(Module1.tree_next(mask, 32) + 40));
+        Assert.Equal(48u, *(uint*)(Module1.map_next(mask, 32) + 40));
         byte* picture = Module1.tree_first((byte*)Module1.GetPicturesManager(loaded));
         Assert.Equal(2u, *(uint*)(picture + 12));
         Assert.Equal(3, ((Image)((System.Runtime.InteropServices.GCHandle)(IntPtr)(*(int*)(picture + 16))).Target).Width);

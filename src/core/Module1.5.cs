@@ -32,18 +32,6 @@ internal partial class Module1
 
     internal static unsafe void men(ViewsPicturesManager* pictures) => tree_free((byte*)pictures, 8, destroy_picture);
 
-    /// <summary>Releases a shared pointer to PresentationParameters (object at 0, counts at 4).</summary>
-    internal static unsafe void mkh(boost.dg* ptr)
-    {
-        byte* counts = pointer_at(ptr, 4);
-        if (counts != null && --*(int*)(counts + 4) == 0)
-        {
-            DestroyPresentationParameters((boost.detail.aly*)counts);
-            if (--*(int*)(counts + 8) == 0)
-                delete(counts);
-        }
-    }
-
     internal static unsafe void ndl(std.dl* target, std.dl* source) => tree_assign((byte*)target, (byte*)source, 32, string_pair_less, copy_string_pair, destroy_string_pair);
 
     internal static unsafe void nmc(std.dm* target, std.dm* source) => tree_assign((byte*)target, (byte*)source, 32, string_pair_less, copy_string_pair, destroy_string_pair);
@@ -94,13 +82,7 @@ internal partial class Module1
     /// <summary>Assigns the shared pointers of [sourceBegin, sourceEnd) over those at targetBegin.</summary>
     internal static unsafe boost.dg* ppa(int sourceBegin, int sourceEnd, int targetBegin)
     {
-        for (; sourceBegin != sourceEnd; sourceBegin += 8, targetBegin += 8)
-        {
-            ulong old = *(ulong*)targetBegin;
-            copy_shared_pointer((byte*)targetBegin, (byte*)sourceBegin);
-            mkh((boost.dg*)&old);
-        }
-        return (boost.dg*)targetBegin;
+        return (boost.dg*)CopyElementHandles((boost.ElementHandle*)sourceBegin, (boost.ElementHandle*)sourceEnd, (boost.ElementHandle*)targetBegin);
     }
 
     internal static unsafe void ppa(int rightBegin, boost.dg* sourceMiddle, int targetBegin) => ppa(rightBegin, (int)sourceMiddle, targetBegin);
@@ -132,11 +114,11 @@ internal partial class Module1
 
     internal static unsafe void prn(GeneralSettings* target, GeneralSettings* settings) => Buffer.MemoryCopy(settings, target, 36, 36);
 
-    internal static unsafe void ptg(std.dm.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)tree_next(pointer_at(iterator, 4), 32);
+    internal static unsafe void ptg(std.dm.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)map_next(pointer_at((byte*)iterator + 4), 32);
 
-    internal static unsafe void pvi(std.dl.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)tree_next(pointer_at(iterator, 4), 32);
+    internal static unsafe void pvi(std.dl.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)map_next(pointer_at((byte*)iterator + 4), 32);
 
-    internal static unsafe void pyv(std.dn.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)tree_next(pointer_at(iterator, 4), 8);
+    internal static unsafe void pyv(std.dn.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)map_next(pointer_at((byte*)iterator + 4), 8);
 
     internal static unsafe void ptp(PresentationParametersList* arg0, std.NativeViewList* new_parameters, uint default_parameters_index)
     {
@@ -180,13 +162,10 @@ internal partial class Module1
 
     internal static unsafe bool wxk(std.NativeWideString* actualKey, std.NativeWideString* targetKey) => WideStringEquals(actualKey, targetKey);
 
-    // std::deque<AbsolutePath> (std.amg): +0 a word pointing at a word that holds the deque's address,
-    // the block map at 16, its size at 20, the first position at 24 and the size at 28; a block holds
-    // one path. Its iterators (std.amc, std.amd) hold the deque's word at 0 and a position at 4.
+    // std::deque<AbsolutePath> (std.amg), laid out as deque<int> in Module1.4.cs with one path a
+    // block: the map of blocks at 16, its size at 20, the first position at 24 and the size at 28.
 
-    private static unsafe byte* deque_of(void* iterator) => pointer_at(pointer_at(iterator, 0), 0);
-
-    private static unsafe AbsolutePath* deque_at(byte* deque, uint position) => (AbsolutePath*)pointer_at(pointer_at(deque, 16), (int)(position % *(uint*)(deque + 20) * 4));
+    private static unsafe AbsolutePath* deque_at(byte* deque, uint position) => (AbsolutePath*)pointer_at(pointer_at(deque + 16) + position % *(uint*)(deque + 20) * 4);
 
     private static unsafe void deque_push_back(byte* deque, AbsolutePath* path)
     {
@@ -219,7 +198,7 @@ internal partial class Module1
     {
         byte* deque = (byte*)container;
         uint where = *(uint*)((byte*)&_Where + 4), old_end = *(uint*)(deque + 24) + *(uint*)(deque + 28);
-        byte* source = deque_of(&_First);
+        byte* source = (byte*)deque_of(&_First);
         for (uint p = *(uint*)((byte*)&_First + 4); p != *(uint*)((byte*)&_Last + 4); p++)
             deque_push_back(deque, deque_at(source, p));
         uint end = *(uint*)(deque + 24) + *(uint*)(deque + 28);
@@ -240,7 +219,7 @@ internal partial class Module1
     internal static unsafe void pww(std.ShortcutFileList* list, std.oh _Where, std.amd _First, std.amd _Last, std.forward_iterator_tag category)
     {
         uint offset = (*(uint*)((byte*)&_Where + 4) - ((uint*)list)[3]) / 56, old_count = vector_count(list, 56);
-        byte* source = deque_of(&_First);
+        byte* source = (byte*)deque_of(&_First);
         for (uint p = *(uint*)((byte*)&_First + 4); p != *(uint*)((byte*)&_Last + 4); p++)
             absolute_path_copy((AbsolutePath*)vector_append_slot(list, 56), deque_at(source, p));
         AbsolutePath* first = (AbsolutePath*)vector_at(list, 56, offset), middle = (AbsolutePath*)vector_at(list, 56, old_count), last = (AbsolutePath*)((uint*)list)[4];
@@ -251,7 +230,7 @@ internal partial class Module1
 
     internal static unsafe AbsolutePath* pwz(std.amd _First, std.amd _Last, AbsolutePath* _Ptr, std.fb* arg3)
     {
-        byte* source = deque_of(&_First);
+        byte* source = (byte*)deque_of(&_First);
         for (uint p = *(uint*)((byte*)&_First + 4); p != *(uint*)((byte*)&_Last + 4); p++, _Ptr++)
             absolute_path_copy(_Ptr, deque_at(source, p));
         return _Ptr;

@@ -35,6 +35,10 @@ internal partial class Module1
         return slot;
     }
 
+    internal static unsafe uint vector_count(void* vector, uint element_size) => (((uint*)vector)[4] - ((uint*)vector)[3]) / element_size;
+
+    internal static unsafe byte* vector_at(void* vector, uint element_size, uint index) => (byte*)((uint*)vector)[3] + index * element_size;
+
     internal static unsafe void file_list_init(std.FileList* list)
     {
         uint* fields = (uint*)list;
@@ -60,17 +64,6 @@ internal partial class Module1
         uint count = file_list_count(source);
         for (uint i = 0; i < count; i++)
             ConstructWideString((std.NativeWideString*)vector_append_slot(target, 28), (std.NativeWideString*)GetFileNameAt(source, i));
-    }
-
-    internal static unsafe void file_list_destroy(std.FileList* list)
-    {
-        uint* fields = (uint*)list;
-        if (fields[3] != 0)
-        {
-            wux((std.NativeWideString*)fields[3], (std.NativeWideString*)fields[4]);
-            delete((void*)fields[3]);
-        }
-        file_list_init(list);
     }
 
     internal static unsafe std.FileList* absolute_path_parts(AbsolutePath* path)
@@ -133,14 +126,5 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void absolute_path_destroy(AbsolutePath* path)
-    {
-        std.FileList* parts = absolute_path_parts(path);
-        if (parts != null)
-        {
-            file_list_destroy(parts);
-            *((byte*)path + 28) = 0;
-        }
-        DestroyWideString((std.NativeWideString*)path);
-    }
+    internal static unsafe void absolute_path_destroy(AbsolutePath* path) => mkj(path);
 }

@@ -44,8 +44,8 @@ internal unsafe delegate bool ValueLess(byte* left, byte* right);
 /// - PicturesToIconInfo (std.dm): map of file mask to icon size, its value a PictureIconInfo.
 /// - ViewsPicturesManager (std.dn): map of view index to the view's picture, a GCHandle of an Image.
 ///   A NativeViewIconList element (8 bytes) holds such a GCHandle at 0.
-/// - PresentationParametersList: vector of shared pointers (std.eb, 8 bytes: object at 0, counts at
-///   4), the default view's index at 24.
+/// - PresentationParametersList: vector of shared pointers to views (views.cs), the default view's
+///   index at 24.
 /// Maps are MSVC trees: head node at 24, size at 28; a node holds left 0, parent 4, right 8, the
 /// value at 12, then a colour byte and the nil byte. Iterators hold the container word and the node.
 /// </summary>
@@ -79,6 +79,8 @@ internal partial class Module1
                 using (Stream stream = new IsolatedStorageFileStream(pictures_file, FileMode.Open, FileAccess.Read, store))
                     ((SerializableViewsPicturesManager)new System.Runtime.Serialization.Formatters.Soap.SoapFormatter().Deserialize(stream)).restore(GetPicturesManager(custom));
         }
+        if (views_count((std.eb*)GetPresentationParameters(custom)) == 0)
+            add_default_views(GetPresentationParameters(custom));
         return custom;
     }
 
@@ -118,6 +120,17 @@ internal partial class Module1
                             cli_to_wstring((std.NativeWideString*)vector_append_slot(slot + 28, 28), extension.InnerText);
                     }
                     break;
+                case "views":
+                    PresentationParametersList* views = GetPresentationParameters(custom);
+                    pnx((std.eb*)views);
+                    foreach (XmlNode node in section.ChildNodes)
+                    {
+                        if (node.Name == "view")
+                            read_view(views, node);
+                        else
+                            read_uint_setting((uint*)((byte*)views + 24), "default_view", node);
+                    }
+                    break;
                 case "pictures":
                     tree_clear((byte*)custom + 164, 32, destroy_string_pair);
                     byte* pair = stackalloc byte[32];
@@ -144,6 +157,33 @@ internal partial class Module1
             read_uint_setting(&number, flag.ToString(), setting);
             *general_flag(general, flag) = number != 0;
         }
+    }
+
+    private static readonly string[] view_flag_names = { "ascending", "folders_first", "sort_groups", "hidden_files" };
+
+    /// <summary>Adds the view the element describes: its settings, then its columns.</summary>
+    private static unsafe void read_view(PresentationParametersList* views, XmlNode node)
+    {
+        System.Collections.Generic.List<int> columns = new System.Collections.Generic.List<int>();
+        uint sort_column = 0, icons_size = 16;
+        uint* flags = stackalloc uint[4];
+        flags[0] = flags[1] = 1;
+        foreach (XmlNode setting in node.ChildNodes)
+        {
+            if (setting.Name == "column")
+            {
+                columns.Add(int.Parse(setting.InnerText));
+                continue;
+            }
+            read_uint_setting(&sort_column, "sort_column", setting);
+            read_uint_setting(&icons_size, "icons_size", setting);
+            for (int flag = 0; flag < 4; flag++)
+                read_uint_setting(flags + flag, view_flag_names[flag], setting);
+        }
+        PresentationParameters* view = new_view(node.Attributes["name"].Value, columns.ToArray(), (int)sort_column, flags[0] != 0, (int)icons_size);
+        for (int flag = 0; flag < 4; flag++)
+            *view_flag(view, flag) = flags[flag] != 0;
+        share_view((boost.dg*)vector_append_slot(views, 8), view);
     }
 
     /// <summary>ParseUIntSetting on a setting element: target changes only when key is its name.</summary>
@@ -195,8 +235,23 @@ internal partial class Module1
                     AppendExtensionNode(xml, node, (std.NativeWideString*)vector_at(group + 28, 28, j));
             }
         }
+        XmlNode views = root.AppendChild(xml.CreateElement("views"));
+        std.eb* list = (std.eb*)GetPresentationParameters(custom);
+        AppendSettingElement(xml, views, "default_view", stream_text(os => WriteUInt32(os, (uint*)((byte*)list + 24))));
+        for (uint i = 0; i < views_count(list); i++)
+        {
+            PresentationParameters* view = shared_view(GetAtPositionEb(list, i));
+            XmlElement node = (XmlElement)views.AppendChild(xml.CreateElement("view"));
+            node.SetAttribute("name", wstring_to_cli((std.NativeWideString*)view));
+            AppendSettingElement(xml, node, "sort_column", stream_text(os => WriteIntFromPointer(os, (uint*)view_sort_column(view))));
+            AppendSettingElement(xml, node, "icons_size", stream_text(os => WriteIntFromPointer(os, (uint*)view_icons_size(view))));
+            for (int flag = 0; flag < 4; flag++)
+                AppendSettingElement(xml, node, view_flag_names[flag], stream_text(os => WriteBool(os, view_flag(view, flag))));
+            foreach (int id in view_column_ids(view))
+                node.AppendChild(xml.CreateElement("column")).InnerText = id.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        }
         XmlNode pictures = root.AppendChild(xml.CreateElement("pictures"));
-        for (byte* node = tree_first((byte*)custom + 164); node != tree_end((byte*)custom + 164); node = tree_next(node, 32))
+        for (byte* node = tree_first((byte*)custom + 164); node != tree_end((byte*)custom + 164); node = map_next(node, 32))
             AppendSettingElement(xml, pictures, wstring_to_cli((std.NativeWideString*)(node + 12)), stream_text(os => WriteUInt32(os, (uint*)(node + 40))));
         int holder;
         using (IsolatedStorageFile store = GetIsolatedStore())
@@ -238,11 +293,7 @@ internal partial class Module1
 
     private static unsafe void stream_write(std.OutStream* os, string text) => ((TextWriter)((GCHandle)(IntPtr)(*(int*)os)).Target).Write(text);
 
-    // Vectors (first at 12, last at 16, end of storage at 20) of element_size-byte elements.
-
-    internal static unsafe uint vector_count(void* vector, uint element_size) => (((uint*)vector)[4] - ((uint*)vector)[3]) / element_size;
-
-    internal static unsafe byte* vector_at(void* vector, uint element_size, uint index) => (byte*)((uint*)vector)[3] + index * element_size;
+    // Vectors (first at 12, last at 16, end of storage at 20) of element_size-byte elements; see paths.cs.
 
     /// <summary>Destroys the elements and keeps the storage.</summary>
     internal static unsafe void vector_clear(void* vector, uint element_size, ValueDestroy destroy)
@@ -272,9 +323,6 @@ internal partial class Module1
 
     // Trees (see the layout above); a zeroed tree is empty and gets its head node when first used.
 
-    /// <summary>The 4-byte pointer field at offset of p.</summary>
-    internal static unsafe byte* pointer_at(void* p, int offset) => (byte*)*(uint*)((byte*)p + offset);
-
     private static uint tree_node_size(uint value_size) => (value_size + 14 + 3) & ~3u;
 
     private static unsafe bool tree_nil(byte* node, uint value_size) => node[13 + value_size] != 0;
@@ -288,30 +336,16 @@ internal partial class Module1
             ((byte*)head)[13 + value_size] = 1;
             *(uint*)(tree + 24) = (uint)head;
         }
-        return pointer_at(tree, 24);
+        return pointer_at(tree + 24);
     }
 
     /// <summary>The tree's end: its head node, or null while it has none.</summary>
-    internal static unsafe byte* tree_end(byte* tree) => pointer_at(tree, 24);
+    internal static unsafe byte* tree_end(byte* tree) => pointer_at(tree + 24);
 
-    internal static unsafe byte* tree_first(byte* tree) => tree_end(tree) == null ? null : pointer_at(tree_end(tree), 0);
+    internal static unsafe byte* tree_first(byte* tree) => tree_end(tree) == null ? null : pointer_at(tree_end(tree));
 
-    /// <summary>The in-order successor; after the last node comes the head.</summary>
-    internal static unsafe byte* tree_next(byte* node, uint value_size)
-    {
-        byte* right = pointer_at(node, 8);
-        if (!tree_nil(right, value_size))
-        {
-            for (node = right; !tree_nil(pointer_at(node, 0), value_size); node = pointer_at(node, 0))
-            {
-            }
-            return node;
-        }
-        byte* parent;
-        while (!tree_nil(parent = pointer_at(node, 4), value_size) && node == pointer_at(parent, 8))
-            node = parent;
-        return parent;
-    }
+    /// <summary>The in-order successor (file_info.cs); after the last node comes the head.</summary>
+    internal static unsafe byte* map_next(byte* node, uint value_size) => tree_next(node, (int)value_size + 13);
 
     /// <summary>Inserts a copy of value, or assigns it over the value with the same key.</summary>
     internal static unsafe void tree_insert(byte* tree, uint value_size, byte* value, ValueLess less, ValueCopy copy, ValueDestroy destroy)
@@ -330,7 +364,7 @@ internal partial class Module1
                 copy(node + 12, value);
                 return;
             }
-            node = pointer_at(node, left ? 0 : 8);
+            node = pointer_at(node + (left ? 0 : 8));
         }
         uint* added = (uint*)@new(tree_node_size(value_size));
         added[0] = added[2] = (uint)head;
@@ -363,8 +397,8 @@ internal partial class Module1
     {
         if (tree_nil(node, value_size))
             return;
-        tree_erase(pointer_at(node, 0), value_size, destroy);
-        tree_erase(pointer_at(node, 8), value_size, destroy);
+        tree_erase(pointer_at(node), value_size, destroy);
+        tree_erase(pointer_at(node + 8), value_size, destroy);
         destroy(node + 12);
         delete(node);
     }
@@ -381,7 +415,7 @@ internal partial class Module1
         if (target == source)
             return;
         tree_clear(target, value_size, destroy);
-        for (byte* node = tree_first(source); node != tree_end(source); node = tree_next(node, value_size))
+        for (byte* node = tree_first(source); node != tree_end(source); node = map_next(node, value_size))
             tree_insert(target, value_size, node + 12, less, copy, destroy);
     }
 
@@ -431,12 +465,7 @@ internal partial class Module1
         handle.Free();
     }
 
-    private static readonly unsafe ValueCopy copy_shared_pointer = (t, s) =>
-    {
-        *(ulong*)t = *(ulong*)s;
-        if (*(uint*)(s + 4) != 0)
-            (*(int*)(*(uint*)(s + 4) + 4))++;
-    };
+    private static readonly unsafe ValueCopy copy_shared_pointer = (t, s) => ConstructElementHandle((boost.ElementHandle*)t, (boost.ElementHandle*)s);
     private static readonly unsafe ValueDestroy destroy_shared_pointer = v => mkh((boost.dg*)v);
 
     internal static unsafe void server_path_from_cli(AbsoluteServerPath* path, string text)
