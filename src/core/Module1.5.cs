@@ -8,8 +8,6 @@ internal partial class Module1
 
     internal static unsafe void AssignGroupVector(std.ee* target, std.ee* source) => vector_assign(target, source, 52, copy_group, destroy_group);
 
-    internal static unsafe void AssignPathVector(std.ShortcutFileList* target, std.ShortcutFileList* source) => vector_assign(target, source, 56, copy_absolute_path, destroy_absolute_path);
-
     internal static unsafe std.VectorBase* AssignVector(std.VectorBase* self, std.VectorBase* _Right)
     {
         vector_assign(self, _Right, 28, copy_wstring, destroy_wstring);

@@ -424,7 +424,6 @@ internal partial class Module1
     private static readonly unsafe ValueCopy copy_wstring = (t, s) => ConstructWideString((std.NativeWideString*)t, (std.NativeWideString*)s);
     private static readonly unsafe ValueDestroy destroy_wstring = v => DestroyWideString((std.NativeWideString*)v);
     internal static readonly unsafe ValueDestroy destroy_absolute_path = v => absolute_path_destroy((AbsolutePath*)v);
-    private static readonly unsafe ValueCopy copy_absolute_path = (t, s) => absolute_path_copy((AbsolutePath*)t, (AbsolutePath*)s);
 
     /// <summary>A wide string with a 4-byte number after it (PictureIconInfo).</summary>
     private static readonly unsafe ValueCopy copy_string_pair = (t, s) =>
