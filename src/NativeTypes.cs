@@ -1201,6 +1201,7 @@ namespace std
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct nr { }
     internal unsafe partial struct ns { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct oh { }
     internal unsafe partial struct OutputStream
     {
