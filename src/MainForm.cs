@@ -45,22 +45,35 @@ internal partial class MainForm : Form
     }
 
     /// <summary>
-    /// Opens the folders named on the command line, or the current folder when none is.
+    /// Reads the settings, then opens the folders named on the command line; without any, the
+    /// startup folders of the settings, or the current folder when there are none either.
     /// </summary>
     [STAThread]
     private static unsafe void Main(string[] args)
     {
         Application.EnableVisualStyles();
         Application.SetCompatibleTextRenderingDefault(false);
+        CustomSettings* custom_settings = Module1.load_custom_settings();
         List<string> folders = new List<string>();
         foreach (string arg in args)
             if (Directory.Exists(arg))
                 folders.Add(Path.GetFullPath(arg));
         if (folders.Count == 0)
+        {
+            std.ShortcutFileList* startup = (std.ShortcutFileList*)((byte*)custom_settings + 60);
+            for (uint i = 0; i < Module1.vector_count(startup, 56); i++)
+            {
+                string folder = Module1.absolute_path_to_cli(Module1.GetItemAt(startup, i));
+                if (Directory.Exists(folder))
+                    folders.Add(folder);
+            }
+        }
+        if (folders.Count == 0)
             folders.Add(Environment.CurrentDirectory);
+        FormWindowState state = Module1.ToWindowState((int)*Module1.general_value((GeneralSettings*)custom_settings, GeneralValue.start_window_state));
         using (UIStrings ui_strings = new UIStrings())
         {
-            MainForm form = new MainForm(ui_strings, null, folders, Module1.ToWindowState(1));
+            MainForm form = new MainForm(ui_strings, custom_settings, folders, state);
             Application.Run(form);
         }
     }

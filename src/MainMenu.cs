@@ -143,6 +143,7 @@ internal partial class MainMenu
     private ToolStripMenuItem edit_menu;
     private ToolStripMenuItem go_menu;
     private ToolStripMenuItem tools_menu;
+    private ToolStripMenuItem views_menu;
 
     public unsafe MainMenu(UIStrings ui_strings, TabManager tab_manager, MainForm main_form, CustomSettings* custom_settings)
     {
@@ -182,9 +183,22 @@ internal partial class MainMenu
         this.add_item(this.view_menu, "S&maller icons", Module1.control_key(Keys.OemMinus), "Ctrl+-", this.on_menu_view_decrease_icons_size);
         this.view_menu.DropDownItems.Add(new ToolStripSeparator());
         this.add_item(this.view_menu, "&Refresh", Keys.F5, null, this.on_menu_refresh_tab);
+        this.view_menu.DropDownItems.Add(new ToolStripSeparator());
+        this.views_menu = this.add_item(this.view_menu, "&Views", Keys.None, null, null);
+        this.views_menu.Enabled = true;
+        this.view_menu.DropDownOpening += new EventHandler(this.on_view_menu_opening);
+        this.add_item(this.view_menu, "View &settings...", Keys.None, null, this.on_menu_view_settings);
 
-        this.add_menu("F&avorites").Click += new EventHandler(this.on_menu_favorites);
+        ToolStripMenuItem favorites = this.add_menu("F&avorites");
+        this.add_item(favorites, "&Favorites...", Module1.control_key(Keys.D), null, this.on_menu_favorites);
+        this.add_item(favorites, "&Edit favorites...", Keys.None, null, this.on_menu_favorites_dialog);
         this.tools_menu = this.add_menu("T&ools");
+        this.add_item(this.tools_menu, "&General settings...", Keys.None, null, this.on_menu_general_settings);
+        this.add_item(this.tools_menu, "&Startup folders...", Keys.None, null, this.on_menu_startup_dialog);
+        this.add_item(this.tools_menu, "&Views manager...", Keys.None, null, this.on_menu_views_manager);
+        this.add_item(this.tools_menu, "File &groups...", Keys.None, null, this.on_menu_file_groups);
+        this.add_item(this.tools_menu, "&Pictures as icons...", Keys.None, null, this.on_menu_pictures_icons);
+        this.tools_menu.DropDownItems.Add(new ToolStripSeparator());
         this.add_item(this.tools_menu, "Check for &updates...", Keys.None, null, this.on_menu_check_for_updates);
 
         this.add_button("Up", this.on_menu_browse_to_parent);
@@ -202,6 +216,7 @@ internal partial class MainMenu
         this.tab_manager.get_tab_control().SelectedIndexChanged += new EventHandler(this.on_active_tab_changed);
         this.update_monitor_menu();
         this.add_search_menu();
+        this.apply_general_settings();
     }
 
     public MenuStrip get_menu()

@@ -205,18 +205,27 @@ internal partial class TabManager
         }
     }
 
-    public void favorites_menu()
+    /// <summary>The favorites in a menu at the mouse; the one chosen opens in the active tab.</summary>
+    public unsafe void favorites_menu()
     {
-        throw new NotImplementedException();
+        if (this.custom_settings == null)
+            return;
+        ContextMenuStrip menu = Module1.create_favorites_menu(this.custom_settings, path =>
+        {
+            BaseFileTabPage page = this.get_active_tab();
+            if (page != null)
+                page.get_list().browse_to(path);
+        });
+        menu.Show(Cursor.Position);
     }
 
-    private uint warning_tooltip_ms()
+    private unsafe uint warning_tooltip_ms()
     {
-        return 5000;
+        return this.custom_settings == null ? 5000 : *Module1.general_value((GeneralSettings*)this.custom_settings, GeneralValue.warning_tooltip_ms);
     }
 
-    private uint information_tooltip_ms()
+    private unsafe uint information_tooltip_ms()
     {
-        return 5000;
+        return this.custom_settings == null ? 5000 : *Module1.general_value((GeneralSettings*)this.custom_settings, GeneralValue.information_tooltip_ms);
     }
 }

@@ -435,6 +435,12 @@ partial class BaseFileListView
     this.presentation_parameters = new PresentationParametersHandle(parameters);
     this.presentation_parameters_ref = new DgHandle(view);
     this.directory_manager = Module1.new_directory_manager(this, directory, custom_settings);
+    if (custom_settings != null)
+    {
+      Module1.SetPriorityGroups(this.directory_manager, (PriorityGroups*)((byte*)custom_settings + 84));
+      Module1.SetPicturesInfo(this.directory_manager, (PicturesToIconInfo*)((byte*)custom_settings + 164));
+      Module1.SetHighlightDuration(this.directory_manager, *Module1.general_value((GeneralSettings*)custom_settings, GeneralValue.files_highlighting_ms));
+    }
     this.changes_timer = new Timer();
     this.changes_timer.Interval = 300;
     this.changes_timer.Tick += new EventHandler(this.on_changes_timer);
@@ -659,6 +665,30 @@ partial class BaseFileListView
     this.SmallImageList = images;
     this.LargeImageList = images;
     old?.Dispose();
+  }
+
+  /// <summary>
+  /// Drops the pictures shown as icons, keeping the blank placeholder at 0, before the list is
+  /// filled again.
+  /// </summary>
+  public void reset_icons()
+  {
+    while (this.SmallImageList.Images.Count > 1)
+      this.SmallImageList.Images.RemoveAt(this.SmallImageList.Images.Count - 1);
+  }
+
+  /// <summary>The picture, drawn at most at size and centred, becomes an icon; its index is returned.</summary>
+  public int add_icon(Image picture, int size)
+  {
+    int box = this.SmallImageList.ImageSize.Width;
+    int largest = Math.Min(size, box);
+    double scale = Math.Min((double)largest / picture.Width, (double)largest / picture.Height);
+    int width = Math.Max(1, (int)(picture.Width * scale)), height = Math.Max(1, (int)(picture.Height * scale));
+    Bitmap icon = new Bitmap(box, box);
+    using (Graphics g = Graphics.FromImage(icon))
+      g.DrawImage(picture, (box - width) / 2, (box - height) / 2, width, height);
+    this.SmallImageList.Images.Add(icon);
+    return this.SmallImageList.Images.Count - 1;
   }
 
   public void increase_icons_size()

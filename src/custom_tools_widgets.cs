@@ -207,7 +207,7 @@ class FavoritesMenuHandler : IDisposable
   }
 }
 
-class FileGroupsDialog : Form
+partial class FileGroupsDialog : Form
 {
   private GroupsTreeView groups_tree;
   private Button up;
@@ -559,3 +559,94 @@ partial class GridDragHelper
     return data != null && target >= 0 && target < this.grid.RowCount && !this.grid.Rows[target].IsNewRow && target != data.row_index;
   }
 }
+
+/// <summary>
+/// The file groups in a tree: the top groups, the other files, the bottom groups; each group holds
+/// its file masks. OK writes the tree back into priority_groups (52-byte groups: the name at 0, the
+/// masks at 28).
+/// </summary>
+partial class FileGroupsDialog
+{
+  public unsafe FileGroupsDialog(UIStrings ui_strings, PriorityGroups* priority_groups, GeneralSettings* settings)
+  {
+    this.ui_strings = ui_strings;
+    this.priority_groups = priority_groups;
+    DialogHelper helper = new DialogHelper(this);
+    helper.autoscale();
+    helper.init_sizable_dialog(settings);
+    this.Text = Module1.wstring_to_cli(ui_strings.text("File groups"));
+    this.ClientSize = new Size(420, 360);
+    this.groups_tree = new GroupsTreeView();
+    this.groups_tree.Dock = DockStyle.Fill;
+    this.groups_tree.HideSelection = false;
+    this.top_groups = this.groups_tree.Nodes.Add(Module1.wstring_to_cli(ui_strings.text("Top groups")));
+    this.other_files = this.groups_tree.Nodes.Add(Module1.wstring_to_cli(ui_strings.text("Other files")));
+    this.bottom_groups = this.groups_tree.Nodes.Add(Module1.wstring_to_cli(ui_strings.text("Bottom groups")));
+    this.fill(this.top_groups, (byte*)priority_groups + 32);
+    this.fill(this.bottom_groups, (byte*)priority_groups + 56);
+    this.groups_tree.ExpandAll();
+    this.groups_tree.AfterSelect += new TreeViewEventHandler(this.on_select);
+    this.groups_tree.AfterLabelEdit += new NodeLabelEditEventHandler(this.on_after_label_edit);
+    this.up = this.button("Up", this.on_up);
+    this.down = this.button("Down", this.on_down);
+    this.rename = this.button("Rename", this.on_rename);
+    this.new_group = this.button("New", this.on_new);
+    this.delete_group = this.button("Delete", this.on_delete);
+    FlowLayoutPanel buttons = new FlowPanelHost();
+    buttons.FlowDirection = FlowDirection.TopDown;
+    buttons.AutoSize = true;
+    buttons.Controls.AddRange(new Control[] { this.new_group, this.rename, this.delete_group, this.up, this.down });
+    TableLayoutPanel table = new TableLayoutHost();
+    table.Dock = DockStyle.Fill;
+    table.ColumnCount = 2;
+    table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
+    table.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
+    table.Controls.Add(this.groups_tree, 0, 0);
+    table.Controls.Add(buttons, 1, 0);
+    helper.combine_panels(table, helper.create_bottom_panel(helper.create_ok_button(ui_strings.text("OK"), new EventHandler(this.on_OK)), helper.create_cancel_button(ui_strings.text("Cancel"))));
+    this.groups_tree.SelectedNode = this.top_groups;
+  }
+
+  private unsafe Button button(string text, EventHandler handler)
+  {
+    Button button = new Button();
+    button.Text = Module1.wstring_to_cli(this.ui_strings.text(text));
+    button.AutoSize = true;
+    button.Click += handler;
+    return button;
+  }
+
+  private unsafe void fill(TreeNode root, byte* groups)
+  {
+    for (uint i = 0; i < Module1.vector_count(groups, 52); i++)
+    {
+      byte* group = Module1.vector_at(groups, 52, i);
+      TreeNode node = root.Nodes.Add(Module1.wstring_to_cli((std.NativeWideString*)group));
+      for (uint m = 0; m < Module1.vector_count(group + 28, 28); m++)
+        node.Nodes.Add(Module1.wstring_to_cli((std.NativeWideString*)Module1.vector_at(group + 28, 28, m)));
+    }
+  }
+
+  private unsafe void on_OK(object sender, EventArgs e)
+  {
+    this.store(this.top_groups, (byte*)this.priority_groups + 32);
+    this.store(this.bottom_groups, (byte*)this.priority_groups + 56);
+    this.DialogResult = DialogResult.OK;
+  }
+
+  /// <summary>The root's groups and their masks replace the group vector's.</summary>
+  private unsafe void store(TreeNode root, byte* groups)
+  {
+    byte* empty = stackalloc byte[24];
+    Module1.AssignGroupVector((std.ee*)groups, (std.ee*)empty);
+    foreach (TreeNode node in root.Nodes)
+    {
+      byte* group = Module1.vector_append_slot(groups, 52);
+      Module1.cli_to_wstring((std.NativeWideString*)group, node.Text);
+      Module1.file_list_init((std.FileList*)(group + 28));
+      foreach (TreeNode mask in node.Nodes)
+        Module1.file_list_append((std.FileList*)(group + 28), mask.Text);
+    }
+  }
+}
+

@@ -258,11 +258,15 @@ internal partial class Module1
                 result = compare_by_column(x, y, column_name);
             return result;
         });
+        PicturesToIconInfo* pictures = (PicturesToIconInfo*)*(int*)((byte*)*(int*)((byte*)presenter - 192 + 4) + 4);
+        System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, uint>> masks = pictures == null ? null : picture_masks(pictures);
+        string directory = absolute_path_to_cli((AbsolutePath*)((byte*)presenter - 192 + 16));
+        list.reset_icons();
         ListViewItem[] items = new ListViewItem[order.Count];
         for (int i = 0; i < items.Length; i++)
         {
             FindFileData* data = contents_at(contents, order[i]);
-            ListViewItem item = new ListViewItem(column_text(data, column_name), 0);
+            ListViewItem item = new ListViewItem(column_text(data, column_name), picture_icon(list, masks, directory, data));
             item.Tag = order[i];
             item.ForeColor = file_color((FileAttributes*)data);
             foreach (int column in columns)
@@ -279,6 +283,35 @@ internal partial class Module1
         {
             list.EndUpdate();
         }
+    }
+
+    /// <summary>
+    /// The icon of an entry: for a file matching one of the picture masks, the picture itself at the
+    /// mask's size, upright; else the placeholder.
+    /// </summary>
+    private static unsafe int picture_icon(BaseFileListView list, System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, uint>> masks, string directory, FindFileData* data)
+    {
+        if (masks == null || IsDirectory((FileAttributes*)data))
+            return 0;
+        string name = wstring_to_cli((std.NativeWideString*)((byte*)data + 40));
+        foreach (System.Collections.Generic.KeyValuePair<string, uint> mask in masks)
+            if (mask_matches(mask.Key, name))
+            {
+                try
+                {
+                    using (System.IO.MemoryStream stream = new System.IO.MemoryStream(System.IO.File.ReadAllBytes(System.IO.Path.Combine(directory, name))))
+                    using (System.Drawing.Image picture = System.Drawing.Image.FromStream(stream))
+                    {
+                        ApplyExifOrientation(picture);
+                        return list.add_icon(picture, (int)mask.Value);
+                    }
+                }
+                catch (Exception)
+                {
+                    return 0;
+                }
+            }
+        return 0;
     }
 
     private static unsafe int compare_by_column(FindFileData* x, FindFileData* y, int column)

@@ -139,4 +139,28 @@ internal partial class Module1
         }
         fields[3] = fields[4] = fields[5] = 0;
     }
+
+    /// <summary>The picture masks and their icon sizes (a map of mask to size).</summary>
+    internal static unsafe System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, uint>> picture_masks(PicturesToIconInfo* info)
+    {
+        System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, uint>> masks = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, uint>>();
+        byte* tree = (byte*)info;
+        for (byte* node = tree_first(tree); node != null && node != tree_end(tree); node = map_next(node, 32))
+            masks.Add(new System.Collections.Generic.KeyValuePair<string, uint>(wstring_to_cli((std.NativeWideString*)(node + 12)), *(uint*)(node + 40)));
+        return masks;
+    }
+
+    internal static unsafe void set_picture_masks(PicturesToIconInfo* info, System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<string, uint>> masks)
+    {
+        tree_clear((byte*)info, 32, destroy_string_pair);
+        byte* pair = stackalloc byte[32];
+        foreach (System.Collections.Generic.KeyValuePair<string, uint> mask in masks)
+        {
+            cli_to_wstring((std.NativeWideString*)pair, mask.Key);
+            *(uint*)(pair + 28) = mask.Value;
+            tree_insert((byte*)info, 32, pair, string_pair_less, copy_string_pair, destroy_string_pair);
+            DestroyWideString((std.NativeWideString*)pair);
+        }
+    }
 }
+

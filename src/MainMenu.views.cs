@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+/// <summary>
+/// The views (J9, J10), the file groups (J12) and the pictures shown as icons (J13): the View
+/// menu's list of views, the view settings of the active list and the dialogs that edit the
+/// settings' views, groups and picture masks.
+/// </summary>
+internal partial class MainMenu
+{
+    /// <summary>The Views submenu lists the settings' views, the active list's one checked.</summary>
+    private unsafe void on_view_menu_opening(object sender, EventArgs e)
+    {
+        this.views_menu.DropDownItems.Clear();
+        BaseFileTabPage tab = this.tab_manager.get_active_tab();
+        if (this.custom_settings == null)
+            return;
+        std.eb* views = (std.eb*)Module1.GetPresentationParameters(this.custom_settings);
+        for (uint i = 0; i < Module1.views_count(views); i++)
+        {
+            boost.dg* view = Module1.GetAtPositionEb(views, i);
+            ToolStripMenuItem item = new ToolStripMenuItem(Module1.wstring_to_cli((std.NativeWideString*)Module1.shared_view(view)));
+            item.Checked = tab != null && tab.get_list().get_view() == Module1.shared_view(view);
+            uint index = i;
+            item.Click += (o, a) => this.switch_to_view(index);
+            this.views_menu.DropDownItems.Add(item);
+        }
+    }
+
+    /// <summary>The active list shows by the settings' view at index.</summary>
+    private unsafe void switch_to_view(uint index)
+    {
+        BaseFileTabPage tab = this.tab_manager.get_active_tab();
+        std.eb* views = (std.eb*)Module1.GetPresentationParameters(this.custom_settings);
+        if (tab != null && index < Module1.views_count(views))
+            tab.get_list().set_view(Module1.GetAtPositionEb(views, index));
+    }
+
+    /// <summary>
+    /// The active list's view settings: OK applies them to the list; Save also keeps them for the
+    /// view in the settings.
+    /// </summary>
+    private unsafe void on_menu_view_settings(object a, EventArgs b)
+    {
+        BaseFileTabPage tab = this.tab_manager.get_active_tab();
+        if (tab == null)
+            return;
+        BaseFileListView list = tab.get_list();
+        using (ViewSettingsDialog dialog = new ViewSettingsDialog(this.ui_strings, list.get_view_parameters(), (GeneralSettings*)this.custom_settings))
+        {
+            if (dialog.ShowDialog(this.main_form) != DialogResult.OK)
+                return;
+            list.set_view_parameters(dialog.get_parameters());
+            if (!dialog.should_save_settings() || this.custom_settings == null)
+                return;
+            std.eb* views = (std.eb*)Module1.GetPresentationParameters(this.custom_settings);
+            for (uint i = 0; i < Module1.views_count(views); i++)
+                if (Module1.shared_view(Module1.GetAtPositionEb(views, i)) == list.get_view())
+                {
+                    this.replace_view(i, dialog.get_parameters());
+                    list.set_view(Module1.GetAtPositionEb(views, i));
+                }
+        }
+    }
+
+    /// <summary>The settings' view at index becomes a copy of parameters; the settings are saved.</summary>
+    private unsafe void replace_view(uint index, PresentationParameters* parameters)
+    {
+        std.eb* views = (std.eb*)Module1.GetPresentationParameters(this.custom_settings);
+        std.NativeViewList* copy = (std.NativeViewList*)Module1.@new(24);
+        try
+        {
+            for (uint i = 0; i < Module1.views_count(views); i++)
+                if (i == index)
+                    Module1.append_view_copy((std.eb*)copy, parameters);
+                else
+                    Module1.ConstructElementHandle((boost.ElementHandle*)Module1.vector_append_slot(copy, 8), (boost.ElementHandle*)Module1.GetAtPositionEb(views, i));
+            Module1.SetPresentationParameters(this.custom_settings, copy, *(uint*)((byte*)views + 24));
+        }
+        finally
+        {
+            Module1.ngc(copy);
+            Module1.delete(copy);
+        }
+    }
+
+    /// <summary>
+    /// The views manager edits copies of the views and their icons; OK hands them to the settings,
+    /// and the lists show with the default view.
+    /// </summary>
+    private unsafe void on_menu_views_manager(object a, EventArgs b)
+    {
+        if (this.custom_settings == null)
+            return;
+        std.eb* views = (std.eb*)Module1.GetPresentationParameters(this.custom_settings);
+        object[] pictures = new object[Module1.views_count(views)];
+        byte* tree = (byte*)Module1.GetPicturesManager(this.custom_settings);
+        for (byte* node = Module1.tree_first(tree); node != null && node != Module1.tree_end(tree); node = Module1.map_next(node, 8))
+            if (*(uint*)(node + 12) < pictures.Length)
+                pictures[*(uint*)(node + 12)] = ((GCHandle)new IntPtr(*(int*)(node + 16))).Target;
+        GeneralSettings* general = (GeneralSettings*)this.custom_settings;
+        using (ViewsManagerDialog dialog = new ViewsManagerDialog(this.ui_strings, general, views, pictures, *(uint*)((byte*)views + 24), *Module1.general_value(general, GeneralValue.warning_tooltip_ms)))
+        {
+            if (dialog.ShowDialog(this.main_form) != DialogResult.OK)
+                return;
+            Module1.SetPresentationParameters(this.custom_settings, dialog.get_views(), dialog.get_default_view_index());
+            Module1.SetBitmaps(this.custom_settings, dialog.get_views_icons());
+        }
+        boost.dg* default_view = Module1.GetAtPositionEb(views, *(uint*)((byte*)views + 24));
+        for (uint i = 0; i < this.tab_manager.get_tab_control().get_count(); i++)
+        {
+            BaseFileTabPage tab = this.tab_manager.get_tab_control().get_page(i) as BaseFileTabPage;
+            if (tab != null)
+                tab.get_list().set_view(default_view);
+        }
+    }
+
+    /// <summary>The file groups dialog edits a copy of the groups; OK hands it to the settings and the lists.</summary>
+    private unsafe void on_menu_file_groups(object a, EventArgs b)
+    {
+        if (this.custom_settings == null)
+            return;
+        PriorityGroups* groups = (PriorityGroups*)Module1.@new(80);
+        try
+        {
+            Module1.ndl((std.dl*)groups, (std.dl*)((byte*)this.custom_settings + 84));
+            Module1.AssignGroupVector((std.ee*)((byte*)groups + 32), (std.ee*)((byte*)this.custom_settings + 116));
+            Module1.AssignGroupVector((std.ee*)((byte*)groups + 56), (std.ee*)((byte*)this.custom_settings + 140));
+            using (FileGroupsDialog dialog = new FileGroupsDialog(this.ui_strings, groups, (GeneralSettings*)this.custom_settings))
+                if (dialog.ShowDialog(this.main_form) == DialogResult.OK)
+                {
+                    Module1.SetPriorityGroups(this.custom_settings, groups);
+                    this.refresh_all_lists();
+                }
+        }
+        finally
+        {
+            Module1.mel(groups);
+            Module1.delete(groups);
+        }
+    }
+
+    /// <summary>The pictures dialog edits a copy of the masks; OK hands it to the settings and the lists.</summary>
+    private unsafe void on_menu_pictures_icons(object a, EventArgs b)
+    {
+        if (this.custom_settings == null)
+            return;
+        PicturesToIconInfo* info = (PicturesToIconInfo*)Module1.@new(32);
+        try
+        {
+            Module1.nmc((std.dm*)info, (std.dm*)((byte*)this.custom_settings + 164));
+            GeneralSettings* general = (GeneralSettings*)this.custom_settings;
+            using (PicturesIconsDialog dialog = new PicturesIconsDialog(this.ui_strings, info, general))
+                if (dialog.ShowDialog(this.main_form) == DialogResult.OK)
+                {
+                    Module1.SetPictureIconInfo(this.custom_settings, info);
+                    this.refresh_all_lists();
+                }
+        }
+        finally
+        {
+            Module1.mem(info);
+            Module1.delete(info);
+        }
+    }
+
+    private void refresh_all_lists()
+    {
+        for (uint i = 0; i < this.tab_manager.get_tab_control().get_count(); i++)
+        {
+            BaseFileTabPage tab = this.tab_manager.get_tab_control().get_page(i) as BaseFileTabPage;
+            if (tab != null)
+                tab.get_list().refresh_tab();
+        }
+    }
+}
