@@ -24,6 +24,7 @@ internal partial class TabManager
         this.custom_settings = custom_settings;
         this.main_form = main_form;
         this.tab_control.MouseDownOnPage += new MouseDownOnPageEventHandler(this.on_mouse_down_on_page);
+        this.tab_control.DoubleClickVirtualTab += new DoubleClickVirtualTabEventHandler(this.on_double_click_virtual_tab);
     }
 
     public TreeTabControl get_tab_control()
@@ -53,6 +54,12 @@ internal partial class TabManager
             this.tab_control.set_selected_page(e.Page);
         else if (e.Button == MouseButtons.Middle)
             this.close_tab(e.Page);
+    }
+
+    /// <summary>A virtual tab stands for the folder of the tabs after it: it opens a tab of its own.</summary>
+    private unsafe void on_double_click_virtual_tab(object sender, DoubleClickVirtualTabEventArgs e)
+    {
+        this.create_tab(Module1.server_path_to_cli(e.path.op_PointerDereference()));
     }
 
     /// <summary>The most recent folder first; a folder visited again moves to the front.</summary>

@@ -49,7 +49,7 @@ internal partial class PathHandle : IDisposable
 /// <summary>
 /// Owns the path handle, which is disposed along with the event args.
 /// </summary>
-internal class DoubleClickVirtualTabEventArgs : IDisposable
+internal partial class DoubleClickVirtualTabEventArgs : IDisposable
 {
 	// Fields
 	public readonly PathHandle path;
@@ -365,6 +365,7 @@ internal partial class TreeTabControl
 		this.pages = new PagesHandle((NativePageVector*)Module1.@new(24));
 		this.page_titles = new TreeTabPageTitles();
 		this.page_titles.MouseDown += new MouseEventHandler(this.on_mouse_down);
+		this.page_titles.MouseDoubleClick += new MouseEventHandler(this.on_mouse_double_click);
 		this.page_container = new TreeTabPageContainer();
 		this.panel = new Panel();
 		this.panel.Dock = DockStyle.Top;
@@ -456,6 +457,18 @@ internal partial class TreeTabControl
 		return count;
 	}
 
+	/// <summary>A double click on a virtual tab, the folder of several tabs, raises DoubleClickVirtualTab.</summary>
+	private unsafe void on_mouse_double_click(object sender, MouseEventArgs e)
+	{
+		string folder = this.page_titles.find_virtual_title(e.X, e.Y);
+		if (folder == null)
+			return;
+		AbsoluteServerPath* path = (AbsoluteServerPath*)Module1.@new(60);
+		Module1.server_path_from_cli(path, folder);
+		using (DoubleClickVirtualTabEventArgs args = new DoubleClickVirtualTabEventArgs(new PathHandle(path)))
+			this.raise_DoubleClickVirtualTab(this, args);
+	}
+
 	private TreeTabPage find_page_position(int x, int y)
 	{
 		int index = this.page_titles.find_title(x, y);
@@ -469,5 +482,13 @@ internal partial class TreeTabControl
 		for (uint index = 0; index < count; index++)
 			infos[index] = this.get_page(index).get_title_info();
 		this.page_titles.set_titles(infos, this.selected_page == null ? count : this.get_page_index(this.selected_page));
+	}
+}
+
+internal partial class DoubleClickVirtualTabEventArgs
+{
+	public DoubleClickVirtualTabEventArgs(PathHandle path)
+	{
+		this.path = path;
 	}
 }

@@ -102,11 +102,13 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Destroys a 140-byte title position: its text at 20 (see TreeTabPageTitles).
+    /// Destroys a 140-byte title position: its text at 20 and its folder at 48 (see
+    /// TreeTabPageTitles).
     /// </summary>
     internal static unsafe void mvo(TreeTabPageTitlePositionVertex* vertex)
     {
         DestroyWideString((std.NativeWideString*)((byte*)vertex + 20));
+        DestroyWideString((std.NativeWideString*)((byte*)vertex + 48));
     }
 
     /// <summary>Constructs the value of an optional absolute path from val and marks it present.</summary>
