@@ -75,32 +75,32 @@ unsafe internal partial class Module1
     }
     internal static unsafe std.WideCharHolder* AssignWidePointer(std.WideCharHolder* a, char* _Ptr)
     {
-        *(char**)a = _Ptr;
+        *(uint*)a = (uint)_Ptr;
         return a;
     }
     internal static unsafe void ReleaseWidePointer(std.WideCharHolder* a)
     {
-        delete(*(char**)a);
+        delete((char*)*(uint*)a);
     }
     internal static unsafe char* GetWidePointer(std.WideCharHolder* a)
     {
         char* ptr;
-        ptr = *(char**)a;
+        ptr = (char*)*(uint*)a;
         return ptr;
     }
     internal static unsafe std.ByteCharHolder* AssignBytePointer(std.ByteCharHolder* a, sbyte* _Ptr)
     {
-        *(sbyte**)a = _Ptr;
+        *(uint*)a = (uint)_Ptr;
         return a;
     }
     internal static unsafe void ReleaseBytePointer(std.ByteCharHolder* a)
     {
-        delete(*(sbyte**)a);
+        delete((sbyte*)*(uint*)a);
     }
     internal static unsafe sbyte* GetBytePointer(std.ByteCharHolder* a)
     {
         sbyte* ptr;
-        ptr = *(sbyte**)a;
+        ptr = (sbyte*)*(uint*)a;
         return ptr;
     }
     /// <summary>
@@ -111,8 +111,8 @@ unsafe internal partial class Module1
     {
         sbyte* ptr;
         sbyte* ptr2;
-        ptr2 = *(sbyte**)a;
-        *(sbyte**)a = null;
+        ptr2 = (sbyte*)*(uint*)a;
+        *(uint*)a = 0u;
         ptr = ptr2;
         return ptr;
     }
@@ -122,7 +122,7 @@ unsafe internal partial class Module1
     /// </summary>
     internal static unsafe uint GetVectorSize(std.ByteVector* a)
     {
-        return (uint)(*(sbyte**)((byte*)a + 16) - *(sbyte**)((byte*)a + 12));
+        return (uint)((sbyte*)*(uint*)((byte*)a + 16) - (sbyte*)*(uint*)((byte*)a + 12));
     }
 
     internal static unsafe sbyte* GetVectorElementAt(std.ByteVector* a, uint _Pos)
@@ -134,7 +134,7 @@ unsafe internal partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        ptr = *(sbyte**)((byte*)a + 12) + _Pos;
+        ptr = (sbyte*)*(uint*)((byte*)a + 12) + _Pos;
         return ptr;
     }
     internal static unsafe void ReleaseByteBuffer(std.ByteBufferBase* a)
@@ -147,21 +147,21 @@ unsafe internal partial class Module1
     /// </summary>
     internal static unsafe void ClearVector(std.ByteVector* a)
     {
-        if (*(sbyte**)((byte*)a + 12) != null)
+        if ((sbyte*)*(uint*)((byte*)a + 12) != null)
         {
-            DeallocateRange(a, *(sbyte**)((byte*)a + 12), *(sbyte**)((byte*)a + 16));
-            wxi((std.VectorAllocator*)((byte*)a + 8), *(sbyte**)((byte*)a + 12), (uint)(*(sbyte**)((byte*)a + 20) - *(sbyte**)((byte*)a + 12)));
+            DeallocateRange(a, (sbyte*)*(uint*)((byte*)a + 12), (sbyte*)*(uint*)((byte*)a + 16));
+            wxi((std.VectorAllocator*)((byte*)a + 8), (sbyte*)*(uint*)((byte*)a + 12), (uint)((sbyte*)*(uint*)((byte*)a + 20) - (sbyte*)*(uint*)((byte*)a + 12)));
         } 
-        *(sbyte**)((byte*)a + 12) = null;
-        *(sbyte**)((byte*)a + 16) = null;
-        *(sbyte**)((byte*)a + 20) = null;
+        *(uint*)((byte*)a + 12) = 0u;
+        *(uint*)((byte*)a + 16) = 0u;
+        *(uint*)((byte*)a + 20) = 0u;
     }
     internal static unsafe bool ReserveVector(std.ByteVector* a, uint _Capacity)
     {
         bool flag;
-        *(sbyte**)((byte*)a + 12) = null;
-        *(sbyte**)((byte*)a + 16) = null;
-        *(sbyte**)((byte*)a + 20) = null;
+        *(uint*)((byte*)a + 12) = 0u;
+        *(uint*)((byte*)a + 16) = 0u;
+        *(uint*)((byte*)a + 20) = 0u;
         if (_Capacity == 0)
         {
             flag = false;
@@ -177,9 +177,9 @@ unsafe internal partial class Module1
             }
             else
             {
-                *(sbyte**)((byte*)a + 12) = wvh((std.VectorAllocator*)((byte*)a + 8), _Capacity);
-                *(sbyte**)((byte*)a + 16) = *(sbyte**)((byte*)a + 12);
-                *(sbyte**)((byte*)a + 20) = *(sbyte**)((byte*)a + 12) + _Capacity;
+                *(uint*)((byte*)a + 12) = (uint)wvh((std.VectorAllocator*)((byte*)a + 8), _Capacity);
+                *(uint*)((byte*)a + 16) = *(uint*)((byte*)a + 12);
+                *(uint*)((byte*)a + 20) = (uint)((sbyte*)*(uint*)((byte*)a + 12) + _Capacity);
             }
             flag = true;
         }
@@ -215,7 +215,7 @@ unsafe internal partial class Module1
     }
     internal static unsafe std.IteratorHolder* SetContainerOwner(std.IteratorHolder* a, std.CharSequence* _Cont)
     {
-        *(std.CharSequence**)a = _Cont;
+        *(uint*)a = (uint)_Cont;
         return a;
     }
     internal static unsafe std.forward_iterator_tag* SelectForwardTag(std.forward_iterator_tag* a, std.IterCursor* b, std.IteratorHolder* c)
@@ -243,7 +243,7 @@ unsafe internal partial class Module1
     }
     internal static unsafe std.IteratorHolder* PushCharValue(std.IteratorHolder* a, char* _Val)
     {
-        orm(*(std.CharSequence**)a, _Val);
+        orm((std.CharSequence*)*(uint*)a, _Val);
         return a;
     }
     internal static unsafe std.IteratorHolder* IdentityIterator(std.IteratorHolder* a)
@@ -257,7 +257,7 @@ unsafe internal partial class Module1
     }
     internal static unsafe std.VectorIteratorHolder* MakeIteratorFromVector(std.ByteVector* a, std.VectorIteratorHolder* b)
     {
-        InitIteratorFromPointer(b, *(sbyte**)((byte*)a + 12), (std._Container_base_aux*)a);
+        InitIteratorFromPointer(b, (sbyte*)*(uint*)((byte*)a + 12), (std._Container_base_aux*)a);
         return b;
     }
     internal static unsafe std.VectorIteratorHolder* InitIteratorFromPointer(std.VectorIteratorHolder* a, sbyte* _Ptr, std._Container_base_aux* _Pvector)
@@ -270,12 +270,12 @@ unsafe internal partial class Module1
         ResetIteratorWrapper((std.CheckedIteratorWrapper*)a);
         // The pointer must lie between the container's start and used end, inclusive. That allows
         // an end iterator while refusing any pointer outside the used range.
-        if ((_Pvector == null) || (*(sbyte**)((byte*)_Pvector + 12) > _Ptr) || !(_Ptr <= *(sbyte**)((byte*)_Pvector + 16)))
+        if ((_Pvector == null) || ((sbyte*)*(uint*)((byte*)_Pvector + 12) > _Ptr) || !(_Ptr <= (sbyte*)*(uint*)((byte*)_Pvector + 16)))
         {
             _invalid_parameter_noinfo();
         }
         CopyIteratorBaseFrom((std._Iterator_base_aux*)a, _Pvector);
-        *(sbyte**)((byte*)a + 4) = _Ptr;
+        *(uint*)((byte*)a + 4) = (uint)_Ptr;
         return a;
     }
 
@@ -302,13 +302,13 @@ unsafe internal partial class Module1
     internal static unsafe uint GetVectorLength(std.ByteVector* a)
     {
         int num;
-        if (*(sbyte**)((byte*)a + 12) == null)
+        if ((sbyte*)*(uint*)((byte*)a + 12) == null)
         {
             num = 0;
         }
         else
         {
-            num = (int)(*(sbyte**)((byte*)a + 20) - *(sbyte**)((byte*)a + 12));
+            num = (int)((sbyte*)*(uint*)((byte*)a + 20) - (sbyte*)*(uint*)((byte*)a + 12));
         }
         return (uint)num;
     }
@@ -596,7 +596,7 @@ unsafe internal partial class Module1
     }
     internal static unsafe boost.detail.variant.ConstVisitor* SetVisitor(boost.detail.variant.ConstVisitor* a, boost.detail.variant.VariantVisitor* visitor)
     {
-        *(boost.detail.variant.VariantVisitor**)a = visitor;
+        *(uint*)a = (uint)visitor;
         return a;
     }
     internal static unsafe void AssignAbsoluteOperand(boost.PathVariant* a, AbsolutePath* operand, int __unnamed001, boost.mpl.ObjectTag __unnamed002)

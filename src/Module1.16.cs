@@ -59,9 +59,9 @@ internal partial class Module1
         // pointer-sized word is copied from the parent's prefix, so both tasks share that value.
         byte* prefix = (byte*)GetTaskPrefix(t, null);
         *(sbyte*)(prefix + 24) = 3;
-        *(tbb.task**)(prefix + 12) = new_parent;
+        *(uint*)(prefix + 12) = (uint)new_parent;
         *(int*)(prefix + 20) = *(int*)((byte*)GetTaskPrefix(new_parent, null) + 20) + 1;
-        *(void**)prefix = *(void**)GetTaskPrefix(new_parent, null);
+        *(uint*)prefix = *(uint*)GetTaskPrefix(new_parent, null);
     }
 
     /// <summary>
@@ -136,7 +136,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe TestRunner.Apply* CreateApply(TestRunner.Apply* apply, TestRunner* test_runner)
     {
-        *(TestRunner**)apply = test_runner;
+        *(uint*)apply = (uint)test_runner;
         return apply;
     }
 
@@ -151,13 +151,13 @@ internal partial class Module1
 
     internal static unsafe std.VectorIterator* BeginFrom(std.StringStorage* storage, std.VectorIterator* iterator)
     {
-        BindIterator(iterator, *(boost.ElementPtr**)((byte*)storage + 12), (std._Container_base_aux*)storage);
+        BindIterator(iterator, (boost.ElementPtr*)*(uint*)((byte*)storage + 12), (std._Container_base_aux*)storage);
         return iterator;
     }
 
     internal static unsafe std.VectorIterator* EndFrom(std.StringStorage* storage, std.VectorIterator* iterator)
     {
-        BindIterator(iterator, *(boost.ElementPtr**)((byte*)storage + 16), (std._Container_base_aux*)storage);
+        BindIterator(iterator, (boost.ElementPtr*)*(uint*)((byte*)storage + 16), (std._Container_base_aux*)storage);
         return iterator;
     }
 
@@ -171,8 +171,8 @@ internal partial class Module1
         if(!IsIteratorBaseValid((std._Iterator_base_aux*)iterator)) {
             _invalid_parameter_noinfo();
         }
-        boost.ElementPtr* current = *(boost.ElementPtr**)((byte*)iterator + 4);
-        if(current >= *(boost.ElementPtr**)((byte*)GetIteratorContainer((std._Iterator_base_aux*)iterator) + 16)) {
+        boost.ElementPtr* current = (boost.ElementPtr*)*(uint*)((byte*)iterator + 4);
+        if(current >= (boost.ElementPtr*)*(uint*)((byte*)GetIteratorContainer((std._Iterator_base_aux*)iterator) + 16)) {
             _invalid_parameter_noinfo();
         }
         return current;
@@ -187,8 +187,8 @@ internal partial class Module1
         if(!IsIteratorBaseValid((std._Iterator_base_aux*)iterator)) {
             _invalid_parameter_noinfo();
         }
-        byte** current = (byte**)((byte*)iterator + 4);
-        if(*current >= *(byte**)((byte*)GetIteratorContainer((std._Iterator_base_aux*)iterator) + 16)) {
+        uint* current = (uint*)((byte*)iterator + 4);
+        if((byte*)*current >= (byte*)*(uint*)((byte*)GetIteratorContainer((std._Iterator_base_aux*)iterator) + 16)) {
             _invalid_parameter_noinfo();
         }
         *current = *current + 32;
@@ -212,19 +212,19 @@ internal partial class Module1
     /// </summary>
     internal static unsafe uint GetSize(std.StringStorage* storage)
     {
-        byte* first = *(byte**)((byte*)storage + 12);
+        byte* first = (byte*)*(uint*)((byte*)storage + 12);
         if(first == null) {
             return 0u;
         }
         // The count is measured from the pointer at offset 12 to the pointer at offset 20.
-        return (uint)((int)(*(byte**)((byte*)storage + 20) - first) >> 5);
+        return (uint)((int)((byte*)*(uint*)((byte*)storage + 20) - first) >> 5);
     }
 
     internal static unsafe uint GetCapacity(std.StringStorage* storage)
     {
         // Measures from offset 12 to offset 16 and divides by 32. There is no null check here.
         // When both pointers are null the span is 0, so the result is 0 as well.
-        return (uint)((int)(*(byte**)((byte*)storage + 16) - *(byte**)((byte*)storage + 12)) >> 5);
+        return (uint)((int)((byte*)*(uint*)((byte*)storage + 16) - (byte*)*(uint*)((byte*)storage + 12)) >> 5);
     }
 
     /// <summary>
@@ -234,19 +234,19 @@ internal partial class Module1
     /// </summary>
     internal static unsafe bool ReserveStorage(std.StringStorage* storage, uint _Capacity)
     {
-        byte** first = (byte**)((byte*)storage + 12);
-        byte** last = (byte**)((byte*)storage + 16);
-        byte** end = (byte**)((byte*)storage + 20);
-        *first = null;
-        *last = null;
-        *end = null;
+        uint* first = (uint*)((byte*)storage + 12);
+        uint* last = (uint*)((byte*)storage + 16);
+        uint* end = (uint*)((byte*)storage + 20);
+        *first = 0u;
+        *last = 0u;
+        *end = 0u;
         if(_Capacity == 0u) {
             return false;
         }
         if(GetAllocatorMax(storage) < _Capacity) {
             ThrowLengthError();
         } else {
-            *first = (byte*)AllocateBuffer((std.Allocator*)((byte*)storage + 8), _Capacity);
+            *first = (uint)AllocateBuffer((std.Allocator*)((byte*)storage + 8), _Capacity);
             *last = *first;
             *end = *first + _Capacity * 32;
         }
@@ -281,7 +281,7 @@ internal partial class Module1
         if(!IsIteratorBaseValid((std._Iterator_base_aux*)iterator) || !IteratorBaseEquals((std._Iterator_base_aux*)iterator, (std._Iterator_base_aux*)_Right)) {
             _invalid_parameter_noinfo();
         }
-        return *(byte**)((byte*)iterator + 4) == *(byte**)((byte*)_Right + 4);
+        return (byte*)*(uint*)((byte*)iterator + 4) == (byte*)*(uint*)((byte*)_Right + 4);
     }
 
     internal static unsafe std.VectorIterator* BindIterator(std.VectorIterator* iterator, boost.ElementPtr* _Ptr, std._Container_base_aux* _Pvector)
@@ -307,11 +307,11 @@ internal partial class Module1
     internal static unsafe std.VectorConstIterator* SeekIteratorTo(std.VectorConstIterator* iterator, boost.ElementPtr* _Ptr, std._Container_base_aux* _Pvector)
     {
         ResetIterator((std.RandomIteratorBase*)iterator);
-        if(_Pvector == null || *(boost.ElementPtr**)((byte*)_Pvector + 12) > _Ptr || !(_Ptr <= *(boost.ElementPtr**)((byte*)_Pvector + 16))) {
+        if(_Pvector == null || (boost.ElementPtr*)*(uint*)((byte*)_Pvector + 12) > _Ptr || !(_Ptr <= (boost.ElementPtr*)*(uint*)((byte*)_Pvector + 16))) {
             _invalid_parameter_noinfo();
         }
         CopyIteratorBaseFrom((std._Iterator_base_aux*)iterator, _Pvector);
-        *(boost.ElementPtr**)((byte*)iterator + 4) = _Ptr;
+        *(uint*)((byte*)iterator + 4) = (uint)_Ptr;
         return iterator;
     }
 
@@ -324,7 +324,7 @@ internal partial class Module1
         if(!IsIteratorBaseValid((std._Iterator_base_aux*)iterator) || !IteratorBaseEquals((std._Iterator_base_aux*)iterator, (std._Iterator_base_aux*)_Right)) {
             _invalid_parameter_noinfo();
         }
-        return (int)(*(byte**)((byte*)iterator + 4) - *(byte**)((byte*)_Right + 4)) >> 5;
+        return (int)((byte*)*(uint*)((byte*)iterator + 4) - (byte*)*(uint*)((byte*)_Right + 4)) >> 5;
     }
 
     internal static unsafe std.RandomIteratorBase* ResetIterator(std.RandomIteratorBase* iterator)
@@ -368,14 +368,14 @@ internal partial class Module1
         if(!IsIteratorBaseValid((std._Iterator_base_aux*)iterator)) {
             _invalid_parameter_noinfo();
         }
-        byte** current = (byte**)((byte*)iterator + 4);
+        uint* current = (uint*)((byte*)iterator + 4);
         byte* container = (byte*)GetIteratorContainer((std._Iterator_base_aux*)iterator);
         // _Off is scaled by 32, so _Off = -2 moves 64 bytes back.
-        byte* target = *current + _Off * 32;
-        if(target > *(byte**)(container + 16) || target < *(byte**)(container + 12)) {
+        byte* target = (byte*)*current + _Off * 32;
+        if(target > (byte*)*(uint*)(container + 16) || target < (byte*)*(uint*)(container + 12)) {
             _invalid_parameter_noinfo();
         }
-        *current = *current + _Off * 32;
+        *current = (uint)((byte*)*current + _Off * 32);
         return iterator;
     }
 
@@ -447,7 +447,7 @@ internal partial class Module1
         if(!IsIteratorBaseValid((std._Iterator_base_aux*)iterator) || !IteratorBaseEquals((std._Iterator_base_aux*)iterator, (std._Iterator_base_aux*)_Right)) {
             _invalid_parameter_noinfo();
         }
-        return *(byte**)((byte*)iterator + 4) < *(byte**)((byte*)_Right + 4);
+        return (byte*)*(uint*)((byte*)iterator + 4) < (byte*)*(uint*)((byte*)_Right + 4);
     }
 
     internal static unsafe boost.ElementPtr* UnwrapIterator(boost.ElementPtr** _It)
@@ -550,9 +550,9 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SwapItemIds(ItemIdList* item, ItemIdList* other)
     {
-        _ITEMIDLIST* temp = *(_ITEMIDLIST**)other;
-        *(_ITEMIDLIST**)other = *(_ITEMIDLIST**)item;
-        *(_ITEMIDLIST**)item = temp;
+        _ITEMIDLIST* temp = (_ITEMIDLIST*)*(uint*)other;
+        *(uint*)other = *(uint*)item;
+        *(uint*)item = (uint)temp;
     }
 
     /// <summary>
@@ -561,14 +561,14 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void FreeItemId(ItemIdList* item)
     {
-        if(*(_ITEMIDLIST**)item != null) {
-            ILFree(*(_ITEMIDLIST**)item);
+        if((_ITEMIDLIST*)*(uint*)item != null) {
+            ILFree((_ITEMIDLIST*)*(uint*)item);
         }
     }
 
     internal static unsafe bool IsNullItemId(ItemIdList* item)
     {
-        return *(_ITEMIDLIST**)item == null;
+        return (_ITEMIDLIST*)*(uint*)item == null;
     }
 
     /// <summary>
@@ -613,18 +613,18 @@ internal partial class Module1
 
     internal static unsafe bool IsNullPidl(boost.PidlHandle* pidl)
     {
-        return *(void**)pidl == null;
+        return (void*)*(uint*)pidl == null;
     }
 
     internal static unsafe std.ItemIdConstIterator* InitSequence(std.ItemIdVector* vector, std.ItemIdConstIterator* iterator)
     {
-        InitIterator((std.aia*)iterator, *(ItemIdList**)((byte*)vector + 12), (std._Container_base_aux*)vector);
+        InitIterator((std.aia*)iterator, (ItemIdList*)*(uint*)((byte*)vector + 12), (std._Container_base_aux*)vector);
         return iterator;
     }
 
     internal static unsafe std.ItemIdConstIterator* InitSequenceEnd(std.ItemIdVector* vector, std.ItemIdConstIterator* iterator)
     {
-        InitIterator((std.aia*)iterator, *(ItemIdList**)((byte*)vector + 16), (std._Container_base_aux*)vector);
+        InitIterator((std.aia*)iterator, (ItemIdList*)*(uint*)((byte*)vector + 16), (std._Container_base_aux*)vector);
         return iterator;
     }
 
@@ -636,7 +636,7 @@ internal partial class Module1
 
     internal static unsafe IShellFolder* GetInterfacePointer(ATL.ShellFolderPtrBase* handle)
     {
-        return *(IShellFolder**)handle;
+        return (IShellFolder*)*(uint*)handle;
     }
 
     internal static unsafe IShellFolder** GetInterfaceAddress(ATL.ShellFolderPtrBase* handle)
@@ -687,7 +687,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe ATL.EnumIDListNoAddRef* GetEnumPointer(ATL.EnumIDListPtrBase* handle)
     {
-        return *(ATL.EnumIDListNoAddRef**)handle;
+        return (ATL.EnumIDListNoAddRef*)*(uint*)handle;
     }
 
     /// <summary>
@@ -695,7 +695,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe bool IsSameEnum(ATL.EnumIDListPtrBase* handle, IEnumIDList* pT)
     {
-        return *(IEnumIDList**)handle == pT;
+        return (IEnumIDList*)*(uint*)handle == pT;
     }
 
     /// <summary>
@@ -717,7 +717,7 @@ internal partial class Module1
         if(!IsIteratorBaseValid((std._Iterator_base_aux*)iterator) || !IteratorBaseEquals((std._Iterator_base_aux*)iterator, (std._Iterator_base_aux*)_Right)) {
             _invalid_parameter_noinfo();
         }
-        return (int)(*(byte**)((byte*)iterator + 4) - *(byte**)((byte*)_Right + 4)) >> 2;
+        return (int)((byte*)*(uint*)((byte*)iterator + 4) - (byte*)*(uint*)((byte*)_Right + 4)) >> 2;
     }
 
     /// <summary>
@@ -726,7 +726,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe ATL.ShellFolderPtrBase* ClearAtlHandle(ATL.ShellFolderPtrBase* handle)
     {
-        *(void**)handle = null;
+        *(uint*)handle = 0u;
         return handle;
     }
 
@@ -767,7 +767,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe ATL.EnumIDListPtrBase* ClearEnumHandle(ATL.EnumIDListPtrBase* handle)
     {
-        *(void**)handle = null;
+        *(uint*)handle = 0u;
         return handle;
     }
 
@@ -801,13 +801,13 @@ internal partial class Module1
         if(!IsIteratorBaseValid((std._Iterator_base_aux*)iterator)) {
             _invalid_parameter_noinfo();
         }
-        byte** current = (byte**)((byte*)iterator + 4);
+        uint* current = (uint*)((byte*)iterator + 4);
         byte* container = (byte*)GetIteratorContainer((std._Iterator_base_aux*)iterator);
-        byte* target = *current + _Off * 4;
-        if(target > *(byte**)(container + 16) || target < *(byte**)(container + 12)) {
+        byte* target = (byte*)*current + _Off * 4;
+        if(target > (byte*)*(uint*)(container + 16) || target < (byte*)*(uint*)(container + 12)) {
             _invalid_parameter_noinfo();
         }
-        *current = *current + _Off * 4;
+        *current = (uint)((byte*)*current + _Off * 4);
         return iterator;
     }
 
@@ -878,7 +878,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe boost.tuples.TieCons* AssignTupleValues(boost.tuples.TieCons* target, boost.tuples.ItemTupleCons* source)
     {
-        AssignPidl(*(boost.PidlHandle**)target, (boost.PidlHandle*)source);
+        AssignPidl((boost.PidlHandle*)*(uint*)target, (boost.PidlHandle*)source);
         AssignTupleItems((boost.tuples.TieTail*)((byte*)target + 4), (boost.tuples.ItemTupleTail*)((byte*)source + 8));
         return target;
     }
@@ -906,7 +906,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe boost.tuples.TieTail* AssignTupleItems(boost.tuples.TieTail* target, boost.tuples.ItemTupleTail* source)
     {
-        AssignItemId(*(ItemIdList**)target, (ItemIdList*)source);
+        AssignItemId((ItemIdList*)*(uint*)target, (ItemIdList*)source);
         AssignTuple1((boost.tuples.aji*)((byte*)target + 4), (boost.tuples.ajd*)((byte*)source + 4));
         return target;
     }
@@ -959,7 +959,7 @@ internal partial class Module1
 
     internal static unsafe ItemIdList* GetItemFromIterator(std.ItemIdConstIterator* iterator)
     {
-        return *(ItemIdList**)((byte*)iterator + 4);
+        return (ItemIdList*)*(uint*)((byte*)iterator + 4);
     }
 
     /// <summary>
