@@ -1379,6 +1379,7 @@ internal unsafe partial struct TestErrors
 {
     internal unsafe partial struct AutoPrefix { }
 }
+[StructLayout(LayoutKind.Sequential, Size = 28)]
 internal unsafe partial struct TestRunner
 {
     internal unsafe partial struct Apply { }

@@ -4,6 +4,26 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
+    /// <summary>
+    /// Copies an item id list (SHITEMIDs: a 2-byte size, then size - 2 bytes; a zero size ends the
+    /// list) into a new block on the native heap, the heap ILFree gives it back to.
+    /// </summary>
+    internal static unsafe _ITEMIDLIST* ILClone(_ITEMIDLIST* pidl)
+    {
+        if (pidl == null)
+        {
+            return null;
+        }
+        uint size = 2;
+        for (byte* item = (byte*)pidl; *(ushort*)item != 0; item += *(ushort*)item)
+        {
+            size += *(ushort*)item;
+        }
+        void* copy = @new(size);
+        Buffer.MemoryCopy(pidl, copy, size, size);
+        return (_ITEMIDLIST*)copy;
+    }
+
     internal static unsafe void ILFree(_ITEMIDLIST* arg0)
     {
         throw new NotImplementedException();
