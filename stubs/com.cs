@@ -4,6 +4,24 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
+    /// <summary>
+    /// IUnknown::Release. An interface pointer here is a native block: +0 a GCHandle to the managed
+    /// object behind it, +4 its reference count. The last release lets go of the object (disposing
+    /// it when it can be) and frees the block. Returns the references left.
+    /// </summary>
+    internal static unsafe uint IUnknown_Release(void* unknown)
+    {
+        int left = System.Threading.Interlocked.Decrement(ref *(int*)((byte*)unknown + 4));
+        if (left == 0)
+        {
+            GCHandle handle = GCHandle.FromIntPtr((IntPtr)(*(int*)unknown));
+            (handle.Target as IDisposable)?.Dispose();
+            handle.Free();
+            delete(unknown);
+        }
+        return (uint)left;
+    }
+
     private const int E_INVALIDARG = unchecked((int)0x80070057), E_UNEXPECTED = unchecked((int)0x8000FFFF), DISP_E_ARRAYISLOCKED = unchecked((int)0x8002000D);
 
     /// <summary>How many times COM was initialized on this thread and not yet uninitialized.</summary>
