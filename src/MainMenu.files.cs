@@ -50,7 +50,7 @@ internal partial class MainMenu
         AbsolutePath* directory = Module1.new_absolute_path(list.get_path());
         try
         {
-            using (NewFileDialog dialog = new NewFileDialog(ui_strings, directory, tab_manager.warning_tooltip_ms()))
+            using (NewFileDialog dialog = new NewFileDialog(ui_strings, directory, (GeneralSettings*)custom_settings))
                 if (DialogResult.OK == dialog.ShowDialog(main_form))
                     list.refresh_and_reveal(dialog.get_new_file_path());
         }

@@ -430,6 +430,7 @@ namespace boost
         namespace detail
         {
             internal unsafe partial struct AtjIndexBase { }
+            [StructLayout(LayoutKind.Sequential, Size = 4)]
             internal unsafe partial struct AxcIndexEntry { }
             internal unsafe partial struct AxdIndexPointer { }
             [StructLayout(LayoutKind.Sequential, Size = 124)]
@@ -870,6 +871,7 @@ namespace std
     internal unsafe partial struct aqa { }
     internal unsafe partial struct ArrayHolder { }
     internal unsafe partial struct ArrayIterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct AskPosition { }
     internal unsafe partial struct AuxContainerAllocator { }
     internal unsafe partial struct AuxContainerHolder { }
@@ -918,9 +920,11 @@ namespace std
     internal unsafe partial struct BcsBuffer { }
     internal unsafe partial struct BctAllocator { }
     internal unsafe partial struct BlockAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct BlockCursor { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct BlockEndCursor { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct BlockPosition { }
     internal unsafe partial struct bnr { }
     internal unsafe partial struct bnt { }
@@ -1019,6 +1023,7 @@ namespace std
     }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
     internal unsafe partial struct DirectorySizeVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct dk { }
     internal unsafe partial struct dl
     {
@@ -1199,6 +1204,7 @@ namespace std
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct nr { }
     internal unsafe partial struct ns { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct oh { }
     internal unsafe partial struct OutputStream
     {
@@ -1262,6 +1268,7 @@ namespace std
     internal unsafe partial struct ServerPathAllocator { }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
     internal unsafe partial struct ServerPathDeque { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct ServerPathPosition { }
     namespace ServerPathRange
     {
@@ -1316,6 +1323,7 @@ namespace std
     {
         [StructLayout(LayoutKind.Sequential, Size = 8)]
         internal unsafe partial struct const_iterator { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
         internal unsafe partial struct iterator { }
     }
     internal unsafe partial struct VertexAllocator { }
@@ -1385,6 +1393,7 @@ internal unsafe partial struct TestErrors
 {
     internal unsafe partial struct AutoPrefix { }
 }
+[StructLayout(LayoutKind.Sequential, Size = 28)]
 internal unsafe partial struct TestRunner
 {
     internal unsafe partial struct Apply { }

@@ -34,22 +34,18 @@ internal class NewFileDialog : Form
     /// Lists the registered file types that make new files (see load_new_file_types) above the
     /// name box; the first type is chosen.
     /// </summary>
-    public unsafe NewFileDialog(UIStrings ui_strings, AbsolutePath* directory, uint warning_tooltip_display_time_ms)
+    public unsafe NewFileDialog(UIStrings ui_strings, AbsolutePath* directory, GeneralSettings* settings)
     {
         this.ui_strings = ui_strings;
-        this.warning_tooltip_display_time_ms = warning_tooltip_display_time_ms;
+        warning_tooltip_display_time_ms = *Module1.general_value(settings, GeneralValue.warning_tooltip_ms);
         current_directory = new AbsolutePathHandle(Module1.new_absolute_path(Module1.absolute_path_to_cli(directory)));
         new_file_path = new OwnedBoostHandle((boost.BoostNativeObject*)Module1.@new(60));
         new_file_types = new PcNativeHandle(Module1.load_new_file_types());
         DialogHelper helper = new DialogHelper(this);
         helper.autoscale();
         Text = Module1.wstring_to_cli(ui_strings.text("New file"));
-        FormBorderStyle = FormBorderStyle.Sizable;
-        MaximizeBox = false;
-        MinimizeBox = false;
-        ShowInTaskbar = false;
-        StartPosition = FormStartPosition.CenterParent;
         ClientSize = new System.Drawing.Size(360, 320);
+        helper.init_sizable_dialog(settings);
         TableLayoutPanel top = new TableLayoutHost();
         top.Dock = DockStyle.Fill;
         top.ColumnCount = 1;

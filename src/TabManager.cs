@@ -24,6 +24,7 @@ internal partial class TabManager
         this.custom_settings = custom_settings;
         this.main_form = main_form;
         this.tab_control.MouseDownOnPage += new MouseDownOnPageEventHandler(this.on_mouse_down_on_page);
+        this.tab_control.DoubleClickVirtualTab += new DoubleClickVirtualTabEventHandler(this.on_double_click_virtual_tab);
         this.accept_file_drops();
     }
 
@@ -54,6 +55,12 @@ internal partial class TabManager
             this.tab_control.set_selected_page(e.Page);
         else if (e.Button == MouseButtons.Middle)
             this.close_tab(e.Page);
+    }
+
+    /// <summary>A virtual tab stands for the folder of the tabs after it: it opens a tab of its own.</summary>
+    private unsafe void on_double_click_virtual_tab(object sender, DoubleClickVirtualTabEventArgs e)
+    {
+        this.create_tab(Module1.server_path_to_cli(e.path.op_PointerDereference()));
     }
 
     /// <summary>The most recent folder first; a folder visited again moves to the front.</summary>
@@ -206,18 +213,27 @@ internal partial class TabManager
         }
     }
 
-    public void favorites_menu()
+    /// <summary>The favorites in a menu at the mouse; the one chosen opens in the active tab.</summary>
+    public unsafe void favorites_menu()
     {
-        throw new NotImplementedException();
+        if (this.custom_settings == null)
+            return;
+        ContextMenuStrip menu = Module1.create_favorites_menu(this.custom_settings, path =>
+        {
+            BaseFileTabPage page = this.get_active_tab();
+            if (page != null)
+                page.get_list().browse_to(path);
+        });
+        menu.Show(Cursor.Position);
     }
 
-    internal uint warning_tooltip_ms()
+    private unsafe uint warning_tooltip_ms()
     {
-        return 5000;
+        return this.custom_settings == null ? 5000 : *Module1.general_value((GeneralSettings*)this.custom_settings, GeneralValue.warning_tooltip_ms);
     }
 
-    private uint information_tooltip_ms()
+    private unsafe uint information_tooltip_ms()
     {
-        return 5000;
+        return this.custom_settings == null ? 5000 : *Module1.general_value((GeneralSettings*)this.custom_settings, GeneralValue.information_tooltip_ms);
     }
 }

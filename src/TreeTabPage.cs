@@ -201,6 +201,7 @@ internal partial class TreeTabPage
 		this.blink_timer = new Timer();
 		this.blink_timer.Interval = 300;
 		this.blink_timer.Tick += new EventHandler(this.on_blink_timer);
+		this.Disposed += new EventHandler((o, e) => this.blink_timer.Dispose());
 		this.Dock = DockStyle.Fill;
 	}
 

@@ -110,10 +110,11 @@ public class FilesTests
         }
         Registry.ClassesRoot.CreateSubKey(type).SetValue("", "Tabs Test Document");
         AbsolutePath* directory = Module1.new_absolute_path(folder);
+        GeneralSettings* settings = (GeneralSettings*)Module1.@new(36);
         try
         {
             using (UIStrings ui_strings = new UIStrings())
-            using (NewFileDialog dialog = new NewFileDialog(ui_strings, directory, 1000))
+            using (NewFileDialog dialog = new NewFileDialog(ui_strings, directory, settings))
             {
                 dialog.Show();
                 TextBox name = all(dialog).OfType<TextBox>().Single();
@@ -133,6 +134,7 @@ public class FilesTests
         {
             Module1.mkj(directory);
             Module1.delete(directory);
+            Module1.delete(settings);
             Registry.ClassesRoot.DeleteSubKeyTree(extension);
             Registry.ClassesRoot.DeleteSubKeyTree(type);
             Directory.Delete(folder, true);
@@ -148,10 +150,14 @@ public class FilesTests
         using (UIStrings ui_strings = new UIStrings())
         using (MainForm form = MainWindowTests.open(ui_strings, from, to))
         {
+            TreeTabControl tabs = form.get_tab_manager().get_tab_control();
             BaseFileListView source = list_of(form, 0), target = list_of(form, 1);
-            StartTests.wait_for(() => source.Items.Count == 3 && target.Items.Count == 1);
+            StartTests.wait_for(() => target.Items.Count == 1);
+            tabs.set_selected_page(tabs.get_page(0));
+            StartTests.wait_for(() => source.Items.Count == 3);
             select(source, "file2.txt");
             MainWindowTests.press(source, Keys.Control | Keys.C);
+            tabs.set_selected_page(tabs.get_page(1));
             MainWindowTests.press(target, Keys.Shift | Keys.Insert);
             StartTests.wait_for(() => MainWindowTests.names(target).Contains("file2.txt"));
             Assert.True(File.Exists(Path.Combine(from, "file2.txt")));

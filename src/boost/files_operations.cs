@@ -118,7 +118,7 @@ partial class SelectedFilesOperations
     string arguments = "";
     if (parameters)
     {
-      using (FileParametersDialog dialog = new FileParametersDialog(this.ui_strings, System.IO.Path.GetFileName(file)))
+      using (FileParametersDialog dialog = new FileParametersDialog(this.ui_strings, (GeneralSettings*)this.custom_settings, System.IO.Path.GetFileName(file)))
       {
         if (dialog.ShowDialog(this.parent_window) != DialogResult.OK)
           return;
