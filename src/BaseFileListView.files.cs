@@ -63,7 +63,7 @@ partial class BaseFileListView
         link.Save(System.IO.Path.Combine(folder, System.IO.Path.GetFileName(target) + ".lnk"));
       }
     }
-    catch (Exception e) when (e is System.IO.IOException || e is UnauthorizedAccessException)
+    catch (System.ComponentModel.Win32Exception e)
     {
       this.show_error(e);
     }

@@ -1,7 +1,6 @@
 // Stand-in for the shell's link object (CLSID_ShellLink through IShellLinkW and IPersistFile): a
-// link saved here is a symbolic link to its target.
-using System.IO;
-using Mono.Unix.Native;
+// link saved here is a symbolic link to its target, made by CreateSymbolicLinkW.
+using System.ComponentModel;
 
 internal class ShellLink
 {
@@ -14,9 +13,10 @@ internal class ShellLink
     }
 
     /// <summary>IPersistFile::Save: writes the link at file; an existing file stays and fails the save.</summary>
-    public void Save(string file)
+    public unsafe void Save(string file)
     {
-        if (Syscall.symlink(this.path, file) != 0)
-            throw new IOException(file + ": " + Stdlib.strerror(Stdlib.GetLastError()));
+        fixed (char* link = file, target = this.path)
+            if (Module1.CreateSymbolicLinkW(link, target, 0) == 0)
+                throw new Win32Exception((int)Module1.GetLastError());
     }
 }
