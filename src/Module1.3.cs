@@ -138,7 +138,7 @@ internal partial class Module1
 
     internal static unsafe void FreeArrayHolder(std.ArrayHolder* holder)
     {
-        delete(*(void**)holder);
+        delete(*(uint*)holder);
     }
 
     /// <summary>
@@ -147,11 +147,11 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ResetStringStorage(std.StringStorage* storage)
     {
-        void* first = *(void**)((byte*)storage + 12);
+        void* first = (void*)*(uint*)((byte*)storage + 12);
         if (first != null)
         {
-            onv((boost.ElementPtr*)first, *(boost.ElementPtr**)((byte*)storage + 16), (std.Allocator*)((byte*)storage + 8), default(std._Nonscalar_ptr_iterator_tag));
-            delete(*(void**)((byte*)storage + 12));
+            onv((boost.ElementPtr*)first, (boost.ElementPtr*)*(uint*)((byte*)storage + 16), (std.Allocator*)((byte*)storage + 8), default(std._Nonscalar_ptr_iterator_tag));
+            delete(*(uint*)((byte*)storage + 12));
         }
         *(int*)((byte*)storage + 12) = 0;
         *(int*)((byte*)storage + 16) = 0;
@@ -160,7 +160,7 @@ internal partial class Module1
 
     internal static unsafe void FreeBufferHolder(std.BufferHolder* holder)
     {
-        delete(*(void**)holder);
+        delete(*(uint*)holder);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -200,8 +200,8 @@ internal partial class Module1
     internal static unsafe boost.algorithm.detail.SmallString* AssignSmallStringFromRange(boost.algorithm.detail.SmallString* target, boost.RangeSource* Range)
     {
         *(int*)((byte*)target + 16) = 0;
-        *(void**)target = null;
-        int count = (int)(*(char**)((byte*)Range + 4) - *(char**)Range);
+        *(uint*)target = 0u;
+        int count = (int)((char*)*(uint*)((byte*)Range + 4) - (char*)*(uint*)Range);
         *(int*)((byte*)target + 16) = count;
 
         char* buffer;
@@ -215,12 +215,12 @@ internal partial class Module1
             // uint.MaxValue instead of wrapping.
             uint byteCount = (uint)count <= 2147483647u ? (uint)count << 1 : uint.MaxValue;
             void* allocated = wxh(byteCount);
-            *(void**)target = allocated;
+            *(uint*)target = (uint)allocated;
             buffer = (char*)allocated;
         }
 
-        char* source = *(char**)Range;
-        int length = (int)(*(char**)((byte*)Range + 4) - source);
+        char* source = (char*)*(uint*)Range;
+        int length = (int)((char*)*(uint*)((byte*)Range + 4) - source);
         if (length > 0)
         {
             uint copyBytes = (uint)(length * 2);
@@ -401,8 +401,8 @@ internal partial class Module1
             }
         }
 
-        *(char**)result = pivotFirst;
-        *(char**)((byte*)result + 4) = pivotLast;
+        *(uint*)result = (uint)pivotFirst;
+        *(uint*)((byte*)result + 4) = (uint)pivotLast;
         return result;
     }
 
@@ -485,7 +485,7 @@ internal partial class Module1
 
     internal static unsafe char* GetIterBase(std.IterCursor* _It)
     {
-        return *(char**)((byte*)_It + 4);
+        return (char*)*(uint*)((byte*)_It + 4);
     }
 
     /// <summary>
@@ -638,18 +638,18 @@ internal partial class Module1
 
     internal static unsafe AutoFileHandle* SetFileHandleValue(AutoFileHandle* handle, void* h)
     {
-        *(void**)handle = h;
+        *(int*)handle = (int)h;
         return handle;
     }
 
     internal static unsafe void* GetFileHandleValue(AutoFileHandle* handle)
     {
-        return *(void**)handle;
+        return (void*)*(int*)handle;
     }
 
     internal static unsafe void CloseFileHandle(AutoFileHandle* handle)
     {
-        void* value = *(void**)handle;
+        void* value = (void*)*(int*)handle;
         // -1 is INVALID_HANDLE_VALUE, which is never passed to CloseHandle here.
         if (value != (void*)(-1))
         {
@@ -659,18 +659,18 @@ internal partial class Module1
 
     internal static unsafe AutoHandle* SetHandleValue(AutoHandle* handle, void* h)
     {
-        *(void**)handle = h;
+        *(int*)handle = (int)h;
         return handle;
     }
 
     internal static unsafe void* GetHandleValue(AutoHandle* handle)
     {
-        return *(void**)handle;
+        return (void*)*(int*)handle;
     }
 
     internal static unsafe void ReleaseHandle(AutoHandle* handle)
     {
-        CloseHandle(*(void**)handle);
+        CloseHandle(*(uint*)handle);
     }
 
     internal static unsafe AutoWaitCursor* ShowWaitCursor(AutoWaitCursor* cursor)
@@ -691,27 +691,27 @@ internal partial class Module1
         // cursor is zeroed before the check. It then takes the owner word from the sequence's
         // first field and the position at offset 12. _invalid_parameter_noinfo is called when that
         // position lies past the pointer at offset 16.
-        byte* first = *(byte**)((byte*)sequence + 12);
-        *(void**)cursor = null;
-        if (!(first <= *(byte**)((byte*)sequence + 16)))
+        byte* first = (byte*)*(uint*)((byte*)sequence + 12);
+        *(uint*)cursor = 0u;
+        if (!(first <= (byte*)*(uint*)((byte*)sequence + 16)))
         {
             _invalid_parameter_noinfo();
         }
-        *(void**)cursor = *(void**)sequence;
-        *(byte**)((byte*)cursor + 4) = first;
+        *(uint*)cursor = *(uint*)sequence;
+        *(uint*)((byte*)cursor + 4) = (uint)first;
         return cursor;
     }
 
     internal static unsafe std.SequenceCursor* CloneSequenceCursorLast(std.Adjustment* sequence, std.SequenceCursor* cursor)
     {
-        byte* last = *(byte**)((byte*)sequence + 16);
-        *(void**)cursor = null;
-        if (!(*(byte**)((byte*)sequence + 12) <= last))
+        byte* last = (byte*)*(uint*)((byte*)sequence + 16);
+        *(uint*)cursor = 0u;
+        if (!((byte*)*(uint*)((byte*)sequence + 12) <= last))
         {
             _invalid_parameter_noinfo();
         }
-        *(void**)cursor = *(void**)sequence;
-        *(byte**)((byte*)cursor + 4) = last;
+        *(uint*)cursor = *(uint*)sequence;
+        *(uint*)((byte*)cursor + 4) = (uint)last;
         return cursor;
     }
 
@@ -830,50 +830,50 @@ internal partial class Module1
     {
         // The count runs to the pointer at offset 20, not the offset 16 pointer that the cursor
         // functions treat as the end. A null first gives 0.
-        char* first = *(char**)((byte*)sequence + 12);
+        char* first = (char*)*(uint*)((byte*)sequence + 12);
         if (first == null)
         {
             return 0u;
         }
-        return (uint)(*(char**)((byte*)sequence + 20) - first);
+        return (uint)((char*)*(uint*)((byte*)sequence + 20) - first);
     }
 
     internal static unsafe std.FileTypeCursor* CloneFileTypeFirst(std.FileTypeRange* range, std.FileTypeCursor* cursor)
     {
-        FileTypeCreateInfo* first = *(FileTypeCreateInfo**)((byte*)range + 12);
-        *(void**)cursor = null;
-        if (!(first <= *(FileTypeCreateInfo**)((byte*)range + 16)))
+        FileTypeCreateInfo* first = (FileTypeCreateInfo*)*(uint*)((byte*)range + 12);
+        *(uint*)cursor = 0u;
+        if (!(first <= (FileTypeCreateInfo*)*(uint*)((byte*)range + 16)))
         {
             _invalid_parameter_noinfo();
         }
-        *(void**)cursor = *(void**)range;
-        *(FileTypeCreateInfo**)((byte*)cursor + 4) = first;
+        *(uint*)cursor = *(uint*)range;
+        *(uint*)((byte*)cursor + 4) = (uint)first;
         return cursor;
     }
 
     internal static unsafe std.FileTypeCursor* CloneFileTypeLast(std.FileTypeRange* range, std.FileTypeCursor* cursor)
     {
-        FileTypeCreateInfo* last = *(FileTypeCreateInfo**)((byte*)range + 16);
-        *(void**)cursor = null;
-        if (!(*(FileTypeCreateInfo**)((byte*)range + 12) <= last))
+        FileTypeCreateInfo* last = (FileTypeCreateInfo*)*(uint*)((byte*)range + 16);
+        *(uint*)cursor = 0u;
+        if (!((FileTypeCreateInfo*)*(uint*)((byte*)range + 12) <= last))
         {
             _invalid_parameter_noinfo();
         }
-        *(void**)cursor = *(void**)range;
-        *(FileTypeCreateInfo**)((byte*)cursor + 4) = last;
+        *(uint*)cursor = *(uint*)range;
+        *(uint*)((byte*)cursor + 4) = (uint)last;
         return cursor;
     }
 
     internal static unsafe std.CharCursor* CloneCharCursorFirst(std.CharSequence* sequence, std.CharCursor* cursor)
     {
-        char* first = *(char**)((byte*)sequence + 12);
-        *(void**)cursor = null;
-        if (!(first <= *(char**)((byte*)sequence + 16)))
+        char* first = (char*)*(uint*)((byte*)sequence + 12);
+        *(uint*)cursor = 0u;
+        if (!(first <= (char*)*(uint*)((byte*)sequence + 16)))
         {
             _invalid_parameter_noinfo();
         }
-        *(void**)cursor = *(void**)sequence;
-        *(char**)((byte*)cursor + 4) = first;
+        *(uint*)cursor = *(uint*)sequence;
+        *(uint*)((byte*)cursor + 4) = (uint)first;
         return cursor;
     }
 
@@ -933,14 +933,14 @@ internal partial class Module1
 
     internal static unsafe std.SequenceCursorAlt* CloneSequenceCursorAltFirst(std.Adjustment* sequence, std.SequenceCursorAlt* cursor)
     {
-        byte* first = *(byte**)((byte*)sequence + 12);
-        *(void**)cursor = null;
-        if (!(first <= *(byte**)((byte*)sequence + 16)))
+        byte* first = (byte*)*(uint*)((byte*)sequence + 12);
+        *(uint*)cursor = 0u;
+        if (!(first <= (byte*)*(uint*)((byte*)sequence + 16)))
         {
             _invalid_parameter_noinfo();
         }
-        *(void**)cursor = *(void**)sequence;
-        *(byte**)((byte*)cursor + 4) = first;
+        *(uint*)cursor = *(uint*)sequence;
+        *(uint*)((byte*)cursor + 4) = (uint)first;
         return cursor;
     }
 
@@ -1014,12 +1014,12 @@ internal partial class Module1
 
     internal static unsafe void FreeStorageHolder(std.StorageHolder* holder)
     {
-        delete(*(void**)holder);
+        delete(*(uint*)holder);
     }
 
     internal static unsafe void FreeStorageHolderAlt(std.StorageHolderAlt* holder)
     {
-        delete(*(void**)holder);
+        delete(*(uint*)holder);
     }
 
     internal static unsafe byte* CopyBytesTo(std.Adjustment* sequence, byte* _First, byte* _Last, byte* _Ptr)
@@ -1040,10 +1040,10 @@ internal partial class Module1
 
     internal static unsafe char** CopyPointersTo(char** _First, char** _Last, char** _Dest, std.PointerAllocator* _Al)
     {
-        uint count = (uint)(_Last - _First);
-        // Element size follows the process pointer size, 4 or 8 bytes.
-        int byteCount = (int)count * sizeof(char*);
-        char** result = _Dest + count;
+        uint count = (uint)(((byte*)_Last - (byte*)_First) >> 2);
+        // Element size is the native pointer size, 4 bytes.
+        int byteCount = (int)count * 4;
+        char** result = (char**)((byte*)_Dest + byteCount);
         if (count > 0u)
         {
             memmove_s(_Dest, (uint)byteCount, _First, (uint)byteCount);

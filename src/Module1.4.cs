@@ -408,11 +408,11 @@ internal partial class Module1
 		_ITEMIDLIST** dest = _Ptr;
 		for (uint remaining = _Count; remaining > 0u; remaining--)
 		{
-			*dest = *_Val;
-			dest++;
+			*(uint*)dest = *(uint*)_Val;
+			dest = (_ITEMIDLIST**)((byte*)dest + 4);
 		}
 		// Returns the slot just past the last one filled. Every slot receives the same value.
-		return _Ptr + _Count;
+		return (_ITEMIDLIST**)((byte*)_Ptr + _Count * 4u);
 	}
 
 	internal static unsafe uint GetMaxSize(std.aik* vector)
@@ -471,9 +471,9 @@ internal partial class Module1
 
 	internal static unsafe _ITEMIDLIST** MoveItemsBackward(std.aim* allocator, _ITEMIDLIST** _First, _ITEMIDLIST** _Last, _ITEMIDLIST** _Ptr)
 	{
-		uint count = (uint)(_Last - _First);
+		uint count = (uint)(((byte*)_Last - (byte*)_First) >> 2);
 		int byteCount = (int)count * 4;
-		_ITEMIDLIST** end = _Ptr + count;
+		_ITEMIDLIST** end = (_ITEMIDLIST**)((byte*)_Ptr + byteCount);
 		if (count > 0u)
 		{
 			memmove_s(_Ptr, (uint)byteCount, _First, (uint)byteCount);
@@ -483,7 +483,7 @@ internal partial class Module1
 
 	internal static unsafe _ITEMIDLIST** MoveItemsForward(_ITEMIDLIST** _First, _ITEMIDLIST** _Last, _ITEMIDLIST** _Dest)
 	{
-		int count = (int)(_Last - _First);
+		int count = (int)(((byte*)_Last - (byte*)_First) >> 2);
 		int byteCount = count * 4;
 		_ITEMIDLIST** start = (_ITEMIDLIST**)((byte*)_Dest - byteCount);
 		if (count > 0)
@@ -937,7 +937,7 @@ internal partial class Module1
 
 	internal static unsafe int** MovePointersForward(int** _First, int** _Last, int** _Dest, std.aka* _Al)
 	{
-		uint count = (uint)(_Last - _First);
+		uint count = (uint)(((byte*)_Last - (byte*)_First) >> 2);
 		int byteCount = (int)count * 4;
 		int** end = (int**)((byte*)_Dest + byteCount);
 		if (count > 0u)

@@ -54,14 +54,14 @@ internal partial class Module1
     internal static unsafe void pam(boost.tuples.aiu* tuple, boost.tuples.aie* k)
     {
         pco((boost.tuples.ajh*)tuple, (boost.tuples.ajb*)k);
-        AssignItemList(*(std.aik**)((byte*)tuple + 8), (std.aik*)((byte*)k + 12));
+        AssignItemList((std.aik*)*(uint*)((byte*)tuple + 8), (std.aik*)((byte*)k + 12));
     }
 
     /// <summary>tie(folder, item) = k, laid out as in pam.</summary>
     internal static unsafe void pco(boost.tuples.ajh* tuple, boost.tuples.ajb* k)
     {
-        AssignElementHandle(*(boost.ElementHandle**)tuple, (boost.ElementHandle*)k);
-        wlj(*(ItemIdList**)((byte*)tuple + 4), (ItemIdList*)((byte*)k + 8));
+        AssignElementHandle((boost.ElementHandle*)*(uint*)tuple, (boost.ElementHandle*)k);
+        wlj((ItemIdList*)*(uint*)((byte*)tuple + 4), (ItemIdList*)((byte*)k + 8));
     }
 
     /// <summary>vector&lt;ItemIdList&gt;::clear: the ids are freed, the storage is kept.</summary>
@@ -88,9 +88,9 @@ internal partial class Module1
     {
         if (dest == source)
             return;
-        _ITEMIDLIST* copy = ILClone(*(_ITEMIDLIST**)source);
+        _ITEMIDLIST* copy = ILClone((_ITEMIDLIST*)*(uint*)source);
         FreeItemId(dest);
-        *(_ITEMIDLIST**)dest = copy;
+        *(uint*)dest = (uint)copy;
     }
 
     // deque<int> (std.ajv): the block map at +16, its size at +20, the offset of the first element
