@@ -35,9 +35,11 @@ internal partial class Module1
         return (System.Drawing.Graphics)((GCHandle)new IntPtr(*(int*)((byte*)painter + 4))).Target;
     }
 
+    /// <summary>The parser's buffer holder: frees the block it owns at +0.</summary>
     internal static unsafe void umr(boost.bom* arg0)
     {
-        throw new NotImplementedException();
+        delete(*(uint*)arg0);
+        *(uint*)arg0 = 0;
     }
 
     /// <summary>
@@ -51,35 +53,45 @@ internal partial class Module1
         delete(*(int*)((byte*)node + 16));
     }
 
-    internal static unsafe void uoi(ah.Grammar.GrammarNode* node)
-    {
-        throw new NotImplementedException();
-    }
+    /// <summary>A grammar node: its kind at +0, its name (a wide string, as EvalName's) at +4.</summary>
+    internal static unsafe void uoi(ah.Grammar.GrammarNode* node) => DestroyWideString((std.NativeWideString*)((byte*)node + 4));
 
+    /// <summary>A sequence parser: its two literals at +0 and +28.</summary>
     internal static unsafe void uos(boost.spirit.bpn* arg0)
     {
-        throw new NotImplementedException();
+        DestroyWideString((std.NativeWideString*)arg0);
+        DestroyWideString((std.NativeWideString*)((byte*)arg0 + 28));
     }
 
+    /// <summary>An alternative: the literal at +0, else the one at +28.</summary>
     internal static unsafe void uqp(boost.spirit.bpz* arg0, boost.spirit.abg* result, boost.spirit.bpa* scan)
     {
-        throw new NotImplementedException();
+        int length = match_literal(scan, (std.NativeWideString*)arg0);
+        *(int*)result = length >= 0 ? length : match_literal(scan, (std.NativeWideString*)((byte*)arg0 + 28));
     }
 
+    /// <summary>A repeat: the literal at +0 as many times as it matches, none included.</summary>
     internal static unsafe void uqq(boost.spirit.bqe* arg0, boost.spirit.abg* result, boost.spirit.bpa* scan)
     {
-        throw new NotImplementedException();
+        int total = 0, length;
+        while ((length = match_literal(scan, (std.NativeWideString*)arg0)) > 0)
+            total += length;
+        *(int*)result = total;
     }
 
+    /// <summary>A sequence: the literal at +0, then the one at +28; the match is both or none.</summary>
     internal static unsafe void uqx(boost.spirit.abg* result, boost.spirit.bpn* arg1, boost.spirit.bpa* scan, boost.spirit.bpc* arg3)
     {
-        throw new NotImplementedException();
+        char* start = scan_position(scan);
+        int first = match_literal(scan, (std.NativeWideString*)arg1);
+        int second = first < 0 ? -1 : match_literal(scan, (std.NativeWideString*)((byte*)arg1 + 28));
+        if (second < 0)
+            *(uint*)*(uint*)scan = (uint)start;
+        *(int*)result = second < 0 ? -1 : first + second;
     }
 
-    internal static unsafe void usp(boost._bi.brw* arg0)
-    {
-        throw new NotImplementedException();
-    }
+    /// <summary>The bound state's text at +4, as ReleaseBindTarget releases it.</summary>
+    internal static unsafe void usp(boost._bi.brw* arg0) => DestroyWideString((std.NativeWideString*)((byte*)arg0 + 4));
 
     /// <summary>Copy-constructs a DimensionalSize (see nvi): the number, then the unit.</summary>
     internal static unsafe void utq(boost.brq* v, boost.brq* val)
@@ -100,15 +112,11 @@ internal partial class Module1
         pfk((std.abs*)vector, *(std.ajo*)&_Where, *(std.ajr*)&_First, *(std.ajr*)&_Last, tag);
     }
 
-    internal static unsafe void uxb(ae.FilterGrammar.FilterNode* node)
-    {
-        throw new NotImplementedException();
-    }
+    /// <summary>A filter node: its kind at +0, its text at +4.</summary>
+    internal static unsafe void uxb(ae.FilterGrammar.FilterNode* node) => DestroyWideString((std.NativeWideString*)((byte*)node + 4));
 
-    internal static unsafe void uxj(boost.spirit.bsy* arg0)
-    {
-        throw new NotImplementedException();
-    }
+    /// <summary>An optional parser: its literal at +0.</summary>
+    internal static unsafe void uxj(boost.spirit.bsy* arg0) => DestroyWideString((std.NativeWideString*)arg0);
 
     /// <summary>Copies the 4-byte elements of a deque range into the raw slots at _Ptr; returns the end.</summary>
     internal static unsafe std.NativeWideString* uyt(std.brh _First, std.brh _Last, std.NativeWideString* _Ptr, std.el* arg3)
@@ -116,14 +124,32 @@ internal partial class Module1
         return (std.NativeWideString*)pfo(*(std.ajr*)&_First, *(std.ajr*)&_Last, (int*)_Ptr, (std.acf*)arg3);
     }
 
+    /// <summary>A group: the literal at +0.</summary>
     internal static unsafe void uyv(boost.spirit.bte* arg0, boost.spirit.abg* result, boost.spirit.bpa* scan)
     {
-        throw new NotImplementedException();
+        *(int*)result = match_literal(scan, (std.NativeWideString*)arg0);
     }
 
+    /// <summary>An optional: the literal at +0, or an empty match.</summary>
     internal static unsafe void uzd(boost.spirit.abg* result, boost.spirit.bsy* arg1, boost.spirit.bpa* scan, boost.spirit.bpc* arg3)
     {
-        throw new NotImplementedException();
+        *(int*)result = Math.Max(0, match_literal(scan, (std.NativeWideString*)arg1));
+    }
+
+    // The parsers' scanner: +0 the address of the iterator at the current character, +4 the end.
+    // A match (abg) holds its length at +0, -1 for no match.
+
+    private static unsafe char* scan_position(boost.spirit.bpa* scan) => (char*)*(uint*)*(uint*)scan;
+
+    /// <summary>Matches the literal at the scanner's position and moves past it; -1 when it does not match.</summary>
+    private static unsafe int match_literal(boost.spirit.bpa* scan, std.NativeWideString* literal)
+    {
+        char* position = scan_position(scan), end = (char*)*(uint*)((byte*)scan + 4);
+        uint length = wvf(literal);
+        if (end - position < length || memcmp(position, wuw(literal), length * 2) != 0)
+            return -1;
+        *(uint*)*(uint*)scan = (uint)(position + length);
+        return (int)length;
     }
 
     /// <summary>

@@ -359,8 +359,8 @@ internal partial class Module1
     /// <summary>operator&lt;&lt;(unsigned short): written as the number it is.</summary>
     internal static unsafe void WriteUnsignedShort(std.OutputStream* os, ushort value) => wvm(os, value);
 
+    /// <summary>The exit handler RegisterExitHandler3 registers: no static object of the program needs tearing down.</summary>
     internal static void OnProcessExit3()
     {
-        throw new NotImplementedException();
     }
 }

@@ -34,10 +34,8 @@ internal partial class Module1
 
     internal static unsafe void mri(std.OutStream* os, char* text) => StreamInsert(os, text);
 
-    internal static unsafe void ows(boost._bi.agx* arg0)
-    {
-        throw new NotImplementedException();
-    }
+    /// <summary>The bound value: a GCHandle, as in the other bind holders.</summary>
+    internal static unsafe void ows(boost._bi.agx* arg0) => FreeHandleValue((boost._bi.ani*)arg0);
 
     internal static void ozz() => ThrowIconVectorTooLong();
 

@@ -48,10 +48,8 @@ internal partial class Module1
         Buffer.MemoryCopy((byte*)arg1 + 32, (byte*)arg0 + 32, 36, 36);
     }
 
-    internal static unsafe void ClearBufferStorage(boost.BufferStorage* arg0)
-    {
-        throw new NotImplementedException();
-    }
+    /// <summary>The owner's vector of words is freed and left empty.</summary>
+    internal static unsafe void ClearBufferStorage(boost.BufferStorage* arg0) => ReleaseBuffer((std.BufferStorage*)arg0);
 
     internal static unsafe void ConstructEntryVector(std.FindRangeHolder* arg0)
     {
@@ -109,9 +107,11 @@ internal partial class Module1
 
     internal static unsafe void DestroyBlocks(std.NativeKm* a, BlockEntry* _Copied, BlockEntry* _Mylast) => DestroyHandleRange(a, (KkItem*)_Copied, (KkItem*)_Mylast);
 
+    /// <summary>A watcher event's file: its name at +0 and, for a rename, the old name at +32.</summary>
     internal static unsafe void DestroyEventInfo(DirectoryWatcher.EventFileInfo* arg0)
     {
-        throw new NotImplementedException();
+        DestroyWideString((std.NativeWideString*)arg0);
+        DestroyWideString((std.NativeWideString*)((byte*)arg0 + 32));
     }
 
     /// <summary>split_iterator's destructor: its finder function is cleared.</summary>
@@ -123,10 +123,8 @@ internal partial class Module1
             DestroyFileList((std.FileList*)_First);
     }
 
-    internal static unsafe void DestroyTreeNode(boost.TreeNode* _Node)
-    {
-        throw new NotImplementedException();
-    }
+    /// <summary>A file set's node: the name it holds at +12.</summary>
+    internal static unsafe void DestroyTreeNode(boost.TreeNode* _Node) => DestroyWideString((std.NativeWideString*)((byte*)_Node + 12));
 
     /// <summary>Inserts copies of the handles [_First, _Last) before _Where; each copy adds a use.</summary>
     internal static unsafe void InsertBlocks(std.NativeKm* a, std.BlockPosition _Where, std.BlockCursor _First, std.BlockCursor _Last, std.forward_iterator_tag _Itag)
