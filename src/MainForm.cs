@@ -12,10 +12,18 @@ internal partial class MainForm : Form
     private readonly TreeTabControl tab_control;
     private readonly TabManager tab_manager;
     private readonly MainMenu main_menu;
+    private unsafe readonly CustomSettings* custom_settings;
+    private readonly NotifyIcon notify_icon;
+    private const int hotkey_id = 1;
 
     public unsafe MainForm(UIStrings ui_strings, CustomSettings* custom_settings, IEnumerable<string> folders, FormWindowState window_state)
     {
         this.ui_strings = ui_strings;
+        this.custom_settings = custom_settings;
+        this.notify_icon = new NotifyIcon();
+        this.notify_icon.Icon = System.Drawing.Icon.FromHandle(new System.Drawing.Bitmap(16, 16).GetHicon());
+        this.notify_icon.Click += (o, e) => this.show_window();
+        this.Resize += new EventHandler(this.on_resize);
         this.Size = new System.Drawing.Size(900, 600);
         this.StartPosition = FormStartPosition.CenterScreen;
         this.WindowState = window_state;
@@ -30,7 +38,43 @@ internal partial class MainForm : Form
         this.tab_control.SelectedIndexChanged += new EventHandler(this.on_selected_tab_changed);
         foreach (string folder in folders)
             this.tab_manager.create_tab(folder);
-        this.FormClosed += (o, e) => this.tab_manager.close_all_tabs();
+        this.FormClosed += (o, e) =>
+        {
+            Module1.UnregisterHotKey(this, hotkey_id);
+            this.notify_icon.Dispose();
+            this.tab_manager.close_all_tabs();
+        };
+    }
+
+    /// <summary>
+    /// The window follows the general settings: the notification area icon, the hotkey
+    /// (Ctrl+Alt+letter) that brings it to the front, and hiding when minimized.
+    /// </summary>
+    public unsafe void apply_general_settings()
+    {
+        if (this.custom_settings == null)
+            return;
+        GeneralSettings* general = (GeneralSettings*)this.custom_settings;
+        this.notify_icon.Text = "Tabs";
+        this.notify_icon.Visible = *Module1.general_flag(general, GeneralFlag.use_notify_icon);
+        Module1.UnregisterHotKey(this, hotkey_id);
+        if (*Module1.general_flag(general, GeneralFlag.use_hotkey))
+            Module1.RegisterHotKey(this, hotkey_id, Module1.MOD_CONTROL | Module1.MOD_ALT, (Keys)(*Module1.general_value(general, GeneralValue.hotkey)), this.show_window);
+    }
+
+    /// <summary>Shows the window, restored and in front.</summary>
+    public void show_window()
+    {
+        this.Show();
+        if (this.WindowState == FormWindowState.Minimized)
+            this.WindowState = FormWindowState.Normal;
+        this.Activate();
+    }
+
+    private unsafe void on_resize(object sender, EventArgs e)
+    {
+        if (this.WindowState == FormWindowState.Minimized && this.custom_settings != null && *Module1.general_flag((GeneralSettings*)this.custom_settings, GeneralFlag.hide_when_minimized))
+            this.Hide();
     }
 
     public TabManager get_tab_manager()

@@ -65,6 +65,7 @@ internal partial class MainMenu
     /// <summary>The parts of the main menu that follow the general settings: the toolbar.</summary>
     internal unsafe void apply_general_settings()
     {
+        main_form.apply_general_settings();
         if (toolbar != null && custom_settings != null)
             toolbar.Visible = *Module1.general_flag((GeneralSettings*)custom_settings, GeneralFlag.use_toolbar);
     }
