@@ -3,24 +3,79 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
+    // TestErrors (84 bytes): +0 the error text, +28 the informational text, +56 the list of error
+    // prefixes (std::list<std::wstring>: +0 its iterator proxy, +20 the sentinel node, +24 the
+    // count). A list node is 36 bytes: +0 next, +4 previous, +8 the string.
+
+    /// <summary>The constructor: both texts empty and no prefix.</summary>
+    internal static unsafe TestErrors* InitTestErrors(TestErrors* errors)
+    {
+        cli_to_wstring((std.NativeWideString*)errors, "");
+        cli_to_wstring((std.NativeWideString*)((nint)errors + 28), "");
+        std.NodeList* prefixes = (std.NodeList*)((nint)errors + 56);
+        AllocateControlBlock((std.ProxyHolder*)prefixes, null);
+        std.ListNodeBase._Node* head = AllocateNodes((std.NodeAllocator*)((nint)prefixes + 8), 1);
+        ConstructNodeLinks((std.NodeLinkAllocator*)((nint)prefixes + 12), GetNodeLeftLink4(head), &head);
+        ConstructNodeLinks((std.NodeLinkAllocator*)((nint)prefixes + 12), GetNodeRightLink4(head), &head);
+        *(int*)((nint)prefixes + 20) = (int)head;
+        *(int*)((nint)prefixes + 24) = 0;
+        return errors;
+    }
+
+    internal static unsafe void DestroyTestErrors(TestErrors* errors)
+    {
+        ClearList((std.NodeList*)((nint)errors + 56));
+        DestroyTreeRoot((std.ListValueBase*)((nint)errors + 56));
+        DestroyWideString((std.NativeWideString*)((nint)errors + 28));
+        DestroyWideString((std.NativeWideString*)errors);
+    }
+
+    /// <summary>
+    /// Appends one line to the error text: each prefix in the order set, each followed by ": ",
+    /// then the error. For example prefixes "files" and "size" and the error "wrong" give
+    /// "files: size: wrong".
+    /// </summary>
     internal static unsafe void AddError(TestErrors* errors, std.NativeWideString* error)
     {
-        throw new NotImplementedException();
+        std.NativeWideString* text = (std.NativeWideString*)errors;
+        std.NativeWideString* separator = new_wstring(": ");
+        std.ListNodeBase._Node* head = (std.ListNodeBase._Node*)*(int*)((nint)errors + 56 + 20);
+        for (std.ListNodeBase._Node* node = (std.ListNodeBase._Node*)*(uint*)GetNodeLeftLink4(head); node != head; node = (std.ListNodeBase._Node*)*(uint*)GetNodeLeftLink4(node))
+        {
+            AppendWideString(text, GetNodeValue2(node));
+            AppendWideString(text, separator);
+        }
+        AppendWideString(text, error);
+        cli_to_wstring(separator, Environment.NewLine);
+        AppendWideString(text, separator);
+        DestroyWideString(separator);
+        delete(separator);
     }
 
-    internal static unsafe std.ListNodeBase._Node* AllocateNodeArray(uint _Count, int arg1)
+    /// <summary>Allocates count list nodes of 36 bytes; hint is the unused locality hint.</summary>
+    internal static unsafe std.ListNodeBase._Node* AllocateNodeArray(uint _Count, int hint)
     {
-        throw new NotImplementedException();
+        if (_Count > uint.MaxValue / 36u)
+            throw new OutOfMemoryException();
+        return (std.ListNodeBase._Node*)@new(_Count * 36u);
     }
 
-    internal static unsafe bool CompareAbsolutePath(int arg0, AbsolutePath* operand)
+    /// <summary>
+    /// The variant comparer's right operand: lhs is the address of the left PathVariant, which
+    /// holds an AbsolutePath too, since the comparer runs only when both hold the same type.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool CompareAbsolutePath(int lhs, AbsolutePath* operand)
     {
-        throw new NotImplementedException();
+        boost.detail.variant.AbsolutePathGetter getter;
+        return CompareAbsolutePaths(null, GetAbsolutePathFromVariant((boost.PathVariant*)lhs, &getter), operand);
     }
 
-    internal static unsafe bool CompareServerName(int arg0, ServerName* operand)
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool CompareServerName(int lhs, ServerName* operand)
     {
-        throw new NotImplementedException();
+        boost.detail.variant.ServerNameGetter getter;
+        return CompareServerNames(null, GetServerNameFromVariant((boost.PathVariant*)lhs, &getter), operand);
     }
 
     internal static unsafe boost.BoostPathBuilder* ConvertAdiValue(boost.BoostPathBuilder* builder, double* x)
@@ -33,135 +88,156 @@ internal partial class Module1
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// A checked vector iterator: it must belong to a vector and point before its last element.
+    /// </summary>
     internal static unsafe FileName* DereferenceArrayIterator(std.ArrayIterator* iterator)
     {
-        throw new NotImplementedException();
+        FileName* current = (FileName*)*(uint*)((nint)iterator + 4);
+        if (!IsIteratorBaseValid((std._Iterator_base_aux*)iterator) || current >= (FileName*)*(uint*)((nint)GetIteratorContainer((std._Iterator_base_aux*)iterator) + 16))
+            _invalid_parameter_noinfo();
+        return current;
     }
 
+    /// <summary>The container base's destructor frees the iterator proxy.</summary>
     internal static unsafe void FreeEyStorage(std.ContainerBase* arg0)
     {
-        throw new NotImplementedException();
+        ReleaseBuffer((std.ProxyHolder*)arg0);
     }
 
-    // FIXME Module1.15.cs:413, Module1.15.cs:444 ret:bool
+    /// <summary>Same size and equal names, position by position.</summary>
+    [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool FvEquals(std.FileList* _Left, std.FileList* _Right)
     {
-        throw new NotImplementedException();
+        FileName* first = (FileName*)*(uint*)((nint)_Left + 12);
+        FileName* last = (FileName*)*(uint*)((nint)_Left + 16);
+        if ((byte*)last - (byte*)first != (byte*)*(uint*)((nint)_Right + 16) - (byte*)*(uint*)((nint)_Right + 12))
+            return false;
+        return FileNameRangesEqual(first, last, (FileName*)*(uint*)((nint)_Right + 12), default(std.forward_iterator_tag), default(std._Range_checked_iterator_tag));
     }
 
-    internal static unsafe bool FvLess(std.FileList* arg0, std.FileList* arg1)
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool FvLess(std.FileList* _Left, std.FileList* _Right)
     {
-        throw new NotImplementedException();
+        return CompareFileNameRanges((FileName*)*(uint*)((nint)_Left + 12), (FileName*)*(uint*)((nint)_Left + 16), (FileName*)*(uint*)((nint)_Right + 12), (FileName*)*(uint*)((nint)_Right + 16));
     }
 
-    internal static unsafe AbsolutePath* GetAbsolutePath(void* storage)
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe AbsolutePath* GetAbsolutePath(void* storage) => (AbsolutePath*)storage;
 
-    internal static unsafe boost.detail.variant.AbsolutePathStorage* GetGcStorage(void* storage)
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe boost.detail.variant.AbsolutePathStorage* GetGcStorage(void* storage) => (boost.detail.variant.AbsolutePathStorage*)storage;
 
+    /// <summary>max_size of a list of wide strings: the count of 28-byte strings in 4 GB.</summary>
     internal static unsafe uint GetMaxElementCount(std.ValueAllocator* arg0)
     {
-        throw new NotImplementedException();
+        uint count = uint.MaxValue / 28u;
+        return 0u < count ? count : 1u;
     }
 
-    internal static unsafe ServerName* GetServerName(void* storage)
+    internal static unsafe ServerName* GetServerName(void* storage) => (ServerName*)storage;
+
+    /// <summary>Placement new: the object goes where the caller says.</summary>
+    internal static unsafe void* PlacementAllocate(uint size, void* _Ptr2) => _Ptr2;
+
+    /// <summary>push_back of a copy of prefix.</summary>
+    internal static unsafe void PushBackPrefix(std.NodeList* list, std.NativeWideString* prefix)
     {
-        throw new NotImplementedException();
+        if (GetListSize(list) - 1u < (uint)*(int*)((nint)list + 24))
+            ThrowLengthError();
+        std.ListNodeBase._Node* head = (std.ListNodeBase._Node*)*(int*)((nint)list + 20);
+        std.ListNodeBase._Node* last = (std.ListNodeBase._Node*)*(uint*)GetNodeRightLink4(head);
+        std.ListNodeBase._Node* node = AllocateNodes((std.NodeAllocator*)((nint)list + 8), 1);
+        ConstructNodeLinks((std.NodeLinkAllocator*)((nint)list + 12), GetNodeLeftLink4(node), &head);
+        ConstructNodeLinks((std.NodeLinkAllocator*)((nint)list + 12), GetNodeRightLink4(node), &last);
+        ConstructWideString(GetNodeValue2(node), prefix);
+        *(int*)((nint)list + 24) += 1;
+        *(int*)GetNodeRightLink4(head) = (int)node;
+        *(int*)GetNodeLeftLink4(last) = (int)node;
     }
 
-    // FIXME Module1.15.cs:997 ret:ptr
-    internal static unsafe void* PlacementAllocate(uint arg0, void* _Ptr2)
+    internal static unsafe AbsolutePath* ReadAbsolutePath(boost.detail.variant.AbsolutePathStorage* operand) => (AbsolutePath*)*(uint*)operand;
+
+    internal static unsafe ServerName* ReadServerName(boost.detail.variant.ServerNameStorage* operand) => (ServerName*)*(uint*)operand;
+
+    /// <summary>pop_back on the prefix list of the TestErrors at address errors.</summary>
+    internal static unsafe void RemoveErrorPrefix(int errors)
     {
-        throw new NotImplementedException();
+        std.NodeList* list = (std.NodeList*)(errors + 56);
+        if (IsListEmpty(list))
+            _invalid_parameter_noinfo();
+        std.ListNodeBase._Node* head = (std.ListNodeBase._Node*)*(int*)((nint)list + 20);
+        std.ListNodeBase._Node* node = (std.ListNodeBase._Node*)*(uint*)GetNodeRightLink4(head);
+        std.ListNodeBase._Node* previous = (std.ListNodeBase._Node*)*(uint*)GetNodeRightLink4(node);
+        *(int*)GetNodeLeftLink4(previous) = (int)head;
+        *(int*)GetNodeRightLink4(head) = (int)previous;
+        FreeNode((std.NodeAllocator*)((nint)list + 8), node);
+        FreeNodeMemory((std.NodeAllocator*)((nint)list + 8), node, 1);
+        *(int*)((nint)list + 24) -= 1;
     }
 
-    internal static unsafe void PushBackPrefix(std.NodeList* arg0, std.NativeWideString* prefix)
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe AbsolutePath* ReturnNullAbsolutePath() => NullAbsolutePath();
 
-    internal static unsafe AbsolutePath* ReadAbsolutePath(boost.detail.variant.AbsolutePathStorage* operand)
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe ServerName* ReturnNullServerName() => NullServerName();
 
-    internal static unsafe ServerName* ReadServerName(boost.detail.variant.ServerNameStorage* operand)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void RemoveErrorPrefix(int arg0)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe AbsolutePath* ReturnNullAbsolutePath()
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe ServerName* ReturnNullServerName()
-    {
-        throw new NotImplementedException();
-    }
-
+    /// <summary>
+    /// numeric_cast's overflow handler: a double below int's range is a negative overflow, one
+    /// above it a positive overflow; both throw.
+    /// </summary>
     internal static unsafe void ValidateConversion(double s)
     {
-        throw new NotImplementedException();
+        boost.numeric.range_check_result result = CheckDoubleRange(s);
+        if (result == boost.numeric.range_check_result.cNegOverflow)
+            throw new OverflowException("bad numeric conversion: negative overflow");
+        if (result == boost.numeric.range_check_result.cPosOverflow)
+            throw new OverflowException("bad numeric conversion: positive overflow");
     }
+
+    // PathVariant is variant<AbsolutePath, ServerName>: the getters below answer slot 0 and slot 1.
 
     internal static unsafe AbsolutePath* VisitAbsolutePathFirst(int internal_which, boost.detail.variant.AbsolutePathGetter* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
     {
-        throw new NotImplementedException();
+        return GetAbsolutePathStorage(internal_which, visitor, storage, null, default(boost.mpl.ObjectTag));
     }
 
     internal static unsafe AbsolutePath* VisitAbsolutePathSecond(int internal_which, boost.detail.variant.AbsolutePathGetter* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
     {
-        throw new NotImplementedException();
+        return GetAbsolutePathFallback(internal_which, visitor, storage, null, default(boost.mpl.ObjectTag));
     }
 
     internal static unsafe AbsolutePath* VisitAbsolutePathVariant(int internal_which, int logical_which, boost.detail.variant.AbsolutePathGetter* visitor, void* storage)
     {
-        throw new NotImplementedException();
+        return VisitAbsolutePathByIndex(internal_which, logical_which, visitor, storage, default(boost.mpl.ObjectTag), default(boost.PathVariant.has_fallback_type_), null, null);
     }
 
     internal static unsafe ServerName* VisitServerNameFirst(int internal_which, boost.detail.variant.ServerVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
     {
-        throw new NotImplementedException();
+        return VisitServerNameFirstWithFallback(internal_which, (boost.detail.variant.ServerNameGetter*)visitor, storage, arg3, no_backup_flag, arg5);
     }
 
     internal static unsafe ServerName* VisitServerNameFirstWithFallback(int internal_which, boost.detail.variant.ServerNameGetter* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
     {
-        throw new NotImplementedException();
+        return GetServerNameFallback(internal_which, visitor, storage, null, default(boost.mpl.ObjectTag));
     }
 
     internal static unsafe ServerName* VisitServerNameSecond(int internal_which, boost.detail.variant.ServerVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
     {
-        throw new NotImplementedException();
+        return VisitServerNameSecondWithFallback(internal_which, (boost.detail.variant.ServerNameGetter*)visitor, storage, arg3, no_backup_flag, arg5);
     }
 
     internal static unsafe ServerName* VisitServerNameSecondWithFallback(int internal_which, boost.detail.variant.ServerNameGetter* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
     {
-        throw new NotImplementedException();
+        return GetServerNameStorage(internal_which, visitor, storage, null, default(boost.mpl.ObjectTag));
     }
 
     internal static unsafe ServerName* VisitServerNameVariant(int internal_which, int logical_which, boost.detail.variant.ServerNameGetter* visitor, void* storage)
     {
-        throw new NotImplementedException();
+        return VisitServerNameByIndexWithFallback(internal_which, logical_which, visitor, storage, default(boost.mpl.ObjectTag), default(boost.PathVariant.has_fallback_type_), null, null);
     }
 
-    internal static unsafe boost.detail.variant.ServerNameStorage* GetServerNameStorage(void* storage)
-    {
-        throw new NotImplementedException();
-    }
+    internal static unsafe boost.detail.variant.ServerNameStorage* GetServerNameStorage(void* storage) => (boost.detail.variant.ServerNameStorage*)storage;
 
     internal static unsafe std.IteratorBase* InitIteratorBase(std.IteratorBase* iterator)
     {
-        throw new NotImplementedException();
+        ResetIteratorBase((std._Iterator_base_aux*)iterator);
+        return iterator;
     }
 }

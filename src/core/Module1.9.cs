@@ -1,218 +1,584 @@
 using System;
+using System.IO;
 using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-    internal static unsafe void nxn(int arg0, ShareInfo* arg1, std.DequeAllocator* allocator)
+    // ShareInfo, 60 bytes: +0 a flag byte, +4 and +32 two wide strings.
+
+    /// <summary>Destroys the shares of [first, last).</summary>
+    internal static unsafe void nxn(ShareInfo* _First, ShareInfo* _Last, std.DequeAllocator* allocator)
     {
-        throw new NotImplementedException();
+        for (; _First != _Last; _First = (ShareInfo*)((nint)_First + 60))
+        {
+            DestroyWideString((std.NativeWideString*)((nint)_First + 4));
+            DestroyWideString((std.NativeWideString*)((nint)_First + 32));
+        }
     }
 
-    internal static unsafe void nxn(ShareInfo* arg0, ShareInfo* arg1, std.DequeAllocator* allocator)
-    {
-        throw new NotImplementedException();
-    }
-
+    /// <summary>auto_gcroot's destructor: the event is disposed and its handle freed.</summary>
     internal static unsafe void rsf(msclr.EventHandleHolder* arg0)
     {
-        throw new NotImplementedException();
+        if (*(int*)arg0 == 0)
+            return;
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)arg0));
+        ((IDisposable)handle.Target)?.Dispose();
+        handle.Free();
+        *(int*)arg0 = 0;
     }
 
     internal static unsafe void sul(AbsolutePath* path, uint arg1)
     {
-        throw new NotImplementedException();
+        SetReparseTag(path, arg1);
     }
 
+    // std::set<FileName> (32 bytes): +0 the iterator proxy, +8 the comparer, +24 the head node, +28
+    // the count. A node is 44 bytes: +0 left, +4 parent, +8 right, +12 the name, +40 the colour,
+    // +41 set on the head, which stands for every missing child.
+
+    private static unsafe byte* set_link(byte* node, int offset) => (byte*)*(uint*)(node + offset);
+
+    private static unsafe void set_erase(byte* node)
+    {
+        while (node[41] == 0)
+        {
+            set_erase(set_link(node, 8));
+            byte* left = set_link(node, 0);
+            DestroyWideString((std.NativeWideString*)(node + 12));
+            delete(node);
+            node = left;
+        }
+    }
+
+    private static unsafe byte* set_copy(byte* source, byte* parent, byte* head)
+    {
+        if (source[41] != 0)
+            return head;
+        byte* node = (byte*)@new(44);
+        ConstructWideString((std.NativeWideString*)(node + 12), (std.NativeWideString*)(source + 12));
+        node[40] = source[40];
+        *(int*)(node + 4) = (int)parent;
+        *(int*)node = (int)set_copy(set_link(source, 0), node, head);
+        *(int*)(node + 8) = (int)set_copy(set_link(source, 8), node, head);
+        return node;
+    }
+
+    /// <summary>The in-order successor: the head follows the last name.</summary>
+    private static unsafe byte* set_next(byte* node)
+    {
+        byte* next = set_link(node, 8);
+        if (next[41] == 0)
+        {
+            while (set_link(next, 0)[41] == 0)
+                next = set_link(next, 0);
+            return next;
+        }
+        while ((next = set_link(node, 4))[41] == 0 && node == set_link(next, 8))
+            node = next;
+        return next;
+    }
+
+    /// <summary>The names of a set iterator range, in order.</summary>
+    private static unsafe IntPtr[] set_items(std.ChangedFileSetContainer.const_iterator* first, std.ChangedFileSetContainer.const_iterator* last)
+    {
+        System.Collections.Generic.List<IntPtr> items = new System.Collections.Generic.List<IntPtr>();
+        for (byte* node = (byte*)*(uint*)((nint)first + 4); node != (byte*)*(uint*)((nint)last + 4); node = set_next(node))
+            items.Add((IntPtr)(node + 12));
+        return items.ToArray();
+    }
+
+    /// <summary>operator=: the names are dropped, then the source tree is copied node by node.</summary>
     internal static unsafe void svl(std.ChangedFileSetContainer* arg0, std.ChangedFileSetContainer* arg1)
     {
-        throw new NotImplementedException();
+        if (arg0 == arg1)
+            return;
+        byte* head = (byte*)*(uint*)((nint)arg0 + 24);
+        set_erase(set_link(head, 4));
+        byte* root = set_copy(set_link((byte*)*(uint*)((nint)arg1 + 24), 4), head, head);
+        *(int*)(head + 4) = (int)root;
+        byte* leftmost = root, rightmost = root;
+        while (root[41] == 0 && set_link(leftmost, 0)[41] == 0)
+            leftmost = set_link(leftmost, 0);
+        while (root[41] == 0 && set_link(rightmost, 8)[41] == 0)
+            rightmost = set_link(rightmost, 8);
+        *(int*)head = (int)leftmost;
+        *(int*)(head + 8) = (int)rightmost;
+        *(byte*)((nint)arg0 + 8) = *(byte*)((nint)arg1 + 8);
+        *(int*)((nint)arg0 + 28) = *(int*)((nint)arg1 + 28);
     }
 
+    /// <summary>The names of list with items inserted before position where.</summary>
+    private static unsafe IntPtr[] file_list_inserted(std.FileList* list, std.ArrayIterator* where, IntPtr[] items)
+    {
+        IntPtr[] names = file_list_items(list);
+        int at = (int)(((byte*)*(uint*)((nint)where + 4) - (byte*)*(uint*)((nint)list + 12)) / 28);
+        IntPtr[] result = new IntPtr[names.Length + items.Length];
+        Array.Copy(names, result, at);
+        Array.Copy(items, 0, result, at, items.Length);
+        Array.Copy(names, at, result, at + items.Length, names.Length - at);
+        return result;
+    }
+
+    /// <summary>insert(where, first, last) with the names of a set.</summary>
     internal static unsafe void sxd(std.FileList* list, std.ArrayIterator _Where, std.ChangedFileSetContainer.const_iterator _First, std.ChangedFileSetContainer.const_iterator _Last, std.forward_iterator_tag tag)
     {
-        throw new NotImplementedException();
+        file_list_replace(list, file_list_inserted(list, &_Where, set_items(&_First, &_Last)));
+    }
+
+    /// <summary>Copy-constructs names at raw storage; returns the end of the copies.</summary>
+    private static unsafe FileName* construct_names(IntPtr[] items, FileName* _Ptr)
+    {
+        foreach (IntPtr item in items)
+        {
+            ConstructWideString((std.NativeWideString*)_Ptr, (std.NativeWideString*)item);
+            _Ptr = (FileName*)((nint)_Ptr + 28);
+        }
+        return _Ptr;
     }
 
     internal static unsafe FileName* sxi(std.ChangedFileSetContainer.const_iterator _First, std.ChangedFileSetContainer.const_iterator _Last, FileName* _Ptr, std.AllocatorRef* arg3)
     {
-        throw new NotImplementedException();
+        return construct_names(set_items(&_First, &_Last), _Ptr);
     }
 
+    // std::deque<FileName> (BufferHeader, 32 bytes): +0 the iterator proxy, +16 the map of blocks
+    // (a name takes a block of its own), +20 the map size, +24 the offset of the first name, +28 the
+    // count. Its iterators hold the proxy and an offset.
+
+    private static unsafe IntPtr deque_at(byte* deque, uint offset)
+    {
+        uint size = *(uint*)(deque + 20);
+        if (offset >= size)
+            offset -= size;
+        return (IntPtr)(void*)*(uint*)(*(uint*)(deque + 16) + offset * 4);
+    }
+
+    /// <summary>The names of a deque iterator range (a PointerRange or a BufferRange).</summary>
+    private static unsafe IntPtr[] deque_items(void* first, void* last)
+    {
+        byte* deque = (byte*)GetIteratorContainer((std._Iterator_base_aux*)first);
+        uint from = *(uint*)((byte*)first + 4);
+        IntPtr[] items = new IntPtr[*(uint*)((byte*)last + 4) - from];
+        for (uint i = 0; i < items.Length; i++)
+            items[i] = deque_at(deque, from + i);
+        return items;
+    }
+
+    /// <summary>insert(where, first, last): the deque is rebuilt with the new names in place.</summary>
     internal static unsafe void szs(std.BufferHeader* header, std.BufferRange _Where, std.BufferRange _First, std.BufferRange _Last, std.input_iterator_tag tag)
     {
-        throw new NotImplementedException();
+        byte* deque = (byte*)header;
+        uint start = *(uint*)(deque + 24), count = *(uint*)(deque + 28);
+        IntPtr[] old = new IntPtr[count];
+        for (uint i = 0; i < count; i++)
+            old[i] = deque_at(deque, start + i);
+        IntPtr[] added = deque_items(&_First, &_Last);
+        int at = (int)(*(uint*)((byte*)&_Where + 4) - start);
+        uint total = count + (uint)added.Length;
+        uint map_size = Math.Max(8u, total);
+        uint* map = (uint*)@new(map_size * 4);
+        for (int i = 0; i < total; i++)
+        {
+            IntPtr name = i < at ? old[i] : i < at + added.Length ? added[i - at] : old[i - added.Length];
+            map[i] = (uint)@new(28);
+            ConstructWideString((std.NativeWideString*)map[i], (std.NativeWideString*)name);
+        }
+        for (uint i = 0; i < count; i++)
+            DestroyWideString((std.NativeWideString*)old[i]);
+        uint* old_map = (uint*)*(uint*)(deque + 16);
+        for (uint i = 0; i < *(uint*)(deque + 20); i++)
+            delete(old_map[i]);
+        delete(old_map);
+        *(int*)(deque + 16) = (int)map;
+        *(uint*)(deque + 20) = map_size;
+        *(uint*)(deque + 24) = 0;
+        *(uint*)(deque + 28) = total;
     }
 
+    /// <summary>insert(where, first, last) with the names of a deque.</summary>
     internal static unsafe void tah(std.FileList* list, std.ArrayIterator _Where, std.PointerRange _First, std.PointerRange _Last, std.forward_iterator_tag tag)
     {
-        throw new NotImplementedException();
+        file_list_replace(list, file_list_inserted(list, &_Where, deque_items(&_First, &_Last)));
     }
 
     internal static unsafe FileName* taj(std.PointerRange _First, std.PointerRange _Last, FileName* _Ptr, std.AllocatorRef* arg3)
     {
-        throw new NotImplementedException();
+        return construct_names(deque_items(&_First, &_Last), _Ptr);
     }
 
     internal static unsafe void tbf(std.FileIconSetContainer* arg0, std.FileIconSetContainer* arg1)
     {
-        throw new NotImplementedException();
+        svl((std.ChangedFileSetContainer*)arg0, (std.ChangedFileSetContainer*)arg1);
     }
 
+    // The file helper's self-tests. Each checks one rule and records a failure in errors under the
+    // name of the helper it tests.
+
+    private static unsafe void test_check(TestErrors* errors, string helper, bool ok, string error)
+    {
+        int scope;
+        std.NativeWideString* text = new_wstring(helper);
+        BeginAutoPrefix((TestErrors.AutoPrefix*)&scope, errors, text);
+        cli_to_wstring(text, error);
+        AddErrorIfFailed(errors, ok, text);
+        EndAutoPrefix((TestErrors.AutoPrefix*)&scope);
+        DestroyWideString(text);
+        delete(text);
+    }
+
+    /// <summary>A new file in the temporary folder with the given bytes, deleted with the object.</summary>
+    private static unsafe TestsAutoDeleteFile* test_file(byte[] content)
+    {
+        string path = Path.Combine(Path.GetTempPath(), "file_helper_" + Guid.NewGuid().ToString("N") + ".tmp");
+        if (content != null)
+            File.WriteAllBytes(path, content);
+        std.NativeWideString* text = new_wstring(path);
+        TestsAutoDeleteFile* file = InitAutoDeleteFile((TestsAutoDeleteFile*)@new(28), text);
+        DestroyWideString(text);
+        delete(text);
+        return file;
+    }
+
+    /// <summary>TestsAutoDeleteFile's destructor: the file goes with it.</summary>
+    internal static unsafe void DestroyAutoDeleteFile(TestsAutoDeleteFile* file)
+    {
+        DeleteFileW(GetWideChars((std.NativeWideString*)file));
+        DestroyWideString((std.NativeWideString*)file);
+    }
+
+    private static unsafe void test_delete(TestsAutoDeleteFile* file)
+    {
+        DestroyAutoDeleteFile(file);
+        delete(file);
+    }
+
+    /// <summary>An AbsolutePath of the given root and names on the native heap.</summary>
+    private static unsafe AbsolutePath* test_path(string root, string[] names)
+    {
+        AbsolutePath* path = (AbsolutePath*)@new(56);
+        cli_to_wstring((std.NativeWideString*)path, root);
+        IntPtr[] items = new IntPtr[names.Length];
+        for (int i = 0; i < names.Length; i++)
+            items[i] = (IntPtr)new_wstring(names[i]);
+        file_list_init((std.FileList*)((nint)path + 32), items);
+        *(byte*)((nint)path + 28) = 1;
+        foreach (IntPtr item in items)
+        {
+            DestroyWideString((std.NativeWideString*)item);
+            delete((void*)item);
+        }
+        return path;
+    }
+
+    private static unsafe AbsolutePath* test_path(TestsAutoDeleteFile* file)
+    {
+        string text = wstring_to_cli((std.NativeWideString*)file);
+        string root = Path.GetPathRoot(text);
+        return test_path(root, text.Substring(root.Length).Split(new char[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries));
+    }
+
+    private static unsafe void test_delete(AbsolutePath* path)
+    {
+        mkj(path);
+        delete(path);
+    }
+
+    private static unsafe bool test_compare_files(byte[] first, byte[] second)
+    {
+        TestsAutoDeleteFile* file1 = test_file(first), file2 = test_file(second);
+        bool result = compareFiles((std.NativeWideString*)file1, (std.NativeWideString*)file2);
+        test_delete(file1);
+        test_delete(file2);
+        return result;
+    }
+
+    /// <summary>A reparse buffer of the given tag and data length with two names of 8 bytes.</summary>
+    private static unsafe ReparseData* test_reparse_data(uint tag, ushort length, ushort names_at, ushort second_at)
+    {
+        byte* buffer = (byte*)@new(64);
+        *(uint*)buffer = tag;
+        *(ushort*)(buffer + 4) = length;
+        *(ushort*)(buffer + 8) = names_at;
+        *(ushort*)(buffer + 10) = 8;
+        *(ushort*)(buffer + 12) = second_at;
+        *(ushort*)(buffer + 14) = 8;
+        ReparseData* data = (ReparseData*)@new(20);
+        *(int*)((nint)data + 12) = (int)buffer;
+        *(int*)((nint)data + 16) = (int)(buffer + 64);
+        return data;
+    }
+
+    private static unsafe void test_delete(ReparseData* data)
+    {
+        delete(*(int*)((nint)data + 12));
+        delete(data);
+    }
+
+    /// <summary>The directory separator is one; other characters are not.</summary>
     internal static unsafe void tbq(TestErrors* errors)
     {
-        throw new NotImplementedException();
+        test_check(errors, "is_directory_separator", is_directory_separator(Path.DirectorySeparatorChar), "the directory separator is not taken as one");
+        test_check(errors, "is_directory_separator", !is_directory_separator('a') && !is_directory_separator('.') && !is_directory_separator(':'), "a name character is taken as a separator");
     }
 
+    /// <summary>A size past a cluster boundary takes the whole next cluster.</summary>
     internal static unsafe void tbr(TestErrors* errors)
     {
-        throw new NotImplementedException();
+        test_check(errors, "file_size_rounded_to_cluster", file_size_rounded_to_cluster(1, 4096) == 4096 && file_size_rounded_to_cluster(4097, 4096) == 8192, "a part cluster is not rounded up");
     }
 
+    /// <summary>Whole clusters, and nothing, stay as they are.</summary>
     internal static unsafe void tbs(TestErrors* errors)
     {
-        throw new NotImplementedException();
+        test_check(errors, "file_size_rounded_to_cluster", file_size_rounded_to_cluster(8192, 4096) == 8192, "whole clusters are rounded");
+        test_check(errors, "file_size_rounded_to_cluster", file_size_rounded_to_cluster(0, 4096) == 0, "an empty file takes a cluster");
     }
 
+    /// <summary>A path starting with a backslash (a network share) reports its plain size.</summary>
     internal static unsafe void tbt(TestErrors* errors)
     {
-        throw new NotImplementedException();
+        AbsolutePath* path = test_path("\\\\server\\share", new string[] { "file.txt" });
+        test_check(errors, "on_disk_file_size", on_disk_file_size(path, 1000, 4096) == 1000, "a network file is rounded to clusters");
+        test_delete(path);
     }
 
+    /// <summary>A local file takes whole clusters on the disk.</summary>
     internal static unsafe void tbu(TestErrors* errors)
     {
-        throw new NotImplementedException();
+        TestsAutoDeleteFile* file = test_file(new byte[5000]);
+        AbsolutePath* path = test_path(file);
+        test_check(errors, "on_disk_file_size", on_disk_file_size(path, 5000, 4096) == 8192, "a local file is not rounded to whole clusters");
+        test_delete(path);
+        test_delete(file);
     }
 
+    /// <summary>An ordinary file's compressed size is its size.</summary>
     internal static unsafe void tbv(TestErrors* errors)
     {
-        throw new NotImplementedException();
+        TestsAutoDeleteFile* file = test_file(new byte[300]);
+        AbsolutePath* path = test_path(file);
+        test_check(errors, "compressed_file_size", compressed_file_size(path, 300) == 300, "an uncompressed file's size is not its length");
+        test_delete(path);
+        test_delete(file);
     }
 
+    /// <summary>When the size cannot be read, the size given is kept.</summary>
     internal static unsafe void tbw(TestErrors* errors)
     {
-        throw new NotImplementedException();
+        TestsAutoDeleteFile* file = test_file(null);
+        AbsolutePath* path = test_path(file);
+        test_check(errors, "compressed_file_size", compressed_file_size(path, 123) == 123, "a missing file does not keep the given size");
+        test_delete(path);
+        test_delete(file);
     }
 
     internal static unsafe void tbx(TestErrors* errors)
     {
-        throw new NotImplementedException();
+        test_check(errors, "compareFiles", test_compare_files(new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 3 }), "files of the same bytes differ");
     }
 
     internal static unsafe void tby(TestErrors* errors)
     {
-        throw new NotImplementedException();
+        test_check(errors, "compareFiles", !test_compare_files(new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 4 }), "files of different bytes are equal");
     }
 
     internal static unsafe void tbz(TestErrors* errors)
     {
-        throw new NotImplementedException();
+        test_check(errors, "compareFiles", !test_compare_files(new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 3, 0 }), "files of different sizes are equal");
     }
 
+    /// <summary>Empty files cannot be mapped and count as different.</summary>
     internal static unsafe void tca(TestErrors* errors)
     {
-        throw new NotImplementedException();
+        test_check(errors, "compareFiles", !test_compare_files(new byte[0], new byte[0]), "empty files are equal");
     }
 
+    /// <summary>Sizes split into high and low words and join back.</summary>
     internal static unsafe void tcb(TestErrors* errors)
     {
-        throw new NotImplementedException();
+        uint* pair = stackalloc uint[2];
+        split_64bit_value((boost.tuples.UIntPair*)pair, 0x123456789aUL);
+        test_check(errors, "split_64bit_value", pair[0] == 0x12u && pair[1] == 0x3456789au, "the high word is not first");
+        test_check(errors, "make_64bit_value", make_64bit_value(pair[0], pair[1]) == 0x123456789aUL, "the words do not join back");
     }
 
+    /// <summary>An attribute mask matches only when all its bits are set; folders are not files.</summary>
     internal static unsafe void tcc(TestErrors* errors)
     {
-        throw new NotImplementedException();
+        uint attributes;
+        SetAttributes((FileAttributes*)&attributes, 0x12u);
+        test_check(errors, "FileAttributes", HasAttribute((FileAttributes*)&attributes, 0x10u) && !HasAttribute((FileAttributes*)&attributes, 0x11u), "a mask matches with some bits missing");
+        test_check(errors, "FileAttributes", IsDirectory((FileAttributes*)&attributes) && !IsFile((FileAttributes*)&attributes), "a folder is taken as a file");
+        SetNormalAttributes((FileAttributes*)&attributes);
+        test_check(errors, "FileAttributes", IsFile((FileAttributes*)&attributes) && !IsDirectory((FileAttributes*)&attributes), "a normal file is taken as a folder");
     }
 
-    internal static unsafe void tcd(TestErrors* errors)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void tce(TestErrors* errors)
-    {
-        throw new NotImplementedException();
-    }
-
-    internal static unsafe void tcf(TestErrors* errors)
-    {
-        throw new NotImplementedException();
-    }
-
+    /// <summary>Hidden wins over encrypted, which wins over compressed; others take the default.</summary>
     internal static unsafe void tcg(TestErrors* errors)
     {
-        throw new NotImplementedException();
+        uint attributes = 2u | 16384u | 2048u;
+        test_check(errors, "file_color", file_color((FileAttributes*)&attributes) == System.Drawing.SystemColors.GrayText, "a hidden file is not grey");
+        attributes = 16384u | 2048u;
+        test_check(errors, "file_color", file_color((FileAttributes*)&attributes) == System.Drawing.Color.Green, "an encrypted file is not green");
+        attributes = 2048u;
+        test_check(errors, "file_color", file_color((FileAttributes*)&attributes) == System.Drawing.Color.Blue, "a compressed file is not blue");
+        attributes = 128u;
+        test_check(errors, "file_color", file_color((FileAttributes*)&attributes) == default_file_color(), "a normal file is not in the default colour");
+    }
+
+    /// <summary>A mount point's names must lie inside its path buffer.</summary>
+    internal static unsafe void tcd(TestErrors* errors)
+    {
+        ReparseData* inside = test_reparse_data(0xA0000003u, 8 + 16, 0, 8), outside = test_reparse_data(0xA0000003u, 8 + 16, 0, 12), link = test_reparse_data(0xA000000Cu, 12 + 16, 0, 8);
+        test_check(errors, "IsMountPointData", IsMountPointData(inside), "a valid mount point is refused");
+        test_check(errors, "IsMountPointData", !IsMountPointData(outside), "a name past the buffer is accepted");
+        test_check(errors, "IsMountPointData", !IsMountPointData(link), "a symbolic link is taken as a mount point");
+        test_delete(inside);
+        test_delete(outside);
+        test_delete(link);
+    }
+
+    /// <summary>A symbolic link's names must lie inside its path buffer, after the flags.</summary>
+    internal static unsafe void tce(TestErrors* errors)
+    {
+        ReparseData* inside = test_reparse_data(0xA000000Cu, 12 + 16, 0, 8), outside = test_reparse_data(0xA000000Cu, 8 + 16, 0, 8), mount = test_reparse_data(0xA0000003u, 12 + 16, 0, 8);
+        test_check(errors, "IsSymbolicLinkBufferValid", IsSymbolicLinkBufferValid(inside), "a valid symbolic link is refused");
+        test_check(errors, "IsSymbolicLinkBufferValid", !IsSymbolicLinkBufferValid(outside), "a name over the flags is accepted");
+        test_check(errors, "IsSymbolicLinkBufferValid", !IsSymbolicLinkBufferValid(mount), "a mount point is taken as a symbolic link");
+        test_delete(inside);
+        test_delete(outside);
+        test_delete(mount);
+    }
+
+    /// <summary>A file that cannot be opened compares different from any file.</summary>
+    internal static unsafe void tcf(TestErrors* errors)
+    {
+        TestsAutoDeleteFile* file = test_file(new byte[] { 1 }), missing = test_file(null);
+        test_check(errors, "compareFiles", !compareFiles((std.NativeWideString*)file, (std.NativeWideString*)missing) && !compareFiles((std.NativeWideString*)missing, (std.NativeWideString*)missing), "a missing file compares equal");
+        test_delete(file);
+        test_delete(missing);
     }
 
     internal static unsafe void tdt()
     {
-        throw new NotImplementedException();
+        ThrowLengthError();
     }
 
     internal static unsafe ShareInfo* tdu(std.DequeAllocator* arg0, uint _Capacity)
     {
-        throw new NotImplementedException();
+        if (_Capacity > uint.MaxValue / 60u)
+            throw new OutOfMemoryException();
+        return (ShareInfo*)@new(_Capacity * 60u);
     }
 
+    /// <summary>clear(): the shares are destroyed and the buffer kept.</summary>
     internal static unsafe void tdy(std.DequeStorage* storage)
     {
-        throw new NotImplementedException();
+        nxn((ShareInfo*)*(uint*)((nint)storage + 12), (ShareInfo*)*(uint*)((nint)storage + 16), (std.DequeAllocator*)((nint)storage + 8));
+        *(int*)((nint)storage + 16) = *(int*)((nint)storage + 12);
     }
 
-    // FIXME Module1.9.cs:418, Module1.9.cs:441 ret:void
     internal static unsafe ShareInfo* teg(ShareInfo* first, ShareInfo* last, ShareInfo* dest)
     {
-        throw new NotImplementedException();
+        return MoveElements(first, last, dest, default(std.random_access_iterator_tag), default(std._Nonscalar_ptr_iterator_tag), default(std._Range_checked_iterator_tag));
     }
 
-    // FIXME Module1.9.cs:442, Module1.9.cs:456 ret:num:int
-    internal static unsafe int teh(std.DequeStorage* storage, ShareInfo* middle, ShareInfo* arg2, ShareInfo* arg3)
+    /// <summary>Copy-constructs the shares of [first, last) at raw storage; returns the end of the copies.</summary>
+    internal static unsafe ShareInfo* teh(std.DequeStorage* storage, ShareInfo* _First, ShareInfo* _Last, ShareInfo* _Dest)
     {
-        throw new NotImplementedException();
+        for (; _First != _Last; _First = (ShareInfo*)((nint)_First + 60), _Dest = (ShareInfo*)((nint)_Dest + 60))
+        {
+            *(byte*)_Dest = *(byte*)_First;
+            ConstructWideString((std.NativeWideString*)((nint)_Dest + 4), (std.NativeWideString*)((nint)_First + 4));
+            ConstructWideString((std.NativeWideString*)((nint)_Dest + 32), (std.NativeWideString*)((nint)_First + 32));
+        }
+        return _Dest;
     }
 
+    /// <summary>optional&lt;ServerIP&gt; = val: the 4-byte address is stored and the flag raised.</summary>
     internal static unsafe void ter(boost.optional_detail.ServerIpOptionalStore* arg0, ServerIP* val)
     {
-        throw new NotImplementedException();
+        *(int*)((nint)arg0 + 4) = *(int*)val;
+        *(sbyte*)arg0 = 1;
     }
 
+    /// <summary>
+    /// PathMatchCharacteristics (16 bytes): +0 the count of search words found in the path, +4 the
+    /// count of path characters skipped between them, +8 a word starts a name, +9 a word is a whole
+    /// name, +10 the last word lies in the path's last name, +11 the words come in the path's order,
+    /// +12 the count of names in the path. Found words count most; then a whole name, a name start,
+    /// the last name and the order, each above all the ones after it; the skipped characters and the
+    /// names take one point each, at most 63, so a shorter and closer match wins the rest.
+    /// </summary>
     internal static unsafe int tes(PathMatchCharacteristics* best)
     {
-        throw new NotImplementedException();
+        byte* c = (byte*)best;
+        return *(int*)c * 1024 + c[9] * 512 + c[8] * 256 + c[10] * 128 + c[11] * 64 - Math.Min(*(int*)(c + 4) + *(int*)(c + 12), 63);
     }
 
     internal static unsafe void tfo(std.StringBufferView* view, int arg1)
     {
-        throw new NotImplementedException();
+        AdvanceBuffer(view, arg1);
     }
 
     internal static unsafe void tgb()
     {
-        throw new NotImplementedException();
+        ThrowLengthError();
     }
 
+    /// <summary>
+    /// The destructor: the controller's paths, a concurrent vector of relative paths at +16 (read
+    /// through ResolveLazyPointer), are destroyed segment by segment and the segments freed.
+    /// </summary>
     internal static unsafe void tiz(SearchPathControllerImpl* controller)
     {
-        throw new NotImplementedException();
+        tbb.@internal.concurrent_vector_base_v3* vector = (tbb.@internal.concurrent_vector_base_v3*)((nint)controller + 16);
+        uint* table = (uint*)GetSegmentBase(vector);
+        uint segments = 0, limit = table == (uint*)((nint)vector + 16) ? 3u : 32u;
+        while (segments < limit && table[segments] > 63u)
+            segments++;
+        uint finish = *(uint*)((nint)vector + 8);
+        *(uint*)((nint)vector + 8) = 0;
+        while (finish > 0)
+        {
+            int segment = Log2((finish - 1) | 1u);
+            uint start = (1u << segment) & ~1u;
+            for (uint i = start; i < finish; i++)
+                DestroyFileList((std.FileList*)(table[segment] + (i - start) * 24));
+            finish = start;
+        }
+        FreeSegmentTable(null, (void**)table, segments, *(uint*)((nint)vector + 4));
+        if (table != (uint*)((nint)vector + 16))
+            delete(table);
     }
 
+    // The text transitions model (see RaiseModelChanged).
+
+    /// <summary>Back to rest: no step, no reset and no waiting change.</summary>
     internal static unsafe void too(TextTransitionsModel* arg0)
     {
-        throw new NotImplementedException();
+        *(byte*)arg0 = 0;
+        *(byte*)((nint)arg0 + 1) = 0;
+        *(byte*)((nint)arg0 + 2) = 0;
     }
 
+    /// <summary>A new path is a change of the model.</summary>
     internal static unsafe void tos(TextTransitionsModel* arg0, boost.TransitionsPath* path)
     {
-        throw new NotImplementedException();
+        NotifyModelChanged(arg0);
     }
 
+    /// <summary>A step runs: changes wait until it completes.</summary>
     internal static unsafe void tow(TextTransitionsModel* arg0)
     {
-        throw new NotImplementedException();
+        *(byte*)arg0 = 1;
     }
 
+    /// <summary>The step is over; a change that waited is raised now.</summary>
     internal static unsafe void tox(TextTransitionsModel* arg0)
     {
-        throw new NotImplementedException();
+        *(byte*)arg0 = 0;
+        if (*(byte*)((nint)arg0 + 2) != 0)
+            NotifyModelChanged(arg0);
     }
-
 }
