@@ -36,21 +36,21 @@ internal partial class Module1
     // the count. A node is 44 bytes: +0 left, +4 parent, +8 right, +12 the name, +40 the colour,
     // +41 set on the head, which stands for every missing child.
 
-    private static unsafe byte* set_link(byte* node, int offset) => (byte*)*(uint*)(node + offset);
+    private static unsafe byte* name_set_link(byte* node, int offset) => (byte*)*(uint*)(node + offset);
 
-    private static unsafe void set_erase(byte* node)
+    private static unsafe void name_set_erase(byte* node)
     {
         while (node[41] == 0)
         {
-            set_erase(set_link(node, 8));
-            byte* left = set_link(node, 0);
+            name_set_erase(name_set_link(node, 8));
+            byte* left = name_set_link(node, 0);
             DestroyWideString((std.NativeWideString*)(node + 12));
             delete(node);
             node = left;
         }
     }
 
-    private static unsafe byte* set_copy(byte* source, byte* parent, byte* head)
+    private static unsafe byte* name_set_copy(byte* source, byte* parent, byte* head)
     {
         if (source[41] != 0)
             return head;
@@ -58,31 +58,31 @@ internal partial class Module1
         ConstructWideString((std.NativeWideString*)(node + 12), (std.NativeWideString*)(source + 12));
         node[40] = source[40];
         *(int*)(node + 4) = (int)parent;
-        *(int*)node = (int)set_copy(set_link(source, 0), node, head);
-        *(int*)(node + 8) = (int)set_copy(set_link(source, 8), node, head);
+        *(int*)node = (int)name_set_copy(name_set_link(source, 0), node, head);
+        *(int*)(node + 8) = (int)name_set_copy(name_set_link(source, 8), node, head);
         return node;
     }
 
     /// <summary>The in-order successor: the head follows the last name.</summary>
-    private static unsafe byte* set_next(byte* node)
+    private static unsafe byte* name_set_next(byte* node)
     {
-        byte* next = set_link(node, 8);
+        byte* next = name_set_link(node, 8);
         if (next[41] == 0)
         {
-            while (set_link(next, 0)[41] == 0)
-                next = set_link(next, 0);
+            while (name_set_link(next, 0)[41] == 0)
+                next = name_set_link(next, 0);
             return next;
         }
-        while ((next = set_link(node, 4))[41] == 0 && node == set_link(next, 8))
+        while ((next = name_set_link(node, 4))[41] == 0 && node == name_set_link(next, 8))
             node = next;
         return next;
     }
 
     /// <summary>The names of a set iterator range, in order.</summary>
-    private static unsafe IntPtr[] set_items(std.ChangedFileSetContainer.const_iterator* first, std.ChangedFileSetContainer.const_iterator* last)
+    private static unsafe IntPtr[] name_set_items(std.ChangedFileSetContainer.const_iterator* first, std.ChangedFileSetContainer.const_iterator* last)
     {
         System.Collections.Generic.List<IntPtr> items = new System.Collections.Generic.List<IntPtr>();
-        for (byte* node = (byte*)*(uint*)((nint)first + 4); node != (byte*)*(uint*)((nint)last + 4); node = set_next(node))
+        for (byte* node = (byte*)*(uint*)((nint)first + 4); node != (byte*)*(uint*)((nint)last + 4); node = name_set_next(node))
             items.Add((IntPtr)(node + 12));
         return items.ToArray();
     }
@@ -93,14 +93,14 @@ internal partial class Module1
         if (arg0 == arg1)
             return;
         byte* head = (byte*)*(uint*)((nint)arg0 + 24);
-        set_erase(set_link(head, 4));
-        byte* root = set_copy(set_link((byte*)*(uint*)((nint)arg1 + 24), 4), head, head);
+        name_set_erase(name_set_link(head, 4));
+        byte* root = name_set_copy(name_set_link((byte*)*(uint*)((nint)arg1 + 24), 4), head, head);
         *(int*)(head + 4) = (int)root;
         byte* leftmost = root, rightmost = root;
-        while (root[41] == 0 && set_link(leftmost, 0)[41] == 0)
-            leftmost = set_link(leftmost, 0);
-        while (root[41] == 0 && set_link(rightmost, 8)[41] == 0)
-            rightmost = set_link(rightmost, 8);
+        while (root[41] == 0 && name_set_link(leftmost, 0)[41] == 0)
+            leftmost = name_set_link(leftmost, 0);
+        while (root[41] == 0 && name_set_link(rightmost, 8)[41] == 0)
+            rightmost = name_set_link(rightmost, 8);
         *(int*)head = (int)leftmost;
         *(int*)(head + 8) = (int)rightmost;
         *(byte*)((nint)arg0 + 8) = *(byte*)((nint)arg1 + 8);
@@ -108,9 +108,9 @@ internal partial class Module1
     }
 
     /// <summary>The names of list with items inserted before position where.</summary>
-    private static unsafe IntPtr[] file_list_inserted(std.FileList* list, std.ArrayIterator* where, IntPtr[] items)
+    private static unsafe IntPtr[] names_inserted(std.FileList* list, std.ArrayIterator* where, IntPtr[] items)
     {
-        IntPtr[] names = file_list_items(list);
+        IntPtr[] names = names_of_list(list);
         int at = (int)(((byte*)*(uint*)((nint)where + 4) - (byte*)*(uint*)((nint)list + 12)) / 28);
         IntPtr[] result = new IntPtr[names.Length + items.Length];
         Array.Copy(names, result, at);
@@ -122,11 +122,11 @@ internal partial class Module1
     /// <summary>insert(where, first, last) with the names of a set.</summary>
     internal static unsafe void sxd(std.FileList* list, std.ArrayIterator _Where, std.ChangedFileSetContainer.const_iterator _First, std.ChangedFileSetContainer.const_iterator _Last, std.forward_iterator_tag tag)
     {
-        file_list_replace(list, file_list_inserted(list, &_Where, set_items(&_First, &_Last)));
+        replace_names(list, names_inserted(list, &_Where, name_set_items(&_First, &_Last)));
     }
 
     /// <summary>Copy-constructs names at raw storage; returns the end of the copies.</summary>
-    private static unsafe FileName* construct_names(IntPtr[] items, FileName* _Ptr)
+    private static unsafe FileName* copy_names_to(IntPtr[] items, FileName* _Ptr)
     {
         foreach (IntPtr item in items)
         {
@@ -138,14 +138,14 @@ internal partial class Module1
 
     internal static unsafe FileName* sxi(std.ChangedFileSetContainer.const_iterator _First, std.ChangedFileSetContainer.const_iterator _Last, FileName* _Ptr, std.AllocatorRef* arg3)
     {
-        return construct_names(set_items(&_First, &_Last), _Ptr);
+        return copy_names_to(name_set_items(&_First, &_Last), _Ptr);
     }
 
     // std::deque<FileName> (BufferHeader, 32 bytes): +0 the iterator proxy, +16 the map of blocks
     // (a name takes a block of its own), +20 the map size, +24 the offset of the first name, +28 the
     // count. Its iterators hold the proxy and an offset.
 
-    private static unsafe IntPtr deque_at(byte* deque, uint offset)
+    private static unsafe IntPtr name_deque_at(byte* deque, uint offset)
     {
         uint size = *(uint*)(deque + 20);
         if (offset >= size)
@@ -154,13 +154,13 @@ internal partial class Module1
     }
 
     /// <summary>The names of a deque iterator range (a PointerRange or a BufferRange).</summary>
-    private static unsafe IntPtr[] deque_items(void* first, void* last)
+    private static unsafe IntPtr[] name_deque_items(void* first, void* last)
     {
         byte* deque = (byte*)GetIteratorContainer((std._Iterator_base_aux*)first);
         uint from = *(uint*)((byte*)first + 4);
         IntPtr[] items = new IntPtr[*(uint*)((byte*)last + 4) - from];
         for (uint i = 0; i < items.Length; i++)
-            items[i] = deque_at(deque, from + i);
+            items[i] = name_deque_at(deque, from + i);
         return items;
     }
 
@@ -171,8 +171,8 @@ internal partial class Module1
         uint start = *(uint*)(deque + 24), count = *(uint*)(deque + 28);
         IntPtr[] old = new IntPtr[count];
         for (uint i = 0; i < count; i++)
-            old[i] = deque_at(deque, start + i);
-        IntPtr[] added = deque_items(&_First, &_Last);
+            old[i] = name_deque_at(deque, start + i);
+        IntPtr[] added = name_deque_items(&_First, &_Last);
         int at = (int)(*(uint*)((byte*)&_Where + 4) - start);
         uint total = count + (uint)added.Length;
         uint map_size = Math.Max(8u, total);
@@ -198,12 +198,12 @@ internal partial class Module1
     /// <summary>insert(where, first, last) with the names of a deque.</summary>
     internal static unsafe void tah(std.FileList* list, std.ArrayIterator _Where, std.PointerRange _First, std.PointerRange _Last, std.forward_iterator_tag tag)
     {
-        file_list_replace(list, file_list_inserted(list, &_Where, deque_items(&_First, &_Last)));
+        replace_names(list, names_inserted(list, &_Where, name_deque_items(&_First, &_Last)));
     }
 
     internal static unsafe FileName* taj(std.PointerRange _First, std.PointerRange _Last, FileName* _Ptr, std.AllocatorRef* arg3)
     {
-        return construct_names(deque_items(&_First, &_Last), _Ptr);
+        return copy_names_to(name_deque_items(&_First, &_Last), _Ptr);
     }
 
     internal static unsafe void tbf(std.FileIconSetContainer* arg0, std.FileIconSetContainer* arg1)
@@ -214,7 +214,7 @@ internal partial class Module1
     // The file helper's self-tests. Each checks one rule and records a failure in errors under the
     // name of the helper it tests.
 
-    private static unsafe void test_check(TestErrors* errors, string helper, bool ok, string error)
+    private static unsafe void selftest_check(TestErrors* errors, string helper, bool ok, string error)
     {
         int scope;
         std.NativeWideString* text = new_wstring(helper);
@@ -227,7 +227,7 @@ internal partial class Module1
     }
 
     /// <summary>A new file in the temporary folder with the given bytes, deleted with the object.</summary>
-    private static unsafe TestsAutoDeleteFile* test_file(byte[] content)
+    private static unsafe TestsAutoDeleteFile* selftest_file(byte[] content)
     {
         string path = Path.Combine(Path.GetTempPath(), "file_helper_" + Guid.NewGuid().ToString("N") + ".tmp");
         if (content != null)
@@ -246,54 +246,45 @@ internal partial class Module1
         DestroyWideString((std.NativeWideString*)file);
     }
 
-    private static unsafe void test_delete(TestsAutoDeleteFile* file)
+    private static unsafe void selftest_delete(TestsAutoDeleteFile* file)
     {
         DestroyAutoDeleteFile(file);
         delete(file);
     }
 
-    /// <summary>An AbsolutePath of the given root and names on the native heap.</summary>
-    private static unsafe AbsolutePath* test_path(string root, string[] names)
+    /// <summary>A network path: the share as its root, then one name.</summary>
+    private static unsafe AbsolutePath* selftest_path(string share, string name)
     {
         AbsolutePath* path = (AbsolutePath*)@new(56);
-        cli_to_wstring((std.NativeWideString*)path, root);
-        IntPtr[] items = new IntPtr[names.Length];
-        for (int i = 0; i < names.Length; i++)
-            items[i] = (IntPtr)new_wstring(names[i]);
-        file_list_init((std.FileList*)((nint)path + 32), items);
+        cli_to_wstring((std.NativeWideString*)path, share);
+        file_list_init((std.FileList*)((nint)path + 32));
+        file_list_append((std.FileList*)((nint)path + 32), name);
         *(byte*)((nint)path + 28) = 1;
-        foreach (IntPtr item in items)
-        {
-            DestroyWideString((std.NativeWideString*)item);
-            delete((void*)item);
-        }
         return path;
     }
 
-    private static unsafe AbsolutePath* test_path(TestsAutoDeleteFile* file)
+    private static unsafe AbsolutePath* selftest_path(TestsAutoDeleteFile* file)
     {
-        string text = wstring_to_cli((std.NativeWideString*)file);
-        string root = Path.GetPathRoot(text);
-        return test_path(root, text.Substring(root.Length).Split(new char[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries));
+        return new_absolute_path(wstring_to_cli((std.NativeWideString*)file));
     }
 
-    private static unsafe void test_delete(AbsolutePath* path)
+    private static unsafe void selftest_delete(AbsolutePath* path)
     {
         mkj(path);
         delete(path);
     }
 
-    private static unsafe bool test_compare_files(byte[] first, byte[] second)
+    private static unsafe bool selftest_compare_files(byte[] first, byte[] second)
     {
-        TestsAutoDeleteFile* file1 = test_file(first), file2 = test_file(second);
+        TestsAutoDeleteFile* file1 = selftest_file(first), file2 = selftest_file(second);
         bool result = compareFiles((std.NativeWideString*)file1, (std.NativeWideString*)file2);
-        test_delete(file1);
-        test_delete(file2);
+        selftest_delete(file1);
+        selftest_delete(file2);
         return result;
     }
 
     /// <summary>A reparse buffer of the given tag and data length with two names of 8 bytes.</summary>
-    private static unsafe ReparseData* test_reparse_data(uint tag, ushort length, ushort names_at, ushort second_at)
+    private static unsafe ReparseData* selftest_reparse_data(uint tag, ushort length, ushort names_at, ushort second_at)
     {
         byte* buffer = (byte*)@new(64);
         *(uint*)buffer = tag;
@@ -308,7 +299,7 @@ internal partial class Module1
         return data;
     }
 
-    private static unsafe void test_delete(ReparseData* data)
+    private static unsafe void selftest_delete(ReparseData* data)
     {
         delete(*(int*)((nint)data + 12));
         delete(data);
@@ -317,80 +308,80 @@ internal partial class Module1
     /// <summary>The directory separator is one; other characters are not.</summary>
     internal static unsafe void tbq(TestErrors* errors)
     {
-        test_check(errors, "is_directory_separator", is_directory_separator(Path.DirectorySeparatorChar), "the directory separator is not taken as one");
-        test_check(errors, "is_directory_separator", !is_directory_separator('a') && !is_directory_separator('.') && !is_directory_separator(':'), "a name character is taken as a separator");
+        selftest_check(errors, "is_directory_separator", is_directory_separator(Path.DirectorySeparatorChar), "the directory separator is not taken as one");
+        selftest_check(errors, "is_directory_separator", !is_directory_separator('a') && !is_directory_separator('.') && !is_directory_separator(':'), "a name character is taken as a separator");
     }
 
     /// <summary>A size past a cluster boundary takes the whole next cluster.</summary>
     internal static unsafe void tbr(TestErrors* errors)
     {
-        test_check(errors, "file_size_rounded_to_cluster", file_size_rounded_to_cluster(1, 4096) == 4096 && file_size_rounded_to_cluster(4097, 4096) == 8192, "a part cluster is not rounded up");
+        selftest_check(errors, "file_size_rounded_to_cluster", file_size_rounded_to_cluster(1, 4096) == 4096 && file_size_rounded_to_cluster(4097, 4096) == 8192, "a part cluster is not rounded up");
     }
 
     /// <summary>Whole clusters, and nothing, stay as they are.</summary>
     internal static unsafe void tbs(TestErrors* errors)
     {
-        test_check(errors, "file_size_rounded_to_cluster", file_size_rounded_to_cluster(8192, 4096) == 8192, "whole clusters are rounded");
-        test_check(errors, "file_size_rounded_to_cluster", file_size_rounded_to_cluster(0, 4096) == 0, "an empty file takes a cluster");
+        selftest_check(errors, "file_size_rounded_to_cluster", file_size_rounded_to_cluster(8192, 4096) == 8192, "whole clusters are rounded");
+        selftest_check(errors, "file_size_rounded_to_cluster", file_size_rounded_to_cluster(0, 4096) == 0, "an empty file takes a cluster");
     }
 
     /// <summary>A path starting with a backslash (a network share) reports its plain size.</summary>
     internal static unsafe void tbt(TestErrors* errors)
     {
-        AbsolutePath* path = test_path("\\\\server\\share", new string[] { "file.txt" });
-        test_check(errors, "on_disk_file_size", on_disk_file_size(path, 1000, 4096) == 1000, "a network file is rounded to clusters");
-        test_delete(path);
+        AbsolutePath* path = selftest_path("\\\\server\\share", "file.txt");
+        selftest_check(errors, "on_disk_file_size", on_disk_file_size(path, 1000, 4096) == 1000, "a network file is rounded to clusters");
+        selftest_delete(path);
     }
 
     /// <summary>A local file takes whole clusters on the disk.</summary>
     internal static unsafe void tbu(TestErrors* errors)
     {
-        TestsAutoDeleteFile* file = test_file(new byte[5000]);
-        AbsolutePath* path = test_path(file);
-        test_check(errors, "on_disk_file_size", on_disk_file_size(path, 5000, 4096) == 8192, "a local file is not rounded to whole clusters");
-        test_delete(path);
-        test_delete(file);
+        TestsAutoDeleteFile* file = selftest_file(new byte[5000]);
+        AbsolutePath* path = selftest_path(file);
+        selftest_check(errors, "on_disk_file_size", on_disk_file_size(path, 5000, 4096) == 8192, "a local file is not rounded to whole clusters");
+        selftest_delete(path);
+        selftest_delete(file);
     }
 
     /// <summary>An ordinary file's compressed size is its size.</summary>
     internal static unsafe void tbv(TestErrors* errors)
     {
-        TestsAutoDeleteFile* file = test_file(new byte[300]);
-        AbsolutePath* path = test_path(file);
-        test_check(errors, "compressed_file_size", compressed_file_size(path, 300) == 300, "an uncompressed file's size is not its length");
-        test_delete(path);
-        test_delete(file);
+        TestsAutoDeleteFile* file = selftest_file(new byte[300]);
+        AbsolutePath* path = selftest_path(file);
+        selftest_check(errors, "compressed_file_size", compressed_file_size(path, 300) == 300, "an uncompressed file's size is not its length");
+        selftest_delete(path);
+        selftest_delete(file);
     }
 
     /// <summary>When the size cannot be read, the size given is kept.</summary>
     internal static unsafe void tbw(TestErrors* errors)
     {
-        TestsAutoDeleteFile* file = test_file(null);
-        AbsolutePath* path = test_path(file);
-        test_check(errors, "compressed_file_size", compressed_file_size(path, 123) == 123, "a missing file does not keep the given size");
-        test_delete(path);
-        test_delete(file);
+        TestsAutoDeleteFile* file = selftest_file(null);
+        AbsolutePath* path = selftest_path(file);
+        selftest_check(errors, "compressed_file_size", compressed_file_size(path, 123) == 123, "a missing file does not keep the given size");
+        selftest_delete(path);
+        selftest_delete(file);
     }
 
     internal static unsafe void tbx(TestErrors* errors)
     {
-        test_check(errors, "compareFiles", test_compare_files(new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 3 }), "files of the same bytes differ");
+        selftest_check(errors, "compareFiles", selftest_compare_files(new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 3 }), "files of the same bytes differ");
     }
 
     internal static unsafe void tby(TestErrors* errors)
     {
-        test_check(errors, "compareFiles", !test_compare_files(new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 4 }), "files of different bytes are equal");
+        selftest_check(errors, "compareFiles", !selftest_compare_files(new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 4 }), "files of different bytes are equal");
     }
 
     internal static unsafe void tbz(TestErrors* errors)
     {
-        test_check(errors, "compareFiles", !test_compare_files(new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 3, 0 }), "files of different sizes are equal");
+        selftest_check(errors, "compareFiles", !selftest_compare_files(new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 3, 0 }), "files of different sizes are equal");
     }
 
     /// <summary>Empty files cannot be mapped and count as different.</summary>
     internal static unsafe void tca(TestErrors* errors)
     {
-        test_check(errors, "compareFiles", !test_compare_files(new byte[0], new byte[0]), "empty files are equal");
+        selftest_check(errors, "compareFiles", !selftest_compare_files(new byte[0], new byte[0]), "empty files are equal");
     }
 
     /// <summary>Sizes split into high and low words and join back.</summary>
@@ -398,8 +389,8 @@ internal partial class Module1
     {
         uint* pair = stackalloc uint[2];
         split_64bit_value((boost.tuples.UIntPair*)pair, 0x123456789aUL);
-        test_check(errors, "split_64bit_value", pair[0] == 0x12u && pair[1] == 0x3456789au, "the high word is not first");
-        test_check(errors, "make_64bit_value", make_64bit_value(pair[0], pair[1]) == 0x123456789aUL, "the words do not join back");
+        selftest_check(errors, "split_64bit_value", pair[0] == 0x12u && pair[1] == 0x3456789au, "the high word is not first");
+        selftest_check(errors, "make_64bit_value", make_64bit_value(pair[0], pair[1]) == 0x123456789aUL, "the words do not join back");
     }
 
     /// <summary>An attribute mask matches only when all its bits are set; folders are not files.</summary>
@@ -407,56 +398,56 @@ internal partial class Module1
     {
         uint attributes;
         SetAttributes((FileAttributes*)&attributes, 0x12u);
-        test_check(errors, "FileAttributes", HasAttribute((FileAttributes*)&attributes, 0x10u) && !HasAttribute((FileAttributes*)&attributes, 0x11u), "a mask matches with some bits missing");
-        test_check(errors, "FileAttributes", IsDirectory((FileAttributes*)&attributes) && !IsFile((FileAttributes*)&attributes), "a folder is taken as a file");
+        selftest_check(errors, "FileAttributes", HasAttribute((FileAttributes*)&attributes, 0x10u) && !HasAttribute((FileAttributes*)&attributes, 0x11u), "a mask matches with some bits missing");
+        selftest_check(errors, "FileAttributes", IsDirectory((FileAttributes*)&attributes) && !IsFile((FileAttributes*)&attributes), "a folder is taken as a file");
         SetNormalAttributes((FileAttributes*)&attributes);
-        test_check(errors, "FileAttributes", IsFile((FileAttributes*)&attributes) && !IsDirectory((FileAttributes*)&attributes), "a normal file is taken as a folder");
+        selftest_check(errors, "FileAttributes", IsFile((FileAttributes*)&attributes) && !IsDirectory((FileAttributes*)&attributes), "a normal file is taken as a folder");
     }
 
     /// <summary>Hidden wins over encrypted, which wins over compressed; others take the default.</summary>
     internal static unsafe void tcg(TestErrors* errors)
     {
         uint attributes = 2u | 16384u | 2048u;
-        test_check(errors, "file_color", file_color((FileAttributes*)&attributes) == System.Drawing.SystemColors.GrayText, "a hidden file is not grey");
+        selftest_check(errors, "file_color", file_color((FileAttributes*)&attributes) == System.Drawing.SystemColors.GrayText, "a hidden file is not grey");
         attributes = 16384u | 2048u;
-        test_check(errors, "file_color", file_color((FileAttributes*)&attributes) == System.Drawing.Color.Green, "an encrypted file is not green");
+        selftest_check(errors, "file_color", file_color((FileAttributes*)&attributes) == System.Drawing.Color.Green, "an encrypted file is not green");
         attributes = 2048u;
-        test_check(errors, "file_color", file_color((FileAttributes*)&attributes) == System.Drawing.Color.Blue, "a compressed file is not blue");
+        selftest_check(errors, "file_color", file_color((FileAttributes*)&attributes) == System.Drawing.Color.Blue, "a compressed file is not blue");
         attributes = 128u;
-        test_check(errors, "file_color", file_color((FileAttributes*)&attributes) == default_file_color(), "a normal file is not in the default colour");
+        selftest_check(errors, "file_color", file_color((FileAttributes*)&attributes) == default_file_color(), "a normal file is not in the default colour");
     }
 
     /// <summary>A mount point's names must lie inside its path buffer.</summary>
     internal static unsafe void tcd(TestErrors* errors)
     {
-        ReparseData* inside = test_reparse_data(0xA0000003u, 8 + 16, 0, 8), outside = test_reparse_data(0xA0000003u, 8 + 16, 0, 12), link = test_reparse_data(0xA000000Cu, 12 + 16, 0, 8);
-        test_check(errors, "IsMountPointData", IsMountPointData(inside), "a valid mount point is refused");
-        test_check(errors, "IsMountPointData", !IsMountPointData(outside), "a name past the buffer is accepted");
-        test_check(errors, "IsMountPointData", !IsMountPointData(link), "a symbolic link is taken as a mount point");
-        test_delete(inside);
-        test_delete(outside);
-        test_delete(link);
+        ReparseData* inside = selftest_reparse_data(0xA0000003u, 8 + 16, 0, 8), outside = selftest_reparse_data(0xA0000003u, 8 + 16, 0, 12), link = selftest_reparse_data(0xA000000Cu, 12 + 16, 0, 8);
+        selftest_check(errors, "IsMountPointData", IsMountPointData(inside), "a valid mount point is refused");
+        selftest_check(errors, "IsMountPointData", !IsMountPointData(outside), "a name past the buffer is accepted");
+        selftest_check(errors, "IsMountPointData", !IsMountPointData(link), "a symbolic link is taken as a mount point");
+        selftest_delete(inside);
+        selftest_delete(outside);
+        selftest_delete(link);
     }
 
     /// <summary>A symbolic link's names must lie inside its path buffer, after the flags.</summary>
     internal static unsafe void tce(TestErrors* errors)
     {
-        ReparseData* inside = test_reparse_data(0xA000000Cu, 12 + 16, 0, 8), outside = test_reparse_data(0xA000000Cu, 8 + 16, 0, 8), mount = test_reparse_data(0xA0000003u, 12 + 16, 0, 8);
-        test_check(errors, "IsSymbolicLinkBufferValid", IsSymbolicLinkBufferValid(inside), "a valid symbolic link is refused");
-        test_check(errors, "IsSymbolicLinkBufferValid", !IsSymbolicLinkBufferValid(outside), "a name over the flags is accepted");
-        test_check(errors, "IsSymbolicLinkBufferValid", !IsSymbolicLinkBufferValid(mount), "a mount point is taken as a symbolic link");
-        test_delete(inside);
-        test_delete(outside);
-        test_delete(mount);
+        ReparseData* inside = selftest_reparse_data(0xA000000Cu, 12 + 16, 0, 8), outside = selftest_reparse_data(0xA000000Cu, 8 + 16, 0, 8), mount = selftest_reparse_data(0xA0000003u, 12 + 16, 0, 8);
+        selftest_check(errors, "IsSymbolicLinkBufferValid", IsSymbolicLinkBufferValid(inside), "a valid symbolic link is refused");
+        selftest_check(errors, "IsSymbolicLinkBufferValid", !IsSymbolicLinkBufferValid(outside), "a name over the flags is accepted");
+        selftest_check(errors, "IsSymbolicLinkBufferValid", !IsSymbolicLinkBufferValid(mount), "a mount point is taken as a symbolic link");
+        selftest_delete(inside);
+        selftest_delete(outside);
+        selftest_delete(mount);
     }
 
     /// <summary>A file that cannot be opened compares different from any file.</summary>
     internal static unsafe void tcf(TestErrors* errors)
     {
-        TestsAutoDeleteFile* file = test_file(new byte[] { 1 }), missing = test_file(null);
-        test_check(errors, "compareFiles", !compareFiles((std.NativeWideString*)file, (std.NativeWideString*)missing) && !compareFiles((std.NativeWideString*)missing, (std.NativeWideString*)missing), "a missing file compares equal");
-        test_delete(file);
-        test_delete(missing);
+        TestsAutoDeleteFile* file = selftest_file(new byte[] { 1 }), missing = selftest_file(null);
+        selftest_check(errors, "compareFiles", !compareFiles((std.NativeWideString*)file, (std.NativeWideString*)missing) && !compareFiles((std.NativeWideString*)missing, (std.NativeWideString*)missing), "a missing file compares equal");
+        selftest_delete(file);
+        selftest_delete(missing);
     }
 
     internal static unsafe void tdt()
@@ -544,7 +535,7 @@ internal partial class Module1
             int segment = Log2((finish - 1) | 1u);
             uint start = (1u << segment) & ~1u;
             for (uint i = start; i < finish; i++)
-                DestroyFileList((std.FileList*)(table[segment] + (i - start) * 24));
+                file_list_destroy((std.FileList*)(table[segment] + (i - start) * 24));
             finish = start;
         }
         FreeSegmentTable(null, (void**)table, segments, *(uint*)((nint)vector + 4));
