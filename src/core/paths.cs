@@ -62,17 +62,6 @@ internal partial class Module1
             ConstructWideString((std.NativeWideString*)vector_append_slot(target, 28), (std.NativeWideString*)GetFileNameAt(source, i));
     }
 
-    internal static unsafe void file_list_destroy(std.FileList* list)
-    {
-        uint* fields = (uint*)list;
-        if (fields[3] != 0)
-        {
-            wux((std.NativeWideString*)fields[3], (std.NativeWideString*)fields[4]);
-            delete((void*)fields[3]);
-        }
-        file_list_init(list);
-    }
-
     internal static unsafe std.FileList* absolute_path_parts(AbsolutePath* path)
     {
         return *((byte*)path + 28) != 0 ? (std.FileList*)((byte*)path + 32) : null;
@@ -133,14 +122,5 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void absolute_path_destroy(AbsolutePath* path)
-    {
-        std.FileList* parts = absolute_path_parts(path);
-        if (parts != null)
-        {
-            file_list_destroy(parts);
-            *((byte*)path + 28) = 0;
-        }
-        DestroyWideString((std.NativeWideString*)path);
-    }
+    internal static unsafe void absolute_path_destroy(AbsolutePath* path) => mkj(path);
 }
