@@ -821,7 +821,7 @@ internal partial class Module1
             _invalid_parameter_noinfo();
         }
 
-        _REPARSE_DATA_BUFFER* _Rdata = *(_REPARSE_DATA_BUFFER**)((byte*)a + 12);
+        _REPARSE_DATA_BUFFER* _Rdata = (_REPARSE_DATA_BUFFER*)*(uint*)((byte*)a + 12);
         // Only the mount-point reparse tag 0xA0000003 is accepted. Any other tag, such as a
         // symbolic link, yields false without the length fields being looked at.
         if (*(uint*)_Rdata != 0xA0000003u)

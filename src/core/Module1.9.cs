@@ -333,22 +333,30 @@ internal partial class Module1
         selftest_delete(path);
     }
 
+    /// <summary>Bytes that no file system compresses.</summary>
+    private static byte[] selftest_bytes(int count)
+    {
+        byte[] bytes = new byte[count];
+        new Random(count).NextBytes(bytes);
+        return bytes;
+    }
+
     /// <summary>A local file takes whole clusters on the disk.</summary>
     internal static unsafe void tbu(TestErrors* errors)
     {
-        TestsAutoDeleteFile* file = selftest_file(new byte[5000]);
+        TestsAutoDeleteFile* file = selftest_file(selftest_bytes(5000));
         AbsolutePath* path = selftest_path(file);
         selftest_check(errors, "on_disk_file_size", on_disk_file_size(path, 5000, 4096) == 8192, "a local file is not rounded to whole clusters");
         selftest_delete(path);
         selftest_delete(file);
     }
 
-    /// <summary>An ordinary file's compressed size is its size.</summary>
+    /// <summary>The space a file takes is read from the disk, not taken from the size given.</summary>
     internal static unsafe void tbv(TestErrors* errors)
     {
-        TestsAutoDeleteFile* file = selftest_file(new byte[300]);
+        TestsAutoDeleteFile* file = selftest_file(selftest_bytes(5000));
         AbsolutePath* path = selftest_path(file);
-        selftest_check(errors, "compressed_file_size", compressed_file_size(path, 300) == 300, "an uncompressed file's size is not its length");
+        selftest_check(errors, "compressed_file_size", compressed_file_size(path, 1) >= 5000, "an existing file's space is not read from the disk");
         selftest_delete(path);
         selftest_delete(file);
     }
@@ -535,7 +543,7 @@ internal partial class Module1
             int segment = Log2((finish - 1) | 1u);
             uint start = (1u << segment) & ~1u;
             for (uint i = start; i < finish; i++)
-                file_list_destroy((std.FileList*)(table[segment] + (i - start) * 24));
+                DestroyFileList((std.FileList*)(table[segment] + (i - start) * 24));
             finish = start;
         }
         FreeSegmentTable(null, (void**)table, segments, *(uint*)((nint)vector + 4));
