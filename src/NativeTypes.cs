@@ -869,6 +869,7 @@ namespace std
     internal unsafe partial struct apx { }
     internal unsafe partial struct aqa { }
     internal unsafe partial struct ArrayHolder { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct ArrayIterator { }
     internal unsafe partial struct AskPosition { }
     internal unsafe partial struct AuxContainerAllocator { }
@@ -985,6 +986,7 @@ namespace std
     internal unsafe partial struct CallbackList { }
     internal unsafe partial struct ChangedFileSetContainer
     {
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
         internal unsafe partial struct const_iterator { }
     }
     internal unsafe partial struct CharacterAllocator { }
