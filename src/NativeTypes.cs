@@ -921,9 +921,11 @@ namespace std
     internal unsafe partial struct BcsBuffer { }
     internal unsafe partial struct BctAllocator { }
     internal unsafe partial struct BlockAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct BlockCursor { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct BlockEndCursor { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct BlockPosition { }
     internal unsafe partial struct bnr { }
     internal unsafe partial struct bnt { }
@@ -1023,6 +1025,7 @@ namespace std
     }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
     internal unsafe partial struct DirectorySizeVector { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct dk { }
     internal unsafe partial struct dl
     {
@@ -1203,6 +1206,7 @@ namespace std
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct nr { }
     internal unsafe partial struct ns { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct oh { }
     internal unsafe partial struct OutputStream
     {
@@ -1266,6 +1270,7 @@ namespace std
     internal unsafe partial struct ServerPathAllocator { }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
     internal unsafe partial struct ServerPathDeque { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct ServerPathPosition { }
     namespace ServerPathRange
     {
@@ -1390,6 +1395,7 @@ internal unsafe partial struct TestErrors
 {
     internal unsafe partial struct AutoPrefix { }
 }
+[StructLayout(LayoutKind.Sequential, Size = 28)]
 internal unsafe partial struct TestRunner
 {
     internal unsafe partial struct Apply { }

@@ -4,6 +4,24 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
+    /// <summary>
+    /// IUnknown::Release. An interface pointer here is a native block: +0 a GCHandle to the managed
+    /// object behind it, +4 its reference count. The last release lets go of the object (disposing
+    /// it when it can be) and frees the block. Returns the references left.
+    /// </summary>
+    internal static unsafe uint IUnknown_Release(void* unknown)
+    {
+        int left = System.Threading.Interlocked.Decrement(ref *(int*)((byte*)unknown + 4));
+        if (left == 0)
+        {
+            GCHandle handle = GCHandle.FromIntPtr((IntPtr)(*(int*)unknown));
+            (handle.Target as IDisposable)?.Dispose();
+            handle.Free();
+            delete(unknown);
+        }
+        return (uint)left;
+    }
+
     private const int E_INVALIDARG = unchecked((int)0x80070057), E_UNEXPECTED = unchecked((int)0x8000FFFF), DISP_E_ARRAYISLOCKED = unchecked((int)0x8002000D);
 
     /// <summary>How many times COM was initialized on this thread and not yet uninitialized.</summary>
@@ -101,5 +119,40 @@ internal partial class Module1
     {
         if (bstr != 0)
             delete((byte*)(uint)bstr - 4);
+    }
+
+    internal static unsafe int SafeArrayLock(uint array)
+    {
+        if (array == 0)
+            return E_INVALIDARG;
+        (*(uint*)(array + 8))++;
+        return 0;
+    }
+
+    /// <summary>
+    /// A copy of the array in new blocks of its own, unlocked, its strings copied under FADF_BSTR;
+    /// its address goes to the 4-byte slot at ppsaOut.
+    /// </summary>
+    internal static unsafe int SafeArrayCopy(tagSAFEARRAY* psa, uint* ppsaOut)
+    {
+        *ppsaOut = 0;
+        if (psa == null)
+            return 0;
+        byte* source = (byte*)psa;
+        uint descriptor = 16 + 16 + 8u * *(ushort*)source, count = 1, size = *(uint*)(source + 4);
+        for (int i = 0; i < *(ushort*)source; i++)
+            count *= *(uint*)(source + 16 + 8 * i);
+        byte* array = (byte*)@new(descriptor) + 16;
+        Buffer.MemoryCopy(source - 16, array - 16, descriptor, descriptor);
+        *(ushort*)(array + 2) &= unchecked((ushort)~0x2007);
+        *(uint*)(array + 8) = 0;
+        byte* data = (byte*)@new(count * size);
+        *(uint*)(array + 12) = (uint)data;
+        Buffer.MemoryCopy((void*)*(uint*)(source + 12), data, count * size, count * size);
+        if ((*(ushort*)(array + 2) & 0x100) != 0)
+            for (uint i = 0; i < count; i++)
+                ((int*)data)[i] = (int)SysAllocString((char*)((int*)data)[i]);
+        *ppsaOut = (uint)array;
+        return 0;
     }
 }

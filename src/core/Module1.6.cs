@@ -4,10 +4,6 @@ using System.Threading;
 
 internal partial class Module1
 {
-    internal static unsafe void mem(PicturesToIconInfo* arg0)
-    {
-        throw new NotImplementedException();
-    }
 
     internal static unsafe void qan(AutoScrollHelper.Scroller* arg0, System.Drawing.Point p)
     {
