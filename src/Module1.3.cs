@@ -147,11 +147,11 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ResetStringStorage(std.StringStorage* storage)
     {
-        void* first = *(void**)((byte*)storage + 12);
+        void* first = (void*)*(uint*)((byte*)storage + 12);
         if (first != null)
         {
-            onv((boost.ElementPtr*)first, *(boost.ElementPtr**)((byte*)storage + 16), (std.Allocator*)((byte*)storage + 8), default(std._Nonscalar_ptr_iterator_tag));
-            delete(*(void**)((byte*)storage + 12));
+            onv((boost.ElementPtr*)first, (boost.ElementPtr*)*(uint*)((byte*)storage + 16), (std.Allocator*)((byte*)storage + 8), default(std._Nonscalar_ptr_iterator_tag));
+            delete(first);
         }
         *(int*)((byte*)storage + 12) = 0;
         *(int*)((byte*)storage + 16) = 0;

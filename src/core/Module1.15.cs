@@ -78,124 +78,17 @@ internal partial class Module1
         return CompareServerNames(null, GetServerNameFromVariant((boost.PathVariant*)lhs, &getter), operand);
     }
 
-    // boost::format (basic_format, the same layout for narrow and wide characters): +0 the items
-    // (vector of 100-byte format_items), +24 bound_ (vector<bool>: +32 its size, +48 its words),
-    // +64 cur_arg_, +68 num_args_, +72 dumped_, +104 the exceptions mask. An item: +0 argN_, +4
-    // res_, +60 width, +64 precision, +68 fill, +72 flags, +92 truncate_, +96 pad_scheme_.
-
-    /// <summary>The double as the stream writes it: fixed, scientific or general by the flags.</summary>
-    private static string format_double(double x, int flags, int precision)
-    {
-        System.Globalization.CultureInfo invariant = System.Globalization.CultureInfo.InvariantCulture;
-        bool upper = (flags & 0x4) != 0, fixed_point = (flags & 0x2000) != 0, scientific = (flags & 0x1000) != 0;
-        string text;
-        if (double.IsInfinity(x) || double.IsNaN(x))
-            text = (x < 0 ? "-" : "") + (double.IsNaN(x) ? "1.#QNAN" : "1.#INF");
-        else if (fixed_point && !scientific)
-            text = x.ToString("F" + Math.Max(precision, 0), invariant);
-        else if (scientific && !fixed_point)
-            text = x.ToString((upper ? "E" : "e") + Math.Max(precision, 0), invariant);
-        else
-        {
-            // %g: scientific below 1e-4 or from 10 to the precision on, trailing zeros dropped.
-            int digits = precision <= 0 ? 6 : precision;
-            string exponent = x.ToString((upper ? "E" : "e") + (digits - 1), invariant);
-            int power = x == 0 ? 0 : int.Parse(exponent.Substring(exponent.IndexOfAny(new char[] { 'e', 'E' }) + 1), invariant);
-            text = power < -4 || power >= digits ? exponent : x.ToString("F" + (digits - 1 - power), invariant);
-            if ((flags & 0x10) == 0 && text.Contains("."))
-            {
-                int mark = text.IndexOfAny(new char[] { 'e', 'E' });
-                string mantissa = mark < 0 ? text : text.Substring(0, mark);
-                text = mantissa.TrimEnd('0').TrimEnd('.') + (mark < 0 ? "" : text.Substring(mark));
-            }
-        }
-        return (flags & 0x20) != 0 && text[0] != '-' ? "+" + text : text;
-    }
-
-    private static unsafe bool format_bound(byte* format, int argument)
-    {
-        return argument >= 0 && (uint)argument < *(uint*)(format + 32) && (((uint*)*(uint*)(format + 48))[argument / 32] >> argument % 32 & 1) != 0;
-    }
-
-    /// <summary>
-    /// put: the text of x, padded by mk_str to the item's width with its fill (internal adjustment
-    /// pads after the sign), with a space before it under spacepad and cut to truncate_.
-    /// </summary>
-    private static unsafe void format_put(byte* item, bool wide, double x)
-    {
-        int width = *(int*)(item + 60), flags = *(int*)(item + 72), truncate = *(int*)(item + 92), pad = *(int*)(item + 96);
-        char fill = wide ? *(char*)(item + 68) : (char)*(byte*)(item + 68);
-        string text = format_double(x, flags, *(int*)(item + 64));
-        char prefix = (pad & 2) != 0 && (text.Length == 0 || (text[0] != '+' && text[0] != '-')) ? ' ' : '\0';
-        if ((flags & 0x100) != 0 && width != 0)
-        {
-            int sign = text.Length != 0 && (text[0] == '+' || text[0] == '-') ? 1 : 0;
-            text = (prefix != 0 ? " " : "") + text;
-            text = text.Substring(0, Math.Min(Math.Max(truncate, 0), text.Length));
-            if (width > text.Length)
-                text = text.Insert(sign + (prefix != 0 ? 1 : 0), new string(fill, width - text.Length));
-            prefix = '\0';
-            width = 0;
-        }
-        int size = Math.Min(Math.Max(truncate - (prefix != 0 ? 1 : 0), 0), text.Length);
-        if (wide)
-        {
-            fixed (char* chars = text)
-                WritePaddedText((std.NativeWideString*)(item + 4), chars, (uint)size, width, fill, flags, prefix, (pad & 4) != 0);
-        }
-        else
-        {
-            sbyte* chars = stackalloc sbyte[text.Length + 1];
-            for (int i = 0; i < text.Length; i++)
-                chars[i] = (sbyte)text[i];
-            WritePadded((std.NarrowStdString*)(item + 4), chars, (uint)size, width, (sbyte)fill, flags, (sbyte)prefix, (pad & 4) != 0);
-        }
-    }
-
-    /// <summary>
-    /// format % x (feed): after a dump the unbound results are cleared first; x is put into every
-    /// item of the current argument, which then moves on past the bound arguments.
-    /// </summary>
-    private static unsafe void format_feed(byte* format, bool wide, double x)
-    {
-        byte* first = (byte*)*(uint*)(format + 12), last = (byte*)*(uint*)(format + 16);
-        int* current = (int*)(format + 64);
-        if (format[72] != 0)
-        {
-            for (byte* item = first; item != last; item += 100)
-                if (!format_bound(format, *(int*)item))
-                {
-                    if (wide)
-                        wti((std.NativeWideString*)(item + 4), 0);
-                    else
-                        wwe((std.NarrowStdString*)(item + 4), 0);
-                }
-            for (*current = 0; *current < *(int*)(format + 68) && format_bound(format, *current); ++*current) { }
-            format[72] = 0;
-        }
-        if (*current >= *(int*)(format + 68))
-        {
-            if ((format[104] & 4) != 0)
-                throw new FormatException("boost::too_many_args: format-string referred to less arguments than were passed");
-            return;
-        }
-        for (byte* item = first; item != last; item += 100)
-            if (*(int*)item == *current)
-                format_put(item, wide, x);
-        for (++*current; *current < *(int*)(format + 68) && format_bound(format, *current); ++*current) { }
-    }
-
     /// <summary>format % x on a narrow format.</summary>
     internal static unsafe boost.BoostPathBuilder* ConvertAdiValue(boost.BoostPathBuilder* builder, double* x)
     {
-        format_feed((byte*)builder, false, *x);
+        format_feed(builder, false, os => WriteDouble((std.OutputStream*)os, x));
         return builder;
     }
 
-    /// <summary>format % x on a wide format.</summary>
+    /// <summary>wformat % x.</summary>
     internal static unsafe boost.DoubleConverter* ConvertHcValue(boost.DoubleConverter* converter, double* x)
     {
-        format_feed((byte*)converter, true, *x);
+        format_feed(converter, true, os => WriteDoubleIh((std.OutStream*)os, x));
         return converter;
     }
 
