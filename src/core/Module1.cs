@@ -74,12 +74,7 @@ internal partial class Module1
     }
 
     /// <summary>Destroys a boost::shared_ptr: the count at +4, when there is one, drops a reference.</summary>
-    internal static unsafe void muk(boost.ObjectBase* arg0)
-    {
-        uint count = *(uint*)((byte*)arg0 + 4);
-        if (count != 0)
-            ReleaseCount((boost.detail.sp_counted_base*)count);
-    }
+    internal static unsafe void muk(boost.ObjectBase* arg0) => ReleaseElementHandle((boost.ElementHandle*)arg0);
 
     /// <summary>
     /// Destroys a range of 84-byte title infos: the folder at 0 and the prefix images at 56 (8-byte
