@@ -870,6 +870,7 @@ namespace std
     internal unsafe partial struct apx { }
     internal unsafe partial struct aqa { }
     internal unsafe partial struct ArrayHolder { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct ArrayIterator { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct AskPosition { }
@@ -989,6 +990,7 @@ namespace std
     internal unsafe partial struct CallbackList { }
     internal unsafe partial struct ChangedFileSetContainer
     {
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
         internal unsafe partial struct const_iterator { }
     }
     internal unsafe partial struct CharacterAllocator { }
