@@ -95,6 +95,13 @@ internal partial class MainForm : Form
     [STAThread]
     private static unsafe void Main(string[] args)
     {
+        if (args.Length == 1 && args[0] == "--self-test")
+        {
+            // The program's own tests: their errors go to the standard output.
+            string errors = Module1.run_self_tests();
+            Console.Write(errors.Length == 0 ? "No errors." + Environment.NewLine : errors);
+            Environment.Exit(errors.Length == 0 ? 0 : 1);
+        }
         Application.EnableVisualStyles();
         Application.SetCompatibleTextRenderingDefault(false);
         CustomSettings* custom_settings = Module1.load_custom_settings();

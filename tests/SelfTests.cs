@@ -13,40 +13,10 @@ public unsafe class SelfTests
         Module1.delete(errors);
     }
 
-    /// <summary>Registers a test with the runner: a boost::function holding the action.</summary>
-    private static void run_test(TestRunner* runner, System.Action test)
-    {
-        boost.ElementPtr* function = (boost.ElementPtr*)Module1.@new(32);
-        *(int*)function = (int)System.Runtime.InteropServices.GCHandle.ToIntPtr(System.Runtime.InteropServices.GCHandle.Alloc(test));
-        Module1.RunTest(runner, function);
-        Module1.ClearFunctionBase((boost.function_base*)function);
-        Module1.delete(function);
-    }
-
     [Fact]
     public void a_test_runner_runs_the_self_tests_in_parallel_without_errors()
     {
-        TestErrors* paths = new_errors(), files = new_errors();
-        TestRunner* runner = (TestRunner*)Module1.@new(28);
-        Module1.ResetRunner(runner);
-        run_test(runner, () => Module1.test_path_search_compare(paths));
-        run_test(runner, () => Module1.test_file_helper(files));
-        // blocked_range over the tests: end at +0, begin at +8, grain 1 at +16.
-        byte* range = stackalloc byte[20];
-        Module1.EndFrom((std.StringStorage*)runner, (std.VectorIterator*)range);
-        Module1.BeginFrom((std.StringStorage*)runner, (std.VectorIterator*)(range + 8));
-        *(uint*)(range + 16) = 1;
-        int apply;
-        tbb.auto_partitioner partitioner;
-        Module1.ParallelApply((tbb.BlockedRange*)range, Module1.CreateApply((TestRunner.Apply*)&apply, runner), &partitioner);
-        Module1.ResetRunner(runner);
-        Module1.delete(runner);
-        Module1.AppendErrors(paths, files);
-        string report = text(paths);
-        bool failed = Module1.HasErrors(paths);
-        free(paths);
-        free(files);
-        Assert.False(failed, report);
+        Assert.Equal("", Module1.run_self_tests());
     }
 
     [Fact]
