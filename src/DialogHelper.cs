@@ -174,6 +174,36 @@ Button create_cancel_button(NativeWideString* text)
 	}
 
 
+	//a button sized to its text, on_click handling its clicks
+public unsafe Button create_button(NativeWideString* text, EventHandler on_click)
+	{
+	Button	button = new Button();
+	button.AutoSize = true;
+	button.Text = Module1.wstring_to_cli(text);
+	button.Click+= on_click;
+	return button;
+	}
+
+
+	//main fills the left column, the buttons stack in the right one
+public TableLayoutPanel create_side_buttons_panel(Control main, Button[] buttons)
+	{
+	FlowLayoutPanel	column = new FlowPanelHost();
+	column.FlowDirection = FlowDirection.TopDown;
+	column.AutoSize = true;
+	column.Controls.AddRange(buttons);
+
+	TableLayoutPanel	table = new TableLayoutHost();
+	table.Dock = DockStyle.Fill;
+	table.ColumnCount = 2;
+	table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
+	table.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
+	table.Controls.Add(main, 0, 0);
+	table.Controls.Add(column, 1, 0);
+	return table;
+	}
+
+
 	//create non button-looking button
 public unsafe
 Button create_bitmap_button(NativeWideString* image_file)   //image embedded directly in exe

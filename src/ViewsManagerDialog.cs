@@ -159,37 +159,18 @@ internal partial class ViewsManagerDialog
         this.views_list = new ViewsListView();
         this.views_list.SelectedIndexChanged += new EventHandler(this.on_selected_index_changed);
         this.views_list.AfterLabelEdit += new LabelEditEventHandler(this.on_after_label_edit);
-        this.create = this.button("New", this.on_create);
-        this.view_settings = this.button("Settings...", this.on_view_settings);
-        this.change_name = this.button("Rename", this.on_change_name);
-        this.change_icon = this.button("Icon...", this.on_change_icon);
-        this.make_default = this.button("Make default", this.on_make_default);
-        this.delete_view = this.button("Delete", this.on_delete);
-        TableLayoutPanel table = new TableLayoutHost();
-        table.Dock = DockStyle.Fill;
-        table.ColumnCount = 2;
-        table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
-        table.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-        FlowLayoutPanel buttons = new FlowPanelHost();
-        buttons.FlowDirection = FlowDirection.TopDown;
-        buttons.AutoSize = true;
-        buttons.Controls.AddRange(new Control[] { this.create, this.view_settings, this.change_name, this.change_icon, this.make_default, this.delete_view });
-        table.Controls.Add(this.views_list, 0, 0);
-        table.Controls.Add(buttons, 1, 0);
+        this.create = this.helper.create_button(ui_strings.text("New"), this.on_create);
+        this.view_settings = this.helper.create_button(ui_strings.text("Settings..."), this.on_view_settings);
+        this.change_name = this.helper.create_button(ui_strings.text("Rename"), this.on_change_name);
+        this.change_icon = this.helper.create_button(ui_strings.text("Icon..."), this.on_change_icon);
+        this.make_default = this.helper.create_button(ui_strings.text("Make default"), this.on_make_default);
+        this.delete_view = this.helper.create_button(ui_strings.text("Delete"), this.on_delete);
+        TableLayoutPanel table = this.helper.create_side_buttons_panel(this.views_list, new Button[] { this.create, this.view_settings, this.change_name, this.change_icon, this.make_default, this.delete_view });
         this.helper.combine_panels(table, this.helper.create_bottom_panel(this.helper.create_ok_button(ui_strings.text("OK"), new EventHandler(this.on_OK)), this.helper.create_cancel_button(ui_strings.text("Cancel"))));
         this.update_views_list();
         if (this.views_list.Items.Count != 0)
             this.views_list.Items[(int)this.default_view_index].Selected = true;
         this.update_buttons_state();
-    }
-
-    private unsafe Button button(string text, EventHandler handler)
-    {
-        Button button = new Button();
-        button.Text = Module1.wstring_to_cli(this.ui_strings.text(text));
-        button.AutoSize = true;
-        button.Click += handler;
-        return button;
     }
 
     private unsafe void append_icon(object image)

@@ -587,33 +587,14 @@ partial class FileGroupsDialog
     this.groups_tree.ExpandAll();
     this.groups_tree.AfterSelect += new TreeViewEventHandler(this.on_select);
     this.groups_tree.AfterLabelEdit += new NodeLabelEditEventHandler(this.on_after_label_edit);
-    this.up = this.button("Up", this.on_up);
-    this.down = this.button("Down", this.on_down);
-    this.rename = this.button("Rename", this.on_rename);
-    this.new_group = this.button("New", this.on_new);
-    this.delete_group = this.button("Delete", this.on_delete);
-    FlowLayoutPanel buttons = new FlowPanelHost();
-    buttons.FlowDirection = FlowDirection.TopDown;
-    buttons.AutoSize = true;
-    buttons.Controls.AddRange(new Control[] { this.new_group, this.rename, this.delete_group, this.up, this.down });
-    TableLayoutPanel table = new TableLayoutHost();
-    table.Dock = DockStyle.Fill;
-    table.ColumnCount = 2;
-    table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
-    table.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-    table.Controls.Add(this.groups_tree, 0, 0);
-    table.Controls.Add(buttons, 1, 0);
+    this.up = helper.create_button(ui_strings.text("Up"), this.on_up);
+    this.down = helper.create_button(ui_strings.text("Down"), this.on_down);
+    this.rename = helper.create_button(ui_strings.text("Rename"), this.on_rename);
+    this.new_group = helper.create_button(ui_strings.text("New"), this.on_new);
+    this.delete_group = helper.create_button(ui_strings.text("Delete"), this.on_delete);
+    TableLayoutPanel table = helper.create_side_buttons_panel(this.groups_tree, new Button[] { this.new_group, this.rename, this.delete_group, this.up, this.down });
     helper.combine_panels(table, helper.create_bottom_panel(helper.create_ok_button(ui_strings.text("OK"), new EventHandler(this.on_OK)), helper.create_cancel_button(ui_strings.text("Cancel"))));
     this.groups_tree.SelectedNode = this.top_groups;
-  }
-
-  private unsafe Button button(string text, EventHandler handler)
-  {
-    Button button = new Button();
-    button.Text = Module1.wstring_to_cli(this.ui_strings.text(text));
-    button.AutoSize = true;
-    button.Click += handler;
-    return button;
   }
 
   private unsafe void fill(TreeNode root, byte* groups)
