@@ -107,14 +107,21 @@ internal partial class TabManager
         BaseFileTabPage page = this.get_active_tab();
         if (page == null)
             return;
-        string path = page.get_list().get_path();
+        // The list's folder and view go to the new window in a detached list's parameters.
+        DetachedFileListListParams* parameters = (DetachedFileListListParams*)Module1.@new(204);
+        page.get_list().get_detached_params(parameters);
+        string path = Module1.absolute_path_to_cli((AbsolutePath*)parameters);
         Form window = new Form();
         window.Text = path;
         window.Size = new Size(640, 480);
         TabManager window_tabs = new TabManager(new TreeTabControl(), this.ui_strings, this.custom_settings, window);
         window_tabs.get_tab_control().Dock = DockStyle.Fill;
         window.Controls.Add(window_tabs.get_tab_control());
-        window_tabs.create_tab(path);
+        BaseFileListView list = window_tabs.create_tab(path).get_list();
+        list.set_view((boost.dg*)((byte*)parameters + 120));
+        list.set_view_parameters((PresentationParameters*)((byte*)parameters + 56));
+        DetachedFileListListParams.Destroy(parameters);
+        Module1.delete(parameters);
         window.FormClosed += (o, e) => window_tabs.close_all_tabs();
         this.close_tab(page);
         window.Show(this.main_form);

@@ -487,6 +487,16 @@ partial class BaseFileListView
     return this.presentation_parameters.op_MemberSelection();
   }
 
+  /// <summary>Constructs a detached list's parameters from the list: its folder and its view.</summary>
+  public unsafe void get_detached_params(DetachedFileListListParams* parameters)
+  {
+    Module1.absolute_path_copy((AbsolutePath*)parameters, this.path.op_MemberSelection());
+    Module1.copy_view((PresentationParameters*)((byte*)parameters + 56), this.presentation_parameters.op_MemberSelection());
+    Module1.ConstructElementHandle((boost.ElementHandle*)((byte*)parameters + 120), (boost.ElementHandle*)this.presentation_parameters_ref.op_PointerDereference());
+    for (int i = 128; i < 204; i++)
+      *((byte*)parameters + i) = 0;
+  }
+
   /// <summary>The view in the settings the list follows.</summary>
   public unsafe PresentationParameters* get_view()
   {

@@ -58,7 +58,7 @@ public class MainWindowTests
     }
 
     [Fact]
-    public void tabs_open_from_the_clipboard_cycle_select_and_close()
+    public unsafe void tabs_open_from_the_clipboard_cycle_select_detach_and_close()
     {
         string folder = StartTests.make_folder();
         string sub = Path.Combine(folder, "sub");
@@ -85,6 +85,16 @@ public class MainWindowTests
             Clipboard.SetText(Path.Combine(folder, "file2.txt"));
             click(form, "&Tab", "New tab from &clipboard");
             Assert.Equal(1u, control.get_count());
+            // A detached tab's folder goes on in a window of its own, with the tab's view.
+            Clipboard.SetText(folder);
+            click(form, "&Tab", "New tab from &clipboard");
+            *Module1.view_flag(active_list(form).get_view_parameters(), Module1.view_hidden_files) = true;
+            click(form, "&Tab", "&Detach tab");
+            Assert.Equal(1u, control.get_count());
+            Form window = Application.OpenForms.Cast<Form>().Single(f => f.Text == folder);
+            BaseFileListView detached = window.Controls.OfType<TreeTabControl>().Single().get_selected_page().Controls.OfType<BaseFileListView>().Single();
+            Assert.True(*Module1.view_flag(detached.get_view_parameters(), Module1.view_hidden_files));
+            window.Close();
             form.Close();
         }
         Directory.Delete(folder, true);

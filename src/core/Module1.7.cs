@@ -288,9 +288,14 @@ internal partial class Module1
             throw new InvalidOperationException();
     }
 
+    /// <summary>Empties the cache's bitmaps: each entry's GCHandle is freed; the storage stays.</summary>
     internal static unsafe void sbv(std.PmHolder* arg0)
     {
-        throw new NotImplementedException();
+        uint first = *(uint*)((byte*)arg0 + 12), last = *(uint*)((byte*)arg0 + 16);
+        for (uint entry = first; entry != last; entry += 8)
+            if (*(int*)entry != 0)
+                ((GCHandle)new IntPtr(*(int*)entry)).Free();
+        *(uint*)((byte*)arg0 + 16) = first;
     }
 
     /// <summary>The range is a deque of pointers, laid out as the deque of ints.</summary>
