@@ -47,9 +47,9 @@ public class FilesTests
             MainWindowTests.click(form, "&View", "&Monitor folder");
             File.WriteAllText(Path.Combine(folder, "new.txt"), "");
             Func<ListViewItem> added = () => list.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text == "new.txt");
-            StartTests.wait_for(() => added() != null && added().BackColor == Color.LightYellow);
+            StartTests.wait_for(() => added() != null && added().BackColor == SystemColors.Info);
             // The highlight ends once nothing has changed for its duration.
-            StartTests.wait_for(() => added().BackColor != Color.LightYellow);
+            StartTests.wait_for(() => added().BackColor != SystemColors.Info);
             File.Delete(Path.Combine(folder, "new.txt"));
             StartTests.wait_for(() => list.Items.Count == 3);
             MainWindowTests.click(form, "&View", "&Monitor folder");

@@ -20,7 +20,15 @@ internal partial class Module1
 {
     private const int highlight_tick_ms = 400;
     private const int scroll_zone = 16;
-    private static readonly Color highlight_color = Color.LightYellow;
+
+    /// <summary>The highlight: the custom colour of the general settings when they say to use it.</summary>
+    private static unsafe Color highlight_color_of(DirectoryPresenter* presenter)
+    {
+        GeneralSettings* settings = (GeneralSettings*)*(int*)((byte*)presenter - 192 + 72);
+        if (settings != null && *general_flag(settings, GeneralFlag.use_custom_color))
+            return Color.FromArgb((int)*general_value(settings, GeneralValue.custom_color));
+        return SystemColors.Info;
+    }
 
     internal static unsafe HighlightedFilesTimer* highlight_timer(DirectoryPresenter* presenter) => (HighlightedFilesTimer*)((byte*)presenter + 876);
 
@@ -83,6 +91,7 @@ internal partial class Module1
             return;
         std.FileSet* highlighted = (std.FileSet*)((byte*)timer + 64);
         std.FileInfoVector* contents = GetContents(presenter);
+        Color highlight_color = highlight_color_of(presenter);
         foreach (ListViewItem item in presenter_list(presenter).Items)
         {
             FileName* name = (FileName*)((byte*)contents_at(contents, (uint)item.Tag) + 40);
