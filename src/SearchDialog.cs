@@ -201,21 +201,9 @@ internal class SearchDialog : Form
             tab_manager.create_tab(path);
             return;
         }
-        ProcessStartInfo start = new ProcessStartInfo(path);
-        start.WorkingDirectory = Path.GetDirectoryName(path);
         try
         {
-            try
-            {
-                Process.Start(start)?.Dispose();
-            }
-            catch (Win32Exception)
-            {
-                // Mono's shell runs only programs: other files go to the desktop's opener.
-                start.Arguments = "'" + path.Replace("'", "'\\''") + "'";
-                start.FileName = "xdg-open";
-                Process.Start(start)?.Dispose();
-            }
+            Module1.launch(path, "", Path.GetDirectoryName(path), false);
         }
         catch (Win32Exception error)
         {
