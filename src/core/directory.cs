@@ -261,14 +261,13 @@ internal partial class Module1
             return result;
         });
         PicturesToIconInfo* pictures = (PicturesToIconInfo*)*(int*)((byte*)*(int*)((byte*)presenter - 192 + 4) + 4);
-        System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, uint>> masks = pictures == null ? null : picture_masks(pictures);
         string directory = absolute_path_to_cli((AbsolutePath*)((byte*)presenter - 192 + 16));
         list.reset_icons();
         ListViewItem[] items = new ListViewItem[order.Count];
         for (int i = 0; i < items.Length; i++)
         {
             FindFileData* data = contents_at(contents, order[i]);
-            ListViewItem item = new ListViewItem(column_text(data, column_name), picture_icon(list, masks, directory, data));
+            ListViewItem item = new ListViewItem(column_text(data, column_name), picture_icon(list, pictures, directory, data));
             item.Tag = order[i];
             item.ForeColor = file_color((FileAttributes*)data);
             foreach (int column in columns)
@@ -291,13 +290,15 @@ internal partial class Module1
     /// The icon of an entry: for a file matching one of the picture masks, the picture itself at the
     /// mask's size, upright; else the placeholder.
     /// </summary>
-    private static unsafe int picture_icon(BaseFileListView list, System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, uint>> masks, string directory, FindFileData* data)
+    private static unsafe int picture_icon(BaseFileListView list, PicturesToIconInfo* pictures, string directory, FindFileData* data)
     {
-        if (masks == null || IsDirectory((FileAttributes*)data))
+        if (pictures == null || IsDirectory((FileAttributes*)data))
             return 0;
         string name = wstring_to_cli((std.NativeWideString*)((byte*)data + 40));
-        foreach (System.Collections.Generic.KeyValuePair<string, uint> mask in masks)
-            if (mask_matches(mask.Key, name))
+        byte* tree = (byte*)pictures;
+        // Each node of the map holds a mask at +12 and its size at +40.
+        for (byte* node = tree_first(tree); node != null && node != tree_end(tree); node = map_next(node, 32))
+            if (mask_matches((std.NativeWideString*)(node + 12), (FileName*)((byte*)data + 40)))
             {
                 try
                 {
@@ -305,7 +306,7 @@ internal partial class Module1
                     using (System.Drawing.Image picture = System.Drawing.Image.FromStream(stream))
                     {
                         ApplyExifOrientation(picture);
-                        return list.add_icon(picture, (int)mask.Value);
+                        return list.add_icon(picture, (int)*(uint*)(node + 40));
                     }
                 }
                 catch (Exception)
@@ -366,7 +367,7 @@ internal partial class Module1
     /// </summary>
     private static unsafe int group_rank(PriorityGroups* groups, FindFileData* data)
     {
-        string name = wstring_to_cli((std.NativeWideString*)((byte*)data + 40));
+        FileName* name = (FileName*)((byte*)data + 40);
         int top = group_index((byte*)groups + 32, name);
         if (top >= 0)
             return top;
@@ -375,7 +376,7 @@ internal partial class Module1
         return bottom >= 0 ? top_count + 1 + bottom : top_count;
     }
 
-    private static unsafe int group_index(byte* group_vector, string name)
+    private static unsafe int group_index(byte* group_vector, FileName* name)
     {
         uint count = vector_count(group_vector, 52);
         for (uint i = 0; i < count; i++)
@@ -383,17 +384,23 @@ internal partial class Module1
             byte* masks = (byte*)vector_at(group_vector, 52, i) + 28;
             uint mask_count = vector_count(masks, 28);
             for (uint m = 0; m < mask_count; m++)
-                if (mask_matches(wstring_to_cli((std.NativeWideString*)vector_at(masks, 28, m)), name))
+                if (mask_matches((std.NativeWideString*)vector_at(masks, 28, m), name))
                     return (int)i;
         }
         return -1;
     }
 
-    /// <summary>A file mask such as "*.txt" or "report?.doc": * stands for any run, ? for one character; case is ignored.</summary>
-    internal static bool mask_matches(string mask, string name)
+    /// <summary>
+    /// A file mask such as "*.txt" or "report?.doc" against a name, as the search matches them
+    /// (MatchesFileNameMask on the mask in lower case).
+    /// </summary>
+    internal static unsafe bool mask_matches(std.NativeWideString* mask, FileName* name)
     {
-        string pattern = "^" + System.Text.RegularExpressions.Regex.Escape(mask).Replace("\\*", ".*").Replace("\\?", ".") + "$";
-        return System.Text.RegularExpressions.Regex.IsMatch(name, pattern, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+        byte* lower = stackalloc byte[28];
+        ToLowerMask((FileNameMask*)lower, mask);
+        bool matches = MatchesFileNameMask((FileNameMask*)lower, name);
+        DestroyWideString((std.NativeWideString*)lower);
+        return matches;
     }
 
     /// <summary>The list now shows its contents by view.</summary>
