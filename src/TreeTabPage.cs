@@ -214,7 +214,7 @@ internal partial class TreeTabPage
 	public unsafe void set_title_path(string path)
 	{
 		AbsolutePath* title = (AbsolutePath*)this.title_info.op_MemberSelection();
-		Module1.absolute_path_destroy(title);
+		Module1.mkj(title);
 		Module1.absolute_path_from_cli(title, path);
 		this.raise_TitleChanged(this, new EventArgs());
 	}

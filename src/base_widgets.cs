@@ -490,7 +490,7 @@ partial class BaseFileListView
   /// <summary>Constructs a detached list's parameters from the list: its folder and its view.</summary>
   public unsafe void get_detached_params(DetachedFileListListParams* parameters)
   {
-    Module1.absolute_path_copy((AbsolutePath*)parameters, this.path.op_MemberSelection());
+    Module1.ConstructAbsolutePath((AbsolutePath*)parameters, this.path.op_MemberSelection());
     Module1.copy_view((PresentationParameters*)((byte*)parameters + 56), this.presentation_parameters.op_MemberSelection());
     Module1.ConstructElementHandle((boost.ElementHandle*)((byte*)parameters + 120), (boost.ElementHandle*)this.presentation_parameters_ref.op_PointerDereference());
     for (int i = 128; i < 204; i++)
@@ -537,12 +537,12 @@ partial class BaseFileListView
     try
     {
       Module1.set_directory(this.directory_manager, new_path);
-      Module1.absolute_path_destroy(this.path.op_MemberSelection());
-      Module1.absolute_path_copy(this.path.op_MemberSelection(), new_path);
+      Module1.mkj(this.path.op_MemberSelection());
+      Module1.ConstructAbsolutePath(this.path.op_MemberSelection(), new_path);
     }
     finally
     {
-      Module1.absolute_path_destroy(new_path);
+      Module1.mkj(new_path);
       Module1.delete(new_path);
     }
     if (this.monitoring)

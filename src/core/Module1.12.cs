@@ -43,7 +43,7 @@ internal partial class Module1
     private static unsafe void copy_path_content(int type, void* target, void* source)
     {
         if (type == 0)
-            absolute_path_copy((AbsolutePath*)target, (AbsolutePath*)source);
+            ConstructAbsolutePath((AbsolutePath*)target, (AbsolutePath*)source);
         else
             wli((ItemIdList*)target, (ItemIdList*)source);
     }
@@ -51,7 +51,7 @@ internal partial class Module1
     private static unsafe void destroy_path_content(int type, void* content)
     {
         if (type == 0)
-            absolute_path_destroy((AbsolutePath*)content);
+            mkj((AbsolutePath*)content);
         else
             FreeItemId((ItemIdList*)content);
     }

@@ -67,7 +67,7 @@ internal partial class Module1
         destroy_vector(arg0, 56, &destroy_path);
         uint* source = (uint*)arg1;
         for (uint path = source[3]; path != source[4]; path += 56)
-            absolute_path_copy((AbsolutePath*)vector_append_slot(arg0, 56), (AbsolutePath*)path);
+            ConstructAbsolutePath((AbsolutePath*)vector_append_slot(arg0, 56), (AbsolutePath*)path);
     }
 
     internal static unsafe void ClearPluginVector(std.PluginHandleVector* target) => ClearGcHandleVector((std.InvokeProxyHandleVector*)target);
@@ -75,7 +75,7 @@ internal partial class Module1
     internal static unsafe void CopyConstructFoundFile(FoundFile* _Ptr, FoundFile* _Val)
     {
         oyp((FindFileData*)_Ptr, (FindFileData*)_Val);
-        absolute_path_copy((AbsolutePath*)((byte*)_Ptr + 104), (AbsolutePath*)((byte*)_Val + 104));
+        ConstructAbsolutePath((AbsolutePath*)((byte*)_Ptr + 104), (AbsolutePath*)((byte*)_Val + 104));
     }
 
     internal static unsafe void CopyConstructItemIdList(ItemIdList* arg0, ItemIdList* source) => wli(arg0, source);
@@ -224,7 +224,7 @@ internal partial class Module1
     {
         AbsolutePath* target = (AbsolutePath*)*(uint*)visitor;
         if (target != null)
-            absolute_path_copy(target, internal_which >= 0 ? (AbsolutePath*)storage : (AbsolutePath*)*(uint*)storage);
+            ConstructAbsolutePath(target, internal_which >= 0 ? (AbsolutePath*)storage : (AbsolutePath*)*(uint*)storage);
         return 0;
     }
 

@@ -50,7 +50,7 @@ internal partial class Module1
         pne(target, source);
     }
 
-    internal static unsafe void npr(std.ShortcutFileList* list, AbsolutePath* absolute_path) => absolute_path_copy((AbsolutePath*)vector_append_slot(list, 56), absolute_path);
+    internal static unsafe void npr(std.ShortcutFileList* list, AbsolutePath* absolute_path) => ConstructAbsolutePath((AbsolutePath*)vector_append_slot(list, 56), absolute_path);
 
     internal static unsafe void pfs() => throw new InvalidOperationException("vector<T> too long");
 
@@ -181,7 +181,7 @@ internal partial class Module1
         uint* slot = (uint*)(fields[4] + (fields[6] + fields[7]) % fields[5] * 4);
         if (*slot == 0)
             *slot = (uint)@new(56);
-        absolute_path_copy((AbsolutePath*)*slot, path);
+        ConstructAbsolutePath((AbsolutePath*)*slot, path);
         fields[7]++;
     }
 
@@ -219,7 +219,7 @@ internal partial class Module1
         uint offset = (*(uint*)((byte*)&_Where + 4) - ((uint*)list)[3]) / 56, old_count = vector_count(list, 56);
         byte* source = (byte*)deque_of(&_First);
         for (uint p = *(uint*)((byte*)&_First + 4); p != *(uint*)((byte*)&_Last + 4); p++)
-            absolute_path_copy((AbsolutePath*)vector_append_slot(list, 56), deque_at(source, p));
+            ConstructAbsolutePath((AbsolutePath*)vector_append_slot(list, 56), deque_at(source, p));
         AbsolutePath* first = (AbsolutePath*)vector_at(list, 56, offset), middle = (AbsolutePath*)vector_at(list, 56, old_count), last = (AbsolutePath*)((uint*)list)[4];
         ReverseAbsolutePaths(list, first, middle);
         ReverseAbsolutePaths(list, middle, last);
@@ -230,7 +230,7 @@ internal partial class Module1
     {
         byte* source = (byte*)deque_of(&_First);
         for (uint p = *(uint*)((byte*)&_First + 4); p != *(uint*)((byte*)&_Last + 4); p++, _Ptr++)
-            absolute_path_copy(_Ptr, deque_at(source, p));
+            ConstructAbsolutePath(_Ptr, deque_at(source, p));
         return _Ptr;
     }
 }

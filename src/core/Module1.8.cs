@@ -244,7 +244,7 @@ internal partial class Module1
             int which = server_path_which((AbsoluteServerPath*)(node + 8));
             *(int*)_Ptr = which;
             if (which == 0)
-                absolute_path_copy((AbsolutePath*)((byte*)_Ptr + 4), (AbsolutePath*)server_path_content((AbsoluteServerPath*)(node + 8)));
+                ConstructAbsolutePath((AbsolutePath*)((byte*)_Ptr + 4), (AbsolutePath*)server_path_content((AbsoluteServerPath*)(node + 8)));
             else
                 ConstructWideString((std.NativeWideString*)((byte*)_Ptr + 4), (std.NativeWideString*)server_path_content((AbsoluteServerPath*)(node + 8)));
         }

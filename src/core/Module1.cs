@@ -84,7 +84,7 @@ internal partial class Module1
     {
         for (; _First != _Last; _First = (TreeTabPageTitleInfo*)((byte*)_First + 84))
         {
-            absolute_path_destroy((AbsolutePath*)_First);
+            mkj((AbsolutePath*)_First);
             uint* images = (uint*)((byte*)_First + 56);
             if (images[3] != 0)
             {
@@ -121,18 +121,7 @@ internal partial class Module1
     }
 
     /// <summary>Copy-constructs a vector of 28-byte names in raw storage.</summary>
-    internal static unsafe void mxn(std.FileList* arg0, std.FileList* arg1)
-    {
-        byte* first = (byte*)*(uint*)((byte*)arg1 + 12);
-        uint count = (uint)((*(int*)((byte*)arg1 + 16) - (int)first) / 28);
-        byte* items = count == 0 ? null : (byte*)@new(count * 28);
-        for (uint i = 0; i < count; i++)
-            ConstructWideString((std.NativeWideString*)(items + i * 28), (std.NativeWideString*)(first + i * 28));
-        int* fields = (int*)arg0;
-        fields[0] = fields[1] = fields[2] = 0;
-        fields[3] = (int)items;
-        fields[4] = fields[5] = (int)(items + count * 28);
-    }
+    internal static unsafe void mxn(std.FileList* arg0, std.FileList* arg1) => file_list_copy(arg0, arg1);
 
     /// <summary>locale::facet's destructor: a facet owns nothing; its count belongs to its locale.</summary>
     internal static unsafe void wra(std.locale.facet* self)

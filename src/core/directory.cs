@@ -29,7 +29,7 @@ internal partial class Module1
     internal static unsafe DirectoryManager* new_directory_manager(BaseFileListView list, AbsolutePath* directory, CustomSettings* settings)
     {
         DirectoryManager* manager = (DirectoryManager*)@new(directory_manager_size);
-        absolute_path_copy(GetDirectory(manager), directory);
+        ConstructAbsolutePath(GetDirectory(manager), directory);
         *(int*)((byte*)manager + 72) = (int)settings;
         FileInfoLoader* loader = (FileInfoLoader*)@new(12);
         *(int*)((byte*)loader + 8) = (int)GetDirectory(manager);
@@ -56,14 +56,14 @@ internal partial class Module1
         destroy_highlight_timer(presenter);
         destroy_contents(GetContents(presenter));
         ((GCHandle)new IntPtr(*(int*)presenter)).Free();
-        absolute_path_destroy(GetDirectory(manager));
+        mkj(GetDirectory(manager));
         delete(manager);
     }
 
     internal static unsafe void set_directory(DirectoryManager* manager, AbsolutePath* directory)
     {
-        absolute_path_destroy(GetDirectory(manager));
-        absolute_path_copy(GetDirectory(manager), directory);
+        mkj(GetDirectory(manager));
+        ConstructAbsolutePath(GetDirectory(manager), directory);
     }
 
     private static unsafe void destroy_contents(std.FileInfoVector* contents)
@@ -448,7 +448,7 @@ internal partial class Module1
             }
             finally
             {
-                absolute_path_destroy(file);
+                mkj(file);
                 delete(file);
             }
         }

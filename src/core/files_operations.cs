@@ -18,7 +18,7 @@ internal partial class Module1
 
     internal static unsafe void construct_detached_params(DetachedFileListListParams* target, DetachedFileListListParams* source)
     {
-        absolute_path_copy((AbsolutePath*)target, (AbsolutePath*)source);
+        ConstructAbsolutePath((AbsolutePath*)target, (AbsolutePath*)source);
         copy_view((PresentationParameters*)((byte*)target + 56), (PresentationParameters*)((byte*)source + 56));
         ConstructElementHandle((boost.ElementHandle*)((byte*)target + 120), (boost.ElementHandle*)((byte*)source + 120));
         Buffer.MemoryCopy((byte*)source + 128, (byte*)target + 128, 76, 76);

@@ -113,18 +113,4 @@ internal partial class Module1
         }
         return text;
     }
-
-    internal static unsafe void absolute_path_copy(AbsolutePath* target, AbsolutePath* source)
-    {
-        ConstructWideString((std.NativeWideString*)target, (std.NativeWideString*)source);
-        std.FileList* parts = absolute_path_parts(source);
-        *((byte*)target + 28) = 0;
-        if (parts != null)
-        {
-            file_list_copy((std.FileList*)((byte*)target + 32), parts);
-            *((byte*)target + 28) = 1;
-        }
-    }
-
-    internal static unsafe void absolute_path_destroy(AbsolutePath* path) => mkj(path);
 }

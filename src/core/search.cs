@@ -128,7 +128,7 @@ internal partial class Module1
                 catch (System.Security.SecurityException)
                 {
                 }
-                absolute_path_destroy((AbsolutePath*)((byte*)found + 104));
+                mkj((AbsolutePath*)((byte*)found + 104));
             }
         }
         finally
@@ -155,12 +155,12 @@ internal partial class Module1
         fields[3] = fields[4] = fields[5] = 0;
     }
 
-    private static unsafe void destroy_path(void* path) => absolute_path_destroy((AbsolutePath*)path);
+    private static unsafe void destroy_path(void* path) => mkj((AbsolutePath*)path);
 
     private static unsafe void destroy_found_file(void* file)
     {
         DestroyFindData((FindFileData*)file);
-        absolute_path_destroy((AbsolutePath*)((byte*)file + 104));
+        mkj((AbsolutePath*)((byte*)file + 104));
     }
 
     internal static unsafe void destroy_search_progress(SearchProgress* progress)
@@ -224,7 +224,7 @@ internal partial class Module1
         ((Thread)worker.Target).Join();
         worker.Free();
         npa((SearchFilter*)(c + 8));
-        absolute_path_destroy((AbsolutePath*)(c + 100));
+        mkj((AbsolutePath*)(c + 100));
         destroy_vector(c + 156, found_file_size, &destroy_found_file);
         destroy_search_progress((SearchProgress*)(c + 180));
         ((GCHandle)new IntPtr(*(int*)(c + 276))).Free();

@@ -423,7 +423,7 @@ internal partial class Module1
 
     private static readonly unsafe ValueCopy copy_wstring = (t, s) => ConstructWideString((std.NativeWideString*)t, (std.NativeWideString*)s);
     private static readonly unsafe ValueDestroy destroy_wstring = v => DestroyWideString((std.NativeWideString*)v);
-    internal static readonly unsafe ValueDestroy destroy_absolute_path = v => absolute_path_destroy((AbsolutePath*)v);
+    internal static readonly unsafe ValueDestroy destroy_absolute_path = v => mkj((AbsolutePath*)v);
 
     /// <summary>A wide string with a 4-byte number after it (PictureIconInfo).</summary>
     private static readonly unsafe ValueCopy copy_string_pair = (t, s) =>
@@ -491,14 +491,14 @@ internal partial class Module1
     {
         *(int*)t = *(int*)s;
         if (*(int*)s == 0)
-            absolute_path_copy((AbsolutePath*)(t + 4), (AbsolutePath*)(s + 4));
+            ConstructAbsolutePath((AbsolutePath*)(t + 4), (AbsolutePath*)(s + 4));
         else
             ConstructWideString((std.NativeWideString*)(t + 4), (std.NativeWideString*)(s + 4));
     };
     internal static readonly unsafe ValueDestroy destroy_server_path = v =>
     {
         if (*(int*)v == 0)
-            absolute_path_destroy((AbsolutePath*)(v + 4));
+            mkj((AbsolutePath*)(v + 4));
         else
             DestroyWideString((std.NativeWideString*)(v + 4));
     };
