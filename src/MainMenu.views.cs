@@ -109,12 +109,8 @@ internal partial class MainMenu
             Module1.SetBitmaps(this.custom_settings, dialog.get_views_icons());
         }
         boost.dg* default_view = Module1.GetAtPositionEb(views, *(uint*)((byte*)views + 24));
-        for (uint i = 0; i < this.tab_manager.get_tab_control().get_count(); i++)
-        {
-            BaseFileTabPage tab = this.tab_manager.get_tab_control().get_page(i) as BaseFileTabPage;
-            if (tab != null)
-                tab.get_list().set_view(default_view);
-        }
+        foreach (BaseFileListView list in this.tab_manager.get_lists())
+            list.set_view(default_view);
     }
 
     /// <summary>The file groups dialog edits a copy of the groups; OK hands it to the settings and the lists.</summary>
@@ -168,11 +164,7 @@ internal partial class MainMenu
 
     private void refresh_all_lists()
     {
-        for (uint i = 0; i < this.tab_manager.get_tab_control().get_count(); i++)
-        {
-            BaseFileTabPage tab = this.tab_manager.get_tab_control().get_page(i) as BaseFileTabPage;
-            if (tab != null)
-                tab.get_list().refresh_tab();
-        }
+        foreach (BaseFileListView list in this.tab_manager.get_lists())
+            list.refresh_tab();
     }
 }

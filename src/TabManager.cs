@@ -44,6 +44,17 @@ internal partial class TabManager
         return page;
     }
 
+    /// <summary>The file lists of the tabs, in the tabs' order.</summary>
+    public IEnumerable<BaseFileListView> get_lists()
+    {
+        for (uint i = 0; i < this.tab_control.get_count(); i++)
+        {
+            BaseFileTabPage page = this.tab_control.get_page(i) as BaseFileTabPage;
+            if (page != null)
+                yield return page.get_list();
+        }
+    }
+
     public BaseFileTabPage get_active_tab()
     {
         return this.tab_control.get_selected_page() as BaseFileTabPage;

@@ -138,7 +138,7 @@ internal partial class Module1
         WorkerThread* worker = (WorkerThread*)((byte*)manager + 1176);
         int load = *(int*)((byte*)worker + 4) += 1;
         string directory = absolute_path_to_cli(GetDirectory(manager));
-        BaseFileListView list = (BaseFileListView)((GCHandle)new IntPtr(*(int*)GetPresenter(manager))).Target;
+        BaseFileListView list = presenter_list(GetPresenter(manager));
         FileInfoLoader* loader = (FileInfoLoader*)*(int*)((byte*)manager + 4);
         bool second_pass = *((byte*)manager + 1) != 0;
         Thread thread = new Thread(() =>
@@ -245,6 +245,11 @@ internal partial class Module1
         for (uint i = 0; i < count; i++)
             if (*view_flag(view, view_hidden_files) || !HasAttribute((FileAttributes*)contents_at(contents, i), 2u))
                 order.Add(i);
+        // Each entry's group is found once, not at every comparison.
+        int[] ranks = new int[groups != null ? count : 0];
+        foreach (uint i in order)
+            if (groups != null)
+                ranks[i] = group_rank(groups, contents_at(contents, i));
         order.Sort((a, b) =>
         {
             FindFileData* x = contents_at(contents, a), y = contents_at(contents, b);
@@ -253,7 +258,7 @@ internal partial class Module1
                 return x_directory ? -1 : 1;
             int result = 0;
             if (groups != null)
-                result = group_rank(groups, x).CompareTo(group_rank(groups, y));
+                result = ranks[a].CompareTo(ranks[b]);
             if (result == 0)
                 result = direction * compare_by_column(x, y, sort_column);
             if (result == 0)
