@@ -38,7 +38,7 @@ internal class NewFileDialog : Form
     {
         this.ui_strings = ui_strings;
         warning_tooltip_display_time_ms = *Module1.general_value(settings, GeneralValue.warning_tooltip_ms);
-        current_directory = new AbsolutePathHandle(Module1.new_absolute_path(Module1.absolute_path_to_cli(directory)));
+        current_directory = new AbsolutePathHandle(Module1.new_absolute_path(directory));
         new_file_path = new OwnedBoostHandle((boost.BoostNativeObject*)Module1.@new(60));
         new_file_types = new PcNativeHandle(Module1.load_new_file_types());
         DialogHelper helper = new DialogHelper(this);

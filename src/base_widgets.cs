@@ -426,7 +426,7 @@ partial class BaseFileListView
     this.host = host;
     this.ui_strings = ui_strings;
     this.custom_settings = custom_settings;
-    this.path = new AbsolutePathHandle(Module1.new_absolute_path(Module1.absolute_path_to_cli(directory)));
+    this.path = new AbsolutePathHandle(Module1.new_absolute_path(directory));
     this.auto_scroll_helper = new AutoScrollHelperHandle(Module1.new_auto_scroll_helper(this));
     boost.dg* view = (boost.dg*)Module1.@new(8);
     Module1.default_view(custom_settings, view);

@@ -97,6 +97,14 @@ internal partial class Module1
         return absolute_path_from_cli((AbsolutePath*)@new(56), text);
     }
 
+    /// <summary>A new copy of source on the native heap; the caller destroys it with mkj and deletes it.</summary>
+    internal static unsafe AbsolutePath* new_absolute_path(AbsolutePath* source)
+    {
+        AbsolutePath* copy = (AbsolutePath*)@new(56);
+        ConstructAbsolutePath(copy, source);
+        return copy;
+    }
+
     internal static unsafe string absolute_path_to_cli(AbsolutePath* path)
     {
         string text = wstring_to_cli((std.NativeWideString*)path);
