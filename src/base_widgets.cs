@@ -702,16 +702,26 @@ partial class BaseFileListView
     return this.SmallImageList.Images.Count - 1;
   }
 
+  /// <summary>
+  /// The icons of the new size replace the old ones, so the list is shown again: pictures shown as
+  /// icons are drawn anew at the new size.
+  /// </summary>
+  private unsafe void change_icons_size(int index)
+  {
+    this.set_icons_size(index);
+    Module1.present(Module1.GetPresenter(this.directory_manager));
+  }
+
   public void increase_icons_size()
   {
     if (this.icons_size_index + 1 < icons_sizes.Length)
-      this.set_icons_size(this.icons_size_index + 1);
+      this.change_icons_size(this.icons_size_index + 1);
   }
 
   public void decrease_icons_size()
   {
     if (this.icons_size_index > 0)
-      this.set_icons_size(this.icons_size_index - 1);
+      this.change_icons_size(this.icons_size_index - 1);
   }
 
   public int get_icons_size()
