@@ -178,37 +178,7 @@ internal partial class Module1
     /// at +12, +44 colour, +45 set on the head only; the head's left is the first node, its parent
     /// the root, its right the last. The tree is kept in order (FileNameLess), not rebalanced.
     /// </summary>
-    internal static unsafe void rzw(std.FileSet* arg0, FileName* name)
-    {
-        byte* head = node_link((byte*)arg0, 24);
-        byte* parent = head;
-        bool less = true;
-        for (byte* node = node_link(head, 4); node[45] == 0; node = node_link(node, less ? 0 : 8))
-        {
-            parent = node;
-            less = FileNameLess(name, (FileName*)(node + 12));
-            if (!less && !FileNameLess((FileName*)(node + 12), name))
-                return;
-        }
-        byte* added = (byte*)@new(48);
-        set_node_links(added, head, parent, head);
-        ConstructWideString((std.NativeWideString*)(added + 12), (std.NativeWideString*)name);
-        if (parent == head)
-            set_node_links(head, added, added, added);
-        else if (less)
-        {
-            *(uint*)parent = (uint)added;
-            if (node_link(head, 0) == parent)
-                *(uint*)head = (uint)added;
-        }
-        else
-        {
-            *(uint*)(parent + 8) = (uint)added;
-            if (node_link(head, 8) == parent)
-                *(uint*)(head + 8) = (uint)added;
-        }
-        *(int*)((byte*)arg0 + 28) += 1;
-    }
+    internal static unsafe void rzw(std.FileSet* arg0, FileName* name) => tree_insert((byte*)arg0, 32, (byte*)name, (l, r) => FileNameLess((FileName*)l, (FileName*)r), copy_wstring, destroy_wstring);
 
     /// <summary>++ on a set iterator (+0 the set, +4 the node): the next node in order.</summary>
     internal static unsafe void sba(std.FileSet.const_iterator* iterator)
