@@ -3,8 +3,8 @@ using System.Windows.Forms;
 
 /// <summary>
 /// The list view the file lists build on: details with full-row selection, double buffered. A
-/// right click on an item opens the file's context menu and tells the list, so that the menu of
-/// the list's background does not open as well.
+/// right button pressed on an item tells the list (ContextMenuOpenedViaMouse), so that the menu of
+/// the list's background, which opens as the button is released, does not open for it.
 /// </summary>
 internal partial class FileContextMenuListView : ListView
 {
@@ -28,9 +28,9 @@ internal partial class FileContextMenuListView : ListView
         return base.IsInputKey(keyData);
     }
 
-    protected override void OnMouseUp(MouseEventArgs e)
+    protected override void OnMouseDown(MouseEventArgs e)
     {
-        base.OnMouseUp(e);
+        base.OnMouseDown(e);
         if (e.Button != MouseButtons.Right || this.GetItemAt(e.X, e.Y) == null)
             return;
         this.ContextMenuOpenedViaMouse?.Invoke(this, EventArgs.Empty);

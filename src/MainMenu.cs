@@ -10,14 +10,12 @@ internal partial class MainMenu : ISwitchToView, IDisposable
     private UIStrings ui_strings;
     private TabManager tab_manager;
     private MainForm main_form;
-    private ToolStripMenuItem monitor_normal;
-    private ToolStripMenuItem check_subdirectories;
     private ToolStripMenuItem view_file;
     private ToolStripMenuItem view_time;
     private ToolStripMenuItem view_size;
     private ToolStripMenuItem view_menu;
     private readonly ContextMenuHelper view_menu_helper;
-    private ContextMenuStrip background_context_menu;
+    private ControllableContextMenuStrip background_context_menu;
     private readonly ContextMenuHelper background_context_menu_helper;
     private unsafe ColumnsManager* columns_manager;
     private MenuStrip menu;
@@ -88,19 +86,14 @@ internal partial class MainMenu : ISwitchToView, IDisposable
     private unsafe void on_menu_browse_history(object a, EventArgs b) => tab_manager.history_menu();
 
     /// <summary>
-    /// Clears both check marks first so that, with no active tab, the menu never shows stale state
-    /// from a previous tab.
+    /// The monitor check marks of the View menu and of the lists' background menu show the active
+    /// list's state.
     /// </summary>
     private unsafe void update_monitor_menu()
     {
-        monitor_normal.Checked = false;
-        check_subdirectories.Checked = false;
         var active_tab = tab_manager.get_active_tab();
-        if (null != active_tab)
-        {
-            monitor_normal.Checked = active_tab.get_list().get_monitoring();
-            check_subdirectories.Checked = active_tab.get_list().get_monitoring_subdirectories();
-        }
+        view_menu_helper.update_monitor_items(active_tab);
+        background_context_menu_helper.update_monitor_items(active_tab);
     }
 
     public void Reset()
@@ -143,7 +136,6 @@ internal partial class MainMenu
     private ToolStripMenuItem edit_menu;
     private ToolStripMenuItem go_menu;
     private ToolStripMenuItem tools_menu;
-    private ToolStripMenuItem views_menu;
 
     public unsafe MainMenu(UIStrings ui_strings, TabManager tab_manager, MainForm main_form, CustomSettings* custom_settings)
     {
@@ -176,18 +168,10 @@ internal partial class MainMenu
         this.add_item(this.go_menu, "&History...", Module1.control_key(Keys.H), null, this.on_menu_browse_history);
 
         this.view_menu = this.add_menu("&View");
-        this.monitor_normal = this.add_item(this.view_menu, "&Monitor folder", Module1.control_key(Keys.M), null, this.on_menu_monitor);
-        this.check_subdirectories = this.add_item(this.view_menu, "Monitor &subfolders", Module1.control_shift_key(Keys.M), null, this.on_menu_check_subdirectories);
-        this.view_menu.DropDownItems.Add(new ToolStripSeparator());
-        this.add_item(this.view_menu, "&Larger icons", Module1.control_key(Keys.Oemplus), "Ctrl++", this.on_menu_view_increase_icons_size);
-        this.add_item(this.view_menu, "S&maller icons", Module1.control_key(Keys.OemMinus), "Ctrl+-", this.on_menu_view_decrease_icons_size);
-        this.view_menu.DropDownItems.Add(new ToolStripSeparator());
-        this.add_item(this.view_menu, "&Refresh", Keys.F5, null, this.on_menu_refresh_tab);
-        this.view_menu.DropDownItems.Add(new ToolStripSeparator());
-        this.views_menu = this.add_item(this.view_menu, "&Views", Keys.None, null, null);
-        this.views_menu.Enabled = true;
-        this.view_menu.DropDownOpening += new EventHandler(this.on_view_menu_opening);
-        this.add_item(this.view_menu, "View &settings...", Keys.None, null, this.on_menu_view_settings);
+        this.add_view_items(this.view_menu.DropDown, this.view_menu_helper);
+        this.background_context_menu = new ControllableContextMenuStrip();
+        this.add_view_items(this.background_context_menu, this.background_context_menu_helper);
+        this.tab_manager.set_background_menu(this.background_context_menu);
 
         ToolStripMenuItem favorites = this.add_menu("F&avorites");
         this.add_item(favorites, "&Favorites...", Module1.control_key(Keys.D), null, this.on_menu_favorites);
@@ -238,9 +222,34 @@ internal partial class MainMenu
     }
 
     /// <summary>
+    /// The View menu's items, in the View menu or in the lists' background menu; the helper keeps
+    /// those the menu updates.
+    /// </summary>
+    private void add_view_items(ToolStripDropDown menu, ContextMenuHelper helper)
+    {
+        helper.monitor_normal = this.add_item(menu.Items, "&Monitor folder", Module1.control_key(Keys.M), null, this.on_menu_monitor);
+        helper.check_subdirectories = this.add_item(menu.Items, "Monitor &subfolders", Module1.control_shift_key(Keys.M), null, this.on_menu_check_subdirectories);
+        menu.Items.Add(new ToolStripSeparator());
+        this.add_item(menu.Items, "&Larger icons", Module1.control_key(Keys.Oemplus), "Ctrl++", this.on_menu_view_increase_icons_size);
+        this.add_item(menu.Items, "S&maller icons", Module1.control_key(Keys.OemMinus), "Ctrl+-", this.on_menu_view_decrease_icons_size);
+        menu.Items.Add(new ToolStripSeparator());
+        this.add_item(menu.Items, "&Refresh", Keys.F5, null, this.on_menu_refresh_tab);
+        menu.Items.Add(new ToolStripSeparator());
+        helper.views_menu = this.add_item(menu.Items, "&Views", Keys.None, null, null);
+        helper.views_menu.Enabled = true;
+        menu.Opening += (o, e) => this.on_view_menu_opening(helper.views_menu);
+        this.add_item(menu.Items, "View &settings...", Keys.None, null, this.on_menu_view_settings);
+    }
+
+    private ToolStripMenuItem add_item(ToolStripMenuItem parent, string text, Keys shortcut, string shortcut_text, EventHandler handler)
+    {
+        return this.add_item(parent.DropDownItems, text, shortcut, shortcut_text, handler);
+    }
+
+    /// <summary>
     /// An item with its shortcut, or with only the text of a key that the file list handles itself.
     /// </summary>
-    private ToolStripMenuItem add_item(ToolStripMenuItem parent, string text, Keys shortcut, string shortcut_text, EventHandler handler)
+    private ToolStripMenuItem add_item(ToolStripItemCollection items, string text, Keys shortcut, string shortcut_text, EventHandler handler)
     {
         ToolStripMenuItem item = new ToolStripMenuItem(text);
         if (shortcut != Keys.None)
@@ -251,7 +260,7 @@ internal partial class MainMenu
             item.Click += handler;
         else
             item.Enabled = false;
-        parent.DropDownItems.Add(item);
+        items.Add(item);
         return item;
     }
 

@@ -11,9 +11,9 @@ using System.Windows.Forms;
 internal partial class MainMenu
 {
     /// <summary>The Views submenu lists the settings' views, the active list's one checked.</summary>
-    private unsafe void on_view_menu_opening(object sender, EventArgs e)
+    private unsafe void on_view_menu_opening(ToolStripMenuItem views_menu)
     {
-        this.views_menu.DropDownItems.Clear();
+        views_menu.DropDownItems.Clear();
         BaseFileTabPage tab = this.tab_manager.get_active_tab();
         if (this.custom_settings == null)
             return;
@@ -25,7 +25,7 @@ internal partial class MainMenu
             item.Checked = tab != null && tab.get_list().get_view() == Module1.shared_view(view);
             uint index = i;
             item.Click += (o, a) => this.switch_to_view(index);
-            this.views_menu.DropDownItems.Add(item);
+            views_menu.DropDownItems.Add(item);
         }
     }
 

@@ -16,6 +16,7 @@ internal partial class TabManager
     private readonly Form main_form;
     private unsafe CustomSettings* custom_settings;
     private readonly List<string> history = new List<string>();
+    private ControllableContextMenuStrip background_menu;
 
     public unsafe TabManager(TreeTabControl tab_control, UIStrings ui_strings, CustomSettings* custom_settings, Form main_form)
     {
@@ -37,11 +38,21 @@ internal partial class TabManager
     public unsafe BaseFileTabPage create_tab(string directory)
     {
         BaseFileTabPage page = new BaseFileTabPage(this, this.ui_strings, this.custom_settings, directory);
+        page.get_list().set_background_menu(this.background_menu);
         page.browse += new TabBrowseEventHandler(this.add_to_history);
         this.tab_control.add_page(page);
         this.tab_control.set_selected_page(page);
         this.add_to_history(page.get_list().get_path());
         return page;
+    }
+
+    /// <summary>
+    /// The menu a right click on the empty area of a list opens, for the tabs opened from now on;
+    /// its items act on the active tab.
+    /// </summary>
+    public void set_background_menu(ControllableContextMenuStrip menu)
+    {
+        this.background_menu = menu;
     }
 
     /// <summary>The file lists of the tabs, in the tabs' order.</summary>

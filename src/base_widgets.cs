@@ -360,6 +360,13 @@ partial class BaseFileListView : FileContextMenuListView
     Module1.qmf(this.directory_manager, false);
   }
 
+  /// <summary>The menu a right click on the list's empty area opens; a right click on an item does not.</summary>
+  public void set_background_menu(ControllableContextMenuStrip menu)
+  {
+    this.controllable_background_menu = menu;
+    this.ContextMenuStrip = menu;
+  }
+
   private void on_context_menu_opened_via_mouse()
   {
     this.controllable_background_menu?.block_opening_once();

@@ -38,8 +38,26 @@ internal partial class ControllableContextMenuStrip : ContextMenuStrip
     }
 }
 
+/// <summary>
+/// The items of a menu holding the View menu's (the View menu, the lists' background menu) that
+/// change with the active list: the monitor check marks and the Views submenu.
+/// </summary>
 internal partial class ContextMenuHelper : IDisposable
 {
+    public ToolStripMenuItem monitor_normal;
+    public ToolStripMenuItem check_subdirectories;
+    public ToolStripMenuItem views_menu;
+
+    /// <summary>
+    /// The check marks show the tab's list's monitoring; with no active tab both are cleared, so
+    /// that the menu never shows stale state from a previous tab.
+    /// </summary>
+    public void update_monitor_items(BaseFileTabPage active_tab)
+    {
+        this.monitor_normal.Checked = active_tab != null && active_tab.get_list().get_monitoring();
+        this.check_subdirectories.Checked = active_tab != null && active_tab.get_list().get_monitoring_subdirectories();
+    }
+
     public void Dispose()
     {
     }

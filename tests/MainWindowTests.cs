@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
-/// <summary>The main window's jobs: browsing (J2), tabs (J3), icon size (J5) and selection (J6).</summary>
+/// <summary>The main window's jobs: browsing (J2), tabs (J3), icon size (J5), selection (J6) and the lists' background menu (J21).</summary>
 public class MainWindowTests
 {
     internal static unsafe MainForm open(UIStrings ui_strings, params string[] folders)
@@ -114,6 +114,20 @@ public class MainWindowTests
             click(form, "&View", "S&maller icons");
             click(form, "&View", "S&maller icons");
             Assert.Equal(16, list.SmallImageList.ImageSize.Width);
+            // The list's background menu holds the View menu's items, acting on the list; a right
+            // button pressed on an item keeps it closed once.
+            ContextMenuStrip background = list.ContextMenuStrip;
+            Func<string, ToolStripMenuItem> item = text => background.Items.OfType<ToolStripMenuItem>().First(i => i.Text == text);
+            item("&Larger icons").PerformClick();
+            Assert.Equal(24, list.SmallImageList.ImageSize.Width);
+            item("&Monitor folder").PerformClick();
+            Assert.True(list.get_monitoring() && item("&Monitor folder").Checked);
+            typeof(FileContextMenuListView).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, list.Items[0].Bounds.X + 4, list.Items[0].Bounds.Y + 4, 0) });
+            background.Show(list, System.Drawing.Point.Empty);
+            Assert.False(background.Visible);
+            background.Show(list, System.Drawing.Point.Empty);
+            Assert.True(background.Visible);
+            background.Close();
             press(list, Keys.Control | Keys.A);
             Assert.Equal(3, list.SelectedItems.Count);
             click(form, "&Edit", "Select all &files");
