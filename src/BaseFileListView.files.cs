@@ -70,6 +70,41 @@ partial class BaseFileListView
     this.refresh_tab();
   }
 
+  /// <summary>
+  /// The edited name renames the item's file or folder in the list's folder, and the list shows it
+  /// again with the file selected. Escape or the same name changes nothing; an empty name, one with
+  /// a '/' or one already there is refused with a warning and the item keeps its name.
+  /// </summary>
+  private unsafe void on_after_label_edit(object sender, LabelEditEventArgs e)
+  {
+    this.item_rename_in_progress = false;
+    uint index = (uint)this.Items[e.Item].Tag;
+    string source = Module1.entry_path(this.directory_manager, index);
+    if (e.Label == null || e.Label == System.IO.Path.GetFileName(source))
+      return;
+    string target = System.IO.Path.Combine(this.get_path(), e.Label);
+    if (e.Label.Length == 0 || e.Label.Contains('/') || System.IO.File.Exists(target) || System.IO.Directory.Exists(target))
+    {
+      e.CancelEdit = true;
+      this.host.show_warning_tooltip(this.ui_strings.text("The name cannot be used"), this.ui_strings.text("Type a name that is not empty, has no '/' and is not taken in the folder"));
+      return;
+    }
+    try
+    {
+      if (Module1.entry_is_directory(this.directory_manager, index))
+        System.IO.Directory.Move(source, target);
+      else
+        System.IO.File.Move(source, target);
+    }
+    catch (Exception error) when (error is System.IO.IOException || error is UnauthorizedAccessException)
+    {
+      e.CancelEdit = true;
+      this.show_error(error);
+      return;
+    }
+    this.refresh_and_reveal(target);
+  }
+
   public unsafe void show_error(Exception e)
   {
     this.host.show_warning_tooltip(this.ui_strings.text("The operation failed"), this.ui_strings.text(e.Message));

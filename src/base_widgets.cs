@@ -450,6 +450,10 @@ partial class BaseFileListView
     this.GotFocus += new EventHandler(this.on_got_focus);
     this.LostFocus += new EventHandler(this.on_lost_focus);
     this.ContextMenuOpenedViaMouse += new EventHandler((o, e) => this.on_context_menu_opened_via_mouse());
+    // A click on the selected item's name opens its edit box, which renames the file.
+    this.LabelEdit = true;
+    this.BeforeLabelEdit += new LabelEditEventHandler((o, e) => this.item_rename_in_progress = true);
+    this.AfterLabelEdit += new LabelEditEventHandler(this.on_after_label_edit);
     this.init_drag_and_drop();
     // The contents can reach the list only once it has a window.
     if (this.IsHandleCreated)

@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
-/// <summary>The main window's jobs: browsing (J2), tabs (J3), icon size (J5) and selection (J6).</summary>
+/// <summary>The main window's jobs: browsing (J2), tabs (J3), icon size (J5), selection (J6) and rename in place (J22).</summary>
 public class MainWindowTests
 {
     internal static unsafe MainForm open(UIStrings ui_strings, params string[] folders)
@@ -118,6 +118,45 @@ public class MainWindowTests
             Assert.Equal(3, list.SelectedItems.Count);
             click(form, "&Edit", "Select all &files");
             Assert.Equal(new[] { "file2.txt", "file10.txt" }, list.SelectedItems.Cast<ListViewItem>().Select(i => i.Text));
+            form.Close();
+        }
+        Directory.Delete(folder, true);
+    }
+
+    /// <summary>A key the list's edit box passes up to the list, as the list's ProcessCmdKey gets it.</summary>
+    private static bool command_key(BaseFileListView list, Keys keys)
+    {
+        object[] arguments = { Message.Create(list.Handle, 0x100, (IntPtr)(keys & Keys.KeyCode), IntPtr.Zero), keys };
+        return (bool)typeof(BaseFileListView).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, arguments);
+    }
+
+    /// <summary>The item's edit box closes with the name typed in it, as the list tells its AfterLabelEdit.</summary>
+    private static void end_edit(BaseFileListView list, int item, string name)
+    {
+        typeof(ListView).GetMethod("OnAfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new LabelEditEventArgs(item, name) });
+    }
+
+    [Fact]
+    public void rename_in_place_keeps_the_keys_in_the_box_renames_the_file_and_refuses_a_taken_name()
+    {
+        string folder = StartTests.make_folder();
+        using (UIStrings ui_strings = new UIStrings())
+        using (MainForm form = open(ui_strings, folder))
+        {
+            BaseFileListView list = active_list(form);
+            StartTests.wait_for(() => list.Items.Count == 3);
+            list.Items[1].BeginEdit();
+            // Select all files (Ctrl+Shift+A) typed in the box stays in the box.
+            Assert.False(command_key(list, Keys.Control | Keys.Shift | Keys.A));
+            Assert.Empty(list.SelectedItems);
+            end_edit(list, 1, "file10.txt");
+            Assert.Equal(new[] { "file10.txt", "file2.txt", "sub" }, Directory.GetFileSystemEntries(folder).Select(Path.GetFileName).OrderBy(n => n));
+            list.Items[1].BeginEdit();
+            end_edit(list, 1, "two.txt");
+            StartTests.wait_for(() => names(list).Contains("two.txt"));
+            Assert.True(File.Exists(Path.Combine(folder, "two.txt")));
+            Assert.True(command_key(list, Keys.Control | Keys.Shift | Keys.A));
+            Assert.Equal(2, list.SelectedItems.Count);
             form.Close();
         }
         Directory.Delete(folder, true);
