@@ -339,7 +339,7 @@ partial class FadeHelper
 
 	private unsafe uint fade_duration_ms()
 	{
-	if (settings == null || !*Module1.general_flag(settings, GeneralFlag.use_fading))
+	if (!*Module1.general_flag(settings, GeneralFlag.use_fading))
 		return 0;
 	return *Module1.general_value(settings, GeneralValue.fade_duration_ms);
 	}

@@ -52,8 +52,6 @@ internal partial class MainForm : Form
     /// </summary>
     public unsafe void apply_general_settings()
     {
-        if (this.custom_settings == null)
-            return;
         GeneralSettings* general = (GeneralSettings*)this.custom_settings;
         this.notify_icon.Text = "Tabs";
         this.notify_icon.Visible = *Module1.general_flag(general, GeneralFlag.use_notify_icon);
@@ -73,7 +71,7 @@ internal partial class MainForm : Form
 
     private unsafe void on_resize(object sender, EventArgs e)
     {
-        if (this.WindowState == FormWindowState.Minimized && this.custom_settings != null && *Module1.general_flag((GeneralSettings*)this.custom_settings, GeneralFlag.hide_when_minimized))
+        if (this.WindowState == FormWindowState.Minimized && *Module1.general_flag((GeneralSettings*)this.custom_settings, GeneralFlag.hide_when_minimized))
             this.Hide();
     }
 

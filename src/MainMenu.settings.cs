@@ -66,7 +66,6 @@ internal partial class MainMenu
     internal unsafe void apply_general_settings()
     {
         main_form.apply_general_settings();
-        if (toolbar != null && custom_settings != null)
-            toolbar.Visible = *Module1.general_flag((GeneralSettings*)custom_settings, GeneralFlag.use_toolbar);
+        toolbar.Visible = *Module1.general_flag((GeneralSettings*)custom_settings, GeneralFlag.use_toolbar);
     }
 }

@@ -15,8 +15,6 @@ internal partial class MainMenu
     {
         this.views_menu.DropDownItems.Clear();
         BaseFileTabPage tab = this.tab_manager.get_active_tab();
-        if (this.custom_settings == null)
-            return;
         std.eb* views = (std.eb*)Module1.GetPresentationParameters(this.custom_settings);
         for (uint i = 0; i < Module1.views_count(views); i++)
         {
@@ -53,7 +51,7 @@ internal partial class MainMenu
             if (dialog.ShowDialog(this.main_form) != DialogResult.OK)
                 return;
             list.set_view_parameters(dialog.get_parameters());
-            if (!dialog.should_save_settings() || this.custom_settings == null)
+            if (!dialog.should_save_settings())
                 return;
             std.eb* views = (std.eb*)Module1.GetPresentationParameters(this.custom_settings);
             for (uint i = 0; i < Module1.views_count(views); i++)
@@ -92,8 +90,6 @@ internal partial class MainMenu
     /// </summary>
     private unsafe void on_menu_views_manager(object a, EventArgs b)
     {
-        if (this.custom_settings == null)
-            return;
         std.eb* views = (std.eb*)Module1.GetPresentationParameters(this.custom_settings);
         object[] pictures = new object[Module1.views_count(views)];
         byte* tree = (byte*)Module1.GetPicturesManager(this.custom_settings);
@@ -116,8 +112,6 @@ internal partial class MainMenu
     /// <summary>The file groups dialog edits a copy of the groups; OK hands it to the settings and the lists.</summary>
     private unsafe void on_menu_file_groups(object a, EventArgs b)
     {
-        if (this.custom_settings == null)
-            return;
         PriorityGroups* groups = (PriorityGroups*)Module1.@new(80);
         try
         {
@@ -141,8 +135,6 @@ internal partial class MainMenu
     /// <summary>The pictures dialog edits a copy of the masks; OK hands it to the settings and the lists.</summary>
     private unsafe void on_menu_pictures_icons(object a, EventArgs b)
     {
-        if (this.custom_settings == null)
-            return;
         PicturesToIconInfo* info = (PicturesToIconInfo*)Module1.@new(32);
         try
         {

@@ -234,8 +234,6 @@ internal partial class TabManager
     /// <summary>The favorites in a menu at the mouse; the one chosen opens in the active tab.</summary>
     public unsafe void favorites_menu()
     {
-        if (this.custom_settings == null)
-            return;
         ContextMenuStrip menu = Module1.create_favorites_menu(this.custom_settings, path =>
         {
             BaseFileTabPage page = this.get_active_tab();
@@ -247,11 +245,11 @@ internal partial class TabManager
 
     private unsafe uint warning_tooltip_ms()
     {
-        return this.custom_settings == null ? 5000 : *Module1.general_value((GeneralSettings*)this.custom_settings, GeneralValue.warning_tooltip_ms);
+        return *Module1.general_value((GeneralSettings*)this.custom_settings, GeneralValue.warning_tooltip_ms);
     }
 
     private unsafe uint information_tooltip_ms()
     {
-        return this.custom_settings == null ? 5000 : *Module1.general_value((GeneralSettings*)this.custom_settings, GeneralValue.information_tooltip_ms);
+        return *Module1.general_value((GeneralSettings*)this.custom_settings, GeneralValue.information_tooltip_ms);
     }
 }

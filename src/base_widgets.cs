@@ -435,12 +435,9 @@ partial class BaseFileListView
     this.presentation_parameters = new PresentationParametersHandle(parameters);
     this.presentation_parameters_ref = new DgHandle(view);
     this.directory_manager = Module1.new_directory_manager(this, directory, custom_settings);
-    if (custom_settings != null)
-    {
-      Module1.SetPriorityGroups(this.directory_manager, (PriorityGroups*)((byte*)custom_settings + 84));
-      Module1.SetPicturesInfo(this.directory_manager, (PicturesToIconInfo*)((byte*)custom_settings + 164));
-      Module1.SetHighlightDuration(this.directory_manager, *Module1.general_value((GeneralSettings*)custom_settings, GeneralValue.files_highlighting_ms));
-    }
+    Module1.SetPriorityGroups(this.directory_manager, (PriorityGroups*)((byte*)custom_settings + 84));
+    Module1.SetPicturesInfo(this.directory_manager, (PicturesToIconInfo*)((byte*)custom_settings + 164));
+    Module1.SetHighlightDuration(this.directory_manager, *Module1.general_value((GeneralSettings*)custom_settings, GeneralValue.files_highlighting_ms));
     this.changes_timer = new Timer();
     this.changes_timer.Interval = 300;
     this.changes_timer.Tick += new EventHandler(this.on_changes_timer);

@@ -10,7 +10,7 @@ public class MainWindowTests
 {
     internal static unsafe MainForm open(UIStrings ui_strings, params string[] folders)
     {
-        MainForm form = new MainForm(ui_strings, null, folders, FormWindowState.Normal);
+        MainForm form = new MainForm(ui_strings, StartTests.new_settings(), folders, FormWindowState.Normal);
         form.Show();
         return form;
     }

@@ -22,16 +22,15 @@ public class SearchTests
     }
 
     [Fact]
-    public unsafe void search_lists_the_files_matching_the_mask_and_shows_one_in_its_folder()
+    public void search_lists_the_files_matching_the_mask_and_shows_one_in_its_folder()
     {
         string folder = StartTests.make_folder();
         Directory.CreateDirectory(Path.Combine(folder, "sub", "deep"));
         File.WriteAllText(Path.Combine(folder, "sub", "deep", "UP.TXT"), "");
         File.WriteAllText(Path.Combine(folder, "sub", "notes.txt.bak"), "");
         using (UIStrings ui_strings = new UIStrings())
-        using (MainForm form = new MainForm(ui_strings, null, new[] { folder }, FormWindowState.Normal))
+        using (MainForm form = MainWindowTests.open(ui_strings, folder))
         {
-            form.Show();
             ToolStripMenuItem tools = form.MainMenuStrip.Items.Cast<ToolStripMenuItem>().First(i => i.Text == "T&ools");
             tools.DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text == "&Search...").PerformClick();
             SearchDialog dialog = Application.OpenForms.OfType<SearchDialog>().Single();

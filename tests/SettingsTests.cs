@@ -12,10 +12,7 @@ public class SettingsTests : IDisposable
 
     public unsafe SettingsTests()
     {
-        using (var store = Module1.GetIsolatedStore())
-            foreach (string file in store.GetFileNames("*"))
-                store.DeleteFile(file);
-        custom = Module1.load_custom_settings();
+        custom = StartTests.new_settings();
         *Module1.general_flag((GeneralSettings*)custom, GeneralFlag.use_fading) = false;
     }
 

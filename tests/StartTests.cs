@@ -20,6 +20,21 @@ public class StartTests
         return folder;
     }
 
+    private static readonly string settings_home = Path.Combine(Path.GetTempPath(), "tabs-settings-" + Guid.NewGuid().ToString("N"));
+
+    /// <summary>
+    /// The settings as Main makes them when none are saved, in a store of the test run's own: Mono
+    /// keeps the isolated store under XDG_CONFIG_HOME, here pointed away from the machine's.
+    /// </summary>
+    internal static unsafe CustomSettings* new_settings()
+    {
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings_home);
+        using (var store = Module1.GetIsolatedStore())
+            foreach (string file in store.GetFileNames("*"))
+                store.DeleteFile(file);
+        return Module1.load_custom_settings();
+    }
+
     /// <summary>Pumps the window's messages until the condition holds or 10 seconds pass.</summary>
     internal static void wait_for(Func<bool> condition)
     {
@@ -33,13 +48,12 @@ public class StartTests
     }
 
     [Fact]
-    public unsafe void start_lists_the_folder_in_one_tab()
+    public void start_lists_the_folder_in_one_tab()
     {
         string folder = make_folder();
         using (UIStrings ui_strings = new UIStrings())
-        using (MainForm form = new MainForm(ui_strings, null, new[] { folder }, FormWindowState.Normal))
+        using (MainForm form = MainWindowTests.open(ui_strings, folder))
         {
-            form.Show();
             BaseFileTabPage tab = form.get_tab_manager().get_active_tab();
             BaseFileListView list = tab.get_list();
             wait_for(() => list.Items.Count == 3);

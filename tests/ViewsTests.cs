@@ -15,10 +15,7 @@ public class ViewsTests : IDisposable
 
     public unsafe ViewsTests()
     {
-        using (var store = Module1.GetIsolatedStore())
-            foreach (string file in store.GetFileNames("*"))
-                store.DeleteFile(file);
-        custom = Module1.load_custom_settings();
+        custom = StartTests.new_settings();
         *Module1.general_flag((GeneralSettings*)custom, GeneralFlag.use_fading) = false;
         File.WriteAllText(Path.Combine(folder, ".hidden"), "");
         File.WriteAllText(Path.Combine(folder, "b.log"), "");

@@ -111,20 +111,12 @@ internal partial class Module1
         *(uint*)((byte*)list + 24) = 0;
     }
 
-    /// <summary>
-    /// Makes slot a shared pointer to the settings' default view; without settings or views, to a
-    /// view of every detail.
-    /// </summary>
+    /// <summary>Makes slot a shared pointer to the settings' default view.</summary>
     internal static unsafe void default_view(CustomSettings* settings, boost.dg* slot)
     {
-        std.eb* views = settings == null ? null : (std.eb*)GetPresentationParameters(settings);
-        if (views != null && views_count(views) != 0)
-        {
-            uint index = *(uint*)((byte*)views + 24);
-            ConstructElementHandle((boost.ElementHandle*)slot, (boost.ElementHandle*)GetAtPositionEb(views, index < views_count(views) ? index : 0));
-            return;
-        }
-        share_view(slot, new_view("Details", new[] { column_size, column_on_disk, column_modified, column_attributes }, column_name, true, 16));
+        std.eb* views = (std.eb*)GetPresentationParameters(settings);
+        uint index = *(uint*)((byte*)views + 24);
+        ConstructElementHandle((boost.ElementHandle*)slot, (boost.ElementHandle*)GetAtPositionEb(views, index < views_count(views) ? index : 0));
     }
 
     /// <summary>The vector of views' destructor: each shared pointer is released, then the block.</summary>
