@@ -164,8 +164,6 @@ internal partial class MainMenu
         this.add_item(this.tab_menu, "&Close tab", Module1.control_key(Keys.W), null, this.on_menu_tab_close);
         this.tab_menu.DropDownItems.Add(new ToolStripSeparator());
         this.add_item(this.tab_menu, "&Previous tab", Module1.control_key(Keys.Q), null, this.on_menu_previous_tab);
-        this.add_item(this.tab_menu, "Next tab", Keys.None, "Ctrl+Tab", null);
-        this.add_item(this.tab_menu, "Tab before", Keys.None, "Ctrl+Shift+Tab", null);
 
         this.edit_menu = this.add_menu("&Edit");
         this.add_item(this.edit_menu, "Select &all", Keys.None, "Ctrl+A", this.on_menu_select_all);
