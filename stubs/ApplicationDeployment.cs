@@ -17,12 +17,7 @@ namespace System.Deployment.Application
         public DeploymentProgressChangedEventArgs(int percentage, object state, long completed, long total)
             : base(percentage, state)
         {
-            BytesCompleted = completed;
-            BytesTotal = total;
         }
-
-        public long BytesCompleted { get; }
-        public long BytesTotal { get; }
     }
 
     internal delegate void DeploymentProgressChangedEventHandler(object sender, DeploymentProgressChangedEventArgs e);

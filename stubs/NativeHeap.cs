@@ -96,9 +96,6 @@ internal static unsafe class NativeHeap
             free_lists[k] = (IntPtr)p;
         }
     }
-
-    /// <summary>The usable size of a block, for realloc-style copies.</summary>
-    public static uint Capacity(void* pointer) => (16u << *(int*)((byte*)pointer - HEADER)) - HEADER;
 }
 
 internal partial class Module1
