@@ -37,6 +37,12 @@ partial class BaseFileListView
     this.refresh_tab();
   }
 
+  /// <summary>Selects the file once the folder shown has loaded.</summary>
+  public void reveal_when_loaded(string file)
+  {
+    this.reveal_after_load = file;
+  }
+
   /// <summary>Puts the selected files on the clipboard, to be copied or moved where they are pasted.</summary>
   public void copy_to_clipboard(bool move)
   {

@@ -218,12 +218,3 @@ internal class SearchDialog : Form
             tab_manager.create_tab(Path.GetDirectoryName(path)).get_list().reveal_when_loaded(path);
     }
 }
-
-partial class BaseFileListView
-{
-  /// <summary>Selects the file once the folder shown has loaded.</summary>
-  public void reveal_when_loaded(string file)
-  {
-    this.reveal_after_load = file;
-  }
-}
