@@ -13,6 +13,6 @@ internal partial class MainMenu
     {
         var tab = tab_manager.get_active_tab();
         if (null != tab)
-            new SearchDialog(tab_manager, tab.get_list().get_path()).Show(main_form);
+            new SearchDialog(tab_manager, ui_strings, (GeneralSettings*)custom_settings, tab.get_list().get_path()).Show(main_form);
     }
 }

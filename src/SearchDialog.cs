@@ -13,6 +13,7 @@ using System.Windows.Forms;
 internal class SearchDialog : Form
 {
     private readonly TabManager tab_manager;
+    private readonly UIStrings ui_strings;
     private readonly string folder;
     private readonly TextBox mask = new TextBox();
     private readonly CheckBox smallest_bound = new CheckBox(), largest_bound = new CheckBox();
@@ -21,27 +22,30 @@ internal class SearchDialog : Form
     private readonly Label status = new Label();
     private readonly ListView results = new ListView();
     private readonly Timer results_timer = new Timer();
+    private readonly Panel top = new PanelHost();
     private SearchControllerHandle controller;
     private SearchProgressControl progress;
 
-    public SearchDialog(TabManager tab_manager, string folder)
+    public unsafe SearchDialog(TabManager tab_manager, UIStrings ui_strings, GeneralSettings* settings, string folder)
     {
         this.tab_manager = tab_manager;
+        this.ui_strings = ui_strings;
         this.folder = folder;
-        Text = "Search in " + folder;
-        Size = new System.Drawing.Size(640, 480);
-        StartPosition = FormStartPosition.CenterParent;
-        ShowInTaskbar = false;
+        DialogHelper helper = new DialogHelper(this);
+        helper.autoscale();
+        Text = String.Format(Module1.wstring_to_cli(ui_strings.text("Search in {0}")), folder);
+        ClientSize = new System.Drawing.Size(630, 450);
+        helper.init_sizable_dialog(settings);
 
-        TableLayoutPanel fields = new TableLayoutPanel();
+        TableLayoutPanel fields = new TableLayoutHost();
         fields.ColumnCount = 2;
         fields.AutoSize = true;
         fields.Dock = DockStyle.Top;
         mask.Text = "*";
         mask.Width = 300;
         mask.KeyDown += (o, e) => { if (e.KeyCode == Keys.Return) on_search(o, e); };
-        smallest_bound.Text = "At least (KB):";
-        largest_bound.Text = "At most (KB):";
+        smallest_bound.Text = Module1.wstring_to_cli(ui_strings.text("At least (KB):"));
+        largest_bound.Text = Module1.wstring_to_cli(ui_strings.text("At most (KB):"));
         foreach (NumericUpDown size in new[] { smallest, largest })
             size.Maximum = 1000000000000m;
         foreach (DateTimePicker date in new[] { earliest, latest })
@@ -50,65 +54,34 @@ internal class SearchDialog : Form
             date.Checked = false;
             date.Format = DateTimePickerFormat.Short;
         }
-        Button search = new Button();
-        search.Text = "&Search";
-        search.Click += new EventHandler(on_search);
-        Button stop = new Button();
-        stop.Text = "S&top";
-        stop.Click += new EventHandler(on_stop);
-        FlowLayoutPanel buttons = new FlowLayoutPanel();
+        FlowLayoutPanel buttons = new FlowPanelHost();
         buttons.AutoSize = true;
-        buttons.Controls.AddRange(new Control[] { search, stop, status });
+        buttons.Controls.AddRange(new Control[] { helper.create_button(ui_strings.text("&Search"), on_search), helper.create_button(ui_strings.text("S&top"), on_stop), status });
         status.AutoSize = true;
-        Control[] rows = { label("Name:"), mask, smallest_bound, smallest, largest_bound, largest, label("Modified from:"), earliest, label("Modified to:"), latest, new Label(), buttons };
+        Control[] rows = { helper.create_label(ui_strings.text("Name:")), mask, smallest_bound, smallest, largest_bound, largest, helper.create_label(ui_strings.text("Modified from:")), earliest, helper.create_label(ui_strings.text("Modified to:")), latest, new Label(), buttons };
         fields.Controls.AddRange(rows);
 
         results.View = View.Details;
         results.FullRowSelect = true;
         results.HideSelection = false;
         results.Dock = DockStyle.Fill;
-        results.Columns.Add("Name", 180);
-        results.Columns.Add("In folder", 240);
-        results.Columns.Add("Size", 80, HorizontalAlignment.Right);
-        results.Columns.Add("Modified", 110);
+        results.Columns.Add(Module1.wstring_to_cli(ui_strings.text("Name")), 180);
+        results.Columns.Add(Module1.wstring_to_cli(ui_strings.text("In folder")), 240);
+        results.Columns.Add(Module1.wstring_to_cli(ui_strings.text("Size")), 80, HorizontalAlignment.Right);
+        results.Columns.Add(Module1.wstring_to_cli(ui_strings.text("Modified")), 110);
         results.DoubleClick += (o, e) => open_selected();
         results.KeyDown += (o, e) => { if (e.KeyCode == Keys.Return) open_selected(); };
 
-        FlowLayoutPanel bottom = new FlowLayoutPanel();
-        bottom.FlowDirection = FlowDirection.RightToLeft;
-        bottom.AutoSize = true;
-        bottom.Dock = DockStyle.Bottom;
-        Button close = button("Close", (o, e) => Close());
+        Button close = helper.create_button(ui_strings.text("Close"), (o, e) => Close());
         CancelButton = close;
-        bottom.Controls.Add(close);
-        bottom.Controls.Add(button("Show in &folder", (o, e) => show_selected()));
-        bottom.Controls.Add(button("&Open", (o, e) => open_selected()));
-
         // Docking goes from the last control added to the first, so the list fills what is left.
-        Controls.Add(results);
-        Controls.Add(fields);
-        Controls.Add(bottom);
+        top.Dock = DockStyle.Fill;
+        top.Controls.Add(results);
+        top.Controls.Add(fields);
+        helper.combine_panels(top, helper.create_bottom_panel(helper.create_button(ui_strings.text("&Open"), (o, e) => open_selected()), helper.create_button(ui_strings.text("Show in &folder"), (o, e) => show_selected()), close));
         results_timer.Interval = 200;
         results_timer.Tick += new EventHandler(on_results_timer);
         FormClosed += (o, e) => end_search();
-    }
-
-    private static Label label(string text)
-    {
-        Label label = new Label();
-        label.Text = text;
-        label.AutoSize = true;
-        label.Anchor = AnchorStyles.Left;
-        return label;
-    }
-
-    private static Button button(string text, EventHandler handler)
-    {
-        Button button = new Button();
-        button.Text = text;
-        button.AutoSize = true;
-        button.Click += handler;
-        return button;
     }
 
     /// <summary>The timers stop before the controller goes, as the progress control reads it.</summary>
@@ -117,7 +90,7 @@ internal class SearchDialog : Form
         results_timer.Stop();
         if (progress != null)
         {
-            Controls.Remove(progress);
+            top.Controls.Remove(progress);
             progress.Dispose();
             progress = null;
         }
@@ -139,10 +112,10 @@ internal class SearchDialog : Form
             earliest.Checked ? earliest.Value.Date : (DateTime?)null,
             latest.Checked ? latest.Value.Date.AddDays(1).AddTicks(-1) : (DateTime?)null));
         progress = new SearchProgressControl(controller.op_MemberSelection());
-        Controls.Add(progress);
-        Controls.SetChildIndex(progress, 1);
+        top.Controls.Add(progress);
+        top.Controls.SetChildIndex(progress, 1);
         progress.expand();
-        status.Text = "Searching...";
+        status.Text = Module1.wstring_to_cli(ui_strings.text("Searching..."));
         results_timer.Start();
     }
 
@@ -182,7 +155,7 @@ internal class SearchDialog : Form
         if (done)
         {
             results_timer.Stop();
-            status.Text = results.Items.Count == 0 ? "Nothing found." : results.Items.Count + " found.";
+            status.Text = results.Items.Count == 0 ? Module1.wstring_to_cli(ui_strings.text("Nothing found.")) : String.Format(Module1.wstring_to_cli(ui_strings.text("{0} found.")), results.Items.Count);
         }
     }
 

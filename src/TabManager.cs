@@ -200,32 +200,26 @@ internal partial class TabManager
     /// <summary>
     /// Asks for one of the network's servers and opens a tab on it, its shares as folders.
     /// </summary>
-    public void network_server_for_new_tab()
+    public unsafe void network_server_for_new_tab()
     {
         string[] servers = Module1.NetServerEnum();
         using (Form dialog = new Form())
         {
-            dialog.Text = "Network server";
-            dialog.FormBorderStyle = FormBorderStyle.FixedDialog;
-            dialog.StartPosition = FormStartPosition.CenterParent;
+            DialogHelper helper = new DialogHelper(dialog);
+            helper.autoscale();
+            dialog.Text = Module1.wstring_to_cli(this.ui_strings.text("Network server"));
             dialog.ClientSize = new Size(320, 80);
+            helper.init_sizable_dialog((GeneralSettings*)this.custom_settings);
             ComboBox server = new ComboBox();
             server.DropDownStyle = ComboBoxStyle.DropDownList;
+            server.Dock = DockStyle.Top;
             server.Items.AddRange(servers);
             if (servers.Length != 0)
                 server.SelectedIndex = 0;
-            server.SetBounds(10, 10, 300, 24);
-            Button ok = new Button();
-            ok.Text = "OK";
-            ok.DialogResult = DialogResult.OK;
-            ok.SetBounds(150, 45, 75, 25);
-            Button cancel = new Button();
-            cancel.Text = "Cancel";
-            cancel.DialogResult = DialogResult.Cancel;
-            cancel.SetBounds(235, 45, 75, 25);
-            dialog.Controls.AddRange(new Control[] { server, ok, cancel });
-            dialog.AcceptButton = ok;
-            dialog.CancelButton = cancel;
+            Panel top = new PanelHost();
+            top.Dock = DockStyle.Fill;
+            top.Controls.Add(server);
+            helper.combine_panels(top, helper.create_bottom_panel(helper.create_ok_button(this.ui_strings.text("OK"), (o, e) => dialog.DialogResult = DialogResult.OK), helper.create_cancel_button(this.ui_strings.text("Cancel"))));
             if (dialog.ShowDialog(this.main_form) == DialogResult.OK && server.SelectedItem != null)
                 this.create_tab(Module1.NetServerPath((string)server.SelectedItem));
         }

@@ -56,13 +56,13 @@ static class PathsGrid
   public static unsafe DataGridView create(Form dialog, UIStrings ui_strings, GeneralSettings* settings, string title, List<string> paths, EventHandler on_ok, KeyEventHandler escape_handler)
   {
     DialogHelper helper = new DialogHelper(dialog);
-    dialog.Text = title;
+    dialog.Text = Module1.wstring_to_cli(ui_strings.text(title));
     dialog.ClientSize = new Size(480, 300);
     helper.init_sizable_dialog(settings);
     DataGridView grid = new DataGridView();
     grid.Dock = DockStyle.Fill;
     grid.ColumnCount = 1;
-    grid.Columns[0].HeaderText = "Path";
+    grid.Columns[0].HeaderText = Module1.wstring_to_cli(ui_strings.text("Path"));
     grid.Columns[0].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
     foreach (string path in paths)
       grid.Rows.Add(path);
@@ -408,7 +408,7 @@ class GeneralSettingsDialog : Form
     this.ui_strings = ui_strings;
     this.duration_suffix = " ms";
     this.helper = new DialogHelper(this);
-    this.Text = "General settings";
+    this.Text = Module1.wstring_to_cli(ui_strings.text("General settings"));
     this.ClientSize = new Size(440, 330);
     this.helper.init_sizable_dialog(settings);
     TableLayoutPanel table = new TableLayoutHost();
@@ -461,7 +461,7 @@ class GeneralSettingsDialog : Form
   {
     CheckBox check = new CheckBox();
     check.AutoSize = true;
-    check.Text = text;
+    check.Text = Module1.wstring_to_cli(this.ui_strings.text(text));
     check.Checked = *Module1.general_flag(this.settings, flag);
     table.Controls.Add(check);
     return check;
