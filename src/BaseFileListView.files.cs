@@ -100,7 +100,12 @@ partial class BaseFileListView
     string[] files = this.get_selected_paths();
     if (files.Length == 0)
       return;
-    if (this.DoDragDrop(new DataObject(DataFormats.FileDrop, files), DragDropEffects.Copy | DragDropEffects.Move) == DragDropEffects.Move && !this.object_destroyed)
+    DragDropEffects effect = this.DoDragDrop(new DataObject(DataFormats.FileDrop, files), DragDropEffects.Copy | DragDropEffects.Move);
+    // Mono's drag keeps the button's release from the list's rows, which would go on holding the
+    // dragged row as pressed, past the refresh: they let go of it here.
+    object rows = typeof(ListView).GetField("item_control", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(this);
+    rows.GetType().GetMethod("ResetMouseState", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(rows, null);
+    if (effect == DragDropEffects.Move && !this.object_destroyed)
       this.refresh_tab();
   }
 }
