@@ -15,6 +15,7 @@ internal partial class Module1
     [DllImport("libX11.so.6")] private static extern IntPtr XDefaultRootWindow(IntPtr display);
     [DllImport("libX11.so.6")] private static extern int XKeysymToKeycode(IntPtr display, IntPtr keysym);
     [DllImport("libX11.so.6")] private static extern int XGrabKey(IntPtr display, int keycode, uint modifiers, IntPtr window, bool owner_events, int pointer_mode, int keyboard_mode);
+    [DllImport("libX11.so.6")] private static extern int XUngrabKey(IntPtr display, int keycode, uint modifiers, IntPtr window);
     [DllImport("libX11.so.6")] private static extern int XPending(IntPtr display);
     [DllImport("libX11.so.6")] private static extern int XNextEvent(IntPtr display, IntPtr xevent);
 
@@ -22,6 +23,7 @@ internal partial class Module1
     {
         public IntPtr display;
         public volatile bool stop;
+        public Thread watcher;
     }
 
     private static readonly System.Collections.Generic.Dictionary<int, HotKey> hot_keys = new System.Collections.Generic.Dictionary<int, HotKey>();
@@ -61,8 +63,12 @@ internal partial class Module1
                     window.BeginInvoke(on_hotkey);
             }
             Marshal.FreeHGlobal(xevent);
+            // The grab goes (AnyModifier is 1 << 15) before UnregisterHotKey, which waits for this
+            // thread, returns: closing the display waits until the server has done it.
+            XUngrabKey(display, keycode, 1u << 15, root);
             XCloseDisplay(display);
         });
+        hot_key.watcher = watcher;
         watcher.IsBackground = true;
         watcher.Start();
         return true;
@@ -76,6 +82,7 @@ internal partial class Module1
             if (hot_keys.TryGetValue(id, out hot_key))
             {
                 hot_key.stop = true;
+                hot_key.watcher.Join();
                 hot_keys.Remove(id);
             }
         }
