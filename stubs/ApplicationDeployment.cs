@@ -106,7 +106,7 @@ namespace System.Deployment.Application
                         if (read <= 0)
                             break;
                         done += read;
-                        int percentage = total == 0 ? 100 : (int)(done * 100 / total);
+                        int percentage = total == 0 ? 100 : (int)(done * 100L / total);
                         operation.Post(s => CheckForUpdateProgressChanged?.Invoke(this, (DeploymentProgressChangedEventArgs)s),
                             new DeploymentProgressChangedEventArgs(percentage, null, done, total));
                     }
