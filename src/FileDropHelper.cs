@@ -40,7 +40,7 @@ internal partial class FileDropHelper
       if (source == directory || Path.GetDirectoryName(source) == directory)
         return DragDropEffects.None;
     }
-    if ((e.KeyState & 8) != 0 && (e.AllowedEffect & DragDropEffects.Copy) != 0)
+    if ((Control.ModifierKeys & Keys.Control) != 0 && (e.AllowedEffect & DragDropEffects.Copy) != 0)
       return DragDropEffects.Copy;
     return (e.AllowedEffect & DragDropEffects.Move) != 0 ? DragDropEffects.Move : e.AllowedEffect & DragDropEffects.Copy;
   }

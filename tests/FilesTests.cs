@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -175,12 +176,32 @@ public class FilesTests
         Directory.Delete(to, true);
     }
 
-    private static DragEventArgs drag(BaseFileListView list, string method, string file, int key_state, int y)
+    /// <summary>A drag over the list or a drop on it, as Mono raises them: with no key state.</summary>
+    private static DragEventArgs drag(BaseFileListView list, string method, string file, int y)
     {
         Point point = list.PointToScreen(new Point(list.ClientSize.Width / 2, y));
-        DragEventArgs e = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), key_state, point.X, point.Y, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
+        DragEventArgs e = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, point.X, point.Y, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
         typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { e });
         return e;
+    }
+
+    [DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(IntPtr name);
+    [DllImport("libX11.so.6")] private static extern int XKeysymToKeycode(IntPtr display, IntPtr keysym);
+    [DllImport("libX11.so.6")] private static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, byte[] xevent);
+    [DllImport("libX11.so.6")] private static extern int XCloseDisplay(IntPtr display);
+
+    /// <summary>The Ctrl key goes down or up on the X server, where Mono's keyboard state comes from.</summary>
+    private static void ctrl(Control control, bool down)
+    {
+        IntPtr display = XOpenDisplay(IntPtr.Zero);
+        // An XKeyEvent: KeyPress (2) or KeyRelease (3), the window at +32, the key code at +84.
+        byte[] e = new byte[192];
+        e[0] = (byte)(down ? 2 : 3);
+        BitConverter.GetBytes((long)control.Handle).CopyTo(e, 32);
+        e[84] = (byte)XKeysymToKeycode(display, (IntPtr)0xffe3);
+        XSendEvent(display, control.Handle, false, IntPtr.Zero, e);
+        XCloseDisplay(display);
+        pump(100);
     }
 
     [Fact]
@@ -195,21 +216,25 @@ public class FilesTests
             BaseFileListView target = list_of(form, 1);
             StartTests.wait_for(() => target.Items.Count == 60);
             int middle = target.ClientSize.Height / 2;
-            Assert.Equal(DragDropEffects.None, drag(target, "OnDragOver", Path.Combine(to, "many0"), 0, middle).Effect);
-            Assert.Equal(DragDropEffects.Move, drag(target, "OnDragOver", Path.Combine(from, "file2.txt"), 0, middle).Effect);
-            drag(target, "OnDragDrop", Path.Combine(from, "sub"), 0, middle);
-            drag(target, "OnDragDrop", Path.Combine(from, "file10.txt"), 8, middle);
+            Assert.Equal(DragDropEffects.None, drag(target, "OnDragOver", Path.Combine(to, "many0"), middle).Effect);
+            Assert.Equal(DragDropEffects.Move, drag(target, "OnDragOver", Path.Combine(from, "file2.txt"), middle).Effect);
+            drag(target, "OnDragDrop", Path.Combine(from, "sub"), middle);
+            ctrl(target, true);
+            drag(target, "OnDragDrop", Path.Combine(from, "file10.txt"), middle);
+            ctrl(target, false);
             StartTests.wait_for(() => target.Items.Count == 62);
             Assert.True(Directory.Exists(Path.Combine(to, "sub")) && !Directory.Exists(Path.Combine(from, "sub")));
             Assert.True(File.Exists(Path.Combine(from, "file10.txt")));
             // A file of the same name already there is kept.
             File.WriteAllText(Path.Combine(from, "file10.txt"), "changed");
-            drag(target, "OnDragDrop", Path.Combine(from, "file10.txt"), 8, middle);
+            ctrl(target, true);
+            drag(target, "OnDragDrop", Path.Combine(from, "file10.txt"), middle);
+            ctrl(target, false);
             Assert.Equal("ten", File.ReadAllText(Path.Combine(to, "file10.txt")));
             int top = target.TopItem.Index;
-            drag(target, "OnDragOver", Path.Combine(from, "file2.txt"), 0, target.ClientSize.Height - 2);
+            drag(target, "OnDragOver", Path.Combine(from, "file2.txt"), target.ClientSize.Height - 2);
             pump(400);
-            drag(target, "OnDragOver", Path.Combine(from, "file2.txt"), 0, target.ClientSize.Height - 2);
+            drag(target, "OnDragOver", Path.Combine(from, "file2.txt"), target.ClientSize.Height - 2);
             pump(100);
             Assert.True(target.TopItem.Index > top);
             form.Close();
