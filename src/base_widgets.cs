@@ -545,12 +545,12 @@ partial class BaseFileListView
       Module1.mkj(new_path);
       Module1.delete(new_path);
     }
-    if (this.monitoring)
-    {
-      Module1.qmf(this.directory_manager, false);
-      Module1.qmf(this.directory_manager, this.ContainsFocus);
-    }
-    Module1.load_directory(this.directory_manager);
+    Module1.qmf(this.directory_manager, false);
+    // Watching, when it starts, reads the folder.
+    if (this.monitoring && this.ContainsFocus)
+      Module1.qmf(this.directory_manager, true);
+    else
+      Module1.load_directory(this.directory_manager);
     this.host.update();
     this.raise_browse(this.get_path());
   }

@@ -57,6 +57,9 @@ public class FilesTests
             File.WriteAllText(Path.Combine(folder, "unseen.txt"), "");
             pump(1500);
             Assert.Equal(3, list.Items.Count);
+            // Watching again catches up with the changes made meanwhile.
+            MainWindowTests.click(form, "&View", "&Monitor folder");
+            StartTests.wait_for(() => list.Items.Count == 4);
             form.Close();
         }
         Directory.Delete(folder, true);

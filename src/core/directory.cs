@@ -586,7 +586,8 @@ internal partial class Module1
     /// <summary>
     /// Monitoring on or off: on, a DirectoryWatcher (its FileSystemWatcher's GCHandle at +244)
     /// watches the folder, and its subfolders when the list asks for them, and every change
-    /// reaches the list; off, the watcher is stopped and freed.
+    /// reaches the list, and the folder is read again for the changes made while no one watched;
+    /// off, the watcher is stopped and freed.
     /// </summary>
     internal static unsafe void qmf(DirectoryManager* manager, bool enable)
     {
@@ -616,6 +617,7 @@ internal partial class Module1
         *(int*)((byte*)watcher + 244) = (int)(IntPtr)GCHandle.Alloc(system_watcher);
         *(int*)((byte*)manager + 8) = (int)watcher;
         system_watcher.EnableRaisingEvents = true;
+        load_directory(manager);
     }
 
     /// <summary>Stops the watcher and lets go of its FileSystemWatcher.</summary>
