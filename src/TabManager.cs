@@ -38,6 +38,8 @@ internal partial class TabManager
     {
         BaseFileTabPage page = new BaseFileTabPage(this, this.ui_strings, this.custom_settings, directory);
         page.browse += new TabBrowseEventHandler(this.add_to_history);
+        // The window's title names the selected tab's folder as the tab browses.
+        page.browse += path => { if (this.get_active_tab() == page) this.main_form.Text = path; };
         this.tab_control.add_page(page);
         this.tab_control.set_selected_page(page);
         this.add_to_history(page.get_list().get_path());

@@ -45,9 +45,11 @@ public class MainWindowTests
             list.Items[0].Focused = true;
             press(list, Keys.Return);
             StartTests.wait_for(() => list.get_path() == sub && list.Items.Count == 0);
+            Assert.Equal(sub, form.Text);
             press(list, Keys.Back);
             StartTests.wait_for(() => list.get_path() == folder && list.SelectedItems.Count == 1);
             Assert.Equal("sub", list.SelectedItems[0].Text);
+            Assert.Equal(folder, form.Text);
             File.WriteAllText(Path.Combine(folder, "new.txt"), "");
             click(form, "&View", "&Refresh");
             StartTests.wait_for(() => list.Items.Count == 4);
