@@ -528,8 +528,8 @@ partial class BaseFileListView
   }
 
   /// <summary>
-  /// Shows another folder: the list reloads and the browse event tells the host. Watching, when
-  /// on, follows the list to the new folder.
+  /// Shows another folder: the list reloads, and once the folder is read it is the list's and the
+  /// browse event tells the host. Watching, when on, follows the list to the new folder.
   /// </summary>
   public unsafe void browse_to(string directory)
   {
@@ -537,8 +537,6 @@ partial class BaseFileListView
     try
     {
       Module1.set_directory(this.directory_manager, new_path);
-      Module1.mkj(this.path.op_MemberSelection());
-      Module1.ConstructAbsolutePath(this.path.op_MemberSelection(), new_path);
     }
     finally
     {
@@ -551,22 +549,31 @@ partial class BaseFileListView
       Module1.qmf(this.directory_manager, true);
     else
       Module1.load_directory(this.directory_manager);
-    this.host.update();
-    this.raise_browse(this.get_path());
   }
 
-  /// <summary>The loaded contents arrive here, on the list's thread.</summary>
+  /// <summary>
+  /// The loaded contents arrive here, on the list's thread. A folder that cannot be read leaves
+  /// the list on its own folder.
+  /// </summary>
   public unsafe void on_directory_loaded(IntPtr contents, int load, Exception error)
   {
     if (this.object_destroyed)
       return;
     if (error != null)
     {
+      if (Module1.is_latest_load(this.directory_manager, load))
+        Module1.set_directory(this.directory_manager, this.path.op_MemberSelection());
       this.waiting_failed(error);
       return;
     }
     if (Module1.take_contents(this.directory_manager, (std.FileInfoVector*)contents, load))
     {
+      if (this.get_path() != Module1.absolute_path_to_cli(Module1.GetDirectory(this.directory_manager)))
+      {
+        Module1.mkj(this.path.op_MemberSelection());
+        Module1.ConstructAbsolutePath(this.path.op_MemberSelection(), Module1.GetDirectory(this.directory_manager));
+        this.raise_browse(this.get_path());
+      }
       if (this.reveal_after_load != null)
       {
         AbsolutePath* file = Module1.new_absolute_path(this.reveal_after_load);

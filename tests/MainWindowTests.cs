@@ -50,9 +50,16 @@ public class MainWindowTests
             StartTests.wait_for(() => list.get_path() == folder && list.SelectedItems.Count == 1);
             Assert.Equal("sub", list.SelectedItems[0].Text);
             Assert.Equal(folder, form.Text);
+            // A folder gone since the listing cannot be read: the list stays on its folder.
+            Directory.Delete(sub);
+            press(list, Keys.Return);
+            StartTests.wait_for(() => !list.is_waiting());
+            Application.DoEvents();
+            Assert.Equal(folder, list.get_path());
+            Assert.Equal(folder, form.Text);
             File.WriteAllText(Path.Combine(folder, "new.txt"), "");
             click(form, "&View", "&Refresh");
-            StartTests.wait_for(() => list.Items.Count == 4);
+            StartTests.wait_for(() => list.Items.Count == 3 && names(list).Contains("new.txt"));
             Assert.Equal(new[] { folder, sub }, form.get_tab_manager().get_history());
             form.Close();
         }

@@ -191,13 +191,15 @@ internal partial class Module1
         return ((Thread)((GCHandle)new IntPtr(*(int*)worker)).Target).IsAlive;
     }
 
+    internal static unsafe bool is_latest_load(DirectoryManager* manager, int load) => *(int*)((byte*)manager + 1176 + 4) == load;
+
     /// <summary>
     /// Takes over the loaded contents when they belong to the latest load, and shows them.
     /// Returns false for an outdated load, whose contents are freed.
     /// </summary>
     internal static unsafe bool take_contents(DirectoryManager* manager, std.FileInfoVector* contents, int load)
     {
-        if (*(int*)((byte*)manager + 1176 + 4) != load)
+        if (!is_latest_load(manager, load))
         {
             destroy_contents(contents);
             delete(contents);
