@@ -191,13 +191,15 @@ internal partial class Module1
         return ((Thread)((GCHandle)new IntPtr(*(int*)worker)).Target).IsAlive;
     }
 
+    internal static unsafe bool is_latest_load(DirectoryManager* manager, int load) => *(int*)((byte*)manager + 1176 + 4) == load;
+
     /// <summary>
     /// Takes over the loaded contents when they belong to the latest load, and shows them.
     /// Returns false for an outdated load, whose contents are freed.
     /// </summary>
     internal static unsafe bool take_contents(DirectoryManager* manager, std.FileInfoVector* contents, int load)
     {
-        if (*(int*)((byte*)manager + 1176 + 4) != load)
+        if (!is_latest_load(manager, load))
         {
             destroy_contents(contents);
             delete(contents);
@@ -586,7 +588,8 @@ internal partial class Module1
     /// <summary>
     /// Monitoring on or off: on, a DirectoryWatcher (its FileSystemWatcher's GCHandle at +244)
     /// watches the folder, and its subfolders when the list asks for them, and every change
-    /// reaches the list; off, the watcher is stopped and freed.
+    /// reaches the list, and the folder is read again for the changes made while no one watched;
+    /// off, the watcher is stopped and freed.
     /// </summary>
     internal static unsafe void qmf(DirectoryManager* manager, bool enable)
     {
@@ -616,6 +619,7 @@ internal partial class Module1
         *(int*)((byte*)watcher + 244) = (int)(IntPtr)GCHandle.Alloc(system_watcher);
         *(int*)((byte*)manager + 8) = (int)watcher;
         system_watcher.EnableRaisingEvents = true;
+        load_directory(manager);
     }
 
     /// <summary>Stops the watcher and lets go of its FileSystemWatcher.</summary>
