@@ -569,8 +569,12 @@ partial class BaseFileListView
       return;
     if (error != null)
     {
-      if (Module1.is_latest_load(this.directory_manager, load))
+      if (Module1.is_latest_load(this.directory_manager, load) && this.get_path() != Module1.absolute_path_to_cli(Module1.GetDirectory(this.directory_manager)))
+      {
         Module1.set_directory(this.directory_manager, this.path.op_MemberSelection());
+        // Watching, which could not start on the folder that failed, goes back to the list's own.
+        Module1.qmf(this.directory_manager, this.monitoring && this.ContainsFocus);
+      }
       this.waiting_failed(error);
       return;
     }

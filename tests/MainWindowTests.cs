@@ -61,6 +61,15 @@ public class MainWindowTests
             click(form, "&View", "&Refresh");
             StartTests.wait_for(() => list.Items.Count == 3 && names(list).Contains("new.txt"));
             Assert.Equal(new[] { folder, sub }, form.get_tab_manager().get_history());
+            // With watching on, too, and the list goes on watching its folder.
+            list.Focus();
+            click(form, "&View", "&Monitor folder");
+            list.browse_to(sub);
+            StartTests.wait_for(() => !list.is_waiting());
+            Application.DoEvents();
+            Assert.Equal(folder, list.get_path());
+            File.WriteAllText(Path.Combine(folder, "new2.txt"), "");
+            StartTests.wait_for(() => names(list).Contains("new2.txt"));
             form.Close();
         }
         Directory.Delete(folder, true);

@@ -606,8 +606,15 @@ internal partial class Module1
         }
         if (watcher != null)
             return;
+        string directory = absolute_path_to_cli(GetDirectory(manager));
+        // A folder that is gone cannot be watched: the read reports it.
+        if (!Directory.Exists(directory))
+        {
+            load_directory(manager);
+            return;
+        }
         BaseFileListView list = presenter_list(GetPresenter(manager));
-        FileSystemWatcher system_watcher = new FileSystemWatcher(absolute_path_to_cli(GetDirectory(manager)));
+        FileSystemWatcher system_watcher = new FileSystemWatcher(directory);
         system_watcher.IncludeSubdirectories = list.get_monitoring_subdirectories();
         system_watcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.Size | NotifyFilters.LastWrite | NotifyFilters.Attributes;
         FileSystemEventHandler changed = (sender, e) => list.on_directory_changed(e.Name);
