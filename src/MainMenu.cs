@@ -234,7 +234,6 @@ internal partial class MainMenu
         this.add_item(menu.Items, "&Refresh", Keys.F5, null, this.on_menu_refresh_tab);
         menu.Items.Add(new ToolStripSeparator());
         helper.views_menu = this.add_item(menu.Items, "&Views", Keys.None, null, null);
-        helper.views_menu.Enabled = true;
         menu.Opening += (o, e) => this.on_view_menu_opening(helper.views_menu);
         this.add_item(menu.Items, "View &settings...", Keys.None, null, this.on_menu_view_settings);
     }
@@ -256,8 +255,6 @@ internal partial class MainMenu
             Module1.add_shortcut_string(item, shortcut_text);
         if (handler != null)
             item.Click += handler;
-        else
-            item.Enabled = false;
         items.Add(item);
         return item;
     }

@@ -14,7 +14,7 @@ namespace System.Deployment.Application
 {
     internal class DeploymentProgressChangedEventArgs : ProgressChangedEventArgs
     {
-        public DeploymentProgressChangedEventArgs(int percentage, object state, long completed, long total)
+        public DeploymentProgressChangedEventArgs(int percentage, object state)
             : base(percentage, state)
         {
         }
@@ -103,7 +103,7 @@ namespace System.Deployment.Application
                         done += read;
                         int percentage = total == 0 ? 100 : (int)(done * 100L / total);
                         operation.Post(s => CheckForUpdateProgressChanged?.Invoke(this, (DeploymentProgressChangedEventArgs)s),
-                            new DeploymentProgressChangedEventArgs(percentage, null, done, total));
+                            new DeploymentProgressChangedEventArgs(percentage, null));
                     }
                 }
                 if (cancelled == 0)

@@ -25,7 +25,7 @@ internal partial class Module1
     private static unsafe Color highlight_color_of(DirectoryPresenter* presenter)
     {
         GeneralSettings* settings = (GeneralSettings*)*(int*)((byte*)presenter - 192 + 72);
-        if (settings != null && *general_flag(settings, GeneralFlag.use_custom_color))
+        if (*general_flag(settings, GeneralFlag.use_custom_color))
             return Color.FromArgb((int)*general_value(settings, GeneralValue.custom_color));
         return SystemColors.Info;
     }
