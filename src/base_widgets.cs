@@ -567,9 +567,11 @@ partial class BaseFileListView
   {
     if (this.object_destroyed)
       return;
+    // The load was of another folder than the list's: browse_to's.
+    bool other_folder = this.get_path() != Module1.absolute_path_to_cli(Module1.GetDirectory(this.directory_manager));
     if (error != null)
     {
-      if (Module1.is_latest_load(this.directory_manager, load) && this.get_path() != Module1.absolute_path_to_cli(Module1.GetDirectory(this.directory_manager)))
+      if (Module1.is_latest_load(this.directory_manager, load) && other_folder)
       {
         Module1.set_directory(this.directory_manager, this.path.op_MemberSelection());
         // Watching, which could not start on the folder that failed, goes back to the list's own.
@@ -580,7 +582,7 @@ partial class BaseFileListView
     }
     if (Module1.take_contents(this.directory_manager, (std.FileInfoVector*)contents, load))
     {
-      if (this.get_path() != Module1.absolute_path_to_cli(Module1.GetDirectory(this.directory_manager)))
+      if (other_folder)
       {
         Module1.mkj(this.path.op_MemberSelection());
         Module1.ConstructAbsolutePath(this.path.op_MemberSelection(), Module1.GetDirectory(this.directory_manager));
