@@ -76,19 +76,31 @@ partial class BaseFileListView
     this.refresh_tab();
   }
 
+  /// <summary>Label editing is switched on only here, so a file is renamed only through this command.</summary>
+  private unsafe void rename_focused_item()
+  {
+    if (this.FocusedItem == null)
+      return;
+    this.renamed_file = Module1.entry_path(this.directory_manager, (uint)this.FocusedItem.Tag);
+    this.LabelEdit = true;
+    this.FocusedItem.BeginEdit();
+  }
+
   /// <summary>
-  /// The edited name renames the item's file or folder in the list's folder, and the list shows it
-  /// again with the file selected. Escape or the same name changes nothing; an empty name, one with
-  /// a '/' or one already there is refused with a warning and the item keeps its name.
+  /// The edited name renames the file or folder whose edit box was opened, whatever the list has
+  /// loaded since, and the list shows it again with the file selected. Escape or the same name
+  /// changes nothing; an empty name, one with a '/' or one already there is refused with a warning
+  /// and the item keeps its name.
   /// </summary>
   private unsafe void on_after_label_edit(object sender, LabelEditEventArgs e)
   {
     this.item_rename_in_progress = false;
-    uint index = (uint)this.Items[e.Item].Tag;
-    string source = Module1.entry_path(this.directory_manager, index);
+    this.LabelEdit = false;
+    Module1.qmf(this.directory_manager, this.monitoring && this.ContainsFocus);
+    string source = this.renamed_file;
     if (e.Label == null || e.Label == System.IO.Path.GetFileName(source))
       return;
-    string target = System.IO.Path.Combine(this.get_path(), e.Label);
+    string target = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(source), e.Label);
     if (e.Label.Length == 0 || e.Label.Contains('/') || System.IO.File.Exists(target) || System.IO.Directory.Exists(target))
     {
       e.CancelEdit = true;
@@ -97,7 +109,7 @@ partial class BaseFileListView
     }
     try
     {
-      if (Module1.entry_is_directory(this.directory_manager, index))
+      if (System.IO.Directory.Exists(source))
         System.IO.Directory.Move(source, target);
       else
         System.IO.File.Move(source, target);

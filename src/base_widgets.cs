@@ -205,6 +205,7 @@ partial class BaseFileListView : FileContextMenuListView
   /// </summary>
   private bool @fixed;
   private bool item_rename_in_progress;
+  private string renamed_file;
   private unsafe DirectoryManager* directory_manager;
   private unsafe CustomSettings* custom_settings;
   private readonly AbsolutePathHandle path;
@@ -328,6 +329,8 @@ partial class BaseFileListView : FileContextMenuListView
       this.process_key_with_control(e);
     if (e.Modifiers == Keys.None && e.KeyCode == Keys.Back)
       this.browse_to_parent();
+    if (e.Modifiers == Keys.None && e.KeyCode == Keys.F2)
+      this.rename_focused_item();
     if (!e.Alt && e.Shift && !e.Control && e.KeyCode == Keys.Insert)
       this.selected_files_operations().paste_files_simple();
     // Enter opens the selection with no modifier, or with Ctrl or Shift held, but never with Alt.
@@ -346,7 +349,8 @@ partial class BaseFileListView : FileContextMenuListView
 
   private unsafe void on_got_focus(object sender, EventArgs e)
   {
-    if (this.object_destroyed)
+    // The list's edit box gives the focus back before its edit ends, which resumes watching then.
+    if (this.object_destroyed || this.item_rename_in_progress)
       return;
     // On focus, monitoring resumes only if the user enabled it. Losing focus always pauses it, so
     // inactive lists never watch.
@@ -454,8 +458,6 @@ partial class BaseFileListView
     this.GotFocus += new EventHandler(this.on_got_focus);
     this.LostFocus += new EventHandler(this.on_lost_focus);
     this.ContextMenuOpenedViaMouse += new EventHandler((o, e) => this.on_context_menu_opened_via_mouse());
-    // A click on the selected item's name opens its edit box, which renames the file.
-    this.LabelEdit = true;
     this.BeforeLabelEdit += new LabelEditEventHandler((o, e) => this.item_rename_in_progress = true);
     this.AfterLabelEdit += new LabelEditEventHandler(this.on_after_label_edit);
     this.init_drag_and_drop();
@@ -580,8 +582,19 @@ partial class BaseFileListView
       this.waiting_failed(error);
       return;
     }
+    // A reload of the list's own folder, as watching makes, keeps its files selected and focused.
+    System.Collections.Generic.List<string> selected = new System.Collections.Generic.List<string>();
+    foreach (ListViewItem item in this.SelectedItems)
+      selected.Add(item.Text);
+    string focused = this.FocusedItem?.Text;
     if (Module1.take_contents(this.directory_manager, (std.FileInfoVector*)contents, load))
     {
+      if (!other_folder)
+        foreach (ListViewItem item in this.Items)
+        {
+          item.Selected = selected.Contains(item.Text);
+          item.Focused = item.Text == focused;
+        }
       if (other_folder)
       {
         Module1.mkj(this.path.op_MemberSelection());

@@ -27,6 +27,15 @@ public class MainWindowTests
         typeof(BaseFileListView).GetMethod("key_down_handler", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { list, new KeyEventArgs(keys) });
     }
 
+    /// <summary>The left button pressed and let go on the item, as the list's rows get them; 2 clicks make a double click.</summary>
+    private static void mouse_click(BaseFileListView list, ListViewItem item, int clicks)
+    {
+        object rows = typeof(ListView).GetField("item_control", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(list);
+        MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, clicks, item.Bounds.X + 4, item.Bounds.Y + 4, 0);
+        foreach (string handler in new[] { "ItemsMouseDown", "ItemsMouseUp" })
+            rows.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rows, new object[] { rows, e });
+    }
+
     private static BaseFileListView active_list(MainForm form) => form.get_tab_manager().get_active_tab().get_list();
 
     internal static string[] names(BaseFileListView list) => list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
@@ -41,9 +50,10 @@ public class MainWindowTests
         {
             BaseFileListView list = active_list(form);
             StartTests.wait_for(() => list.Items.Count == 3);
-            list.Items[0].Selected = true;
-            list.Items[0].Focused = true;
-            press(list, Keys.Return);
+            // A double click on the folder already selected opens it.
+            mouse_click(list, list.Items[0], 1);
+            mouse_click(list, list.Items[0], 1);
+            mouse_click(list, list.Items[0], 2);
             StartTests.wait_for(() => list.get_path() == sub && list.Items.Count == 0);
             Assert.Equal(sub, form.Text);
             press(list, Keys.Back);
@@ -162,14 +172,17 @@ public class MainWindowTests
         return (bool)typeof(BaseFileListView).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, arguments);
     }
 
-    /// <summary>The item's edit box closes with the name typed in it, as the list tells its AfterLabelEdit.</summary>
-    private static void end_edit(BaseFileListView list, int item, string name)
+    /// <summary>The name typed in the list's open edit box, and Enter pressed there.</summary>
+    private static void type_in_box(BaseFileListView list, string name)
     {
-        typeof(ListView).GetMethod("OnAfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new LabelEditEventArgs(item, name) });
+        object rows = typeof(ListView).GetField("item_control", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(list);
+        TextBox box = (TextBox)rows.GetType().GetField("edit_text_box", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rows);
+        box.Text = name;
+        typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Return) });
     }
 
     [Fact]
-    public void rename_in_place_keeps_the_keys_in_the_box_renames_the_file_and_refuses_a_taken_name()
+    public void rename_starts_with_F2_keeps_the_keys_in_the_box_refuses_a_taken_name_and_renames_while_watching()
     {
         string folder = StartTests.make_folder();
         using (UIStrings ui_strings = new UIStrings())
@@ -177,18 +190,26 @@ public class MainWindowTests
         {
             BaseFileListView list = active_list(form);
             StartTests.wait_for(() => list.Items.Count == 3);
-            list.Items[1].BeginEdit();
+            list.Focus();
+            click(form, "&View", "&Monitor folder");
+            list.Items[1].Selected = true;
+            list.Items[1].Focused = true;
+            press(list, Keys.F2);
             // Select all files (Ctrl+Shift+A) typed in the box stays in the box.
             Assert.False(command_key(list, Keys.Control | Keys.Shift | Keys.A));
-            Assert.Empty(list.SelectedItems);
-            end_edit(list, 1, "file10.txt");
+            Assert.Single(list.SelectedItems);
+            type_in_box(list, "file10.txt");
             Assert.Equal(new[] { "file10.txt", "file2.txt", "sub" }, Directory.GetFileSystemEntries(folder).Select(Path.GetFileName).OrderBy(n => n));
-            list.Items[1].BeginEdit();
-            end_edit(list, 1, "two.txt");
+            press(list, Keys.F2);
+            type_in_box(list, "two.txt");
             StartTests.wait_for(() => names(list).Contains("two.txt"));
-            Assert.True(File.Exists(Path.Combine(folder, "two.txt")));
+            Assert.False(File.Exists(Path.Combine(folder, "file2.txt")));
+            // The renamed file stays selected when watching reloads the folder.
+            File.WriteAllText(Path.Combine(folder, "new.txt"), "");
+            StartTests.wait_for(() => names(list).Contains("new.txt") && names(list).Contains("two.txt"));
+            Assert.Equal("two.txt", list.SelectedItems.Cast<ListViewItem>().Single().Text);
             Assert.True(command_key(list, Keys.Control | Keys.Shift | Keys.A));
-            Assert.Equal(2, list.SelectedItems.Count);
+            Assert.Equal(3, list.SelectedItems.Count);
             form.Close();
         }
         Directory.Delete(folder, true);
