@@ -583,7 +583,7 @@ partial class BaseFileListView
       return;
     }
     // A reload of the list's own folder, as watching makes, keeps its files selected and focused.
-    System.Collections.Generic.List<string> selected = new System.Collections.Generic.List<string>();
+    System.Collections.Generic.HashSet<string> selected = new System.Collections.Generic.HashSet<string>();
     foreach (ListViewItem item in this.SelectedItems)
       selected.Add(item.Text);
     string focused = this.FocusedItem?.Text;
