@@ -135,6 +135,13 @@ partial class BaseFileListView
     this.fileDropHelper.dropped += new EventHandler((o, e) => this.refresh_tab());
     this.fileDropHelper.failed += new Action<Exception>(this.show_error);
     this.ItemDrag += new ItemDragEventHandler(this.on_item_drag);
+    // A drag that went on to another tab leaves Mono's rows over the column header once the list
+    // shows again: the header goes back on top.
+    this.VisibleChanged += (o, e) =>
+    {
+      Control header = (Control)typeof(ListView).GetField("header_control", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(this);
+      typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("SetZOrder", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, new object[] { header.Handle, IntPtr.Zero, true, false });
+    };
   }
 
   /// <summary>A drop on a folder's item goes into that folder, anywhere else into the list's folder.</summary>
