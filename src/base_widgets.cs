@@ -589,18 +589,18 @@ partial class BaseFileListView
     string focused = this.FocusedItem?.Text;
     if (Module1.take_contents(this.directory_manager, (std.FileInfoVector*)contents, load))
     {
-      if (!other_folder)
-        foreach (ListViewItem item in this.Items)
-        {
-          item.Selected = selected.Contains(item.Text);
-          item.Focused = item.Text == focused;
-        }
       if (other_folder)
       {
         Module1.mkj(this.path.op_MemberSelection());
         Module1.ConstructAbsolutePath(this.path.op_MemberSelection(), Module1.GetDirectory(this.directory_manager));
         this.raise_browse(this.get_path());
       }
+      else
+        foreach (ListViewItem item in this.Items)
+        {
+          item.Selected = selected.Contains(item.Text);
+          item.Focused = item.Text == focused;
+        }
       if (this.reveal_after_load != null)
       {
         AbsolutePath* file = Module1.new_absolute_path(this.reveal_after_load);
