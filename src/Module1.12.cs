@@ -668,8 +668,8 @@ internal partial class Module1
             otherIndex = otherRaw;
         }
         bool result;
-        // When the kinds differ, the result is true only if the first side holds index 1, so index
-        // 1 values sort ahead of index 0 values.
+        // When the kinds differ, the lower index sorts first, so index 0 values sort ahead of index
+        // 1 values.
         if (index != otherIndex)
         {
             index = 0;
@@ -681,7 +681,7 @@ internal partial class Module1
             {
                 index = rawWhich;
             }
-            result = (index == 1);
+            result = (index < otherIndex);
         }
         else
         {

@@ -640,10 +640,10 @@ internal static unsafe void EndAutoPrefix(TestErrors.AutoPrefix* autoPrefix)
 internal static unsafe bool compareFiles(std.NativeWideString* fileName1, std.NativeWideString* fileName2)
 {
   void* handle2;
-  // Opened with GENERIC_READ, share mode 2, OPEN_EXISTING and FILE_ATTRIBUTE_NORMAL, so a file
-  // that does not exist fails here rather than being created.
-  void* fileHandle1 = CreateFileW(GetWideChars(fileName1), 2147483648, 2, null, 3, 128, null);
-  handle2 = CreateFileW(GetWideChars(fileName2), 2147483648, 2, null, 3, 128, null);
+  // Opened with GENERIC_READ, share mode 3 (read and write), OPEN_EXISTING and
+  // FILE_ATTRIBUTE_NORMAL, so a file that does not exist fails here rather than being created.
+  void* fileHandle1 = CreateFileW(GetWideChars(fileName1), 2147483648, 3, null, 3, 128, null);
+  handle2 = CreateFileW(GetWideChars(fileName2), 2147483648, 3, null, 3, 128, null);
   // INVALID_HANDLE_VALUE is -1. Whichever handle did open is closed before returning false.
   if ((((nint) fileHandle1 == -1) || ((nint) handle2 == -1)))
   {
@@ -671,6 +671,10 @@ internal static unsafe bool compareFiles(std.NativeWideString* fileName1, std.Na
   mappingHandle2 = CreateFileMappingW(handle2, null, 2, 0, 0, null);
   if (((fileMapping1 == null) || (mappingHandle2 == null)))
   {
+    if ((fileMapping1 != null)) CloseHandle(fileMapping1);
+    if ((mappingHandle2 != null)) CloseHandle(mappingHandle2);
+    CloseHandle(fileHandle1);
+    CloseHandle(handle2);
     return false;
   }
   // FILE_MAP_READ view of the entire mapping. The byte compare below relies on both views covering
@@ -679,6 +683,12 @@ internal static unsafe bool compareFiles(std.NativeWideString* fileName1, std.Na
   viewOfFile2 = MapViewOfFile(mappingHandle2, 4, 0, 0, 0);
   if (((viewOfFile1 == null) || (viewOfFile2 == null)))
   {
+    if ((viewOfFile1 != null)) UnmapViewOfFile(viewOfFile1);
+    if ((viewOfFile2 != null)) UnmapViewOfFile(viewOfFile2);
+    CloseHandle(fileMapping1);
+    CloseHandle(mappingHandle2);
+    CloseHandle(fileHandle1);
+    CloseHandle(handle2);
     return false;
   }
   // Both sizes are already known to be equal, so a single memcmp over fileSize1 bytes decides

@@ -216,15 +216,15 @@ internal partial class Module1
         if(first == null) {
             return 0u;
         }
-        // The count is measured from the pointer at offset 12 to the pointer at offset 20.
-        return (uint)((int)((byte*)*(uint*)((byte*)storage + 20) - first) >> 5);
+        // The count is measured from the pointer at offset 12 to the pointer at offset 16.
+        return (uint)((int)((byte*)*(uint*)((byte*)storage + 16) - first) >> 5);
     }
 
     internal static unsafe uint GetCapacity(std.StringStorage* storage)
     {
-        // Measures from offset 12 to offset 16 and divides by 32. There is no null check here.
+        // Measures from offset 12 to offset 20 and divides by 32. There is no null check here.
         // When both pointers are null the span is 0, so the result is 0 as well.
-        return (uint)((int)((byte*)*(uint*)((byte*)storage + 16) - (byte*)*(uint*)((byte*)storage + 12)) >> 5);
+        return (uint)((int)((byte*)*(uint*)((byte*)storage + 20) - (byte*)*(uint*)((byte*)storage + 12)) >> 5);
     }
 
     /// <summary>

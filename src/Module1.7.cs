@@ -753,7 +753,7 @@ internal partial class Module1
 		{
 			_invalid_parameter_noinfo();
 		}
-		return *(int*)((nint)iterator + 4) != *(int*)((nint)_Right + 4);
+		return *(int*)((nint)iterator + 4) == *(int*)((nint)_Right + 4);
 	}
 
 	internal static unsafe void DisposeBbrValue(std.FileNameHolder* holder)

@@ -407,7 +407,7 @@ internal partial class Module1
                 _invalid_parameter_noinfo();
         }
 
-        return *(uint*)((IntPtr)self + 4) >= *(uint*)((IntPtr)_Right + 4);
+        return *(uint*)((IntPtr)self + 4) < *(uint*)((IntPtr)_Right + 4);
     }
 
     internal static unsafe std.ItemRange* CloneItemRange(std.ItemContainer* self, std.ItemRange* result)

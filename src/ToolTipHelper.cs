@@ -5,6 +5,9 @@ using boost;
 
 class ToolTipHelper
 {
+  /// <summary>The tooltip shown last. The next one disposes it, so their windows do not pile up.</summary>
+  private static ToolTip shown_tool_tip;
+
   /// <summary>
   /// A display time of 0 shows nothing. The tooltip carries all its text in the title, and " " is
   /// passed as the body because an empty body would suppress the tooltip.
@@ -13,7 +16,9 @@ class ToolTipHelper
   {
     if (display_time_ms <= 0U)
       return;
-    ToolTip toolTip = new ToolTip();
+    if (ToolTipHelper.shown_tool_tip != null)
+      ToolTipHelper.shown_tool_tip.Dispose();
+    ToolTip toolTip = ToolTipHelper.shown_tool_tip = new ToolTip();
     toolTip.IsBalloon = false;
     toolTip.ToolTipTitle = Module1.wstring_to_cli(text);
     toolTip.ToolTipIcon = ToolTipIcon.Warning;
@@ -27,7 +32,9 @@ class ToolTipHelper
     // Cell tooltips are turned off so they do not compete with this balloon. They are not turned
     // back on here.
     grid.ShowCellToolTips = false;
-    ToolTip toolTip = new ToolTip();
+    if (ToolTipHelper.shown_tool_tip != null)
+      ToolTipHelper.shown_tool_tip.Dispose();
+    ToolTip toolTip = ToolTipHelper.shown_tool_tip = new ToolTip();
     // The balloon points at the centre of the current cell. For example, a cell at (10,20) with
     // size 80x20 gives (50,30). CurrentCell must not be null.
     Rectangle cellDisplayRectangle = grid.GetCellDisplayRectangle(grid.CurrentCell.ColumnIndex, grid.CurrentCell.RowIndex, true);
@@ -44,7 +51,9 @@ class ToolTipHelper
   {
     if (display_time_ms <= 0U)
       return;
-    ToolTip toolTip = new ToolTip();
+    if (ToolTipHelper.shown_tool_tip != null)
+      ToolTipHelper.shown_tool_tip.Dispose();
+    ToolTip toolTip = ToolTipHelper.shown_tool_tip = new ToolTip();
     toolTip.IsBalloon = false;
     toolTip.ToolTipTitle = Module1.wstring_to_cli(title);
     toolTip.ToolTipIcon = ToolTipIcon.Warning;
@@ -57,7 +66,9 @@ class ToolTipHelper
   {
     if (display_time_ms <= 0U)
       return;
-    ToolTip toolTip = new ToolTip();
+    if (ToolTipHelper.shown_tool_tip != null)
+      ToolTipHelper.shown_tool_tip.Dispose();
+    ToolTip toolTip = ToolTipHelper.shown_tool_tip = new ToolTip();
     toolTip.IsBalloon = false;
     toolTip.ToolTipTitle = Module1.wstring_to_cli(title);
     toolTip.ToolTipIcon = ToolTipIcon.Info;

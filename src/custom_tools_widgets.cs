@@ -288,8 +288,8 @@ partial class FileGroupsDialog : Form
     if (selectedNode == null)
       return;
     TreeNode child = new TreeNode("...");
-    // When a group is selected, the new node becomes its sibling. When a root is selected, it
-    // becomes a child, so groups stay exactly one level deep.
+    // Under a root the new node is a group, and under a group it is one of the group's masks. When a
+    // mask is selected, the new mask becomes its sibling, so masks stay exactly one level below groups.
     if (selectedNode.Parent != null && selectedNode.Parent.Parent != null)
       selectedNode.Parent.Nodes.Add(child);
     else
