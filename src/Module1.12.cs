@@ -827,8 +827,7 @@ internal partial class Module1
 
     /// <summary>
     /// Both iterators must carry the same non-null owner; otherwise the parameter handler is
-    /// called. The result is true while the positions differ, which suits a loop that runs until
-    /// begin meets end.
+    /// called. The result is true when both stand at the same position.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool AreIteratorsEqual(std.vl* left, std.vl* _Right)
@@ -848,7 +847,7 @@ internal partial class Module1
         {
             Module1._invalid_parameter_noinfo();
         }
-        return *((int*)left + 1) != *((int*)_Right + 1);
+        return *((int*)left + 1) == *((int*)_Right + 1);
     }
 
     /// <summary>
@@ -865,8 +864,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Same owner check and result as the vector iterator comparison: true while the positions
-    /// differ.
+    /// Same owner check and result as the vector iterator comparison: true when the positions
+    /// are the same.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool AreHandlesEqual(std.buh* left, std.buh* _Right)
@@ -886,7 +885,7 @@ internal partial class Module1
         {
             Module1._invalid_parameter_noinfo();
         }
-        return *((int*)left + 1) != *((int*)_Right + 1);
+        return *((int*)left + 1) == *((int*)_Right + 1);
     }
 
     /// <summary>

@@ -1096,7 +1096,7 @@ internal partial class Module1
 		{
 			_invalid_parameter_noinfo();
 		}
-		return *(int*)((nint)view + 4) != *(int*)((nint)_Right + 4);
+		return *(int*)((nint)view + 4) == *(int*)((nint)_Right + 4);
 	}
 
 	/// <summary>
