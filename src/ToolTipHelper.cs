@@ -8,6 +8,15 @@ class ToolTipHelper
   /// <summary>The tooltip shown last. The next one disposes it, so their windows do not pile up.</summary>
   private static ToolTip shown_tool_tip;
 
+  /// <summary>A tooltip in place of the one shown last, which is disposed.</summary>
+  private static ToolTip new_tool_tip()
+  {
+    if (ToolTipHelper.shown_tool_tip != null)
+      ToolTipHelper.shown_tool_tip.Dispose();
+    ToolTipHelper.shown_tool_tip = new ToolTip();
+    return ToolTipHelper.shown_tool_tip;
+  }
+
   /// <summary>
   /// A display time of 0 shows nothing. The tooltip carries all its text in the title, and " " is
   /// passed as the body because an empty body would suppress the tooltip.
@@ -16,9 +25,7 @@ class ToolTipHelper
   {
     if (display_time_ms <= 0U)
       return;
-    if (ToolTipHelper.shown_tool_tip != null)
-      ToolTipHelper.shown_tool_tip.Dispose();
-    ToolTip toolTip = ToolTipHelper.shown_tool_tip = new ToolTip();
+    ToolTip toolTip = ToolTipHelper.new_tool_tip();
     toolTip.IsBalloon = false;
     toolTip.ToolTipTitle = Module1.wstring_to_cli(text);
     toolTip.ToolTipIcon = ToolTipIcon.Warning;
@@ -32,9 +39,7 @@ class ToolTipHelper
     // Cell tooltips are turned off so they do not compete with this balloon. They are not turned
     // back on here.
     grid.ShowCellToolTips = false;
-    if (ToolTipHelper.shown_tool_tip != null)
-      ToolTipHelper.shown_tool_tip.Dispose();
-    ToolTip toolTip = ToolTipHelper.shown_tool_tip = new ToolTip();
+    ToolTip toolTip = ToolTipHelper.new_tool_tip();
     // The balloon points at the centre of the current cell. For example, a cell at (10,20) with
     // size 80x20 gives (50,30). CurrentCell must not be null.
     Rectangle cellDisplayRectangle = grid.GetCellDisplayRectangle(grid.CurrentCell.ColumnIndex, grid.CurrentCell.RowIndex, true);
@@ -51,9 +56,7 @@ class ToolTipHelper
   {
     if (display_time_ms <= 0U)
       return;
-    if (ToolTipHelper.shown_tool_tip != null)
-      ToolTipHelper.shown_tool_tip.Dispose();
-    ToolTip toolTip = ToolTipHelper.shown_tool_tip = new ToolTip();
+    ToolTip toolTip = ToolTipHelper.new_tool_tip();
     toolTip.IsBalloon = false;
     toolTip.ToolTipTitle = Module1.wstring_to_cli(title);
     toolTip.ToolTipIcon = ToolTipIcon.Warning;
@@ -66,9 +69,7 @@ class ToolTipHelper
   {
     if (display_time_ms <= 0U)
       return;
-    if (ToolTipHelper.shown_tool_tip != null)
-      ToolTipHelper.shown_tool_tip.Dispose();
-    ToolTip toolTip = ToolTipHelper.shown_tool_tip = new ToolTip();
+    ToolTip toolTip = ToolTipHelper.new_tool_tip();
     toolTip.IsBalloon = false;
     toolTip.ToolTipTitle = Module1.wstring_to_cli(title);
     toolTip.ToolTipIcon = ToolTipIcon.Info;
