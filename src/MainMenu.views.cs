@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 /// <summary>
-/// The views (J9, J10), the file groups (J12) and the pictures shown as icons (J13): the View
+/// The views, the file groups and the pictures shown as icons: the View
 /// menu's list of views, the view settings of the active list and the dialogs that edit the
 /// settings' views, groups and picture masks.
 /// </summary>

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
 
-/// <summary>Working on files: monitoring (J4), run (J7), new file (J8), paste (J6), drag and drop (J19).</summary>
+/// <summary>Working on files: monitoring, run, new file, paste, drag and drop.</summary>
 public class FilesTests
 {
     private static IEnumerable<Control> all(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(all(c)));

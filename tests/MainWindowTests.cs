@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
-/// <summary>The main window's jobs: browsing (J2), tabs (J3), icon size (J5), selection (J6), the lists' background menu (J21) and rename in place (J22).</summary>
+/// <summary>The main window's jobs: browsing, tabs, icon size, selection, the lists' background menu and rename in place.</summary>
 public class MainWindowTests
 {
     internal static unsafe MainForm open(UIStrings ui_strings, params string[] folders)

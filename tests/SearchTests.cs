@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
-/// <summary>The search (J17): its dialog on the active tab's folder, and the name mask's rules.</summary>
+/// <summary>The search: its dialog on the active tab's folder, and the name mask's rules.</summary>
 public class SearchTests
 {
     private static T find<T>(Control parent, Func<T, bool> match) where T : Control

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>J20: the program's own test routines run and report their errors.</summary>
+/// <summary>The program's own test routines run and report their errors.</summary>
 public unsafe class SelfTests
 {
     private static TestErrors* new_errors() => Module1.InitTestErrors((TestErrors*)Module1.@new(84));

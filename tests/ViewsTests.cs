@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
-/// <summary>The views (J9, J10), the file groups (J12) and the pictures shown as icons (J13).</summary>
+/// <summary>The views, the file groups and the pictures shown as icons.</summary>
 public class ViewsTests : IDisposable
 {
     private readonly UIStrings ui = new UIStrings();
