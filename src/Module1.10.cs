@@ -99,7 +99,7 @@ internal unsafe partial class Module1
 				// cleared but never freed.
 				if (!((nuint)(nint)segment <= unchecked((nuint)(nint)63)))
 				{
-					DeallocateViaHandler((void*)segment);
+					DeallocateViaHandler(segment);
 				}
 			}
 			while (k > first_block);
@@ -118,7 +118,7 @@ internal unsafe partial class Module1
 				}
 				while (k > 0u);
 			}
-			DeallocateViaHandler((void*)firstSegment);
+			DeallocateViaHandler(firstSegment);
 		}
 	}
 
@@ -177,7 +177,7 @@ internal unsafe partial class Module1
 		if (thread != null)
 		{
 			DestroyThread(thread);
-			delete((void*)thread);
+			delete(thread);
 		}
 	}
 
@@ -191,7 +191,7 @@ internal unsafe partial class Module1
 		if (x != null)
 		{
 			DestroyThread(x);
-			delete((void*)x);
+			delete(x);
 		}
 	}
 
@@ -252,7 +252,7 @@ internal unsafe partial class Module1
 
 	internal static unsafe void* AllocateRootTask(uint bytes, tbb.@internal.allocate_root_with_context_proxy* p)
 	{
-		return (void*)AllocateRootWithContext(p, bytes);
+		return AllocateRootWithContext(p, bytes);
 	}
 
 	/// <summary>
@@ -374,7 +374,7 @@ internal unsafe partial class Module1
 		// range copies nothing and returns _Ptr.
 		if (count > 0u)
 		{
-			memmove_s((void*)_Ptr, (uint)bytes, (void*)_First, (uint)bytes);
+			memmove_s(_Ptr, (uint)bytes, _First, (uint)bytes);
 		}
 		return (uint*)end;
 	}
@@ -558,7 +558,7 @@ internal unsafe partial class Module1
 		if (payload != null)
 		{
 			DestroyPayload(payload);
-			delete((void*)payload);
+			delete(payload);
 		}
 	}
 
@@ -572,7 +572,7 @@ internal unsafe partial class Module1
 		if (x != null)
 		{
 			DestroyPayload(x);
-			delete((void*)x);
+			delete(x);
 		}
 	}
 
@@ -904,7 +904,7 @@ internal unsafe partial class Module1
 
 	internal static unsafe void DeallocateVertices(std.VertexAllocator* allocator, TreeTabPageTitleVertex* _Ptr, uint count)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	/// <summary>
@@ -1101,7 +1101,7 @@ internal unsafe partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)_Ptr, (void*)_Ptr);
+					delete(_Ptr, _Ptr);
 				}
 			}
 		}
@@ -1144,7 +1144,7 @@ internal unsafe partial class Module1
 			if (backup != null)
 			{
 				DestroyWideString((std.NativeWideString*)backup);
-				delete((void*)backup);
+				delete(backup);
 			}
 		}
 	}

@@ -142,7 +142,7 @@ internal partial class Module1 {
 
    internal static unsafe void
    FreeTabPointerBuffer (std.bnt* allocator, TreeTabPageTitlePositionVertex** _Ptr, uint count) {
-      delete((void*)_Ptr);
+      delete(_Ptr);
    }
 
    internal static unsafe TreeTabPageTitlePositionVertex**
@@ -156,7 +156,7 @@ internal partial class Module1 {
       if (count > 0u) {
          // memmove_s copes with overlapping source and destination, and it is skipped when the
          // range is empty.
-         memmove_s((void*)_Ptr, (uint)byteCount, (void*)_First, (uint)byteCount);
+         memmove_s(_Ptr, (uint)byteCount, _First, (uint)byteCount);
       }
       return (TreeTabPageTitlePositionVertex**)end;
    }
@@ -171,7 +171,7 @@ internal partial class Module1 {
       // example, 3 pointers into _Dest 1000 start at 988.
       start = (TreeTabPageTitlePositionVertex**)((nint)_Dest - byteCount);
       if (count > 0) {
-         memmove_s((void*)start, (uint)byteCount, (void*)_First, (uint)byteCount);
+         memmove_s(start, (uint)byteCount, _First, (uint)byteCount);
       }
       return start;
    }
@@ -225,7 +225,7 @@ internal partial class Module1 {
       if (c.R >= limit) {
          red = max;
       } else {
-         red = (uint)c.R + (uint)amount;
+         red = (uint)c.R + amount;
       }
 
       return System.Drawing.Color.FromArgb((int)red, green, blue);
@@ -349,7 +349,7 @@ internal partial class Module1 {
 
    internal static unsafe void
    FreeSpiritArray (std.bop* allocator, boost.spirit.impl.boq** _Ptr, uint count) {
-      delete((void*)_Ptr);
+      delete(_Ptr);
    }
 
    internal static unsafe bool**
@@ -359,7 +359,7 @@ internal partial class Module1 {
       byteCount = (int)count * 4;
       nint end = byteCount + (nint)_Dest;
       if (count > 0u) {
-	 memmove_s((void *)_Dest, (uint)byteCount, (void*)_First, (uint)byteCount);
+	 memmove_s(_Dest, (uint)byteCount, _First, (uint)byteCount);
       }
       return (bool**)end;
    }
@@ -371,7 +371,7 @@ internal partial class Module1 {
       boost.spirit.impl.bou *node = (boost.spirit.impl.bou *)*(int *)((nint)owner + 12);
       if (node != null) {
 	 uny(node);
-	 delete((void *)node);
+	 delete(node);
       }
    }
 
@@ -384,7 +384,7 @@ internal partial class Module1 {
    DestroySpiritNode (boost.spirit.impl.bou* x) {
       if (x != null) {
 	 uny(x);
-	 delete((void*)x);
+	 delete(x);
       }
    }
 
@@ -394,7 +394,7 @@ internal partial class Module1 {
       ah.Grammar.GrammarNode* node = (ah.Grammar.GrammarNode*)*(int*)holder;
       if (node != null) {
 	 uoi(node);
-	 delete((void *)node);
+	 delete(node);
       }
    }
 
@@ -440,7 +440,7 @@ internal partial class Module1 {
 
    internal static unsafe void
    FreeGrammarPointers (std.bpk* allocator, ah.Grammar.GrammarNode** _Ptr, uint count) {
-      delete((void*)_Ptr);
+      delete(_Ptr);
    }
 
    internal static unsafe ah.Grammar.GrammarNode**
@@ -465,7 +465,7 @@ internal partial class Module1 {
       byteCount = (int)count * 4;
       nint end = byteCount + (nint)_Ptr;
       if (count > 0u) {
-         memmove_s((void *)_Ptr, (uint)byteCount, (void*)_First, (uint)byteCount);
+         memmove_s(_Ptr, (uint)byteCount, _First, (uint)byteCount);
       }
       return (ah.Grammar.GrammarNode**)end;
    }
@@ -478,7 +478,7 @@ internal partial class Module1 {
       byteCount = count * 4;
       start = (ah.Grammar.GrammarNode**)((nint)_Dest - byteCount);
       if (count > 0) {
-	 memmove_s((void *)start, (uint)byteCount, (void*)_First, (uint)byteCount);
+	 memmove_s(start, (uint)byteCount, _First, (uint)byteCount);
       }
       return start;
    }
@@ -490,7 +490,7 @@ internal partial class Module1 {
       byteCount = (int)count * 4;
       nint end = byteCount + (nint)_Ptr;
       if (count > 0u) {
-         memmove_s((void *)_Ptr, (uint)byteCount, (void*)_First, (uint)byteCount);
+         memmove_s(_Ptr, (uint)byteCount, _First, (uint)byteCount);
       }
       return (boost.spirit.impl.boq**)end;
    }
@@ -503,7 +503,7 @@ internal partial class Module1 {
       byteCount = count * 4;
       start = (boost.spirit.impl.boq**)((nint)_Dest - byteCount);
       if (count > 0) {
-	 memmove_s((void*)start, (uint)byteCount, (void*)_First, (uint)byteCount);
+	 memmove_s(start, (uint)byteCount, _First, (uint)byteCount);
       }
       return start;
    }
@@ -617,7 +617,7 @@ internal partial class Module1 {
          try {
             utq(v, val);
          } catch	{
-            delete((void*)v, (void*)v);
+            delete(v, v);
             throw;
          }
       }
@@ -653,7 +653,7 @@ internal partial class Module1 {
 
    internal static unsafe void
    FreeSpiritPointers (std.bsm* allocator, boost.spirit.impl.bsn** _Ptr, uint count) {
-      delete((void *)_Ptr);
+      delete(_Ptr);
    }
 
    internal static unsafe char***
@@ -663,7 +663,7 @@ internal partial class Module1 {
       byteCount = (int)count * 4;
       nint end = byteCount + (nint)_Dest;
       if (count > 0u) {
-         memmove_s((void*)_Dest, (uint)byteCount, (void*)_First, (uint)byteCount);
+         memmove_s(_Dest, (uint)byteCount, _First, (uint)byteCount);
       }
       return (char***)end;
    }
@@ -764,9 +764,9 @@ internal partial class Module1 {
       // Bit 0 of flags decides whether the object's own memory is freed after its string is
       // released. Either way the original pointer is returned.
       if ((flags & 1u) != 0u) {
-	 delete((void*)bind);
+	 delete(bind);
       }
-      return (void*)bind;
+      return bind;
    }
 
    internal static unsafe void
@@ -780,7 +780,7 @@ internal partial class Module1 {
       ae.FilterGrammar.FilterNode* node = (ae.FilterGrammar.FilterNode*)*(int*)holder;
       if (node != null) {
          uxb(node);
-         delete((void *)node);
+         delete(node);
       }
    }
 
@@ -816,7 +816,7 @@ internal partial class Module1 {
 
    internal static unsafe void
    FreeSpiritNodePointers (std.bsw* allocator, ae.FilterGrammar.FilterNode** _Ptr, uint count) {
-      delete((void *)_Ptr);
+      delete(_Ptr);
    }
 
    internal static unsafe ae.FilterGrammar.FilterNode**
@@ -846,7 +846,7 @@ internal partial class Module1 {
       byteCount = (int)count * 4;
       nint end = byteCount + (nint)_Ptr;
       if (count > 0u) {
-         memmove_s((void*)_Ptr, (uint)byteCount, (void*)_First, (uint)byteCount);
+         memmove_s(_Ptr, (uint)byteCount, _First, (uint)byteCount);
       }
       return (ae.FilterGrammar.FilterNode**)end;
    }
@@ -859,7 +859,7 @@ internal partial class Module1 {
       byteCount = count * 4;
       start = (ae.FilterGrammar.FilterNode**)((nint)_Dest - byteCount);
       if (count > 0) {
-	 memmove_s((void*)start, (uint)byteCount, (void*)_First, (uint)byteCount);
+	 memmove_s(start, (uint)byteCount, _First, (uint)byteCount);
       }
       return start;
    }
@@ -871,7 +871,7 @@ internal partial class Module1 {
       byteCount = (int)count * 4;
       nint end = byteCount + (nint)_Ptr;
       if (count > 0u) {
-         memmove_s((void*)_Ptr, (uint)byteCount, (void*)_First, (uint)byteCount);
+         memmove_s(_Ptr, (uint)byteCount, _First, (uint)byteCount);
       }
       return (boost.spirit.impl.bsn**)end;
    }
@@ -884,7 +884,7 @@ internal partial class Module1 {
       byteCount = count * 4;
       start = (boost.spirit.impl.bsn**)((nint)_Dest - byteCount);
       if (count > 0) {
-	 memmove_s((void*)start, (uint)byteCount, (void*)_First, (uint)byteCount);
+	 memmove_s(start, (uint)byteCount, _First, (uint)byteCount);
       }
       return start;
    }
@@ -927,13 +927,13 @@ internal partial class Module1 {
    internal static unsafe tm*
    ToLocalTime2 (long* _Time) {
       // Converts a 64-bit time to local broken-down time.
-      return _localtime64((long *)_Time);
+      return _localtime64(_Time);
    }
 
    internal static unsafe tm*
    ToUniversalTime2 (long* _Time) {
       // Converts a 64-bit time to UTC broken-down time.
-      return _gmtime64((long *)_Time);
+      return _gmtime64(_Time);
    }
 
    internal static unsafe void

@@ -92,7 +92,7 @@ internal partial class Module1
         {
             Module1._invalid_parameter_noinfo();
         }
-        *(int*)iterator = (int)(*(int*)vector);
+        *(int*)iterator = *(int*)vector;
         *((int*)iterator + 1) = (int)ptr;
         return iterator;
     }
@@ -112,7 +112,7 @@ internal partial class Module1
         {
             Module1._invalid_parameter_noinfo();
         }
-        *(int*)iterator = (int)(*(int*)vector);
+        *(int*)iterator = *(int*)vector;
         *((int*)iterator + 1) = (int)ptr;
         return iterator;
     }
@@ -146,7 +146,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                Module1.delete((void*)item, ptr);
+                Module1.delete(item, ptr);
             }
         }
         *(int*)variant = 1;
@@ -183,7 +183,7 @@ internal partial class Module1
             {
                 if (!copied)
                 {
-                    Module1.delete((void*)target, *(int*)visitor);
+                    Module1.delete(target, *(int*)visitor);
                 }
             }
         }
@@ -210,7 +210,7 @@ internal partial class Module1
             {
                 if (!backupCopied)
                 {
-                    Module1.delete((void*)backupTarget, *(int*)visitor);
+                    Module1.delete(backupTarget, *(int*)visitor);
                 }
             }
         }
@@ -458,12 +458,12 @@ internal partial class Module1
         if (internal_which >= 0)
         {
             boost.mpl.ObjectTag pos;
-            Module1.vcw((boost.detail.variant.btw*)visitor, (AbsolutePath*)storage, pos);
+            Module1.vcw(visitor, (AbsolutePath*)storage, pos);
         }
         else
         {
             boost.mpl.ObjectTag pos;
-            Module1.vcx((boost.detail.variant.btw*)visitor, (boost.detail.variant.AbsolutePathStorage*)storage, pos);
+            Module1.vcx(visitor, (boost.detail.variant.AbsolutePathStorage*)storage, pos);
         }
     }
 
@@ -475,12 +475,12 @@ internal partial class Module1
         if (internal_which >= 0)
         {
             boost.mpl.ObjectTag pos;
-            Module1.vcy((boost.detail.variant.btw*)visitor, (ItemIdList*)storage, pos);
+            Module1.vcy(visitor, (ItemIdList*)storage, pos);
         }
         else
         {
             boost.mpl.ObjectTag pos;
-            Module1.vcz((boost.detail.variant.btw*)visitor, (boost.detail.variant.wa*)storage, pos);
+            Module1.vcz(visitor, (boost.detail.variant.wa*)storage, pos);
         }
     }
 
@@ -499,12 +499,12 @@ internal partial class Module1
         if (internal_which >= 0)
         {
             boost.mpl.ObjectTag pos;
-            Module1.vda((boost.detail.variant.btx*)visitor, (AbsolutePath*)storage, pos);
+            Module1.vda(visitor, (AbsolutePath*)storage, pos);
         }
         else
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdb((boost.detail.variant.btx*)visitor, (boost.detail.variant.AbsolutePathStorage*)storage, pos);
+            Module1.vdb(visitor, (boost.detail.variant.AbsolutePathStorage*)storage, pos);
         }
     }
 
@@ -513,12 +513,12 @@ internal partial class Module1
         if (internal_which >= 0)
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdc((boost.detail.variant.btx*)visitor, (ItemIdList*)storage, pos);
+            Module1.vdc(visitor, (ItemIdList*)storage, pos);
         }
         else
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdd((boost.detail.variant.btx*)visitor, (boost.detail.variant.wa*)storage, pos);
+            Module1.vdd(visitor, (boost.detail.variant.wa*)storage, pos);
         }
     }
 
@@ -537,12 +537,12 @@ internal partial class Module1
         if (internal_which >= 0)
         {
             boost.mpl.ObjectTag pos;
-            Module1.vde((boost.detail.variant.bty*)visitor, (AbsolutePath*)storage, pos);
+            Module1.vde(visitor, (AbsolutePath*)storage, pos);
         }
         else
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdf((boost.detail.variant.bty*)visitor, (boost.detail.variant.AbsolutePathStorage*)storage, pos);
+            Module1.vdf(visitor, (boost.detail.variant.AbsolutePathStorage*)storage, pos);
         }
     }
 
@@ -551,12 +551,12 @@ internal partial class Module1
         if (internal_which >= 0)
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdg((boost.detail.variant.bty*)visitor, (ItemIdList*)storage, pos);
+            Module1.vdg(visitor, (ItemIdList*)storage, pos);
         }
         else
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdh((boost.detail.variant.bty*)visitor, (boost.detail.variant.wa*)storage, pos);
+            Module1.vdh(visitor, (boost.detail.variant.wa*)storage, pos);
         }
     }
 
@@ -575,12 +575,12 @@ internal partial class Module1
         if (internal_which >= 0)
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdi((boost.detail.variant.btz*)visitor, (AbsolutePath*)storage, pos);
+            Module1.vdi(visitor, (AbsolutePath*)storage, pos);
         }
         else
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdj((boost.detail.variant.btz*)visitor, (boost.detail.variant.AbsolutePathStorage*)storage, pos);
+            Module1.vdj(visitor, (boost.detail.variant.AbsolutePathStorage*)storage, pos);
         }
     }
 
@@ -589,12 +589,12 @@ internal partial class Module1
         if (internal_which >= 0)
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdk((boost.detail.variant.btz*)visitor, (ItemIdList*)storage, pos);
+            Module1.vdk(visitor, (ItemIdList*)storage, pos);
         }
         else
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdl((boost.detail.variant.btz*)visitor, (boost.detail.variant.wa*)storage, pos);
+            Module1.vdl(visitor, (boost.detail.variant.wa*)storage, pos);
         }
     }
 
@@ -616,7 +616,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal unsafe static bool AbsolutePathDataEquals(SearchController.AbsolutePathData* first, SearchController.AbsolutePathData* other)
     {
-        int rawWhich = (int)(*(int*)first);
+        int rawWhich = *(int*)first;
         int firstIndex = 0;
         if (rawWhich < 0)
         {
@@ -632,7 +632,7 @@ internal partial class Module1
         // returns.
         if (firstIndex == 0)
         {
-            otherRaw = (int)(*(int*)other);
+            otherRaw = *(int*)other;
             index = 0;
             if (otherRaw < 0)
             {
@@ -657,7 +657,7 @@ internal partial class Module1
         {
             index = rawWhich;
         }
-        otherRaw = (int)(*(int*)other);
+        otherRaw = *(int*)other;
         int otherIndex = 0;
         if (otherRaw < 0)
         {
@@ -735,7 +735,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                Module1.delete((void*)data, ptr);
+                Module1.delete(data, ptr);
             }
         }
         *(sbyte*)findResult = 1;
@@ -797,7 +797,7 @@ internal partial class Module1
         {
             Module1._invalid_parameter_noinfo();
         }
-        *(int*)iterator = (int)(*(int*)list);
+        *(int*)iterator = *(int*)list;
         *((int*)iterator + 1) = (int)ptr;
         return iterator;
     }
@@ -811,7 +811,7 @@ internal partial class Module1
         {
             Module1._invalid_parameter_noinfo();
         }
-        *(int*)iterator = (int)(*(int*)list);
+        *(int*)iterator = *(int*)list;
         *((int*)iterator + 1) = (int)ptr;
         return iterator;
     }
@@ -923,7 +923,7 @@ internal partial class Module1
         {
             Module1._invalid_parameter_noinfo();
         }
-        *(int*)iterator = (int)(*(int*)list);
+        *(int*)iterator = *(int*)list;
         *((int*)iterator + 1) = (int)ptr;
         return iterator;
     }
@@ -940,7 +940,7 @@ internal partial class Module1
         {
             Module1._invalid_parameter_noinfo();
         }
-        *(int*)iterator = (int)(*(int*)list);
+        *(int*)iterator = *(int*)list;
         *((int*)iterator + 1) = (int)ptr;
         return iterator;
     }

@@ -84,7 +84,7 @@ internal partial class Module1 {
     /// Only the node memory is freed; its payload must already have been destroyed.
     /// </summary>
     internal static unsafe void DeallocateTreeNode(std.PathTreeNodeAllocator* allocator, std.PathTree._Node* _Ptr, uint __unnamed001) {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     /// <summary>
@@ -119,7 +119,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe void DeallocateBuffer(std.PathEntryAllocator* allocator, std.PathEntry* _Ptr, uint __unnamed001) {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     /// <summary>
@@ -138,7 +138,7 @@ internal partial class Module1 {
                     // longer usable afterwards.
                     next = (std.PathTree._Node*)(*(int*)next);
                     DestroyAbsolutePathData((SearchController.AbsolutePathData*)((nint)_Rootnode + 16));
-                    delete((void*)_Rootnode);
+                    delete(_Rootnode);
                     _Rootnode = next;
                 } while (*(sbyte*)((nint)next + 225) == 0);
             }
@@ -188,7 +188,7 @@ internal partial class Module1 {
                 constructed = true;
             } finally {
                 if (!constructed) {
-                    delete((void*)_Ptr, (void*)_Ptr);
+                    delete(_Ptr, _Ptr);
                 }
             }
         }
@@ -228,7 +228,7 @@ internal partial class Module1 {
                 constructed = true;
             } finally {
                 if (!constructed) {
-                    delete((void*)_Ptr, (void*)_Ptr);
+                    delete(_Ptr, _Ptr);
                 }
             }
         }
@@ -244,7 +244,7 @@ internal partial class Module1 {
                 constructed = true;
             } finally {
                 if (!constructed) {
-                    delete((void*)_Ptr, (void*)_Ptr);
+                    delete(_Ptr, _Ptr);
                 }
             }
         }
@@ -423,7 +423,7 @@ internal partial class Module1 {
     /// freed.
     /// </summary>
     internal static unsafe AutoResetEvent* CreateAutoResetEvent(AutoResetEvent* autoEvent) {
-            System.IntPtr handle = (nint)System.Runtime.InteropServices.GCHandle.Alloc((object)new System.Threading.EventWaitHandle(false, System.Threading.EventResetMode.AutoReset));
+            System.IntPtr handle = (nint)System.Runtime.InteropServices.GCHandle.Alloc(new System.Threading.EventWaitHandle(false, System.Threading.EventResetMode.AutoReset));
             *(int*)autoEvent = (int)handle.ToPointer();
             return autoEvent;
         }
@@ -439,7 +439,7 @@ internal partial class Module1 {
             nint pointer;
             // One millisecond is 10000 ticks of 100 ns, so 250 ms becomes 2500000 ticks. The cast
             // to long keeps large uint values from overflowing.
-            System.TimeSpan timeout = new System.TimeSpan((long)ms * 10000L);
+            System.TimeSpan timeout = new System.TimeSpan(ms * 10000L);
             pointer = new System.IntPtr(*(int*)autoEvent);
             System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
                 // Returns true when the event was signalled before the timeout and false when the
@@ -537,7 +537,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe void DeallocateHandleSlot(std.InvokeProxyHandleAllocator* allocator, InvokeProxyHandle* _Ptr, uint __unnamed001) {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     /// <summary>
@@ -555,7 +555,7 @@ internal partial class Module1 {
                             proxy = (InvokeProxyBase)source.Target;
                     targetPointer = new System.IntPtr(*(int*)_First);
                             target = (System.Runtime.InteropServices.GCHandle)targetPointer;
-                            target.Target = (object)proxy;
+                            target.Target = proxy;
                     _First = (InvokeProxyHandle*)((nint)_First + 4);
                 } while ((nint)_First != (nint)_Last);
             }
@@ -580,7 +580,7 @@ internal partial class Module1 {
                 constructed = true;
             } finally {
                 if (!constructed) {
-                    delete((void*)_Ptr, (void*)_Ptr);
+                    delete(_Ptr, _Ptr);
                 }
             }
         }
@@ -607,7 +607,7 @@ internal partial class Module1 {
                             proxy = (InvokeProxyBase)source.Target;
                     targetPointer = new System.IntPtr(*(int*)_Dest);
                             target = (System.Runtime.InteropServices.GCHandle)targetPointer;
-                            target.Target = (object)proxy;
+                            target.Target = proxy;
                     _Dest = (InvokeProxyHandle*)((nint)_Dest + 4);
                     _First = (InvokeProxyHandle*)((nint)_First + 4);
                 } while ((nint)_First != (nint)_Last);
@@ -633,7 +633,7 @@ internal partial class Module1 {
                             proxy = (InvokeProxyBase)source.Target;
                     targetPointer = new System.IntPtr(*(int*)_Dest);
                             target = (System.Runtime.InteropServices.GCHandle)targetPointer;
-                            target.Target = (object)proxy;
+                            target.Target = proxy;
                 } while ((nint)_Last != (nint)_First);
             }
 
@@ -683,7 +683,7 @@ internal partial class Module1 {
     /// receives null.
     /// </summary>
     internal static unsafe std.AuxContainerHolder* AllocateAuxContainer(std.AuxContainerHolder* holder, std.AuxContainerAllocator* _Al) {
-        void* memory = @new((uint)4);
+        void* memory = @new(4);
             std._Aux_cont* container = null;
             bool constructed = false;
             try {
@@ -707,7 +707,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe void DeallocateLinkNode(std.LinkNodeAllocator* allocator, std.LinkList._Node* _Ptr, uint __unnamed001) {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -726,7 +726,7 @@ internal partial class Module1 {
             WorkerThread.ExecutionInfo* info = (WorkerThread.ExecutionInfo*)(*(int*)((nint)holder + 12));
             if (info != null) {
                 DestroyExecutionInfo(info);
-                delete((void*)info);
+                delete(info);
             }
         }
 
@@ -737,7 +737,7 @@ internal partial class Module1 {
     internal static unsafe void ReleaseExecutionInfo(WorkerThread.ExecutionInfo* x) {
             if (x != null) {
                 DestroyExecutionInfo(x);
-                delete((void*)x);
+                delete(x);
             }
         }
 
@@ -794,7 +794,7 @@ internal partial class Module1 {
                             plugin = (SurfFileManagerExt.ISurfPlugin)source.Target;
                     targetPointer = new System.IntPtr(*(int*)_First);
                             target = (System.Runtime.InteropServices.GCHandle)targetPointer;
-                            target.Target = (object)plugin;
+                            target.Target = plugin;
                     _First = (GcHandleSlot*)((nint)_First + 4);
                 } while ((nint)_First != (nint)_Last);
             }
@@ -815,7 +815,7 @@ internal partial class Module1 {
                 constructed = true;
             } finally {
                 if (!constructed) {
-                    delete((void*)_Ptr, (void*)_Ptr);
+                    delete(_Ptr, _Ptr);
                 }
             }
         }
@@ -833,7 +833,7 @@ internal partial class Module1 {
                             plugin = (SurfFileManagerExt.ISurfPlugin)source.Target;
                     targetPointer = new System.IntPtr(*(int*)_Dest);
                             target = (System.Runtime.InteropServices.GCHandle)targetPointer;
-                            target.Target = (object)plugin;
+                            target.Target = plugin;
                 } while ((nint)_Last != (nint)_First);
             }
 
@@ -916,7 +916,7 @@ internal partial class Module1 {
                             plugin = (SurfFileManagerExt.ISurfPlugin)source.Target;
                     targetPointer = new System.IntPtr(*(int*)_Dest);
                             target = (System.Runtime.InteropServices.GCHandle)targetPointer;
-                            target.Target = (object)plugin;
+                            target.Target = plugin;
                     _Dest = (GcHandleSlot*)((nint)_Dest + 4);
                     _First = (GcHandleSlot*)((nint)_First + 4);
                 } while ((nint)_First != (nint)_Last);
@@ -930,14 +930,14 @@ internal partial class Module1 {
     /// written, because a null output buffer of size 0 only asks for the size.
     /// </summary>
     internal static unsafe uint ConvertMultiByteToWide(sbyte* _str, uint _count) {
-        uint length = (uint)0;
+        uint length = 0;
             // The API takes the count as int, so larger counts are rejected rather than wrapped
             // into negative values.
             if (_count > 2147483647u) {
                 throw new System.ArgumentOutOfRangeException("Size of string exceeds INT_MAX.");
             }
 
-            length = (uint)MultiByteToWideChar(3u, (uint)0, _str, (int)_count, 0, 0);
+            length = (uint)MultiByteToWideChar(3u, 0, _str, (int)_count, 0, 0);
             // Zero from a non-empty input means the conversion failed. An empty input legitimately
             // gives zero and is not treated as an error.
             if (length == 0u && _count != 0u) {

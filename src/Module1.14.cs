@@ -318,10 +318,10 @@ unsafe internal partial class Module1
         // _Last is decremented before each swap, and the loop stops when the pointers meet or
         // cross. With 4 bytes it swaps 0 with 3, then 1 with 2. With 5 bytes the middle byte stays
         // put. An empty range does nothing.
-        while ((_First != _Last) && (_First != (_Last = (sbyte*)((_Last - 1)))))
+        while ((_First != _Last) && (_First != (_Last = (_Last - 1))))
         {
             SwapBytes2(_First, _Last);
-            _First = (sbyte*)((_First + 1));
+            _First = (_First + 1);
         }
         return;
     }
@@ -357,7 +357,7 @@ unsafe internal partial class Module1
         while (0 < ((_Count--)))
         {
             _First[0] = _Val[0];
-            _First = (sbyte*)((_First + 1));
+            _First = (_First + 1);
         }
         return;
     }
@@ -477,7 +477,7 @@ unsafe internal partial class Module1
     internal static unsafe bool StartsWithBackslash(AbsolutePath* a)
     {
         // Only the first character is looked at, and a single backslash is enough.
-        return *(char*)xra((std.NativeWideString*)a, 0u) == '\\';
+        return *xra((std.NativeWideString*)a, 0u) == '\\';
     }
     internal static unsafe bool DoesNotStartWithBackslash(AbsolutePath* a)
     {

@@ -562,7 +562,7 @@ internal static unsafe bool ServerNameNotEquals(ServerName* name, ServerName* ot
 internal static unsafe boost.timer* RestartTimer(boost.timer* timer)
 {
   {
-    *((int*) timer) = (int) clock();
+    *((int*) timer) = clock();
     return timer;
   }
 }
@@ -573,7 +573,7 @@ internal static unsafe double ElapsedSeconds(boost.timer* timer)
     // The start mark holds the clock() value captured by RestartTimer. The difference is divided
     // by 1000, so clock ticks are treated as milliseconds. For example, 2500 ticks gives 2.5
     // seconds.
-    return (((double) (clock() - *((int*) timer))) / (double) 1000);
+    return ((double) (clock() - *((int*) timer)) / 1000);
   }
 }
 // --------------------------------------------------------------
@@ -855,7 +855,7 @@ internal static unsafe std.NodeList.ListIteratorBase* StepIteratorBack(std.NodeL
 {
   {
     DecrementIterator(((std.NodeList.ListIterator*) iterator));
-    std.NodeList.ListIteratorBase* result = checked(((std.NodeList.ListIteratorBase*) iterator));
+    std.NodeList.ListIteratorBase* result = checked((iterator));
     return result;
   }
 }
@@ -894,7 +894,7 @@ internal static unsafe void FreeAllNodes(std.NodeList* list)
 // --------------------------------------------------------------
 internal static unsafe void FreeNodeMemory(std.NodeAllocator* allocator, std.ListNodeBase._Node* _Ptr, uint count)
 {
-    delete(((void*) _Ptr));
+    delete((_Ptr));
 }
 // --------------------------------------------------------------
 internal static unsafe std.ListNodeBase._Node* AllocateNodes(std.NodeAllocator* allocator, uint _Count)
@@ -948,7 +948,7 @@ internal static unsafe std.NodeList.ListIterator* DecrementIterator(std.NodeList
     _invalid_parameter_noinfo();
   }
   {
-    std.NodeList.ListIterator* result = checked(((std.NodeList.ListIterator*) iterator));
+    std.NodeList.ListIterator* result = checked((iterator));
     return result;
   }
 }
@@ -1004,7 +1004,7 @@ internal static unsafe void ConstructNodeLink(std.ListNodeBase._Node** _Ptr, std
     void* _Ptr2 = _Ptr;
     // Placement construction of a single 4-byte link in existing memory, with no new allocation.
     // The link is copied only when the placement result is non-null.
-    std.ListNodeBase._Node** _Ptr_cast2 = checked(((std.ListNodeBase._Node**) PlacementAllocate((uint) 4, _Ptr2)));
+    std.ListNodeBase._Node** _Ptr_cast2 = checked(((std.ListNodeBase._Node**) PlacementAllocate(4, _Ptr2)));
     std.ListNodeBase._Node** _Result;
     if ((_Ptr_cast2 != null))
     {
@@ -1035,9 +1035,9 @@ internal static unsafe void* FreeNodeWithFlag(std.ListNodeBase._Node* node, uint
   // is destroyed and the caller still owns the memory.
   if (((flags & 1) != 0))
   {
-    delete(((void*) node));
+    delete((node));
   }
-  void* result = (void*) node;
+  void* result = node;
   return result;
 }
 // --------------------------------------------------------------

@@ -75,12 +75,12 @@ internal partial class Module1
 
     internal static unsafe void* Allocate(uint bytes, tbb.@internal.allocate_continuation_proxy* p)
     {
-        return (void*)AllocateContinuation(p, bytes);
+        return AllocateContinuation(p, bytes);
     }
 
     internal static unsafe void* Allocate(uint bytes, tbb.@internal.allocate_child_proxy* p)
     {
-        return (void*)AllocateChild(p, bytes);
+        return AllocateChild(p, bytes);
     }
 
     internal static unsafe void SetPartitionId(tbb.@internal.partition_type_base* partition, ushort id)
@@ -402,7 +402,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe uint AtomicAdd(tbb.@internal.AtomicCounter* counter, uint addend)
     {
-        return (uint)InterlockedAdd((void*)counter, (int)addend);
+        return (uint)InterlockedAdd(counter, (int)addend);
     }
 
     internal static unsafe boost.ElementPtr* FindInRange(std.StringStorage* storage, boost.ElementPtr* _First, boost.ElementPtr* _Last, boost.ElementPtr* _Ptr)
@@ -832,7 +832,7 @@ internal partial class Module1
 
     internal static unsafe void* AsVoidStorage(boost.optional_detail.OptionalStorage* storage)
     {
-        return (void*)storage;
+        return storage;
     }
 
     internal static unsafe ItemIdList* GetStoredPidl(boost.optional_detail.OptionalBase* optional)

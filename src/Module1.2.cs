@@ -142,7 +142,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void FreeIconBlock(std.ElementAllocator* allocator, DeletableIcon* _Ptr, uint count)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     /// <summary>
@@ -172,7 +172,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                delete((void*)_Ptr, (void*)_Ptr);
+                delete(_Ptr, _Ptr);
             }
         }
     }
@@ -190,7 +190,7 @@ internal partial class Module1
         if (item != null)
         {
             DestroyObjectBase((boost.ObjectBase*)item);
-            delete((void*)item);
+            delete(item);
         }
     }
 
@@ -204,7 +204,7 @@ internal partial class Module1
         if (x != null)
         {
             DestroyObjectBase((boost.ObjectBase*)x);
-            delete((void*)x);
+            delete(x);
         }
     }
 
@@ -390,7 +390,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                delete((void*)_Ptr, (void*)_Ptr);
+                delete(_Ptr, _Ptr);
             }
         }
     }
@@ -492,7 +492,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                delete((void*)_Ptr, (void*)_Ptr);
+                delete(_Ptr, _Ptr);
             }
         }
     }
@@ -712,7 +712,7 @@ internal partial class Module1
 
     internal static unsafe void FreeBytes(std.ByteAllocatorB* allocator, byte* _Ptr, uint count)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static unsafe void DestroyRecords(std.RecordVector* records, boost.io.detail.RecordEntry* _First, boost.io.detail.RecordEntry* _Last)
@@ -731,7 +731,7 @@ internal partial class Module1
 
     internal static unsafe void FreeRecords(std.RecordAllocator* allocator, boost.io.detail.RecordEntry* _Ptr, uint count)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static unsafe std.SeekResult* SeekStream(boost.io.StreamBuffer* buffer, std.SeekResult* result, int off, int way, int which)
@@ -1051,7 +1051,7 @@ internal partial class Module1
                 hasContainer = 1;
             }
 
-            if ((byte)hasContainer == 0 || (byte)((int)container == (int)(*(int*)_Right) ? 1 : 0) == 0)
+            if ((byte)hasContainer == 0 || (byte)((int)container == (*(int*)_Right) ? 1 : 0) == 0)
             {
                 _invalid_parameter_noinfo();
             }
@@ -1138,7 +1138,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                delete((void*)_Ptr, (void*)_Ptr);
+                delete(_Ptr, _Ptr);
             }
         }
     }

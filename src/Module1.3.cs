@@ -176,7 +176,7 @@ internal partial class Module1
 
     internal static unsafe void DeallocateElements(std.Allocator* allocator, boost.ElementPtr* _Ptr, uint count)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static unsafe void ReleaseInlineBuffer(boost.algorithm.detail.FunctionBuffer* buffer)
@@ -780,7 +780,7 @@ internal partial class Module1
     {
         try
         {
-            string className = (string)key.GetValue((string)null);
+            string className = (string)key.GetValue(null);
             using (msclr.ManagedKeyHandle classKey = new msclr.ManagedKeyHandle(key.OpenSubKey(className)))
             {
                 if (classKey.op_Implicit() != null)
@@ -961,7 +961,7 @@ internal partial class Module1
         // only the destruction happens. The pointer is returned either way.
         if ((flags & 1u) != 0u)
         {
-            delete((void*)function);
+            delete(function);
         }
         return function;
     }
@@ -971,7 +971,7 @@ internal partial class Module1
         wrw((std.NativeWideString*)((byte*)state + 4));
         if ((flags & 1u) != 0u)
         {
-            delete((void*)state);
+            delete(state);
         }
         return state;
     }

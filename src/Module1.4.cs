@@ -159,7 +159,7 @@ internal partial class Module1
 		ows((boost._bi.agx*)((byte*)holder + 4));
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)holder);
+			delete(holder);
 		}
 		return holder;
 	}
@@ -169,7 +169,7 @@ internal partial class Module1
 		mkj((AbsolutePath*)((byte*)holder + 4));
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)holder);
+			delete(holder);
 		}
 		return holder;
 	}
@@ -430,12 +430,12 @@ internal partial class Module1
 
 	internal static unsafe void FreeItemBlock(std.ain* allocator, ItemIdList* _Ptr, uint count)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	internal static unsafe void FreeItemPointers(std.aip* allocator, _ITEMIDLIST** _Ptr, uint count)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	internal static unsafe std.aia* InitIterator(std.aia* iterator, ItemIdList* _Ptr, std._Container_base_aux* _Pvector)
@@ -636,7 +636,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				delete((void*)_Ptr, (void*)_Ptr);
+				delete(_Ptr, _Ptr);
 			}
 		}
 	}

@@ -35,7 +35,7 @@ internal partial class Module1
 
 	internal static unsafe void FreeRawBlock(std.acf* allocator, int* _Ptr, uint count)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	internal static unsafe void ReleaseBuffer(std.abs* vector)
@@ -98,7 +98,7 @@ internal partial class Module1
 
 	internal static unsafe void WriteByte(OutStream* os, byte* value)
 	{
-		wuv(os, (int)(*value));
+		wuv(os, *value);
 	}
 
 	internal static unsafe void WriteUInt32(OutStream* os, uint* value)
@@ -519,7 +519,7 @@ internal partial class Module1
 
 	internal static unsafe void FreeSettingValues(std.alj* allocator, SettingValue* _Ptr, uint count)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -633,7 +633,7 @@ internal partial class Module1
 		System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)new System.IntPtr(*(int*)holder);
 		// Replacing the target closes the old stream unless it is the same object. Assigning the
 		// current stream again leaves it open.
-		if ((object)t != handle.Target)
+		if (t != handle.Target)
 		{
 			if (handle.Target != null)
 			{
@@ -801,7 +801,7 @@ internal partial class Module1
 		if (parameters != null)
 		{
 			mvt(parameters);
-			delete((void*)parameters);
+			delete(parameters);
 		}
 	}
 
@@ -816,7 +816,7 @@ internal partial class Module1
 		if (parameters != null)
 		{
 			mvt(parameters);
-			delete((void*)parameters);
+			delete(parameters);
 		}
 	}
 

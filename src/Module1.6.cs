@@ -73,7 +73,7 @@ internal partial class Module1
         SendMessageW(hWND__, message, wParam, 0);
         *(sbyte*)((nint)scroller + 56) = 1;
 
-        ValueType now = (ValueType)DateTime.Now;
+        ValueType now = DateTime.Now;
         nint timePtr = new IntPtr(*(int*)((nint)scroller + 60));
         GCHandle timeHandle = (GCHandle)timePtr;
         timeHandle.Target = now;
@@ -382,9 +382,9 @@ internal partial class Module1
         // Without it only the part is torn down. The holder address is returned either way.
         if ((flags & 1u) != 0u)
         {
-            delete((void*)holder);
+            delete(holder);
         }
-        return (void*)holder;
+        return holder;
     }
 
     internal static unsafe void* ReleaseAogStorage(boost._bi.aog* holder, uint flags)
@@ -393,9 +393,9 @@ internal partial class Module1
         qcz((boost._bi.aoo*)part);
         if ((flags & 1u) != 0u)
         {
-            delete((void*)holder);
+            delete(holder);
         }
-        return (void*)holder;
+        return holder;
     }
 
     internal static unsafe void ClearTimeValue(boost.api* optional)
@@ -481,7 +481,7 @@ internal partial class Module1
 
     internal static unsafe void SetStartTime(DelayedIconJobs.DelayedIconJob* job)
     {
-        ValueType now = (ValueType)DateTime.Now;
+        ValueType now = DateTime.Now;
         // The start time is kept in the handle at offset 112 and the completion time in the handle
         // at offset 116. Each stores a boxed DateTime.Now.
         nint timePtr = new IntPtr(*(int*)((nint)job + 112));
@@ -491,7 +491,7 @@ internal partial class Module1
 
     internal static unsafe void SetCompletionTime(DelayedIconJobs.DelayedIconJob* job)
     {
-        ValueType now = (ValueType)DateTime.Now;
+        ValueType now = DateTime.Now;
         nint timePtr = new IntPtr(*(int*)((nint)job + 116));
         GCHandle timeHandle = (GCHandle)timePtr;
         timeHandle.Target = now;
@@ -551,7 +551,7 @@ internal partial class Module1
                 // optional keeps it.
                 if (!constructed)
                 {
-                    delete((void*)job, storage);
+                    delete(job, storage);
                 }
             }
             *(sbyte*)optional = 1;
@@ -603,7 +603,7 @@ internal partial class Module1
 
     internal static unsafe void DeallocateJobBuffer(std.aqa* allocator, DelayedIconJobs.DelayedIconJob* _Ptr, uint __unnamed001)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static unsafe DelayedIconJobs.DelayedIconJob* MoveJobsForward(DelayedIconJobs.DelayedIconJob* _First, DelayedIconJobs.DelayedIconJob* _Last, DelayedIconJobs.DelayedIconJob* _Dest)
@@ -675,7 +675,7 @@ internal partial class Module1
     internal static unsafe void ConstructDelayedJob(std.aqa* allocator, DelayedIconJobs.DelayedIconJob* _Ptr, DelayedIconJobs.DelayedIconJob* _Val)
     {
         DelayedIconJobs.DelayedIconJob* job;
-        void* storage = (void*)_Ptr;
+        void* storage = _Ptr;
         job = _Ptr;
         bool constructed = false;
         try
@@ -690,7 +690,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                delete((void*)job, storage);
+                delete(job, storage);
             }
         }
     }
@@ -768,7 +768,7 @@ internal partial class Module1
         // January and February give 1 and count as months of the previous year, so the leap day
         // falls at the end of the shifted year. Every other month gives 0.
         ushort monthShift = (ushort)((14 - month) / 12);
-        ushort shiftedYear = (ushort)((uint)(*(ushort*)ymd) - (uint)monthShift + 4800u);
+        ushort shiftedYear = (ushort)((*(ushort*)ymd) - monthShift + 4800u);
         // Worked example: 2000-01-01 gives monthShift 1 and shiftedYear 6799, so 1 + 255 + 2481635
         // + 1699 - 32045 = 2451545. Year, month and day are read as 16-bit values at offsets 0, 2
         // and 4.
@@ -912,7 +912,7 @@ internal partial class Module1
         {
             ShellDirectoryWatcher* shellWatcher = (ShellDirectoryWatcher*)shellWatcherAddress;
             svc(shellWatcher);
-            delete((void*)shellWatcher);
+            delete(shellWatcher);
         }
         *(int*)((nint)manager + 12) = 0;
         uint watcherAddress = (uint)(*(int*)((nint)manager + 8));
@@ -920,7 +920,7 @@ internal partial class Module1
         {
             DirectoryWatcher* watcher = (DirectoryWatcher*)watcherAddress;
             soo(watcher);
-            delete((void*)watcher);
+            delete(watcher);
         }
         *(int*)((nint)manager + 8) = 0;
         uint loaderAddress = (uint)(*(int*)((nint)manager + 4));
@@ -928,7 +928,7 @@ internal partial class Module1
         {
             FileInfoLoader* loader = (FileInfoLoader*)loaderAddress;
             rrf(loader);
-            delete((void*)loader);
+            delete(loader);
         }
         *(int*)((nint)manager + 4) = 0;
         // COM is uninitialized only after every object that may use it has been deleted.

@@ -798,11 +798,11 @@ internal partial class Module1
     internal static unsafe bool IsDirectory(FileAttributes* a)
     {
         // 0x10 is the directory attribute bit. IsFile is its exact complement.
-        return (*(int*)a & (int)0x10) == (int)0x10;
+        return (*(int*)a & 0x10) == 0x10;
     }
 
     [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool IsFile(FileAttributes* a) => (*(int*)a & (int)0x10) != (int)0x10;
+    internal static unsafe bool IsFile(FileAttributes* a) => (*(int*)a & 0x10) != 0x10;
 
     internal static unsafe void ClearOptionalFlag(global::boost.OptionalFlag* a)
     {

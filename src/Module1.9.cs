@@ -61,7 +61,7 @@ internal partial class Module1
 			// counts as done and needs no cleanup.
 			if (!constructed)
 			{
-				delete((void*)target, storage);
+				delete(target, storage);
 			}
 		}
 		*(sbyte*)optional = 1;
@@ -106,7 +106,7 @@ internal partial class Module1
 		byte* result = _Ptr + count;
 		if (count > 0u)
 		{
-			memmove_s((void*)_Ptr, count, (void*)_First, count);
+			memmove_s(_Ptr, count, _First, count);
 		}
 		return result;
 	}
@@ -146,7 +146,7 @@ internal partial class Module1
 		FileName** result = (FileName**)((byte*)_Dest + byteCount);
 		if (count > 0u)
 		{
-			memmove_s((void*)_Dest, (uint)byteCount, (void*)_First, (uint)byteCount);
+			memmove_s(_Dest, (uint)byteCount, _First, (uint)byteCount);
 		}
 		return result;
 	}
@@ -333,7 +333,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)target, storage);
+					delete(target, storage);
 				}
 			}
 			*(sbyte*)store = 1;
@@ -537,7 +537,7 @@ internal partial class Module1
 		char* result = (char*)((byte*)_Dest + byteCount);
 		if (count > 0u)
 		{
-			memmove_s((void*)_Dest, (uint)byteCount, (void*)_First, (uint)byteCount);
+			memmove_s(_Dest, (uint)byteCount, _First, (uint)byteCount);
 		}
 		return result;
 	}
@@ -683,7 +683,7 @@ internal partial class Module1
 	
 	internal unsafe static void FreeSearchBlock(tbb.SearchBlock* block, PathMatchCharacteristics* p, uint count)
 	{
-		scalable_free((void*)p);
+		scalable_free(p);
 	}
 	
 	internal unsafe static uint* FillUnsignedRange(std.BufferStorage* storage, uint* _Ptr, uint _Count, uint* _Val)
@@ -706,7 +706,7 @@ internal partial class Module1
 	
 	internal unsafe static void FreeUnsignedBlock(tbb.UnsignedBlock* block, uint* p, uint count)
 	{
-		scalable_free((void*)p);
+		scalable_free(p);
 	}
 	
 	internal unsafe static PathMatchCharacteristics* FindBestMatch(PathMatchCharacteristics* _First, PathMatchCharacteristics* _Last, ac.MatchScoreCompare _Pred)
@@ -882,7 +882,7 @@ internal partial class Module1
 		if (controller != null)
 		{
 			tiz(controller);
-			delete((void*)controller);
+			delete(controller);
 		}
 	}
 	
@@ -896,7 +896,7 @@ internal partial class Module1
 		if (x != null)
 		{
 			tiz(x);
-			delete((void*)x);
+			delete(x);
 		}
 	}
 	
@@ -966,7 +966,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				delete((void*)target, storage);
+				delete(target, storage);
 			}
 		}
 		*(sbyte*)optional = 1;

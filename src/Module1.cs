@@ -60,12 +60,12 @@ internal partial class Module1
 
     internal static unsafe void DeallocateItem(std.MoveAssignTag* self, boost.io.detail.MoveOperations* _Ptr, uint count)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static unsafe void DeallocateUint(std.CopyAssignTag* self, uint* _Ptr, uint count)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     /// <summary>
@@ -187,13 +187,13 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ResetStreamBuffer(boost.io.StreamBuffer2* self)
     {
-        if (*(sbyte*)((IntPtr)self + 64) != (sbyte)0)
+        if (*(sbyte*)((IntPtr)self + 64) != 0)
         {
             char* charPtr = wuo((std.CharBuffer*)self) == null ? wuh((std.CharBuffer*)self) : wua((std.CharBuffer*)self);
             wut((std.CharacterAllocator*)((IntPtr)self + 72), wum((std.CharBuffer*)self), (uint)(((int)charPtr - (int)wum((std.CharBuffer*)self)) >> 1));
         }
 
-        *(sbyte*)((IntPtr)self + 64) = (sbyte)0;
+        *(sbyte*)((IntPtr)self + 64) = 0;
         // All pointers and the mark are cleared, so a second call frees nothing.
         wuf((std.CharBuffer*)self, null, null, 0);
         wtw((std.CharBuffer*)self, null, null);
@@ -207,10 +207,10 @@ internal partial class Module1
     internal static unsafe void ReleaseLocaleHolder(boost.io.detail.FormatState* self)
     {
         boost.LocaleHolder* a1 = (boost.LocaleHolder*)((IntPtr)self + 24);
-        if (*(sbyte*)a1 == (sbyte)0)
+        if (*(sbyte*)a1 == 0)
             return;
         wur((std.locale*)((IntPtr)a1 + 4));
-        *(sbyte*)a1 = (sbyte)0;
+        *(sbyte*)a1 = 0;
     }
 
     internal static unsafe boost.io.detail.FormatState* AssignFormatState(
@@ -225,13 +225,13 @@ internal partial class Module1
         *(int*)((IntPtr)self + 20) = *(int*)((IntPtr)source + 20);
         boost.LocaleHolder* sourceHolder = (boost.LocaleHolder*)((IntPtr)source + 24);
         boost.LocaleHolder* targetHolder = (boost.LocaleHolder*)((IntPtr)self + 24);
-        *(sbyte*)targetHolder = (sbyte)0;
+        *(sbyte*)targetHolder = 0;
         if (*(byte*)sourceHolder != 0)
         {
             std.locale* locale = (std.locale*)((IntPtr)targetHolder + 4);
             if (locale != null)
                 wtj(locale, (std.locale*)((IntPtr)sourceHolder + 4));
-            *(sbyte*)targetHolder = (sbyte)1;
+            *(sbyte*)targetHolder = 1;
         }
 
         return self;
@@ -278,7 +278,7 @@ internal partial class Module1
     internal static unsafe bool TestFlagBit(std.FlagSet* self)
     {
         // The bit number comes from +8. A value of 5 tests mask 32.
-        return ((int)(*(uint*)moa(self)) & (1 << *(int*)((IntPtr)self + 8))) != 0;
+        return ((int)(*moa(self)) & (1 << *(int*)((IntPtr)self + 8))) != 0;
     }
 
     internal static unsafe std.ItemRange* BeginIterator(std.ItemContainer* self, std.ItemRange* result)
@@ -298,7 +298,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool HasOptionalValue(boost.optional_detail.OptionalFlag4* self)
     {
-        return *(sbyte*)self != (sbyte)0;
+        return *(sbyte*)self != 0;
     }
 
     internal static unsafe std.UintRange* EndIterator(std.UintBuffer* self, std.UintRange* result)
@@ -330,7 +330,7 @@ internal partial class Module1
             else
             {
                 *(int*)((IntPtr)self + 96) = *(int*)((IntPtr)self + 96) & -3;
-                *(short*)((IntPtr)self + 68) = (short)48;
+                *(short*)((IntPtr)self + 68) = 48;
                 *(int*)((IntPtr)self + 72) = *(int*)((IntPtr)self + 72) & -193 | 256;
             }
         }
@@ -499,7 +499,7 @@ internal partial class Module1
 
     internal static unsafe std.locale* GetOptionalLocale(boost.LocaleHolder* opt)
     {
-        return *(sbyte*)opt == (sbyte)0 ? (std.locale*)null : (std.locale*)((IntPtr)opt + 4);
+        return *(sbyte*)opt == 0 ? (std.locale*)null : (std.locale*)((IntPtr)opt + 4);
     }
 
     /// <summary>
@@ -516,7 +516,7 @@ internal partial class Module1
         int byteCount = (int)num * 4;
         uint* end = (uint*)(byteCount + (int)_Ptr);
         if (num > 0U)
-            memmove_s((void*)_Ptr, (uint)byteCount, (void*)_First, (uint)byteCount);
+            memmove_s(_Ptr, (uint)byteCount, _First, (uint)byteCount);
         return end;
     }
 
@@ -530,7 +530,7 @@ internal partial class Module1
         int byteCount = num * 4;
         uint* destination = (uint*)((int)_Dest - byteCount);
         if (num > 0)
-            memmove_s((void*)destination, (uint)byteCount, (void*)_First, (uint)byteCount);
+            memmove_s(destination, (uint)byteCount, _First, (uint)byteCount);
         return destination;
     }
 
@@ -571,7 +571,7 @@ internal partial class Module1
     internal static unsafe void ConstructItemAt(std.MoveAssignTag* self, boost.io.detail.MoveOperations* _Ptr, boost.io.detail.MoveOperations* _Val)
     {
         boost.io.detail.MoveOperations* obj1 = _Ptr;
-        void* num1 = (void*)_Ptr;
+        void* num1 = _Ptr;
         bool flag = false;
         try
         {
@@ -588,7 +588,7 @@ internal partial class Module1
         finally
         {
             if (!flag)
-                delete((void*)obj1, num1);
+                delete(obj1, num1);
         }
     }
 
@@ -753,9 +753,9 @@ internal partial class Module1
 
     internal static unsafe void ClearBoolFlag(boost.NativeOptionalIndex* self)
     {
-        if (*(sbyte*)self == (sbyte)0)
+        if (*(sbyte*)self == 0)
             return;
-        *(sbyte*)self = (sbyte)0;
+        *(sbyte*)self = 0;
     }
 
     internal static unsafe void ReleaseHandleStorage(std.HandleStorage* self)
@@ -915,7 +915,7 @@ internal partial class Module1
       KkItem* _Ptr,
       uint count)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static unsafe void DestroyVertexRange(
@@ -939,7 +939,7 @@ internal partial class Module1
       TreeTabPageTitlePositionVertex* _Ptr,
       uint count)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static unsafe void DestroyTitleInfoRange(
@@ -956,7 +956,7 @@ internal partial class Module1
       TreeTabPageTitleInfo* _Ptr,
       uint count)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static unsafe void FreeGCHandleRange(std.NativePageVector* self, NativePageSlot* _First, NativePageSlot* _Last)
@@ -975,7 +975,7 @@ internal partial class Module1
 
     internal static unsafe void DeallocateGCHandleBlock(std.GCHandleAllocator* self, NativePageSlot* _Ptr, uint count)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static unsafe void FreeGCHandleAt(std.GCHandleAllocator* self, NativePageSlot* _Ptr)
@@ -1004,7 +1004,7 @@ internal partial class Module1
       boost.OptionalRelativePath* self,
       boost.OptionalRelativePath* rhs)
     {
-        *(sbyte*)self = (sbyte)0;
+        *(sbyte*)self = 0;
         if (*(byte*)rhs != 0)
         {
             void* storage = (void*)((IntPtr)self + 4);
@@ -1025,10 +1025,10 @@ internal partial class Module1
             finally
             {
                 if (!constructed)
-                    delete((void*)path, storage);
+                    delete(path, storage);
             }
 
-            *(sbyte*)self = (sbyte)1;
+            *(sbyte*)self = 1;
         }
 
         return self;
@@ -1036,10 +1036,10 @@ internal partial class Module1
 
     internal static unsafe void ResetOptionalBuffer(boost.OptionalBuffer* self)
     {
-        if (*(sbyte*)self == (sbyte)0)
+        if (*(sbyte*)self == 0)
             return;
         mka((boost.PointerElement*)((IntPtr)self + 4));
-        *(sbyte*)self = (sbyte)0;
+        *(sbyte*)self = 0;
     }
 
     internal static unsafe PresentationParameters* GetPresentationParameters(boost.RangePointer* self)
@@ -1060,7 +1060,7 @@ internal partial class Module1
       boost.BoostNativeObject* self,
       boost.BoostNativeObject* rhs)
     {
-        *(sbyte*)self = (sbyte)0;
+        *(sbyte*)self = 0;
         if (*(byte*)rhs != 0)
             mxi((boost.optional_detail.OptionalFlagMi*)self, (AbsolutePath*)((IntPtr)rhs + 4));
         return self;
@@ -1072,18 +1072,18 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ResetAbsolutePath(boost.BoostNativeObject* self)
     {
-        if (*(sbyte*)self == (sbyte)0)
+        if (*(sbyte*)self == 0)
             return;
         mkj((AbsolutePath*)((IntPtr)self + 4));
-        *(sbyte*)self = (sbyte)0;
+        *(sbyte*)self = 0;
     }
 
     internal static unsafe void ResetPresentationSettings(boost.OptionalPresentationParameters* self)
     {
-        if (*(sbyte*)self == (sbyte)0)
+        if (*(sbyte*)self == 0)
             return;
         mvt((PresentationParameters*)((IntPtr)self + 4));
-        *(sbyte*)self = (sbyte)0;
+        *(sbyte*)self = 0;
     }
 
     internal static unsafe void ReleaseMarkerBuffer(std.MarkerBuffer* self)

@@ -109,8 +109,8 @@ internal class SearchDialog : Form
         controller = new SearchControllerHandle(Module1.new_search_controller(folder, mask.Text,
             smallest_bound.Checked ? (ulong?)(smallest.Value * 1024) : null,
             largest_bound.Checked ? (ulong?)(largest.Value * 1024) : null,
-            earliest.Checked ? earliest.Value.Date : (DateTime?)null,
-            latest.Checked ? latest.Value.Date.AddDays(1).AddTicks(-1) : (DateTime?)null));
+            earliest.Checked ? earliest.Value.Date : null,
+            latest.Checked ? latest.Value.Date.AddDays(1).AddTicks(-1) : null));
         progress = new SearchProgressControl(controller.op_MemberSelection());
         top.Controls.Add(progress);
         top.Controls.SetChildIndex(progress, 1);

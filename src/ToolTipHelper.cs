@@ -29,7 +29,7 @@ class ToolTipHelper
     toolTip.IsBalloon = false;
     toolTip.ToolTipTitle = Module1.wstring_to_cli(text);
     toolTip.ToolTipIcon = ToolTipIcon.Warning;
-    toolTip.Show(" ", (IWin32Window) wnd, (int) display_time_ms);
+    toolTip.Show(" ", wnd, (int) display_time_ms);
   }
 
   public static unsafe void show_warning_tooltip_for_grid(std.NativeWideString* text, DataGridView grid, uint display_time_ms)
@@ -49,7 +49,7 @@ class ToolTipHelper
     toolTip.IsBalloon = true;
     toolTip.ToolTipTitle = Module1.wstring_to_cli(text);
     toolTip.ToolTipIcon = ToolTipIcon.Warning;
-    toolTip.Show(" ", (IWin32Window) grid, point, (int) display_time_ms);
+    toolTip.Show(" ", grid, point, (int) display_time_ms);
   }
 
   public static unsafe void show_warning_tooltip_at_bottom(std.NativeWideString* title, std.NativeWideString* text, Control wnd, uint display_time_ms)
@@ -62,7 +62,7 @@ class ToolTipHelper
     toolTip.ToolTipIcon = ToolTipIcon.Warning;
     // A y value of wnd.Height places the tooltip just below the control's lower edge.
     Point position = new Point(0, wnd.Height);
-    toolTip.Show(Module1.wstring_to_cli(text), (IWin32Window) wnd, position, (int) display_time_ms);
+    toolTip.Show(Module1.wstring_to_cli(text), wnd, position, (int) display_time_ms);
   }
 
   public static unsafe void show_info_tooltip_at_top(std.NativeWideString* title, std.NativeWideString* text, Control wnd, uint display_time_ms)
@@ -74,6 +74,6 @@ class ToolTipHelper
     toolTip.ToolTipTitle = Module1.wstring_to_cli(title);
     toolTip.ToolTipIcon = ToolTipIcon.Info;
     Point position = new Point(0, 0);
-    toolTip.Show(Module1.wstring_to_cli(text), (IWin32Window) wnd, position, (int) display_time_ms);
+    toolTip.Show(Module1.wstring_to_cli(text), wnd, position, (int) display_time_ms);
   }
 }

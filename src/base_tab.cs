@@ -68,14 +68,14 @@ partial class BaseFileTabPage : TreeTabPage, IBaseFileListViewHost
   /// </summary>
   public void remove_list()
   {
-    this.Controls.Remove((Control) this.list);
+    this.Controls.Remove(this.list);
     this.list.Close();
-    this.list = (BaseFileListView) null;
+    this.list = null;
   }
 
   public virtual void waiting_failed(Exception e)
   {
-    this.tab_manager.tab_waiting_failed((TreeTabPage) this, e);
+    this.tab_manager.tab_waiting_failed(this, e);
   }
 
   public virtual void indicate_operation()

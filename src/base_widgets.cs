@@ -24,7 +24,7 @@ class AbsolutePathHandle : IDisposable
       return;
     // Module1.mkj runs before the raw delete, and the pointer must not be used after this block.
     Module1.mkj(ptr);
-    Module1.delete((void*) ptr);
+    Module1.delete(ptr);
     this.m_ptr = null;
   }
 
@@ -79,7 +79,7 @@ class AutoScrollHelperHandle : IDisposable
     if (ptr == null)
       return;
     Module1.mwo(ptr);
-    Module1.delete((void*) ptr);
+    Module1.delete(ptr);
     this.m_ptr = null;
   }
 
@@ -120,7 +120,7 @@ class PresentationParametersHandle : IDisposable
     if (ptr == null)
       return;
     Module1.mvt(ptr);
-    Module1.delete((void*) ptr);
+    Module1.delete(ptr);
     this.m_ptr = null;
   }
 
@@ -167,7 +167,7 @@ class DgHandle : IDisposable
     if (ptr == null)
       return;
     Module1.mkh(ptr);
-    Module1.delete((void*) ptr);
+    Module1.delete(ptr);
     this.m_ptr = null;
   }
 
@@ -295,7 +295,7 @@ partial class BaseFileListView : FileContextMenuListView
   public unsafe SelectedFilesOperations selected_files_operations()
   {
     IBaseFileListViewHost host = this.host;
-    return new SelectedFilesOperations(this, Module1.GetPresenter(this.directory_manager), this.ui_strings, host, (IShowToolTip) host, this.custom_settings, (IWin32Window) this);
+    return new SelectedFilesOperations(this, Module1.GetPresenter(this.directory_manager), this.ui_strings, host, host, this.custom_settings, this);
   }
 
   public unsafe void select_all_files()

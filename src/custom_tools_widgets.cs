@@ -167,7 +167,7 @@ partial class GridDragHelper
     // placeholder are excluded.
     if (e.Button != MouseButtons.Left || e.RowIndex < 0 || (e.RowIndex >= this.grid.RowCount || this.grid.Rows[e.RowIndex].IsNewRow))
       return;
-    this.grid.DoDragDrop((object) new ai.GridDragHelperData(e.RowIndex), DragDropEffects.Move);
+    this.grid.DoDragDrop(new ai.GridDragHelperData(e.RowIndex), DragDropEffects.Move);
   }
 }
 
@@ -233,7 +233,7 @@ partial class FileGroupsDialog : Form
   private void on_select(object sender, TreeViewEventArgs e)
   {
     // A new group can be added anywhere except under other_files.
-    int num1 = (object) e.Node == (object) this.other_files ? 0 : 1;
+    int num1 = e.Node == this.other_files ? 0 : 1;
     this.new_group.Enabled = num1 != 0;
     // Root nodes are fixed sections, so they cannot be moved, renamed or deleted.
     if (e.Node.Parent == null)
@@ -500,7 +500,7 @@ class GeneralSettingsDialog : Form
       *Module1.general_flag(this.settings, (GeneralFlag) i) = checks[i].Checked;
     *Module1.general_value(this.settings, GeneralValue.custom_color) = (uint) this.colorPicker.get_selected_color().ToArgb();
     if (this.hotkey.Text.Trim().Length == 1)
-      *Module1.general_value(this.settings, GeneralValue.hotkey) = (uint) this.hotkey.Text.Trim()[0];
+      *Module1.general_value(this.settings, GeneralValue.hotkey) = this.hotkey.Text.Trim()[0];
     *Module1.general_value(this.settings, GeneralValue.start_window_state) = GeneralSettingsDialog.window_states[this.startWindowState.SelectedIndex];
     this.DialogResult = DialogResult.OK;
   }
@@ -521,8 +521,8 @@ class ColorPicker : ComboBox
     // Lists every named static Color except Transparent, presumably because BackColor rejects it.
     foreach (System.Reflection.PropertyInfo property in typeof (Color).GetProperties(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public))
     {
-      if (!object.Equals((object) property.Name, (object) "Transparent"))
-        this.Items.Add((object) property.Name);
+      if (!object.Equals(property.Name, "Transparent"))
+        this.Items.Add(property.Name);
     }
     this.Width = 140;
     this.try_set_back_color(defaultColor);
@@ -531,11 +531,11 @@ class ColorPicker : ComboBox
     this.TextUpdate += new EventHandler(this.on_text_updated);
   }
 
-  public Color get_selected_color() => ((Control) this).BackColor;
+  public Color get_selected_color() => (this).BackColor;
 
   private void on_selected_index_changed(object sender, EventArgs e)
   {
-    Color color = Color.FromName(((Control) this).Text);
+    Color color = Color.FromName((this).Text);
     // Color.FromName returns an all-zero ARGB value for unknown names, so those are ignored and
     // the current color is kept.
     if (color.ToArgb() != 0)
@@ -553,7 +553,7 @@ class ColorPicker : ComboBox
   {
     try
     {
-      ((Control) this).BackColor = newColor;
+      (this).BackColor = newColor;
     }
     catch (ArgumentException)
     {
@@ -566,8 +566,8 @@ class ColorPicker : ComboBox
   /// </summary>
   private void update_text()
   {
-    Color color = ((Control) this).BackColor;
-    ((Control) this).Text = color.Name;
+    Color color = (this).BackColor;
+    (this).Text = color.Name;
   }
 }
 

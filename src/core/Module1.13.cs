@@ -35,7 +35,7 @@ internal partial class Module1
 
     internal static unsafe void AssignOptionalEntryHeader(boost.optional_detail.OptionalEntryHeaderBase* arg0, boost.OptionalEntryHeader* arg1)
     {
-        if ((void*)arg0 == arg1)
+        if (arg0 == arg1)
             return;
         ResetFindResult((boost.bum*)arg0);
         if (!IsFindResultEmpty((boost.bum*)arg1))
@@ -45,7 +45,7 @@ internal partial class Module1
     /// <summary>optional&lt;RelativePath&gt;'s assignment (flag byte, the vector of names at +4).</summary>
     internal static unsafe void AssignOptionalPath(boost.optional_detail.OptionalPath* arg0, boost.OptionalRelativePath* arg1)
     {
-        if ((void*)arg0 == arg1)
+        if (arg0 == arg1)
             return;
         if (*(byte*)arg0 != 0)
         {

@@ -577,7 +577,7 @@ internal partial class Module1
     private static unsafe void format_feed(void* format, bool wide, Action<IntPtr> put_last)
     {
         byte* self = (byte*)format;
-        if (*(byte*)(self + 72) != 0)
+        if (*(self + 72) != 0)
         {
             format_clear(self, wide);
         }
@@ -632,7 +632,7 @@ internal partial class Module1
         }
         int* cur_arg = (int*)(self + 64);
         *cur_arg = 0;
-        *(byte*)(self + 72) = 0;
+        *(self + 72) = 0;
         while (*cur_arg < *(int*)(self + 68) && format_bound(self, *cur_arg))
         {
             ++*cur_arg;
@@ -649,7 +649,7 @@ internal partial class Module1
         int width = *(int*)(item + 60);
         int truncate = *(int*)(item + 92);
         int scheme = *(int*)(item + 96);
-        char fill = wide ? *(char*)(item + 68) : (char)*(byte*)(item + 68);
+        char fill = wide ? *(char*)(item + 68) : (char)*(item + 68);
         fill = fill == '\0' ? ' ' : fill;
         width = width == -1 ? 0 : width;
         bool two_stepped = (flags & ios_internal) != 0 && width != 0;
@@ -657,7 +657,7 @@ internal partial class Module1
         char prefix_space = (scheme & 2) != 0 && (text.Length == 0 || text[0] != '+' && text[0] != '-') ? ' ' : '\0';
         if (!two_stepped)
         {
-            uint size = (uint)Math.Min((uint)(truncate - (prefix_space != 0 ? 1 : 0)), (uint)text.Length);
+            uint size = Math.Min((uint)(truncate - (prefix_space != 0 ? 1 : 0)), (uint)text.Length);
             format_store(item + 4, wide, text, size, width, fill, flags, prefix_space, (scheme & 4) != 0);
             return;
         }

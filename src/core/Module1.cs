@@ -47,7 +47,7 @@ internal partial class Module1
     /// <summary>Moves a vector&lt;bool&gt; iterator by off bits, either way.</summary>
     internal static unsafe void mof(std.CharRange* arg0, int off)
     {
-        long bit = *(uint*)((byte*)arg0 + 8) + (long)off;
+        long bit = *(uint*)((byte*)arg0 + 8) + off;
         *(int*)((byte*)arg0 + 4) += (int)(bit >> 5) * 4;
         *(int*)((byte*)arg0 + 8) = (int)(bit & 31);
     }

@@ -388,7 +388,7 @@ internal partial class Module1
         uint count = vector_count(group_vector, 52);
         for (uint i = 0; i < count; i++)
         {
-            byte* masks = (byte*)vector_at(group_vector, 52, i) + 28;
+            byte* masks = vector_at(group_vector, 52, i) + 28;
             uint mask_count = vector_count(masks, 28);
             for (uint m = 0; m < mask_count; m++)
                 if (mask_matches((std.NativeWideString*)vector_at(masks, 28, m), name))
