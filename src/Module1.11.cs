@@ -555,43 +555,43 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   DisposeBindHolder (boost._bi.brp* holder) {
-      boost._bi.brt* state = (boost._bi.brt*)((nint)holder + 8);
-      usp((boost._bi.brw*)state);
+   DisposeBindHolder (boost._bi.TextBindHolder* holder) {
+      boost._bi.TextBindState* state = (boost._bi.TextBindState*)((nint)holder + 8);
+      usp((boost._bi.BoundTextState*)state);
    }
 
    internal static unsafe void
-   ReleaseBindMember (boost._bi.brs* bind) {
+   ReleaseBindMember (boost._bi.TextBinder* bind) {
       boost._bi.NestedTextBuffer* text;
-      boost._bi.brv* target = (boost._bi.brv*)((nint)bind + 4);
+      boost._bi.TextBindTarget* target = (boost._bi.TextBindTarget*)((nint)bind + 4);
       text = (boost._bi.NestedTextBuffer*)((nint)target + 4);
       wrw((std.NativeWideString*)text);
    }
 
    internal static unsafe void
-   DisposeBindState (boost._bi.brt* state) {
-      usp((boost._bi.brw *)state);
+   DisposeBindState (boost._bi.TextBindState* state) {
+      usp((boost._bi.BoundTextState *)state);
    }
 
    internal static unsafe void
-   ReleaseBindTarget (boost._bi.brv* target) {
+   ReleaseBindTarget (boost._bi.TextBindTarget* target) {
       boost._bi.NestedTextBuffer* text = (boost._bi.NestedTextBuffer*)((nint)target + 4);
       wrw((std.NativeWideString*)text);
    }
 
    internal static unsafe void
-   ReleaseBindArgument (boost._bi.brz* argument) {
+   ReleaseBindArgument (boost._bi.TextBindArgument* argument) {
       boost._bi.NestedTextBuffer* text = (boost._bi.NestedTextBuffer*)((nint)argument + 8);
       wrw((std.NativeWideString*)text);
    }
 
    internal static unsafe void
-   ReleaseDimensionalSize (boost._bi.bsa* size) {
+   ReleaseDimensionalSize (boost._bi.BoundDimensionalSize* size) {
       nvi((DimensionalSize*)size);
    }
 
    internal static unsafe void
-   ReleaseBindValue (boost._bi.bsb* value) {
+   ReleaseBindValue (boost._bi.TextBindValue* value) {
       boost._bi.NestedTextBuffer* text = (boost._bi.NestedTextBuffer*)((nint)value + 4);
       wrw((std.NativeWideString*)text);
    }
@@ -756,9 +756,9 @@ internal partial class Module1 {
    }
 
    internal static unsafe void*
-   ReleaseBindBuffer (boost._bi.brs* bind, uint flags) {
+   ReleaseBindBuffer (boost._bi.TextBinder* bind, uint flags) {
       boost._bi.NestedTextBuffer* text;
-      boost._bi.brv* target = (boost._bi.brv*)((nint)bind + 4);
+      boost._bi.TextBindTarget* target = (boost._bi.TextBindTarget*)((nint)bind + 4);
       text = (boost._bi.NestedTextBuffer*)((nint)target + 4);
       wrw((std.NativeWideString*)text);
       // Bit 0 of flags decides whether the object's own memory is freed after its string is

@@ -692,7 +692,7 @@ internal partial class Module1
         return result;
     }
 
-    internal unsafe static void DisposeSearchFilter(boost._bi.buw* filter)
+    internal unsafe static void DisposeSearchFilter(boost._bi.BoundSearchFilter* filter)
     {
         Module1.npa((SearchFilter*)filter);
     }

@@ -115,22 +115,22 @@ internal partial class Module1
 		return optional;
 	}
 
-	internal static unsafe void ResetNestedBuffer(boost._bi.agt* holder)
+	internal static unsafe void ResetNestedBuffer(boost._bi.GcRootBinderE* holder)
 	{
-		ows((boost._bi.agx*)((byte*)holder + 4));
+		ows((boost._bi.BoundGcRootE*)((byte*)holder + 4));
 	}
 
-	internal static unsafe void ResetBuffer(boost._bi.agu* buffer)
+	internal static unsafe void ResetBuffer(boost._bi.GcRootBindBufferE* buffer)
 	{
-		ows((boost._bi.agx*)buffer);
+		ows((boost._bi.BoundGcRootE*)buffer);
 	}
 
-	internal static unsafe void ResetWrapper(boost._bi.agw* wrapper)
+	internal static unsafe void ResetWrapper(boost._bi.GcRootBindWrapperE* wrapper)
 	{
-		ows((boost._bi.agx*)wrapper);
+		ows((boost._bi.BoundGcRootE*)wrapper);
 	}
 
-	internal static unsafe void ReleasePath(boost._bi.agy* path)
+	internal static unsafe void ReleasePath(boost._bi.BoundAbsolutePath* path)
 	{
 		mkj((AbsolutePath*)path);
 	}
@@ -140,12 +140,12 @@ internal partial class Module1
 		mkj((AbsolutePath*)target);
 	}
 
-	internal static unsafe void ReleaseNestedPath(boost._bi.ahf* holder)
+	internal static unsafe void ReleaseNestedPath(boost._bi.AbsolutePathBinder* holder)
 	{
 		mkj((AbsolutePath*)((byte*)holder + 4));
 	}
 
-	internal static unsafe void ReleasePathItem(boost._bi.ahg* item)
+	internal static unsafe void ReleasePathItem(boost._bi.BoundAbsolutePathAlt* item)
 	{
 		mkj((AbsolutePath*)item);
 	}
@@ -154,9 +154,9 @@ internal partial class Module1
 	/// Bit 0 of flags means the holder's memory is freed as well. The pointer is returned either
 	/// way and must not be used after a free.
 	/// </summary>
-	internal static unsafe void* DestroyNestedBuffer(boost._bi.agt* holder, uint flags)
+	internal static unsafe void* DestroyNestedBuffer(boost._bi.GcRootBinderE* holder, uint flags)
 	{
-		ows((boost._bi.agx*)((byte*)holder + 4));
+		ows((boost._bi.BoundGcRootE*)((byte*)holder + 4));
 		if ((flags & 1u) != 0u)
 		{
 			delete(holder);
@@ -164,7 +164,7 @@ internal partial class Module1
 		return holder;
 	}
 
-	internal static unsafe void* DestroyNestedPath(boost._bi.ahf* holder, uint flags)
+	internal static unsafe void* DestroyNestedPath(boost._bi.AbsolutePathBinder* holder, uint flags)
 	{
 		mkj((AbsolutePath*)((byte*)holder + 4));
 		if ((flags & 1u) != 0u)

@@ -79,16 +79,16 @@ internal partial class Module1
         timeHandle.Target = now;
     }
 
-    internal static unsafe void FreeOffsetHandle(boost._bi.anh* holder)
+    internal static unsafe void FreeOffsetHandle(boost._bi.GcRootBinderF* holder)
     {
-        boost._bi.ani* slot = (boost._bi.ani*)((nint)holder + 4);
+        boost._bi.GcRootHandle* slot = (boost._bi.GcRootHandle*)((nint)holder + 4);
         nint handlePtr = new IntPtr(*(int*)slot);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Free();
         *(int*)slot = 0;
     }
 
-    internal static unsafe void FreeHandleValue(boost._bi.ani* slot)
+    internal static unsafe void FreeHandleValue(boost._bi.GcRootHandle* slot)
     {
         nint handlePtr = new IntPtr(*(int*)slot);
         GCHandle handle = (GCHandle)handlePtr;
@@ -162,25 +162,25 @@ internal partial class Module1
         return *(byte*)((nint)info + 64) != 0;
     }
 
-    internal static unsafe void ReleaseNestedSlotA(boost._bi.ans* holder)
+    internal static unsafe void ReleaseNestedSlotA(boost._bi.NestedGcRootA* holder)
     {
-        boost._bi.anv* slot = (boost._bi.anv*)((nint)holder + 4);
+        boost._bi.NestedGcRootValueA* slot = (boost._bi.NestedGcRootValueA*)((nint)holder + 4);
         nint handlePtr = new IntPtr(*(int*)slot);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Free();
         *(int*)slot = 0;
     }
 
-    internal static unsafe void ReleaseNestedSlotB(boost._bi.ant* holder)
+    internal static unsafe void ReleaseNestedSlotB(boost._bi.NestedGcRootB* holder)
     {
-        boost._bi.anw* slot = (boost._bi.anw*)((nint)holder + 4);
+        boost._bi.NestedGcRootValueB* slot = (boost._bi.NestedGcRootValueB*)((nint)holder + 4);
         nint handlePtr = new IntPtr(*(int*)slot);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Free();
         *(int*)slot = 0;
     }
 
-    internal static unsafe void FreeDirectHandle(boost._bi.anv* slot)
+    internal static unsafe void FreeDirectHandle(boost._bi.NestedGcRootValueA* slot)
     {
         nint handlePtr = new IntPtr(*(int*)slot);
         GCHandle handle = (GCHandle)handlePtr;
@@ -188,7 +188,7 @@ internal partial class Module1
         *(int*)slot = 0;
     }
 
-    internal static unsafe void FreeIndirectHandle(boost._bi.anw* slot)
+    internal static unsafe void FreeIndirectHandle(boost._bi.NestedGcRootValueB* slot)
     {
         nint handlePtr = new IntPtr(*(int*)slot);
         GCHandle handle = (GCHandle)handlePtr;
@@ -197,7 +197,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe boost._bi.anv* CloneAnvHandle(boost._bi.anv* target, boost._bi.anv* source)
+    internal static unsafe boost._bi.NestedGcRootValueA* CloneNestedGcRootValueA(boost._bi.NestedGcRootValueA* target, boost._bi.NestedGcRootValueA* source)
     {
         nint sourcePtr = new IntPtr(*(int*)source);
         IntPtr clonePtr;
@@ -207,7 +207,7 @@ internal partial class Module1
         return target;
     }
 
-    internal static unsafe void ReleaseAnyHandle(boost._bi.any* slot)
+    internal static unsafe void ReleaseCopyableGcRoot(boost._bi.CopyableGcRoot* slot)
     {
         nint handlePtr = new IntPtr(*(int*)slot);
         GCHandle handle = (GCHandle)handlePtr;
@@ -224,7 +224,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe boost._bi.any* CloneAnyHandle(boost._bi.any* target, boost._bi.any* source)
+    internal static unsafe boost._bi.CopyableGcRoot* CloneCopyableGcRoot(boost._bi.CopyableGcRoot* target, boost._bi.CopyableGcRoot* source)
     {
         nint sourcePtr = new IntPtr(*(int*)source);
         IntPtr clonePtr;
@@ -234,63 +234,63 @@ internal partial class Module1
         return target;
     }
 
-    internal static unsafe void ReleaseNestedSlotC(boost._bi.aoa* holder)
+    internal static unsafe void ReleaseNestedSlotC(boost._bi.FunctionBufferGcRootBinder* holder)
     {
-        boost._bi.anv* slot = (boost._bi.anv*)((nint)holder + 4);
+        boost._bi.NestedGcRootValueA* slot = (boost._bi.NestedGcRootValueA*)((nint)holder + 4);
         nint handlePtr = new IntPtr(*(int*)slot);
         GCHandle handle = (GCHandle)handlePtr;
         handle.Free();
         *(int*)slot = 0;
     }
 
-    internal static unsafe void DestroyAobChain(boost._bi.aob* holder)
+    internal static unsafe void DestroyGcRootBinderA(boost._bi.GcRootBinderA* holder)
     {
-        boost._bi.aoc* part = (boost._bi.aoc*)((nint)holder + 4);
-        qcq((boost._bi.aod*)part);
+        boost._bi.GcRootBindListA* part = (boost._bi.GcRootBindListA*)((nint)holder + 4);
+        qcq((boost._bi.BoundGcRootA*)part);
     }
 
-    internal static unsafe void DestroyAocPart(boost._bi.aoc* part)
+    internal static unsafe void DestroyGcRootBindListA(boost._bi.GcRootBindListA* part)
     {
-        qcq((boost._bi.aod*)part);
+        qcq((boost._bi.BoundGcRootA*)part);
     }
 
-    internal static unsafe void DestroyAofChain(boost._bi.aof* holder)
+    internal static unsafe void DestroyAssignableGcRootBinderA(boost._bi.AssignableGcRootBinderA* holder)
     {
-        boost._bi.aoh* part = (boost._bi.aoh*)((nint)holder + 4);
-        qcy((boost._bi.aon*)part);
+        boost._bi.AssignableGcRootBindListA* part = (boost._bi.AssignableGcRootBindListA*)((nint)holder + 4);
+        qcy((boost._bi.AssignableBoundGcRootA*)part);
     }
 
-    internal static unsafe void DestroyAogChain(boost._bi.aog* holder)
+    internal static unsafe void DestroyAssignableGcRootBinderB(boost._bi.AssignableGcRootBinderB* holder)
     {
-        boost._bi.aoi* part = (boost._bi.aoi*)((nint)holder + 4);
-        qcz((boost._bi.aoo*)part);
+        boost._bi.AssignableGcRootBindListB* part = (boost._bi.AssignableGcRootBindListB*)((nint)holder + 4);
+        qcz((boost._bi.AssignableBoundGcRootB*)part);
     }
 
-    internal static unsafe void DestroyAohPart(boost._bi.aoh* part)
+    internal static unsafe void DestroyAssignableGcRootBindListA(boost._bi.AssignableGcRootBindListA* part)
     {
-        qcy((boost._bi.aon*)part);
+        qcy((boost._bi.AssignableBoundGcRootA*)part);
     }
 
-    internal static unsafe void DestroyAoiPart(boost._bi.aoi* part)
+    internal static unsafe void DestroyAssignableGcRootBindListB(boost._bi.AssignableGcRootBindListB* part)
     {
-        qcz((boost._bi.aoo*)part);
+        qcz((boost._bi.AssignableBoundGcRootB*)part);
     }
 
     [SpecialName]
-    internal static unsafe boost._bi.aog* CopyAogValue(boost._bi.aog* target, boost._bi.aog* source)
+    internal static unsafe boost._bi.AssignableGcRootBinderB* CopyAssignableGcRootBinderB(boost._bi.AssignableGcRootBinderB* target, boost._bi.AssignableGcRootBinderB* source)
     {
         *(int*)target = *(int*)source;
-        boost._bi.aoi* part = (boost._bi.aoi*)((nint)target + 4);
-        qdd((boost._bi.aoo*)part, (boost._bi.aoo*)((nint)source + 4));
+        boost._bi.AssignableGcRootBindListB* part = (boost._bi.AssignableGcRootBindListB*)((nint)target + 4);
+        qdd((boost._bi.AssignableBoundGcRootB*)part, (boost._bi.AssignableBoundGcRootB*)((nint)source + 4));
         return target;
     }
 
     [SpecialName]
-    internal static unsafe boost._bi.aof* CopyAofValue(boost._bi.aof* target, boost._bi.aof* source)
+    internal static unsafe boost._bi.AssignableGcRootBinderA* CopyAssignableGcRootBinderA(boost._bi.AssignableGcRootBinderA* target, boost._bi.AssignableGcRootBinderA* source)
     {
         *(int*)target = *(int*)source;
-        boost._bi.aoh* part = (boost._bi.aoh*)((nint)target + 4);
-        qde((boost._bi.aon*)part, (boost._bi.aon*)((nint)source + 4));
+        boost._bi.AssignableGcRootBindListA* part = (boost._bi.AssignableGcRootBindListA*)((nint)target + 4);
+        qde((boost._bi.AssignableBoundGcRootA*)part, (boost._bi.AssignableBoundGcRootA*)((nint)source + 4));
         return target;
     }
 
@@ -310,12 +310,12 @@ internal partial class Module1
         *(int*)slot = 0;
     }
 
-    internal static unsafe void DestroyAosBuffer(boost._bi.aos* buffer)
+    internal static unsafe void DestroyBoundSharedView(boost._bi.BoundSharedView* buffer)
     {
         mkh((boost.dg*)buffer);
     }
 
-    internal static unsafe void ReleasePresentationParams(boost._bi.aot* parameters)
+    internal static unsafe void ReleasePresentationParams(boost._bi.BoundPresentationParameters* parameters)
     {
         mvt((PresentationParameters*)parameters);
     }
@@ -328,7 +328,7 @@ internal partial class Module1
         *(int*)slot = 0;
     }
 
-    internal static unsafe void DestroyAovBuffer(boost._bi.aov* buffer)
+    internal static unsafe void DestroyBoundSharedViewAlt(boost._bi.BoundSharedViewAlt* buffer)
     {
         mkh((boost.dg*)buffer);
     }
@@ -371,13 +371,13 @@ internal partial class Module1
 
     internal static unsafe void ClearFunctionBuffer2(boost.detail.function.function_buffer* function_obj_ptr)
     {
-        qfk((boost._bi.aoa*)function_obj_ptr);
+        qfk((boost._bi.FunctionBufferGcRootBinder*)function_obj_ptr);
     }
 
-    internal static unsafe void* ReleaseAofStorage(boost._bi.aof* holder, uint flags)
+    internal static unsafe void* ReleaseAssignableGcRootBinderA(boost._bi.AssignableGcRootBinderA* holder, uint flags)
     {
-        boost._bi.aoh* part = (boost._bi.aoh*)((nint)holder + 4);
-        qcy((boost._bi.aon*)part);
+        boost._bi.AssignableGcRootBindListA* part = (boost._bi.AssignableGcRootBindListA*)((nint)holder + 4);
+        qcy((boost._bi.AssignableBoundGcRootA*)part);
         // Bit 0 of flags asks for the holder's memory to be released after its part is destroyed.
         // Without it only the part is torn down. The holder address is returned either way.
         if ((flags & 1u) != 0u)
@@ -387,10 +387,10 @@ internal partial class Module1
         return holder;
     }
 
-    internal static unsafe void* ReleaseAogStorage(boost._bi.aog* holder, uint flags)
+    internal static unsafe void* ReleaseAssignableGcRootBinderB(boost._bi.AssignableGcRootBinderB* holder, uint flags)
     {
-        boost._bi.aoi* part = (boost._bi.aoi*)((nint)holder + 4);
-        qcz((boost._bi.aoo*)part);
+        boost._bi.AssignableGcRootBindListB* part = (boost._bi.AssignableGcRootBindListB*)((nint)holder + 4);
+        qcz((boost._bi.AssignableBoundGcRootB*)part);
         if ((flags & 1u) != 0u)
         {
             delete(holder);
@@ -783,47 +783,47 @@ internal partial class Module1
         return guard;
     }
 
-    internal static unsafe void DestroyAqvPart(boost._bi.aqv* holder)
+    internal static unsafe void DestroyGcRootBinderC(boost._bi.GcRootBinderC* holder)
     {
-        boost._bi.aqw* part = (boost._bi.aqw*)((nint)holder + 8);
-        qkv((boost._bi.aqx*)part);
+        boost._bi.GcRootBindListC* part = (boost._bi.GcRootBindListC*)((nint)holder + 8);
+        qkv((boost._bi.BoundGcRootC*)part);
     }
 
-    internal static unsafe void DestroyAqwPart(boost._bi.aqw* part)
+    internal static unsafe void DestroyGcRootBindListC(boost._bi.GcRootBindListC* part)
     {
-        qkv((boost._bi.aqx*)part);
+        qkv((boost._bi.BoundGcRootC*)part);
     }
 
-    internal static unsafe void DestroyAqzPart(boost._bi.aqz* holder)
+    internal static unsafe void DestroyGcRootBinderB(boost._bi.GcRootBinderB* holder)
     {
-        boost._bi.arb* part = (boost._bi.arb*)((nint)holder + 4);
-        qlh((boost._bi.ard*)part);
+        boost._bi.GcRootBindListB* part = (boost._bi.GcRootBindListB*)((nint)holder + 4);
+        qlh((boost._bi.BoundGcRootB*)part);
     }
 
-    internal static unsafe void DestroyArbPart(boost._bi.arb* part)
+    internal static unsafe void DestroyGcRootBindListB(boost._bi.GcRootBindListB* part)
     {
-        qlh((boost._bi.ard*)part);
+        qlh((boost._bi.BoundGcRootB*)part);
     }
 
-    internal static unsafe void DestroyAreStorage(boost._bi.are* holder)
+    internal static unsafe void DestroyPicturesInfoBinderA(boost._bi.PicturesInfoBinderA* holder)
     {
-        boost._bi.ari* part = (boost._bi.ari*)((nint)holder + 4);
+        boost._bi.BoundPicturesInfo* part = (boost._bi.BoundPicturesInfo*)((nint)holder + 4);
         mem((PicturesToIconInfo*)part);
     }
 
-    internal static unsafe void DestroyArfStorage(boost._bi.arf* holder)
+    internal static unsafe void DestroyPicturesInfoBinderB(boost._bi.PicturesInfoBinderB* holder)
     {
-        boost._bi.ari* part = (boost._bi.ari*)((nint)holder + 4);
+        boost._bi.BoundPicturesInfo* part = (boost._bi.BoundPicturesInfo*)((nint)holder + 4);
         mem((PicturesToIconInfo*)part);
     }
 
-    internal static unsafe void DestroyArhStorage(boost._bi.arh* holder)
+    internal static unsafe void DestroyPicturesInfoBinderC(boost._bi.PicturesInfoBinderC* holder)
     {
-        boost._bi.ari* part = (boost._bi.ari*)((nint)holder + 4);
+        boost._bi.BoundPicturesInfo* part = (boost._bi.BoundPicturesInfo*)((nint)holder + 4);
         mem((PicturesToIconInfo*)part);
     }
 
-    internal static unsafe void DestroyAriStorage(boost._bi.ari* part)
+    internal static unsafe void DestroyBoundPicturesInfo(boost._bi.BoundPicturesInfo* part)
     {
         mem((PicturesToIconInfo*)part);
     }
@@ -836,10 +836,10 @@ internal partial class Module1
         mkj((AbsolutePath*)path);
     }
 
-    internal static unsafe void DestroyArkPart(boost._bi.ark* holder)
+    internal static unsafe void DestroyGcRootBinderD(boost._bi.GcRootBinderD* holder)
     {
-        boost._bi.arm* part = (boost._bi.arm*)((nint)holder + 8);
-        qlv((boost._bi.aro*)part);
+        boost._bi.GcRootBindListD* part = (boost._bi.GcRootBindListD*)((nint)holder + 8);
+        qlv((boost._bi.BoundGcRootD*)part);
     }
 
     internal static unsafe void DestroyArlPath(boost._bi.BindStorage* storage)
@@ -848,9 +848,9 @@ internal partial class Module1
         mkj((AbsolutePath*)path);
     }
 
-    internal static unsafe void DestroyArmPart(boost._bi.arm* part)
+    internal static unsafe void DestroyGcRootBindListD(boost._bi.GcRootBindListD* part)
     {
-        qlv((boost._bi.aro*)part);
+        qlv((boost._bi.BoundGcRootD*)part);
     }
 
     internal static unsafe void SetPicturesInfo(DirectoryManager* manager, PicturesToIconInfo* pictures_info)
@@ -872,17 +872,17 @@ internal partial class Module1
         ral((DirectoryPresenter*)((nint)manager + 192), files_highlighting_duration_ms);
     }
 
-    internal static unsafe void DestroyArsPresentation(boost._bi.ars* holder)
+    internal static unsafe void DestroyPresentationBinder(boost._bi.PresentationBinder* holder)
     {
-        boost._bi.aot* parameters;
-        boost._bi.art* part = (boost._bi.art*)((nint)holder + 4);
-        parameters = (boost._bi.aot*)((nint)part + 4);
+        boost._bi.BoundPresentationParameters* parameters;
+        boost._bi.PresentationBindList* part = (boost._bi.PresentationBindList*)((nint)holder + 4);
+        parameters = (boost._bi.BoundPresentationParameters*)((nint)part + 4);
         mvt((PresentationParameters*)parameters);
     }
 
-    internal static unsafe void DestroyArtPresentation(boost._bi.art* part)
+    internal static unsafe void DestroyPresentationBindList(boost._bi.PresentationBindList* part)
     {
-        boost._bi.aot* parameters = (boost._bi.aot*)((nint)part + 4);
+        boost._bi.BoundPresentationParameters* parameters = (boost._bi.BoundPresentationParameters*)((nint)part + 4);
         mvt((PresentationParameters*)parameters);
     }
 

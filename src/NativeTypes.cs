@@ -98,69 +98,69 @@ namespace boost
     namespace _bi
     {
         [StructLayout(LayoutKind.Sequential, Size = 8)]
-        internal unsafe partial struct agt { }
-        internal unsafe partial struct agu { }
-        internal unsafe partial struct agw { }
-        internal unsafe partial struct agx { }
-        internal unsafe partial struct agy { }
+        internal unsafe partial struct GcRootBinderE { }
+        internal unsafe partial struct GcRootBindBufferE { }
+        internal unsafe partial struct GcRootBindWrapperE { }
+        internal unsafe partial struct BoundGcRootE { }
+        internal unsafe partial struct BoundAbsolutePath { }
         [StructLayout(LayoutKind.Sequential, Size = 568)]
-        internal unsafe partial struct ahf { }
-        internal unsafe partial struct ahg { }
+        internal unsafe partial struct AbsolutePathBinder { }
+        internal unsafe partial struct BoundAbsolutePathAlt { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
-        internal unsafe partial struct anh { }
-        internal unsafe partial struct ani { }
+        internal unsafe partial struct GcRootBinderF { }
+        internal unsafe partial struct GcRootHandle { }
         internal unsafe partial struct anj { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
-        internal unsafe partial struct ans { }
+        internal unsafe partial struct NestedGcRootA { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
-        internal unsafe partial struct ant { }
-        internal unsafe partial struct anv { }
-        internal unsafe partial struct anw { }
-        internal unsafe partial struct any { }
+        internal unsafe partial struct NestedGcRootB { }
+        internal unsafe partial struct NestedGcRootValueA { }
+        internal unsafe partial struct NestedGcRootValueB { }
+        internal unsafe partial struct CopyableGcRoot { }
         internal unsafe partial struct anz { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
-        internal unsafe partial struct aoa { }
+        internal unsafe partial struct FunctionBufferGcRootBinder { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
-        internal unsafe partial struct aob { }
-        internal unsafe partial struct aoc { }
-        internal unsafe partial struct aod { }
+        internal unsafe partial struct GcRootBinderA { }
+        internal unsafe partial struct GcRootBindListA { }
+        internal unsafe partial struct BoundGcRootA { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
-        internal unsafe partial struct aof { }
+        internal unsafe partial struct AssignableGcRootBinderA { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
-        internal unsafe partial struct aog { }
-        internal unsafe partial struct aoh { }
-        internal unsafe partial struct aoi { }
-        internal unsafe partial struct aon { }
-        internal unsafe partial struct aoo { }
+        internal unsafe partial struct AssignableGcRootBinderB { }
+        internal unsafe partial struct AssignableGcRootBindListA { }
+        internal unsafe partial struct AssignableGcRootBindListB { }
+        internal unsafe partial struct AssignableBoundGcRootA { }
+        internal unsafe partial struct AssignableBoundGcRootB { }
         internal unsafe partial struct aoq { }
         internal unsafe partial struct aor { }
-        internal unsafe partial struct aos { }
-        internal unsafe partial struct aot { }
+        internal unsafe partial struct BoundSharedView { }
+        internal unsafe partial struct BoundPresentationParameters { }
         internal unsafe partial struct aou { }
-        internal unsafe partial struct aov { }
+        internal unsafe partial struct BoundSharedViewAlt { }
         [StructLayout(LayoutKind.Sequential, Size = 12)]
-        internal unsafe partial struct aqv { }
-        internal unsafe partial struct aqw { }
-        internal unsafe partial struct aqx { }
+        internal unsafe partial struct GcRootBinderC { }
+        internal unsafe partial struct GcRootBindListC { }
+        internal unsafe partial struct BoundGcRootC { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
-        internal unsafe partial struct aqz { }
-        internal unsafe partial struct arb { }
-        internal unsafe partial struct ard { }
+        internal unsafe partial struct GcRootBinderB { }
+        internal unsafe partial struct GcRootBindListB { }
+        internal unsafe partial struct BoundGcRootB { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
-        internal unsafe partial struct are { }
+        internal unsafe partial struct PicturesInfoBinderA { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
-        internal unsafe partial struct arf { }
+        internal unsafe partial struct PicturesInfoBinderB { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
-        internal unsafe partial struct arh { }
-        internal unsafe partial struct ari { }
+        internal unsafe partial struct PicturesInfoBinderC { }
+        internal unsafe partial struct BoundPicturesInfo { }
         [StructLayout(LayoutKind.Sequential, Size = 12)]
-        internal unsafe partial struct ark { }
-        internal unsafe partial struct arm { }
-        internal unsafe partial struct aro { }
+        internal unsafe partial struct GcRootBinderD { }
+        internal unsafe partial struct GcRootBindListD { }
+        internal unsafe partial struct BoundGcRootD { }
         [StructLayout(LayoutKind.Sequential, Size = 12)]
-        internal unsafe partial struct ars { }
+        internal unsafe partial struct PresentationBinder { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
-        internal unsafe partial struct art { }
+        internal unsafe partial struct PresentationBindList { }
         internal unsafe partial struct AzqBinder { }
         [StructLayout(LayoutKind.Sequential, Size = 12)]
         internal unsafe partial struct BindHolder { }
@@ -182,19 +182,19 @@ namespace boost
         internal unsafe partial struct BoundState { }
         internal unsafe partial struct BoundWorker { }
         [StructLayout(LayoutKind.Sequential, Size = 12)]
-        internal unsafe partial struct brp { }
+        internal unsafe partial struct TextBindHolder { }
         [StructLayout(LayoutKind.Sequential, Size = 12)]
-        internal unsafe partial struct brs { }
-        internal unsafe partial struct brt { }
+        internal unsafe partial struct TextBinder { }
+        internal unsafe partial struct TextBindState { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
-        internal unsafe partial struct brv { }
-        internal unsafe partial struct brw { }
+        internal unsafe partial struct TextBindTarget { }
+        internal unsafe partial struct BoundTextState { }
         [StructLayout(LayoutKind.Sequential, Size = 12)]
-        internal unsafe partial struct brz { }
-        internal unsafe partial struct bsa { }
+        internal unsafe partial struct TextBindArgument { }
+        internal unsafe partial struct BoundDimensionalSize { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
-        internal unsafe partial struct bsb { }
-        internal unsafe partial struct buw { }
+        internal unsafe partial struct TextBindValue { }
+        internal unsafe partial struct BoundSearchFilter { }
         internal unsafe partial struct CallbackListValue { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
         internal unsafe partial struct NestedBindingFirst { }

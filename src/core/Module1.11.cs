@@ -91,7 +91,7 @@ internal partial class Module1
     }
 
     /// <summary>The bound state's text at +4, as ReleaseBindTarget releases it.</summary>
-    internal static unsafe void usp(boost._bi.brw* arg0) => DestroyWideString((std.NativeWideString*)((byte*)arg0 + 4));
+    internal static unsafe void usp(boost._bi.BoundTextState* arg0) => DestroyWideString((std.NativeWideString*)((byte*)arg0 + 4));
 
     /// <summary>Copy-constructs a DimensionalSize (see nvi): the number, then the unit.</summary>
     internal static unsafe void utq(boost.brq* v, boost.brq* val)

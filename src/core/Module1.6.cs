@@ -31,23 +31,23 @@ internal partial class Module1
     /// A bind list's bound value, a gcroot, lets go of its handle; so do qcy, qcz, qkv, qlh and qlv.
     /// qdd and qde assign such lists.
     /// </summary>
-    internal static unsafe void qcq(boost._bi.aod* part) => FreeHandleValue((boost._bi.ani*)part);
+    internal static unsafe void qcq(boost._bi.BoundGcRootA* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
 
-    internal static unsafe void qcy(boost._bi.aon* part) => FreeHandleValue((boost._bi.ani*)part);
+    internal static unsafe void qcy(boost._bi.AssignableBoundGcRootA* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
 
-    internal static unsafe void qcz(boost._bi.aoo* part) => FreeHandleValue((boost._bi.ani*)part);
+    internal static unsafe void qcz(boost._bi.AssignableBoundGcRootB* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
 
-    internal static unsafe void qdd(boost._bi.aoo* target, boost._bi.aoo* source)
+    internal static unsafe void qdd(boost._bi.AssignableBoundGcRootB* target, boost._bi.AssignableBoundGcRootB* source)
     {
         gcroot_assign(target, source);
     }
 
-    internal static unsafe void qde(boost._bi.aon* target, boost._bi.aon* source)
+    internal static unsafe void qde(boost._bi.AssignableBoundGcRootA* target, boost._bi.AssignableBoundGcRootA* source)
     {
         gcroot_assign(target, source);
     }
 
-    internal static unsafe void qfk(boost._bi.aoa* holder)
+    internal static unsafe void qfk(boost._bi.FunctionBufferGcRootBinder* holder)
     {
         ReleaseNestedSlotC(holder);
     }
@@ -56,7 +56,7 @@ internal partial class Module1
     internal static unsafe void qgr(FileParameters.Time* time)
     {
         for (int offset = 8; offset >= 0; offset -= 4)
-            FreeHandleValue((boost._bi.ani*)((nint)time + offset));
+            FreeHandleValue((boost._bi.GcRootHandle*)((nint)time + offset));
     }
 
     /// <summary>The set of columns has the nodes of set&lt;unsigned&gt;.</summary>
@@ -75,8 +75,8 @@ internal partial class Module1
 
     internal static unsafe void qil(DelayedIconJobs.DelayedIconJob* current)
     {
-        FreeHandleValue((boost._bi.ani*)((nint)current + 116));
-        FreeHandleValue((boost._bi.ani*)((nint)current + 112));
+        FreeHandleValue((boost._bi.GcRootHandle*)((nint)current + 116));
+        FreeHandleValue((boost._bi.GcRootHandle*)((nint)current + 112));
         initial_file_info_destroy((InitialFileInfo*)current);
     }
 
@@ -96,11 +96,11 @@ internal partial class Module1
         *(sbyte*)((nint)guard + 4) = 1;
     }
 
-    internal static unsafe void qkv(boost._bi.aqx* part) => FreeHandleValue((boost._bi.ani*)part);
+    internal static unsafe void qkv(boost._bi.BoundGcRootC* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
 
-    internal static unsafe void qlh(boost._bi.ard* part) => FreeHandleValue((boost._bi.ani*)part);
+    internal static unsafe void qlh(boost._bi.BoundGcRootB* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
 
-    internal static unsafe void qlv(boost._bi.aro* part) => FreeHandleValue((boost._bi.ani*)part);
+    internal static unsafe void qlv(boost._bi.BoundGcRootD* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
 
     /// <summary>Unlocks the mutex at the address.</summary>
     internal static unsafe void wxu(int mutex)

@@ -48,7 +48,7 @@ internal partial class Module1
     /// <summary>The thread's function holds a gcroot.</summary>
     internal static unsafe void rvo(boost._bi.AzqBinder* binder)
     {
-        FreeHandleValue((boost._bi.ani*)binder);
+        FreeHandleValue((boost._bi.GcRootHandle*)binder);
     }
 
     internal static unsafe void rvv(WaitHandleBase.AznHandle* handle)
