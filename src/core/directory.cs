@@ -6,7 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 
 /// <summary>
-/// The directory manager behind each file list, as Module1.6.cs lays it out:
+/// The directory manager behind each file list, as Module1.icon_jobs.cs lays it out:
 /// +1 the flag for the second loading pass, +4 the FileInfoLoader, +8 the DirectoryWatcher,
 /// +12 the ShellDirectoryWatcher, +16 the folder shown (an AbsolutePath), +72 the settings,
 /// +192 the DirectoryPresenter, +1176 the WorkerThread.

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// The file records of Module1.6.cs and Module1.7.cs and the trees that hold them:
+/// The file records of Module1.icon_jobs.cs and Module1.file_index.cs and the trees that hold them:
 /// - InitialFileInfo (112 bytes, 8-aligned): the name (a FileName) at +0, the attributes at +28,
 ///   then plain values to +112 that own no memory. A DelayedIconJob (120) is one, followed by the
 ///   GCHandles of its start and completion times (boxed DateTime) at +112 and +116.

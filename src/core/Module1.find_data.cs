@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// The containers behind Module1.8.cs:
+/// The containers behind Module1.find_data.cs:
 /// - a folder's contents (DirectoryContents, std.FindRangeHolder): a vector of 104-byte FindFileData
 ///   (see directory.cs) whose names at +40 and +68 are wide strings;
 /// - vectors of RelativePath (24 bytes, a vector of FileName);

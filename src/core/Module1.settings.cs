@@ -160,7 +160,7 @@ internal partial class Module1
 
     internal static unsafe bool wxk(std.NativeWideString* actualKey, std.NativeWideString* targetKey) => WideStringEquals(actualKey, targetKey);
 
-    // std::deque<AbsolutePath> (std.amg), laid out as deque<int> in Module1.4.cs with one path a
+    // std::deque<AbsolutePath> (std.amg), laid out as deque<int> in Module1.item_id_lists.cs with one path a
     // block: the map of blocks at 16, its size at 20, the first position at 24 and the size at 28.
 
     private static unsafe AbsolutePath* deque_at(byte* deque, uint position) => (AbsolutePath*)pointer_at(pointer_at(deque + 16) + position % *(uint*)(deque + 20) * 4);
