@@ -950,7 +950,7 @@ internal partial class Module1
 	/// The return value is one past the last int written. A count of 4 gives _Ptr plus 16, and a
 	/// count of zero gives _Ptr with nothing written.
 	/// </summary>
-	internal static unsafe int* FillIntRange(std.AbsFiller* filler, int* _Ptr, uint _Count, int* _Val)
+	internal static unsafe int* FillIntRange(std.IntVectorAlt* filler, int* _Ptr, uint _Count, int* _Val)
 	{
 		int* current = _Ptr;
 		for (uint remaining = _Count; remaining > 0; remaining--)

@@ -12,7 +12,7 @@ internal partial class Module1
     /// Swaps the stream held by the handle in slot. The old stream is closed only when it differs
     /// from the new one and is not null, so passing the stream already held keeps it open.
     /// </summary>
-    internal static unsafe void ReplaceStream(ane* slot, FileStream stream)
+    internal static unsafe void ReplaceStream(FileStreamHandle* slot, FileStream stream)
     {
         nint handlePtr = new IntPtr(*(int*)slot);
         GCHandle handle = (GCHandle)handlePtr;
@@ -36,7 +36,7 @@ internal partial class Module1
         newHandle.Target = stream;
     }
 
-    internal static unsafe FileStream GetStream(ane* slot)
+    internal static unsafe FileStream GetStream(FileStreamHandle* slot)
     {
         nint handlePtr = new IntPtr(*(int*)slot);
         GCHandle handle = (GCHandle)handlePtr;
@@ -342,7 +342,7 @@ internal partial class Module1
         *(int*)slot = 0;
     }
 
-    internal static unsafe anr* AllocateFileListView(anr* slot, BaseFileListView t)
+    internal static unsafe FileListViewHandle* AllocateFileListView(FileListViewHandle* slot, BaseFileListView t)
     {
         // The new handle keeps the list view reachable until it is released through the slot. The
         // slot stores it as a 32-bit value.
@@ -352,7 +352,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal static unsafe void ReleaseAnrHandle(anr* slot)
+    internal static unsafe void ReleaseFileListViewHandle(FileListViewHandle* slot)
     {
         nint handlePtr = new IntPtr(*(int*)slot);
         GCHandle handle = (GCHandle)handlePtr;
@@ -437,14 +437,14 @@ internal partial class Module1
         return *(byte*)optional != 0;
     }
 
-    internal static unsafe ColumnsManager.Column* NodeValueAddress(std.ew._Node* _Pnode)
+    internal static unsafe ColumnsManager.Column* NodeValueAddress(std.ColumnSetTree._Node* _Pnode)
     {
         // The stored column starts 12 bytes into the node.
         return (ColumnsManager.Column*)((nint)_Pnode + 12);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsColumnLessThan(std.apq* comparer, ColumnsManager.Column* _Left, ColumnsManager.Column* _Right)
+    internal static unsafe bool IsColumnLessThan(std.ColumnComparer* comparer, ColumnsManager.Column* _Left, ColumnsManager.Column* _Right)
     {
         // Orders columns by the first 32-bit field only. Columns equal in that field compare as
         // equivalent.
@@ -456,7 +456,7 @@ internal partial class Module1
         return (ColumnsManager.Column*)_Val;
     }
 
-    internal static unsafe std.dp.const_iterator* IncrementConstIterator(std.dp.const_iterator* iterator)
+    internal static unsafe std.ColumnSet.const_iterator* IncrementConstIterator(std.ColumnSet.const_iterator* iterator)
     {
         qhh(iterator);
         return iterator;
@@ -559,7 +559,7 @@ internal partial class Module1
         return optional;
     }
 
-    internal static unsafe void DestroyJobRange(std.apx* allocator, DelayedIconJobs.DelayedIconJob* _First, DelayedIconJobs.DelayedIconJob* _Last)
+    internal static unsafe void DestroyJobRange(std.DelayedIconJobVector* allocator, DelayedIconJobs.DelayedIconJob* _First, DelayedIconJobs.DelayedIconJob* _Last)
     {
         DelayedIconJobs.DelayedIconJob* current = _First;
         // An empty range destroys nothing. Otherwise jobs are destroyed at a fixed stride of 120
@@ -601,7 +601,7 @@ internal partial class Module1
         return target;
     }
 
-    internal static unsafe void DeallocateJobBuffer(std.aqa* allocator, DelayedIconJobs.DelayedIconJob* _Ptr, uint __unnamed001)
+    internal static unsafe void DeallocateJobBuffer(std.DelayedIconJobAllocator* allocator, DelayedIconJobs.DelayedIconJob* _Ptr, uint __unnamed001)
     {
         delete(_Ptr);
     }
@@ -672,7 +672,7 @@ internal partial class Module1
         return target;
     }
 
-    internal static unsafe void ConstructDelayedJob(std.aqa* allocator, DelayedIconJobs.DelayedIconJob* _Ptr, DelayedIconJobs.DelayedIconJob* _Val)
+    internal static unsafe void ConstructDelayedJob(std.DelayedIconJobAllocator* allocator, DelayedIconJobs.DelayedIconJob* _Ptr, DelayedIconJobs.DelayedIconJob* _Val)
     {
         DelayedIconJobs.DelayedIconJob* job;
         void* storage = _Ptr;

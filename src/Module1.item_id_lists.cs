@@ -261,7 +261,7 @@ internal partial class Module1
 		return (AbsolutePath*)(fields[3] + (int)(_Pos * 56u));
 	}
 
-	internal static unsafe std.ail* GetBeginIterator(std.aik* vector, std.ail* result)
+	internal static unsafe std.ItemIdIteratorAlt* GetBeginIterator(std.ItemIdVectorAlt* vector, std.ItemIdIteratorAlt* result)
 	{
 		int* fields = (int*)vector;
 		int* iterator = (int*)result;
@@ -276,7 +276,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe std.ail* GetEndIterator(std.aik* vector, std.ail* result)
+	internal static unsafe std.ItemIdIteratorAlt* GetEndIterator(std.ItemIdVectorAlt* vector, std.ItemIdIteratorAlt* result)
 	{
 		int* fields = (int*)vector;
 		int* iterator = (int*)result;
@@ -304,7 +304,7 @@ internal partial class Module1
 		return (IShellFolder*)(*(int*)pair);
 	}
 
-	internal static unsafe bool IsEqualIterator(std.aia* self, std.aia* _Right)
+	internal static unsafe bool IsEqualIterator(std.ItemIdConstIteratorAlt* self, std.ItemIdConstIteratorAlt* _Right)
 	{
 		int* left = (int*)self;
 		int* right = (int*)_Right;
@@ -315,7 +315,7 @@ internal partial class Module1
 		return left[1] != right[1];
 	}
 
-	internal static unsafe void FreeBuffer(std.aio* holder)
+	internal static unsafe void FreeBuffer(std.ItemIdAuxContainerHolder* holder)
 	{
 		delete((void*)(*(int*)holder));
 	}
@@ -329,7 +329,7 @@ internal partial class Module1
 	/// All three pointers are zeroed first, so a zero capacity leaves an empty vector with no
 	/// buffer. The limit 1073741823 times 4 bytes per item still fits in 32 bits.
 	/// </summary>
-	internal static unsafe bool AllocateItems(std.aik* vector, uint _Capacity)
+	internal static unsafe bool AllocateItems(std.ItemIdVectorAlt* vector, uint _Capacity)
 	{
 		int* fields = (int*)vector;
 		fields[3] = 0;
@@ -343,7 +343,7 @@ internal partial class Module1
 		{
 			ozz();
 		}
-		ItemIdList* items = pab((std.ain*)((byte*)vector + 8), _Capacity);
+		ItemIdList* items = pab((std.ItemIdAllocatorAlt*)((byte*)vector + 8), _Capacity);
 		fields[3] = (int)items;
 		fields[4] = (int)items;
 		// The end of capacity is the first item plus the capacity in 4-byte slots, for example 10
@@ -356,7 +356,7 @@ internal partial class Module1
 	/// Frees each item id and then the block, and leaves all three pointers at zero so a second
 	/// call does nothing.
 	/// </summary>
-	internal static unsafe void ReleaseItems(std.aik* vector)
+	internal static unsafe void ReleaseItems(std.ItemIdVectorAlt* vector)
 	{
 		int* fields = (int*)vector;
 		if (fields[3] != 0)
@@ -373,7 +373,7 @@ internal partial class Module1
 		fields[5] = 0;
 	}
 
-	internal static unsafe std.aio* AllocateContainerAux(std.aio* holder, std.ain* _Al)
+	internal static unsafe std.ItemIdAuxContainerHolder* AllocateContainerAux(std.ItemIdAuxContainerHolder* holder, std.ItemIdAllocatorAlt* _Al)
 	{
 		void* block = @new(4u);
 		std._Aux_cont* aux = null;
@@ -398,12 +398,12 @@ internal partial class Module1
 		return holder;
 	}
 
-	internal static unsafe std.ain* AssignAllocator(std.ain* self, std.ain* other)
+	internal static unsafe std.ItemIdAllocatorAlt* AssignAllocator(std.ItemIdAllocatorAlt* self, std.ItemIdAllocatorAlt* other)
 	{
 		return self;
 	}
 
-	internal static unsafe _ITEMIDLIST** CopyItemRange(std.aim* allocator, _ITEMIDLIST** _Ptr, uint _Count, _ITEMIDLIST** _Val)
+	internal static unsafe _ITEMIDLIST** CopyItemRange(std.PidlVector* allocator, _ITEMIDLIST** _Ptr, uint _Count, _ITEMIDLIST** _Val)
 	{
 		_ITEMIDLIST** dest = _Ptr;
 		for (uint remaining = _Count; remaining > 0u; remaining--)
@@ -415,12 +415,12 @@ internal partial class Module1
 		return (_ITEMIDLIST**)((byte*)_Ptr + _Count * 4u);
 	}
 
-	internal static unsafe uint GetMaxSize(std.aik* vector)
+	internal static unsafe uint GetMaxSize(std.ItemIdVectorAlt* vector)
 	{
 		return 1073741823u;
 	}
 
-	internal static unsafe void ReleaseRange(std.aik* vector, ItemIdList* _First, ItemIdList* _Last)
+	internal static unsafe void ReleaseRange(std.ItemIdVectorAlt* vector, ItemIdList* _First, ItemIdList* _Last)
 	{
 		for (ItemIdList* item = _First; item != _Last; item = (ItemIdList*)((byte*)item + 4))
 		{
@@ -428,17 +428,17 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void FreeItemBlock(std.ain* allocator, ItemIdList* _Ptr, uint count)
+	internal static unsafe void FreeItemBlock(std.ItemIdAllocatorAlt* allocator, ItemIdList* _Ptr, uint count)
 	{
 		delete(_Ptr);
 	}
 
-	internal static unsafe void FreeItemPointers(std.aip* allocator, _ITEMIDLIST** _Ptr, uint count)
+	internal static unsafe void FreeItemPointers(std.PidlAllocator* allocator, _ITEMIDLIST** _Ptr, uint count)
 	{
 		delete(_Ptr);
 	}
 
-	internal static unsafe std.aia* InitIterator(std.aia* iterator, ItemIdList* _Ptr, std._Container_base_aux* _Pvector)
+	internal static unsafe std.ItemIdConstIteratorAlt* InitIterator(std.ItemIdConstIteratorAlt* iterator, ItemIdList* _Ptr, std._Container_base_aux* _Pvector)
 	{
 		int* fields = (int*)iterator;
 		int* owner = (int*)_Pvector;
@@ -454,7 +454,7 @@ internal partial class Module1
 		return iterator;
 	}
 
-	internal static unsafe boost.tuples.ais* MakeTuple3(boost.tuples.ais* tuple, boost.aib* t1, ItemIdList* t2, std.aik* t3)
+	internal static unsafe boost.tuples.ais* MakeTuple3(boost.tuples.ais* tuple, boost.aib* t1, ItemIdList* t2, std.ItemIdVectorAlt* t3)
 	{
 		int* fields = (int*)tuple;
 		fields[0] = (int)t1;
@@ -469,7 +469,7 @@ internal partial class Module1
 		return tuple;
 	}
 
-	internal static unsafe _ITEMIDLIST** MoveItemsBackward(std.aim* allocator, _ITEMIDLIST** _First, _ITEMIDLIST** _Last, _ITEMIDLIST** _Ptr)
+	internal static unsafe _ITEMIDLIST** MoveItemsBackward(std.PidlVector* allocator, _ITEMIDLIST** _First, _ITEMIDLIST** _Last, _ITEMIDLIST** _Ptr)
 	{
 		uint count = (uint)(((byte*)_Last - (byte*)_First) >> 2);
 		int byteCount = (int)count * 4;
@@ -498,7 +498,7 @@ internal partial class Module1
 		return new std._Nonscalar_ptr_iterator_tag();
 	}
 
-	internal static unsafe void ReleaseItem(std.ain* allocator, ItemIdList* _Ptr)
+	internal static unsafe void ReleaseItem(std.ItemIdAllocatorAlt* allocator, ItemIdList* _Ptr)
 	{
 		FreeItemId(_Ptr);
 	}
@@ -507,7 +507,7 @@ internal partial class Module1
 	/// Self-assignment is skipped, because the shrinking path would free items it is still copying
 	/// from.
 	/// </summary>
-	internal static unsafe std.aik* AssignItemList(std.aik* self, std.aik* _Right)
+	internal static unsafe std.ItemIdVectorAlt* AssignItemList(std.ItemIdVectorAlt* self, std.ItemIdVectorAlt* _Right)
 	{
 		if (self != _Right)
 		{
@@ -576,7 +576,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe uint GetFreeCapacity(std.aik* vector)
+	internal static unsafe uint GetFreeCapacity(std.ItemIdVectorAlt* vector)
 	{
 		int* fields = (int*)vector;
 		if (fields[3] == 0)
@@ -587,7 +587,7 @@ internal partial class Module1
 		return (uint)((fields[5] - fields[3]) >> 2);
 	}
 
-	internal static unsafe uint GetItemCount(std.aik* vector)
+	internal static unsafe uint GetItemCount(std.ItemIdVectorAlt* vector)
 	{
 		int* fields = (int*)vector;
 		return (uint)((fields[4] - fields[3]) >> 2);
@@ -621,7 +621,7 @@ internal partial class Module1
 		return tag;
 	}
 
-	internal static unsafe void ConstructItem(std.ain* allocator, ItemIdList* _Ptr, ItemIdList* _Val)
+	internal static unsafe void ConstructItem(std.ItemIdAllocatorAlt* allocator, ItemIdList* _Ptr, ItemIdList* _Val)
 	{
 		bool constructed = false;
 		try
@@ -760,7 +760,7 @@ internal partial class Module1
 	/// This follows the same three cases as AssignItemList, but the ints need no per-element
 	/// release, so a raw memmove does the copy.
 	/// </summary>
-	internal static unsafe std.abs* AssignVector(std.abs* self, std.abs* _Right)
+	internal static unsafe std.IntVector* AssignVector(std.IntVector* self, std.IntVector* _Right)
 	{
 		if (self != _Right)
 		{
@@ -810,7 +810,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe std.aju* GetVectorBegin(std.abs* vector, std.aju* result)
+	internal static unsafe std.IntVectorConstIterator* GetVectorBegin(std.IntVector* vector, std.IntVectorConstIterator* result)
 	{
 		int* fields = (int*)vector;
 		int* iterator = (int*)result;
@@ -825,7 +825,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe std.ajn* GetDequeBegin(std.NativeKm* container, std.ajn* result)
+	internal static unsafe std.BlockEntryIterator* GetDequeBegin(std.NativeKm* container, std.BlockEntryIterator* result)
 	{
 		int* fields = (int*)container;
 		int* iterator = (int*)result;
@@ -851,7 +851,7 @@ internal partial class Module1
 		return left[1] != right[1];
 	}
 
-	internal static unsafe bool IsEqualPointer(std.ajo* self, std.ajo* _Right)
+	internal static unsafe bool IsEqualPointer(std.IntVectorIterator* self, std.IntVectorIterator* _Right)
 	{
 		int* left = (int*)self;
 		int* right = (int*)_Right;
@@ -871,7 +871,7 @@ internal partial class Module1
 	/// The count drops by one and the start offset resets to 0 once the deque is empty. An already
 	/// empty deque is left unchanged.
 	/// </summary>
-	internal static unsafe void ReleaseDequeSlot(std.ajv* deque)
+	internal static unsafe void ReleaseDequeSlot(std.IntDeque* deque)
 	{
 		int* fields = (int*)deque;
 		uint size = (uint)fields[7];
@@ -904,7 +904,7 @@ internal partial class Module1
 		{
 			peg();
 		}
-		kk* items = peh((std.kw*)((byte*)container + 8), _Capacity);
+		SharedPointer* items = peh((std.kw*)((byte*)container + 8), _Capacity);
 		fields[3] = (int)items;
 		fields[4] = (int)items;
 		fields[5] = (int)items + (int)_Capacity * 8;
@@ -923,7 +923,7 @@ internal partial class Module1
 		return end;
 	}
 
-	internal static unsafe int* MoveIntsForward(std.abs* vector, int* _First, int* _Last, int* _Ptr)
+	internal static unsafe int* MoveIntsForward(std.IntVector* vector, int* _First, int* _Last, int* _Ptr)
 	{
 		uint count = (uint)(_Last - _First);
 		int byteCount = (int)count * 4;
@@ -935,7 +935,7 @@ internal partial class Module1
 		return end;
 	}
 
-	internal static unsafe int** MovePointersForward(int** _First, int** _Last, int** _Dest, std.aka* _Al)
+	internal static unsafe int** MovePointersForward(int** _First, int** _Last, int** _Dest, std.IntPointerAllocator* _Al)
 	{
 		uint count = (uint)(((byte*)_Last - (byte*)_First) >> 2);
 		int byteCount = (int)count * 4;
@@ -947,7 +947,7 @@ internal partial class Module1
 		return end;
 	}
 
-	internal static unsafe std.ajr* GetDequeIterator(std.ajv* deque, std.ajr* result)
+	internal static unsafe std.IntDequeConstIterator* GetDequeIterator(std.IntDeque* deque, std.IntDequeConstIterator* result)
 	{
 		int* fields = (int*)deque;
 		int* iterator = (int*)result;
@@ -964,7 +964,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe std.ajq* GetDequeIterator(std.ajv* deque, std.ajq* result)
+	internal static unsafe std.IntDequeIterator* GetDequeIterator(std.IntDeque* deque, std.IntDequeIterator* result)
 	{
 		int* fields = (int*)deque;
 		int* iterator = (int*)result;
@@ -979,7 +979,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe std.ajq* GetDequeIteratorBack(std.ajv* deque, std.ajq* result)
+	internal static unsafe std.IntDequeIterator* GetDequeIteratorBack(std.IntDeque* deque, std.IntDequeIterator* result)
 	{
 		int* fields = (int*)deque;
 		int* iterator = (int*)result;
@@ -995,7 +995,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe void InsertIntoDeque(std.ajv* deque, std.ajq _Where, std.ajq _First, std.ajq _Last)
+	internal static unsafe void InsertIntoDeque(std.IntDeque* deque, std.IntDequeIterator _Where, std.IntDequeIterator _First, std.IntDequeIterator _Last)
 	{
 		pey(deque, _Where, _First, _Last, new std.input_iterator_tag());
 	}
@@ -1004,7 +1004,7 @@ internal partial class Module1
 	/// The start offset moves forward and wraps to 0 at fields[5] times 4 slots. It also resets to
 	/// 0 when the deque becomes empty.
 	/// </summary>
-	internal static unsafe void ReleaseDequeFront(std.ajv* deque)
+	internal static unsafe void ReleaseDequeFront(std.IntDeque* deque)
 	{
 		int* fields = (int*)deque;
 		uint size = (uint)fields[7];
@@ -1024,7 +1024,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe bool IsEqualDequeIterator(std.ajq* self, std.ajq* _Right)
+	internal static unsafe bool IsEqualDequeIterator(std.IntDequeIterator* self, std.IntDequeIterator* _Right)
 	{
 		int* left = (int*)self;
 		int* right = (int*)_Right;
@@ -1035,7 +1035,7 @@ internal partial class Module1
 		return left[1] != right[1];
 	}
 
-	internal static unsafe void InsertIntoVector(std.abs* vector, std.ajo _Where, std.ajr _First, std.ajr _Last)
+	internal static unsafe void InsertIntoVector(std.IntVector* vector, std.IntVectorIterator _Where, std.IntDequeConstIterator _First, std.IntDequeConstIterator _Last)
 	{
 		pfk(vector, _Where, _First, _Last, new std.forward_iterator_tag());
 	}
@@ -1043,7 +1043,7 @@ internal partial class Module1
 	/// <summary>
 	/// Swaps from both ends inward. The middle element of an odd-length range is never touched.
 	/// </summary>
-	internal static unsafe void ReverseRange(std.abs* vector, int* _First, int* _Last)
+	internal static unsafe void ReverseRange(std.IntVector* vector, int* _First, int* _Last)
 	{
 		while (_First != _Last)
 		{
@@ -1059,7 +1059,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe int* MoveIntsAppend(std.abs* vector, int* _First, int* _Last, int* _Ptr)
+	internal static unsafe int* MoveIntsAppend(std.IntVector* vector, int* _First, int* _Last, int* _Ptr)
 	{
 		uint count = (uint)(_Last - _First);
 		int byteCount = (int)count * 4;
@@ -1071,9 +1071,9 @@ internal partial class Module1
 		return end;
 	}
 
-	internal static unsafe int* MoveItemsAppend(std.abs* vector, std.ajr _First, std.ajr _Last, int* _Ptr)
+	internal static unsafe int* MoveItemsAppend(std.IntVector* vector, std.IntDequeConstIterator _First, std.IntDequeConstIterator _Last, int* _Ptr)
 	{
-		return pfo(_First, _Last, _Ptr, (std.acf*)((byte*)vector + 8));
+		return pfo(_First, _Last, _Ptr, (std.IntAllocator*)((byte*)vector + 8));
 	}
 
 	internal static unsafe bool IsEqualStorage(std.akc* self, std.akc* _Right)

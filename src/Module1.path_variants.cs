@@ -393,75 +393,75 @@ internal unsafe partial class Module1
 	/// The view's text string lives at offset 12. The bytes at offsets 4 through 8 are separate
 	/// flags.
 	/// </summary>
-	internal static unsafe void SetText(aa.TextTransitionsView* view, std.NativeWideString* text)
+	internal static unsafe void SetText(TextTransitions.TextTransitionsView* view, std.NativeWideString* text)
 	{
 		AssignWideString((std.NativeWideString*)((nint)view + 12), text);
 	}
 
-	internal static unsafe void ClearText(aa.TextTransitionsView* view)
+	internal static unsafe void ClearText(TextTransitions.TextTransitionsView* view)
 	{
 		ClearWideString((std.NativeWideString*)((nint)view + 12));
 	}
 
-	internal static unsafe void ResetText(aa.TextTransitionsView* view)
+	internal static unsafe void ResetText(TextTransitions.TextTransitionsView* view)
 	{
 		ClearWideString((std.NativeWideString*)((nint)view + 12));
 	}
 
-	internal static unsafe void EnableLayoutFlag(aa.TextTransitionsView* view)
+	internal static unsafe void EnableLayoutFlag(TextTransitions.TextTransitionsView* view)
 	{
 		*(sbyte*)((nint)view + 6) = 1;
 	}
 
-	internal static unsafe void DisableLayoutFlag(aa.TextTransitionsView* view)
+	internal static unsafe void DisableLayoutFlag(TextTransitions.TextTransitionsView* view)
 	{
 		*(sbyte*)((nint)view + 6) = 0;
 	}
 
-	internal static unsafe void OnTextViewDetached(aa.TextTransitionsView* view)
+	internal static unsafe void OnTextViewDetached(TextTransitions.TextTransitionsView* view)
 	{
 	}
 
-	internal static unsafe void OnTextViewAttached(aa.TextTransitionsView* view)
+	internal static unsafe void OnTextViewAttached(TextTransitions.TextTransitionsView* view)
 	{
 	}
 
-	internal static unsafe void EnableFlagEight(aa.TextTransitionsView* view)
+	internal static unsafe void EnableFlagEight(TextTransitions.TextTransitionsView* view)
 	{
 		*(sbyte*)((nint)view + 8) = 1;
 	}
 
-	internal static unsafe void DisableFlagEight(aa.TextTransitionsView* view)
+	internal static unsafe void DisableFlagEight(TextTransitions.TextTransitionsView* view)
 	{
 		*(sbyte*)((nint)view + 8) = 0;
 	}
 
-	internal static unsafe void OnTextDetachedHook(aa.TextTransitionsView* view)
+	internal static unsafe void OnTextDetachedHook(TextTransitions.TextTransitionsView* view)
 	{
 	}
 
-	internal static unsafe void OnTextAttachedHook(aa.TextTransitionsView* view)
+	internal static unsafe void OnTextAttachedHook(TextTransitions.TextTransitionsView* view)
 	{
 	}
 
-	internal static unsafe void EnableFlagSeven(aa.TextTransitionsView* view)
+	internal static unsafe void EnableFlagSeven(TextTransitions.TextTransitionsView* view)
 	{
 		*(sbyte*)((nint)view + 7) = 1;
 	}
 
-	internal static unsafe void DisableFlagSeven(aa.TextTransitionsView* view)
+	internal static unsafe void DisableFlagSeven(TextTransitions.TextTransitionsView* view)
 	{
 		*(sbyte*)((nint)view + 7) = 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool HasFlagFour(aa.TextTransitionsView* view)
+	internal static unsafe bool HasFlagFour(TextTransitions.TextTransitionsView* view)
 	{
 		return *(byte*)((nint)view + 4) != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool HasFlagFive(aa.TextTransitionsView* view)
+	internal static unsafe bool HasFlagFive(TextTransitions.TextTransitionsView* view)
 	{
 		return *(byte*)((nint)view + 5) != 0;
 	}

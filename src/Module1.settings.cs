@@ -2,7 +2,7 @@ using std;
 internal partial class Module1
 {
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool AllocateBuffer(std.abs* vector, uint _Capacity)
+	internal static unsafe bool AllocateBuffer(std.IntVector* vector, uint _Capacity)
 	{
 		*(int*)((nint)vector + 12) = 0;
 		*(int*)((nint)vector + 16) = 0;
@@ -21,7 +21,7 @@ internal partial class Module1
 		}
 		// Begin and end both start at the new block, giving size 0 and room for _Capacity
 		// elements. For example, 10 elements at address B set the capacity end to B + 40.
-		int* buffer = pft((std.acf*)((nint)vector + 8), _Capacity);
+		int* buffer = pft((std.IntAllocator*)((nint)vector + 8), _Capacity);
 		*(int*)((nint)vector + 12) = (int)buffer;
 		*(int*)((nint)vector + 16) = (int)buffer;
 		*(int*)((nint)vector + 20) = (int)((int)_Capacity * 4 + (nint)buffer);
@@ -33,12 +33,12 @@ internal partial class Module1
 		delete((void*)(*(int*)holder));
 	}
 
-	internal static unsafe void FreeRawBlock(std.acf* allocator, int* _Ptr, uint count)
+	internal static unsafe void FreeRawBlock(std.IntAllocator* allocator, int* _Ptr, uint count)
 	{
 		delete(_Ptr);
 	}
 
-	internal static unsafe void ReleaseBuffer(std.abs* vector)
+	internal static unsafe void ReleaseBuffer(std.IntVector* vector)
 	{
 		// Begin is read before the fields are zeroed, so the block is released exactly once and
 		// the vector is left empty and reusable.
@@ -115,42 +115,42 @@ internal partial class Module1
 	/// These entries of the do-nothing implementation always throw Win32Exception, so a caller
 	/// reaching them gets an exception instead of a result.
 	/// </summary>
-	internal static unsafe uint GetAttributesUnsupported(aq.DoNothing* self)
+	internal static unsafe uint GetAttributesUnsupported(IconExtractionFakes.DoNothing* self)
 	{
 		throw new System.ComponentModel.Win32Exception();
 	}
 
-	internal static unsafe uint GetPathUnsupported(aq.DoNothing* self, NativeWideString* path)
+	internal static unsafe uint GetPathUnsupported(IconExtractionFakes.DoNothing* self, NativeWideString* path)
 	{
 		throw new System.ComponentModel.Win32Exception();
 	}
 
-	internal static unsafe uint GetSizeUnsupported(aq.DoNothing* self, AbsolutePath* path)
+	internal static unsafe uint GetSizeUnsupported(IconExtractionFakes.DoNothing* self, AbsolutePath* path)
 	{
 		throw new System.ComponentModel.Win32Exception();
 	}
 
-	internal static unsafe uint GetTimeUnsupported(aq.DoNothing* self, AbsolutePath* path)
+	internal static unsafe uint GetTimeUnsupported(IconExtractionFakes.DoNothing* self, AbsolutePath* path)
 	{
 		throw new System.ComponentModel.Win32Exception();
 	}
 
-	internal static unsafe kk* OpenUnsupported(aq.DoNothing* self, kk* result, AbsolutePath* path, uint flags)
+	internal static unsafe SharedPointer* OpenUnsupported(IconExtractionFakes.DoNothing* self, SharedPointer* result, AbsolutePath* path, uint flags)
 	{
 		throw new System.ComponentModel.Win32Exception();
 	}
 
-	internal static unsafe kk* ReadUnsupported(aq.DoNothing* self, kk* result, uint offset, int length)
+	internal static unsafe SharedPointer* ReadUnsupported(IconExtractionFakes.DoNothing* self, SharedPointer* result, uint offset, int length)
 	{
 		throw new System.ComponentModel.Win32Exception();
 	}
 
-	internal static unsafe uint DeleteUnsupported(aq.DoNothing* self, ShellOS.OS os)
+	internal static unsafe uint DeleteUnsupported(IconExtractionFakes.DoNothing* self, ShellOS.OS os)
 	{
 		throw new System.ComponentModel.Win32Exception();
 	}
 
-	internal static unsafe uint RenameUnsupported(aq.DoNothing* self, ShellOS.OS os)
+	internal static unsafe uint RenameUnsupported(IconExtractionFakes.DoNothing* self, ShellOS.OS os)
 	{
 		throw new System.ComponentModel.Win32Exception();
 	}
@@ -158,17 +158,17 @@ internal partial class Module1
 	/// <summary>
 	/// The directory implementations all report the same fixed code, 125.
 	/// </summary>
-	internal static unsafe uint GetGenericDirCode(aq.GenericDirImpl* self)
+	internal static unsafe uint GetGenericDirCode(IconExtractionFakes.GenericDirImpl* self)
 	{
 		return 125u;
 	}
 
-	internal static unsafe uint GetCountingDirCode(aq.CountingDirImpl* self)
+	internal static unsafe uint GetCountingDirCode(IconExtractionFakes.CountingDirImpl* self)
 	{
 		return 125u;
 	}
 
-	internal static unsafe uint GetLuckyDirCode(aq.LuckyCountingDirImpl* self)
+	internal static unsafe uint GetLuckyDirCode(IconExtractionFakes.LuckyCountingDirImpl* self)
 	{
 		return 125u;
 	}
@@ -176,27 +176,27 @@ internal partial class Module1
 	/// <summary>
 	/// Fixed shell overlay codes returned regardless of the path or OS argument.
 	/// </summary>
-	internal static unsafe uint GetFileShilCode(aq.FileShilImpl* self, AbsolutePath* path)
+	internal static unsafe uint GetFileShilCode(IconExtractionFakes.FileShilImpl* self, AbsolutePath* path)
 	{
 		return 15u;
 	}
 
-	internal static unsafe uint GetOverlayCode(aq.OverlayImpl* self, AbsolutePath* path)
+	internal static unsafe uint GetOverlayCode(IconExtractionFakes.OverlayImpl* self, AbsolutePath* path)
 	{
 		return 55u;
 	}
 
-	internal static unsafe uint GetOverlayAltCode(aq.OverlayImpl* self, AbsolutePath* path)
+	internal static unsafe uint GetOverlayAltCode(IconExtractionFakes.OverlayImpl* self, AbsolutePath* path)
 	{
 		return 555u;
 	}
 
-	internal static unsafe uint GetShareLinkCode(aq.ShareLinkOverlayImpl* self, ShellOS.OS os)
+	internal static unsafe uint GetShareLinkCode(IconExtractionFakes.ShareLinkOverlayImpl* self, ShellOS.OS os)
 	{
 		return 44u;
 	}
 
-	internal static unsafe uint GetShareLinkAltCode(aq.ShareLinkOverlayImpl* self, ShellOS.OS os)
+	internal static unsafe uint GetShareLinkAltCode(IconExtractionFakes.ShareLinkOverlayImpl* self, ShellOS.OS os)
 	{
 		return 45u;
 	}
@@ -517,7 +517,7 @@ internal partial class Module1
 		return true;
 	}
 
-	internal static unsafe void FreeSettingValues(std.alj* allocator, SettingValue* _Ptr, uint count)
+	internal static unsafe void FreeSettingValues(std.SettingValueAllocator* allocator, SettingValue* _Ptr, uint count)
 	{
 		delete(_Ptr);
 	}
@@ -619,7 +619,7 @@ internal partial class Module1
 		return optional;
 	}
 
-	internal static unsafe alk* StoreStreamHandle(alk* holder, System.IO.IsolatedStorage.IsolatedStorageFileStream t)
+	internal static unsafe IsolatedStreamHandle* StoreStreamHandle(IsolatedStreamHandle* holder, System.IO.IsolatedStorage.IsolatedStorageFileStream t)
 	{
 		// The GCHandle keeps the managed stream alive and reachable from native memory. It must be
 		// released with FreeStreamHandle or the stream can never be collected.
@@ -628,7 +628,7 @@ internal partial class Module1
 		return holder;
 	}
 
-	internal static unsafe void SetStreamHandle(alk* holder, System.IO.IsolatedStorage.IsolatedStorageFileStream t)
+	internal static unsafe void SetStreamHandle(IsolatedStreamHandle* holder, System.IO.IsolatedStorage.IsolatedStorageFileStream t)
 	{
 		System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)new System.IntPtr(*(int*)holder);
 		// Replacing the target closes the old stream unless it is the same object. Assigning the
@@ -643,7 +643,7 @@ internal partial class Module1
 		handle.Target = t;
 	}
 
-	internal static unsafe System.IO.IsolatedStorage.IsolatedStorageFileStream GetStreamHandle(alk* holder)
+	internal static unsafe System.IO.IsolatedStorage.IsolatedStorageFileStream GetStreamHandle(IsolatedStreamHandle* holder)
 	{
 		nint pointer = new System.IntPtr(*(int*)holder);
 		System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
@@ -651,7 +651,7 @@ internal partial class Module1
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
-	internal static unsafe void FreeStreamHandle(all* holder)
+	internal static unsafe void FreeStreamHandle(StreamHandleSlot* holder)
 	{
 		nint pointer = new System.IntPtr(*(int*)holder);
 		System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
@@ -886,7 +886,7 @@ internal partial class Module1
 		delete((void*)(*(int*)holder));
 	}
 
-	internal static unsafe AbsolutePath** MoveAbsolutePaths(AbsolutePath** _First, AbsolutePath** _Last, AbsolutePath** _Dest, std.ami* _Al)
+	internal static unsafe AbsolutePath** MoveAbsolutePaths(AbsolutePath** _First, AbsolutePath** _Last, AbsolutePath** _Dest, std.AbsolutePathPointerAllocator* _Al)
 	{
 		int byteCount;
 		// Pointers are 4 bytes; the count is the byte span shifted right by 2. The end is returned
@@ -901,7 +901,7 @@ internal partial class Module1
 		return (AbsolutePath**)destEnd;
 	}
 
-	internal static unsafe std.amd* GetSubrange(std.amg* container, std.amd* iterator)
+	internal static unsafe std.AbsolutePathDequeConstIterator* GetSubrange(std.AbsolutePathDeque* container, std.AbsolutePathDequeConstIterator* iterator)
 	{
 		uint position;
 		uint offset = (uint)(*(int*)((nint)container + 24));
@@ -918,7 +918,7 @@ internal partial class Module1
 		return iterator;
 	}
 
-	internal static unsafe std.amc* GetSubrange(std.amg* container, std.amc* iterator)
+	internal static unsafe std.AbsolutePathDequeIterator* GetSubrange(std.AbsolutePathDeque* container, std.AbsolutePathDequeIterator* iterator)
 	{
 		uint position;
 		uint offset = (uint)(*(int*)((nint)container + 24));
@@ -933,7 +933,7 @@ internal partial class Module1
 		return iterator;
 	}
 
-	internal static unsafe std.amc* GetTailSubrange(std.amg* container, std.amc* iterator)
+	internal static unsafe std.AbsolutePathDequeIterator* GetTailSubrange(std.AbsolutePathDeque* container, std.AbsolutePathDequeIterator* iterator)
 	{
 		uint position;
 		uint offset = (uint)(*(int*)((nint)container + 24));
@@ -948,14 +948,14 @@ internal partial class Module1
 		return iterator;
 	}
 
-	internal static unsafe void InsertRange(std.amg* container, std.amc _Where, std.amc _First, std.amc _Last)
+	internal static unsafe void InsertRange(std.AbsolutePathDeque* container, std.AbsolutePathDequeIterator _Where, std.AbsolutePathDequeIterator _First, std.AbsolutePathDequeIterator _Last)
 	{
 		std.input_iterator_tag category = default(std.input_iterator_tag);
 		pwk(container, _Where, _First, _Last, category);
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool AreIteratorsEqual(std.amc* iterator, std.amc* _Right)
+	internal static unsafe bool AreIteratorsEqual(std.AbsolutePathDequeIterator* iterator, std.AbsolutePathDequeIterator* _Right)
 	{
 		uint container = (uint)(*(int*)iterator);
 		int hasContainer;
@@ -976,7 +976,7 @@ internal partial class Module1
 		return (byte)((byte)(*(int*)((nint)iterator + 4) == *(int*)((nint)_Right + 4) ? 1 : 0) == 0 ? 1 : 0) != 0;
 	}
 
-	internal static unsafe void InsertRangeForward(ShortcutFileList* list, std.oh _Where, std.amd _First, std.amd _Last)
+	internal static unsafe void InsertRangeForward(ShortcutFileList* list, std.oh _Where, std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last)
 	{
 		std.forward_iterator_tag category = default(std.forward_iterator_tag);
 		pww(list, _Where, _First, _Last, category);
@@ -1001,7 +1001,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe AbsolutePath* UninitCopyPaths(ShortcutFileList* list, std.amd _First, std.amd _Last, AbsolutePath* _Ptr)
+	internal static unsafe AbsolutePath* UninitCopyPaths(ShortcutFileList* list, std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last, AbsolutePath* _Ptr)
 	{
 		return pwz(_First, _Last, _Ptr, (std.fb*)((nint)list + 8));
 	}
@@ -1102,7 +1102,7 @@ internal partial class Module1
 		return optional;
 	}
 
-	internal static unsafe ane* StoreFileStreamHandle(ane* holder, System.IO.FileStream t)
+	internal static unsafe FileStreamHandle* StoreFileStreamHandle(FileStreamHandle* holder, System.IO.FileStream t)
 	{
 		System.IntPtr handle = (nint)System.Runtime.InteropServices.GCHandle.Alloc(t);
 		*(int*)holder = (int)handle.ToPointer();

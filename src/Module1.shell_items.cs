@@ -618,13 +618,13 @@ internal partial class Module1
 
     internal static unsafe std.ItemIdConstIterator* InitSequence(std.ItemIdVector* vector, std.ItemIdConstIterator* iterator)
     {
-        InitIterator((std.aia*)iterator, (ItemIdList*)*(uint*)((byte*)vector + 12), (std._Container_base_aux*)vector);
+        InitIterator((std.ItemIdConstIteratorAlt*)iterator, (ItemIdList*)*(uint*)((byte*)vector + 12), (std._Container_base_aux*)vector);
         return iterator;
     }
 
     internal static unsafe std.ItemIdConstIterator* InitSequenceEnd(std.ItemIdVector* vector, std.ItemIdConstIterator* iterator)
     {
-        InitIterator((std.aia*)iterator, (ItemIdList*)*(uint*)((byte*)vector + 16), (std._Container_base_aux*)vector);
+        InitIterator((std.ItemIdConstIteratorAlt*)iterator, (ItemIdList*)*(uint*)((byte*)vector + 16), (std._Container_base_aux*)vector);
         return iterator;
     }
 

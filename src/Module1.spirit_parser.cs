@@ -124,7 +124,7 @@ internal partial class Module1 {
    }
 
    internal static unsafe TreeTabPageTitlePositionVertex**
-   CopyTabPointers (std.bnr* allocator, TreeTabPageTitlePositionVertex** _Ptr, uint _Count, TreeTabPageTitlePositionVertex** _Val) {
+   CopyTabPointers (std.PositionVertexPointerVector* allocator, TreeTabPageTitlePositionVertex** _Ptr, uint _Count, TreeTabPageTitlePositionVertex** _Val) {
       TreeTabPageTitlePositionVertex** cursor;
       // Writes the same pointer value into _Count consecutive 4-byte slots. Returns _Ptr + _Count
       // * 4, and with a count of 0 nothing is written and _Ptr comes back.
@@ -141,12 +141,12 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   FreeTabPointerBuffer (std.bnt* allocator, TreeTabPageTitlePositionVertex** _Ptr, uint count) {
+   FreeTabPointerBuffer (std.PositionVertexPointerAllocator* allocator, TreeTabPageTitlePositionVertex** _Ptr, uint count) {
       delete(_Ptr);
    }
 
    internal static unsafe TreeTabPageTitlePositionVertex**
-   MoveTabPointersForward (std.bnr* allocator, TreeTabPageTitlePositionVertex** _First, TreeTabPageTitlePositionVertex** _Last, TreeTabPageTitlePositionVertex** _Ptr) {
+   MoveTabPointersForward (std.PositionVertexPointerVector* allocator, TreeTabPageTitlePositionVertex** _First, TreeTabPageTitlePositionVertex** _Last, TreeTabPageTitlePositionVertex** _Ptr) {
       int byteCount;
       // The element count is the byte distance divided by 4 (pointer size). For example, 12 bytes
       // gives 3 pointers. The return value is _Ptr + 12, the end of the destination.
@@ -285,7 +285,7 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   ReleaseSelectedFont (am.AutoFont* font) {
+   ReleaseSelectedFont (GdiHelpers.AutoFont* font) {
       uint createdFont;
       // Puts back the previously selected object before deleting the created font. A GDI object
       // should not be deleted while it is still selected into a DC. Zero fields are skipped.
@@ -338,7 +338,7 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   DisposeSpiritBuffer (boost.spirit.impl.bok* buffer) {
+   DisposeSpiritBuffer (boost.spirit.impl.ParserBufferHolder* buffer) {
       umr((boost.bom *)buffer);
    }
 
@@ -348,12 +348,12 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   FreeSpiritArray (std.bop* allocator, boost.spirit.impl.boq** _Ptr, uint count) {
+   FreeSpiritArray (std.SpiritImplPointerAllocator* allocator, boost.spirit.impl.GrammarHelperBase** _Ptr, uint count) {
       delete(_Ptr);
    }
 
    internal static unsafe bool**
-   MoveBoolRange (bool** _First, bool** _Last, bool** _Dest, std.boo* _Al) {
+   MoveBoolRange (bool** _First, bool** _Last, bool** _Dest, std.BoolPointerAllocator* _Al) {
       int byteCount;
       uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
       byteCount = (int)count * 4;
@@ -368,7 +368,7 @@ internal partial class Module1 {
    DestroyOwnedSpiritNode (boost.detail.bpd* owner) {
       // The owned node pointer is at offset 12. When it is non-null, the node's contents are
       // released before its memory is freed.
-      boost.spirit.impl.bou *node = (boost.spirit.impl.bou *)*(int *)((nint)owner + 12);
+      boost.spirit.impl.GrammarHelper *node = (boost.spirit.impl.GrammarHelper *)*(int *)((nint)owner + 12);
       if (node != null) {
 	 uny(node);
 	 delete(node);
@@ -381,7 +381,7 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   DestroySpiritNode (boost.spirit.impl.bou* x) {
+   DestroySpiritNode (boost.spirit.impl.GrammarHelper* x) {
       if (x != null) {
 	 uny(x);
 	 delete(x);
@@ -391,7 +391,7 @@ internal partial class Module1 {
    internal static unsafe void
    DestroyGrammarNode (std.bpj* holder) {
       // The node is destroyed first and then freed. A null holder value is skipped.
-      ah.Grammar.GrammarNode* node = (ah.Grammar.GrammarNode*)*(int*)holder;
+      NameEvaluation.Grammar.GrammarNode* node = (NameEvaluation.Grammar.GrammarNode*)*(int*)holder;
       if (node != null) {
 	 uoi(node);
 	 delete(node);
@@ -409,13 +409,13 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   ReleaseEvalName (ah.EvalName* name) {
+   ReleaseEvalName (NameEvaluation.EvalName* name) {
       wrw((std.NativeWideString *)((nint)name + 4));
    }
 
    internal static unsafe void
-   ReleaseSpiritParser (boost.spirit.bpo* parser) {
-      uos((boost.spirit.bpn*)parser);
+   ReleaseSpiritParser (boost.spirit.SequenceParserHolder* parser) {
+      uos((boost.spirit.SequenceParser*)parser);
    }
 
    internal static unsafe void
@@ -423,43 +423,43 @@ internal partial class Module1 {
       wrw((std.NativeWideString*)slot);
    }
 
-   internal static unsafe boost.spirit.impl.boq**
-   CopySpiritImplPointers (std.boj* allocator, boost.spirit.impl.boq** _Ptr, uint _Count, boost.spirit.impl.boq** _Val) {
-      boost.spirit.impl.boq** cursor;
+   internal static unsafe boost.spirit.impl.GrammarHelperBase**
+   CopySpiritImplPointers (std.SpiritImplPointerVector* allocator, boost.spirit.impl.GrammarHelperBase** _Ptr, uint _Count, boost.spirit.impl.GrammarHelperBase** _Val) {
+      boost.spirit.impl.GrammarHelperBase** cursor;
       uint remaining = _Count;
       cursor = _Ptr;
       if (0u < _Count) {
 	 do {
 	    *(int *)cursor = *(int *)_Val;
 	    remaining -= 1u;
-	    cursor = (boost.spirit.impl.boq**)((nint)cursor + 4);
+	    cursor = (boost.spirit.impl.GrammarHelperBase**)((nint)cursor + 4);
 	 } while (remaining > 0u);
       }
-      return (boost.spirit.impl.boq**)((int)(_Count * 4u) + (nint)_Ptr);
+      return (boost.spirit.impl.GrammarHelperBase**)((int)(_Count * 4u) + (nint)_Ptr);
    }
 
    internal static unsafe void
-   FreeGrammarPointers (std.bpk* allocator, ah.Grammar.GrammarNode** _Ptr, uint count) {
+   FreeGrammarPointers (std.bpk* allocator, NameEvaluation.Grammar.GrammarNode** _Ptr, uint count) {
       delete(_Ptr);
    }
 
-   internal static unsafe ah.Grammar.GrammarNode**
-   CopyGrammarNodePointers (std.bpi* allocator, ah.Grammar.GrammarNode** _Ptr, uint _Count, ah.Grammar.GrammarNode** _Val) {
-      ah.Grammar.GrammarNode** cursor;
+   internal static unsafe NameEvaluation.Grammar.GrammarNode**
+   CopyGrammarNodePointers (std.bpi* allocator, NameEvaluation.Grammar.GrammarNode** _Ptr, uint _Count, NameEvaluation.Grammar.GrammarNode** _Val) {
+      NameEvaluation.Grammar.GrammarNode** cursor;
       uint remaining = _Count;
       cursor = _Ptr;
       if (0u < _Count) {
 	 do {
 	    *(int *)cursor = *(int *)_Val;
 	    remaining -= 1u;
-	    cursor = (ah.Grammar.GrammarNode**)((nint)cursor + 4);
+	    cursor = (NameEvaluation.Grammar.GrammarNode**)((nint)cursor + 4);
 	 } while (remaining > 0u);
       }
-      return (ah.Grammar.GrammarNode**)((int)(_Count * 4u) + (nint)_Ptr);
+      return (NameEvaluation.Grammar.GrammarNode**)((int)(_Count * 4u) + (nint)_Ptr);
    }
 
-   internal static unsafe ah.Grammar.GrammarNode**
-   MoveGrammarNodesForward (std.bpi* allocator, ah.Grammar.GrammarNode** _First, ah.Grammar.GrammarNode** _Last, ah.Grammar.GrammarNode** _Ptr) {
+   internal static unsafe NameEvaluation.Grammar.GrammarNode**
+   MoveGrammarNodesForward (std.bpi* allocator, NameEvaluation.Grammar.GrammarNode** _First, NameEvaluation.Grammar.GrammarNode** _Last, NameEvaluation.Grammar.GrammarNode** _Ptr) {
       int byteCount;
       uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
       byteCount = (int)count * 4;
@@ -467,24 +467,24 @@ internal partial class Module1 {
       if (count > 0u) {
          memmove_s(_Ptr, (uint)byteCount, _First, (uint)byteCount);
       }
-      return (ah.Grammar.GrammarNode**)end;
+      return (NameEvaluation.Grammar.GrammarNode**)end;
    }
 
-   internal static unsafe ah.Grammar.GrammarNode**
-   MoveGrammarNodesBackward (ah.Grammar.GrammarNode** _First, ah.Grammar.GrammarNode** _Last, ah.Grammar.GrammarNode** _Dest) {
+   internal static unsafe NameEvaluation.Grammar.GrammarNode**
+   MoveGrammarNodesBackward (NameEvaluation.Grammar.GrammarNode** _First, NameEvaluation.Grammar.GrammarNode** _Last, NameEvaluation.Grammar.GrammarNode** _Dest) {
       int byteCount;
-      ah.Grammar.GrammarNode** start;
+      NameEvaluation.Grammar.GrammarNode** start;
       int count = (int)((nint)_Last - (nint)_First >> 2);
       byteCount = count * 4;
-      start = (ah.Grammar.GrammarNode**)((nint)_Dest - byteCount);
+      start = (NameEvaluation.Grammar.GrammarNode**)((nint)_Dest - byteCount);
       if (count > 0) {
 	 memmove_s(start, (uint)byteCount, _First, (uint)byteCount);
       }
       return start;
    }
 
-   internal static unsafe boost.spirit.impl.boq**
-   MoveSpiritImplForward (std.boj* allocator, boost.spirit.impl.boq** _First, boost.spirit.impl.boq** _Last, boost.spirit.impl.boq** _Ptr) {
+   internal static unsafe boost.spirit.impl.GrammarHelperBase**
+   MoveSpiritImplForward (std.SpiritImplPointerVector* allocator, boost.spirit.impl.GrammarHelperBase** _First, boost.spirit.impl.GrammarHelperBase** _Last, boost.spirit.impl.GrammarHelperBase** _Ptr) {
       int byteCount;
       uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
       byteCount = (int)count * 4;
@@ -492,37 +492,37 @@ internal partial class Module1 {
       if (count > 0u) {
          memmove_s(_Ptr, (uint)byteCount, _First, (uint)byteCount);
       }
-      return (boost.spirit.impl.boq**)end;
+      return (boost.spirit.impl.GrammarHelperBase**)end;
    }
 
-   internal static unsafe boost.spirit.impl.boq**
-   MoveSpiritImplBackward (boost.spirit.impl.boq** _First, boost.spirit.impl.boq** _Last, boost.spirit.impl.boq** _Dest) {
+   internal static unsafe boost.spirit.impl.GrammarHelperBase**
+   MoveSpiritImplBackward (boost.spirit.impl.GrammarHelperBase** _First, boost.spirit.impl.GrammarHelperBase** _Last, boost.spirit.impl.GrammarHelperBase** _Dest) {
       int byteCount;
-      boost.spirit.impl.boq** start;
+      boost.spirit.impl.GrammarHelperBase** start;
       int count = (int)((nint)_Last - (nint)_First >> 2);
       byteCount = count * 4;
-      start = (boost.spirit.impl.boq**)((nint)_Dest - byteCount);
+      start = (boost.spirit.impl.GrammarHelperBase**)((nint)_Dest - byteCount);
       if (count > 0) {
 	 memmove_s(start, (uint)byteCount, _First, (uint)byteCount);
       }
       return start;
    }
 
-   internal static unsafe boost.spirit.abg*
-   ScanSpiritSequence (boost.spirit.impl.bqf* parser, boost.spirit.abg* result, boost.spirit.bpa* scan) {
-      uqx(result, (boost.spirit.bpn *)((nint)parser + 4), scan, (boost.spirit.bpc *)scan);
+   internal static unsafe boost.spirit.ParseMatch*
+   ScanSpiritSequence (boost.spirit.impl.ConcreteSequenceParser* parser, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan) {
+      uqx(result, (boost.spirit.SequenceParser *)((nint)parser + 4), scan, (boost.spirit.ScannerBase *)scan);
       return result;
    }
 
-   internal static unsafe boost.spirit.abg*
-   ScanSpiritAlternative (boost.spirit.impl.bqg* parser, boost.spirit.abg* result, boost.spirit.bpa* scan) {
-      uqp((boost.spirit.bpz*)((nint)parser + 4), result, scan);
+   internal static unsafe boost.spirit.ParseMatch*
+   ScanSpiritAlternative (boost.spirit.impl.ConcreteAlternativeParser* parser, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan) {
+      uqp((boost.spirit.AlternativeParser*)((nint)parser + 4), result, scan);
       return result;
    }
 
-   internal static unsafe boost.spirit.abg*
-   ScanSpiritRepeat (boost.spirit.impl.bqh* parser, boost.spirit.abg* result, boost.spirit.bpa* scan) {
-      uqq((boost.spirit.bqe*)((nint)parser + 4), result, scan);
+   internal static unsafe boost.spirit.ParseMatch*
+   ScanSpiritRepeat (boost.spirit.impl.ConcreteRepeatParser* parser, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan) {
+      uqq((boost.spirit.RepeatParser*)((nint)parser + 4), result, scan);
       return result;
    }
 
@@ -596,9 +596,9 @@ internal partial class Module1 {
       wrw((std.NativeWideString*)text);
    }
 
-   internal static unsafe ae.ParsedExpression*
+   internal static unsafe FilterParsing.ParsedExpression*
    GetParsedExpression (boost.brn* optional) {
-      return (ae.ParsedExpression*)((nint)optional + 4);
+      return (FilterParsing.ParsedExpression*)((nint)optional + 4);
    }
 
    internal static unsafe boost.bro* ResetOptional(boost.bro* optional) {
@@ -652,7 +652,7 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   FreeSpiritPointers (std.bsm* allocator, boost.spirit.impl.bsn** _Ptr, uint count) {
+   FreeSpiritPointers (std.bsm* allocator, boost.spirit.impl.FilterGrammarHelperBase** _Ptr, uint count) {
       delete(_Ptr);
    }
 
@@ -777,7 +777,7 @@ internal partial class Module1 {
 
    internal static unsafe void
    DestroyFilterNode (std.bsv* holder) {
-      ae.FilterGrammar.FilterNode* node = (ae.FilterGrammar.FilterNode*)*(int*)holder;
+      FilterParsing.FilterGrammar.FilterNode* node = (FilterParsing.FilterGrammar.FilterNode*)*(int*)holder;
       if (node != null) {
          uxb(node);
          delete(node);
@@ -790,8 +790,8 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   DisposeSpiritNode (boost.spirit.bsz* node) {
-      uxj((boost.spirit.bsy*)node);
+   DisposeSpiritNode (boost.spirit.OptionalParserHolder* node) {
+      uxj((boost.spirit.OptionalParser*)node);
    }
 
    internal static unsafe void
@@ -799,39 +799,39 @@ internal partial class Module1 {
       wrw((std.NativeWideString*)target);
    }
 
-   internal static unsafe boost.spirit.impl.bsn**
-   CopySpiritNodePointers (std.bsi* allocator, boost.spirit.impl.bsn** _Ptr, uint _Count, boost.spirit.impl.bsn** _Val) {
-      boost.spirit.impl.bsn** cursor;
+   internal static unsafe boost.spirit.impl.FilterGrammarHelperBase**
+   CopySpiritNodePointers (std.bsi* allocator, boost.spirit.impl.FilterGrammarHelperBase** _Ptr, uint _Count, boost.spirit.impl.FilterGrammarHelperBase** _Val) {
+      boost.spirit.impl.FilterGrammarHelperBase** cursor;
       uint remaining = _Count;
       cursor = _Ptr;
       if (0u < _Count) {
 	 do {
             *(int *)cursor = *(int *)_Val;
 	    remaining -= 1u;
-	    cursor = (boost.spirit.impl.bsn**)((nint)cursor + 4);
+	    cursor = (boost.spirit.impl.FilterGrammarHelperBase**)((nint)cursor + 4);
 	 } while (remaining > 0u);
       }
-      return (boost.spirit.impl.bsn**)((int)(_Count * 4u) + (nint)_Ptr);
+      return (boost.spirit.impl.FilterGrammarHelperBase**)((int)(_Count * 4u) + (nint)_Ptr);
    }
 
    internal static unsafe void
-   FreeSpiritNodePointers (std.bsw* allocator, ae.FilterGrammar.FilterNode** _Ptr, uint count) {
+   FreeSpiritNodePointers (std.bsw* allocator, FilterParsing.FilterGrammar.FilterNode** _Ptr, uint count) {
       delete(_Ptr);
    }
 
-   internal static unsafe ae.FilterGrammar.FilterNode**
-   CopyFilterNodePointers (std.bsu* allocator, ae.FilterGrammar.FilterNode** _Ptr, uint _Count, ae.FilterGrammar.FilterNode** _Val) {
-      ae.FilterGrammar.FilterNode** cursor;
+   internal static unsafe FilterParsing.FilterGrammar.FilterNode**
+   CopyFilterNodePointers (std.bsu* allocator, FilterParsing.FilterGrammar.FilterNode** _Ptr, uint _Count, FilterParsing.FilterGrammar.FilterNode** _Val) {
+      FilterParsing.FilterGrammar.FilterNode** cursor;
       uint remaining = _Count;
       cursor = _Ptr;
       if (0u < _Count) {
 	 do {
 	    *(int *)cursor = *(int *)_Val;
 	    remaining -= 1u;
-	    cursor = (ae.FilterGrammar.FilterNode**)((nint)cursor + 4);
+	    cursor = (FilterParsing.FilterGrammar.FilterNode**)((nint)cursor + 4);
 	 } while (remaining > 0u);
       }
-      return (ae.FilterGrammar.FilterNode**)((int)(_Count * 4u) + (nint)_Ptr);
+      return (FilterParsing.FilterGrammar.FilterNode**)((int)(_Count * 4u) + (nint)_Ptr);
    }
 
    internal static unsafe std.NativeWideString*
@@ -839,8 +839,8 @@ internal partial class Module1 {
       return uyt(_First, _Last, _Ptr, (std.el*)((nint)vector + 8));
    }
 
-   internal static unsafe ae.FilterGrammar.FilterNode**
-   MoveFilterNodesForward (std.bsu* allocator, ae.FilterGrammar.FilterNode** _First, ae.FilterGrammar.FilterNode** _Last, ae.FilterGrammar.FilterNode** _Ptr) {
+   internal static unsafe FilterParsing.FilterGrammar.FilterNode**
+   MoveFilterNodesForward (std.bsu* allocator, FilterParsing.FilterGrammar.FilterNode** _First, FilterParsing.FilterGrammar.FilterNode** _Last, FilterParsing.FilterGrammar.FilterNode** _Ptr) {
       int byteCount;
       uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
       byteCount = (int)count * 4;
@@ -848,24 +848,24 @@ internal partial class Module1 {
       if (count > 0u) {
          memmove_s(_Ptr, (uint)byteCount, _First, (uint)byteCount);
       }
-      return (ae.FilterGrammar.FilterNode**)end;
+      return (FilterParsing.FilterGrammar.FilterNode**)end;
    }
 
-   internal static unsafe ae.FilterGrammar.FilterNode**
-   MoveFilterNodesBackward (ae.FilterGrammar.FilterNode** _First, ae.FilterGrammar.FilterNode** _Last, ae.FilterGrammar.FilterNode** _Dest) {
+   internal static unsafe FilterParsing.FilterGrammar.FilterNode**
+   MoveFilterNodesBackward (FilterParsing.FilterGrammar.FilterNode** _First, FilterParsing.FilterGrammar.FilterNode** _Last, FilterParsing.FilterGrammar.FilterNode** _Dest) {
       int byteCount;
-      ae.FilterGrammar.FilterNode** start;
+      FilterParsing.FilterGrammar.FilterNode** start;
       int count = (int)((nint)_Last - (nint)_First >> 2);
       byteCount = count * 4;
-      start = (ae.FilterGrammar.FilterNode**)((nint)_Dest - byteCount);
+      start = (FilterParsing.FilterGrammar.FilterNode**)((nint)_Dest - byteCount);
       if (count > 0) {
 	 memmove_s(start, (uint)byteCount, _First, (uint)byteCount);
       }
       return start;
    }
 
-   internal static unsafe boost.spirit.impl.bsn**
-   MoveSpiritNodesForward (std.bsi* allocator, boost.spirit.impl.bsn** _First, boost.spirit.impl.bsn** _Last, boost.spirit.impl.bsn** _Ptr) {
+   internal static unsafe boost.spirit.impl.FilterGrammarHelperBase**
+   MoveSpiritNodesForward (std.bsi* allocator, boost.spirit.impl.FilterGrammarHelperBase** _First, boost.spirit.impl.FilterGrammarHelperBase** _Last, boost.spirit.impl.FilterGrammarHelperBase** _Ptr) {
       int byteCount;
       uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
       byteCount = (int)count * 4;
@@ -873,31 +873,31 @@ internal partial class Module1 {
       if (count > 0u) {
          memmove_s(_Ptr, (uint)byteCount, _First, (uint)byteCount);
       }
-      return (boost.spirit.impl.bsn**)end;
+      return (boost.spirit.impl.FilterGrammarHelperBase**)end;
    }
 
-   internal static unsafe boost.spirit.impl.bsn**
-   MoveSpiritNodesBackward (boost.spirit.impl.bsn** _First, boost.spirit.impl.bsn** _Last, boost.spirit.impl.bsn** _Dest) {
+   internal static unsafe boost.spirit.impl.FilterGrammarHelperBase**
+   MoveSpiritNodesBackward (boost.spirit.impl.FilterGrammarHelperBase** _First, boost.spirit.impl.FilterGrammarHelperBase** _Last, boost.spirit.impl.FilterGrammarHelperBase** _Dest) {
       int byteCount;
-      boost.spirit.impl.bsn** start;
+      boost.spirit.impl.FilterGrammarHelperBase** start;
       int count = (int)((nint)_Last - (nint)_First >> 2);
       byteCount = count * 4;
-      start = (boost.spirit.impl.bsn**)((nint)_Dest - byteCount);
+      start = (boost.spirit.impl.FilterGrammarHelperBase**)((nint)_Dest - byteCount);
       if (count > 0) {
 	 memmove_s(start, (uint)byteCount, _First, (uint)byteCount);
       }
       return start;
    }
 
-   internal static unsafe boost.spirit.abg*
-   ScanSpiritOptional (boost.spirit.impl.btf* parser, boost.spirit.abg* result, boost.spirit.bpa* scan) {
-      uzd(result, (boost.spirit.bsy*)((nint)parser + 8), scan, (boost.spirit.bpc*)scan);
+   internal static unsafe boost.spirit.ParseMatch*
+   ScanSpiritOptional (boost.spirit.impl.ConcreteOptionalParser* parser, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan) {
+      uzd(result, (boost.spirit.OptionalParser*)((nint)parser + 8), scan, (boost.spirit.ScannerBase*)scan);
       return result;
    }
 
-   internal static unsafe boost.spirit.abg*
-   ScanSpiritGroup (boost.spirit.impl.btg* parser, boost.spirit.abg* result, boost.spirit.bpa* scan) {
-      uyv((boost.spirit.bte*)((nint)parser + 4), result, scan);
+   internal static unsafe boost.spirit.ParseMatch*
+   ScanSpiritGroup (boost.spirit.impl.ConcreteGroupParser* parser, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan) {
+      uyv((boost.spirit.GroupParser*)((nint)parser + 4), result, scan);
       return result;
    }
 

@@ -139,7 +139,7 @@ unsafe internal partial class Module1
     }
     internal static unsafe void ReleaseByteBuffer(std.ByteBufferBase* a)
     {
-        vvb((std.acg*)a);
+        vvb((std.ByteVectorAlt*)a);
     }
     /// <summary>
     /// The storage is released only when a start pointer exists. The size passed to the allocator

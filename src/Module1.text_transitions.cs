@@ -69,7 +69,7 @@ internal partial class Module1
 	}
 	
 	
-	internal unsafe static void UnlockChangeNotification(ar.ChangeNotificationLock* changeLock)
+	internal unsafe static void UnlockChangeNotification(ShellNotifications.ChangeNotificationLock* changeLock)
 	{
 		// Unlock is only called when the flag byte at 12 records that the lock was taken.
 		if (*((byte*)changeLock + 12) != 0)
@@ -709,7 +709,7 @@ internal partial class Module1
 		scalable_free(p);
 	}
 	
-	internal unsafe static PathMatchCharacteristics* FindBestMatch(PathMatchCharacteristics* _First, PathMatchCharacteristics* _Last, ac.MatchScoreCompare _Pred)
+	internal unsafe static PathMatchCharacteristics* FindBestMatch(PathMatchCharacteristics* _First, PathMatchCharacteristics* _Last, PathMatching.MatchScoreCompare _Pred)
 	{
 		PathMatchCharacteristics* best = _First;
 		if (_First != _Last)

@@ -855,7 +855,7 @@ internal partial class Module1
     /// stays allocated until it is freed elsewhere, which keeps the exception alive while native
     /// code holds it.
     /// </summary>
-    internal unsafe static sy* AllocateExceptionHandle(sy* handleSlot, Win32Exception t)
+    internal unsafe static Win32ExceptionHandle* AllocateExceptionHandle(Win32ExceptionHandle* handleSlot, Win32Exception t)
     {
         IntPtr handle = GCHandle.ToIntPtr(GCHandle.Alloc(t));
         void* ptr = handle.ToPointer();

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 internal unsafe partial struct _ITEMIDLIST { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 internal unsafe partial struct _REPARSE_DATA_BUFFER { }
-namespace aa
+namespace TextTransitions
 {
     [StructLayout(LayoutKind.Sequential, Size = 324)]
     internal unsafe partial struct TextTransitionsView { }
@@ -12,11 +12,11 @@ namespace aa
 internal unsafe partial struct AbsolutePath { }
 [StructLayout(LayoutKind.Sequential, Size = 60)]
 internal unsafe partial struct AbsoluteServerPath { }
-namespace ac
+namespace PathMatching
 {
     internal unsafe partial struct MatchScoreCompare { }
 }
-namespace ae
+namespace FilterParsing
 {
     namespace FilterGrammar
     {
@@ -24,7 +24,7 @@ namespace ae
     }
     internal unsafe partial struct ParsedExpression { }
 }
-namespace ah
+namespace NameEvaluation
 {
     [StructLayout(LayoutKind.Sequential, Size = 316)]
     internal unsafe partial struct EvalName { }
@@ -33,20 +33,20 @@ namespace ah
         internal unsafe partial struct GrammarNode { }
     }
 }
-internal unsafe partial struct alk { }
-internal unsafe partial struct all { }
-namespace am
+internal unsafe partial struct IsolatedStreamHandle { }
+internal unsafe partial struct StreamHandleSlot { }
+namespace GdiHelpers
 {
     [StructLayout(LayoutKind.Sequential, Size = 12)]
     internal unsafe partial struct AutoFont { }
 }
-internal unsafe partial struct ane { }
+internal unsafe partial struct FileStreamHandle { }
 internal unsafe partial struct anf { }
 internal unsafe partial struct ang { }
 internal unsafe partial struct anq { }
-internal unsafe partial struct anr { }
+internal unsafe partial struct FileListViewHandle { }
 internal unsafe partial struct aoe { }
-namespace aq
+namespace IconExtractionFakes
 {
     internal unsafe partial struct CountingDirImpl { }
     internal unsafe partial struct DoNothing { }
@@ -56,7 +56,7 @@ namespace aq
     internal unsafe partial struct OverlayImpl { }
     internal unsafe partial struct ShareLinkOverlayImpl { }
 }
-namespace ar
+namespace ShellNotifications
 {
     internal unsafe partial struct ChangeNotificationLock { }
 }
@@ -538,37 +538,37 @@ namespace boost
     }
     namespace spirit
     {
-        internal unsafe partial struct abg { }
-        internal unsafe partial struct bpa { }
-        internal unsafe partial struct bpc { }
+        internal unsafe partial struct ParseMatch { }
+        internal unsafe partial struct Scanner { }
+        internal unsafe partial struct ScannerBase { }
         internal unsafe partial struct bpm { }
-        internal unsafe partial struct bpn { }
-        internal unsafe partial struct bpo { }
+        internal unsafe partial struct SequenceParser { }
+        internal unsafe partial struct SequenceParserHolder { }
         internal unsafe partial struct bpp { }
-        internal unsafe partial struct bpz { }
-        internal unsafe partial struct bqe { }
+        internal unsafe partial struct AlternativeParser { }
+        internal unsafe partial struct RepeatParser { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
         internal unsafe partial struct bql { }
-        internal unsafe partial struct bsy { }
-        internal unsafe partial struct bsz { }
+        internal unsafe partial struct OptionalParser { }
+        internal unsafe partial struct OptionalParserHolder { }
         internal unsafe partial struct bta { }
-        internal unsafe partial struct bte { }
+        internal unsafe partial struct GroupParser { }
         namespace impl
         {
-            internal unsafe partial struct bok { }
-            internal unsafe partial struct boq { }
-            internal unsafe partial struct bou { }
+            internal unsafe partial struct ParserBufferHolder { }
+            internal unsafe partial struct GrammarHelperBase { }
+            internal unsafe partial struct GrammarHelper { }
             [StructLayout(LayoutKind.Sequential, Size = 8)]
-            internal unsafe partial struct bqf { }
+            internal unsafe partial struct ConcreteSequenceParser { }
             [StructLayout(LayoutKind.Sequential, Size = 8)]
-            internal unsafe partial struct bqg { }
+            internal unsafe partial struct ConcreteAlternativeParser { }
             [StructLayout(LayoutKind.Sequential, Size = 8)]
-            internal unsafe partial struct bqh { }
-            internal unsafe partial struct bsn { }
+            internal unsafe partial struct ConcreteRepeatParser { }
+            internal unsafe partial struct FilterGrammarHelperBase { }
             [StructLayout(LayoutKind.Sequential, Size = 12)]
-            internal unsafe partial struct btf { }
+            internal unsafe partial struct ConcreteOptionalParser { }
             [StructLayout(LayoutKind.Sequential, Size = 8)]
-            internal unsafe partial struct btg { }
+            internal unsafe partial struct ConcreteGroupParser { }
         }
     }
     internal unsafe partial struct StreamAdapter { }
@@ -733,7 +733,7 @@ namespace j
 {
     internal unsafe partial struct NarrowText { }
 }
-internal unsafe partial struct kk { }
+internal unsafe partial struct SharedPointer { }
 [StructLayout(LayoutKind.Sequential, Size = 172)]
 internal unsafe partial struct KkItem { }
 internal unsafe partial struct kn { }
@@ -821,54 +821,54 @@ namespace std
     internal unsafe partial struct _Unchanged_checked_iterator_base_type_tag { }
     internal unsafe partial struct _Undefined_move_tag { }
     [StructLayout(LayoutKind.Sequential, Size = 24)]
-    internal unsafe partial struct abs { }
-    internal unsafe partial struct AbsFiller { }
+    internal unsafe partial struct IntVector { }
+    internal unsafe partial struct IntVectorAlt { }
     internal unsafe partial struct ace { }
-    internal unsafe partial struct acf { }
-    internal unsafe partial struct acg { }
+    internal unsafe partial struct IntAllocator { }
+    internal unsafe partial struct ByteVectorAlt { }
     [StructLayout(LayoutKind.Sequential, Size = 24)]
     internal unsafe partial struct Adjustment { }
     internal unsafe partial struct afh { }
-    internal unsafe partial struct aia { }
+    internal unsafe partial struct ItemIdConstIteratorAlt { }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
-    internal unsafe partial struct aik { }
-    internal unsafe partial struct ail { }
-    internal unsafe partial struct aim { }
-    internal unsafe partial struct ain { }
-    internal unsafe partial struct aio { }
-    internal unsafe partial struct aip { }
+    internal unsafe partial struct ItemIdVectorAlt { }
+    internal unsafe partial struct ItemIdIteratorAlt { }
+    internal unsafe partial struct PidlVector { }
+    internal unsafe partial struct ItemIdAllocatorAlt { }
+    internal unsafe partial struct ItemIdAuxContainerHolder { }
+    internal unsafe partial struct PidlAllocator { }
     internal unsafe partial struct aiq { }
-    internal unsafe partial struct ajn { }
+    internal unsafe partial struct BlockEntryIterator { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct ajo { }
+    internal unsafe partial struct IntVectorIterator { }
     internal unsafe partial struct ajp { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct ajq { }
+    internal unsafe partial struct IntDequeIterator { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct ajr { }
-    internal unsafe partial struct aju { }
-    internal unsafe partial struct ajv { }
+    internal unsafe partial struct IntDequeConstIterator { }
+    internal unsafe partial struct IntVectorConstIterator { }
+    internal unsafe partial struct IntDeque { }
     internal unsafe partial struct ajz { }
-    internal unsafe partial struct aka { }
+    internal unsafe partial struct IntPointerAllocator { }
     internal unsafe partial struct akc { }
     internal unsafe partial struct ala { }
-    internal unsafe partial struct alj { }
+    internal unsafe partial struct SettingValueAllocator { }
     internal unsafe partial struct Allocator { }
     internal unsafe partial struct AllocatorHolder { }
     internal unsafe partial struct AllocatorRef { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct amc { }
+    internal unsafe partial struct AbsolutePathDequeIterator { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct amd { }
+    internal unsafe partial struct AbsolutePathDequeConstIterator { }
     [StructLayout(LayoutKind.Sequential, Size = 32)]
-    internal unsafe partial struct amg { }
+    internal unsafe partial struct AbsolutePathDeque { }
     internal unsafe partial struct amh { }
-    internal unsafe partial struct ami { }
+    internal unsafe partial struct AbsolutePathPointerAllocator { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct amk { }
-    internal unsafe partial struct apq { }
-    internal unsafe partial struct apx { }
-    internal unsafe partial struct aqa { }
+    internal unsafe partial struct ColumnComparer { }
+    internal unsafe partial struct DelayedIconJobVector { }
+    internal unsafe partial struct DelayedIconJobAllocator { }
     internal unsafe partial struct ArrayHolder { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct ArrayIterator { }
@@ -927,16 +927,16 @@ namespace std
     internal unsafe partial struct BlockEndCursor { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct BlockPosition { }
-    internal unsafe partial struct bnr { }
-    internal unsafe partial struct bnt { }
+    internal unsafe partial struct PositionVertexPointerVector { }
+    internal unsafe partial struct PositionVertexPointerAllocator { }
     internal unsafe partial struct bnu { }
     internal unsafe partial struct bog { }
-    internal unsafe partial struct boj { }
+    internal unsafe partial struct SpiritImplPointerVector { }
     internal unsafe partial struct bol { }
-    internal unsafe partial struct boo { }
+    internal unsafe partial struct BoolPointerAllocator { }
     [StructLayout(LayoutKind.Sequential, Size = 24)]
     internal unsafe partial struct BoostVector { }
-    internal unsafe partial struct bop { }
+    internal unsafe partial struct SpiritImplPointerAllocator { }
     internal unsafe partial struct bpi { }
     internal unsafe partial struct bpj { }
     internal unsafe partial struct bpk { }
@@ -1039,7 +1039,7 @@ namespace std
     {
         internal unsafe partial struct const_iterator { }
     }
-    namespace dp
+    namespace ColumnSet
     {
         internal unsafe partial struct const_iterator { }
     }
@@ -1067,7 +1067,7 @@ namespace std
         [StructLayout(LayoutKind.Sequential, Size = 324)]
         internal unsafe partial struct _Node { }
     }
-    namespace ew
+    namespace ColumnSetTree
     {
         [StructLayout(LayoutKind.Sequential, Size = 16)]
         internal unsafe partial struct _Node { }
@@ -1339,7 +1339,7 @@ namespace std
     internal unsafe partial struct WideCharHolder { }
     internal unsafe partial struct WrappedBlock { }
 }
-internal unsafe partial struct sy { }
+internal unsafe partial struct Win32ExceptionHandle { }
 [StructLayout(LayoutKind.Sequential, Size = 8)]
 internal unsafe partial struct SymbolicLink { }
 [StructLayout(LayoutKind.Sequential, Size = 180)]

@@ -271,7 +271,7 @@ internal partial class Module1
     /// <summary>The range is a deque of pointers, laid out as the deque of ints.</summary>
     internal static unsafe void sge(std.BciRange* range, std.BcfView _Where, std.BcfView _First, std.BcfView _Last, std.input_iterator_tag tag)
     {
-        pey((std.ajv*)range, *(std.ajq*)&_Where, *(std.ajq*)&_First, *(std.ajq*)&_Last, tag);
+        pey((std.IntDeque*)range, *(std.IntDequeIterator*)&_Where, *(std.IntDequeIterator*)&_First, *(std.IntDequeIterator*)&_Last, tag);
     }
 
     /// <summary>~thread(): detaches; the thread runs on, unreferenced.</summary>

@@ -151,10 +151,10 @@ internal partial class Module1
         delete(copies);
     }
 
-    /// <summary>deque::insert(_Where, _First, _Last) of 4-byte elements, as for std.ajv.</summary>
+    /// <summary>deque::insert(_Where, _First, _Last) of 4-byte elements, as for std.IntDeque.</summary>
     internal static unsafe void InsertSliceRange(std.SliceRange* a, std.SliceCursor _Where, std.SliceCursor _First, std.SliceCursor _Last, std.input_iterator_tag _Itag)
     {
-        pey((std.ajv*)a, *(std.ajq*)&_Where, *(std.ajq*)&_First, *(std.ajq*)&_Last, _Itag);
+        pey((std.IntDeque*)a, *(std.IntDequeIterator*)&_Where, *(std.IntDequeIterator*)&_First, *(std.IntDequeIterator*)&_Last, _Itag);
     }
 
     /// <summary>Orders *_First, *_Mid, *_Last so that the median ends at _Mid.</summary>

@@ -60,7 +60,7 @@ internal partial class Module1
     }
 
     /// <summary>The set of columns has the nodes of set&lt;unsigned&gt;.</summary>
-    internal static unsafe void qhh(std.dp.const_iterator* iterator)
+    internal static unsafe void qhh(std.ColumnSet.const_iterator* iterator)
     {
         AdjustConstIterator((std.ConstIteratorBase.const_iterator*)iterator);
     }

@@ -41,9 +41,9 @@ internal partial class Module1
 
     internal static void peg() => ThrowIconVectorTooLong();
 
-    internal static unsafe ItemIdList* pab(std.ain* allocator, uint _Capacity) => (ItemIdList*)allocate_elements(_Capacity, 4u);
+    internal static unsafe ItemIdList* pab(std.ItemIdAllocatorAlt* allocator, uint _Capacity) => (ItemIdList*)allocate_elements(_Capacity, 4u);
 
-    internal static unsafe kk* peh(std.kw* allocator, uint _Capacity) => (kk*)allocate_elements(_Capacity, 8u);
+    internal static unsafe SharedPointer* peh(std.kw* allocator, uint _Capacity) => (SharedPointer*)allocate_elements(_Capacity, 8u);
 
     /// <summary>
     /// tie(folder, item, items) = k: the targets are referenced at +0, +4 and +8; k holds a shared
@@ -52,7 +52,7 @@ internal partial class Module1
     internal static unsafe void pam(boost.tuples.aiu* tuple, boost.tuples.aie* k)
     {
         pco((boost.tuples.ajh*)tuple, (boost.tuples.ajb*)k);
-        AssignItemList((std.aik*)*(uint*)((byte*)tuple + 8), (std.aik*)((byte*)k + 12));
+        AssignItemList((std.ItemIdVectorAlt*)*(uint*)((byte*)tuple + 8), (std.ItemIdVectorAlt*)((byte*)k + 12));
     }
 
     /// <summary>tie(folder, item) = k, laid out as in pam.</summary>
@@ -63,7 +63,7 @@ internal partial class Module1
     }
 
     /// <summary>vector&lt;ItemIdList&gt;::clear: the ids are freed, the storage is kept.</summary>
-    internal static unsafe void pbm(std.aik* self)
+    internal static unsafe void pbm(std.ItemIdVectorAlt* self)
     {
         int* fields = (int*)self;
         ReleaseRange(self, (ItemIdList*)fields[3], (ItemIdList*)fields[4]);
@@ -71,15 +71,15 @@ internal partial class Module1
     }
 
     /// <summary>Copy-constructs [first, last) into the raw slots at dest; returns the end.</summary>
-    internal static unsafe ItemIdList* pbq(std.aik* self, ItemIdList* first, ItemIdList* last, ItemIdList* dest)
+    internal static unsafe ItemIdList* pbq(std.ItemIdVectorAlt* self, ItemIdList* first, ItemIdList* last, ItemIdList* dest)
     {
         for (; first != last; first = (ItemIdList*)((byte*)first + 4), dest = (ItemIdList*)((byte*)dest + 4))
-            ConstructItem((std.ain*)((byte*)self + 8), dest, first);
+            ConstructItem((std.ItemIdAllocatorAlt*)((byte*)self + 8), dest, first);
         return dest;
     }
 
     /// <summary>vector&lt;int&gt;::clear.</summary>
-    internal static unsafe void pdw(std.abs* self) => ((int*)self)[4] = ((int*)self)[3];
+    internal static unsafe void pdw(std.IntVector* self) => ((int*)self)[4] = ((int*)self)[3];
 
     /// <summary>ItemIdList assignment: the target frees its list and keeps a copy of the source's.</summary>
     internal static unsafe void wlj(ItemIdList* dest, ItemIdList* source)
@@ -91,7 +91,7 @@ internal partial class Module1
         *(uint*)dest = (uint)copy;
     }
 
-    // deque<int> (std.ajv): the block map at +16, its size at +20, the offset of the first element
+    // deque<int> (std.IntDeque): the block map at +16, its size at +20, the offset of the first element
     // at +24 and the size at +28, four ints per block. An iterator holds the container's proxy at +0
     // (whose first word is the container, see AllocateContainerAux) and an element offset at +4.
 
@@ -161,7 +161,7 @@ internal partial class Module1
     /// <summary>
     /// deque::insert(where, first, last): the values are appended, then rotated into place.
     /// </summary>
-    internal static unsafe void pey(std.ajv* deque, std.ajq _Where, std.ajq _First, std.ajq _Last, std.input_iterator_tag tag)
+    internal static unsafe void pey(std.IntDeque* deque, std.IntDequeIterator _Where, std.IntDequeIterator _First, std.IntDequeIterator _Last, std.input_iterator_tag tag)
     {
         int* self = (int*)deque;
         int* source = deque_of(&_First);
@@ -178,7 +178,7 @@ internal partial class Module1
     /// moves to a block half as large again (or just large enough); with room the values are
     /// appended and rotated into place.
     /// </summary>
-    internal static unsafe void pfk(std.abs* vector, std.ajo _Where, std.ajr _First, std.ajr _Last, std.forward_iterator_tag tag)
+    internal static unsafe void pfk(std.IntVector* vector, std.IntVectorIterator _Where, std.IntDequeConstIterator _First, std.IntDequeConstIterator _Last, std.forward_iterator_tag tag)
     {
         int* fields = (int*)vector;
         uint count = ((uint*)&_Last)[1] - ((uint*)&_First)[1];
@@ -196,7 +196,7 @@ internal partial class Module1
                 capacity = size + count;
             int* buffer = (int*)allocate_elements(capacity, 4u);
             int* next = MoveIntsForward(vector, (int*)fields[3], position, buffer);
-            next = pfo(_First, _Last, next, (std.acf*)((byte*)vector + 8));
+            next = pfo(_First, _Last, next, (std.IntAllocator*)((byte*)vector + 8));
             MoveIntsForward(vector, position, (int*)fields[4], next);
             delete(fields[3]);
             fields[3] = (int)buffer;
@@ -206,7 +206,7 @@ internal partial class Module1
         else
         {
             int* last = (int*)fields[4];
-            pfo(_First, _Last, last, (std.acf*)((byte*)vector + 8));
+            pfo(_First, _Last, last, (std.IntAllocator*)((byte*)vector + 8));
             ReverseRange(vector, position, last);
             ReverseRange(vector, last, last + count);
             ReverseRange(vector, position, last + count);
@@ -215,7 +215,7 @@ internal partial class Module1
     }
 
     /// <summary>Copies a deque range into the raw ints at _Ptr; returns the end.</summary>
-    internal static unsafe int* pfo(std.ajr _First, std.ajr _Last, int* _Ptr, std.acf* allocator)
+    internal static unsafe int* pfo(std.IntDequeConstIterator _First, std.IntDequeConstIterator _Last, int* _Ptr, std.IntAllocator* allocator)
     {
         int* source = deque_of(&_First);
         for (uint offset = ((uint*)&_First)[1]; offset != ((uint*)&_Last)[1]; offset++)

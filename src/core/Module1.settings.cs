@@ -56,7 +56,7 @@ internal partial class Module1
 
     internal static unsafe void pob() => throw new InvalidOperationException("vector<T> too long");
 
-    internal static unsafe int* pft(std.acf* arg0, uint _Capacity) => (int*)@new(_Capacity * 4);
+    internal static unsafe int* pft(std.IntAllocator* arg0, uint _Capacity) => (int*)@new(_Capacity * 4);
 
     internal static unsafe boost.dg* poc(std.ez* arg0, uint _Capacity) => (boost.dg*)@new(_Capacity * 8);
 
@@ -64,14 +64,14 @@ internal partial class Module1
     internal static unsafe void pmz(CustomSettings* custom, AbsolutePath* file)
     {
         int holder;
-        StoreFileStreamHandle((ane*)&holder, new FileStream(absolute_path_to_cli(file), FileMode.Open, FileAccess.Read));
+        StoreFileStreamHandle((FileStreamHandle*)&holder, new FileStream(absolute_path_to_cli(file), FileMode.Open, FileAccess.Read));
         try
         {
             read_settings(custom, (Stream)((GCHandle)(IntPtr)holder).Target);
         }
         finally
         {
-            FreeStreamHandle((all*)&holder);
+            FreeStreamHandle((StreamHandleSlot*)&holder);
         }
     }
 
@@ -160,7 +160,7 @@ internal partial class Module1
 
     internal static unsafe bool wxk(std.NativeWideString* actualKey, std.NativeWideString* targetKey) => WideStringEquals(actualKey, targetKey);
 
-    // std::deque<AbsolutePath> (std.amg), laid out as deque<int> in Module1.item_id_lists.cs with one path a
+    // std::deque<AbsolutePath> (std.AbsolutePathDeque), laid out as deque<int> in Module1.item_id_lists.cs with one path a
     // block: the map of blocks at 16, its size at 20, the first position at 24 and the size at 28.
 
     private static unsafe AbsolutePath* deque_at(byte* deque, uint position) => (AbsolutePath*)pointer_at(pointer_at(deque + 16) + position % *(uint*)(deque + 20) * 4);
@@ -192,7 +192,7 @@ internal partial class Module1
     }
 
     /// <summary>insert(_Where, _First, _Last): the copies go to the back, then rotate into place.</summary>
-    internal static unsafe void pwk(std.amg* container, std.amc _Where, std.amc _First, std.amc _Last, std.input_iterator_tag category)
+    internal static unsafe void pwk(std.AbsolutePathDeque* container, std.AbsolutePathDequeIterator _Where, std.AbsolutePathDequeIterator _First, std.AbsolutePathDequeIterator _Last, std.input_iterator_tag category)
     {
         byte* deque = (byte*)container;
         uint where = *(uint*)((byte*)&_Where + 4), old_end = *(uint*)(deque + 24) + *(uint*)(deque + 28);
@@ -214,7 +214,7 @@ internal partial class Module1
     }
 
     /// <summary>insert(_Where, _First, _Last) on a vector of paths from a deque's range.</summary>
-    internal static unsafe void pww(std.ShortcutFileList* list, std.oh _Where, std.amd _First, std.amd _Last, std.forward_iterator_tag category)
+    internal static unsafe void pww(std.ShortcutFileList* list, std.oh _Where, std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last, std.forward_iterator_tag category)
     {
         uint offset = (*(uint*)((byte*)&_Where + 4) - ((uint*)list)[3]) / 56, old_count = vector_count(list, 56);
         byte* source = (byte*)deque_of(&_First);
@@ -226,7 +226,7 @@ internal partial class Module1
         ReverseAbsolutePaths(list, first, last);
     }
 
-    internal static unsafe AbsolutePath* pwz(std.amd _First, std.amd _Last, AbsolutePath* _Ptr, std.fb* arg3)
+    internal static unsafe AbsolutePath* pwz(std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last, AbsolutePath* _Ptr, std.fb* arg3)
     {
         byte* source = (byte*)deque_of(&_First);
         for (uint p = *(uint*)((byte*)&_First + 4); p != *(uint*)((byte*)&_Last + 4); p++, _Ptr++)

@@ -262,7 +262,7 @@ internal partial class Module1
     /// <summary>tie(t1, t2, t3): a tuple of three references.</summary>
     internal static unsafe void ConstructTuple(boost.tuples.TieTuple* tuple, boost.PidlHandle* t1, ItemIdList* t2, ItemIdList* t3)
     {
-        MakeTuple3((boost.tuples.ais*)tuple, (boost.aib*)t1, t2, (std.aik*)t3);
+        MakeTuple3((boost.tuples.ais*)tuple, (boost.aib*)t1, t2, (std.ItemIdVectorAlt*)t3);
     }
 
     internal static unsafe ItemIdList* CopyItems(ItemIdList* _First, ItemIdList* _Last, ItemIdList* _Dest, std.ItemIdAllocator* _Al)
@@ -275,7 +275,7 @@ internal partial class Module1
     {
         std.ItemIdConstIterator first, last;
         *(int*)arg0 = 0;
-        if (AllocateItems((std.aik*)arg0, (uint)(*(int*)((byte*)t1 + 16) - *(int*)((byte*)t1 + 12)) / 4u))
+        if (AllocateItems((std.ItemIdVectorAlt*)arg0, (uint)(*(int*)((byte*)t1 + 16) - *(int*)((byte*)t1 + 12)) / 4u))
         {
             *(uint*)((byte*)arg0 + 16) = (uint)FindInItems(arg0, *InitSequence(t1, &first), *InitSequenceEnd(t1, &last), (ItemIdList*)*(uint*)((byte*)arg0 + 12));
         }
@@ -303,7 +303,7 @@ internal partial class Module1
     /// <summary>~tuple&lt;vector&lt;ItemIdList&gt;&gt;.</summary>
     internal static unsafe void DestroyTupleHolderElements(boost.tuples.ItemTupleHolderCons* arg0)
     {
-        ReleaseItems((std.aik*)arg0);
+        ReleaseItems((std.ItemIdVectorAlt*)arg0);
     }
 
     internal static unsafe _ITEMIDLIST* GetItemIdPointer(ItemIdList* item)

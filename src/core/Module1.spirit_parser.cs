@@ -47,31 +47,31 @@ internal partial class Module1
     /// pointer to itself at +32, then the block of its definitions vector (at +4, its first element
     /// at +16). The vtable sits at +0 and the use count at +28.
     /// </summary>
-    internal static unsafe void uny(boost.spirit.impl.bou* node)
+    internal static unsafe void uny(boost.spirit.impl.GrammarHelper* node)
     {
         ReleaseElementHandle((boost.ElementHandle*)((byte*)node + 32));
         delete(*(int*)((byte*)node + 16));
     }
 
     /// <summary>A grammar node: its kind at +0, its name (a wide string, as EvalName's) at +4.</summary>
-    internal static unsafe void uoi(ah.Grammar.GrammarNode* node) => DestroyWideString((std.NativeWideString*)((byte*)node + 4));
+    internal static unsafe void uoi(NameEvaluation.Grammar.GrammarNode* node) => DestroyWideString((std.NativeWideString*)((byte*)node + 4));
 
     /// <summary>A sequence parser: its two literals at +0 and +28.</summary>
-    internal static unsafe void uos(boost.spirit.bpn* arg0)
+    internal static unsafe void uos(boost.spirit.SequenceParser* arg0)
     {
         DestroyWideString((std.NativeWideString*)arg0);
         DestroyWideString((std.NativeWideString*)((byte*)arg0 + 28));
     }
 
     /// <summary>An alternative: the literal at +0, else the one at +28.</summary>
-    internal static unsafe void uqp(boost.spirit.bpz* arg0, boost.spirit.abg* result, boost.spirit.bpa* scan)
+    internal static unsafe void uqp(boost.spirit.AlternativeParser* arg0, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan)
     {
         int length = match_literal(scan, (std.NativeWideString*)arg0);
         *(int*)result = length >= 0 ? length : match_literal(scan, (std.NativeWideString*)((byte*)arg0 + 28));
     }
 
     /// <summary>A repeat: the literal at +0 as many times as it matches, none included.</summary>
-    internal static unsafe void uqq(boost.spirit.bqe* arg0, boost.spirit.abg* result, boost.spirit.bpa* scan)
+    internal static unsafe void uqq(boost.spirit.RepeatParser* arg0, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan)
     {
         int total = 0, length;
         while ((length = match_literal(scan, (std.NativeWideString*)arg0)) > 0)
@@ -80,7 +80,7 @@ internal partial class Module1
     }
 
     /// <summary>A sequence: the literal at +0, then the one at +28; the match is both or none.</summary>
-    internal static unsafe void uqx(boost.spirit.abg* result, boost.spirit.bpn* arg1, boost.spirit.bpa* scan, boost.spirit.bpc* arg3)
+    internal static unsafe void uqx(boost.spirit.ParseMatch* result, boost.spirit.SequenceParser* arg1, boost.spirit.Scanner* scan, boost.spirit.ScannerBase* arg3)
     {
         char* start = scan_position(scan);
         int first = match_literal(scan, (std.NativeWideString*)arg1);
@@ -100,49 +100,49 @@ internal partial class Module1
         ConstructWideString((std.NativeWideString*)((byte*)v + 8), (std.NativeWideString*)((byte*)val + 8));
     }
 
-    /// <summary>deque::insert(_Where, _First, _Last): the deque holds 4-byte elements (see PopFront), as std.ajv.</summary>
+    /// <summary>deque::insert(_Where, _First, _Last): the deque holds 4-byte elements (see PopFront), as std.IntDeque.</summary>
     internal static unsafe void uvo(std.bsd* deque, std.brf _Where, std.brf _First, std.brf _Last, std.input_iterator_tag tag)
     {
-        pey((std.ajv*)deque, *(std.ajq*)&_Where, *(std.ajq*)&_First, *(std.ajq*)&_Last, tag);
+        pey((std.IntDeque*)deque, *(std.IntDequeIterator*)&_Where, *(std.IntDequeIterator*)&_First, *(std.IntDequeIterator*)&_Last, tag);
     }
 
     /// <summary>vector::insert(_Where, _First, _Last) of the 4-byte elements of a deque range (see uvo).</summary>
     internal static unsafe void uwr(std.VectorBase* vector, std.dk _Where, std.brh _First, std.brh _Last, std.forward_iterator_tag tag)
     {
-        pfk((std.abs*)vector, *(std.ajo*)&_Where, *(std.ajr*)&_First, *(std.ajr*)&_Last, tag);
+        pfk((std.IntVector*)vector, *(std.IntVectorIterator*)&_Where, *(std.IntDequeConstIterator*)&_First, *(std.IntDequeConstIterator*)&_Last, tag);
     }
 
     /// <summary>A filter node: its kind at +0, its text at +4.</summary>
-    internal static unsafe void uxb(ae.FilterGrammar.FilterNode* node) => DestroyWideString((std.NativeWideString*)((byte*)node + 4));
+    internal static unsafe void uxb(FilterParsing.FilterGrammar.FilterNode* node) => DestroyWideString((std.NativeWideString*)((byte*)node + 4));
 
     /// <summary>An optional parser: its literal at +0.</summary>
-    internal static unsafe void uxj(boost.spirit.bsy* arg0) => DestroyWideString((std.NativeWideString*)arg0);
+    internal static unsafe void uxj(boost.spirit.OptionalParser* arg0) => DestroyWideString((std.NativeWideString*)arg0);
 
     /// <summary>Copies the 4-byte elements of a deque range into the raw slots at _Ptr; returns the end.</summary>
     internal static unsafe std.NativeWideString* uyt(std.brh _First, std.brh _Last, std.NativeWideString* _Ptr, std.el* arg3)
     {
-        return (std.NativeWideString*)pfo(*(std.ajr*)&_First, *(std.ajr*)&_Last, (int*)_Ptr, (std.acf*)arg3);
+        return (std.NativeWideString*)pfo(*(std.IntDequeConstIterator*)&_First, *(std.IntDequeConstIterator*)&_Last, (int*)_Ptr, (std.IntAllocator*)arg3);
     }
 
     /// <summary>A group: the literal at +0.</summary>
-    internal static unsafe void uyv(boost.spirit.bte* arg0, boost.spirit.abg* result, boost.spirit.bpa* scan)
+    internal static unsafe void uyv(boost.spirit.GroupParser* arg0, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan)
     {
         *(int*)result = match_literal(scan, (std.NativeWideString*)arg0);
     }
 
     /// <summary>An optional: the literal at +0, or an empty match.</summary>
-    internal static unsafe void uzd(boost.spirit.abg* result, boost.spirit.bsy* arg1, boost.spirit.bpa* scan, boost.spirit.bpc* arg3)
+    internal static unsafe void uzd(boost.spirit.ParseMatch* result, boost.spirit.OptionalParser* arg1, boost.spirit.Scanner* scan, boost.spirit.ScannerBase* arg3)
     {
         *(int*)result = Math.Max(0, match_literal(scan, (std.NativeWideString*)arg1));
     }
 
     // The parsers' scanner: +0 the address of the iterator at the current character, +4 the end.
-    // A match (abg) holds its length at +0, -1 for no match.
+    // A match (ParseMatch) holds its length at +0, -1 for no match.
 
-    private static unsafe char* scan_position(boost.spirit.bpa* scan) => (char*)*(uint*)*(uint*)scan;
+    private static unsafe char* scan_position(boost.spirit.Scanner* scan) => (char*)*(uint*)*(uint*)scan;
 
     /// <summary>Matches the literal at the scanner's position and moves past it; -1 when it does not match.</summary>
-    private static unsafe int match_literal(boost.spirit.bpa* scan, std.NativeWideString* literal)
+    private static unsafe int match_literal(boost.spirit.Scanner* scan, std.NativeWideString* literal)
     {
         char* position = scan_position(scan), end = (char*)*(uint*)((byte*)scan + 4);
         uint length = wvf(literal);

@@ -25,7 +25,7 @@ internal partial class Module1
             {
                 if (*(int*)_Pvector == 0)
                 {
-                    AllocateContainerAux((std.aio*)_Pvector, null);
+                    AllocateContainerAux((std.ItemIdAuxContainerHolder*)_Pvector, null);
                 }
             }
         }
@@ -105,7 +105,7 @@ internal partial class Module1
     }
 
     /// <summary>~vector&lt;char&gt;.</summary>
-    internal static unsafe void vvb(std.acg* arg0)
+    internal static unsafe void vvb(std.ByteVectorAlt* arg0)
     {
         ClearVector((std.ByteVector*)arg0);
     }

@@ -255,15 +255,15 @@ internal partial class Module1
             AppendSettingElement(xml, pictures, wstring_to_cli((std.NativeWideString*)(node + 12)), stream_text(os => WriteUInt32(os, (uint*)(node + 40))));
         int holder;
         using (IsolatedStorageFile store = GetIsolatedStore())
-            StoreStreamHandle((alk*)&holder, new IsolatedStorageFileStream(settings_file, FileMode.Create, FileAccess.Write, store));
+            StoreStreamHandle((IsolatedStreamHandle*)&holder, new IsolatedStorageFileStream(settings_file, FileMode.Create, FileAccess.Write, store));
         try
         {
-            xml.Save(GetStreamHandle((alk*)&holder));
+            xml.Save(GetStreamHandle((IsolatedStreamHandle*)&holder));
         }
         finally
         {
-            GetStreamHandle((alk*)&holder).Close();
-            FreeStreamHandle((all*)&holder);
+            GetStreamHandle((IsolatedStreamHandle*)&holder).Close();
+            FreeStreamHandle((StreamHandleSlot*)&holder);
         }
         std.NativeWideString* title = new_wstring("Settings");
         std.NativeWideString* file = new_wstring(pictures_file);

@@ -14,7 +14,7 @@ internal partial class Module1
     internal const int column_name = 0, column_size = 1, column_on_disk = 2, column_modified = 3, column_created = 4, column_accessed = 5, column_attributes = 6;
     internal static readonly string[] column_titles = { "Name", "Size", "On disk", "Modified", "Created", "Accessed", "Attributes" };
 
-    internal static unsafe std.abs* view_columns(PresentationParameters* view) => (std.abs*)((byte*)view + 28);
+    internal static unsafe std.IntVector* view_columns(PresentationParameters* view) => (std.IntVector*)((byte*)view + 28);
 
     internal static unsafe int* view_sort_column(PresentationParameters* view) => (int*)((byte*)view + 52);
 
