@@ -15,10 +15,10 @@ internal partial class MainMenu
     {
         views_menu.DropDownItems.Clear();
         BaseFileTabPage tab = this.tab_manager.get_active_tab();
-        std.eb* views = (std.eb*)Module1.GetPresentationParameters(this.custom_settings);
+        std.SharedPresentationParametersVector* views = (std.SharedPresentationParametersVector*)Module1.GetPresentationParameters(this.custom_settings);
         for (uint i = 0; i < Module1.views_count(views); i++)
         {
-            boost.dg* view = Module1.GetAtPositionEb(views, i);
+            boost.SharedPresentationParameters* view = Module1.GetSharedPresentationParametersAt(views, i);
             ToolStripMenuItem item = new ToolStripMenuItem(Module1.wstring_to_cli((std.NativeWideString*)Module1.shared_view(view)));
             item.Checked = tab != null && tab.get_list().get_view() == Module1.shared_view(view);
             uint index = i;
@@ -31,9 +31,9 @@ internal partial class MainMenu
     private unsafe void switch_to_view(uint index)
     {
         BaseFileTabPage tab = this.tab_manager.get_active_tab();
-        std.eb* views = (std.eb*)Module1.GetPresentationParameters(this.custom_settings);
+        std.SharedPresentationParametersVector* views = (std.SharedPresentationParametersVector*)Module1.GetPresentationParameters(this.custom_settings);
         if (tab != null && index < Module1.views_count(views))
-            tab.get_list().set_view(Module1.GetAtPositionEb(views, index));
+            tab.get_list().set_view(Module1.GetSharedPresentationParametersAt(views, index));
     }
 
     /// <summary>
@@ -53,12 +53,12 @@ internal partial class MainMenu
             list.set_view_parameters(dialog.get_parameters());
             if (!dialog.should_save_settings())
                 return;
-            std.eb* views = (std.eb*)Module1.GetPresentationParameters(this.custom_settings);
+            std.SharedPresentationParametersVector* views = (std.SharedPresentationParametersVector*)Module1.GetPresentationParameters(this.custom_settings);
             for (uint i = 0; i < Module1.views_count(views); i++)
-                if (Module1.shared_view(Module1.GetAtPositionEb(views, i)) == list.get_view())
+                if (Module1.shared_view(Module1.GetSharedPresentationParametersAt(views, i)) == list.get_view())
                 {
                     this.replace_view(i, dialog.get_parameters());
-                    list.set_view(Module1.GetAtPositionEb(views, i));
+                    list.set_view(Module1.GetSharedPresentationParametersAt(views, i));
                 }
         }
     }
@@ -66,15 +66,15 @@ internal partial class MainMenu
     /// <summary>The settings' view at index becomes a copy of parameters; the settings are saved.</summary>
     private unsafe void replace_view(uint index, PresentationParameters* parameters)
     {
-        std.eb* views = (std.eb*)Module1.GetPresentationParameters(this.custom_settings);
+        std.SharedPresentationParametersVector* views = (std.SharedPresentationParametersVector*)Module1.GetPresentationParameters(this.custom_settings);
         std.NativeViewList* copy = (std.NativeViewList*)Module1.@new(24);
         try
         {
             for (uint i = 0; i < Module1.views_count(views); i++)
                 if (i == index)
-                    Module1.append_view_copy((std.eb*)copy, parameters);
+                    Module1.append_view_copy((std.SharedPresentationParametersVector*)copy, parameters);
                 else
-                    Module1.ConstructElementHandle((boost.ElementHandle*)Module1.vector_append_slot(copy, 8), (boost.ElementHandle*)Module1.GetAtPositionEb(views, i));
+                    Module1.ConstructElementHandle((boost.ElementHandle*)Module1.vector_append_slot(copy, 8), (boost.ElementHandle*)Module1.GetSharedPresentationParametersAt(views, i));
             Module1.SetPresentationParameters(this.custom_settings, copy, *(uint*)((byte*)views + 24));
         }
         finally
@@ -90,7 +90,7 @@ internal partial class MainMenu
     /// </summary>
     private unsafe void on_menu_views_manager(object a, EventArgs b)
     {
-        std.eb* views = (std.eb*)Module1.GetPresentationParameters(this.custom_settings);
+        std.SharedPresentationParametersVector* views = (std.SharedPresentationParametersVector*)Module1.GetPresentationParameters(this.custom_settings);
         object[] pictures = new object[Module1.views_count(views)];
         byte* tree = (byte*)Module1.GetPicturesManager(this.custom_settings);
         for (byte* node = Module1.tree_first(tree); node != null && node != Module1.tree_end(tree); node = Module1.map_next(node, 8))
@@ -104,7 +104,7 @@ internal partial class MainMenu
             Module1.SetPresentationParameters(this.custom_settings, dialog.get_views(), dialog.get_default_view_index());
             Module1.SetBitmaps(this.custom_settings, dialog.get_views_icons());
         }
-        boost.dg* default_view = Module1.GetAtPositionEb(views, *(uint*)((byte*)views + 24));
+        boost.SharedPresentationParameters* default_view = Module1.GetSharedPresentationParametersAt(views, *(uint*)((byte*)views + 24));
         foreach (BaseFileListView list in this.tab_manager.get_lists())
             list.set_view(default_view);
     }
@@ -115,9 +115,9 @@ internal partial class MainMenu
         PriorityGroups* groups = (PriorityGroups*)Module1.@new(80);
         try
         {
-            Module1.ndl((std.dl*)groups, (std.dl*)((byte*)this.custom_settings + 84));
-            Module1.AssignGroupVector((std.ee*)((byte*)groups + 32), (std.ee*)((byte*)this.custom_settings + 116));
-            Module1.AssignGroupVector((std.ee*)((byte*)groups + 56), (std.ee*)((byte*)this.custom_settings + 140));
+            Module1.ndl((std.PriorityGroupsTree*)groups, (std.PriorityGroupsTree*)((byte*)this.custom_settings + 84));
+            Module1.AssignGroupVector((std.PriorityGroupVector*)((byte*)groups + 32), (std.PriorityGroupVector*)((byte*)this.custom_settings + 116));
+            Module1.AssignGroupVector((std.PriorityGroupVector*)((byte*)groups + 56), (std.PriorityGroupVector*)((byte*)this.custom_settings + 140));
             using (FileGroupsDialog dialog = new FileGroupsDialog(this.ui_strings, groups, (GeneralSettings*)this.custom_settings))
                 if (dialog.ShowDialog(this.main_form) == DialogResult.OK)
                 {
@@ -138,7 +138,7 @@ internal partial class MainMenu
         PicturesToIconInfo* info = (PicturesToIconInfo*)Module1.@new(32);
         try
         {
-            Module1.nmc((std.dm*)info, (std.dm*)((byte*)this.custom_settings + 164));
+            Module1.nmc((std.PicturesToIconInfoTree*)info, (std.PicturesToIconInfoTree*)((byte*)this.custom_settings + 164));
             GeneralSettings* general = (GeneralSettings*)this.custom_settings;
             using (PicturesIconsDialog dialog = new PicturesIconsDialog(this.ui_strings, info, general))
                 if (dialog.ShowDialog(this.main_form) == DialogResult.OK)

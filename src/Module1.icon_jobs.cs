@@ -312,7 +312,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyBoundSharedView(boost._bi.BoundSharedView* buffer)
     {
-        mkh((boost.dg*)buffer);
+        mkh((boost.SharedPresentationParameters*)buffer);
     }
 
     internal static unsafe void ReleasePresentationParams(boost._bi.BoundPresentationParameters* parameters)
@@ -330,7 +330,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyBoundSharedViewAlt(boost._bi.BoundSharedViewAlt* buffer)
     {
-        mkh((boost.dg*)buffer);
+        mkh((boost.SharedPresentationParameters*)buffer);
     }
 
     [DebuggerStepThrough]
@@ -398,7 +398,7 @@ internal partial class Module1
         return holder;
     }
 
-    internal static unsafe void ClearTimeValue(boost.api* optional)
+    internal static unsafe void ClearTimeValue(boost.OptionalFileTime* optional)
     {
         if (*(byte*)optional != 0)
         {
@@ -451,7 +451,7 @@ internal partial class Module1
         return *(int*)_Left < *(int*)_Right;
     }
 
-    internal static unsafe ColumnsManager.Column* AsColumnPointer(std.fn* _Val)
+    internal static unsafe ColumnsManager.Column* AsColumnPointer(std.ColumnSetValue* _Val)
     {
         return (ColumnsManager.Column*)_Val;
     }
@@ -508,7 +508,7 @@ internal partial class Module1
         return (InitialFileInfo*)job;
     }
 
-    internal static unsafe void ResetDelayedJob(boost.apw* optional)
+    internal static unsafe void ResetDelayedJob(boost.OptionalDelayedIconJob* optional)
     {
         if (*(byte*)optional != 0)
         {
@@ -523,7 +523,7 @@ internal partial class Module1
     /// If the optional already holds a job, the incoming job is move-assigned into it. Otherwise a
     /// new job is built in place at offset 8.
     /// </summary>
-    internal static unsafe boost.apw* EmplaceDelayedJob(boost.apw* optional, DelayedIconJobs.DelayedIconJob* val)
+    internal static unsafe boost.OptionalDelayedIconJob* EmplaceDelayedJob(boost.OptionalDelayedIconJob* optional, DelayedIconJobs.DelayedIconJob* val)
     {
         void* storage;
         DelayedIconJobs.DelayedIconJob* job;
@@ -695,7 +695,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void ReleaseWinHandle(boost.abf* guard)
+    internal static unsafe void ReleaseWinHandle(boost.MutexGuard* guard)
     {
         // Offset 4 is the owns flag set up by InitMutexGuard. The mutex address is at offset 0.
         if (*(byte*)((nint)guard + 4) != 0)
@@ -762,7 +762,7 @@ internal partial class Module1
         return v == wxy();
     }
 
-    internal static unsafe uint ToJulianDayNumber(boost.date_time.abd* ymd)
+    internal static unsafe uint ToJulianDayNumber(boost.date_time.YearMonthDay* ymd)
     {
         ushort month = *(ushort*)((nint)ymd + 2);
         // January and February give 1 and count as months of the previous year, so the leap day
@@ -775,7 +775,7 @@ internal partial class Module1
         return *(ushort*)((nint)ymd + 4) + ((uint)(((ushort)(month + monthShift * 12 - 3) * 153 + 2) / 5 + shiftedYear / 400 - shiftedYear / 100) + shiftedYear * 365u + ((uint)shiftedYear >> 2)) - 32045u;
     }
 
-    internal static unsafe boost.abf* InitMutexGuard(boost.abf* guard, boost.mutex* m_)
+    internal static unsafe boost.MutexGuard* InitMutexGuard(boost.MutexGuard* guard, boost.mutex* m_)
     {
         *(int*)guard = (int)m_;
         *(sbyte*)((nint)guard + 4) = 0;
@@ -890,7 +890,7 @@ internal partial class Module1
     internal static unsafe bool HasRunningWorker(DirectoryManager* manager)
     {
         // The worker is embedded at offset 1176 of the manager.
-        return vrp((WorkerThread*)((nint)manager + 1176));
+        return IsWorkerThreadAlive((WorkerThread*)((nint)manager + 1176));
     }
 
     internal static unsafe DirectoryPresenter* GetPresenter(DirectoryManager* manager)

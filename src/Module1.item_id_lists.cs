@@ -102,7 +102,7 @@ internal partial class Module1
 	/// The flag byte is cleared before the copy and set after it, so a throwing copy leaves the
 	/// optional empty. The value lives 4 bytes past the start of the optional.
 	/// </summary>
-	internal static unsafe boost.xi* InitOptional(boost.xi* optional, uint* val)
+	internal static unsafe boost.OptionalUInt32* InitOptional(boost.OptionalUInt32* optional, uint* val)
 	{
 		byte* initialized = (byte*)optional;
 		*initialized = 0;
@@ -291,7 +291,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe boost.aib* ClearPair(boost.aib* pair)
+	internal static unsafe boost.SharedShellFolder* ClearPair(boost.SharedShellFolder* pair)
 	{
 		int* fields = (int*)pair;
 		fields[0] = 0;
@@ -299,7 +299,7 @@ internal partial class Module1
 		return pair;
 	}
 
-	internal static unsafe IShellFolder* GetFolderPointer(boost.aib* pair)
+	internal static unsafe IShellFolder* GetFolderPointer(boost.SharedShellFolder* pair)
 	{
 		return (IShellFolder*)(*(int*)pair);
 	}
@@ -454,7 +454,7 @@ internal partial class Module1
 		return iterator;
 	}
 
-	internal static unsafe boost.tuples.ais* MakeTuple3(boost.tuples.ais* tuple, boost.aib* t1, ItemIdList* t2, std.ItemIdVectorAlt* t3)
+	internal static unsafe boost.tuples.FolderItemsTie* MakeTuple3(boost.tuples.FolderItemsTie* tuple, boost.SharedShellFolder* t1, ItemIdList* t2, std.ItemIdVectorAlt* t3)
 	{
 		int* fields = (int*)tuple;
 		fields[0] = (int)t1;
@@ -463,9 +463,9 @@ internal partial class Module1
 		return tuple;
 	}
 
-	internal static unsafe boost.tuples.ais* AssignTuple3(boost.tuples.ais* tuple, boost.tuples.aie* k)
+	internal static unsafe boost.tuples.FolderItemsTie* AssignTuple3(boost.tuples.FolderItemsTie* tuple, boost.tuples.FolderItemsTuple* k)
 	{
-		pam((boost.tuples.aiu*)tuple, k);
+		pam((boost.tuples.FolderItemsTieCons*)tuple, k);
 		return tuple;
 	}
 
@@ -641,7 +641,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void ReleaseTupleItem(boost.tuples.ajd* item)
+	internal static unsafe void ReleaseTupleItem(boost.tuples.ItemIdValueTuple* item)
 	{
 		FreeItemId((ItemIdList*)item);
 	}
@@ -711,7 +711,7 @@ internal partial class Module1
 		return (uint)index;
 	}
 
-	internal static unsafe boost.tuples.ajg* MakeTuple2(boost.tuples.ajg* tuple, boost.aib* t1, ItemIdList* t2)
+	internal static unsafe boost.tuples.FolderItemTie* MakeTuple2(boost.tuples.FolderItemTie* tuple, boost.SharedShellFolder* t1, ItemIdList* t2)
 	{
 		int* fields = (int*)tuple;
 		fields[0] = (int)t1;
@@ -719,19 +719,19 @@ internal partial class Module1
 		return tuple;
 	}
 
-	internal static unsafe boost.tuples.ajg* AssignTuple2(boost.tuples.ajg* tuple, boost.tuples.ajb* k)
+	internal static unsafe boost.tuples.FolderItemTie* AssignTuple2(boost.tuples.FolderItemTie* tuple, boost.tuples.FolderItemTuple* k)
 	{
-		pco((boost.tuples.ajh*)tuple, k);
+		pco((boost.tuples.FolderItemTieCons*)tuple, k);
 		return tuple;
 	}
 
-	internal static unsafe boost.tuples.aji* AssignTuple1(boost.tuples.aji* tuple, boost.tuples.ajd* u)
+	internal static unsafe boost.tuples.ItemIdTie* AssignTuple1(boost.tuples.ItemIdTie* tuple, boost.tuples.ItemIdValueTuple* u)
 	{
 		wlj((ItemIdList*)(*(int*)tuple), (ItemIdList*)u);
 		return tuple;
 	}
 
-	internal static unsafe boost.tuples.aji* MakeTuple1(boost.tuples.aji* tuple, ItemIdList* t1, boost.tuples.null_type* unused1, boost.tuples.null_type* unused2, boost.tuples.null_type* unused3, boost.tuples.null_type* unused4, boost.tuples.null_type* unused5, boost.tuples.null_type* unused6, boost.tuples.null_type* unused7, boost.tuples.null_type* unused8, boost.tuples.null_type* unused9)
+	internal static unsafe boost.tuples.ItemIdTie* MakeTuple1(boost.tuples.ItemIdTie* tuple, ItemIdList* t1, boost.tuples.null_type* unused1, boost.tuples.null_type* unused2, boost.tuples.null_type* unused3, boost.tuples.null_type* unused4, boost.tuples.null_type* unused5, boost.tuples.null_type* unused6, boost.tuples.null_type* unused7, boost.tuples.null_type* unused8, boost.tuples.null_type* unused9)
 	{
 		*(int*)tuple = (int)t1;
 		return tuple;
@@ -904,7 +904,7 @@ internal partial class Module1
 		{
 			peg();
 		}
-		SharedPointer* items = peh((std.kw*)((byte*)container + 8), _Capacity);
+		SharedPointer* items = peh((std.PrefixImageAllocator*)((byte*)container + 8), _Capacity);
 		fields[3] = (int)items;
 		fields[4] = (int)items;
 		fields[5] = (int)items + (int)_Capacity * 8;

@@ -243,7 +243,7 @@ internal partial class Module1
 
 	internal static unsafe ViewsPicturesManager* AssignPictures(ViewsPicturesManager* target, ViewsPicturesManager* source)
 	{
-		pne((std.dn*)target, (std.dn*)source);
+		pne((std.ViewsPicturesTree*)target, (std.ViewsPicturesTree*)source);
 		return target;
 	}
 
@@ -251,7 +251,7 @@ internal partial class Module1
 	{
 		// After the element vector is copied, the 4-byte field at offset 24 (the default index) is
 		// copied separately, since the vector assignment does not cover it.
-		AssignVector((std.eb*)target, (std.eb*)source);
+		AssignVector((std.SharedPresentationParametersVector*)target, (std.SharedPresentationParametersVector*)source);
 		*(int*)((nint)target + 24) = *(int*)((nint)source + 24);
 		return target;
 	}
@@ -278,7 +278,7 @@ internal partial class Module1
 
 	internal static unsafe void SetPictureIconInfo(CustomSettings* custom, PicturesToIconInfo* info)
 	{
-		nmc((std.dm*)((nint)custom + 164), (std.dm*)info);
+		nmc((std.PicturesToIconInfoTree*)((nint)custom + 164), (std.PicturesToIconInfoTree*)info);
 		pmy(custom);
 	}
 
@@ -287,9 +287,9 @@ internal partial class Module1
 		// Priority groups live at offset 84 of the settings. The list part is copied first, then
 		// the two group vectors at offsets 32 and 56 of that block.
 		PriorityGroups* targetGroups = (PriorityGroups*)((nint)custom + 84);
-		ndl((std.dl*)targetGroups, (std.dl*)groups);
-		AssignGroupVector((std.ee*)((nint)targetGroups + 32), (std.ee*)((nint)groups + 32));
-		AssignGroupVector((std.ee*)((nint)targetGroups + 56), (std.ee*)((nint)groups + 56));
+		ndl((std.PriorityGroupsTree*)targetGroups, (std.PriorityGroupsTree*)groups);
+		AssignGroupVector((std.PriorityGroupVector*)((nint)targetGroups + 32), (std.PriorityGroupVector*)((nint)groups + 32));
+		AssignGroupVector((std.PriorityGroupVector*)((nint)targetGroups + 56), (std.PriorityGroupVector*)((nint)groups + 56));
 		pmy(custom);
 	}
 
@@ -328,7 +328,7 @@ internal partial class Module1
 		return (ColumnsManager*)(*(int*)((nint)custom + 196));
 	}
 
-	internal static unsafe std.eb* AssignVector(std.eb* target, std.eb* _Right)
+	internal static unsafe std.SharedPresentationParametersVector* AssignVector(std.SharedPresentationParametersVector* target, std.SharedPresentationParametersVector* _Right)
 	{
 		// Self-assignment is skipped, because the reallocating branch would otherwise free the
 		// source before copying from it.
@@ -354,15 +354,15 @@ internal partial class Module1
 				// begin + 8 * sourceCount.
 				if ((uint)sourceCount <= (uint)targetCount)
 				{
-					boost.dg* copiedEnd = ppa(sourceBegin, sourceEnd, targetBegin);
-					boost.dg* oldEnd = (boost.dg*)(*(int*)((nint)target + 16));
-					boost.dg* element = copiedEnd;
+					boost.SharedPresentationParameters* copiedEnd = ppa(sourceBegin, sourceEnd, targetBegin);
+					boost.SharedPresentationParameters* oldEnd = (boost.SharedPresentationParameters*)(*(int*)((nint)target + 16));
+					boost.SharedPresentationParameters* element = copiedEnd;
 					if (copiedEnd != oldEnd)
 					{
 						do
 						{
 							mkh(element);
-							element = (boost.dg*)((nint)element + 8);
+							element = (boost.SharedPresentationParameters*)((nint)element + 8);
 						} while (element != oldEnd);
 					}
 					*(int*)((nint)target + 16) = (*(int*)((nint)_Right + 16) - *(int*)((nint)_Right + 12) >> 3) * 8 + *(int*)((nint)target + 12);
@@ -386,7 +386,7 @@ internal partial class Module1
 					if ((uint)sourceCount <= (uint)capacity)
 					{
 						int rightBegin = *(int*)((nint)_Right + 12);
-						boost.dg* sourceMiddle = (boost.dg*)(targetCount * 8 + rightBegin);
+						boost.SharedPresentationParameters* sourceMiddle = (boost.SharedPresentationParameters*)(targetCount * 8 + rightBegin);
 						ppa(rightBegin, sourceMiddle, targetBegin);
 						*(int*)((nint)target + 16) = ppb(target, sourceMiddle, *(int*)((nint)_Right + 16), *(int*)((nint)target + 16));
 					}
@@ -396,14 +396,14 @@ internal partial class Module1
 						// freed before a buffer exactly the size of the source is allocated.
 						if (targetBegin != 0)
 						{
-							boost.dg* destroyEnd = (boost.dg*)targetEnd;
-							boost.dg* current = (boost.dg*)targetBegin;
+							boost.SharedPresentationParameters* destroyEnd = (boost.SharedPresentationParameters*)targetEnd;
+							boost.SharedPresentationParameters* current = (boost.SharedPresentationParameters*)targetBegin;
 							if (current != destroyEnd)
 							{
 								do
 								{
 									mkh(current);
-									current = (boost.dg*)((nint)current + 8);
+									current = (boost.SharedPresentationParameters*)((nint)current + 8);
 								} while (current != destroyEnd);
 							}
 							delete(*(int*)((nint)target + 12));
@@ -422,7 +422,7 @@ internal partial class Module1
 		return target;
 	}
 
-	internal static unsafe void ResetGeneralSettings(boost.akn* optional)
+	internal static unsafe void ResetGeneralSettings(boost.OptionalGeneralSettings* optional)
 	{
 		// The first byte is the engaged flag and the value starts at offset 4. The value is
 		// destroyed only when it is present, then the flag is cleared, so a second reset does
@@ -434,7 +434,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void ResetPriorityGroups(boost.akt* optional)
+	internal static unsafe void ResetPriorityGroups(boost.OptionalPriorityGroups* optional)
 	{
 		if (*(byte*)optional != 0)
 		{
@@ -443,7 +443,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void ResetPicturesToIconInfo(boost.akv* optional)
+	internal static unsafe void ResetPicturesToIconInfo(boost.OptionalPicturesToIconInfo* optional)
 	{
 		if (*(byte*)optional != 0)
 		{
@@ -452,7 +452,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void ResetPicturesManager(boost.akx* optional)
+	internal static unsafe void ResetPicturesManager(boost.OptionalViewsPicturesManager* optional)
 	{
 		if (*(byte*)optional != 0)
 		{
@@ -466,7 +466,7 @@ internal partial class Module1
 		delete((void*)(*(int*)holder));
 	}
 
-	internal static unsafe std.nr* GetFirstRange(std.ee* vector, std.nr* range)
+	internal static unsafe std.PriorityGroupIterator* GetFirstRange(std.PriorityGroupVector* vector, std.PriorityGroupIterator* range)
 	{
 		PriorityGroups.Group* first = (PriorityGroups.Group*)(*(int*)((nint)vector + 12));
 		*(int*)range = 0;
@@ -481,7 +481,7 @@ internal partial class Module1
 		return range;
 	}
 
-	internal static unsafe std.nr* GetLastRange(std.ee* vector, std.nr* range)
+	internal static unsafe std.PriorityGroupIterator* GetLastRange(std.PriorityGroupVector* vector, std.PriorityGroupIterator* range)
 	{
 		PriorityGroups.Group* last = (PriorityGroups.Group*)(*(int*)((nint)vector + 16));
 		*(int*)range = 0;
@@ -495,7 +495,7 @@ internal partial class Module1
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool AllocatePictureBuffer(std.eb* vector, uint _Capacity)
+	internal static unsafe bool AllocatePictureBuffer(std.SharedPresentationParametersVector* vector, uint _Capacity)
 	{
 		*(int*)((nint)vector + 12) = 0;
 		*(int*)((nint)vector + 16) = 0;
@@ -510,7 +510,7 @@ internal partial class Module1
 		{
 			pob();
 		}
-		boost.dg* buffer = poc((std.ez*)((nint)vector + 8), _Capacity);
+		boost.SharedPresentationParameters* buffer = poc((std.SharedPresentationParametersAllocator*)((nint)vector + 8), _Capacity);
 		*(int*)((nint)vector + 12) = (int)buffer;
 		*(int*)((nint)vector + 16) = (int)buffer;
 		*(int*)((nint)vector + 20) = (int)((int)_Capacity * 8 + (nint)buffer);
@@ -559,7 +559,7 @@ internal partial class Module1
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool HasAlhValue(boost.optional_detail.alh* optional)
+	internal static unsafe bool HasPresentationParametersListValue(boost.optional_detail.OptionalPresentationParametersListBase* optional)
 	{
 		return *(byte*)optional != 0;
 	}
@@ -569,7 +569,7 @@ internal partial class Module1
 		ppw(new SerializableViewsPicturesManager(settings), title, file);
 	}
 
-	internal static unsafe boost.akv* ConstructOptionalIconInfo(boost.akv* optional, PicturesToIconInfo* val)
+	internal static unsafe boost.OptionalPicturesToIconInfo* ConstructOptionalIconInfo(boost.OptionalPicturesToIconInfo* optional, PicturesToIconInfo* val)
 	{
 		*(sbyte*)optional = 0;
 		void* storage = (void*)((nint)optional + 4);
@@ -579,7 +579,7 @@ internal partial class Module1
 		{
 			if (storage != null)
 			{
-				pnc((std.dm*)storage, (std.dm*)val);
+				pnc((std.PicturesToIconInfoTree*)storage, (std.PicturesToIconInfoTree*)val);
 			}
 			constructed = true;
 		}
@@ -594,7 +594,7 @@ internal partial class Module1
 		return optional;
 	}
 
-	internal static unsafe boost.akx* ConstructOptionalPictures(boost.akx* optional, ViewsPicturesManager* val)
+	internal static unsafe boost.OptionalViewsPicturesManager* ConstructOptionalPictures(boost.OptionalViewsPicturesManager* optional, ViewsPicturesManager* val)
 	{
 		*(sbyte*)optional = 0;
 		void* storage = (void*)((nint)optional + 4);
@@ -604,7 +604,7 @@ internal partial class Module1
 		{
 			if (storage != null)
 			{
-				ppj((std.dn*)storage, (std.dn*)val);
+				ppj((std.ViewsPicturesTree*)storage, (std.ViewsPicturesTree*)val);
 			}
 			constructed = true;
 		}
@@ -750,17 +750,17 @@ internal partial class Module1
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool CompareKeys(std.ns* comparer, NativeWideString* _Left, NativeWideString* _Right)
+	internal static unsafe bool CompareKeys(std.WideStringLess* comparer, NativeWideString* _Left, NativeWideString* _Right)
 	{
 		return wuy(_Left, _Right);
 	}
 
-	internal static unsafe NativeWideString* AsStringPointer(std.fl* _Val)
+	internal static unsafe NativeWideString* AsStringPointer(std.PicturesToIconInfoTreeValue* _Val)
 	{
 		return (NativeWideString*)_Val;
 	}
 
-	internal static unsafe std.dm.const_iterator* AdvanceConstIterator2(std.dm.const_iterator* iterator)
+	internal static unsafe std.PicturesToIconInfoTree.const_iterator* AdvanceConstIterator2(std.PicturesToIconInfoTree.const_iterator* iterator)
 	{
 		ptg(iterator);
 		return iterator;
@@ -788,14 +788,14 @@ internal partial class Module1
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static unsafe bool IsEmptyVector(std.eb* vector)
+	internal static unsafe bool IsEmptyVector(std.SharedPresentationParametersVector* vector)
 	{
 		// Masking with -8 drops a partial element, so only a full 8-byte element makes the vector
 		// non-empty.
 		return (byte)((*(int*)((nint)vector + 16) - *(int*)((nint)vector + 12) & -8) == 0 ? 1 : 0) != 0;
 	}
 
-	internal static unsafe void DestroyPresentationParameters(boost.detail.aly* counted)
+	internal static unsafe void DestroyPresentationParameters(boost.detail.PresentationParametersHolder* counted)
 	{
 		PresentationParameters* parameters = (PresentationParameters*)(*(int*)((nint)counted + 12));
 		if (parameters != null)
@@ -805,7 +805,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void* GetNullPointer(boost.detail.aly* counted, type_info* type)
+	internal static unsafe void* GetNullPointer(boost.detail.PresentationParametersHolder* counted, type_info* type)
 	{
 		// Always returns null, whatever type is asked for.
 		return null;
@@ -825,12 +825,12 @@ internal partial class Module1
 		return (NativeWideString*)((nint)_Pnode + 12);
 	}
 
-	internal static unsafe NativeWideString* AsKeyPointer(std.fk* _Val)
+	internal static unsafe NativeWideString* AsKeyPointer(std.PriorityGroupsTreeValue* _Val)
 	{
 		return (NativeWideString*)_Val;
 	}
 
-	internal static unsafe std.dl.const_iterator* AdvanceListConstIterator(std.dl.const_iterator* iterator)
+	internal static unsafe std.PriorityGroupsTree.const_iterator* AdvanceListConstIterator(std.PriorityGroupsTree.const_iterator* iterator)
 	{
 		pvi(iterator);
 		return iterator;
@@ -976,7 +976,7 @@ internal partial class Module1
 		return (byte)((byte)(*(int*)((nint)iterator + 4) == *(int*)((nint)_Right + 4) ? 1 : 0) == 0 ? 1 : 0) != 0;
 	}
 
-	internal static unsafe void InsertRangeForward(ShortcutFileList* list, std.oh _Where, std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last)
+	internal static unsafe void InsertRangeForward(ShortcutFileList* list, std.ShortcutFileListIterator _Where, std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last)
 	{
 		std.forward_iterator_tag category = default(std.forward_iterator_tag);
 		pww(list, _Where, _First, _Last, category);
@@ -1003,7 +1003,7 @@ internal partial class Module1
 
 	internal static unsafe AbsolutePath* UninitCopyPaths(ShortcutFileList* list, std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last, AbsolutePath* _Ptr)
 	{
-		return pwz(_First, _Last, _Ptr, (std.fb*)((nint)list + 8));
+		return pwz(_First, _Last, _Ptr, (std.ShortcutFileListAllocator*)((nint)list + 8));
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -1049,9 +1049,9 @@ internal partial class Module1
 		node.AppendChild(extensionNode);
 	}
 
-	internal static unsafe ViewsPicturesManager* AssignPicturesFromDy(ViewsPicturesManager* target, std.dy* pictures)
+	internal static unsafe ViewsPicturesManager* AssignPicturesFromViewsPicturesMap(ViewsPicturesManager* target, std.ViewsPicturesMap* pictures)
 	{
-		ppj((std.dn*)target, (std.dn*)pictures);
+		ppj((std.ViewsPicturesTree*)target, (std.ViewsPicturesTree*)pictures);
 		return target;
 	}
 
@@ -1060,12 +1060,12 @@ internal partial class Module1
 		return (NativeWideString*)((nint)_Pnode + 12);
 	}
 
-	internal static unsafe NativeWideString* AsFmPointer(std.fm* _Val)
+	internal static unsafe NativeWideString* AsViewsPicturesTreeValuePointer(std.ViewsPicturesTreeValue* _Val)
 	{
 		return (NativeWideString*)_Val;
 	}
 
-	internal static unsafe std.dn.const_iterator* AdvancePicturesConstIterator(std.dn.const_iterator* iterator)
+	internal static unsafe std.ViewsPicturesTree.const_iterator* AdvancePicturesConstIterator(std.ViewsPicturesTree.const_iterator* iterator)
 	{
 		pyv(iterator);
 		return iterator;
@@ -1087,18 +1087,18 @@ internal partial class Module1
 		return (PointerElement*)((int)(_Pos * 8u) + *(int*)((nint)list + 12));
 	}
 
-	internal static unsafe boost.dg* GetAtPositionEb(std.eb* vector, uint _Pos)
+	internal static unsafe boost.SharedPresentationParameters* GetSharedPresentationParametersAt(std.SharedPresentationParametersVector* vector, uint _Pos)
 	{
 		if (_Pos >= (uint)(*(int*)((nint)vector + 16) - *(int*)((nint)vector + 12) >> 3))
 		{
 			_invalid_parameter_noinfo();
 		}
-		return (boost.dg*)((int)(_Pos * 8u) + *(int*)((nint)vector + 12));
+		return (boost.SharedPresentationParameters*)((int)(_Pos * 8u) + *(int*)((nint)vector + 12));
 	}
 
-	internal static unsafe boost.akl* AssignOptionalPresentation(boost.akl* optional, PresentationParametersList* val)
+	internal static unsafe boost.OptionalPresentationParametersList* AssignOptionalPresentation(boost.OptionalPresentationParametersList* optional, PresentationParametersList* val)
 	{
-		pzh((boost.optional_detail.alh*)optional, val);
+		pzh((boost.optional_detail.OptionalPresentationParametersListBase*)optional, val);
 		return optional;
 	}
 

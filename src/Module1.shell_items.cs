@@ -907,7 +907,7 @@ internal partial class Module1
     internal static unsafe boost.tuples.TieTail* AssignTupleItems(boost.tuples.TieTail* target, boost.tuples.ItemTupleTail* source)
     {
         AssignItemId((ItemIdList*)*(uint*)target, (ItemIdList*)source);
-        AssignTuple1((boost.tuples.aji*)((byte*)target + 4), (boost.tuples.ajd*)((byte*)source + 4));
+        AssignTuple1((boost.tuples.ItemIdTie*)((byte*)target + 4), (boost.tuples.ItemIdValueTuple*)((byte*)source + 4));
         return target;
     }
 

@@ -68,7 +68,7 @@ internal partial class Module1 {
             if (_First == _Last) {
                break;
             }
-            ujd (_First, _Last);
+            SwapTabTitleInfos (_First, _Last);
             _First = (TreeTabPageTitleInfo*)((nint)_First + 84);
          } while (_First != _Last);
       }
@@ -265,7 +265,7 @@ internal partial class Module1 {
             formatPointer = new System.IntPtr(*(int*)((nint)tab + 12));
             System.Runtime.InteropServices.GCHandle formatHandle = (System.Runtime.InteropServices.GCHandle)formatPointer;
             format = (System.Drawing.StringFormat)formatHandle.Target;
-            ukq((BaseTabPainter*)tab).DrawString(wstring_to_cli(s), font, brush, layout, format);
+            GetPainterGraphics((BaseTabPainter*)tab).DrawString(wstring_to_cli(s), font, brush, layout, format);
          } finally {
             font.Dispose();
          }
@@ -315,8 +315,8 @@ internal partial class Module1 {
       *(int*)slot = 0;
    }
 
-   internal static unsafe boost.rj*
-   AssignOptionalValue (boost.rj* optional, ulong* val) {
+   internal static unsafe boost.OptionalUInt64*
+   AssignOptionalValue (boost.OptionalUInt64* optional, ulong* val) {
       *(sbyte *)optional = 0;
       ulong *storage = (ulong *)((nint)optional + 8);
       if (storage != null) {
@@ -339,7 +339,7 @@ internal partial class Module1 {
 
    internal static unsafe void
    DisposeSpiritBuffer (boost.spirit.impl.ParserBufferHolder* buffer) {
-      umr((boost.bom *)buffer);
+      FreeParserBufferBlock((boost.ParserBufferOwner *)buffer);
    }
 
    internal static unsafe void
@@ -365,35 +365,35 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   DestroyOwnedSpiritNode (boost.detail.bpd* owner) {
+   DestroyOwnedSpiritNode (boost.detail.SpiritNodeHolder* owner) {
       // The owned node pointer is at offset 12. When it is non-null, the node's contents are
       // released before its memory is freed.
       boost.spirit.impl.GrammarHelper *node = (boost.spirit.impl.GrammarHelper *)*(int *)((nint)owner + 12);
       if (node != null) {
-	 uny(node);
+	 DestroyGrammarHelper(node);
 	 delete(node);
       }
    }
 
    internal static unsafe void*
-   GetSpiritTypeIdStub (boost.detail.bpd* owner, type_info* type) {
+   GetSpiritTypeIdStub (boost.detail.SpiritNodeHolder* owner, type_info* type) {
       return null;
    }
 
    internal static unsafe void
    DestroySpiritNode (boost.spirit.impl.GrammarHelper* x) {
       if (x != null) {
-	 uny(x);
+	 DestroyGrammarHelper(x);
 	 delete(x);
       }
    }
 
    internal static unsafe void
-   DestroyGrammarNode (std.bpj* holder) {
+   DestroyGrammarNode (std.GrammarNodeOwner* holder) {
       // The node is destroyed first and then freed. A null holder value is skipped.
       NameEvaluation.Grammar.GrammarNode* node = (NameEvaluation.Grammar.GrammarNode*)*(int*)holder;
       if (node != null) {
-	 uoi(node);
+	 ReleaseGrammarNodeName(node);
 	 delete(node);
       }
    }
@@ -415,7 +415,7 @@ internal partial class Module1 {
 
    internal static unsafe void
    ReleaseSpiritParser (boost.spirit.SequenceParserHolder* parser) {
-      uos((boost.spirit.SequenceParser*)parser);
+      ReleaseSequenceLiterals((boost.spirit.SequenceParser*)parser);
    }
 
    internal static unsafe void
@@ -439,12 +439,12 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   FreeGrammarPointers (std.bpk* allocator, NameEvaluation.Grammar.GrammarNode** _Ptr, uint count) {
+   FreeGrammarPointers (std.GrammarNodePointerAllocator* allocator, NameEvaluation.Grammar.GrammarNode** _Ptr, uint count) {
       delete(_Ptr);
    }
 
    internal static unsafe NameEvaluation.Grammar.GrammarNode**
-   CopyGrammarNodePointers (std.bpi* allocator, NameEvaluation.Grammar.GrammarNode** _Ptr, uint _Count, NameEvaluation.Grammar.GrammarNode** _Val) {
+   CopyGrammarNodePointers (std.GrammarNodePointerVector* allocator, NameEvaluation.Grammar.GrammarNode** _Ptr, uint _Count, NameEvaluation.Grammar.GrammarNode** _Val) {
       NameEvaluation.Grammar.GrammarNode** cursor;
       uint remaining = _Count;
       cursor = _Ptr;
@@ -459,7 +459,7 @@ internal partial class Module1 {
    }
 
    internal static unsafe NameEvaluation.Grammar.GrammarNode**
-   MoveGrammarNodesForward (std.bpi* allocator, NameEvaluation.Grammar.GrammarNode** _First, NameEvaluation.Grammar.GrammarNode** _Last, NameEvaluation.Grammar.GrammarNode** _Ptr) {
+   MoveGrammarNodesForward (std.GrammarNodePointerVector* allocator, NameEvaluation.Grammar.GrammarNode** _First, NameEvaluation.Grammar.GrammarNode** _Last, NameEvaluation.Grammar.GrammarNode** _Ptr) {
       int byteCount;
       uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
       byteCount = (int)count * 4;
@@ -510,19 +510,19 @@ internal partial class Module1 {
 
    internal static unsafe boost.spirit.ParseMatch*
    ScanSpiritSequence (boost.spirit.impl.ConcreteSequenceParser* parser, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan) {
-      uqx(result, (boost.spirit.SequenceParser *)((nint)parser + 4), scan, (boost.spirit.ScannerBase *)scan);
+      MatchSequenceLiterals(result, (boost.spirit.SequenceParser *)((nint)parser + 4), scan, (boost.spirit.ScannerBase *)scan);
       return result;
    }
 
    internal static unsafe boost.spirit.ParseMatch*
    ScanSpiritAlternative (boost.spirit.impl.ConcreteAlternativeParser* parser, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan) {
-      uqp((boost.spirit.AlternativeParser*)((nint)parser + 4), result, scan);
+      MatchAlternativeLiterals((boost.spirit.AlternativeParser*)((nint)parser + 4), result, scan);
       return result;
    }
 
    internal static unsafe boost.spirit.ParseMatch*
    ScanSpiritRepeat (boost.spirit.impl.ConcreteRepeatParser* parser, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan) {
-      uqq((boost.spirit.RepeatParser*)((nint)parser + 4), result, scan);
+      MatchRepeatedLiteral((boost.spirit.RepeatParser*)((nint)parser + 4), result, scan);
       return result;
    }
 
@@ -557,7 +557,7 @@ internal partial class Module1 {
    internal static unsafe void
    DisposeBindHolder (boost._bi.TextBindHolder* holder) {
       boost._bi.TextBindState* state = (boost._bi.TextBindState*)((nint)holder + 8);
-      usp((boost._bi.BoundTextState*)state);
+      ReleaseBoundStateText((boost._bi.BoundTextState*)state);
    }
 
    internal static unsafe void
@@ -570,7 +570,7 @@ internal partial class Module1 {
 
    internal static unsafe void
    DisposeBindState (boost._bi.TextBindState* state) {
-      usp((boost._bi.BoundTextState *)state);
+      ReleaseBoundStateText((boost._bi.BoundTextState *)state);
    }
 
    internal static unsafe void
@@ -597,25 +597,25 @@ internal partial class Module1 {
    }
 
    internal static unsafe FilterParsing.ParsedExpression*
-   GetParsedExpression (boost.brn* optional) {
+   GetParsedExpression (boost.OptionalParsedExpression* optional) {
       return (FilterParsing.ParsedExpression*)((nint)optional + 4);
    }
 
-   internal static unsafe boost.bro* ResetOptional(boost.bro* optional) {
+   internal static unsafe boost.OptionalDimensionalSize* ResetOptional(boost.OptionalDimensionalSize* optional) {
       *(sbyte*)optional = 0;
       return optional;
    }
 
    /// <summary>
-   /// The flag stays 0 while utq constructs the value. If utq throws, the storage is released and
+   /// The flag stays 0 while CopyConstructDimensionalSize constructs the value. If CopyConstructDimensionalSize throws, the storage is released and
    /// the exception is passed on, so the optional is left empty.
    /// </summary>
-   internal static unsafe boost.bro* ResetOptional(boost.bro* optional, boost.brq* val) {
+   internal static unsafe boost.OptionalDimensionalSize* ResetOptional(boost.OptionalDimensionalSize* optional, boost.DimensionalSizeValue* val) {
       *(sbyte*)optional = 0;
-      boost.brq* v = (boost.brq*)((nint)optional + 8);
+      boost.DimensionalSizeValue* v = (boost.DimensionalSizeValue*)((nint)optional + 8);
       if (v != null) {
          try {
-            utq(v, val);
+            CopyConstructDimensionalSize(v, val);
          } catch	{
             delete(v, v);
             throw;
@@ -637,7 +637,7 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   RemoveLastElement (std.bsd* deque) {
+   RemoveLastElement (std.IntDequeAlt* deque) {
       uint newSize;
       // Size is at offset 28 and the start offset at 24. On an empty container nothing happens.
       // When the last element goes, the offset is reset to 0.
@@ -652,12 +652,12 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   FreeSpiritPointers (std.bsm* allocator, boost.spirit.impl.FilterGrammarHelperBase** _Ptr, uint count) {
+   FreeSpiritPointers (std.FilterGrammarHelperPointerAllocator* allocator, boost.spirit.impl.FilterGrammarHelperBase** _Ptr, uint count) {
       delete(_Ptr);
    }
 
    internal static unsafe char***
-   MoveCharPointerRange (char*** _First, char*** _Last, char*** _Dest, std.bsk* _Al) {
+   MoveCharPointerRange (char*** _First, char*** _Last, char*** _Dest, std.CharPointerPointerAllocator* _Al) {
       int byteCount;
       uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
       byteCount = (int)count * 4;
@@ -668,8 +668,8 @@ internal partial class Module1 {
       return (char***)end;
    }
 
-   internal static unsafe std.brh*
-   GetSubrange (std.bsd* deque, std.brh* result) {
+   internal static unsafe std.IntDequeConstIteratorAlt*
+   GetSubrange (std.IntDequeAlt* deque, std.IntDequeConstIteratorAlt* result) {
       uint start;
       uint offset = (uint)(*(int*)((nint)deque + 24));
       start = offset;
@@ -683,8 +683,8 @@ internal partial class Module1 {
       return result;
    }
 
-   internal static unsafe std.brf*
-   GetSubrange (std.bsd* deque, std.brf* result) {
+   internal static unsafe std.IntDequeIteratorAlt*
+   GetSubrange (std.IntDequeAlt* deque, std.IntDequeIteratorAlt* result) {
       uint start;
       uint offset = (uint)(*(int*)((nint)deque + 24));
       start = offset;
@@ -697,8 +697,8 @@ internal partial class Module1 {
       return result;
    }
 
-   internal static unsafe std.brf*
-   GetSubrangeEnd (std.bsd* deque, std.brf* result) {
+   internal static unsafe std.IntDequeIteratorAlt*
+   GetSubrangeEnd (std.IntDequeAlt* deque, std.IntDequeIteratorAlt* result) {
       uint end;
       uint offset = (uint)(*(int *)((nint)deque + 24));
       // The end position is offset + size. The check catches that sum wrapping below the offset.
@@ -713,13 +713,13 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   InsertRange (std.bsd* deque, std.brf _Where, std.brf _First, std.brf _Last) {
+   InsertRange (std.IntDequeAlt* deque, std.IntDequeIteratorAlt _Where, std.IntDequeIteratorAlt _First, std.IntDequeIteratorAlt _Last) {
       std.input_iterator_tag tag = default;
-      uvo(deque, _Where, _First, _Last, tag);
+      InsertIntDequeRange(deque, _Where, _First, _Last, tag);
    }
 
    internal static unsafe void
-   PopFront (std.bsd* deque) {
+   PopFront (std.IntDequeAlt* deque) {
       uint remaining;
       uint size = (uint)(*(int*)((nint)deque + 28));
       if ((byte)(size == 0u ? 1 : 0) == 0) {
@@ -738,7 +738,7 @@ internal partial class Module1 {
 
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
    internal static unsafe bool
-   IsEqualRange (std.brf* iterator, std.brf* _Right) {
+   IsEqualRange (std.IntDequeIteratorAlt* iterator, std.IntDequeIteratorAlt* _Right) {
       uint container = (uint)(*(int *)iterator);
       int valid;
       if (container == 0u) {
@@ -770,16 +770,16 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   InsertRangeAtPosition (std.VectorBase* vector, std.dk _Where, std.brh _First, std.brh _Last) {
+   InsertRangeAtPosition (std.VectorBase* vector, std.IntVectorIteratorAlt _Where, std.IntDequeConstIteratorAlt _First, std.IntDequeConstIteratorAlt _Last) {
       std.forward_iterator_tag tag = default;
-      uwr(vector, _Where, _First, _Last, tag);
+      InsertDequeRangeIntoVector(vector, _Where, _First, _Last, tag);
    }
 
    internal static unsafe void
-   DestroyFilterNode (std.bsv* holder) {
+   DestroyFilterNode (std.FilterNodeOwner* holder) {
       FilterParsing.FilterGrammar.FilterNode* node = (FilterParsing.FilterGrammar.FilterNode*)*(int*)holder;
       if (node != null) {
-         uxb(node);
+         ReleaseFilterNodeText(node);
          delete(node);
       }
    }
@@ -791,7 +791,7 @@ internal partial class Module1 {
 
    internal static unsafe void
    DisposeSpiritNode (boost.spirit.OptionalParserHolder* node) {
-      uxj((boost.spirit.OptionalParser*)node);
+      ReleaseOptionalParserLiteral((boost.spirit.OptionalParser*)node);
    }
 
    internal static unsafe void
@@ -800,7 +800,7 @@ internal partial class Module1 {
    }
 
    internal static unsafe boost.spirit.impl.FilterGrammarHelperBase**
-   CopySpiritNodePointers (std.bsi* allocator, boost.spirit.impl.FilterGrammarHelperBase** _Ptr, uint _Count, boost.spirit.impl.FilterGrammarHelperBase** _Val) {
+   CopySpiritNodePointers (std.FilterGrammarHelperPointerVector* allocator, boost.spirit.impl.FilterGrammarHelperBase** _Ptr, uint _Count, boost.spirit.impl.FilterGrammarHelperBase** _Val) {
       boost.spirit.impl.FilterGrammarHelperBase** cursor;
       uint remaining = _Count;
       cursor = _Ptr;
@@ -815,12 +815,12 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   FreeSpiritNodePointers (std.bsw* allocator, FilterParsing.FilterGrammar.FilterNode** _Ptr, uint count) {
+   FreeSpiritNodePointers (std.FilterNodePointerAllocator* allocator, FilterParsing.FilterGrammar.FilterNode** _Ptr, uint count) {
       delete(_Ptr);
    }
 
    internal static unsafe FilterParsing.FilterGrammar.FilterNode**
-   CopyFilterNodePointers (std.bsu* allocator, FilterParsing.FilterGrammar.FilterNode** _Ptr, uint _Count, FilterParsing.FilterGrammar.FilterNode** _Val) {
+   CopyFilterNodePointers (std.FilterNodePointerVector* allocator, FilterParsing.FilterGrammar.FilterNode** _Ptr, uint _Count, FilterParsing.FilterGrammar.FilterNode** _Val) {
       FilterParsing.FilterGrammar.FilterNode** cursor;
       uint remaining = _Count;
       cursor = _Ptr;
@@ -835,12 +835,12 @@ internal partial class Module1 {
    }
 
    internal static unsafe std.NativeWideString*
-   FindInRange (std.VectorBase* vector, std.brh _First, std.brh _Last, std.NativeWideString* _Ptr) {
-      return uyt(_First, _Last, _Ptr, (std.el*)((nint)vector + 8));
+   FindInRange (std.VectorBase* vector, std.IntDequeConstIteratorAlt _First, std.IntDequeConstIteratorAlt _Last, std.NativeWideString* _Ptr) {
+      return UninitializedCopyDequeRange(_First, _Last, _Ptr, (std.IntAllocatorAlt*)((nint)vector + 8));
    }
 
    internal static unsafe FilterParsing.FilterGrammar.FilterNode**
-   MoveFilterNodesForward (std.bsu* allocator, FilterParsing.FilterGrammar.FilterNode** _First, FilterParsing.FilterGrammar.FilterNode** _Last, FilterParsing.FilterGrammar.FilterNode** _Ptr) {
+   MoveFilterNodesForward (std.FilterNodePointerVector* allocator, FilterParsing.FilterGrammar.FilterNode** _First, FilterParsing.FilterGrammar.FilterNode** _Last, FilterParsing.FilterGrammar.FilterNode** _Ptr) {
       int byteCount;
       uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
       byteCount = (int)count * 4;
@@ -865,7 +865,7 @@ internal partial class Module1 {
    }
 
    internal static unsafe boost.spirit.impl.FilterGrammarHelperBase**
-   MoveSpiritNodesForward (std.bsi* allocator, boost.spirit.impl.FilterGrammarHelperBase** _First, boost.spirit.impl.FilterGrammarHelperBase** _Last, boost.spirit.impl.FilterGrammarHelperBase** _Ptr) {
+   MoveSpiritNodesForward (std.FilterGrammarHelperPointerVector* allocator, boost.spirit.impl.FilterGrammarHelperBase** _First, boost.spirit.impl.FilterGrammarHelperBase** _Last, boost.spirit.impl.FilterGrammarHelperBase** _Ptr) {
       int byteCount;
       uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
       byteCount = (int)count * 4;
@@ -891,13 +891,13 @@ internal partial class Module1 {
 
    internal static unsafe boost.spirit.ParseMatch*
    ScanSpiritOptional (boost.spirit.impl.ConcreteOptionalParser* parser, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan) {
-      uzd(result, (boost.spirit.OptionalParser*)((nint)parser + 8), scan, (boost.spirit.ScannerBase*)scan);
+      MatchOptionalLiteral(result, (boost.spirit.OptionalParser*)((nint)parser + 8), scan, (boost.spirit.ScannerBase*)scan);
       return result;
    }
 
    internal static unsafe boost.spirit.ParseMatch*
    ScanSpiritGroup (boost.spirit.impl.ConcreteGroupParser* parser, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan) {
-      uyv((boost.spirit.GroupParser*)((nint)parser + 4), result, scan);
+      MatchGroupLiteral((boost.spirit.GroupParser*)((nint)parser + 4), result, scan);
       return result;
    }
 
@@ -920,8 +920,8 @@ internal partial class Module1 {
 
    internal static unsafe void
    RegisterExitHandler () {
-      // Registers uzl to run at process exit.
-      _atexit_m((delegate*<void>)(&uzl));
+      // Registers EmptyExitHandler to run at process exit.
+      _atexit_m((delegate*<void>)(&EmptyExitHandler));
    }
 
    internal static unsafe tm*
@@ -955,7 +955,7 @@ internal partial class Module1 {
    internal static unsafe ATL.SafeArrayWrapper*
    CopySafeArray (ATL.SafeArrayWrapper* wrapper, tagSAFEARRAY* psaSrc) {
       *(int *)wrapper = 0;
-      int result = vad(wrapper, psaSrc);
+      int result = CopyFromSafeArray(wrapper, psaSrc);
       if (result < 0) {
 	 oim(result);
       }

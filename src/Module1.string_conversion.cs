@@ -47,7 +47,7 @@ unsafe internal partial class Module1
 
     internal static unsafe string NarrowStringToCli(std.NarrowStdString* _from_obj)
     {
-        return vuh(wrr(_from_obj), wzp(_from_obj));
+        return NarrowCharsToCli(wrr(_from_obj), wzp(_from_obj));
     }
 
 
@@ -139,7 +139,7 @@ unsafe internal partial class Module1
     }
     internal static unsafe void ReleaseByteBuffer(std.ByteBufferBase* a)
     {
-        vvb((std.ByteVectorAlt*)a);
+        DestroyByteVector((std.ByteVectorAlt*)a);
     }
     /// <summary>
     /// The storage is released only when a start pointer exists. The size passed to the allocator
@@ -169,11 +169,11 @@ unsafe internal partial class Module1
         else
         {
             // Storage is allocated only when the allocator capacity is not below the request.
-            // Otherwise vvh is called and no storage is assigned, yet the method still returns
+            // Otherwise ThrowByteVectorLengthError is called and no storage is assigned, yet the method still returns
             // true.
             if (GetVectorCapacity(a) < _Capacity)
             {
-                vvh();
+                ThrowByteVectorLengthError();
             }
             else
             {
@@ -188,7 +188,7 @@ unsafe internal partial class Module1
 
     internal static unsafe void DeallocateRange(std.ByteVector* a, sbyte* _First, sbyte* _Last)
     {
-        vvm(_First, _Last, (std.VectorAllocator*)((byte*)a + 8));
+        DestroyByteRange(_First, _Last, (std.VectorAllocator*)((byte*)a + 8));
     }
     internal static unsafe sbyte* FillCountAndAdvance(std.ByteVector* a, sbyte* _Ptr, uint _Count, sbyte* _Val)
     {

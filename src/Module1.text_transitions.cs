@@ -246,23 +246,23 @@ internal partial class Module1
 	
 	internal unsafe static void test_file_helper(TestErrors* errors)
 	{
-		tbq(errors);
-		tbr(errors);
-		tbs(errors);
-		tbt(errors);
-		tbu(errors);
-		tbv(errors);
-		tbw(errors);
-		tbx(errors);
-		tby(errors);
-		tbz(errors);
-		tca(errors);
-		tcb(errors);
-		tcc(errors);
-		tcg(errors);
-		tcd(errors);
-		tce(errors);
-		tcf(errors);
+		TestDirectorySeparatorCheck(errors);
+		TestPartClusterRoundsUp(errors);
+		TestWholeClustersNotRounded(errors);
+		TestNetworkFileSizeNotRounded(errors);
+		TestLocalFileSizeRoundedToClusters(errors);
+		TestCompressedSizeReadFromDisk(errors);
+		TestCompressedSizeOfMissingFile(errors);
+		TestCompareFilesSameBytes(errors);
+		TestCompareFilesDifferentBytes(errors);
+		TestCompareFilesDifferentSizes(errors);
+		TestCompareEmptyFiles(errors);
+		TestSplitAndMake64BitValue(errors);
+		TestFileAttributeMasks(errors);
+		TestFileColors(errors);
+		TestMountPointDataBounds(errors);
+		TestSymbolicLinkBufferBounds(errors);
+		TestCompareMissingFile(errors);
 	}
 	
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -382,9 +382,9 @@ internal partial class Module1
 		// 4294967280. One more element would overflow the end pointer computed below.
 		if (71582788u < _Capacity)
 		{
-			tdt();
+			ThrowShareVectorLengthError();
 		}
-		ShareInfo* elements = tdu((std.DequeAllocator*)((byte*)storage + 8), _Capacity);
+		ShareInfo* elements = AllocateShareInfos((std.DequeAllocator*)((byte*)storage + 8), _Capacity);
 		*(int*)((byte*)storage + 12) = (int)elements;
 		*(int*)((byte*)storage + 16) = (int)elements;
 		*(int*)((byte*)storage + 20) = (int)_Capacity * 60 + (int)elements;
@@ -402,7 +402,7 @@ internal partial class Module1
 			int rightCount = (rightEnd - rightBegin) / 60;
 			if (rightCount == 0)
 			{
-				tdy(storage);
+				ClearShareInfos(storage);
 			}
 			else
 			{
@@ -415,7 +415,7 @@ internal partial class Module1
 				// 60.
 				if ((uint)rightCount <= (uint)count)
 				{
-					nxn(teg((ShareInfo*)rightBegin, (ShareInfo*)rightEnd, (ShareInfo*)begin), (ShareInfo*)*(int*)((byte*)storage + 16), allocator);
+					nxn(AssignShareInfos((ShareInfo*)rightBegin, (ShareInfo*)rightEnd, (ShareInfo*)begin), (ShareInfo*)*(int*)((byte*)storage + 16), allocator);
 					*(int*)((byte*)storage + 16) = (*(int*)((byte*)_Right + 16) - *(int*)((byte*)_Right + 12)) / 60 * 60 + *(int*)((byte*)storage + 12);
 				}
 				else
@@ -438,8 +438,8 @@ internal partial class Module1
 					{
 						int source = *(int*)((byte*)_Right + 12);
 						ShareInfo* middle = (ShareInfo*)(count * 60 + source);
-						teg((ShareInfo*)source, middle, (ShareInfo*)begin);
-						*(int*)((byte*)storage + 16) = (int)teh(storage, middle, (ShareInfo*)*(int*)((byte*)_Right + 16), (ShareInfo*)*(int*)((byte*)storage + 16));
+						AssignShareInfos((ShareInfo*)source, middle, (ShareInfo*)begin);
+						*(int*)((byte*)storage + 16) = (int)UninitializedCopyShareInfos(storage, middle, (ShareInfo*)*(int*)((byte*)_Right + 16), (ShareInfo*)*(int*)((byte*)storage + 16));
 					}
 					else
 					{
@@ -453,7 +453,7 @@ internal partial class Module1
 						uint newCount = (uint)((*(int*)((byte*)_Right + 16) - *(int*)((byte*)_Right + 12)) / 60);
 						if (AllocateCapacity(storage, newCount))
 						{
-							*(int*)((byte*)storage + 16) = (int)teh(storage, (ShareInfo*)*(int*)((byte*)_Right + 12), (ShareInfo*)*(int*)((byte*)_Right + 16), (ShareInfo*)*(int*)((byte*)storage + 12));
+							*(int*)((byte*)storage + 16) = (int)UninitializedCopyShareInfos(storage, (ShareInfo*)*(int*)((byte*)_Right + 12), (ShareInfo*)*(int*)((byte*)_Right + 16), (ShareInfo*)*(int*)((byte*)storage + 12));
 						}
 					}
 				}
@@ -544,7 +544,7 @@ internal partial class Module1
 	
 	internal unsafe static boost.OptionalServerIp* AssignServerIp(boost.OptionalServerIp* optional, ServerIP* val)
 	{
-		ter((boost.optional_detail.ServerIpOptionalStore*)optional, val);
+		StoreServerIpValue((boost.optional_detail.ServerIpOptionalStore*)optional, val);
 		return optional;
 	}
 	
@@ -590,7 +590,7 @@ internal partial class Module1
 		// it at the start.
 		if (0u < offset)
 		{
-			tfo(view, (int)offset);
+			AdvanceBufferView(view, (int)offset);
 		}
 		return view;
 	}
@@ -657,7 +657,7 @@ internal partial class Module1
 		// capacities are rejected before the multiply.
 		if (1073741823u < _Capacity)
 		{
-			tgb();
+			ThrowBufferStorageLengthError();
 		}
 		uint byteCount = _Capacity * 4u;
 		void* memory = scalable_malloc(byteCount);
@@ -721,7 +721,7 @@ internal partial class Module1
 			{
 				do
 				{
-					if (tes(best) < tes(_First))
+					if (ScoreMatchCharacteristics(best) < ScoreMatchCharacteristics(_First))
 					{
 						best = _First;
 					}
@@ -751,7 +751,7 @@ internal partial class Module1
 	
 	internal unsafe static void ResetTransitionsModel(QuickPathTextTransitions* transitions)
 	{
-		too((TextTransitionsModel*)((byte*)transitions + 64));
+		ClearTransitionsModelFlags((TextTransitionsModel*)((byte*)transitions + 64));
 	}
 	
 	internal unsafe static void StopTransitions(QuickPathTextTransitions* transitions)
@@ -761,17 +761,17 @@ internal partial class Module1
 	
 	internal unsafe static void SetTransitionsPath(QuickPathTextTransitions* transitions, boost.TransitionsPath* path)
 	{
-		tos((TextTransitionsModel*)((byte*)transitions + 64), path);
+		OnTransitionsModelPathSet((TextTransitionsModel*)((byte*)transitions + 64), path);
 	}
 	
 	internal unsafe static void OnTransitionStepped(QuickPathTextTransitions* transitions, object sender, EventArgs e)
 	{
-		tow((TextTransitionsModel*)((byte*)transitions + 64));
+		BeginTransitionsModelStep((TextTransitionsModel*)((byte*)transitions + 64));
 	}
 	
 	internal unsafe static void OnTransitionCompleted(QuickPathTextTransitions* transitions, object sender, EventArgs e)
 	{
-		tox((TextTransitionsModel*)((byte*)transitions + 64));
+		EndTransitionsModelStep((TextTransitionsModel*)((byte*)transitions + 64));
 	}
 	
 	internal unsafe static void AppendTextToBox(QuickPathTextTransitions* transitions, std.NativeWideString* text)
@@ -877,11 +877,11 @@ internal partial class Module1
 	internal unsafe static void DisposeController(boost.detail.ControllerHolder* holder)
 	{
 		SearchPathControllerImpl* controller = (SearchPathControllerImpl*)*(int*)((byte*)holder + 12);
-		// The controller is torn down with tiz and then its memory freed. A null controller is
+		// The controller is torn down with DestroySearchPathController and then its memory freed. A null controller is
 		// skipped.
 		if (controller != null)
 		{
-			tiz(controller);
+			DestroySearchPathController(controller);
 			delete(controller);
 		}
 	}
@@ -895,7 +895,7 @@ internal partial class Module1
 	{
 		if (x != null)
 		{
-			tiz(x);
+			DestroySearchPathController(x);
 			delete(x);
 		}
 	}

@@ -46,7 +46,7 @@ internal partial class Module1
     /// leaves an empty vector.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool ReserveStorage(std.uz* vector, uint _Capacity)
+    internal unsafe static bool ReserveStorage(std.PathOrItemIdVariantVector* vector, uint _Capacity)
     {
         *((int*)vector + 3) = 0;
         *((int*)vector + 4) = 0;
@@ -63,10 +63,10 @@ internal partial class Module1
             // 4294967280, while 71582789 * 60 = 4294967340 would wrap.
             if (71582788u < _Capacity)
             {
-                Module1.vas();
+                Module1.ThrowVectorTooLong();
             }
             // The block comes from the allocator object at offset 8 of the vector.
-            boost.sv* ptr = Module1.vat((std.vs*)((int)vector + 8), _Capacity);
+            boost.PathOrItemIdVariant* ptr = Module1.AllocatePathVariants((std.PathOrItemIdVariantAllocator*)((int)vector + 8), _Capacity);
             *((int*)vector + 3) = (int)ptr;
             *((int*)vector + 4) = (int)ptr;
             *((int*)vector + 5) = (int)(_Capacity * 60u + (uint)ptr);
@@ -81,9 +81,9 @@ internal partial class Module1
     /// Builds an iterator at the first element. Word 0 of the iterator records the owning container
     /// from word 0 of the vector, and word 1 records the position.
     /// </summary>
-    internal unsafe static std.vl* CreateBeginIterator(std.uz* vector, std.vl* iterator)
+    internal unsafe static std.PathOrItemIdVariantIterator* CreateBeginIterator(std.PathOrItemIdVariantVector* vector, std.PathOrItemIdVariantIterator* iterator)
     {
-        boost.sv* ptr = (boost.sv*)(*((int*)vector + 3));
+        boost.PathOrItemIdVariant* ptr = (boost.PathOrItemIdVariant*)(*((int*)vector + 3));
         *(int*)iterator = 0;
         // The begin pointer must not lie past the last pointer, or the vector layout is
         // inconsistent and the parameter handler is called.
@@ -101,9 +101,9 @@ internal partial class Module1
     /// Builds an iterator one past the last element. It has the same two-word layout as the begin
     /// iterator.
     /// </summary>
-    internal unsafe static std.vl* CreateEndIterator(std.uz* vector, std.vl* iterator)
+    internal unsafe static std.PathOrItemIdVariantIterator* CreateEndIterator(std.PathOrItemIdVariantVector* vector, std.PathOrItemIdVariantIterator* iterator)
     {
-        boost.sv* ptr = (boost.sv*)(*((int*)vector + 4));
+        boost.PathOrItemIdVariant* ptr = (boost.PathOrItemIdVariant*)(*((int*)vector + 4));
         *(int*)iterator = 0;
         // Begin (offset 12) must not exceed last, which is the same check as for the begin
         // iterator, seen from the other end.
@@ -121,14 +121,14 @@ internal partial class Module1
     /// Builds the item-id-list alternative in place. The value lives at offset 4 and the
     /// discriminator at offset 0.
     /// </summary>
-    internal unsafe static boost.sv* ConstructFromItemIdList(boost.sv* variant, ItemIdList* operand)
+    internal unsafe static boost.PathOrItemIdVariant* ConstructFromItemIdList(boost.PathOrItemIdVariant* variant, ItemIdList* operand)
     {
         void* ptr = (void*)((int)variant + 4);
         ItemIdList* item = (ItemIdList*)ptr;
         // The flag tells the finally block whether the copy finished. If the copy throws, the
         // partly built storage is handed to delete before the exception leaves.
         bool constructed = false;
-        boost.sv* result;
+        boost.PathOrItemIdVariant* result;
         try
         {
             bool isNull = (UIntPtr)ptr == (UIntPtr)0;
@@ -158,7 +158,7 @@ internal partial class Module1
     /// A non-negative discriminator means storage holds the list directly. A negative one means
     /// storage holds a pointer to a backup copy, which must be dereferenced first.
     /// </summary>
-    internal unsafe static void CopyVariantItemId(int internal_which, boost.detail.variant.copy_into* visitor, void* storage, ItemIdList* t, boost.sv.has_fallback_type_ fallback, int unused)
+    internal unsafe static void CopyVariantItemId(int internal_which, boost.detail.variant.copy_into* visitor, void* storage, ItemIdList* t, boost.PathOrItemIdVariant.has_fallback_type_ fallback, int unused)
     {
         if (internal_which >= 0)
         {
@@ -216,12 +216,12 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static void CopyVisitStub(int which, boost.detail.variant.copy_into* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* unrolled, boost.sv.has_fallback_type_ fallback, int unused)
+    internal unsafe static void CopyVisitStub(int which, boost.detail.variant.copy_into* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* unrolled, boost.PathOrItemIdVariant.has_fallback_type_ fallback, int unused)
     {
         Module1.DoNothing();
     }
 
-    internal unsafe static void CopyVisitStubPair(int internalWhich, int logicalWhich, boost.detail.variant.copy_into* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.sv.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
+    internal unsafe static void CopyVisitStubPair(int internalWhich, int logicalWhich, boost.detail.variant.copy_into* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.PathOrItemIdVariant.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
     {
         Module1.DoNothing();
     }
@@ -230,15 +230,15 @@ internal partial class Module1
     /// logical_which 0 selects the path alternative and 1 the item-id-list alternative. Slots 2 to
     /// 19 hold no type and go to a stub that does nothing. Anything higher goes to the paired stub.
     /// </summary>
-    internal unsafe static void DispatchAssignVisitor(int internal_which, int logical_which, boost.sv.assigner* visitor, void* storage, boost.mpl.ObjectTag objectTag, boost.sv.has_fallback_type_ no_backup_flag, boost.mpl.UnusedTagB* unusedTag, boost.detail.variant.vz* endTag)
+    internal unsafe static void DispatchAssignVisitor(int internal_which, int logical_which, boost.PathOrItemIdVariant.assigner* visitor, void* storage, boost.mpl.ObjectTag objectTag, boost.PathOrItemIdVariant.has_fallback_type_ no_backup_flag, boost.mpl.UnusedTagB* unusedTag, boost.detail.variant.VisitationEndTag* endTag)
     {
         switch (logical_which)
         {
             case 0:
-                Module1.vbu(internal_which, visitor, storage, null, no_backup_flag, 1);
+                Module1.AssignAbsolutePathAlternative(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
             case 1:
-                Module1.vbv(internal_which, visitor, storage, null, no_backup_flag, 1);
+                Module1.AssignItemIdListAlternative(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
             case 2:
             case 3:
@@ -269,22 +269,22 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static void AssignVisitStub(int which, boost.detail.variant.assign_storage* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* unrolled, boost.sv.has_fallback_type_ fallback, int unused)
+    internal unsafe static void AssignVisitStub(int which, boost.detail.variant.assign_storage* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* unrolled, boost.PathOrItemIdVariant.has_fallback_type_ fallback, int unused)
     {
         Module1.DoNothing();
     }
 
-    internal unsafe static void AssignVisitStubPair(int internalWhich, int logicalWhich, boost.detail.variant.assign_storage* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.sv.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
+    internal unsafe static void AssignVisitStubPair(int internalWhich, int logicalWhich, boost.detail.variant.assign_storage* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.PathOrItemIdVariant.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
     {
         Module1.DoNothing();
     }
 
-    internal unsafe static void AssignerVisitStub(int which, boost.sv.assigner* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* unrolled, boost.sv.has_fallback_type_ fallback, int unused)
+    internal unsafe static void AssignerVisitStub(int which, boost.PathOrItemIdVariant.assigner* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* unrolled, boost.PathOrItemIdVariant.has_fallback_type_ fallback, int unused)
     {
         Module1.DoNothing();
     }
 
-    internal unsafe static void AssignerVisitStubPair(int internalWhich, int logicalWhich, boost.sv.assigner* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.sv.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
+    internal unsafe static void AssignerVisitStubPair(int internalWhich, int logicalWhich, boost.PathOrItemIdVariant.assigner* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.PathOrItemIdVariant.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
     {
         Module1.DoNothing();
     }
@@ -293,15 +293,15 @@ internal partial class Module1
     /// Same dispatch shape as the assigner: 0 is the path, 1 is the item id list, and the unused
     /// slots reach stubs.
     /// </summary>
-    internal unsafe static void DispatchBtwVisitor(int internal_which, int logical_which, boost.detail.variant.btw* visitor, void* storage, boost.mpl.ObjectTag objectTag, boost.sv.has_fallback_type_ no_backup_flag, boost.mpl.UnusedTagB* unusedTag, boost.detail.variant.vz* endTag)
+    internal unsafe static void DispatchPathBackupAssignerVisitor(int internal_which, int logical_which, boost.detail.variant.PathBackupAssigner* visitor, void* storage, boost.mpl.ObjectTag objectTag, boost.PathOrItemIdVariant.has_fallback_type_ no_backup_flag, boost.mpl.UnusedTagB* unusedTag, boost.detail.variant.VisitationEndTag* endTag)
     {
         switch (logical_which)
         {
             case 0:
-                Module1.ApplyBtwToPath(internal_which, visitor, storage, null, no_backup_flag, 1);
+                Module1.ApplyPathBackupAssignerToPath(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
             case 1:
-                Module1.ApplyBtwToItemIdList(internal_which, visitor, storage, null, no_backup_flag, 1);
+                Module1.ApplyPathBackupAssignerToItemIdList(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
             case 2:
             case 3:
@@ -321,26 +321,26 @@ internal partial class Module1
             case 17:
             case 18:
             case 19:
-                Module1.BtwVisitStub(internal_which, visitor, storage, null, no_backup_flag, 1);
+                Module1.PathBackupAssignerVisitStub(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
             default:
                 {
                     boost.mpl.EmptyTag emptyTag;
-                    Module1.BtwVisitStubPair(internal_which, logical_which, visitor, storage, emptyTag, no_backup_flag, null, null);
+                    Module1.PathBackupAssignerVisitStubPair(internal_which, logical_which, visitor, storage, emptyTag, no_backup_flag, null, null);
                     break;
                 }
         }
     }
 
-    internal unsafe static void DispatchBtxVisitor(int internal_which, int logical_which, boost.detail.variant.btx* visitor, void* storage, boost.mpl.ObjectTag objectTag, boost.sv.has_fallback_type_ no_backup_flag, boost.mpl.UnusedTagB* unusedTag, boost.detail.variant.vz* endTag)
+    internal unsafe static void DispatchItemIdBackupAssignerVisitor(int internal_which, int logical_which, boost.detail.variant.ItemIdBackupAssigner* visitor, void* storage, boost.mpl.ObjectTag objectTag, boost.PathOrItemIdVariant.has_fallback_type_ no_backup_flag, boost.mpl.UnusedTagB* unusedTag, boost.detail.variant.VisitationEndTag* endTag)
     {
         switch (logical_which)
         {
             case 0:
-                Module1.ApplyBtxToPath(internal_which, visitor, storage, null, no_backup_flag, 1);
+                Module1.ApplyItemIdBackupAssignerToPath(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
             case 1:
-                Module1.ApplyBtxToItemIdList(internal_which, visitor, storage, null, no_backup_flag, 1);
+                Module1.ApplyItemIdBackupAssignerToItemIdList(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
             case 2:
             case 3:
@@ -360,26 +360,26 @@ internal partial class Module1
             case 17:
             case 18:
             case 19:
-                Module1.BtxVisitStub(internal_which, visitor, storage, null, no_backup_flag, 1);
+                Module1.ItemIdBackupAssignerVisitStub(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
             default:
                 {
                     boost.mpl.EmptyTag emptyTag;
-                    Module1.BtxVisitStubPair(internal_which, logical_which, visitor, storage, emptyTag, no_backup_flag, null, null);
+                    Module1.ItemIdBackupAssignerVisitStubPair(internal_which, logical_which, visitor, storage, emptyTag, no_backup_flag, null, null);
                     break;
                 }
         }
     }
 
-    internal unsafe static void DispatchBtyVisitor(int internal_which, int logical_which, boost.detail.variant.bty* visitor, void* storage, boost.mpl.ObjectTag objectTag, boost.sv.has_fallback_type_ no_backup_flag, boost.mpl.UnusedTagB* unusedTag, boost.detail.variant.vz* endTag)
+    internal unsafe static void DispatchPathOrItemIdSwapperVisitor(int internal_which, int logical_which, boost.detail.variant.PathOrItemIdSwapper* visitor, void* storage, boost.mpl.ObjectTag objectTag, boost.PathOrItemIdVariant.has_fallback_type_ no_backup_flag, boost.mpl.UnusedTagB* unusedTag, boost.detail.variant.VisitationEndTag* endTag)
     {
         switch (logical_which)
         {
             case 0:
-                Module1.ApplyBtyToPath(internal_which, visitor, storage, null, no_backup_flag, 1);
+                Module1.ApplyPathOrItemIdSwapperToPath(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
             case 1:
-                Module1.ApplyBtyToItemIdList(internal_which, visitor, storage, null, no_backup_flag, 1);
+                Module1.ApplyPathOrItemIdSwapperToItemIdList(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
             case 2:
             case 3:
@@ -399,26 +399,26 @@ internal partial class Module1
             case 17:
             case 18:
             case 19:
-                Module1.BtyVisitStub(internal_which, visitor, storage, null, no_backup_flag, 1);
+                Module1.PathOrItemIdSwapperVisitStub(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
             default:
                 {
                     boost.mpl.EmptyTag emptyTag;
-                    Module1.BtyVisitStubPair(internal_which, logical_which, visitor, storage, emptyTag, no_backup_flag, null, null);
+                    Module1.PathOrItemIdSwapperVisitStubPair(internal_which, logical_which, visitor, storage, emptyTag, no_backup_flag, null, null);
                     break;
                 }
         }
     }
 
-    internal unsafe static void DispatchBtzVisitor(int internal_which, int logical_which, boost.detail.variant.btz* visitor, void* storage, boost.mpl.ObjectTag objectTag, boost.sv.has_fallback_type_ no_backup_flag, boost.mpl.UnusedTagB* unusedTag, boost.detail.variant.vz* endTag)
+    internal unsafe static void DispatchPathOrItemIdGetterVisitor(int internal_which, int logical_which, boost.detail.variant.PathOrItemIdGetter* visitor, void* storage, boost.mpl.ObjectTag objectTag, boost.PathOrItemIdVariant.has_fallback_type_ no_backup_flag, boost.mpl.UnusedTagB* unusedTag, boost.detail.variant.VisitationEndTag* endTag)
     {
         switch (logical_which)
         {
             case 0:
-                Module1.ApplyBtzToPath(internal_which, visitor, storage, null, no_backup_flag, 1);
+                Module1.ApplyPathOrItemIdGetterToPath(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
             case 1:
-                Module1.ApplyBtzToItemIdList(internal_which, visitor, storage, null, no_backup_flag, 1);
+                Module1.ApplyPathOrItemIdGetterToItemIdList(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
             case 2:
             case 3:
@@ -438,12 +438,12 @@ internal partial class Module1
             case 17:
             case 18:
             case 19:
-                Module1.BtzVisitStub(internal_which, visitor, storage, null, no_backup_flag, 1);
+                Module1.PathOrItemIdGetterVisitStub(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
             default:
                 {
                     boost.mpl.EmptyTag emptyTag;
-                    Module1.BtzVisitStubPair(internal_which, logical_which, visitor, storage, emptyTag, no_backup_flag, null, null);
+                    Module1.PathOrItemIdGetterVisitStubPair(internal_which, logical_which, visitor, storage, emptyTag, no_backup_flag, null, null);
                     break;
                 }
         }
@@ -453,157 +453,157 @@ internal partial class Module1
     /// internal_which below zero means the value sits in backup storage, so the storage-wrapper
     /// overload is used instead of the direct path.
     /// </summary>
-    internal unsafe static void ApplyBtwToPath(int internal_which, boost.detail.variant.btw* visitor, void* storage, AbsolutePath* t, boost.sv.has_fallback_type_ fallback, int unused)
+    internal unsafe static void ApplyPathBackupAssignerToPath(int internal_which, boost.detail.variant.PathBackupAssigner* visitor, void* storage, AbsolutePath* t, boost.PathOrItemIdVariant.has_fallback_type_ fallback, int unused)
     {
         if (internal_which >= 0)
         {
             boost.mpl.ObjectTag pos;
-            Module1.vcw(visitor, (AbsolutePath*)storage, pos);
+            Module1.AssignPathOverPath(visitor, (AbsolutePath*)storage, pos);
         }
         else
         {
             boost.mpl.ObjectTag pos;
-            Module1.vcx(visitor, (boost.detail.variant.AbsolutePathStorage*)storage, pos);
+            Module1.AssignPathOverBackupPath(visitor, (boost.detail.variant.AbsolutePathStorage*)storage, pos);
         }
     }
 
     /// <summary>
     /// Same split as for the path: a negative internal_which selects the backup-storage overload.
     /// </summary>
-    internal unsafe static void ApplyBtwToItemIdList(int internal_which, boost.detail.variant.btw* visitor, void* storage, ItemIdList* t, boost.sv.has_fallback_type_ fallback, int unused)
+    internal unsafe static void ApplyPathBackupAssignerToItemIdList(int internal_which, boost.detail.variant.PathBackupAssigner* visitor, void* storage, ItemIdList* t, boost.PathOrItemIdVariant.has_fallback_type_ fallback, int unused)
     {
         if (internal_which >= 0)
         {
             boost.mpl.ObjectTag pos;
-            Module1.vcy(visitor, (ItemIdList*)storage, pos);
+            Module1.AssignPathOverItemIdList(visitor, (ItemIdList*)storage, pos);
         }
         else
         {
             boost.mpl.ObjectTag pos;
-            Module1.vcz(visitor, (boost.detail.variant.wa*)storage, pos);
+            Module1.AssignPathOverBackupItemIdList(visitor, (boost.detail.variant.ItemIdListStorage*)storage, pos);
         }
     }
 
-    internal unsafe static void BtwVisitStub(int which, boost.detail.variant.btw* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* unrolled, boost.sv.has_fallback_type_ fallback, int unused)
+    internal unsafe static void PathBackupAssignerVisitStub(int which, boost.detail.variant.PathBackupAssigner* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* unrolled, boost.PathOrItemIdVariant.has_fallback_type_ fallback, int unused)
     {
         Module1.DoNothing();
     }
 
-    internal unsafe static void BtwVisitStubPair(int internalWhich, int logicalWhich, boost.detail.variant.btw* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.sv.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
+    internal unsafe static void PathBackupAssignerVisitStubPair(int internalWhich, int logicalWhich, boost.detail.variant.PathBackupAssigner* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.PathOrItemIdVariant.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
     {
         Module1.DoNothing();
     }
 
-    internal unsafe static void ApplyBtxToPath(int internal_which, boost.detail.variant.btx* visitor, void* storage, AbsolutePath* t, boost.sv.has_fallback_type_ fallback, int unused)
+    internal unsafe static void ApplyItemIdBackupAssignerToPath(int internal_which, boost.detail.variant.ItemIdBackupAssigner* visitor, void* storage, AbsolutePath* t, boost.PathOrItemIdVariant.has_fallback_type_ fallback, int unused)
     {
         if (internal_which >= 0)
         {
             boost.mpl.ObjectTag pos;
-            Module1.vda(visitor, (AbsolutePath*)storage, pos);
+            Module1.AssignItemIdListOverPath(visitor, (AbsolutePath*)storage, pos);
         }
         else
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdb(visitor, (boost.detail.variant.AbsolutePathStorage*)storage, pos);
+            Module1.AssignItemIdListOverBackupPath(visitor, (boost.detail.variant.AbsolutePathStorage*)storage, pos);
         }
     }
 
-    internal unsafe static void ApplyBtxToItemIdList(int internal_which, boost.detail.variant.btx* visitor, void* storage, ItemIdList* t, boost.sv.has_fallback_type_ fallback, int unused)
+    internal unsafe static void ApplyItemIdBackupAssignerToItemIdList(int internal_which, boost.detail.variant.ItemIdBackupAssigner* visitor, void* storage, ItemIdList* t, boost.PathOrItemIdVariant.has_fallback_type_ fallback, int unused)
     {
         if (internal_which >= 0)
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdc(visitor, (ItemIdList*)storage, pos);
+            Module1.AssignItemIdListOverItemIdList(visitor, (ItemIdList*)storage, pos);
         }
         else
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdd(visitor, (boost.detail.variant.wa*)storage, pos);
+            Module1.AssignItemIdListOverBackupItemIdList(visitor, (boost.detail.variant.ItemIdListStorage*)storage, pos);
         }
     }
 
-    internal unsafe static void BtxVisitStub(int which, boost.detail.variant.btx* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* unrolled, boost.sv.has_fallback_type_ fallback, int unused)
+    internal unsafe static void ItemIdBackupAssignerVisitStub(int which, boost.detail.variant.ItemIdBackupAssigner* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* unrolled, boost.PathOrItemIdVariant.has_fallback_type_ fallback, int unused)
     {
         Module1.DoNothing();
     }
 
-    internal unsafe static void BtxVisitStubPair(int internalWhich, int logicalWhich, boost.detail.variant.btx* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.sv.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
+    internal unsafe static void ItemIdBackupAssignerVisitStubPair(int internalWhich, int logicalWhich, boost.detail.variant.ItemIdBackupAssigner* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.PathOrItemIdVariant.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
     {
         Module1.DoNothing();
     }
 
-    internal unsafe static void ApplyBtyToPath(int internal_which, boost.detail.variant.bty* visitor, void* storage, AbsolutePath* t, boost.sv.has_fallback_type_ fallback, int unused)
+    internal unsafe static void ApplyPathOrItemIdSwapperToPath(int internal_which, boost.detail.variant.PathOrItemIdSwapper* visitor, void* storage, AbsolutePath* t, boost.PathOrItemIdVariant.has_fallback_type_ fallback, int unused)
     {
         if (internal_which >= 0)
         {
             boost.mpl.ObjectTag pos;
-            Module1.vde(visitor, (AbsolutePath*)storage, pos);
+            Module1.SwapAbsolutePathContent(visitor, (AbsolutePath*)storage, pos);
         }
         else
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdf(visitor, (boost.detail.variant.AbsolutePathStorage*)storage, pos);
+            Module1.SwapBackupAbsolutePathContent(visitor, (boost.detail.variant.AbsolutePathStorage*)storage, pos);
         }
     }
 
-    internal unsafe static void ApplyBtyToItemIdList(int internal_which, boost.detail.variant.bty* visitor, void* storage, ItemIdList* t, boost.sv.has_fallback_type_ fallback, int unused)
+    internal unsafe static void ApplyPathOrItemIdSwapperToItemIdList(int internal_which, boost.detail.variant.PathOrItemIdSwapper* visitor, void* storage, ItemIdList* t, boost.PathOrItemIdVariant.has_fallback_type_ fallback, int unused)
     {
         if (internal_which >= 0)
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdg(visitor, (ItemIdList*)storage, pos);
+            Module1.SwapItemIdListContent(visitor, (ItemIdList*)storage, pos);
         }
         else
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdh(visitor, (boost.detail.variant.wa*)storage, pos);
+            Module1.SwapBackupItemIdListContent(visitor, (boost.detail.variant.ItemIdListStorage*)storage, pos);
         }
     }
 
-    internal unsafe static void BtyVisitStub(int which, boost.detail.variant.bty* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* unrolled, boost.sv.has_fallback_type_ fallback, int unused)
+    internal unsafe static void PathOrItemIdSwapperVisitStub(int which, boost.detail.variant.PathOrItemIdSwapper* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* unrolled, boost.PathOrItemIdVariant.has_fallback_type_ fallback, int unused)
     {
         Module1.DoNothing();
     }
 
-    internal unsafe static void BtyVisitStubPair(int internalWhich, int logicalWhich, boost.detail.variant.bty* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.sv.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
+    internal unsafe static void PathOrItemIdSwapperVisitStubPair(int internalWhich, int logicalWhich, boost.detail.variant.PathOrItemIdSwapper* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.PathOrItemIdVariant.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
     {
         Module1.DoNothing();
     }
 
-    internal unsafe static void ApplyBtzToPath(int internal_which, boost.detail.variant.btz* visitor, void* storage, AbsolutePath* t, boost.sv.has_fallback_type_ fallback, int unused)
+    internal unsafe static void ApplyPathOrItemIdGetterToPath(int internal_which, boost.detail.variant.PathOrItemIdGetter* visitor, void* storage, AbsolutePath* t, boost.PathOrItemIdVariant.has_fallback_type_ fallback, int unused)
     {
         if (internal_which >= 0)
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdi(visitor, (AbsolutePath*)storage, pos);
+            Module1.StoreFoundAbsolutePath(visitor, (AbsolutePath*)storage, pos);
         }
         else
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdj(visitor, (boost.detail.variant.AbsolutePathStorage*)storage, pos);
+            Module1.StoreFoundBackupAbsolutePath(visitor, (boost.detail.variant.AbsolutePathStorage*)storage, pos);
         }
     }
 
-    internal unsafe static void ApplyBtzToItemIdList(int internal_which, boost.detail.variant.btz* visitor, void* storage, ItemIdList* t, boost.sv.has_fallback_type_ fallback, int unused)
+    internal unsafe static void ApplyPathOrItemIdGetterToItemIdList(int internal_which, boost.detail.variant.PathOrItemIdGetter* visitor, void* storage, ItemIdList* t, boost.PathOrItemIdVariant.has_fallback_type_ fallback, int unused)
     {
         if (internal_which >= 0)
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdk(visitor, (ItemIdList*)storage, pos);
+            Module1.StoreFoundItemIdList(visitor, (ItemIdList*)storage, pos);
         }
         else
         {
             boost.mpl.ObjectTag pos;
-            Module1.vdl(visitor, (boost.detail.variant.wa*)storage, pos);
+            Module1.StoreFoundBackupItemIdList(visitor, (boost.detail.variant.ItemIdListStorage*)storage, pos);
         }
     }
 
-    internal unsafe static void BtzVisitStub(int which, boost.detail.variant.btz* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* unrolled, boost.sv.has_fallback_type_ fallback, int unused)
+    internal unsafe static void PathOrItemIdGetterVisitStub(int which, boost.detail.variant.PathOrItemIdGetter* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* unrolled, boost.PathOrItemIdVariant.has_fallback_type_ fallback, int unused)
     {
         Module1.DoNothing();
     }
 
-    internal unsafe static void BtzVisitStubPair(int internalWhich, int logicalWhich, boost.detail.variant.btz* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.sv.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
+    internal unsafe static void PathOrItemIdGetterVisitStubPair(int internalWhich, int logicalWhich, boost.detail.variant.PathOrItemIdGetter* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.PathOrItemIdVariant.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
     {
         Module1.DoNothing();
     }
@@ -644,7 +644,7 @@ internal partial class Module1
             }
             if (index == 0)
             {
-                bool pathLess = Module1.AbsolutePathLess(Module1.xqp((boost.sv*)first), Module1.xqp((boost.sv*)other));
+                bool pathLess = Module1.AbsolutePathLess(Module1.xqp((boost.PathOrItemIdVariant*)first), Module1.xqp((boost.PathOrItemIdVariant*)other));
                 return pathLess;
             }
         }
@@ -701,7 +701,7 @@ internal partial class Module1
     /// Byte 0 is the has-value flag. Clearing it alone is enough, because the payload at offset 8
     /// is never read while the flag is zero.
     /// </summary>
-    internal unsafe static boost.bum* InitEmptyFindResult(boost.bum* findResult)
+    internal unsafe static boost.OptionalFindFileData* InitEmptyFindResult(boost.OptionalFindFileData* findResult)
     {
         *(sbyte*)findResult = 0;
         return findResult;
@@ -711,13 +711,13 @@ internal partial class Module1
     /// The flag is cleared before the copy, so a throwing copy leaves an empty result rather than
     /// one that claims a value.
     /// </summary>
-    internal unsafe static boost.bum* InitFindResult(boost.bum* findResult, FindFileData* val)
+    internal unsafe static boost.OptionalFindFileData* InitFindResult(boost.OptionalFindFileData* findResult, FindFileData* val)
     {
         *(sbyte*)findResult = 0;
         void* ptr = (void*)((nint)findResult + 8);
         FindFileData* data = (FindFileData*)ptr;
         bool constructed = false;
-        boost.bum* result;
+        boost.OptionalFindFileData* result;
         try
         {
             bool isNull = (UIntPtr)ptr == (UIntPtr)0;
@@ -747,7 +747,7 @@ internal partial class Module1
     /// Destroys the payload only when one is present and then clears the flag. This makes a second
     /// reset harmless.
     /// </summary>
-    internal unsafe static void ResetFindResult(boost.bum* findResult)
+    internal unsafe static void ResetFindResult(boost.OptionalFindFileData* findResult)
     {
         bool hasValue = *(sbyte*)findResult != 0;
         if (hasValue)
@@ -760,18 +760,18 @@ internal partial class Module1
     /// <summary>
     /// No flag check is made here; callers must first confirm the result is not empty.
     /// </summary>
-    internal unsafe static FindFileData* GetFoundFileData(boost.bum* findResult)
+    internal unsafe static FindFileData* GetFoundFileData(boost.OptionalFindFileData* findResult)
     {
         return (FindFileData*)((nint)findResult + 8);
     }
 
-    internal unsafe static FindFileData* GetFoundFileDataRef(boost.bum* findResult)
+    internal unsafe static FindFileData* GetFoundFileDataRef(boost.OptionalFindFileData* findResult)
     {
         return (FindFileData*)((nint)findResult + 8);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool IsFindResultEmpty(boost.bum* findResult)
+    internal unsafe static bool IsFindResultEmpty(boost.OptionalFindFileData* findResult)
     {
         return *(sbyte*)findResult == 0;
     }
@@ -779,7 +779,7 @@ internal partial class Module1
     /// <summary>
     /// The client object sits 4 bytes into its holder.
     /// </summary>
-    internal unsafe static PhiSearchClient* GetPhiClient(boost.bva* holder)
+    internal unsafe static PhiSearchClient* GetPhiClient(boost.PhiSearchClientHolder* holder)
     {
         return (PhiSearchClient*)((nint)holder + 4);
     }
@@ -830,7 +830,7 @@ internal partial class Module1
     /// called. The result is true when both stand at the same position.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool AreIteratorsEqual(std.vl* left, std.vl* _Right)
+    internal unsafe static bool AreIteratorsEqual(std.PathOrItemIdVariantIterator* left, std.PathOrItemIdVariantIterator* _Right)
     {
         uint container = (uint)(*(int*)left);
         int hasContainer;

@@ -853,7 +853,7 @@ internal partial class Module1
             std._Nonscalar_ptr_iterator_tag forData = default(std._Nonscalar_ptr_iterator_tag);
             // mvk tears down the whole range, using the allocator at +8, before the block is
             // freed.
-            mvk((TreeTabPageTitleInfo*)num, (TreeTabPageTitleInfo*)(*(int*)((IntPtr)self + 16)), (std.ky*)((IntPtr)self + 8), forData);
+            mvk((TreeTabPageTitleInfo*)num, (TreeTabPageTitleInfo*)(*(int*)((IntPtr)self + 16)), (std.TitleInfoAllocator*)((IntPtr)self + 8), forData);
             delete((void*)num);
         }
 
@@ -948,11 +948,11 @@ internal partial class Module1
       TreeTabPageTitleInfo* _Last)
     {
         std._Nonscalar_ptr_iterator_tag forData = default(std._Nonscalar_ptr_iterator_tag);
-        mvk(_First, _Last, (std.ky*)((IntPtr)self + 8), forData);
+        mvk(_First, _Last, (std.TitleInfoAllocator*)((IntPtr)self + 8), forData);
     }
 
     internal static unsafe void DeallocateTitleInfoBlock(
-      std.ky* self,
+      std.TitleInfoAllocator* self,
       TreeTabPageTitleInfo* _Ptr,
       uint count)
     {

@@ -208,17 +208,17 @@ namespace boost
     }
     namespace @foreach { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct abf { }
-    internal unsafe partial struct aib { }
-    internal unsafe partial struct akl { }
+    internal unsafe partial struct MutexGuard { }
+    internal unsafe partial struct SharedShellFolder { }
+    internal unsafe partial struct OptionalPresentationParametersList { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct akn { }
+    internal unsafe partial struct OptionalGeneralSettings { }
     [StructLayout(LayoutKind.Sequential, Size = 80)]
-    internal unsafe partial struct akt { }
+    internal unsafe partial struct OptionalPriorityGroups { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct akv { }
+    internal unsafe partial struct OptionalPicturesToIconInfo { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct akx { }
+    internal unsafe partial struct OptionalViewsPicturesManager { }
     namespace algorithm
     {
         namespace detail
@@ -237,11 +237,11 @@ namespace boost
     }
     internal unsafe partial struct aph { }
     [StructLayout(LayoutKind.Sequential, Size = 16)]
-    internal unsafe partial struct api { }
+    internal unsafe partial struct OptionalFileTime { }
     [StructLayout(LayoutKind.Sequential, Size = 3372)]
-    internal unsafe partial struct apw { }
+    internal unsafe partial struct OptionalDelayedIconJob { }
     internal unsafe partial struct AzoHandle { }
-    internal unsafe partial struct bom { }
+    internal unsafe partial struct ParserBufferOwner { }
     [StructLayout(LayoutKind.Sequential, Size = 172)]
     internal unsafe partial struct BoostElement { }
     [StructLayout(LayoutKind.Sequential, Size = 568)]
@@ -251,26 +251,26 @@ namespace boost
     internal unsafe partial struct BoundStorage { }
     internal unsafe partial struct bqm { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct brn { }
+    internal unsafe partial struct OptionalParsedExpression { }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
-    internal unsafe partial struct bro { }
-    internal unsafe partial struct brq { }
+    internal unsafe partial struct OptionalDimensionalSize { }
+    internal unsafe partial struct DimensionalSizeValue { }
     internal unsafe partial struct BufferOwner { }
     internal unsafe partial struct BufferStorage { }
     [StructLayout(LayoutKind.Sequential, Size = 2064)]
-    internal unsafe partial struct bum { }
+    internal unsafe partial struct OptionalFindFileData { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct bva { }
+    internal unsafe partial struct PhiSearchClientHolder { }
     internal unsafe partial struct CollectionState { }
     namespace date_time
     {
         [StructLayout(LayoutKind.Sequential, Size = 8)]
-        internal unsafe partial struct abd { }
+        internal unsafe partial struct YearMonthDay { }
     }
     namespace detail
     {
         [StructLayout(LayoutKind.Sequential, Size = 16)]
-        internal unsafe partial struct aly { }
+        internal unsafe partial struct PresentationParametersHolder { }
         internal unsafe partial struct aps { }
         internal unsafe partial struct apt { }
         [StructLayout(LayoutKind.Sequential, Size = 36)]
@@ -278,7 +278,7 @@ namespace boost
         [StructLayout(LayoutKind.Sequential, Size = 36)]
         internal unsafe partial struct BoundThreadData { }
         [StructLayout(LayoutKind.Sequential, Size = 16)]
-        internal unsafe partial struct bpd { }
+        internal unsafe partial struct SpiritNodeHolder { }
         internal unsafe partial struct bqi { }
         internal unsafe partial struct bth { }
         [StructLayout(LayoutKind.Sequential, Size = 16)]
@@ -318,10 +318,10 @@ namespace boost
             internal unsafe partial struct apply_visitor_unrolled { }
             internal unsafe partial struct assign_storage { }
             internal unsafe partial struct bnp { }
-            internal unsafe partial struct btw { }
-            internal unsafe partial struct btx { }
-            internal unsafe partial struct bty { }
-            internal unsafe partial struct btz { }
+            internal unsafe partial struct PathBackupAssigner { }
+            internal unsafe partial struct ItemIdBackupAssigner { }
+            internal unsafe partial struct PathOrItemIdSwapper { }
+            internal unsafe partial struct PathOrItemIdGetter { }
             internal unsafe partial struct ConstVisitor { }
             internal unsafe partial struct copy_into { }
             internal unsafe partial struct destroyer { }
@@ -340,8 +340,8 @@ namespace boost
             internal unsafe partial struct VariantStepTag { }
             internal unsafe partial struct VariantVisitor { }
             internal unsafe partial struct VisitorTag { }
-            internal unsafe partial struct vz { }
-            internal unsafe partial struct wa { }
+            internal unsafe partial struct VisitationEndTag { }
+            internal unsafe partial struct ItemIdListStorage { }
         }
         namespace win32
         {
@@ -352,7 +352,7 @@ namespace boost
         internal unsafe partial struct WorkerThreadDataHolder { }
     }
     [StructLayout(LayoutKind.Sequential, Size = 172)]
-    internal unsafe partial struct dg { }
+    internal unsafe partial struct SharedPresentationParameters { }
     internal unsafe partial struct DoubleConverter { }
     [StructLayout(LayoutKind.Sequential, Size = 172)]
     internal unsafe partial struct ElementHandle { }
@@ -471,7 +471,7 @@ namespace boost
         internal unsafe partial struct ale { }
         internal unsafe partial struct alf { }
         internal unsafe partial struct alg { }
-        internal unsafe partial struct alh { }
+        internal unsafe partial struct OptionalPresentationParametersListBase { }
         internal unsafe partial struct alr { }
         internal unsafe partial struct apk { }
         internal unsafe partial struct apl { }
@@ -526,7 +526,7 @@ namespace boost
         internal unsafe partial struct has_fallback_type_ { }
     }
     [StructLayout(LayoutKind.Sequential, Size = 16)]
-    internal unsafe partial struct rj { }
+    internal unsafe partial struct OptionalUInt64 { }
     namespace SafeBool
     {
         internal unsafe partial struct dummy { }
@@ -576,7 +576,7 @@ namespace boost
     [StructLayout(LayoutKind.Sequential, Size = 108)]
     internal unsafe partial struct StreamState { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct sv
+    internal unsafe partial struct PathOrItemIdVariant
     {
         internal unsafe partial struct assigner { }
         internal unsafe partial struct has_fallback_type_ { }
@@ -591,14 +591,14 @@ namespace boost
     internal unsafe partial struct TreeNode { }
     namespace tuples
     {
-        internal unsafe partial struct aie { }
-        internal unsafe partial struct ais { }
-        internal unsafe partial struct aiu { }
-        internal unsafe partial struct ajb { }
-        internal unsafe partial struct ajd { }
-        internal unsafe partial struct ajg { }
-        internal unsafe partial struct ajh { }
-        internal unsafe partial struct aji { }
+        internal unsafe partial struct FolderItemsTuple { }
+        internal unsafe partial struct FolderItemsTie { }
+        internal unsafe partial struct FolderItemsTieCons { }
+        internal unsafe partial struct FolderItemTuple { }
+        internal unsafe partial struct ItemIdValueTuple { }
+        internal unsafe partial struct FolderItemTie { }
+        internal unsafe partial struct FolderItemTieCons { }
+        internal unsafe partial struct ItemIdTie { }
         internal unsafe partial struct BayTuple { }
         internal unsafe partial struct BbaTuple { }
         internal unsafe partial struct ItemTuple { }
@@ -624,7 +624,7 @@ namespace boost
     internal unsafe partial struct VariantBase { }
     internal unsafe partial struct VariantStorage { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct xi { }
+    internal unsafe partial struct OptionalUInt32 { }
 }
 internal unsafe partial struct boost_foreach_argument_dependent_lookup_hack { }
 [StructLayout(LayoutKind.Sequential, Size = 68)]
@@ -937,24 +937,24 @@ namespace std
     [StructLayout(LayoutKind.Sequential, Size = 24)]
     internal unsafe partial struct BoostVector { }
     internal unsafe partial struct SpiritImplPointerAllocator { }
-    internal unsafe partial struct bpi { }
-    internal unsafe partial struct bpj { }
-    internal unsafe partial struct bpk { }
+    internal unsafe partial struct GrammarNodePointerVector { }
+    internal unsafe partial struct GrammarNodeOwner { }
+    internal unsafe partial struct GrammarNodePointerAllocator { }
     internal unsafe partial struct bpl { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct brf { }
+    internal unsafe partial struct IntDequeIteratorAlt { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct brh { }
+    internal unsafe partial struct IntDequeConstIteratorAlt { }
     [StructLayout(LayoutKind.Sequential, Size = 32)]
-    internal unsafe partial struct bsd { }
+    internal unsafe partial struct IntDequeAlt { }
     internal unsafe partial struct bsg { }
-    internal unsafe partial struct bsi { }
+    internal unsafe partial struct FilterGrammarHelperPointerVector { }
     internal unsafe partial struct bsj { }
-    internal unsafe partial struct bsk { }
-    internal unsafe partial struct bsm { }
-    internal unsafe partial struct bsu { }
-    internal unsafe partial struct bsv { }
-    internal unsafe partial struct bsw { }
+    internal unsafe partial struct CharPointerPointerAllocator { }
+    internal unsafe partial struct FilterGrammarHelperPointerAllocator { }
+    internal unsafe partial struct FilterNodePointerVector { }
+    internal unsafe partial struct FilterNodeOwner { }
+    internal unsafe partial struct FilterNodePointerAllocator { }
     internal unsafe partial struct bsx { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct bti { }
@@ -1026,16 +1026,16 @@ namespace std
     [StructLayout(LayoutKind.Sequential, Size = 12)]
     internal unsafe partial struct DirectorySizeVector { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct dk { }
-    internal unsafe partial struct dl
+    internal unsafe partial struct IntVectorIteratorAlt { }
+    internal unsafe partial struct PriorityGroupsTree
     {
         internal unsafe partial struct const_iterator { }
     }
-    internal unsafe partial struct dm
+    internal unsafe partial struct PicturesToIconInfoTree
     {
         internal unsafe partial struct const_iterator { }
     }
-    internal unsafe partial struct dn
+    internal unsafe partial struct ViewsPicturesTree
     {
         internal unsafe partial struct const_iterator { }
     }
@@ -1043,12 +1043,12 @@ namespace std
     {
         internal unsafe partial struct const_iterator { }
     }
-    internal unsafe partial struct dy { }
+    internal unsafe partial struct ViewsPicturesMap { }
     [StructLayout(LayoutKind.Sequential, Size = 24)]
-    internal unsafe partial struct eb { }
+    internal unsafe partial struct SharedPresentationParametersVector { }
     [StructLayout(LayoutKind.Sequential, Size = 20)]
-    internal unsafe partial struct ee { }
-    internal unsafe partial struct el { }
+    internal unsafe partial struct PriorityGroupVector { }
+    internal unsafe partial struct IntAllocatorAlt { }
     internal unsafe partial struct ElementAllocator { }
     [StructLayout(LayoutKind.Sequential, Size = 316)]
     internal unsafe partial struct ElementIterator { }
@@ -1073,8 +1073,8 @@ namespace std
         internal unsafe partial struct _Node { }
     }
     internal unsafe partial struct exception { }
-    internal unsafe partial struct ez { }
-    internal unsafe partial struct fb { }
+    internal unsafe partial struct SharedPresentationParametersAllocator { }
+    internal unsafe partial struct ShortcutFileListAllocator { }
     internal unsafe partial struct FileIconSetContainer { }
     internal unsafe partial struct FileInfoVector { }
     [StructLayout(LayoutKind.Sequential, Size = 20)]
@@ -1102,12 +1102,12 @@ namespace std
     internal unsafe partial struct FindFileAllocator { }
     [StructLayout(LayoutKind.Sequential, Size = 24)]
     internal unsafe partial struct FindRangeHolder { }
-    internal unsafe partial struct fk { }
-    internal unsafe partial struct fl { }
+    internal unsafe partial struct PriorityGroupsTreeValue { }
+    internal unsafe partial struct PicturesToIconInfoTreeValue { }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
     internal unsafe partial struct FlagSet { }
-    internal unsafe partial struct fm { }
-    internal unsafe partial struct fn { }
+    internal unsafe partial struct ViewsPicturesTreeValue { }
+    internal unsafe partial struct ColumnSetValue { }
     internal unsafe partial struct forward_iterator_tag { }
     internal unsafe partial struct FoundFileAllocator { }
     internal unsafe partial struct GCHandleAllocator { }
@@ -1153,8 +1153,8 @@ namespace std
     internal unsafe partial struct IteratorHolder { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct IterCursor { }
-    internal unsafe partial struct kw { }
-    internal unsafe partial struct ky { }
+    internal unsafe partial struct PrefixImageAllocator { }
+    internal unsafe partial struct TitleInfoAllocator { }
     namespace LinkList
     {
         internal unsafe partial struct _Node { }
@@ -1204,10 +1204,10 @@ namespace std
         internal unsafe partial struct ListIteratorBase { }
     }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct nr { }
-    internal unsafe partial struct ns { }
+    internal unsafe partial struct PriorityGroupIterator { }
+    internal unsafe partial struct WideStringLess { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct oh { }
+    internal unsafe partial struct ShortcutFileListIterator { }
     internal unsafe partial struct OutputStream
     {
         internal unsafe partial struct sentry { }
@@ -1306,7 +1306,7 @@ namespace std
         internal unsafe partial struct _Node { }
     }
     [StructLayout(LayoutKind.Sequential, Size = 16)]
-    internal unsafe partial struct uz { }
+    internal unsafe partial struct PathOrItemIdVariantVector { }
     internal unsafe partial struct ValueAllocator { }
     internal unsafe partial struct ValueWrapper { }
     internal unsafe partial struct VectorAllocator { }
@@ -1334,8 +1334,8 @@ namespace std
     [StructLayout(LayoutKind.Sequential, Size = 24)]
     internal unsafe partial struct VertexVector { }
     internal unsafe partial struct ViewHandle { }
-    internal unsafe partial struct vl { }
-    internal unsafe partial struct vs { }
+    internal unsafe partial struct PathOrItemIdVariantIterator { }
+    internal unsafe partial struct PathOrItemIdVariantAllocator { }
     internal unsafe partial struct WideCharHolder { }
     internal unsafe partial struct WrappedBlock { }
 }

@@ -142,7 +142,7 @@ internal partial class TabManager
         window_tabs.get_tab_control().Dock = DockStyle.Fill;
         window.Controls.Add(window_tabs.get_tab_control());
         BaseFileListView list = window_tabs.create_tab(path).get_list();
-        list.set_view((boost.dg*)((byte*)parameters + 120));
+        list.set_view((boost.SharedPresentationParameters*)((byte*)parameters + 120));
         list.set_view_parameters((PresentationParameters*)((byte*)parameters + 56));
         DetachedFileListListParams.Destroy(parameters);
         Module1.delete(parameters);

@@ -137,7 +137,7 @@ internal partial class ViewsManagerDialog
 {
     private uint warning_tooltip_display_time_ms;
 
-    public unsafe ViewsManagerDialog(UIStrings ui_strings, GeneralSettings* settings, std.eb* current_views, object[] pictures, uint default_view_index, uint warning_tooltip_display_time_ms)
+    public unsafe ViewsManagerDialog(UIStrings ui_strings, GeneralSettings* settings, std.SharedPresentationParametersVector* current_views, object[] pictures, uint default_view_index, uint warning_tooltip_display_time_ms)
     {
         this.ui_strings = ui_strings;
         this.settings = settings;
@@ -148,7 +148,7 @@ internal partial class ViewsManagerDialog
         uint count = Module1.views_count(current_views);
         for (uint i = 0; i < count; i++)
         {
-            Module1.append_view_copy((std.eb*)this.views.op_MemberSelection(), Module1.shared_view(Module1.GetAtPositionEb(current_views, i)));
+            Module1.append_view_copy((std.SharedPresentationParametersVector*)this.views.op_MemberSelection(), Module1.shared_view(Module1.GetSharedPresentationParametersAt(current_views, i)));
             this.append_icon(i < pictures.Length && pictures[i] != null ? pictures[i] : new System.Drawing.Bitmap(32, 32));
         }
         this.helper = new DialogHelper(this);
@@ -187,14 +187,14 @@ internal partial class ViewsManagerDialog
 
     private unsafe PresentationParameters* view(uint index)
     {
-        return Module1.shared_view(Module1.GetAtPositionEb((std.eb*)this.views.op_MemberSelection(), index));
+        return Module1.shared_view(Module1.GetSharedPresentationParametersAt((std.SharedPresentationParametersVector*)this.views.op_MemberSelection(), index));
     }
 
     /// <summary>The views with their icons; the default view's name in bold.</summary>
     private unsafe void update_views_list()
     {
         int selected = this.views_list.SelectedIndices.Count != 0 ? this.views_list.SelectedIndices[0] : -1;
-        uint count = Module1.views_count((std.eb*)this.views.op_MemberSelection());
+        uint count = Module1.views_count((std.SharedPresentationParametersVector*)this.views.op_MemberSelection());
         ImageList images = new ImageList();
         images.ImageSize = new System.Drawing.Size(32, 32);
         images.ColorDepth = ColorDepth.Depth32Bit;
@@ -222,7 +222,7 @@ internal partial class ViewsManagerDialog
         if (this.views_list.SelectedIndices.Count == 0)
             return;
         uint index = (uint)this.views_list.SelectedIndices[0];
-        Module1.append_view_copy((std.eb*)this.views.op_MemberSelection(), this.view(index));
+        Module1.append_view_copy((std.SharedPresentationParametersVector*)this.views.op_MemberSelection(), this.view(index));
         this.append_icon(this.icon(index));
         this.update_views_list();
         this.views_list.Items[this.views_list.Items.Count - 1].Selected = true;
@@ -291,7 +291,7 @@ internal partial class ViewsManagerDialog
         if (this.views_list.SelectedIndices.Count == 0 || this.views_list.SelectedIndices[0] == (int)this.default_view_index)
             return;
         uint index = (uint)this.views_list.SelectedIndices[0];
-        remove_element(this.views.op_MemberSelection(), index, slot => Module1.mkh((boost.dg*)slot));
+        remove_element(this.views.op_MemberSelection(), index, slot => Module1.mkh((boost.SharedPresentationParameters*)slot));
         remove_element(this.views_icons.op_MemberSelection(), index, slot => ((GCHandle)new IntPtr(*(int*)slot)).Free());
         if (index < this.default_view_index)
             this.default_view_index--;

@@ -155,15 +155,15 @@ class PresentationParametersHandle : IDisposable
 }
 
 /// <summary>
-/// Owns one native boost.dg. It is released with Module1.mkh before the delete.
+/// Owns one native boost.SharedPresentationParameters. It is released with Module1.mkh before the delete.
 /// </summary>
-class DgHandle : IDisposable
+class SharedPresentationParametersHandle : IDisposable
 {
-  private unsafe boost.dg* m_ptr;
+  private unsafe boost.SharedPresentationParameters* m_ptr;
 
   private unsafe void ReleaseHandle()
   {
-    boost.dg* ptr = this.m_ptr;
+    boost.SharedPresentationParameters* ptr = this.m_ptr;
     if (ptr == null)
       return;
     Module1.mkh(ptr);
@@ -183,13 +183,13 @@ class DgHandle : IDisposable
     GC.SuppressFinalize(this);
   }
 
-  public unsafe DgHandle(boost.dg* ptr)
+  public unsafe SharedPresentationParametersHandle(boost.SharedPresentationParameters* ptr)
   {
     this.m_ptr = ptr;
   }
 
   [SpecialName]
-  public unsafe boost.dg* op_PointerDereference()
+  public unsafe boost.SharedPresentationParameters* op_PointerDereference()
   {
     return this.m_ptr;
   }
@@ -216,7 +216,7 @@ partial class BaseFileListView : FileContextMenuListView
   private bool object_destroyed;
   private readonly AutoScrollHelperHandle auto_scroll_helper;
   private readonly PresentationParametersHandle presentation_parameters;
-  private readonly DgHandle presentation_parameters_ref;
+  private readonly SharedPresentationParametersHandle presentation_parameters_ref;
   private IBaseFileListViewHost host;
   private UIStrings ui_strings;
   private ControllableContextMenuStrip controllable_background_menu;
@@ -439,12 +439,12 @@ partial class BaseFileListView
     this.custom_settings = custom_settings;
     this.path = new AbsolutePathHandle(Module1.new_absolute_path(directory));
     this.auto_scroll_helper = new AutoScrollHelperHandle(Module1.new_auto_scroll_helper(this));
-    boost.dg* view = (boost.dg*)Module1.@new(8);
+    boost.SharedPresentationParameters* view = (boost.SharedPresentationParameters*)Module1.@new(8);
     Module1.default_view(custom_settings, view);
     PresentationParameters* parameters = (PresentationParameters*)Module1.@new(64);
     Module1.copy_view(parameters, Module1.shared_view(view));
     this.presentation_parameters = new PresentationParametersHandle(parameters);
-    this.presentation_parameters_ref = new DgHandle(view);
+    this.presentation_parameters_ref = new SharedPresentationParametersHandle(view);
     this.directory_manager = Module1.new_directory_manager(this, directory, custom_settings);
     Module1.SetPriorityGroups(this.directory_manager, (PriorityGroups*)((byte*)custom_settings + 84));
     Module1.SetPicturesInfo(this.directory_manager, (PicturesToIconInfo*)((byte*)custom_settings + 164));
@@ -475,7 +475,7 @@ partial class BaseFileListView
   }
 
   /// <summary>The list shows by this view (a shared pointer to one of the settings' views) from now on.</summary>
-  public unsafe void set_view(boost.dg* view)
+  public unsafe void set_view(boost.SharedPresentationParameters* view)
   {
     Module1.AssignElementHandle((boost.ElementHandle*)this.presentation_parameters_ref.op_PointerDereference(), (boost.ElementHandle*)view);
     this.set_view_parameters(Module1.shared_view(view));

@@ -641,7 +641,7 @@ partial class FileGroupsDialog
   private unsafe void store(TreeNode root, byte* groups)
   {
     byte* empty = stackalloc byte[24];
-    Module1.AssignGroupVector((std.ee*)groups, (std.ee*)empty);
+    Module1.AssignGroupVector((std.PriorityGroupVector*)groups, (std.PriorityGroupVector*)empty);
     foreach (TreeNode node in root.Nodes)
     {
       byte* group = Module1.vector_append_slot(groups, 52);

@@ -107,9 +107,9 @@ public class SearchTests
         for (int i = 0; i < 4; i++)
         {
             ulong inside = bounds[i][0], outside = bounds[i][1];
-            Module1.AssignOptionalValue((boost.rj*)((byte*)filter + 16 * i), &inside);
+            Module1.AssignOptionalValue((boost.OptionalUInt64*)((byte*)filter + 16 * i), &inside);
             Assert.True(Module1.MatchesDataFilter(filter, data));
-            Module1.AssignOptionalValue((boost.rj*)((byte*)filter + 16 * i), &outside);
+            Module1.AssignOptionalValue((boost.OptionalUInt64*)((byte*)filter + 16 * i), &outside);
             Assert.False(Module1.MatchesDataFilter(filter, data));
             *((byte*)filter + 16 * i) = 0;
         }

@@ -152,8 +152,8 @@ public class SettingsTests : IDisposable
         AbsolutePath* folder = Module1.new_absolute_path("/home");
         Module1.SetStartupPath((Startup*)((byte*)custom + 60), folder);
         Module1.set_view_picture(Module1.GetPicturesManager(custom), 2, new Bitmap(3, 2));
-        var views = (std.eb*)Module1.GetPresentationParameters(custom);
-        *Module1.view_flag(Module1.shared_view(Module1.GetAtPositionEb(views, 1)), Module1.view_hidden_files) = true;
+        var views = (std.SharedPresentationParametersVector*)Module1.GetPresentationParameters(custom);
+        *Module1.view_flag(Module1.shared_view(Module1.GetSharedPresentationParametersAt(views, 1)), Module1.view_hidden_files) = true;
         *(uint*)((byte*)views + 24) = 1;
         string file = System.IO.Path.GetTempFileName();
         System.IO.File.WriteAllText(file, "<settings><top_groups><group name='Documents'><extension>txt</extension></group></top_groups>"
@@ -170,9 +170,9 @@ public class SettingsTests : IDisposable
         byte* loaded_group = Module1.vector_at((byte*)loaded + 116, 52, 0);
         Assert.Equal("Documents", Module1.wstring_to_cli((std.NativeWideString*)loaded_group));
         Assert.Equal("txt", Module1.wstring_to_cli((std.NativeWideString*)Module1.vector_at(loaded_group + 28, 28, 0)));
-        views = (std.eb*)Module1.GetPresentationParameters(loaded);
+        views = (std.SharedPresentationParametersVector*)Module1.GetPresentationParameters(loaded);
         Assert.Equal(1u, *(uint*)((byte*)views + 24));
-        PresentationParameters* view = Module1.shared_view(Module1.GetAtPositionEb(views, 1));
+        PresentationParameters* view = Module1.shared_view(Module1.GetSharedPresentationParametersAt(views, 1));
         Assert.True(*Module1.view_flag(view, Module1.view_hidden_files));
         Assert.Equal(new[] { Module1.column_modified, Module1.column_created, Module1.column_accessed }, Module1.view_column_ids(view));
         byte* mask = Module1.tree_first((byte*)loaded + 164);

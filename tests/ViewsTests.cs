@@ -77,7 +77,7 @@ public class ViewsTests : IDisposable
             click(dialog, "delete_view");
             ((Button)dialog.AcceptButton).PerformClick();
         });
-        std.eb* views_list = (std.eb*)Module1.GetPresentationParameters(custom);
+        std.SharedPresentationParametersVector* views_list = (std.SharedPresentationParametersVector*)Module1.GetPresentationParameters(custom);
         Assert.Equal(2u, Module1.views_count(views_list));
         Assert.Equal(1u, *(uint*)((byte*)views_list + 24));
         Assert.Equal(new[] { "Name", "Size", "On disk" }, columns());
@@ -97,7 +97,7 @@ public class ViewsTests : IDisposable
             handler.Invoke(dialog, new object[] { null, new LabelEditEventArgs(0, "Mine") });
             ((Button)dialog.AcceptButton).PerformClick();
         });
-        Assert.Equal("Mine", Module1.wstring_to_cli((std.NativeWideString*)Module1.shared_view(Module1.GetAtPositionEb((std.eb*)Module1.GetPresentationParameters(custom), 0))));
+        Assert.Equal("Mine", Module1.wstring_to_cli((std.NativeWideString*)Module1.shared_view(Module1.GetSharedPresentationParametersAt((std.SharedPresentationParametersVector*)Module1.GetPresentationParameters(custom), 0))));
     }
 
     [Fact]
@@ -114,7 +114,7 @@ public class ViewsTests : IDisposable
         });
         Assert.Equal(new[] { "Name", "Modified" }, columns());
         Assert.Equal(new[] { ".hidden", "b.log", "file2.txt", "file10.txt", "red.png", "sub" }, names());
-        PresentationParameters* saved = Module1.shared_view(Module1.GetAtPositionEb((std.eb*)Module1.GetPresentationParameters(custom), 0));
+        PresentationParameters* saved = Module1.shared_view(Module1.GetSharedPresentationParametersAt((std.SharedPresentationParametersVector*)Module1.GetPresentationParameters(custom), 0));
         Assert.Equal(new[] { Module1.column_modified }, Module1.view_column_ids(saved));
         Assert.True(*Module1.view_flag(saved, Module1.view_hidden_files));
     }

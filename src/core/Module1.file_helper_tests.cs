@@ -306,27 +306,27 @@ internal partial class Module1
     }
 
     /// <summary>The directory separator is one; other characters are not.</summary>
-    internal static unsafe void tbq(TestErrors* errors)
+    internal static unsafe void TestDirectorySeparatorCheck(TestErrors* errors)
     {
         selftest_check(errors, "is_directory_separator", is_directory_separator(Path.DirectorySeparatorChar), "the directory separator is not taken as one");
         selftest_check(errors, "is_directory_separator", !is_directory_separator('a') && !is_directory_separator('.') && !is_directory_separator(':'), "a name character is taken as a separator");
     }
 
     /// <summary>A size past a cluster boundary takes the whole next cluster.</summary>
-    internal static unsafe void tbr(TestErrors* errors)
+    internal static unsafe void TestPartClusterRoundsUp(TestErrors* errors)
     {
         selftest_check(errors, "file_size_rounded_to_cluster", file_size_rounded_to_cluster(1, 4096) == 4096 && file_size_rounded_to_cluster(4097, 4096) == 8192, "a part cluster is not rounded up");
     }
 
     /// <summary>Whole clusters, and nothing, stay as they are.</summary>
-    internal static unsafe void tbs(TestErrors* errors)
+    internal static unsafe void TestWholeClustersNotRounded(TestErrors* errors)
     {
         selftest_check(errors, "file_size_rounded_to_cluster", file_size_rounded_to_cluster(8192, 4096) == 8192, "whole clusters are rounded");
         selftest_check(errors, "file_size_rounded_to_cluster", file_size_rounded_to_cluster(0, 4096) == 0, "an empty file takes a cluster");
     }
 
     /// <summary>A path starting with a backslash (a network share) reports its plain size.</summary>
-    internal static unsafe void tbt(TestErrors* errors)
+    internal static unsafe void TestNetworkFileSizeNotRounded(TestErrors* errors)
     {
         AbsolutePath* path = selftest_path("\\\\server\\share", "file.txt");
         selftest_check(errors, "on_disk_file_size", on_disk_file_size(path, 1000, 4096) == 1000, "a network file is rounded to clusters");
@@ -342,7 +342,7 @@ internal partial class Module1
     }
 
     /// <summary>A local file takes whole clusters on the disk.</summary>
-    internal static unsafe void tbu(TestErrors* errors)
+    internal static unsafe void TestLocalFileSizeRoundedToClusters(TestErrors* errors)
     {
         TestsAutoDeleteFile* file = selftest_file(selftest_bytes(5000));
         AbsolutePath* path = selftest_path(file);
@@ -352,7 +352,7 @@ internal partial class Module1
     }
 
     /// <summary>The space a file takes is read from the disk, not taken from the size given.</summary>
-    internal static unsafe void tbv(TestErrors* errors)
+    internal static unsafe void TestCompressedSizeReadFromDisk(TestErrors* errors)
     {
         TestsAutoDeleteFile* file = selftest_file(selftest_bytes(5000));
         AbsolutePath* path = selftest_path(file);
@@ -362,7 +362,7 @@ internal partial class Module1
     }
 
     /// <summary>When the size cannot be read, the size given is kept.</summary>
-    internal static unsafe void tbw(TestErrors* errors)
+    internal static unsafe void TestCompressedSizeOfMissingFile(TestErrors* errors)
     {
         TestsAutoDeleteFile* file = selftest_file(null);
         AbsolutePath* path = selftest_path(file);
@@ -371,29 +371,29 @@ internal partial class Module1
         selftest_delete(file);
     }
 
-    internal static unsafe void tbx(TestErrors* errors)
+    internal static unsafe void TestCompareFilesSameBytes(TestErrors* errors)
     {
         selftest_check(errors, "compareFiles", selftest_compare_files(new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 3 }), "files of the same bytes differ");
     }
 
-    internal static unsafe void tby(TestErrors* errors)
+    internal static unsafe void TestCompareFilesDifferentBytes(TestErrors* errors)
     {
         selftest_check(errors, "compareFiles", !selftest_compare_files(new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 4 }), "files of different bytes are equal");
     }
 
-    internal static unsafe void tbz(TestErrors* errors)
+    internal static unsafe void TestCompareFilesDifferentSizes(TestErrors* errors)
     {
         selftest_check(errors, "compareFiles", !selftest_compare_files(new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 3, 0 }), "files of different sizes are equal");
     }
 
     /// <summary>Empty files cannot be mapped and count as different.</summary>
-    internal static unsafe void tca(TestErrors* errors)
+    internal static unsafe void TestCompareEmptyFiles(TestErrors* errors)
     {
         selftest_check(errors, "compareFiles", !selftest_compare_files(new byte[0], new byte[0]), "empty files are equal");
     }
 
     /// <summary>Sizes split into high and low words and join back.</summary>
-    internal static unsafe void tcb(TestErrors* errors)
+    internal static unsafe void TestSplitAndMake64BitValue(TestErrors* errors)
     {
         uint* pair = stackalloc uint[2];
         split_64bit_value((boost.tuples.UIntPair*)pair, 0x123456789aUL);
@@ -402,7 +402,7 @@ internal partial class Module1
     }
 
     /// <summary>An attribute mask matches only when all its bits are set; folders are not files.</summary>
-    internal static unsafe void tcc(TestErrors* errors)
+    internal static unsafe void TestFileAttributeMasks(TestErrors* errors)
     {
         uint attributes;
         SetAttributes((FileAttributes*)&attributes, 0x12u);
@@ -413,7 +413,7 @@ internal partial class Module1
     }
 
     /// <summary>Hidden wins over encrypted, which wins over compressed; others take the default.</summary>
-    internal static unsafe void tcg(TestErrors* errors)
+    internal static unsafe void TestFileColors(TestErrors* errors)
     {
         uint attributes = 2u | 16384u | 2048u;
         selftest_check(errors, "file_color", file_color((FileAttributes*)&attributes) == System.Drawing.SystemColors.GrayText, "a hidden file is not grey");
@@ -426,7 +426,7 @@ internal partial class Module1
     }
 
     /// <summary>A mount point's names must lie inside its path buffer.</summary>
-    internal static unsafe void tcd(TestErrors* errors)
+    internal static unsafe void TestMountPointDataBounds(TestErrors* errors)
     {
         ReparseData* inside = selftest_reparse_data(0xA0000003u, 8 + 16, 0, 8), outside = selftest_reparse_data(0xA0000003u, 8 + 16, 0, 12), link = selftest_reparse_data(0xA000000Cu, 12 + 16, 0, 8);
         selftest_check(errors, "IsMountPointData", IsMountPointData(inside), "a valid mount point is refused");
@@ -438,7 +438,7 @@ internal partial class Module1
     }
 
     /// <summary>A symbolic link's names must lie inside its path buffer, after the flags.</summary>
-    internal static unsafe void tce(TestErrors* errors)
+    internal static unsafe void TestSymbolicLinkBufferBounds(TestErrors* errors)
     {
         ReparseData* inside = selftest_reparse_data(0xA000000Cu, 12 + 16, 0, 8), outside = selftest_reparse_data(0xA000000Cu, 8 + 16, 0, 8), mount = selftest_reparse_data(0xA0000003u, 12 + 16, 0, 8);
         selftest_check(errors, "IsSymbolicLinkBufferValid", IsSymbolicLinkBufferValid(inside), "a valid symbolic link is refused");
@@ -450,7 +450,7 @@ internal partial class Module1
     }
 
     /// <summary>A file that cannot be opened compares different from any file.</summary>
-    internal static unsafe void tcf(TestErrors* errors)
+    internal static unsafe void TestCompareMissingFile(TestErrors* errors)
     {
         TestsAutoDeleteFile* file = selftest_file(new byte[] { 1 }), missing = selftest_file(null);
         selftest_check(errors, "compareFiles", !compareFiles((std.NativeWideString*)file, (std.NativeWideString*)missing) && !compareFiles((std.NativeWideString*)missing, (std.NativeWideString*)missing), "a missing file compares equal");
@@ -458,12 +458,12 @@ internal partial class Module1
         selftest_delete(missing);
     }
 
-    internal static unsafe void tdt()
+    internal static unsafe void ThrowShareVectorLengthError()
     {
         ThrowLengthError();
     }
 
-    internal static unsafe ShareInfo* tdu(std.DequeAllocator* arg0, uint _Capacity)
+    internal static unsafe ShareInfo* AllocateShareInfos(std.DequeAllocator* arg0, uint _Capacity)
     {
         if (_Capacity > uint.MaxValue / 60u)
             throw new OutOfMemoryException();
@@ -471,19 +471,19 @@ internal partial class Module1
     }
 
     /// <summary>clear(): the shares are destroyed and the buffer kept.</summary>
-    internal static unsafe void tdy(std.DequeStorage* storage)
+    internal static unsafe void ClearShareInfos(std.DequeStorage* storage)
     {
         nxn((ShareInfo*)*(uint*)((nint)storage + 12), (ShareInfo*)*(uint*)((nint)storage + 16), (std.DequeAllocator*)((nint)storage + 8));
         *(int*)((nint)storage + 16) = *(int*)((nint)storage + 12);
     }
 
-    internal static unsafe ShareInfo* teg(ShareInfo* first, ShareInfo* last, ShareInfo* dest)
+    internal static unsafe ShareInfo* AssignShareInfos(ShareInfo* first, ShareInfo* last, ShareInfo* dest)
     {
         return MoveElements(first, last, dest, default(std.random_access_iterator_tag), default(std._Nonscalar_ptr_iterator_tag), default(std._Range_checked_iterator_tag));
     }
 
     /// <summary>Copy-constructs the shares of [first, last) at raw storage; returns the end of the copies.</summary>
-    internal static unsafe ShareInfo* teh(std.DequeStorage* storage, ShareInfo* _First, ShareInfo* _Last, ShareInfo* _Dest)
+    internal static unsafe ShareInfo* UninitializedCopyShareInfos(std.DequeStorage* storage, ShareInfo* _First, ShareInfo* _Last, ShareInfo* _Dest)
     {
         for (; _First != _Last; _First = (ShareInfo*)((nint)_First + 60), _Dest = (ShareInfo*)((nint)_Dest + 60))
         {
@@ -495,7 +495,7 @@ internal partial class Module1
     }
 
     /// <summary>optional&lt;ServerIP&gt; = val: the 4-byte address is stored and the flag raised.</summary>
-    internal static unsafe void ter(boost.optional_detail.ServerIpOptionalStore* arg0, ServerIP* val)
+    internal static unsafe void StoreServerIpValue(boost.optional_detail.ServerIpOptionalStore* arg0, ServerIP* val)
     {
         *(int*)((nint)arg0 + 4) = *(int*)val;
         *(sbyte*)arg0 = 1;
@@ -509,18 +509,18 @@ internal partial class Module1
     /// the last name and the order, each above all the ones after it; the skipped characters and the
     /// names take one point each, at most 63, so a shorter and closer match wins the rest.
     /// </summary>
-    internal static unsafe int tes(PathMatchCharacteristics* best)
+    internal static unsafe int ScoreMatchCharacteristics(PathMatchCharacteristics* best)
     {
         byte* c = (byte*)best;
         return *(int*)c * 1024 + c[9] * 512 + c[8] * 256 + c[10] * 128 + c[11] * 64 - Math.Min(*(int*)(c + 4) + *(int*)(c + 12), 63);
     }
 
-    internal static unsafe void tfo(std.StringBufferView* view, int arg1)
+    internal static unsafe void AdvanceBufferView(std.StringBufferView* view, int arg1)
     {
         AdvanceBuffer(view, arg1);
     }
 
-    internal static unsafe void tgb()
+    internal static unsafe void ThrowBufferStorageLengthError()
     {
         ThrowLengthError();
     }
@@ -529,7 +529,7 @@ internal partial class Module1
     /// The destructor: the controller's paths, a concurrent vector of relative paths at +16 (read
     /// through ResolveLazyPointer), are destroyed segment by segment and the segments freed.
     /// </summary>
-    internal static unsafe void tiz(SearchPathControllerImpl* controller)
+    internal static unsafe void DestroySearchPathController(SearchPathControllerImpl* controller)
     {
         tbb.@internal.concurrent_vector_base_v3* vector = (tbb.@internal.concurrent_vector_base_v3*)((nint)controller + 16);
         uint* table = (uint*)GetSegmentBase(vector);
@@ -554,7 +554,7 @@ internal partial class Module1
     // The text transitions model (see RaiseModelChanged).
 
     /// <summary>Back to rest: no step, no reset and no waiting change.</summary>
-    internal static unsafe void too(TextTransitionsModel* arg0)
+    internal static unsafe void ClearTransitionsModelFlags(TextTransitionsModel* arg0)
     {
         *(byte*)arg0 = 0;
         *(byte*)((nint)arg0 + 1) = 0;
@@ -562,19 +562,19 @@ internal partial class Module1
     }
 
     /// <summary>A new path is a change of the model.</summary>
-    internal static unsafe void tos(TextTransitionsModel* arg0, boost.TransitionsPath* path)
+    internal static unsafe void OnTransitionsModelPathSet(TextTransitionsModel* arg0, boost.TransitionsPath* path)
     {
         NotifyModelChanged(arg0);
     }
 
     /// <summary>A step runs: changes wait until it completes.</summary>
-    internal static unsafe void tow(TextTransitionsModel* arg0)
+    internal static unsafe void BeginTransitionsModelStep(TextTransitionsModel* arg0)
     {
         *(byte*)arg0 = 1;
     }
 
     /// <summary>The step is over; a change that waited is raised now.</summary>
-    internal static unsafe void tox(TextTransitionsModel* arg0)
+    internal static unsafe void EndTransitionsModelStep(TextTransitionsModel* arg0)
     {
         *(byte*)arg0 = 0;
         if (*(byte*)((nint)arg0 + 2) != 0)

@@ -30,7 +30,7 @@ internal partial class Module1
     internal static unsafe void rrd(FileInfoLoader.Thread* thread)
     {
         DisposeThreadLock(thread);
-        ResetDelayedJob((boost.apw*)GetThreadJob(thread));
+        ResetDelayedJob((boost.OptionalDelayedIconJob*)GetThreadJob(thread));
         ReleaseAzoBase((WaitHandleBase*)((nint)thread + 8));
     }
 

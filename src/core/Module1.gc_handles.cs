@@ -2,9 +2,9 @@ using System;
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// PathEntry (168 bytes): +0 an optional FindFileData (laid out as boost.bum: flag byte, the data
+/// PathEntry (168 bytes): +0 an optional FindFileData (laid out as boost.OptionalFindFileData: flag byte, the data
 /// at +8), +112 a wide string, +140 an optional RelativePath (flag byte, the vector at +144).
-/// SearchController.AbsolutePathData: a path variant (boost.sv) at +0 and, at +180, the name that
+/// SearchController.AbsolutePathData: a path variant (boost.PathOrItemIdVariant) at +0 and, at +180, the name that
 /// orders the entries that hold no path.
 /// Vectors of GCHandle slots (plugins, callbacks): a 4-byte handle per element.
 /// The boost thread pieces: thread_data_base keeps the thread's handle at +8 and its interruption
@@ -37,9 +37,9 @@ internal partial class Module1
     {
         if (arg0 == arg1)
             return;
-        ResetFindResult((boost.bum*)arg0);
-        if (!IsFindResultEmpty((boost.bum*)arg1))
-            InitFindResult((boost.bum*)arg0, GetFoundFileData((boost.bum*)arg1));
+        ResetFindResult((boost.OptionalFindFileData*)arg0);
+        if (!IsFindResultEmpty((boost.OptionalFindFileData*)arg1))
+            InitFindResult((boost.OptionalFindFileData*)arg0, GetFoundFileData((boost.OptionalFindFileData*)arg1));
     }
 
     /// <summary>optional&lt;RelativePath&gt;'s assignment (flag byte, the vector of names at +4).</summary>
@@ -82,10 +82,10 @@ internal partial class Module1
 
     internal static unsafe void CopyConstructPathEntry(std.PathEntry* _Ptr, std.PathEntry* _Val)
     {
-        if (IsFindResultEmpty((boost.bum*)_Val))
-            InitEmptyFindResult((boost.bum*)_Ptr);
+        if (IsFindResultEmpty((boost.OptionalFindFileData*)_Val))
+            InitEmptyFindResult((boost.OptionalFindFileData*)_Ptr);
         else
-            InitFindResult((boost.bum*)_Ptr, GetFoundFileData((boost.bum*)_Val));
+            InitFindResult((boost.OptionalFindFileData*)_Ptr, GetFoundFileData((boost.OptionalFindFileData*)_Val));
         ConstructWideString((std.NativeWideString*)((byte*)_Ptr + 112), (std.NativeWideString*)((byte*)_Val + 112));
         *((byte*)_Ptr + 140) = 0;
         AssignOptionalPath((boost.optional_detail.OptionalPath*)((byte*)_Ptr + 140), (boost.OptionalRelativePath*)((byte*)_Val + 140));
@@ -118,7 +118,7 @@ internal partial class Module1
     {
         for (byte* entry = (byte*)_First; entry != _Last; entry += 168)
         {
-            ResetFindResult((boost.bum*)entry);
+            ResetFindResult((boost.OptionalFindFileData*)entry);
             DestroyWideString((std.NativeWideString*)(entry + 112));
             if (entry[140] != 0)
                 DestroyFileList((std.FileList*)(entry + 144));
@@ -207,9 +207,9 @@ internal partial class Module1
 
     internal static unsafe void ReleaseGcHandleRange(std.PluginHandleVector* target, GcHandleSlot* copiedEnd, GcHandleSlot* arg2) => FreeGcHandleRange((std.InvokeProxyHandleVector*)target, (InvokeProxyHandle*)copiedEnd, (InvokeProxyHandle*)arg2);
 
-    internal static unsafe void ThrowPathEntryLengthError() => vas();
+    internal static unsafe void ThrowPathEntryLengthError() => ThrowVectorTooLong();
 
-    internal static unsafe void ThrowPluginVectorLengthError() => vas();
+    internal static unsafe void ThrowPluginVectorLengthError() => ThrowVectorTooLong();
 
     /// <summary>New handles to the objects of [middle, arg2) in the raw slots from arg3; returns the end of the slots built.</summary>
     internal static unsafe GcHandleSlot* UninitializedCopyPluginRange(std.PluginHandleVector* target, GcHandleSlot* middle, GcHandleSlot* arg2, GcHandleSlot* arg3)

@@ -87,7 +87,7 @@ internal partial class Module1
     }
 
     /// <summary>unique_lock::lock: waits until the mutex's lock word goes from 0 to 1, then owns it.</summary>
-    internal static unsafe void qkn(boost.abf* guard)
+    internal static unsafe void qkn(boost.MutexGuard* guard)
     {
         int* mutex = (int*)*(int*)guard;
         SpinWait wait = default(SpinWait);

@@ -43,20 +43,20 @@ internal partial class Module1
 
     internal static unsafe ItemIdList* pab(std.ItemIdAllocatorAlt* allocator, uint _Capacity) => (ItemIdList*)allocate_elements(_Capacity, 4u);
 
-    internal static unsafe SharedPointer* peh(std.kw* allocator, uint _Capacity) => (SharedPointer*)allocate_elements(_Capacity, 8u);
+    internal static unsafe SharedPointer* peh(std.PrefixImageAllocator* allocator, uint _Capacity) => (SharedPointer*)allocate_elements(_Capacity, 8u);
 
     /// <summary>
     /// tie(folder, item, items) = k: the targets are referenced at +0, +4 and +8; k holds a shared
     /// folder handle at +0, an item id at +8 and an item id list at +12.
     /// </summary>
-    internal static unsafe void pam(boost.tuples.aiu* tuple, boost.tuples.aie* k)
+    internal static unsafe void pam(boost.tuples.FolderItemsTieCons* tuple, boost.tuples.FolderItemsTuple* k)
     {
-        pco((boost.tuples.ajh*)tuple, (boost.tuples.ajb*)k);
+        pco((boost.tuples.FolderItemTieCons*)tuple, (boost.tuples.FolderItemTuple*)k);
         AssignItemList((std.ItemIdVectorAlt*)*(uint*)((byte*)tuple + 8), (std.ItemIdVectorAlt*)((byte*)k + 12));
     }
 
     /// <summary>tie(folder, item) = k, laid out as in pam.</summary>
-    internal static unsafe void pco(boost.tuples.ajh* tuple, boost.tuples.ajb* k)
+    internal static unsafe void pco(boost.tuples.FolderItemTieCons* tuple, boost.tuples.FolderItemTuple* k)
     {
         AssignElementHandle((boost.ElementHandle*)*(uint*)tuple, (boost.ElementHandle*)k);
         wlj((ItemIdList*)*(uint*)((byte*)tuple + 4), (ItemIdList*)((byte*)k + 8));

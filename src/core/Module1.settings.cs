@@ -6,7 +6,7 @@ internal partial class Module1
 {
     internal static unsafe void AssignFavoriteList(FavoriteList* target, FavoriteList* source) => vector_assign(target, source, 60, copy_server_path, destroy_server_path);
 
-    internal static unsafe void AssignGroupVector(std.ee* target, std.ee* source) => vector_assign(target, source, 52, copy_group, destroy_group);
+    internal static unsafe void AssignGroupVector(std.PriorityGroupVector* target, std.PriorityGroupVector* source) => vector_assign(target, source, 52, copy_group, destroy_group);
 
     internal static unsafe std.VectorBase* AssignVector(std.VectorBase* self, std.VectorBase* _Right)
     {
@@ -30,21 +30,21 @@ internal partial class Module1
 
     internal static unsafe void men(ViewsPicturesManager* pictures) => tree_free((byte*)pictures, 8, destroy_picture);
 
-    internal static unsafe void ndl(std.dl* target, std.dl* source) => tree_assign((byte*)target, (byte*)source, 32, string_pair_less, copy_string_pair, destroy_string_pair);
+    internal static unsafe void ndl(std.PriorityGroupsTree* target, std.PriorityGroupsTree* source) => tree_assign((byte*)target, (byte*)source, 32, string_pair_less, copy_string_pair, destroy_string_pair);
 
-    internal static unsafe void nmc(std.dm* target, std.dm* source) => tree_assign((byte*)target, (byte*)source, 32, string_pair_less, copy_string_pair, destroy_string_pair);
+    internal static unsafe void nmc(std.PicturesToIconInfoTree* target, std.PicturesToIconInfoTree* source) => tree_assign((byte*)target, (byte*)source, 32, string_pair_less, copy_string_pair, destroy_string_pair);
 
     /// <summary>Copy construction: target is raw storage.</summary>
-    internal static unsafe void pnc(std.dm* target, std.dm* source)
+    internal static unsafe void pnc(std.PicturesToIconInfoTree* target, std.PicturesToIconInfoTree* source)
     {
         *(ulong*)((byte*)target + 24) = 0;
         nmc(target, source);
     }
 
-    internal static unsafe void pne(std.dn* target, std.dn* source) => tree_assign((byte*)target, (byte*)source, 8, picture_less, copy_picture, destroy_picture);
+    internal static unsafe void pne(std.ViewsPicturesTree* target, std.ViewsPicturesTree* source) => tree_assign((byte*)target, (byte*)source, 8, picture_less, copy_picture, destroy_picture);
 
     /// <summary>Copy construction: target is raw storage.</summary>
-    internal static unsafe void ppj(std.dn* target, std.dn* source)
+    internal static unsafe void ppj(std.ViewsPicturesTree* target, std.ViewsPicturesTree* source)
     {
         *(ulong*)((byte*)target + 24) = 0;
         pne(target, source);
@@ -58,7 +58,7 @@ internal partial class Module1
 
     internal static unsafe int* pft(std.IntAllocator* arg0, uint _Capacity) => (int*)@new(_Capacity * 4);
 
-    internal static unsafe boost.dg* poc(std.ez* arg0, uint _Capacity) => (boost.dg*)@new(_Capacity * 8);
+    internal static unsafe boost.SharedPresentationParameters* poc(std.SharedPresentationParametersAllocator* arg0, uint _Capacity) => (boost.SharedPresentationParameters*)@new(_Capacity * 8);
 
     /// <summary>Reads the settings file into custom, over what it holds.</summary>
     internal static unsafe void pmz(CustomSettings* custom, AbsolutePath* file)
@@ -75,25 +75,25 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void pnx(std.eb* target) => vector_clear(target, 8, destroy_shared_pointer);
+    internal static unsafe void pnx(std.SharedPresentationParametersVector* target) => vector_clear(target, 8, destroy_shared_pointer);
 
     /// <summary>Assigns the shared pointers of [sourceBegin, sourceEnd) over those at targetBegin.</summary>
-    internal static unsafe boost.dg* ppa(int sourceBegin, int sourceEnd, int targetBegin)
+    internal static unsafe boost.SharedPresentationParameters* ppa(int sourceBegin, int sourceEnd, int targetBegin)
     {
-        return (boost.dg*)CopyElementHandles((boost.ElementHandle*)sourceBegin, (boost.ElementHandle*)sourceEnd, (boost.ElementHandle*)targetBegin);
+        return (boost.SharedPresentationParameters*)CopyElementHandles((boost.ElementHandle*)sourceBegin, (boost.ElementHandle*)sourceEnd, (boost.ElementHandle*)targetBegin);
     }
 
-    internal static unsafe void ppa(int rightBegin, boost.dg* sourceMiddle, int targetBegin) => ppa(rightBegin, (int)sourceMiddle, targetBegin);
+    internal static unsafe void ppa(int rightBegin, boost.SharedPresentationParameters* sourceMiddle, int targetBegin) => ppa(rightBegin, (int)sourceMiddle, targetBegin);
 
     /// <summary>Copies the shared pointers of [first, last) into raw storage at dest; returns its end.</summary>
-    internal static unsafe int ppb(std.eb* target, int first, int last, int dest)
+    internal static unsafe int ppb(std.SharedPresentationParametersVector* target, int first, int last, int dest)
     {
         for (; first != last; first += 8, dest += 8)
             copy_shared_pointer((byte*)dest, (byte*)first);
         return dest;
     }
 
-    internal static unsafe int ppb(std.eb* target, boost.dg* sourceMiddle, int arg2, int arg3) => ppb(target, (int)sourceMiddle, arg2, arg3);
+    internal static unsafe int ppb(std.SharedPresentationParametersVector* target, boost.SharedPresentationParameters* sourceMiddle, int arg2, int arg3) => ppb(target, (int)sourceMiddle, arg2, arg3);
 
     /// <summary>Writes the pictures to file in the isolated store with SOAP; a failure is shown under title.</summary>
     internal static unsafe void ppw(SerializableViewsPicturesManager pictures, std.NativeWideString* title, std.NativeWideString* file)
@@ -112,15 +112,15 @@ internal partial class Module1
 
     internal static unsafe void prn(GeneralSettings* target, GeneralSettings* settings) => Buffer.MemoryCopy(settings, target, 36, 36);
 
-    internal static unsafe void ptg(std.dm.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)map_next(pointer_at((byte*)iterator + 4), 32);
+    internal static unsafe void ptg(std.PicturesToIconInfoTree.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)map_next(pointer_at((byte*)iterator + 4), 32);
 
-    internal static unsafe void pvi(std.dl.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)map_next(pointer_at((byte*)iterator + 4), 32);
+    internal static unsafe void pvi(std.PriorityGroupsTree.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)map_next(pointer_at((byte*)iterator + 4), 32);
 
-    internal static unsafe void pyv(std.dn.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)map_next(pointer_at((byte*)iterator + 4), 8);
+    internal static unsafe void pyv(std.ViewsPicturesTree.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)map_next(pointer_at((byte*)iterator + 4), 8);
 
     internal static unsafe void ptp(PresentationParametersList* arg0, std.NativeViewList* new_parameters, uint default_parameters_index)
     {
-        AssignVector((std.eb*)arg0, (std.eb*)new_parameters);
+        AssignVector((std.SharedPresentationParametersVector*)arg0, (std.SharedPresentationParametersVector*)new_parameters);
         *(uint*)((byte*)arg0 + 24) = default_parameters_index;
     }
 
@@ -132,7 +132,7 @@ internal partial class Module1
             set_view_picture(arg0, i, ((GCHandle)(IntPtr)(*(int*)vector_at(new_bitmaps, 8, i))).Target);
     }
 
-    internal static unsafe void pzh(boost.optional_detail.alh* arg0, PresentationParametersList* val)
+    internal static unsafe void pzh(boost.optional_detail.OptionalPresentationParametersListBase* arg0, PresentationParametersList* val)
     {
         if (*(byte*)arg0 == 0)
         {
@@ -214,7 +214,7 @@ internal partial class Module1
     }
 
     /// <summary>insert(_Where, _First, _Last) on a vector of paths from a deque's range.</summary>
-    internal static unsafe void pww(std.ShortcutFileList* list, std.oh _Where, std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last, std.forward_iterator_tag category)
+    internal static unsafe void pww(std.ShortcutFileList* list, std.ShortcutFileListIterator _Where, std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last, std.forward_iterator_tag category)
     {
         uint offset = (*(uint*)((byte*)&_Where + 4) - ((uint*)list)[3]) / 56, old_count = vector_count(list, 56);
         byte* source = (byte*)deque_of(&_First);
@@ -226,7 +226,7 @@ internal partial class Module1
         ReverseAbsolutePaths(list, first, last);
     }
 
-    internal static unsafe AbsolutePath* pwz(std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last, AbsolutePath* _Ptr, std.fb* arg3)
+    internal static unsafe AbsolutePath* pwz(std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last, AbsolutePath* _Ptr, std.ShortcutFileListAllocator* arg3)
     {
         byte* source = (byte*)deque_of(&_First);
         for (uint p = *(uint*)((byte*)&_First + 4); p != *(uint*)((byte*)&_Last + 4); p++, _Ptr++)

@@ -262,7 +262,7 @@ internal partial class Module1
     /// <summary>tie(t1, t2, t3): a tuple of three references.</summary>
     internal static unsafe void ConstructTuple(boost.tuples.TieTuple* tuple, boost.PidlHandle* t1, ItemIdList* t2, ItemIdList* t3)
     {
-        MakeTuple3((boost.tuples.ais*)tuple, (boost.aib*)t1, t2, (std.ItemIdVectorAlt*)t3);
+        MakeTuple3((boost.tuples.FolderItemsTie*)tuple, (boost.SharedShellFolder*)t1, t2, (std.ItemIdVectorAlt*)t3);
     }
 
     internal static unsafe ItemIdList* CopyItems(ItemIdList* _First, ItemIdList* _Last, ItemIdList* _Dest, std.ItemIdAllocator* _Al)

@@ -24,19 +24,19 @@ internal partial class Module1
     }
 
     /// <summary>Swaps two 84-byte title infos.</summary>
-    internal static unsafe void ujd(TreeTabPageTitleInfo* _First, TreeTabPageTitleInfo* _Last)
+    internal static unsafe void SwapTabTitleInfos(TreeTabPageTitleInfo* _First, TreeTabPageTitleInfo* _Last)
     {
         swap_block((byte*)_First, (byte*)_Last, 84);
     }
 
     /// <summary>The Graphics the painter draws on, held by the GCHandle at +4 (see FreeHandleAtOffset4).</summary>
-    internal static unsafe System.Drawing.Graphics ukq(BaseTabPainter* painter)
+    internal static unsafe System.Drawing.Graphics GetPainterGraphics(BaseTabPainter* painter)
     {
         return (System.Drawing.Graphics)((GCHandle)new IntPtr(*(int*)((byte*)painter + 4))).Target;
     }
 
     /// <summary>The parser's buffer holder: frees the block it owns at +0.</summary>
-    internal static unsafe void umr(boost.bom* arg0)
+    internal static unsafe void FreeParserBufferBlock(boost.ParserBufferOwner* arg0)
     {
         delete(*(uint*)arg0);
         *(uint*)arg0 = 0;
@@ -47,31 +47,31 @@ internal partial class Module1
     /// pointer to itself at +32, then the block of its definitions vector (at +4, its first element
     /// at +16). The vtable sits at +0 and the use count at +28.
     /// </summary>
-    internal static unsafe void uny(boost.spirit.impl.GrammarHelper* node)
+    internal static unsafe void DestroyGrammarHelper(boost.spirit.impl.GrammarHelper* node)
     {
         ReleaseElementHandle((boost.ElementHandle*)((byte*)node + 32));
         delete(*(int*)((byte*)node + 16));
     }
 
     /// <summary>A grammar node: its kind at +0, its name (a wide string, as EvalName's) at +4.</summary>
-    internal static unsafe void uoi(NameEvaluation.Grammar.GrammarNode* node) => DestroyWideString((std.NativeWideString*)((byte*)node + 4));
+    internal static unsafe void ReleaseGrammarNodeName(NameEvaluation.Grammar.GrammarNode* node) => DestroyWideString((std.NativeWideString*)((byte*)node + 4));
 
     /// <summary>A sequence parser: its two literals at +0 and +28.</summary>
-    internal static unsafe void uos(boost.spirit.SequenceParser* arg0)
+    internal static unsafe void ReleaseSequenceLiterals(boost.spirit.SequenceParser* arg0)
     {
         DestroyWideString((std.NativeWideString*)arg0);
         DestroyWideString((std.NativeWideString*)((byte*)arg0 + 28));
     }
 
     /// <summary>An alternative: the literal at +0, else the one at +28.</summary>
-    internal static unsafe void uqp(boost.spirit.AlternativeParser* arg0, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan)
+    internal static unsafe void MatchAlternativeLiterals(boost.spirit.AlternativeParser* arg0, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan)
     {
         int length = match_literal(scan, (std.NativeWideString*)arg0);
         *(int*)result = length >= 0 ? length : match_literal(scan, (std.NativeWideString*)((byte*)arg0 + 28));
     }
 
     /// <summary>A repeat: the literal at +0 as many times as it matches, none included.</summary>
-    internal static unsafe void uqq(boost.spirit.RepeatParser* arg0, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan)
+    internal static unsafe void MatchRepeatedLiteral(boost.spirit.RepeatParser* arg0, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan)
     {
         int total = 0, length;
         while ((length = match_literal(scan, (std.NativeWideString*)arg0)) > 0)
@@ -80,7 +80,7 @@ internal partial class Module1
     }
 
     /// <summary>A sequence: the literal at +0, then the one at +28; the match is both or none.</summary>
-    internal static unsafe void uqx(boost.spirit.ParseMatch* result, boost.spirit.SequenceParser* arg1, boost.spirit.Scanner* scan, boost.spirit.ScannerBase* arg3)
+    internal static unsafe void MatchSequenceLiterals(boost.spirit.ParseMatch* result, boost.spirit.SequenceParser* arg1, boost.spirit.Scanner* scan, boost.spirit.ScannerBase* arg3)
     {
         char* start = scan_position(scan);
         int first = match_literal(scan, (std.NativeWideString*)arg1);
@@ -91,47 +91,47 @@ internal partial class Module1
     }
 
     /// <summary>The bound state's text at +4, as ReleaseBindTarget releases it.</summary>
-    internal static unsafe void usp(boost._bi.BoundTextState* arg0) => DestroyWideString((std.NativeWideString*)((byte*)arg0 + 4));
+    internal static unsafe void ReleaseBoundStateText(boost._bi.BoundTextState* arg0) => DestroyWideString((std.NativeWideString*)((byte*)arg0 + 4));
 
     /// <summary>Copy-constructs a DimensionalSize (see nvi): the number, then the unit.</summary>
-    internal static unsafe void utq(boost.brq* v, boost.brq* val)
+    internal static unsafe void CopyConstructDimensionalSize(boost.DimensionalSizeValue* v, boost.DimensionalSizeValue* val)
     {
         *(double*)v = *(double*)val;
         ConstructWideString((std.NativeWideString*)((byte*)v + 8), (std.NativeWideString*)((byte*)val + 8));
     }
 
     /// <summary>deque::insert(_Where, _First, _Last): the deque holds 4-byte elements (see PopFront), as std.IntDeque.</summary>
-    internal static unsafe void uvo(std.bsd* deque, std.brf _Where, std.brf _First, std.brf _Last, std.input_iterator_tag tag)
+    internal static unsafe void InsertIntDequeRange(std.IntDequeAlt* deque, std.IntDequeIteratorAlt _Where, std.IntDequeIteratorAlt _First, std.IntDequeIteratorAlt _Last, std.input_iterator_tag tag)
     {
         pey((std.IntDeque*)deque, *(std.IntDequeIterator*)&_Where, *(std.IntDequeIterator*)&_First, *(std.IntDequeIterator*)&_Last, tag);
     }
 
-    /// <summary>vector::insert(_Where, _First, _Last) of the 4-byte elements of a deque range (see uvo).</summary>
-    internal static unsafe void uwr(std.VectorBase* vector, std.dk _Where, std.brh _First, std.brh _Last, std.forward_iterator_tag tag)
+    /// <summary>vector::insert(_Where, _First, _Last) of the 4-byte elements of a deque range (see InsertIntDequeRange).</summary>
+    internal static unsafe void InsertDequeRangeIntoVector(std.VectorBase* vector, std.IntVectorIteratorAlt _Where, std.IntDequeConstIteratorAlt _First, std.IntDequeConstIteratorAlt _Last, std.forward_iterator_tag tag)
     {
         pfk((std.IntVector*)vector, *(std.IntVectorIterator*)&_Where, *(std.IntDequeConstIterator*)&_First, *(std.IntDequeConstIterator*)&_Last, tag);
     }
 
     /// <summary>A filter node: its kind at +0, its text at +4.</summary>
-    internal static unsafe void uxb(FilterParsing.FilterGrammar.FilterNode* node) => DestroyWideString((std.NativeWideString*)((byte*)node + 4));
+    internal static unsafe void ReleaseFilterNodeText(FilterParsing.FilterGrammar.FilterNode* node) => DestroyWideString((std.NativeWideString*)((byte*)node + 4));
 
     /// <summary>An optional parser: its literal at +0.</summary>
-    internal static unsafe void uxj(boost.spirit.OptionalParser* arg0) => DestroyWideString((std.NativeWideString*)arg0);
+    internal static unsafe void ReleaseOptionalParserLiteral(boost.spirit.OptionalParser* arg0) => DestroyWideString((std.NativeWideString*)arg0);
 
     /// <summary>Copies the 4-byte elements of a deque range into the raw slots at _Ptr; returns the end.</summary>
-    internal static unsafe std.NativeWideString* uyt(std.brh _First, std.brh _Last, std.NativeWideString* _Ptr, std.el* arg3)
+    internal static unsafe std.NativeWideString* UninitializedCopyDequeRange(std.IntDequeConstIteratorAlt _First, std.IntDequeConstIteratorAlt _Last, std.NativeWideString* _Ptr, std.IntAllocatorAlt* arg3)
     {
         return (std.NativeWideString*)pfo(*(std.IntDequeConstIterator*)&_First, *(std.IntDequeConstIterator*)&_Last, (int*)_Ptr, (std.IntAllocator*)arg3);
     }
 
     /// <summary>A group: the literal at +0.</summary>
-    internal static unsafe void uyv(boost.spirit.GroupParser* arg0, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan)
+    internal static unsafe void MatchGroupLiteral(boost.spirit.GroupParser* arg0, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan)
     {
         *(int*)result = match_literal(scan, (std.NativeWideString*)arg0);
     }
 
     /// <summary>An optional: the literal at +0, or an empty match.</summary>
-    internal static unsafe void uzd(boost.spirit.ParseMatch* result, boost.spirit.OptionalParser* arg1, boost.spirit.Scanner* scan, boost.spirit.ScannerBase* arg3)
+    internal static unsafe void MatchOptionalLiteral(boost.spirit.ParseMatch* result, boost.spirit.OptionalParser* arg1, boost.spirit.Scanner* scan, boost.spirit.ScannerBase* arg3)
     {
         *(int*)result = Math.Max(0, match_literal(scan, (std.NativeWideString*)arg1));
     }
@@ -156,7 +156,7 @@ internal partial class Module1
     /// CComSafeArray's CopyFrom: the source must tell its element type; the held array is destroyed,
     /// and a copy of the source is held, locked. Returns the first failing HRESULT.
     /// </summary>
-    internal static unsafe int vad(ATL.SafeArrayWrapper* wrapper, tagSAFEARRAY* psaSrc)
+    internal static unsafe int CopyFromSafeArray(ATL.SafeArrayWrapper* wrapper, tagSAFEARRAY* psaSrc)
     {
         if (psaSrc == null)
             return E_INVALIDARG;
@@ -181,7 +181,7 @@ internal partial class Module1
     /// The exit handler that RegisterExitHandler registers for a static object of the module. Nothing
     /// calls RegisterExitHandler and no code constructs that object, so there is nothing to tear down.
     /// </summary>
-    internal static void uzl()
+    internal static void EmptyExitHandler()
     {
     }
 }

@@ -105,18 +105,18 @@ internal partial class Module1
     }
 
     /// <summary>~vector&lt;char&gt;.</summary>
-    internal static unsafe void vvb(std.ByteVectorAlt* arg0)
+    internal static unsafe void DestroyByteVector(std.ByteVectorAlt* arg0)
     {
         ClearVector((std.ByteVector*)arg0);
     }
 
     /// <summary>_Xlen: the vector cannot grow that far.</summary>
-    internal static unsafe void vvh()
+    internal static unsafe void ThrowByteVectorLengthError()
     {
         ThrowLengthError();
     }
 
-    internal static unsafe void vvm(sbyte* _First, sbyte* _Last, std.VectorAllocator* arg2)
+    internal static unsafe void DestroyByteRange(sbyte* _First, sbyte* _Last, std.VectorAllocator* arg2)
     {
         DestroyRange(_First, _Last, arg2, default(std._Scalar_ptr_iterator_tag));
     }

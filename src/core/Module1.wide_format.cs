@@ -80,7 +80,7 @@ internal partial class Module1
     /// Destroys a range of 84-byte title infos: the folder at 0 and the prefix images at 56 (8-byte
     /// items released with muk).
     /// </summary>
-    internal static unsafe void mvk(TreeTabPageTitleInfo* _First, TreeTabPageTitleInfo* _Last, std.ky* allocator, std._Nonscalar_ptr_iterator_tag forData)
+    internal static unsafe void mvk(TreeTabPageTitleInfo* _First, TreeTabPageTitleInfo* _Last, std.TitleInfoAllocator* allocator, std._Nonscalar_ptr_iterator_tag forData)
     {
         for (; _First != _Last; _First = (TreeTabPageTitleInfo*)((byte*)_First + 84))
         {

@@ -184,7 +184,7 @@ internal partial class Module1
     }
 
     /// <summary>Whether the worker is still loading.</summary>
-    internal static unsafe bool vrp(WorkerThread* worker)
+    internal static unsafe bool IsWorkerThreadAlive(WorkerThread* worker)
     {
         if (*(int*)worker == 0)
             return false;

@@ -29,7 +29,7 @@ internal partial class Module1
     {
         mkj((AbsolutePath*)thisRef);
         mvt((PresentationParameters*)((byte*)thisRef + 56));
-        mkh((boost.dg*)((byte*)thisRef + 120));
+        mkh((boost.SharedPresentationParameters*)((byte*)thisRef + 120));
     }
 
     /// <summary>A shared pointer's destructor.</summary>

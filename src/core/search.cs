@@ -37,7 +37,7 @@ internal partial class Module1
         {
             ulong bound = bounds[i].GetValueOrDefault();
             if (bounds[i].HasValue)
-                AssignOptionalValue((boost.rj*)(controller + 36 + 16 * i), &bound);
+                AssignOptionalValue((boost.OptionalUInt64*)(controller + 36 + 16 * i), &bound);
         }
         absolute_path_from_cli((AbsolutePath*)(controller + 100), folder);
         *(int*)(controller + 276) = (int)(IntPtr)GCHandle.Alloc(new object());
@@ -52,7 +52,7 @@ internal partial class Module1
     /// The next entry of a folder, or an empty result at its end; an entry that cannot be read (a
     /// link to nothing) is passed over.
     /// </summary>
-    private static unsafe bool next_entry(IEnumerator<FileSystemInfo> entries, boost.bum* entry, FindFileData* scratch)
+    private static unsafe bool next_entry(IEnumerator<FileSystemInfo> entries, boost.OptionalFindFileData* entry, FindFileData* scratch)
     {
         ResetFindResult(entry);
         while (IsFindResultEmpty(entry) && entries.MoveNext())
@@ -81,7 +81,7 @@ internal partial class Module1
     {
         byte* c = (byte*)controller;
         object guard = search_lock(controller);
-        boost.bum* entry = (boost.bum*)@new(112);
+        boost.OptionalFindFileData* entry = (boost.OptionalFindFileData*)@new(112);
         FindFileData* scratch = (FindFileData*)@new(find_data_size);
         FoundFile* found = (FoundFile*)@new(found_file_size);
         Stack<string> folders = new Stack<string>();
@@ -216,7 +216,7 @@ internal partial class Module1
     internal static unsafe void stop_search(SearchController* controller) => Volatile.Write(ref *((byte*)controller + 4), 1);
 
     /// <summary>The SearchController's destructor: the worker is stopped and waited for, then what it owns is freed.</summary>
-    internal static unsafe void vdw(SearchController* m_ptr)
+    internal static unsafe void DestroySearchController(SearchController* m_ptr)
     {
         byte* c = (byte*)m_ptr;
         stop_search(m_ptr);

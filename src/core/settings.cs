@@ -38,11 +38,11 @@ internal unsafe delegate bool ValueLess(byte* left, byte* right);
 /// - GeneralSettings (36): the GeneralFlag bytes at 0..5, the GeneralValue words at 8..35.
 /// - Favorites: vector of AbsoluteServerPath (60: which at 0, 0 an AbsolutePath at 4, 1 a ServerName
 ///   at 4). Startup: vector of AbsolutePath (56).
-/// - PriorityGroups (80): a map of wide string to int at 0 (std.dl), the top groups at 32 and the
-///   bottom groups at 56 (std.ee: vectors of 52-byte groups, a name at 0 and a vector of extension
+/// - PriorityGroups (80): a map of wide string to int at 0 (std.PriorityGroupsTree), the top groups at 32 and the
+///   bottom groups at 56 (std.PriorityGroupVector: vectors of 52-byte groups, a name at 0 and a vector of extension
 ///   strings at 28).
-/// - PicturesToIconInfo (std.dm): map of file mask to icon size, its value a PictureIconInfo.
-/// - ViewsPicturesManager (std.dn): map of view index to the view's picture, a GCHandle of an Image.
+/// - PicturesToIconInfo (std.PicturesToIconInfoTree): map of file mask to icon size, its value a PictureIconInfo.
+/// - ViewsPicturesManager (std.ViewsPicturesTree): map of view index to the view's picture, a GCHandle of an Image.
 ///   A NativeViewIconList element (8 bytes) holds such a GCHandle at 0.
 /// - PresentationParametersList: vector of shared pointers to views (views.cs), the default view's
 ///   index at 24.
@@ -79,7 +79,7 @@ internal partial class Module1
                 using (Stream stream = new IsolatedStorageFileStream(pictures_file, FileMode.Open, FileAccess.Read, store))
                     ((SerializableViewsPicturesManager)new System.Runtime.Serialization.Formatters.Soap.SoapFormatter().Deserialize(stream)).restore(GetPicturesManager(custom));
         }
-        if (views_count((std.eb*)GetPresentationParameters(custom)) == 0)
+        if (views_count((std.SharedPresentationParametersVector*)GetPresentationParameters(custom)) == 0)
             add_default_views(GetPresentationParameters(custom));
         return custom;
     }
@@ -122,7 +122,7 @@ internal partial class Module1
                     break;
                 case "views":
                     PresentationParametersList* views = GetPresentationParameters(custom);
-                    pnx((std.eb*)views);
+                    pnx((std.SharedPresentationParametersVector*)views);
                     foreach (XmlNode node in section.ChildNodes)
                     {
                         if (node.Name == "view")
@@ -183,7 +183,7 @@ internal partial class Module1
         PresentationParameters* view = new_view(node.Attributes["name"].Value, columns.ToArray(), (int)sort_column, flags[0] != 0, (int)icons_size);
         for (int flag = 0; flag < 4; flag++)
             *view_flag(view, flag) = flags[flag] != 0;
-        share_view((boost.dg*)vector_append_slot(views, 8), view);
+        share_view((boost.SharedPresentationParameters*)vector_append_slot(views, 8), view);
     }
 
     /// <summary>ParseUIntSetting on a setting element: target changes only when key is its name.</summary>
@@ -236,11 +236,11 @@ internal partial class Module1
             }
         }
         XmlNode views = root.AppendChild(xml.CreateElement("views"));
-        std.eb* list = (std.eb*)GetPresentationParameters(custom);
+        std.SharedPresentationParametersVector* list = (std.SharedPresentationParametersVector*)GetPresentationParameters(custom);
         AppendSettingElement(xml, views, "default_view", stream_text(os => WriteUInt32(os, (uint*)((byte*)list + 24))));
         for (uint i = 0; i < views_count(list); i++)
         {
-            PresentationParameters* view = shared_view(GetAtPositionEb(list, i));
+            PresentationParameters* view = shared_view(GetSharedPresentationParametersAt(list, i));
             XmlElement node = (XmlElement)views.AppendChild(xml.CreateElement("view"));
             node.SetAttribute("name", wstring_to_cli((std.NativeWideString*)view));
             AppendSettingElement(xml, node, "sort_column", stream_text(os => WriteIntFromPointer(os, (uint*)view_sort_column(view))));
@@ -465,7 +465,7 @@ internal partial class Module1
     }
 
     private static readonly unsafe ValueCopy copy_shared_pointer = (t, s) => ConstructElementHandle((boost.ElementHandle*)t, (boost.ElementHandle*)s);
-    private static readonly unsafe ValueDestroy destroy_shared_pointer = v => mkh((boost.dg*)v);
+    private static readonly unsafe ValueDestroy destroy_shared_pointer = v => mkh((boost.SharedPresentationParameters*)v);
 
     internal static unsafe void server_path_from_cli(AbsoluteServerPath* path, string text)
     {

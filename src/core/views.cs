@@ -73,13 +73,13 @@ internal partial class Module1
     }
 
     /// <summary>A shared pointer's destructor.</summary>
-    internal static unsafe void mkh(boost.dg* ptr) => ReleaseElementHandle((boost.ElementHandle*)ptr);
+    internal static unsafe void mkh(boost.SharedPresentationParameters* ptr) => ReleaseElementHandle((boost.ElementHandle*)ptr);
 
     /// <summary>Makes slot (8 bytes) the only shared pointer to view.</summary>
-    internal static unsafe void share_view(boost.dg* slot, PresentationParameters* view)
+    internal static unsafe void share_view(boost.SharedPresentationParameters* slot, PresentationParameters* view)
     {
         byte* counted = (byte*)@new(16);
-        Action<IntPtr> dispose = p => DestroyPresentationParameters((boost.detail.aly*)p);
+        Action<IntPtr> dispose = p => DestroyPresentationParameters((boost.detail.PresentationParametersHolder*)p);
         *(int*)counted = (int)GCHandle.ToIntPtr(GCHandle.Alloc(dispose));
         *(int*)(counted + 4) = 1;
         *(int*)(counted + 8) = 1;
@@ -88,16 +88,16 @@ internal partial class Module1
         *(int*)((byte*)slot + 4) = (int)counted;
     }
 
-    internal static unsafe PresentationParameters* shared_view(boost.dg* slot) => (PresentationParameters*)*(int*)slot;
+    internal static unsafe PresentationParameters* shared_view(boost.SharedPresentationParameters* slot) => (PresentationParameters*)*(int*)slot;
 
-    internal static unsafe uint views_count(std.eb* views) => (uint)((*(int*)((byte*)views + 16) - *(int*)((byte*)views + 12)) >> 3);
+    internal static unsafe uint views_count(std.SharedPresentationParametersVector* views) => (uint)((*(int*)((byte*)views + 16) - *(int*)((byte*)views + 12)) >> 3);
 
     /// <summary>Adds a shared pointer to a copy of view at the end of the views.</summary>
-    internal static unsafe void append_view_copy(std.eb* views, PresentationParameters* view)
+    internal static unsafe void append_view_copy(std.SharedPresentationParametersVector* views, PresentationParameters* view)
     {
         PresentationParameters* copy = (PresentationParameters*)@new(64);
         copy_view(copy, view);
-        share_view((boost.dg*)vector_append_slot(views, 8), copy);
+        share_view((boost.SharedPresentationParameters*)vector_append_slot(views, 8), copy);
     }
 
     /// <summary>
@@ -105,18 +105,18 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void add_default_views(PresentationParametersList* list)
     {
-        share_view((boost.dg*)vector_append_slot(list, 8), new_view("Details", new[] { column_size, column_on_disk, column_modified, column_attributes }, column_name, true, 16));
-        share_view((boost.dg*)vector_append_slot(list, 8), new_view("Times", new[] { column_modified, column_created, column_accessed }, column_modified, false, 16));
-        share_view((boost.dg*)vector_append_slot(list, 8), new_view("Sizes", new[] { column_size, column_on_disk }, column_size, false, 16));
+        share_view((boost.SharedPresentationParameters*)vector_append_slot(list, 8), new_view("Details", new[] { column_size, column_on_disk, column_modified, column_attributes }, column_name, true, 16));
+        share_view((boost.SharedPresentationParameters*)vector_append_slot(list, 8), new_view("Times", new[] { column_modified, column_created, column_accessed }, column_modified, false, 16));
+        share_view((boost.SharedPresentationParameters*)vector_append_slot(list, 8), new_view("Sizes", new[] { column_size, column_on_disk }, column_size, false, 16));
         *(uint*)((byte*)list + 24) = 0;
     }
 
     /// <summary>Makes slot a shared pointer to the settings' default view.</summary>
-    internal static unsafe void default_view(CustomSettings* settings, boost.dg* slot)
+    internal static unsafe void default_view(CustomSettings* settings, boost.SharedPresentationParameters* slot)
     {
-        std.eb* views = (std.eb*)GetPresentationParameters(settings);
+        std.SharedPresentationParametersVector* views = (std.SharedPresentationParametersVector*)GetPresentationParameters(settings);
         uint index = *(uint*)((byte*)views + 24);
-        ConstructElementHandle((boost.ElementHandle*)slot, (boost.ElementHandle*)GetAtPositionEb(views, index < views_count(views) ? index : 0));
+        ConstructElementHandle((boost.ElementHandle*)slot, (boost.ElementHandle*)GetSharedPresentationParametersAt(views, index < views_count(views) ? index : 0));
     }
 
     /// <summary>The vector of views' destructor: each shared pointer is released, then the block.</summary>
@@ -126,7 +126,7 @@ internal partial class Module1
         if (fields[3] != 0)
         {
             for (int slot = fields[3]; slot != fields[4]; slot += 8)
-                mkh((boost.dg*)slot);
+                mkh((boost.SharedPresentationParameters*)slot);
             delete((void*)fields[3]);
         }
         fields[3] = fields[4] = fields[5] = 0;

@@ -225,7 +225,7 @@ internal partial class Module1
     internal static unsafe uint wzp(std.NarrowStdString* _from_obj) => *(uint*)((byte*)_from_obj + 20);
 
     /// <summary>marshal_as&lt;String^&gt; of count narrow characters in the system code page.</summary>
-    internal static unsafe string vuh(sbyte* data, uint count)
+    internal static unsafe string NarrowCharsToCli(sbyte* data, uint count)
     {
         if (count > 2147483647u)
             throw new ArgumentOutOfRangeException("Size of string exceeds INT_MAX.");
