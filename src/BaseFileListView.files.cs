@@ -96,7 +96,7 @@ partial class BaseFileListView
   {
     this.item_rename_in_progress = false;
     this.LabelEdit = false;
-    Module1.qmf(this.directory_manager, this.monitoring && this.ContainsFocus);
+    Module1.SetDirectoryMonitoring(this.directory_manager, this.monitoring && this.ContainsFocus);
     string source = this.renamed_file;
     if (e.Label == null || e.Label == System.IO.Path.GetFileName(source))
       return;

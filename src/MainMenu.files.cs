@@ -56,7 +56,7 @@ internal partial class MainMenu
         }
         finally
         {
-            Module1.mkj(directory);
+            Module1.DestroyAbsolutePath(directory);
             Module1.delete(directory);
         }
     }
@@ -78,7 +78,7 @@ internal partial class MainMenu
         finally
         {
             for (uint path = *(uint*)((byte*)files + 12); path != *(uint*)((byte*)files + 16); path += 56)
-                Module1.mkj((AbsolutePath*)path);
+                Module1.DestroyAbsolutePath((AbsolutePath*)path);
             Module1.delete((void*)*(uint*)((byte*)files + 12));
             Module1.delete(files);
         }

@@ -46,7 +46,7 @@ internal partial class MainMenu
         GeneralSettings* settings = (GeneralSettings*)Module1.@new(36);
         try
         {
-            Module1.prn(settings, (GeneralSettings*)custom_settings);
+            Module1.CopyGeneralSettings(settings, (GeneralSettings*)custom_settings);
             using (var dialog = new GeneralSettingsDialog(settings, ui_strings))
             {
                 if (dialog.ShowDialog(main_form) == DialogResult.OK)

@@ -79,7 +79,7 @@ internal partial class MainMenu
         }
         finally
         {
-            Module1.ngc(copy);
+            Module1.DestroyViewList(copy);
             Module1.delete(copy);
         }
     }
@@ -115,7 +115,7 @@ internal partial class MainMenu
         PriorityGroups* groups = (PriorityGroups*)Module1.@new(80);
         try
         {
-            Module1.ndl((std.PriorityGroupsTree*)groups, (std.PriorityGroupsTree*)((byte*)this.custom_settings + 84));
+            Module1.AssignPriorityGroupMap((std.PriorityGroupsTree*)groups, (std.PriorityGroupsTree*)((byte*)this.custom_settings + 84));
             Module1.AssignGroupVector((std.PriorityGroupVector*)((byte*)groups + 32), (std.PriorityGroupVector*)((byte*)this.custom_settings + 116));
             Module1.AssignGroupVector((std.PriorityGroupVector*)((byte*)groups + 56), (std.PriorityGroupVector*)((byte*)this.custom_settings + 140));
             using (FileGroupsDialog dialog = new FileGroupsDialog(this.ui_strings, groups, (GeneralSettings*)this.custom_settings))
@@ -127,7 +127,7 @@ internal partial class MainMenu
         }
         finally
         {
-            Module1.mel(groups);
+            Module1.DestroyPriorityGroups(groups);
             Module1.delete(groups);
         }
     }
@@ -138,7 +138,7 @@ internal partial class MainMenu
         PicturesToIconInfo* info = (PicturesToIconInfo*)Module1.@new(32);
         try
         {
-            Module1.nmc((std.PicturesToIconInfoTree*)info, (std.PicturesToIconInfoTree*)((byte*)this.custom_settings + 164));
+            Module1.AssignPicturesToIconInfo((std.PicturesToIconInfoTree*)info, (std.PicturesToIconInfoTree*)((byte*)this.custom_settings + 164));
             GeneralSettings* general = (GeneralSettings*)this.custom_settings;
             using (PicturesIconsDialog dialog = new PicturesIconsDialog(this.ui_strings, info, general))
                 if (dialog.ShowDialog(this.main_form) == DialogResult.OK)
@@ -149,7 +149,7 @@ internal partial class MainMenu
         }
         finally
         {
-            Module1.mem(info);
+            Module1.DestroyPicturesToIconInfo(info);
             Module1.delete(info);
         }
     }

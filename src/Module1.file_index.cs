@@ -20,13 +20,13 @@ internal partial class Module1
 
 	internal static unsafe std.AyrTree.const_iterator* PreIncrementConstIterator(std.AyrTree.const_iterator* iterator)
 	{
-		rpw(iterator);
+		IncrementAyrTreeIterator(iterator);
 		return iterator;
 	}
 
 	internal static unsafe std.AyrTree.const_iterator* PreDecrementConstIterator(std.AyrTree.const_iterator* iterator)
 	{
-		rpv(iterator);
+		DecrementAyrTreeIterator(iterator);
 		return iterator;
 	}
 
@@ -47,7 +47,7 @@ internal partial class Module1
 
 	internal static unsafe void ReleaseAzoBase(WaitHandleBase* handle)
 	{
-		rqg((boost.AzoHandle*)handle);
+		FreeWaitHandleRoot((boost.AzoHandle*)handle);
 	}
 
 	/// <summary>
@@ -63,7 +63,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void SignalThreadEvent(FileInfoLoader.Thread* thread)
 	{
-		rse((WaitHandleBase*)((nint)thread + 8)).Set();
+		GetWaitHandleEvent((WaitHandleBase*)((nint)thread + 8)).Set();
 	}
 
 	internal static unsafe FileInfoLoader.Job* GetThreadJob(FileInfoLoader.Thread* thread)
@@ -87,7 +87,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Jobs are 120 bytes apart and each goes through qil before the buffer is freed. The three
+	/// Jobs are 120 bytes apart and each goes through DestroyDelayedIconJob before the buffer is freed. The three
 	/// words at 12, 16 and 20 are zeroed whether or not a buffer existed, so a repeat call finds an
 	/// empty queue.
 	/// </summary>
@@ -100,7 +100,7 @@ internal partial class Module1
 			end = (DelayedIconJobs.DelayedIconJob*)(*(int*)((nint)queue + 16));
 			for (DelayedIconJobs.DelayedIconJob* job = (DelayedIconJobs.DelayedIconJob*)first; job != end; job = (DelayedIconJobs.DelayedIconJob*)((nint)job + 120))
 			{
-				qil(job);
+				DestroyDelayedIconJob(job);
 			}
 			delete(*(int*)((nint)queue + 12));
 		}
@@ -177,7 +177,7 @@ internal partial class Module1
 			end = (boost.BoostElement*)(*(int*)((nint)vector + 16));
 			for (boost.BoostElement* element = (boost.BoostElement*)first; element != end; element = (boost.BoostElement*)((nint)element + 8))
 			{
-				rre(element);
+				ReleaseLoaderThreadPointer(element);
 			}
 			delete(*(int*)((nint)vector + 12));
 		}
@@ -242,7 +242,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// An empty range does nothing. _Last itself is never passed to rre.
+	/// An empty range does nothing. _Last itself is never passed to ReleaseLoaderThreadPointer.
 	/// </summary>
 	internal static unsafe void DestroyBoostRange(std.BoostVector* vector, boost.BoostElement* _First, boost.BoostElement* _Last)
 	{
@@ -251,7 +251,7 @@ internal partial class Module1
 		{
 			do
 			{
-				rre(element);
+				ReleaseLoaderThreadPointer(element);
 				element = (boost.BoostElement*)((nint)element + 8);
 			}
 			while ((nint)element != (nint)_Last);
@@ -276,11 +276,11 @@ internal partial class Module1
 
 	internal static unsafe void DisposeBanInner(boost.detail.BanHolder* holder)
 	{
-		rvo((boost._bi.AzqBinder*)((nint)holder + 32));
+		FreeThreadFunctionRoot((boost._bi.AzqBinder*)((nint)holder + 32));
 	}
 
 	/// <summary>
-	/// The owned pointer sits at 12. rrd runs on it before its memory is released, and a null
+	/// The owned pointer sits at 12. DestroyLoaderThread runs on it before its memory is released, and a null
 	/// pointer is left alone.
 	/// </summary>
 	internal static unsafe void DisposeBaoThread(boost.detail.ThreadHolder* holder)
@@ -288,7 +288,7 @@ internal partial class Module1
 		FileInfoLoader.Thread* thread = (FileInfoLoader.Thread*)(*(int*)((nint)holder + 12));
 		if (thread != null)
 		{
-			rrd(thread);
+			DestroyLoaderThread(thread);
 			delete(thread);
 		}
 	}
@@ -302,14 +302,14 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same pattern as the thread holder, with rvv run before the delete.
+	/// Same pattern as the thread holder, with ReleaseAznWaitHandle run before the delete.
 	/// </summary>
 	internal static unsafe void DisposeBapHandle(boost.detail.EventHolder* holder)
 	{
 		WaitHandleBase.AznHandle* handle = (WaitHandleBase.AznHandle*)(*(int*)((nint)holder + 12));
 		if (handle != null)
 		{
-			rvv(handle);
+			ReleaseAznWaitHandle(handle);
 			delete(handle);
 		}
 	}
@@ -323,27 +323,27 @@ internal partial class Module1
 	{
 		if (x != null)
 		{
-			rrd(x);
+			DestroyLoaderThread(x);
 			delete(x);
 		}
 	}
 
 	internal static unsafe void InsertRangeAtPosition(std.DirectorySizeVector* vector, std.AskPosition _Where, std.VectorTree.iterator _First, std.VectorTree.iterator _Last)
 	{
-		rwd(vector, _Where, _First, _Last, default(std.forward_iterator_tag));
+		InsertDirectorySizesFromSet(vector, _Where, _First, _Last, default(std.forward_iterator_tag));
 	}
 
 	internal static unsafe void DisposeAznIfAlive(WaitHandleBase.AznHandle* x)
 	{
 		if (x != null)
 		{
-			rvv(x);
+			ReleaseAznWaitHandle(x);
 			delete(x);
 		}
 	}
 
 	/// <summary>
-	/// This walks inward from both ends in 72-byte steps and passes each mirrored pair to rwp. With
+	/// This walks inward from both ends in 72-byte steps and passes each mirrored pair to SwapDirectorySizes. With
 	/// 4 elements the pairs are (0,3) and (1,2). With 3 elements only (0,2) is passed and the
 	/// middle one is skipped.
 	/// </summary>
@@ -358,7 +358,7 @@ internal partial class Module1
 				{
 					break;
 				}
-				rwp(_First, _Last);
+				SwapDirectorySizes(_First, _Last);
 				_First = (DirectorySize*)((nint)_First + 72);
 			}
 			while ((nint)_First != (nint)_Last);
@@ -367,7 +367,7 @@ internal partial class Module1
 
 	internal static unsafe DirectorySize* FindDirectorySizeInRange(std.DirectorySizeVector* vector, std.VectorTree.iterator _First, std.VectorTree.iterator _Last, DirectorySize* _Ptr)
 	{
-		return rwo(_First, _Last, _Ptr, (std.DirectorySizeAllocator*)((nint)vector + 8));
+		return CopyDirectorySizesFromSet(_First, _Last, _Ptr, (std.DirectorySizeAllocator*)((nint)vector + 8));
 	}
 
 	/// <summary>
@@ -395,7 +395,7 @@ internal partial class Module1
 
 	internal static unsafe void ReleaseTupleBay(boost.tuples.BayTuple* tuple)
 	{
-		rxf((boost.tuples.BbaTuple*)tuple);
+		DestroySortedIndexArgs((boost.tuples.BbaTuple*)tuple);
 	}
 
 	/// <summary>
@@ -432,7 +432,7 @@ internal partial class Module1
 		{
 			index = 0;
 		}
-		ryw((boost.multi_index.detail.AtjIndexBase*)index, result, name);
+		FindInNameIndex((boost.multi_index.detail.AtjIndexBase*)index, result, name);
 		return result;
 	}
 
@@ -447,7 +447,7 @@ internal partial class Module1
 		{
 			index = 0;
 		}
-		ryw((boost.multi_index.detail.AtjIndexBase*)index, result, name);
+		FindInNameIndex((boost.multi_index.detail.AtjIndexBase*)index, result, name);
 		return result;
 	}
 
@@ -495,7 +495,7 @@ internal partial class Module1
 		{
 			index = 0;
 		}
-		rxv((boost.multi_index.detail.AtjIndexBase*)index, result, i);
+		EraseFromNameIndex((boost.multi_index.detail.AtjIndexBase*)index, result, i);
 		return result;
 	}
 
@@ -511,7 +511,7 @@ internal partial class Module1
 		{
 			container = 0;
 		}
-		rxx((boost.multi_index.ArzIndexNode*)container);
+		ClearFileIndexNodes((boost.multi_index.ArzIndexNode*)container);
 	}
 
 	/// <summary>
@@ -533,7 +533,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// A nonzero byte at 219 skips every file. Otherwise the answer is the negation of suc applied
+	/// A nonzero byte at 219 skips every file. Otherwise the answer is the negation of HasFileAttribute applied
 	/// with 2 to the attributes at offset 28.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -543,7 +543,7 @@ internal partial class Module1
 		{
 			return true;
 		}
-		return !suc((FileAttributes*)((nint)file + 28), 2u);
+		return !HasFileAttribute((FileAttributes*)((nint)file + 28), 2u);
 	}
 
 	/// <summary>
@@ -589,7 +589,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// This is a lower-bound descent. y ends at the last node visited for which rxb is false, or
+	/// This is a lower-bound descent. y ends at the last node visited for which FileSorterLess is false, or
 	/// stays as passed when top is null. The links at 132 and 136 point 128 bytes into a node, so
 	/// 128 is subtracted to reach its start.
 	/// </summary>
@@ -599,7 +599,7 @@ internal partial class Module1
 		{
 			do
 			{
-				if (!rxb(comp, (InitialFileInfo*)top, x))
+				if (!FileSorterLess(comp, (InitialFileInfo*)top, x))
 				{
 					y = top;
 					boost.multi_index.detail.IndexLink* left = (boost.multi_index.detail.IndexLink*)(*(int*)((nint)top + 132));
@@ -694,8 +694,8 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void AddHighlightedFile(HighlightedFilesTimer* highlightTimer, FileName* name)
 	{
-		rzw((std.FileSet*)((nint)highlightTimer + 32), name);
-		rzw((std.FileSet*)((nint)highlightTimer + 64), name);
+		InsertIntoFileSet((std.FileSet*)((nint)highlightTimer + 32), name);
+		InsertIntoFileSet((std.FileSet*)((nint)highlightTimer + 64), name);
 		UpdateHighlightTimerState(highlightTimer);
 	}
 
@@ -841,7 +841,7 @@ internal partial class Module1
 
 	internal static unsafe std.FileSet.const_iterator* AdvanceFileIterator(std.FileSet.const_iterator* iterator)
 	{
-		sba(iterator);
+		IncrementFileSetIterator(iterator);
 		return iterator;
 	}
 
@@ -868,7 +868,7 @@ internal partial class Module1
 
 	internal static unsafe std.FileSet.const_iterator* AdvanceFileConstIterator(std.FileSet.const_iterator* iterator)
 	{
-		sbc(iterator);
+		IncrementFileSetConstIterator(iterator);
 		return iterator;
 	}
 
@@ -880,19 +880,19 @@ internal partial class Module1
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)((nint)cache + 24));
 		handle.Target = images;
-		sbq(cache);
+		CheckIconCacheInvariant(cache);
 	}
 
 	/// <summary>
-	/// sbq runs both before and after the collection is cleared and sbv is applied.
+	/// CheckIconCacheInvariant runs both before and after the collection is cleared and FreeCachedBitmaps is applied.
 	/// </summary>
 	internal static unsafe void ClearIconImages(ListIconsCache* cache)
 	{
-		sbq(cache);
+		CheckIconCacheInvariant(cache);
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)((nint)cache + 24));
 		((System.Windows.Forms.ImageList.ImageCollection)handle.Target).Clear();
-		sbv((std.PmHolder*)cache);
-		sbq(cache);
+		FreeCachedBitmaps((std.PmHolder*)cache);
+		CheckIconCacheInvariant(cache);
 	}
 
 	internal static unsafe System.Windows.Forms.ImageList.ImageCollection GetIconImages(ImageCollectionHolder* holder)
@@ -919,7 +919,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// A null target does nothing. If sbj throws, the finally block frees the memory, so no
+	/// A null target does nothing. If CopyConstructBitmapWithChecksum throws, the finally block frees the memory, so no
 	/// half-built object is left behind. On success the memory is kept.
 	/// </summary>
 	internal static unsafe void ConstructBitmapWithChecksum(std.QcGuard* guard, ListIconsCache.BitmapWithChecksum* _Ptr, ListIconsCache.BitmapWithChecksum* _Val)
@@ -934,7 +934,7 @@ internal partial class Module1
 				constructed = true;
 				return;
 			}
-			sbj(_Ptr, _Val);
+			CopyConstructBitmapWithChecksum(_Ptr, _Val);
 			constructed = true;
 		}
 		finally
@@ -1003,7 +1003,7 @@ internal partial class Module1
 
 	internal static unsafe void ReleaseSizeColumnInfo(SizeColumnInfo* info)
 	{
-		qbo((BaseColumnInfo*)info);
+		DestroyBaseColumnInfo((BaseColumnInfo*)info);
 	}
 
 	/// <summary>
@@ -1069,7 +1069,7 @@ internal partial class Module1
 
 	internal static unsafe void InsertBcfRange(std.BciRange* range, std.BcfView _Where, std.BcfView _First, std.BcfView _Last)
 	{
-		sge(range, _Where, _First, _Last, default(std.input_iterator_tag));
+		InsertPointerDequeRange(range, _Where, _First, _Last, default(std.input_iterator_tag));
 	}
 
 	/// <summary>

@@ -118,15 +118,15 @@ internal partial class Module1
         // scroller each.
         if (((Control)controlHandle.Target).Height > 15)
         {
-            qan((AutoScrollHelper.Scroller*)((nint)helper + 8), p);
-            qan((AutoScrollHelper.Scroller*)((nint)helper + 72), p);
+            UpdateEdgeScroller((AutoScrollHelper.Scroller*)((nint)helper + 8), p);
+            UpdateEdgeScroller((AutoScrollHelper.Scroller*)((nint)helper + 72), p);
         }
         nint widthPtr = new IntPtr(*(int*)helper);
         GCHandle widthHandle = (GCHandle)widthPtr;
         if (((Control)widthHandle.Target).Width > 15)
         {
-            qan((AutoScrollHelper.Scroller*)((nint)helper + 136), p);
-            qan((AutoScrollHelper.Scroller*)((nint)helper + 200), p);
+            UpdateEdgeScroller((AutoScrollHelper.Scroller*)((nint)helper + 136), p);
+            UpdateEdgeScroller((AutoScrollHelper.Scroller*)((nint)helper + 200), p);
         }
     }
 
@@ -246,34 +246,34 @@ internal partial class Module1
     internal static unsafe void DestroyGcRootBinderA(boost._bi.GcRootBinderA* holder)
     {
         boost._bi.GcRootBindListA* part = (boost._bi.GcRootBindListA*)((nint)holder + 4);
-        qcq((boost._bi.BoundGcRootA*)part);
+        FreeBoundGcRootA((boost._bi.BoundGcRootA*)part);
     }
 
     internal static unsafe void DestroyGcRootBindListA(boost._bi.GcRootBindListA* part)
     {
-        qcq((boost._bi.BoundGcRootA*)part);
+        FreeBoundGcRootA((boost._bi.BoundGcRootA*)part);
     }
 
     internal static unsafe void DestroyAssignableGcRootBinderA(boost._bi.AssignableGcRootBinderA* holder)
     {
         boost._bi.AssignableGcRootBindListA* part = (boost._bi.AssignableGcRootBindListA*)((nint)holder + 4);
-        qcy((boost._bi.AssignableBoundGcRootA*)part);
+        FreeAssignableBoundGcRootA((boost._bi.AssignableBoundGcRootA*)part);
     }
 
     internal static unsafe void DestroyAssignableGcRootBinderB(boost._bi.AssignableGcRootBinderB* holder)
     {
         boost._bi.AssignableGcRootBindListB* part = (boost._bi.AssignableGcRootBindListB*)((nint)holder + 4);
-        qcz((boost._bi.AssignableBoundGcRootB*)part);
+        FreeAssignableBoundGcRootB((boost._bi.AssignableBoundGcRootB*)part);
     }
 
     internal static unsafe void DestroyAssignableGcRootBindListA(boost._bi.AssignableGcRootBindListA* part)
     {
-        qcy((boost._bi.AssignableBoundGcRootA*)part);
+        FreeAssignableBoundGcRootA((boost._bi.AssignableBoundGcRootA*)part);
     }
 
     internal static unsafe void DestroyAssignableGcRootBindListB(boost._bi.AssignableGcRootBindListB* part)
     {
-        qcz((boost._bi.AssignableBoundGcRootB*)part);
+        FreeAssignableBoundGcRootB((boost._bi.AssignableBoundGcRootB*)part);
     }
 
     [SpecialName]
@@ -281,7 +281,7 @@ internal partial class Module1
     {
         *(int*)target = *(int*)source;
         boost._bi.AssignableGcRootBindListB* part = (boost._bi.AssignableGcRootBindListB*)((nint)target + 4);
-        qdd((boost._bi.AssignableBoundGcRootB*)part, (boost._bi.AssignableBoundGcRootB*)((nint)source + 4));
+        AssignAssignableBoundGcRootB((boost._bi.AssignableBoundGcRootB*)part, (boost._bi.AssignableBoundGcRootB*)((nint)source + 4));
         return target;
     }
 
@@ -290,7 +290,7 @@ internal partial class Module1
     {
         *(int*)target = *(int*)source;
         boost._bi.AssignableGcRootBindListA* part = (boost._bi.AssignableGcRootBindListA*)((nint)target + 4);
-        qde((boost._bi.AssignableBoundGcRootA*)part, (boost._bi.AssignableBoundGcRootA*)((nint)source + 4));
+        AssignAssignableBoundGcRootA((boost._bi.AssignableBoundGcRootA*)part, (boost._bi.AssignableBoundGcRootA*)((nint)source + 4));
         return target;
     }
 
@@ -312,12 +312,12 @@ internal partial class Module1
 
     internal static unsafe void DestroyBoundSharedView(boost._bi.BoundSharedView* buffer)
     {
-        mkh((boost.SharedPresentationParameters*)buffer);
+        ReleaseSharedView((boost.SharedPresentationParameters*)buffer);
     }
 
     internal static unsafe void ReleasePresentationParams(boost._bi.BoundPresentationParameters* parameters)
     {
-        mvt((PresentationParameters*)parameters);
+        DestroyViewParameters((PresentationParameters*)parameters);
     }
 
     internal static unsafe void ReleaseAouHandle(boost._bi.aou* slot)
@@ -330,7 +330,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyBoundSharedViewAlt(boost._bi.BoundSharedViewAlt* buffer)
     {
-        mkh((boost.SharedPresentationParameters*)buffer);
+        ReleaseSharedView((boost.SharedPresentationParameters*)buffer);
     }
 
     [DebuggerStepThrough]
@@ -371,13 +371,13 @@ internal partial class Module1
 
     internal static unsafe void ClearFunctionBuffer2(boost.detail.function.function_buffer* function_obj_ptr)
     {
-        qfk((boost._bi.FunctionBufferGcRootBinder*)function_obj_ptr);
+        DestroyFunctionBufferGcRootBinder((boost._bi.FunctionBufferGcRootBinder*)function_obj_ptr);
     }
 
     internal static unsafe void* ReleaseAssignableGcRootBinderA(boost._bi.AssignableGcRootBinderA* holder, uint flags)
     {
         boost._bi.AssignableGcRootBindListA* part = (boost._bi.AssignableGcRootBindListA*)((nint)holder + 4);
-        qcy((boost._bi.AssignableBoundGcRootA*)part);
+        FreeAssignableBoundGcRootA((boost._bi.AssignableBoundGcRootA*)part);
         // Bit 0 of flags asks for the holder's memory to be released after its part is destroyed.
         // Without it only the part is torn down. The holder address is returned either way.
         if ((flags & 1u) != 0u)
@@ -390,7 +390,7 @@ internal partial class Module1
     internal static unsafe void* ReleaseAssignableGcRootBinderB(boost._bi.AssignableGcRootBinderB* holder, uint flags)
     {
         boost._bi.AssignableGcRootBindListB* part = (boost._bi.AssignableGcRootBindListB*)((nint)holder + 4);
-        qcz((boost._bi.AssignableBoundGcRootB*)part);
+        FreeAssignableBoundGcRootB((boost._bi.AssignableBoundGcRootB*)part);
         if ((flags & 1u) != 0u)
         {
             delete(holder);
@@ -404,7 +404,7 @@ internal partial class Module1
         {
             // The time is destroyed only when the flag shows it exists. Clearing the flag
             // afterwards keeps a second call from destroying it again.
-            qgr((FileParameters.Time*)((nint)optional + 4));
+            FreeFileTimeHandles((FileParameters.Time*)((nint)optional + 4));
             *(sbyte*)optional = 0;
         }
     }
@@ -458,7 +458,7 @@ internal partial class Module1
 
     internal static unsafe std.ColumnSet.const_iterator* IncrementConstIterator(std.ColumnSet.const_iterator* iterator)
     {
-        qhh(iterator);
+        IncrementColumnSetIterator(iterator);
         return iterator;
     }
 
@@ -514,7 +514,7 @@ internal partial class Module1
         {
             // The job is destroyed before the flag is cleared, and only when the flag shows one is
             // present. This keeps a reset of an empty optional harmless.
-            qil((DelayedIconJobs.DelayedIconJob*)((nint)optional + 8));
+            DestroyDelayedIconJob((DelayedIconJobs.DelayedIconJob*)((nint)optional + 8));
             *(sbyte*)optional = 0;
         }
     }
@@ -541,7 +541,7 @@ internal partial class Module1
             {
                 if (storage != null)
                 {
-                    qib((DelayedIconJobs.DelayedIconJob*)storage, val);
+                    CopyConstructDelayedIconJob((DelayedIconJobs.DelayedIconJob*)storage, val);
                 }
                 constructed = true;
             }
@@ -568,7 +568,7 @@ internal partial class Module1
         {
             do
             {
-                qil(current);
+                DestroyDelayedIconJob(current);
                 current = (DelayedIconJobs.DelayedIconJob*)((nint)current + 120);
             }
             while (current != _Last);
@@ -585,7 +585,7 @@ internal partial class Module1
     {
         // Only the targets of the two time-stamp handles are reassigned. Each job keeps its own
         // handles, so freeing the source later leaves the target's stamps intact.
-        qjc((InitialFileInfo*)target, (InitialFileInfo*)source);
+        AssignInitialFileInfo((InitialFileInfo*)target, (InitialFileInfo*)source);
         nint sourceStartPtr = new IntPtr(*(int*)((nint)source + 112));
         GCHandle sourceStartHandle = (GCHandle)sourceStartPtr;
         ValueType startTime = (ValueType)sourceStartHandle.Target;
@@ -682,7 +682,7 @@ internal partial class Module1
         {
             if (_Ptr != null)
             {
-                qib(_Ptr, _Val);
+                CopyConstructDelayedIconJob(_Ptr, _Val);
             }
             constructed = true;
         }
@@ -779,53 +779,53 @@ internal partial class Module1
     {
         *(int*)guard = (int)m_;
         *(sbyte*)((nint)guard + 4) = 0;
-        qkn(guard);
+        LockMutexGuard(guard);
         return guard;
     }
 
     internal static unsafe void DestroyGcRootBinderC(boost._bi.GcRootBinderC* holder)
     {
         boost._bi.GcRootBindListC* part = (boost._bi.GcRootBindListC*)((nint)holder + 8);
-        qkv((boost._bi.BoundGcRootC*)part);
+        FreeBoundGcRootC((boost._bi.BoundGcRootC*)part);
     }
 
     internal static unsafe void DestroyGcRootBindListC(boost._bi.GcRootBindListC* part)
     {
-        qkv((boost._bi.BoundGcRootC*)part);
+        FreeBoundGcRootC((boost._bi.BoundGcRootC*)part);
     }
 
     internal static unsafe void DestroyGcRootBinderB(boost._bi.GcRootBinderB* holder)
     {
         boost._bi.GcRootBindListB* part = (boost._bi.GcRootBindListB*)((nint)holder + 4);
-        qlh((boost._bi.BoundGcRootB*)part);
+        FreeBoundGcRootB((boost._bi.BoundGcRootB*)part);
     }
 
     internal static unsafe void DestroyGcRootBindListB(boost._bi.GcRootBindListB* part)
     {
-        qlh((boost._bi.BoundGcRootB*)part);
+        FreeBoundGcRootB((boost._bi.BoundGcRootB*)part);
     }
 
     internal static unsafe void DestroyPicturesInfoBinderA(boost._bi.PicturesInfoBinderA* holder)
     {
         boost._bi.BoundPicturesInfo* part = (boost._bi.BoundPicturesInfo*)((nint)holder + 4);
-        mem((PicturesToIconInfo*)part);
+        DestroyPicturesToIconInfo((PicturesToIconInfo*)part);
     }
 
     internal static unsafe void DestroyPicturesInfoBinderB(boost._bi.PicturesInfoBinderB* holder)
     {
         boost._bi.BoundPicturesInfo* part = (boost._bi.BoundPicturesInfo*)((nint)holder + 4);
-        mem((PicturesToIconInfo*)part);
+        DestroyPicturesToIconInfo((PicturesToIconInfo*)part);
     }
 
     internal static unsafe void DestroyPicturesInfoBinderC(boost._bi.PicturesInfoBinderC* holder)
     {
         boost._bi.BoundPicturesInfo* part = (boost._bi.BoundPicturesInfo*)((nint)holder + 4);
-        mem((PicturesToIconInfo*)part);
+        DestroyPicturesToIconInfo((PicturesToIconInfo*)part);
     }
 
     internal static unsafe void DestroyBoundPicturesInfo(boost._bi.BoundPicturesInfo* part)
     {
-        mem((PicturesToIconInfo*)part);
+        DestroyPicturesToIconInfo((PicturesToIconInfo*)part);
     }
 
     internal static unsafe void DestroyArjPath(boost._bi.BindHolder* holder)
@@ -833,43 +833,43 @@ internal partial class Module1
         boost._bi.BindTarget* path;
         boost._bi.BindStorage* storage = (boost._bi.BindStorage*)((nint)holder + 4);
         path = (boost._bi.BindTarget*)((nint)storage + 4);
-        mkj((AbsolutePath*)path);
+        DestroyAbsolutePath((AbsolutePath*)path);
     }
 
     internal static unsafe void DestroyGcRootBinderD(boost._bi.GcRootBinderD* holder)
     {
         boost._bi.GcRootBindListD* part = (boost._bi.GcRootBindListD*)((nint)holder + 8);
-        qlv((boost._bi.BoundGcRootD*)part);
+        FreeBoundGcRootD((boost._bi.BoundGcRootD*)part);
     }
 
     internal static unsafe void DestroyArlPath(boost._bi.BindStorage* storage)
     {
         boost._bi.BindTarget* path = (boost._bi.BindTarget*)((nint)storage + 4);
-        mkj((AbsolutePath*)path);
+        DestroyAbsolutePath((AbsolutePath*)path);
     }
 
     internal static unsafe void DestroyGcRootBindListD(boost._bi.GcRootBindListD* part)
     {
-        qlv((boost._bi.BoundGcRootD*)part);
+        FreeBoundGcRootD((boost._bi.BoundGcRootD*)part);
     }
 
     internal static unsafe void SetPicturesInfo(DirectoryManager* manager, PicturesToIconInfo* pictures_info)
     {
         // The loader pointer at offset 4 is used without a null check, so this must not run after
         // shutdown has zeroed it.
-        rro((FileInfoLoader*)(*(int*)((nint)manager + 4)), pictures_info);
+        SetLoaderPicturesInfo((FileInfoLoader*)(*(int*)((nint)manager + 4)), pictures_info);
     }
 
     internal static unsafe void SetPriorityGroups(DirectoryManager* manager, PriorityGroups* priorities)
     {
         // The presenter is embedded at offset 192, not pointed to. GetPresenter and
         // GetPresenterReference return that same address.
-        qzs((DirectoryPresenter*)((nint)manager + 192), priorities);
+        SetPresenterPriorityGroups((DirectoryPresenter*)((nint)manager + 192), priorities);
     }
 
     internal static unsafe void SetHighlightDuration(DirectoryManager* manager, uint files_highlighting_duration_ms)
     {
-        ral((DirectoryPresenter*)((nint)manager + 192), files_highlighting_duration_ms);
+        SetPresenterHighlightDuration((DirectoryPresenter*)((nint)manager + 192), files_highlighting_duration_ms);
     }
 
     internal static unsafe void DestroyPresentationBinder(boost._bi.PresentationBinder* holder)
@@ -877,13 +877,13 @@ internal partial class Module1
         boost._bi.BoundPresentationParameters* parameters;
         boost._bi.PresentationBindList* part = (boost._bi.PresentationBindList*)((nint)holder + 4);
         parameters = (boost._bi.BoundPresentationParameters*)((nint)part + 4);
-        mvt((PresentationParameters*)parameters);
+        DestroyViewParameters((PresentationParameters*)parameters);
     }
 
     internal static unsafe void DestroyPresentationBindList(boost._bi.PresentationBindList* part)
     {
         boost._bi.BoundPresentationParameters* parameters = (boost._bi.BoundPresentationParameters*)((nint)part + 4);
-        mvt((PresentationParameters*)parameters);
+        DestroyViewParameters((PresentationParameters*)parameters);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -911,7 +911,7 @@ internal partial class Module1
         if (0u != shellWatcherAddress)
         {
             ShellDirectoryWatcher* shellWatcher = (ShellDirectoryWatcher*)shellWatcherAddress;
-            svc(shellWatcher);
+            StopShellDirectoryWatcher(shellWatcher);
             delete(shellWatcher);
         }
         *(int*)((nint)manager + 12) = 0;
@@ -919,7 +919,7 @@ internal partial class Module1
         if (0u != watcherAddress)
         {
             DirectoryWatcher* watcher = (DirectoryWatcher*)watcherAddress;
-            soo(watcher);
+            StopDirectoryWatcher(watcher);
             delete(watcher);
         }
         *(int*)((nint)manager + 8) = 0;
@@ -927,7 +927,7 @@ internal partial class Module1
         if (0u != loaderAddress)
         {
             FileInfoLoader* loader = (FileInfoLoader*)loaderAddress;
-            rrf(loader);
+            StopFileInfoLoader(loader);
             delete(loader);
         }
         *(int*)((nint)manager + 4) = 0;
@@ -944,17 +944,17 @@ internal partial class Module1
 
     internal static unsafe void RevealFile(DirectoryManager* manager, AbsolutePath* file)
     {
-        rag((DirectoryPresenter*)((nint)manager + 192), file);
+        SelectAndRevealFile((DirectoryPresenter*)((nint)manager + 192), file);
     }
 
     internal static unsafe void RefreshContents(DirectoryManager* manager, std.FileInfoVector* contents)
     {
-        rrg((FileInfoLoader*)(*(int*)((nint)manager + 4)), contents);
+        FillSizesOnDisk((FileInfoLoader*)(*(int*)((nint)manager + 4)), contents);
         // The second pass over contents runs only when the byte at offset 1 of the manager is
         // non-zero.
         if (*(byte*)((nint)manager + 1) != 0)
         {
-            rrh((FileInfoLoader*)(*(int*)((nint)manager + 4)), contents);
+            FillFolderSizes((FileInfoLoader*)(*(int*)((nint)manager + 4)), contents);
         }
     }
 }

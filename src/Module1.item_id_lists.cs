@@ -117,37 +117,37 @@ internal partial class Module1
 
 	internal static unsafe void ResetNestedBuffer(boost._bi.GcRootBinderE* holder)
 	{
-		ows((boost._bi.BoundGcRootE*)((byte*)holder + 4));
+		FreeBoundGcRootE((boost._bi.BoundGcRootE*)((byte*)holder + 4));
 	}
 
 	internal static unsafe void ResetBuffer(boost._bi.GcRootBindBufferE* buffer)
 	{
-		ows((boost._bi.BoundGcRootE*)buffer);
+		FreeBoundGcRootE((boost._bi.BoundGcRootE*)buffer);
 	}
 
 	internal static unsafe void ResetWrapper(boost._bi.GcRootBindWrapperE* wrapper)
 	{
-		ows((boost._bi.BoundGcRootE*)wrapper);
+		FreeBoundGcRootE((boost._bi.BoundGcRootE*)wrapper);
 	}
 
 	internal static unsafe void ReleasePath(boost._bi.BoundAbsolutePath* path)
 	{
-		mkj((AbsolutePath*)path);
+		DestroyAbsolutePath((AbsolutePath*)path);
 	}
 
 	internal static unsafe void ReleasePathHandle(boost._bi.BindTarget* target)
 	{
-		mkj((AbsolutePath*)target);
+		DestroyAbsolutePath((AbsolutePath*)target);
 	}
 
 	internal static unsafe void ReleaseNestedPath(boost._bi.AbsolutePathBinder* holder)
 	{
-		mkj((AbsolutePath*)((byte*)holder + 4));
+		DestroyAbsolutePath((AbsolutePath*)((byte*)holder + 4));
 	}
 
 	internal static unsafe void ReleasePathItem(boost._bi.BoundAbsolutePathAlt* item)
 	{
-		mkj((AbsolutePath*)item);
+		DestroyAbsolutePath((AbsolutePath*)item);
 	}
 
 	/// <summary>
@@ -156,7 +156,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void* DestroyNestedBuffer(boost._bi.GcRootBinderE* holder, uint flags)
 	{
-		ows((boost._bi.BoundGcRootE*)((byte*)holder + 4));
+		FreeBoundGcRootE((boost._bi.BoundGcRootE*)((byte*)holder + 4));
 		if ((flags & 1u) != 0u)
 		{
 			delete(holder);
@@ -166,7 +166,7 @@ internal partial class Module1
 
 	internal static unsafe void* DestroyNestedPath(boost._bi.AbsolutePathBinder* holder, uint flags)
 	{
-		mkj((AbsolutePath*)((byte*)holder + 4));
+		DestroyAbsolutePath((AbsolutePath*)((byte*)holder + 4));
 		if ((flags & 1u) != 0u)
 		{
 			delete(holder);
@@ -341,9 +341,9 @@ internal partial class Module1
 		}
 		if (1073741823u < _Capacity)
 		{
-			ozz();
+			ThrowItemIdsTooLong();
 		}
-		ItemIdList* items = pab((std.ItemIdAllocatorAlt*)((byte*)vector + 8), _Capacity);
+		ItemIdList* items = AllocateItemIdBuffer((std.ItemIdAllocatorAlt*)((byte*)vector + 8), _Capacity);
 		fields[3] = (int)items;
 		fields[4] = (int)items;
 		// The end of capacity is the first item plus the capacity in 4-byte slots, for example 10
@@ -465,7 +465,7 @@ internal partial class Module1
 
 	internal static unsafe boost.tuples.FolderItemsTie* AssignTuple3(boost.tuples.FolderItemsTie* tuple, boost.tuples.FolderItemsTuple* k)
 	{
-		pam((boost.tuples.FolderItemsTieCons*)tuple, k);
+		AssignFolderItemItemsTie((boost.tuples.FolderItemsTieCons*)tuple, k);
 		return tuple;
 	}
 
@@ -518,7 +518,7 @@ internal partial class Module1
 			int newSize = (rightLast - rightFirst) >> 2;
 			if (newSize == 0)
 			{
-				pbm(self);
+				ClearItemIdVector(self);
 			}
 			else
 			{
@@ -548,7 +548,7 @@ internal partial class Module1
 						int first = right[3];
 						ItemIdList* middle = (ItemIdList*)(oldSize * 4 + first);
 						CopyItemsTo((ItemIdList*)first, middle, (ItemIdList*)oldFirst);
-						left[4] = (int)pbq(self, middle, (ItemIdList*)right[4], (ItemIdList*)left[4]);
+						left[4] = (int)CopyConstructItemIds(self, middle, (ItemIdList*)right[4], (ItemIdList*)left[4]);
 					}
 					else
 					{
@@ -567,7 +567,7 @@ internal partial class Module1
 						uint count = (uint)((right[4] - right[3]) >> 2);
 						if (AllocateItems(self, count))
 						{
-							left[4] = (int)pbq(self, (ItemIdList*)right[3], (ItemIdList*)right[4], (ItemIdList*)left[3]);
+							left[4] = (int)CopyConstructItemIds(self, (ItemIdList*)right[3], (ItemIdList*)right[4], (ItemIdList*)left[3]);
 						}
 					}
 				}
@@ -595,7 +595,7 @@ internal partial class Module1
 
 	internal static unsafe void WriteChars(std.OutStream* os, char** x)
 	{
-		mri(os, *x);
+		StreamInsertWideText(os, *x);
 	}
 
 	internal static unsafe ItemIdList* CopyItemsTo(ItemIdList* _First, ItemIdList* _Last, ItemIdList* _Dest)
@@ -721,7 +721,7 @@ internal partial class Module1
 
 	internal static unsafe boost.tuples.FolderItemTie* AssignTuple2(boost.tuples.FolderItemTie* tuple, boost.tuples.FolderItemTuple* k)
 	{
-		pco((boost.tuples.FolderItemTieCons*)tuple, k);
+		AssignFolderItemTie((boost.tuples.FolderItemTieCons*)tuple, k);
 		return tuple;
 	}
 
@@ -771,7 +771,7 @@ internal partial class Module1
 			int newSize = (rightLast - rightFirst) >> 2;
 			if (newSize == 0)
 			{
-				pdw(self);
+				ClearIntVector(self);
 			}
 			else
 			{
@@ -902,9 +902,9 @@ internal partial class Module1
 		}
 		if (536870911u < _Capacity)
 		{
-			peg();
+			ThrowSharedPointersTooLong();
 		}
-		SharedPointer* items = peh((std.PrefixImageAllocator*)((byte*)container + 8), _Capacity);
+		SharedPointer* items = AllocateSharedPointerBuffer((std.PrefixImageAllocator*)((byte*)container + 8), _Capacity);
 		fields[3] = (int)items;
 		fields[4] = (int)items;
 		fields[5] = (int)items + (int)_Capacity * 8;
@@ -997,7 +997,7 @@ internal partial class Module1
 
 	internal static unsafe void InsertIntoDeque(std.IntDeque* deque, std.IntDequeIterator _Where, std.IntDequeIterator _First, std.IntDequeIterator _Last)
 	{
-		pey(deque, _Where, _First, _Last, new std.input_iterator_tag());
+		InsertDequeRange(deque, _Where, _First, _Last, new std.input_iterator_tag());
 	}
 
 	/// <summary>
@@ -1037,7 +1037,7 @@ internal partial class Module1
 
 	internal static unsafe void InsertIntoVector(std.IntVector* vector, std.IntVectorIterator _Where, std.IntDequeConstIterator _First, std.IntDequeConstIterator _Last)
 	{
-		pfk(vector, _Where, _First, _Last, new std.forward_iterator_tag());
+		InsertDequeRangeIntoIntVector(vector, _Where, _First, _Last, new std.forward_iterator_tag());
 	}
 
 	/// <summary>
@@ -1073,7 +1073,7 @@ internal partial class Module1
 
 	internal static unsafe int* MoveItemsAppend(std.IntVector* vector, std.IntDequeConstIterator _First, std.IntDequeConstIterator _Last, int* _Ptr)
 	{
-		return pfo(_First, _Last, _Ptr, (std.IntAllocator*)((byte*)vector + 8));
+		return CopyDequeRangeToInts(_First, _Last, _Ptr, (std.IntAllocator*)((byte*)vector + 8));
 	}
 
 	internal static unsafe bool IsEqualStorage(std.akc* self, std.akc* _Right)

@@ -14,14 +14,14 @@ internal partial class Module1
 			return false;
 		}
 		// Elements are 4 bytes, so 1073741823 is the largest count whose byte size fits in 32
-		// bits; larger requests go to pfs before any allocation.
+		// bits; larger requests go to ThrowIntVectorTooLong before any allocation.
 		if (1073741823u < _Capacity)
 		{
-			pfs();
+			ThrowIntVectorTooLong();
 		}
 		// Begin and end both start at the new block, giving size 0 and room for _Capacity
 		// elements. For example, 10 elements at address B set the capacity end to B + 40.
-		int* buffer = pft((std.IntAllocator*)((nint)vector + 8), _Capacity);
+		int* buffer = AllocateIntBuffer((std.IntAllocator*)((nint)vector + 8), _Capacity);
 		*(int*)((nint)vector + 12) = (int)buffer;
 		*(int*)((nint)vector + 16) = (int)buffer;
 		*(int*)((nint)vector + 20) = (int)((int)_Capacity * 4 + (nint)buffer);
@@ -243,7 +243,7 @@ internal partial class Module1
 
 	internal static unsafe ViewsPicturesManager* AssignPictures(ViewsPicturesManager* target, ViewsPicturesManager* source)
 	{
-		pne((std.ViewsPicturesTree*)target, (std.ViewsPicturesTree*)source);
+		AssignPicturesMap((std.ViewsPicturesTree*)target, (std.ViewsPicturesTree*)source);
 		return target;
 	}
 
@@ -258,28 +258,28 @@ internal partial class Module1
 
 	internal static unsafe void SetGeneralSettings(CustomSettings* custom, GeneralSettings* settings)
 	{
-		// Each setter writes its part of the settings and then calls pmy(custom), so every change
+		// Each setter writes its part of the settings and then calls SaveSettings(custom), so every change
 		// goes through the same follow-up step; a new setter should keep this order.
-		prn((GeneralSettings*)custom, settings);
-		pmy(custom);
+		CopyGeneralSettings((GeneralSettings*)custom, settings);
+		SaveSettings(custom);
 	}
 
 	internal static unsafe void SetFavorites(CustomSettings* custom, Favorites* new_favorites)
 	{
 		AssignFavoriteList((FavoriteList*)((nint)custom + 36), (FavoriteList*)new_favorites);
-		pmy(custom);
+		SaveSettings(custom);
 	}
 
 	internal static unsafe void SetStartup(CustomSettings* custom, Startup* new_startup)
 	{
 		AssignPathVector((ShortcutFileList*)((nint)custom + 60), (ShortcutFileList*)new_startup);
-		pmy(custom);
+		SaveSettings(custom);
 	}
 
 	internal static unsafe void SetPictureIconInfo(CustomSettings* custom, PicturesToIconInfo* info)
 	{
-		nmc((std.PicturesToIconInfoTree*)((nint)custom + 164), (std.PicturesToIconInfoTree*)info);
-		pmy(custom);
+		AssignPicturesToIconInfo((std.PicturesToIconInfoTree*)((nint)custom + 164), (std.PicturesToIconInfoTree*)info);
+		SaveSettings(custom);
 	}
 
 	internal static unsafe void SetPriorityGroups(CustomSettings* custom, PriorityGroups* groups)
@@ -287,10 +287,10 @@ internal partial class Module1
 		// Priority groups live at offset 84 of the settings. The list part is copied first, then
 		// the two group vectors at offsets 32 and 56 of that block.
 		PriorityGroups* targetGroups = (PriorityGroups*)((nint)custom + 84);
-		ndl((std.PriorityGroupsTree*)targetGroups, (std.PriorityGroupsTree*)groups);
+		AssignPriorityGroupMap((std.PriorityGroupsTree*)targetGroups, (std.PriorityGroupsTree*)groups);
 		AssignGroupVector((std.PriorityGroupVector*)((nint)targetGroups + 32), (std.PriorityGroupVector*)((nint)groups + 32));
 		AssignGroupVector((std.PriorityGroupVector*)((nint)targetGroups + 56), (std.PriorityGroupVector*)((nint)groups + 56));
-		pmy(custom);
+		SaveSettings(custom);
 	}
 
 	internal static unsafe PresentationParametersList* GetPresentationParameters(CustomSettings* custom)
@@ -300,8 +300,8 @@ internal partial class Module1
 
 	internal static unsafe void SetPresentationParameters(CustomSettings* custom, NativeViewList* new_parameters, uint default_parameters_index)
 	{
-		ptp((PresentationParametersList*)((nint)custom + 232), new_parameters, default_parameters_index);
-		pmy(custom);
+		SetPresentationParametersList((PresentationParametersList*)((nint)custom + 232), new_parameters, default_parameters_index);
+		SaveSettings(custom);
 	}
 
 	internal static unsafe ViewsPicturesManager* GetPicturesManager(CustomSettings* custom)
@@ -311,14 +311,14 @@ internal partial class Module1
 
 	internal static unsafe void SetBitmaps(CustomSettings* custom, NativeViewIconList* new_bitmaps)
 	{
-		pyl((ViewsPicturesManager*)((nint)custom + 200), new_bitmaps);
-		pmy(custom);
+		ReplaceViewPictures((ViewsPicturesManager*)((nint)custom + 200), new_bitmaps);
+		SaveSettings(custom);
 	}
 
 	internal static unsafe void SetFile(CustomSettings* custom, AbsolutePath* file)
 	{
-		pmz(custom, file);
-		pmy(custom);
+		LoadSettingsFile(custom, file);
+		SaveSettings(custom);
 	}
 
 	internal static unsafe ColumnsManager* GetColumnsManager(CustomSettings* custom)
@@ -339,10 +339,10 @@ internal partial class Module1
 			// Elements are 8 bytes, so a byte difference shifted right by 3 gives the count. For
 			// example, begin 1000 and end 1024 give 3.
 			int sourceCount = sourceEnd - sourceBegin >> 3;
-			// An empty source clears the target through pnx.
+			// An empty source clears the target through ClearSharedPointerVector.
 			if (sourceCount == 0)
 			{
-				pnx(target);
+				ClearSharedPointerVector(target);
 			}
 			else
 			{
@@ -350,18 +350,18 @@ internal partial class Module1
 				int targetBegin = *(int*)((nint)target + 12);
 				int targetCount = targetEnd - targetBegin >> 3;
 				// When the source fits within the target's current size, it is copied over the
-				// front, surplus elements are destroyed one by one with mkh, and end is set to
+				// front, surplus elements are destroyed one by one with ReleaseSharedView, and end is set to
 				// begin + 8 * sourceCount.
 				if ((uint)sourceCount <= (uint)targetCount)
 				{
-					boost.SharedPresentationParameters* copiedEnd = ppa(sourceBegin, sourceEnd, targetBegin);
+					boost.SharedPresentationParameters* copiedEnd = AssignSharedPointerRange(sourceBegin, sourceEnd, targetBegin);
 					boost.SharedPresentationParameters* oldEnd = (boost.SharedPresentationParameters*)(*(int*)((nint)target + 16));
 					boost.SharedPresentationParameters* element = copiedEnd;
 					if (copiedEnd != oldEnd)
 					{
 						do
 						{
-							mkh(element);
+							ReleaseSharedView(element);
 							element = (boost.SharedPresentationParameters*)((nint)element + 8);
 						} while (element != oldEnd);
 					}
@@ -382,13 +382,13 @@ internal partial class Module1
 					}
 					// When the source fits within the capacity, the first targetCount elements are
 					// assigned over existing ones and the rest are constructed past the old end by
-					// ppb.
+					// CopyConstructSharedPointers.
 					if ((uint)sourceCount <= (uint)capacity)
 					{
 						int rightBegin = *(int*)((nint)_Right + 12);
 						boost.SharedPresentationParameters* sourceMiddle = (boost.SharedPresentationParameters*)(targetCount * 8 + rightBegin);
-						ppa(rightBegin, sourceMiddle, targetBegin);
-						*(int*)((nint)target + 16) = ppb(target, sourceMiddle, *(int*)((nint)_Right + 16), *(int*)((nint)target + 16));
+						AssignSharedPointerRange(rightBegin, sourceMiddle, targetBegin);
+						*(int*)((nint)target + 16) = CopyConstructSharedPointers(target, sourceMiddle, *(int*)((nint)_Right + 16), *(int*)((nint)target + 16));
 					}
 					else
 					{
@@ -402,7 +402,7 @@ internal partial class Module1
 							{
 								do
 								{
-									mkh(current);
+									ReleaseSharedView(current);
 									current = (boost.SharedPresentationParameters*)((nint)current + 8);
 								} while (current != destroyEnd);
 							}
@@ -413,7 +413,7 @@ internal partial class Module1
 						// happen here because an empty source was handled earlier.
 						if (AllocatePictureBuffer(target, newCount))
 						{
-							*(int*)((nint)target + 16) = ppb(target, *(int*)((nint)_Right + 12), *(int*)((nint)_Right + 16), *(int*)((nint)target + 12));
+							*(int*)((nint)target + 16) = CopyConstructSharedPointers(target, *(int*)((nint)_Right + 12), *(int*)((nint)_Right + 16), *(int*)((nint)target + 12));
 						}
 					}
 				}
@@ -429,7 +429,7 @@ internal partial class Module1
 		// nothing.
 		if (*(byte*)optional != 0)
 		{
-			mei((GeneralSettings*)((nint)optional + 4));
+			DestroyGeneralSettings((GeneralSettings*)((nint)optional + 4));
 			*(sbyte*)optional = 0;
 		}
 	}
@@ -438,7 +438,7 @@ internal partial class Module1
 	{
 		if (*(byte*)optional != 0)
 		{
-			mel((PriorityGroups*)((nint)optional + 4));
+			DestroyPriorityGroups((PriorityGroups*)((nint)optional + 4));
 			*(sbyte*)optional = 0;
 		}
 	}
@@ -447,7 +447,7 @@ internal partial class Module1
 	{
 		if (*(byte*)optional != 0)
 		{
-			mem((PicturesToIconInfo*)((nint)optional + 4));
+			DestroyPicturesToIconInfo((PicturesToIconInfo*)((nint)optional + 4));
 			*(sbyte*)optional = 0;
 		}
 	}
@@ -456,7 +456,7 @@ internal partial class Module1
 	{
 		if (*(byte*)optional != 0)
 		{
-			men((ViewsPicturesManager*)((nint)optional + 4));
+			DestroyPicturesManager((ViewsPicturesManager*)((nint)optional + 4));
 			*(sbyte*)optional = 0;
 		}
 	}
@@ -508,9 +508,9 @@ internal partial class Module1
 		// byte size fits in 32 bits. For example, 4 elements at B end the capacity at B + 32.
 		if (536870911u < _Capacity)
 		{
-			pob();
+			ThrowSharedPointerVectorTooLong();
 		}
-		boost.SharedPresentationParameters* buffer = poc((std.SharedPresentationParametersAllocator*)((nint)vector + 8), _Capacity);
+		boost.SharedPresentationParameters* buffer = AllocateSharedPointers((std.SharedPresentationParametersAllocator*)((nint)vector + 8), _Capacity);
 		*(int*)((nint)vector + 12) = (int)buffer;
 		*(int*)((nint)vector + 16) = (int)buffer;
 		*(int*)((nint)vector + 20) = (int)((int)_Capacity * 8 + (nint)buffer);
@@ -566,7 +566,7 @@ internal partial class Module1
 
 	internal static unsafe void SavePictures(ViewsPicturesManager* settings, NativeWideString* title, NativeWideString* file)
 	{
-		ppw(new SerializableViewsPicturesManager(settings), title, file);
+		SavePicturesToIsolatedStore(new SerializableViewsPicturesManager(settings), title, file);
 	}
 
 	internal static unsafe boost.OptionalPicturesToIconInfo* ConstructOptionalIconInfo(boost.OptionalPicturesToIconInfo* optional, PicturesToIconInfo* val)
@@ -579,7 +579,7 @@ internal partial class Module1
 		{
 			if (storage != null)
 			{
-				pnc((std.PicturesToIconInfoTree*)storage, (std.PicturesToIconInfoTree*)val);
+				CopyConstructPicturesToIconInfo((std.PicturesToIconInfoTree*)storage, (std.PicturesToIconInfoTree*)val);
 			}
 			constructed = true;
 		}
@@ -604,7 +604,7 @@ internal partial class Module1
 		{
 			if (storage != null)
 			{
-				ppj((std.ViewsPicturesTree*)storage, (std.ViewsPicturesTree*)val);
+				CopyConstructPictures((std.ViewsPicturesTree*)storage, (std.ViewsPicturesTree*)val);
 			}
 			constructed = true;
 		}
@@ -762,7 +762,7 @@ internal partial class Module1
 
 	internal static unsafe std.PicturesToIconInfoTree.const_iterator* AdvanceConstIterator2(std.PicturesToIconInfoTree.const_iterator* iterator)
 	{
-		ptg(iterator);
+		IncrementIconInfoIterator(iterator);
 		return iterator;
 	}
 
@@ -800,7 +800,7 @@ internal partial class Module1
 		PresentationParameters* parameters = (PresentationParameters*)(*(int*)((nint)counted + 12));
 		if (parameters != null)
 		{
-			mvt(parameters);
+			DestroyViewParameters(parameters);
 			delete(parameters);
 		}
 	}
@@ -815,7 +815,7 @@ internal partial class Module1
 	{
 		if (parameters != null)
 		{
-			mvt(parameters);
+			DestroyViewParameters(parameters);
 			delete(parameters);
 		}
 	}
@@ -832,7 +832,7 @@ internal partial class Module1
 
 	internal static unsafe std.PriorityGroupsTree.const_iterator* AdvanceListConstIterator(std.PriorityGroupsTree.const_iterator* iterator)
 	{
-		pvi(iterator);
+		IncrementPriorityMapIterator(iterator);
 		return iterator;
 	}
 
@@ -878,7 +878,7 @@ internal partial class Module1
 
 	internal static unsafe void SetStartupPath(Startup* startup, AbsolutePath* absolute_path)
 	{
-		npr((ShortcutFileList*)startup, absolute_path);
+		AppendStartupPath((ShortcutFileList*)startup, absolute_path);
 	}
 
 	internal static unsafe void FreeHeapBlock(std.amh* holder)
@@ -951,7 +951,7 @@ internal partial class Module1
 	internal static unsafe void InsertRange(std.AbsolutePathDeque* container, std.AbsolutePathDequeIterator _Where, std.AbsolutePathDequeIterator _First, std.AbsolutePathDequeIterator _Last)
 	{
 		std.input_iterator_tag category = default(std.input_iterator_tag);
-		pwk(container, _Where, _First, _Last, category);
+		InsertPathDequeRange(container, _Where, _First, _Last, category);
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -979,7 +979,7 @@ internal partial class Module1
 	internal static unsafe void InsertRangeForward(ShortcutFileList* list, std.ShortcutFileListIterator _Where, std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last)
 	{
 		std.forward_iterator_tag category = default(std.forward_iterator_tag);
-		pww(list, _Where, _First, _Last, category);
+		InsertPathsFromDeque(list, _Where, _First, _Last, category);
 	}
 
 	internal static unsafe void ReverseAbsolutePaths(ShortcutFileList* list, AbsolutePath* _First, AbsolutePath* _Last)
@@ -995,7 +995,7 @@ internal partial class Module1
 				{
 					break;
 				}
-				pwu(_First, _Last);
+				SwapAbsolutePaths(_First, _Last);
 				_First = (AbsolutePath*)((nint)_First + 56);
 			} while (_First != _Last);
 		}
@@ -1003,7 +1003,7 @@ internal partial class Module1
 
 	internal static unsafe AbsolutePath* UninitCopyPaths(ShortcutFileList* list, std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last, AbsolutePath* _Ptr)
 	{
-		return pwz(_First, _Last, _Ptr, (std.ShortcutFileListAllocator*)((nint)list + 8));
+		return CopyPathsFromDeque(_First, _Last, _Ptr, (std.ShortcutFileListAllocator*)((nint)list + 8));
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -1051,7 +1051,7 @@ internal partial class Module1
 
 	internal static unsafe ViewsPicturesManager* AssignPicturesFromViewsPicturesMap(ViewsPicturesManager* target, std.ViewsPicturesMap* pictures)
 	{
-		ppj((std.ViewsPicturesTree*)target, (std.ViewsPicturesTree*)pictures);
+		CopyConstructPictures((std.ViewsPicturesTree*)target, (std.ViewsPicturesTree*)pictures);
 		return target;
 	}
 
@@ -1067,7 +1067,7 @@ internal partial class Module1
 
 	internal static unsafe std.ViewsPicturesTree.const_iterator* AdvancePicturesConstIterator(std.ViewsPicturesTree.const_iterator* iterator)
 	{
-		pyv(iterator);
+		IncrementPicturesIterator(iterator);
 		return iterator;
 	}
 
@@ -1098,7 +1098,7 @@ internal partial class Module1
 
 	internal static unsafe boost.OptionalPresentationParametersList* AssignOptionalPresentation(boost.OptionalPresentationParametersList* optional, PresentationParametersList* val)
 	{
-		pzh((boost.optional_detail.OptionalPresentationParametersListBase*)optional, val);
+		AssignOptionalPresentationParameters((boost.optional_detail.OptionalPresentationParametersListBase*)optional, val);
 		return optional;
 	}
 

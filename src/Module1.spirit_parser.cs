@@ -83,7 +83,7 @@ internal partial class Module1 {
       if (_First != _Last) {
          do {
             wtd((std.NativeWideString*)_Dest, (std.NativeWideString*)_First);
-            nav((boost.optional_detail.OptionalPath*)((nint)_Dest + 28), (boost.OptionalRelativePath*)((nint)_First + 28));
+            AssignOptionalRelativePath((boost.optional_detail.OptionalPath*)((nint)_Dest + 28), (boost.OptionalRelativePath*)((nint)_First + 28));
             CopyFromVector((std.NativeKm*)((nint)_Dest + 56), (std.NativeKm*)((nint)_First + 56));
             *(byte*)((nint)_Dest + 80) = *(byte*)((nint)_First + 80);
             _Dest = (TreeTabPageTitleInfo*)((nint)_Dest + 84);
@@ -587,7 +587,7 @@ internal partial class Module1 {
 
    internal static unsafe void
    ReleaseDimensionalSize (boost._bi.BoundDimensionalSize* size) {
-      nvi((DimensionalSize*)size);
+      DestroyDimensionalSize((DimensionalSize*)size);
    }
 
    internal static unsafe void
@@ -957,7 +957,7 @@ internal partial class Module1 {
       *(int *)wrapper = 0;
       int result = CopyFromSafeArray(wrapper, psaSrc);
       if (result < 0) {
-	 oim(result);
+	 ThrowHResult(result);
       }
       return wrapper;
    }

@@ -150,7 +150,7 @@ internal partial class Module1
         void* first = (void*)*(uint*)((byte*)storage + 12);
         if (first != null)
         {
-            onv((boost.ElementPtr*)first, (boost.ElementPtr*)*(uint*)((byte*)storage + 16), (std.Allocator*)((byte*)storage + 8), default(std._Nonscalar_ptr_iterator_tag));
+            DestroyBoostFunctionRange((boost.ElementPtr*)first, (boost.ElementPtr*)*(uint*)((byte*)storage + 16), (std.Allocator*)((byte*)storage + 8), default(std._Nonscalar_ptr_iterator_tag));
             delete(*(uint*)((byte*)storage + 12));
         }
         *(int*)((byte*)storage + 12) = 0;
@@ -171,7 +171,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyStringRange(std.StringStorage* storage, boost.ElementPtr* _First, boost.ElementPtr* _Last)
     {
-        onv(_First, _Last, (std.Allocator*)((byte*)storage + 8), default(std._Nonscalar_ptr_iterator_tag));
+        DestroyBoostFunctionRange(_First, _Last, (std.Allocator*)((byte*)storage + 8), default(std._Nonscalar_ptr_iterator_tag));
     }
 
     internal static unsafe void DeallocateElements(std.Allocator* allocator, boost.ElementPtr* _Ptr, uint count)
@@ -230,7 +230,7 @@ internal partial class Module1
         char* end = buffer + *(int*)((byte*)target + 16);
         // The copy goes through the same call HeapSortChars makes, using the stored count as the
         // length.
-        oop(buffer, end, (int)(end - buffer));
+        IntroSortChars(buffer, end, (int)(end - buffer));
         return target;
     }
 
@@ -241,19 +241,19 @@ internal partial class Module1
 
     internal static unsafe void ConvertToFunctionBase(boost.FunctionHolder* holder)
     {
-        onz((boost.FunctionBase*)holder);
+        DestroyBoostFunction((boost.FunctionBase*)holder);
     }
 
     [SpecialName]
     internal static unsafe boost.FunctionHolder* AssignFunctionHolder(boost.FunctionHolder* target, boost.FunctionHolder* source)
     {
-        ooc((boost.algorithm.StringState*)target, (boost.algorithm.StringState*)source);
+        AssignBoostFunction((boost.algorithm.StringState*)target, (boost.algorithm.StringState*)source);
         return target;
     }
 
     internal static unsafe void HeapSortChars(char* _First, char* _Last)
     {
-        oop(_First, _Last, (int)(_Last - _First));
+        IntroSortChars(_First, _Last, (int)(_Last - _First));
     }
 
     internal static unsafe char* CopyCharsForward(char* _First, char* _Last, char* _Dest, std.random_access_iterator_tag iteratorTag, std._Scalar_ptr_iterator_tag scalarTag, std._Range_checked_iterator_tag checkedTag)
@@ -508,7 +508,7 @@ internal partial class Module1
 
     internal static unsafe boost.BoundStorage* InvokeFunctionBuffer(boost.BoundStorage* result, boost.detail.function.function_buffer* function_obj_ptr, std.IterCursor a0, std.IterCursor a1)
     {
-        oos((boost.algorithm.detail.FunctionBuffer*)function_obj_ptr, result, a0, a1);
+        FindAnyOfToken((boost.algorithm.detail.FunctionBuffer*)function_obj_ptr, result, a0, a1);
         return result;
     }
 
@@ -626,9 +626,9 @@ internal partial class Module1
         {
             return false;
         }
-        return oqa((boost.BoundStorage*)((byte*)state + 32), (boost.BoundStorage*)((byte*)Other + 32))
-            && mss((std.IterCursor*)((byte*)state + 48), (std.IterCursor*)((byte*)Other + 48))
-            && mss((std.IterCursor*)((byte*)state + 56), (std.IterCursor*)((byte*)Other + 56));
+        return RangesHoldSameChars((boost.BoundStorage*)((byte*)state + 32), (boost.BoundStorage*)((byte*)Other + 32))
+            && IsSameCursorPosition((std.IterCursor*)((byte*)state + 48), (std.IterCursor*)((byte*)Other + 48))
+            && IsSameCursorPosition((std.IterCursor*)((byte*)state + 56), (std.IterCursor*)((byte*)Other + 56));
     }
 
     internal static unsafe std.random_access_iterator_tag* ToRandomAccessTag(std.random_access_iterator_tag* tag, std.IterCursor* cursor)
@@ -717,7 +717,7 @@ internal partial class Module1
 
     internal static unsafe void ResetBoundFunction(boost._bi.BoundFunction* function)
     {
-        orh((boost._bi.BoundRef*)((byte*)function + 4));
+        ReleaseBoundByteVector((boost._bi.BoundRef*)((byte*)function + 4));
     }
 
     internal static unsafe void DestroyBoundBase(boost._bi.BoundFunctionAlt* function)
@@ -732,14 +732,14 @@ internal partial class Module1
 
     internal static unsafe void ResetBoundAdapter(boost._bi.BoundAdapter* adapter)
     {
-        orh((boost._bi.BoundRef*)adapter);
+        ReleaseBoundByteVector((boost._bi.BoundRef*)adapter);
     }
 
     [SpecialName]
     internal static unsafe boost._bi.BoundFunction* AssignBoundFunction(boost._bi.BoundFunction* target, boost._bi.BoundFunction* source)
     {
         *(int*)target = *(int*)source;
-        oix((std.Adjustment*)((byte*)target + 4), (std.Adjustment*)((byte*)source + 4));
+        CopyConstructByteVector((std.Adjustment*)((byte*)target + 4), (std.Adjustment*)((byte*)source + 4));
         return target;
     }
 
@@ -811,7 +811,7 @@ internal partial class Module1
         {
             if (storage != null)
             {
-                nkm((boost.HeldValueType*)storage, val);
+                CopyConstructHeldValue((boost.HeldValueType*)storage, val);
             }
             constructed = true;
         }
@@ -925,7 +925,7 @@ internal partial class Module1
             do
             {
                 current = (FileTypeCreateInfo*)((byte*)current - 96);
-                nki((FileTypeCreateInfo*)((byte*)current + offset), current);
+                AssignFileTypeCreateInfo((FileTypeCreateInfo*)((byte*)current + offset), current);
             } while (current != _First);
         }
         return result;
@@ -946,12 +946,12 @@ internal partial class Module1
 
     internal static unsafe void InsertCharRange(std.CharSequence* sequence, std.InsertPos _Where, std.InputIter _First, std.InputIter _Last)
     {
-        ouc(sequence, _Where, _First, _Last, default(std.forward_iterator_tag));
+        InsertChars(sequence, _Where, _First, _Last, default(std.forward_iterator_tag));
     }
 
     internal static unsafe void InsertSequenceRange(std.Adjustment* sequence, std.SequenceCursor _Where, std.InsertIter _First, std.InsertIter _Last)
     {
-        oue(sequence, _Where, _First, _Last, default(std.forward_iterator_tag));
+        InsertBytes(sequence, _Where, _First, _Last, default(std.forward_iterator_tag));
     }
 
     internal static unsafe void* DestroyBoundFunctionAndFree(boost._bi.BoundFunctionAlt* function, uint flags)
@@ -1035,7 +1035,7 @@ internal partial class Module1
 
     internal static unsafe void InsertInputRange(std.NativeWideString* text, std.IterCursor _Where, std.InputRange _First, std.InputRange _Last)
     {
-        ovq(text, _Where, _Where, _First, _Last, default(std.input_iterator_tag));
+        ReplaceChars(text, _Where, _Where, _First, _Last, default(std.input_iterator_tag));
     }
 
     internal static unsafe char** CopyPointersTo(char** _First, char** _Last, char** _Dest, std.PointerAllocator* _Al)

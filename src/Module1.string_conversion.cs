@@ -243,7 +243,7 @@ unsafe internal partial class Module1
     }
     internal static unsafe std.IteratorHolder* PushCharValue(std.IteratorHolder* a, char* _Val)
     {
-        orm((std.CharSequence*)*(uint*)a, _Val);
+        PushBackChar((std.CharSequence*)*(uint*)a, _Val);
         return a;
     }
     internal static unsafe std.IteratorHolder* IdentityIterator(std.IteratorHolder* a)
@@ -454,7 +454,7 @@ unsafe internal partial class Module1
 
     internal static unsafe void WriteStringOrdinal(std.OutputStream* os, sbyte** x)
     {
-        omp(os, *x);
+        StreamInsertNarrowText(os, *x);
         return;
     }
     internal static unsafe void WriteNothingInt(std.OutputStream* a, int* b)
@@ -569,7 +569,7 @@ unsafe internal partial class Module1
 
     internal static unsafe AbsoluteServerPath* AssignPath(AbsoluteServerPath* a, boost.PathVariant* path)
     {
-        mzx((boost.PathVariant*)a, path);
+        AssignServerPathVariant((boost.PathVariant*)a, path);
         return a;
     }
     internal static unsafe bool ServerPathEquals(AbsoluteServerPath* a, AbsoluteServerPath* other)

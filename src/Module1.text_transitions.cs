@@ -51,7 +51,7 @@ internal partial class Module1
 			}
 			else
 			{
-				oix(target, val);
+				CopyConstructByteVector(target, val);
 				constructed = true;
 			}
 		}
@@ -96,7 +96,7 @@ internal partial class Module1
 	
 	internal unsafe static void ClearAbsolutePath(AbsolutePath* path)
 	{
-		sul(path, 2684354572u);
+		RemoveReparsePoint(path, 2684354572u);
 	}
 	
 	internal unsafe static byte* CopyBytesToEnd(std.Adjustment* allocator, byte* _First, byte* _Last, byte* _Ptr)
@@ -114,12 +114,12 @@ internal partial class Module1
 	internal unsafe static void InsertRangeAt(std.FileList* list, std.ArrayIterator _Where, std.ChangedFileSetContainer.const_iterator _First, std.ChangedFileSetContainer.const_iterator _Last)
 	{
 		std.forward_iterator_tag tag = default(std.forward_iterator_tag);
-		sxd(list, _Where, _First, _Last, tag);
+		InsertNamesFromSet(list, _Where, _First, _Last, tag);
 	}
 	
 	internal unsafe static FileName* CopyRangeToPointer(std.FileList* list, std.ChangedFileSetContainer.const_iterator _First, std.ChangedFileSetContainer.const_iterator _Last, FileName* _Ptr)
 	{
-		return sxi(_First, _Last, _Ptr, (std.AllocatorRef*)((byte*)list + 8));
+		return CopyNamesFromSet(_First, _Last, _Ptr, (std.AllocatorRef*)((byte*)list + 8));
 	}
 	
 	internal unsafe static void IncrementCounter(int* i)
@@ -129,7 +129,7 @@ internal partial class Module1
 	
 	internal unsafe static void DisposeAutoResetEvent(AutoResetEvent* evt)
 	{
-		rsf((msclr.EventHandleHolder*)evt);
+		DisposeEventHandleHolder((msclr.EventHandleHolder*)evt);
 	}
 	
 	internal unsafe static void DeleteHandleBlock(std.HandleBlock* block)
@@ -196,7 +196,7 @@ internal partial class Module1
 	internal unsafe static void AssignRange(std.BufferHeader* header, std.BufferRange _Where, std.BufferRange _First, std.BufferRange _Last)
 	{
 		std.input_iterator_tag tag = default(std.input_iterator_tag);
-		szs(header, _Where, _First, _Last, tag);
+		InsertNameDequeRange(header, _Where, _First, _Last, tag);
 	}
 	
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -216,12 +216,12 @@ internal partial class Module1
 	internal unsafe static void AppendRange(std.FileList* list, std.ArrayIterator _Where, std.PointerRange _First, std.PointerRange _Last)
 	{
 		std.forward_iterator_tag tag = default(std.forward_iterator_tag);
-		tah(list, _Where, _First, _Last, tag);
+		InsertNamesFromDeque(list, _Where, _First, _Last, tag);
 	}
 	
 	internal unsafe static FileName* ToPointerRange(std.FileList* list, std.PointerRange _First, std.PointerRange _Last, FileName* _Ptr)
 	{
-		return taj(_First, _Last, _Ptr, (std.AllocatorRef*)((byte*)list + 8));
+		return CopyNamesFromDeque(_First, _Last, _Ptr, (std.AllocatorRef*)((byte*)list + 8));
 	}
 	
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -238,9 +238,9 @@ internal partial class Module1
 	
 	internal unsafe static ChangedFiles* CopyChangedFiles(ChangedFiles* target, ChangedFiles* source)
 	{
-		tbf((std.FileIconSetContainer*)target, (std.FileIconSetContainer*)source);
-		tbf((std.FileIconSetContainer*)((byte*)target + 32), (std.FileIconSetContainer*)((byte*)source + 32));
-		svl((std.ChangedFileSetContainer*)((byte*)target + 64), (std.ChangedFileSetContainer*)((byte*)source + 64));
+		AssignFileIconSet((std.FileIconSetContainer*)target, (std.FileIconSetContainer*)source);
+		AssignFileIconSet((std.FileIconSetContainer*)((byte*)target + 32), (std.FileIconSetContainer*)((byte*)source + 32));
+		AssignChangedFileSet((std.ChangedFileSetContainer*)((byte*)target + 64), (std.ChangedFileSetContainer*)((byte*)source + 64));
 		return target;
 	}
 	
@@ -415,7 +415,7 @@ internal partial class Module1
 				// 60.
 				if ((uint)rightCount <= (uint)count)
 				{
-					nxn(AssignShareInfos((ShareInfo*)rightBegin, (ShareInfo*)rightEnd, (ShareInfo*)begin), (ShareInfo*)*(int*)((byte*)storage + 16), allocator);
+					DestroyShareRange(AssignShareInfos((ShareInfo*)rightBegin, (ShareInfo*)rightEnd, (ShareInfo*)begin), (ShareInfo*)*(int*)((byte*)storage + 16), allocator);
 					*(int*)((byte*)storage + 16) = (*(int*)((byte*)_Right + 16) - *(int*)((byte*)_Right + 12)) / 60 * 60 + *(int*)((byte*)storage + 12);
 				}
 				else
@@ -447,7 +447,7 @@ internal partial class Module1
 						// before a new block sized exactly to the source is allocated.
 						if (begin != 0)
 						{
-							nxn((ShareInfo*)begin, (ShareInfo*)end, allocator);
+							DestroyShareRange((ShareInfo*)begin, (ShareInfo*)end, allocator);
 							delete(*(int*)((byte*)storage + 12));
 						}
 						uint newCount = (uint)((*(int*)((byte*)_Right + 16) - *(int*)((byte*)_Right + 12)) / 60);
@@ -915,7 +915,7 @@ internal partial class Module1
 	{
 		boost._bi.NestedBindingFirst* inner = (boost._bi.NestedBindingFirst*)((byte*)binding + 4);
 		boost._bi.BindTarget* target = (boost._bi.BindTarget*)((byte*)inner + 4);
-		mkj((AbsolutePath*)target);
+		DestroyAbsolutePath((AbsolutePath*)target);
 	}
 	
 	internal unsafe static void ReleaseSecondNested(boost._bi.NestedBindingSecond* binding)
@@ -928,7 +928,7 @@ internal partial class Module1
 	internal unsafe static void ReleaseNestedAbsolute(boost._bi.NestedBindingFirst* binding)
 	{
 		boost._bi.BindTarget* target = (boost._bi.BindTarget*)((byte*)binding + 4);
-		mkj((AbsolutePath*)target);
+		DestroyAbsolutePath((AbsolutePath*)target);
 	}
 	
 	internal unsafe static void ReleaseNestedText(boost._bi.NestedBindingText* binding)
@@ -958,7 +958,7 @@ internal partial class Module1
 			{
 				// The relative path is copy-constructed into the storage as a file list before the
 				// present flag is raised.
-				mxn((std.FileList*)storage, (std.FileList*)val);
+				ConstructFileListFrom((std.FileList*)storage, (std.FileList*)val);
 				constructed = true;
 			}
 		}

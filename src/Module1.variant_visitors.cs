@@ -34,7 +34,7 @@ internal partial class Module1
             // the wrapper never keeps a stale pointer.
             if (ptr == null)
             {
-                Module1.oim(-2147024882);
+                Module1.ThrowHResult(-2147024882);
             }
         }
         return bstr;
@@ -694,7 +694,7 @@ internal partial class Module1
 
     internal unsafe static void DisposeSearchFilter(boost._bi.BoundSearchFilter* filter)
     {
-        Module1.npa((SearchFilter*)filter);
+        Module1.DestroySearchFilter((SearchFilter*)filter);
     }
 
     /// <summary>
@@ -727,7 +727,7 @@ internal partial class Module1
             }
             else
             {
-                Module1.oyp((FindFileData*)ptr, val);
+                Module1.ConstructFindDataFrom((FindFileData*)ptr, val);
                 constructed = true;
             }
         }
@@ -752,7 +752,7 @@ internal partial class Module1
         bool hasValue = *(sbyte*)findResult != 0;
         if (hasValue)
         {
-            Module1.myp((FindFileData*)((nint)findResult + 8));
+            Module1.DestroyFindDataValue((FindFileData*)((nint)findResult + 8));
             *(sbyte*)findResult = 0;
         }
     }

@@ -6,7 +6,7 @@ internal partial class Module1
 {
     /// <summary>
     /// The layout assumes 4-byte pointers: begin at +12, end at +16, capacity end at +20. Every
-    /// 100-byte item is torn down with mnl before the block is freed. All three fields are then
+    /// 100-byte item is torn down with DestroyFormatItem before the block is freed. All three fields are then
     /// zeroed, so a repeat call does nothing.
     /// </summary>
     internal static unsafe void ReleaseFormatItems(std.ItemBuffer* self)
@@ -22,7 +22,7 @@ internal partial class Module1
             {
                 do
                 {
-                    mnl(hmPtr3);
+                    DestroyFormatItem(hmPtr3);
                     hmPtr = (boost.io.detail.MoveOperations*)((IntPtr)hmPtr3 + 100);
                     hmPtr3 = hmPtr;
                 }
@@ -50,7 +50,7 @@ internal partial class Module1
         {
             do
             {
-                mnl(hmPtr2);
+                DestroyFormatItem(hmPtr2);
                 hmPtr = (boost.io.detail.MoveOperations*)((IntPtr)hmPtr2 + 100);
                 hmPtr2 = hmPtr;
             }
@@ -278,7 +278,7 @@ internal partial class Module1
     internal static unsafe bool TestFlagBit(std.FlagSet* self)
     {
         // The bit number comes from +8. A value of 5 tests mask 32.
-        return ((int)(*moa(self)) & (1 << *(int*)((IntPtr)self + 8))) != 0;
+        return ((int)(*GetBitReferenceWord(self)) & (1 << *(int*)((IntPtr)self + 8))) != 0;
     }
 
     internal static unsafe std.ItemRange* BeginIterator(std.ItemContainer* self, std.ItemRange* result)
@@ -423,7 +423,7 @@ internal partial class Module1
         *(int*)result = *(int*)self;
         uint num = *(uint*)((IntPtr)self + 8);
         if (0U < num)
-            mof((std.CharRange*)result, (int)num);
+            AdvanceBitIterator((std.CharRange*)result, (int)num);
         return result;
     }
 
@@ -536,7 +536,7 @@ internal partial class Module1
 
     /// <summary>
     /// A field-by-field copy that mirrors AssignFormatState, except that the locale holder at +84
-    /// goes through mrm.
+    /// goes through AssignOptionalLocale.
     /// </summary>
     internal static unsafe boost.io.detail.MoveOperations* CopyFormatItem(
       boost.io.detail.MoveOperations* self,
@@ -553,7 +553,7 @@ internal partial class Module1
         *(int*)((IntPtr)targetState + 12) = *(int*)((IntPtr)sourceState + 12);
         *(int*)((IntPtr)targetState + 16) = *(int*)((IntPtr)sourceState + 16);
         *(int*)((IntPtr)targetState + 20) = *(int*)((IntPtr)sourceState + 20);
-        mrm((boost.optional_detail.OptionalFlag4*)((IntPtr)targetState + 24), (boost.LocaleHolder*)((IntPtr)sourceState + 24));
+        AssignOptionalLocale((boost.optional_detail.OptionalFlag4*)((IntPtr)targetState + 24), (boost.LocaleHolder*)((IntPtr)sourceState + 24));
         *(int*)((IntPtr)self + 92) = *(int*)((IntPtr)source + 92);
         *(int*)((IntPtr)self + 96) = *(int*)((IntPtr)source + 96);
         return self;
@@ -561,11 +561,11 @@ internal partial class Module1
 
     internal static unsafe void DisposeStateBuffer(boost.ic* self)
     {
-        mqt((boost.ie*)self);
+        ReleaseStateBufferPointer((boost.ie*)self);
     }
 
     /// <summary>
-    /// A null _Ptr builds nothing. If mnn throws, flag stays false, and the finally block passes
+    /// A null _Ptr builds nothing. If CopyConstructFormatItem throws, flag stays false, and the finally block passes
     /// the slot to the two-argument delete before the exception moves on.
     /// </summary>
     internal static unsafe void ConstructItemAt(std.MoveAssignTag* self, boost.io.detail.MoveOperations* _Ptr, boost.io.detail.MoveOperations* _Val)
@@ -581,7 +581,7 @@ internal partial class Module1
             }
             else
             {
-                mnn(_Ptr, _Val);
+                CopyConstructFormatItem(_Ptr, _Val);
                 flag = true;
             }
         }
@@ -729,7 +729,7 @@ internal partial class Module1
 
     internal static unsafe void DisposeHandle(KkItem* self)
     {
-        muk((boost.ObjectBase*)self);
+        ReleaseSharedPointer((boost.ObjectBase*)self);
     }
 
     /// <summary>
@@ -779,7 +779,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Same teardown as ReleaseFormatItems, but with 8-byte items passed to muk.
+    /// Same teardown as ReleaseFormatItems, but with 8-byte items passed to ReleaseSharedPointer.
     /// </summary>
     internal static unsafe void ReleaseHandleVector(std.NativeKm* self)
     {
@@ -793,7 +793,7 @@ internal partial class Module1
             {
                 do
                 {
-                    muk((boost.ObjectBase*)kkPtr3);
+                    ReleaseSharedPointer((boost.ObjectBase*)kkPtr3);
                     kkPtr1 = (KkItem*)((IntPtr)kkPtr3 + 8);
                     kkPtr3 = kkPtr1;
                 }
@@ -809,7 +809,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Same teardown, with 140-byte vertices passed to mvo.
+    /// Same teardown, with 140-byte vertices passed to DestroyTitlePositionVertex.
     /// </summary>
     internal static unsafe void ReleaseTitleVertexVector(std.NativePositionVector* self)
     {
@@ -823,7 +823,7 @@ internal partial class Module1
             {
                 do
                 {
-                    mvo(pageTitlePositionVertexPtr3);
+                    DestroyTitlePositionVertex(pageTitlePositionVertexPtr3);
                     pageTitlePositionVertexPtr1 = (TreeTabPageTitlePositionVertex*)((IntPtr)pageTitlePositionVertexPtr3 + 140);
                     pageTitlePositionVertexPtr3 = pageTitlePositionVertexPtr1;
                 }
@@ -851,9 +851,9 @@ internal partial class Module1
         if (num != 0U)
         {
             std._Nonscalar_ptr_iterator_tag forData = default(std._Nonscalar_ptr_iterator_tag);
-            // mvk tears down the whole range, using the allocator at +8, before the block is
+            // DestroyTitleInfos tears down the whole range, using the allocator at +8, before the block is
             // freed.
-            mvk((TreeTabPageTitleInfo*)num, (TreeTabPageTitleInfo*)(*(int*)((IntPtr)self + 16)), (std.TitleInfoAllocator*)((IntPtr)self + 8), forData);
+            DestroyTitleInfos((TreeTabPageTitleInfo*)num, (TreeTabPageTitleInfo*)(*(int*)((IntPtr)self + 16)), (std.TitleInfoAllocator*)((IntPtr)self + 8), forData);
             delete((void*)num);
         }
 
@@ -904,7 +904,7 @@ internal partial class Module1
             return;
         do
         {
-            muk((boost.ObjectBase*)kkPtr);
+            ReleaseSharedPointer((boost.ObjectBase*)kkPtr);
             kkPtr = (KkItem*)((IntPtr)kkPtr + 8);
         }
         while (kkPtr != _Last);
@@ -928,7 +928,7 @@ internal partial class Module1
             return;
         do
         {
-            mvo(pageTitlePositionVertexPtr);
+            DestroyTitlePositionVertex(pageTitlePositionVertexPtr);
             pageTitlePositionVertexPtr = (TreeTabPageTitlePositionVertex*)((IntPtr)pageTitlePositionVertexPtr + 140);
         }
         while (pageTitlePositionVertexPtr != _Last);
@@ -948,7 +948,7 @@ internal partial class Module1
       TreeTabPageTitleInfo* _Last)
     {
         std._Nonscalar_ptr_iterator_tag forData = default(std._Nonscalar_ptr_iterator_tag);
-        mvk(_First, _Last, (std.TitleInfoAllocator*)((IntPtr)self + 8), forData);
+        DestroyTitleInfos(_First, _Last, (std.TitleInfoAllocator*)((IntPtr)self + 8), forData);
     }
 
     internal static unsafe void DeallocateTitleInfoBlock(
@@ -997,7 +997,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// self reads as empty until mxn has copied the path. The flag is set only after that, so a
+    /// self reads as empty until ConstructFileListFrom has copied the path. The flag is set only after that, so a
     /// throwing copy leaves self empty.
     /// </summary>
     internal static unsafe boost.OptionalRelativePath* CopyOptionalPath(
@@ -1018,7 +1018,7 @@ internal partial class Module1
                 }
                 else
                 {
-                    mxn((std.FileList*)storage, (std.FileList*)((IntPtr)rhs + 4));
+                    ConstructFileListFrom((std.FileList*)storage, (std.FileList*)((IntPtr)rhs + 4));
                     constructed = true;
                 }
             }
@@ -1038,7 +1038,7 @@ internal partial class Module1
     {
         if (*(sbyte*)self == 0)
             return;
-        mka((boost.PointerElement*)((IntPtr)self + 4));
+        ReleaseOptionalSharedPointer((boost.PointerElement*)((IntPtr)self + 4));
         *(sbyte*)self = 0;
     }
 
@@ -1049,12 +1049,12 @@ internal partial class Module1
 
     internal static unsafe boost.BoostNativeObject* InitializeFromAbsolutePath(boost.BoostNativeObject* self, AbsolutePath* val)
     {
-        mwz((boost.optional_detail.OptionalFlagMi*)self, val);
+        ConstructOptionalPath((boost.optional_detail.OptionalFlagMi*)self, val);
         return self;
     }
 
     /// <summary>
-    /// The flag is cleared first, so a throwing mxi leaves self empty.
+    /// The flag is cleared first, so a throwing CopyConstructOptionalPath leaves self empty.
     /// </summary>
     internal static unsafe boost.BoostNativeObject* CopyOptionalAbsolutePath(
       boost.BoostNativeObject* self,
@@ -1062,7 +1062,7 @@ internal partial class Module1
     {
         *(sbyte*)self = 0;
         if (*(byte*)rhs != 0)
-            mxi((boost.optional_detail.OptionalFlagMi*)self, (AbsolutePath*)((IntPtr)rhs + 4));
+            CopyConstructOptionalPath((boost.optional_detail.OptionalFlagMi*)self, (AbsolutePath*)((IntPtr)rhs + 4));
         return self;
     }
 
@@ -1074,7 +1074,7 @@ internal partial class Module1
     {
         if (*(sbyte*)self == 0)
             return;
-        mkj((AbsolutePath*)((IntPtr)self + 4));
+        DestroyAbsolutePath((AbsolutePath*)((IntPtr)self + 4));
         *(sbyte*)self = 0;
     }
 
@@ -1082,7 +1082,7 @@ internal partial class Module1
     {
         if (*(sbyte*)self == 0)
             return;
-        mvt((PresentationParameters*)((IntPtr)self + 4));
+        DestroyViewParameters((PresentationParameters*)((IntPtr)self + 4));
         *(sbyte*)self = 0;
     }
 

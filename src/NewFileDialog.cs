@@ -20,7 +20,7 @@ internal class NewFileDialog : Form
     {
         if (0 < new_file_types_list_view.SelectedIndices.Count)
         {
-            new_file_name_text_box.Text = Module1.wstring_to_cli(Module1.njh(new_file_types.op_MemberSelection(), (uint)new_file_types_list_view.SelectedIndices[0]));
+            new_file_name_text_box.Text = Module1.wstring_to_cli(Module1.GetFileTypeNewFileName(new_file_types.op_MemberSelection(), (uint)new_file_types_list_view.SelectedIndices[0]));
             new_file_name_text_box.SelectionStart = 0;
             new_file_name_text_box.SelectionLength = 0;
         }

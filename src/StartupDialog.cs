@@ -28,7 +28,7 @@ internal class StartupDialog : Form
         {
             AbsolutePath* path = Module1.new_absolute_path(text);
             Module1.SetStartupPath(startup, path);
-            Module1.mkj(path);
+            Module1.DestroyAbsolutePath(path);
             Module1.delete(path);
         }
         DialogResult = DialogResult.OK;

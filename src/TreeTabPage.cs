@@ -214,7 +214,7 @@ internal partial class TreeTabPage
 	public unsafe void set_title_path(string path)
 	{
 		AbsolutePath* title = (AbsolutePath*)this.title_info.op_MemberSelection();
-		Module1.mkj(title);
+		Module1.DestroyAbsolutePath(title);
 		Module1.absolute_path_from_cli(title, path);
 		this.raise_TitleChanged(this, new EventArgs());
 	}
@@ -244,7 +244,7 @@ internal partial class TitleInfoHandle
 		if (info != null)
 		{
 			std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-			Module1.mvk(info, (TreeTabPageTitleInfo*)((byte*)info + 84), null, tag);
+			Module1.DestroyTitleInfos(info, (TreeTabPageTitleInfo*)((byte*)info + 84), null, tag);
 			Module1.delete(info);
 			this.m_ptr = null;
 		}

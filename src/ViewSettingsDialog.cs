@@ -258,7 +258,7 @@ internal partial class ViewSettingsDialog
     {
         int selected = this.sort_column_combobox.SelectedIndex >= 0 ? this.column_at(this.sort_selection_columns, this.sort_column_combobox.SelectedIndex) : Module1.column_name;
         std.NativeColumnList* selection = this.sort_selection_columns.op_MemberSelection();
-        Module1.pdw((std.IntVector*)selection);
+        Module1.ClearIntVector((std.IntVector*)selection);
         this.sort_column_combobox.Items.Clear();
         *(int*)Module1.vector_append_slot(selection, 8) = Module1.column_name;
         this.sort_column_combobox.Items.Add(Module1.column_titles[Module1.column_name]);

@@ -237,7 +237,7 @@ internal partial class ViewsManagerDialog
         using (ViewSettingsDialog dialog = new ViewSettingsDialog(this.ui_strings, parameters, this.settings))
             if (dialog.ShowDialog(this) == DialogResult.OK)
             {
-                Module1.mvt(parameters);
+                Module1.DestroyViewParameters(parameters);
                 Module1.copy_view(parameters, dialog.get_parameters());
             }
     }
@@ -291,7 +291,7 @@ internal partial class ViewsManagerDialog
         if (this.views_list.SelectedIndices.Count == 0 || this.views_list.SelectedIndices[0] == (int)this.default_view_index)
             return;
         uint index = (uint)this.views_list.SelectedIndices[0];
-        remove_element(this.views.op_MemberSelection(), index, slot => Module1.mkh((boost.SharedPresentationParameters*)slot));
+        remove_element(this.views.op_MemberSelection(), index, slot => Module1.ReleaseSharedView((boost.SharedPresentationParameters*)slot));
         remove_element(this.views_icons.op_MemberSelection(), index, slot => ((GCHandle)new IntPtr(*(int*)slot)).Free());
         if (index < this.default_view_index)
             this.default_view_index--;

@@ -144,7 +144,7 @@ partial class BaseFileTabPage
     }
     finally
     {
-      Module1.mkj(path);
+      Module1.DestroyAbsolutePath(path);
       Module1.delete(path);
     }
     this.list.browse += new ListBrowseEventHandler(this.on_list_browse);

@@ -22,8 +22,8 @@ class AbsolutePathHandle : IDisposable
     AbsolutePath* ptr = this.m_ptr;
     if (ptr == null)
       return;
-    // Module1.mkj runs before the raw delete, and the pointer must not be used after this block.
-    Module1.mkj(ptr);
+    // Module1.DestroyAbsolutePath runs before the raw delete, and the pointer must not be used after this block.
+    Module1.DestroyAbsolutePath(ptr);
     Module1.delete(ptr);
     this.m_ptr = null;
   }
@@ -78,7 +78,7 @@ class AutoScrollHelperHandle : IDisposable
     AutoScrollHelper* ptr = this.m_ptr;
     if (ptr == null)
       return;
-    Module1.mwo(ptr);
+    Module1.FreeAutoScrollHandles(ptr);
     Module1.delete(ptr);
     this.m_ptr = null;
   }
@@ -119,7 +119,7 @@ class PresentationParametersHandle : IDisposable
     PresentationParameters* ptr = this.m_ptr;
     if (ptr == null)
       return;
-    Module1.mvt(ptr);
+    Module1.DestroyViewParameters(ptr);
     Module1.delete(ptr);
     this.m_ptr = null;
   }
@@ -155,7 +155,7 @@ class PresentationParametersHandle : IDisposable
 }
 
 /// <summary>
-/// Owns one native boost.SharedPresentationParameters. It is released with Module1.mkh before the delete.
+/// Owns one native boost.SharedPresentationParameters. It is released with Module1.ReleaseSharedView before the delete.
 /// </summary>
 class SharedPresentationParametersHandle : IDisposable
 {
@@ -166,7 +166,7 @@ class SharedPresentationParametersHandle : IDisposable
     boost.SharedPresentationParameters* ptr = this.m_ptr;
     if (ptr == null)
       return;
-    Module1.mkh(ptr);
+    Module1.ReleaseSharedView(ptr);
     Module1.delete(ptr);
     this.m_ptr = null;
   }
@@ -271,13 +271,13 @@ partial class BaseFileListView : FileContextMenuListView
   }
 
   /// <summary>
-  /// The host refreshes before Module1.qmf applies the new state to the directory manager.
+  /// The host refreshes before Module1.SetDirectoryMonitoring applies the new state to the directory manager.
   /// </summary>
   public unsafe void set_monitoring([MarshalAs(UnmanagedType.U1)] bool enable)
   {
     this.monitoring = enable;
     this.host.update();
-    Module1.qmf(this.directory_manager, enable);
+    Module1.SetDirectoryMonitoring(this.directory_manager, enable);
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
@@ -300,12 +300,12 @@ partial class BaseFileListView : FileContextMenuListView
 
   public unsafe void select_all_files()
   {
-    Module1.rau(Module1.GetPresenter(this.directory_manager));
+    Module1.SelectFilesOnly(Module1.GetPresenter(this.directory_manager));
   }
 
   public unsafe void select_all()
   {
-    Module1.rat(Module1.GetPresenter(this.directory_manager));
+    Module1.SelectAllListItems(Module1.GetPresenter(this.directory_manager));
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
@@ -354,14 +354,14 @@ partial class BaseFileListView : FileContextMenuListView
       return;
     // On focus, monitoring resumes only if the user enabled it. Losing focus always pauses it, so
     // inactive lists never watch.
-    Module1.qmf(this.directory_manager, this.monitoring);
+    Module1.SetDirectoryMonitoring(this.directory_manager, this.monitoring);
   }
 
   private unsafe void on_lost_focus(object sender, EventArgs e)
   {
     if (this.object_destroyed)
       return;
-    Module1.qmf(this.directory_manager, false);
+    Module1.SetDirectoryMonitoring(this.directory_manager, false);
   }
 
   /// <summary>The menu a right click on the list's empty area opens; a right click on an item does not.</summary>
@@ -487,7 +487,7 @@ partial class BaseFileListView
     PresentationParameters* own = this.presentation_parameters.op_MemberSelection();
     if (own == parameters)
       return;
-    Module1.mvt(own);
+    Module1.DestroyViewParameters(own);
     Module1.copy_view(own, parameters);
     this.apply_view();
   }
@@ -550,13 +550,13 @@ partial class BaseFileListView
     }
     finally
     {
-      Module1.mkj(new_path);
+      Module1.DestroyAbsolutePath(new_path);
       Module1.delete(new_path);
     }
-    Module1.qmf(this.directory_manager, false);
+    Module1.SetDirectoryMonitoring(this.directory_manager, false);
     // Watching, when it starts, reads the folder.
     if (this.monitoring && this.ContainsFocus)
-      Module1.qmf(this.directory_manager, true);
+      Module1.SetDirectoryMonitoring(this.directory_manager, true);
     else
       Module1.load_directory(this.directory_manager);
   }
@@ -577,7 +577,7 @@ partial class BaseFileListView
       {
         Module1.set_directory(this.directory_manager, this.path.op_MemberSelection());
         // Watching, which could not start on the folder that failed, goes back to the list's own.
-        Module1.qmf(this.directory_manager, this.monitoring && this.ContainsFocus);
+        Module1.SetDirectoryMonitoring(this.directory_manager, this.monitoring && this.ContainsFocus);
       }
       this.waiting_failed(error);
       return;
@@ -591,7 +591,7 @@ partial class BaseFileListView
     {
       if (other_folder)
       {
-        Module1.mkj(this.path.op_MemberSelection());
+        Module1.DestroyAbsolutePath(this.path.op_MemberSelection());
         Module1.ConstructAbsolutePath(this.path.op_MemberSelection(), Module1.GetDirectory(this.directory_manager));
         this.raise_browse(this.get_path());
       }
@@ -606,7 +606,7 @@ partial class BaseFileListView
         AbsolutePath* file = Module1.new_absolute_path(this.reveal_after_load);
         this.reveal_after_load = null;
         Module1.RevealFile(this.directory_manager, file);
-        Module1.mkj(file);
+        Module1.DestroyAbsolutePath(file);
         Module1.delete(file);
       }
       this.waiting_succeeded();

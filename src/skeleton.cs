@@ -124,7 +124,7 @@ internal partial class SerializableViewsPicturesManager
     /// <summary>Puts the pictures back into settings, over those it holds.</summary>
     public unsafe void restore(ViewsPicturesManager* settings)
     {
-        Module1.men(settings);
+        Module1.DestroyPicturesManager(settings);
         for (int i = 0; i < views.Length; i++)
             Module1.set_view_picture(settings, views[i], pictures[i]);
     }

@@ -8,7 +8,7 @@ public unsafe class CoreLibraryTests
         var sequence = (std.CharSequence*)Module1.@new(24);
         for (char c = 'a'; c <= 'z'; c++)
         {
-            Module1.orm(sequence, &c);
+            Module1.PushBackChar(sequence, &c);
         }
         char* first = (char*)*(uint*)((byte*)sequence + 12);
         Assert.Equal("abcdefghijklmnopqrstuvwxyz", new string(first, 0, (int)((char*)*(uint*)((byte*)sequence + 16) - first)));

@@ -136,7 +136,7 @@ public class FilesTests
         }
         finally
         {
-            Module1.mkj(directory);
+            Module1.DestroyAbsolutePath(directory);
             Module1.delete(directory);
             Module1.delete(settings);
             Registry.ClassesRoot.DeleteSubKeyTree(extension);

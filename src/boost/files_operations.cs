@@ -18,13 +18,13 @@ internal struct DetachedFileListListParams
   [SpecialName]
   public static unsafe void CopyAssign(DetachedFileListListParams* obj0, DetachedFileListListParams* thisRef)
   {
-    Module1.mvs(obj0, thisRef);
+    Module1.AssignDetachedParams(obj0, thisRef);
   }
 
   [SpecialName]
   public static unsafe void Destroy(DetachedFileListListParams* thisRef)
   {
-    Module1.mvx(thisRef);
+    Module1.DestroyDetachedParams(thisRef);
   }
 }
 
@@ -39,7 +39,7 @@ namespace boost
     [SpecialName]
     public static unsafe void Destroy(SmartPointerStruct* thisRef)
     {
-      Module1.mwn(thisRef);
+      Module1.ReleaseSmartPointer(thisRef);
     }
   }
 }

@@ -8,7 +8,7 @@ internal partial class Module1
     /// headers stay the list's), and the set of column numbers at +4 is emptied and its head node
     /// (at +28) freed.
     /// </summary>
-    internal static unsafe void nfu(DynamicColumns* m_ptr)
+    internal static unsafe void DestroyDynamicColumns(DynamicColumns* m_ptr)
     {
         if (*(int*)m_ptr != 0)
             ((GCHandle)new IntPtr(*(int*)m_ptr)).Free();

@@ -8,9 +8,9 @@ internal partial class Module1
     /// does and their block freed; the GCHandle of the image collection at +24 is let go (the images
     /// stay their list's).
     /// </summary>
-    internal static unsafe void nfv(ListIconsCache* m_ptr)
+    internal static unsafe void DestroyListIconsCache(ListIconsCache* m_ptr)
     {
-        sbv((std.PmHolder*)m_ptr);
+        FreeCachedBitmaps((std.PmHolder*)m_ptr);
         delete(*(int*)((byte*)m_ptr + 12));
         *(int*)((byte*)m_ptr + 12) = *(int*)((byte*)m_ptr + 16) = *(int*)((byte*)m_ptr + 20) = 0;
         if (*(int*)((byte*)m_ptr + 24) != 0)

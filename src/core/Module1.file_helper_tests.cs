@@ -7,7 +7,7 @@ internal partial class Module1
     // ShareInfo, 60 bytes: +0 a flag byte, +4 and +32 two wide strings.
 
     /// <summary>Destroys the shares of [first, last).</summary>
-    internal static unsafe void nxn(ShareInfo* _First, ShareInfo* _Last, std.DequeAllocator* allocator)
+    internal static unsafe void DestroyShareRange(ShareInfo* _First, ShareInfo* _Last, std.DequeAllocator* allocator)
     {
         for (; _First != _Last; _First = (ShareInfo*)((nint)_First + 60))
         {
@@ -17,7 +17,7 @@ internal partial class Module1
     }
 
     /// <summary>auto_gcroot's destructor: the event is disposed and its handle freed.</summary>
-    internal static unsafe void rsf(msclr.EventHandleHolder* arg0)
+    internal static unsafe void DisposeEventHandleHolder(msclr.EventHandleHolder* arg0)
     {
         if (*(int*)arg0 == 0)
             return;
@@ -27,7 +27,7 @@ internal partial class Module1
         *(int*)arg0 = 0;
     }
 
-    internal static unsafe void sul(AbsolutePath* path, uint arg1)
+    internal static unsafe void RemoveReparsePoint(AbsolutePath* path, uint arg1)
     {
         SetReparseTag(path, arg1);
     }
@@ -88,7 +88,7 @@ internal partial class Module1
     }
 
     /// <summary>operator=: the names are dropped, then the source tree is copied node by node.</summary>
-    internal static unsafe void svl(std.ChangedFileSetContainer* arg0, std.ChangedFileSetContainer* arg1)
+    internal static unsafe void AssignChangedFileSet(std.ChangedFileSetContainer* arg0, std.ChangedFileSetContainer* arg1)
     {
         if (arg0 == arg1)
             return;
@@ -120,7 +120,7 @@ internal partial class Module1
     }
 
     /// <summary>insert(where, first, last) with the names of a set.</summary>
-    internal static unsafe void sxd(std.FileList* list, std.ArrayIterator _Where, std.ChangedFileSetContainer.const_iterator _First, std.ChangedFileSetContainer.const_iterator _Last, std.forward_iterator_tag tag)
+    internal static unsafe void InsertNamesFromSet(std.FileList* list, std.ArrayIterator _Where, std.ChangedFileSetContainer.const_iterator _First, std.ChangedFileSetContainer.const_iterator _Last, std.forward_iterator_tag tag)
     {
         replace_names(list, names_inserted(list, &_Where, name_set_items(&_First, &_Last)));
     }
@@ -136,7 +136,7 @@ internal partial class Module1
         return _Ptr;
     }
 
-    internal static unsafe FileName* sxi(std.ChangedFileSetContainer.const_iterator _First, std.ChangedFileSetContainer.const_iterator _Last, FileName* _Ptr, std.AllocatorRef* arg3)
+    internal static unsafe FileName* CopyNamesFromSet(std.ChangedFileSetContainer.const_iterator _First, std.ChangedFileSetContainer.const_iterator _Last, FileName* _Ptr, std.AllocatorRef* arg3)
     {
         return copy_names_to(name_set_items(&_First, &_Last), _Ptr);
     }
@@ -165,7 +165,7 @@ internal partial class Module1
     }
 
     /// <summary>insert(where, first, last): the deque is rebuilt with the new names in place.</summary>
-    internal static unsafe void szs(std.BufferHeader* header, std.BufferRange _Where, std.BufferRange _First, std.BufferRange _Last, std.input_iterator_tag tag)
+    internal static unsafe void InsertNameDequeRange(std.BufferHeader* header, std.BufferRange _Where, std.BufferRange _First, std.BufferRange _Last, std.input_iterator_tag tag)
     {
         byte* deque = (byte*)header;
         uint start = *(uint*)(deque + 24), count = *(uint*)(deque + 28);
@@ -196,19 +196,19 @@ internal partial class Module1
     }
 
     /// <summary>insert(where, first, last) with the names of a deque.</summary>
-    internal static unsafe void tah(std.FileList* list, std.ArrayIterator _Where, std.PointerRange _First, std.PointerRange _Last, std.forward_iterator_tag tag)
+    internal static unsafe void InsertNamesFromDeque(std.FileList* list, std.ArrayIterator _Where, std.PointerRange _First, std.PointerRange _Last, std.forward_iterator_tag tag)
     {
         replace_names(list, names_inserted(list, &_Where, name_deque_items(&_First, &_Last)));
     }
 
-    internal static unsafe FileName* taj(std.PointerRange _First, std.PointerRange _Last, FileName* _Ptr, std.AllocatorRef* arg3)
+    internal static unsafe FileName* CopyNamesFromDeque(std.PointerRange _First, std.PointerRange _Last, FileName* _Ptr, std.AllocatorRef* arg3)
     {
         return copy_names_to(name_deque_items(&_First, &_Last), _Ptr);
     }
 
-    internal static unsafe void tbf(std.FileIconSetContainer* arg0, std.FileIconSetContainer* arg1)
+    internal static unsafe void AssignFileIconSet(std.FileIconSetContainer* arg0, std.FileIconSetContainer* arg1)
     {
-        svl((std.ChangedFileSetContainer*)arg0, (std.ChangedFileSetContainer*)arg1);
+        AssignChangedFileSet((std.ChangedFileSetContainer*)arg0, (std.ChangedFileSetContainer*)arg1);
     }
 
     // The file helper's self-tests. Each checks one rule and records a failure in errors under the
@@ -270,7 +270,7 @@ internal partial class Module1
 
     private static unsafe void selftest_delete(AbsolutePath* path)
     {
-        mkj(path);
+        DestroyAbsolutePath(path);
         delete(path);
     }
 
@@ -473,7 +473,7 @@ internal partial class Module1
     /// <summary>clear(): the shares are destroyed and the buffer kept.</summary>
     internal static unsafe void ClearShareInfos(std.DequeStorage* storage)
     {
-        nxn((ShareInfo*)*(uint*)((nint)storage + 12), (ShareInfo*)*(uint*)((nint)storage + 16), (std.DequeAllocator*)((nint)storage + 8));
+        DestroyShareRange((ShareInfo*)*(uint*)((nint)storage + 12), (ShareInfo*)*(uint*)((nint)storage + 16), (std.DequeAllocator*)((nint)storage + 8));
         *(int*)((nint)storage + 16) = *(int*)((nint)storage + 12);
     }
 

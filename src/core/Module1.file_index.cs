@@ -3,31 +3,31 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-    internal static unsafe void qbo(BaseColumnInfo* info)
+    internal static unsafe void DestroyBaseColumnInfo(BaseColumnInfo* info)
     {
         DestroyWideString((std.NativeWideString*)((nint)info + 32));
         DestroyWideString((std.NativeWideString*)((nint)info + 4));
     }
 
     /// <summary>-- over the tree's 52-byte nodes, whose nil flag is at 49 (AyvTree).</summary>
-    internal static unsafe void rpv(std.AyrTree.const_iterator* iterator)
+    internal static unsafe void DecrementAyrTreeIterator(std.AyrTree.const_iterator* iterator)
     {
         tree_iterator_step(iterator, 49, false);
     }
 
-    internal static unsafe void rpw(std.AyrTree.const_iterator* iterator)
+    internal static unsafe void IncrementAyrTreeIterator(std.AyrTree.const_iterator* iterator)
     {
         tree_iterator_step(iterator, 49, true);
     }
 
     /// <summary>The wait handle's gcroot of its event lets go.</summary>
-    internal static unsafe void rqg(boost.AzoHandle* handle)
+    internal static unsafe void FreeWaitHandleRoot(boost.AzoHandle* handle)
     {
         FreeGcHandle((GcHandleHolder2*)handle);
     }
 
     /// <summary>The loader thread's destructor: its thread, its job, then its event.</summary>
-    internal static unsafe void rrd(FileInfoLoader.Thread* thread)
+    internal static unsafe void DestroyLoaderThread(FileInfoLoader.Thread* thread)
     {
         DisposeThreadLock(thread);
         ResetDelayedJob((boost.OptionalDelayedIconJob*)GetThreadJob(thread));
@@ -35,23 +35,23 @@ internal partial class Module1
     }
 
     /// <summary>The loader's threads are shared pointers.</summary>
-    internal static unsafe void rre(boost.BoostElement* element)
+    internal static unsafe void ReleaseLoaderThreadPointer(boost.BoostElement* element)
     {
         ReleaseElementHandle((boost.ElementHandle*)element);
     }
 
-    internal static unsafe System.Threading.EventWaitHandle rse(WaitHandleBase* handle)
+    internal static unsafe System.Threading.EventWaitHandle GetWaitHandleEvent(WaitHandleBase* handle)
     {
         return (System.Threading.EventWaitHandle)((GCHandle)new IntPtr(*(int*)handle)).Target;
     }
 
     /// <summary>The thread's function holds a gcroot.</summary>
-    internal static unsafe void rvo(boost._bi.AzqBinder* binder)
+    internal static unsafe void FreeThreadFunctionRoot(boost._bi.AzqBinder* binder)
     {
         FreeHandleValue((boost._bi.GcRootHandle*)binder);
     }
 
-    internal static unsafe void rvv(WaitHandleBase.AznHandle* handle)
+    internal static unsafe void ReleaseAznWaitHandle(WaitHandleBase.AznHandle* handle)
     {
         ReleaseAzoBase((WaitHandleBase*)handle);
     }
@@ -61,7 +61,7 @@ internal partial class Module1
     /// vector moves to a block half as large again (or just large enough); with room the copies are
     /// appended and rotated into place.
     /// </summary>
-    internal static unsafe void rwd(std.DirectorySizeVector* vector, std.AskPosition _Where, std.VectorTree.iterator _First, std.VectorTree.iterator _Last, std.forward_iterator_tag tag)
+    internal static unsafe void InsertDirectorySizesFromSet(std.DirectorySizeVector* vector, std.AskPosition _Where, std.VectorTree.iterator _First, std.VectorTree.iterator _Last, std.forward_iterator_tag tag)
     {
         uint* fields = (uint*)vector;
         byte* position = (byte*)((uint*)&_Where)[1];
@@ -98,7 +98,7 @@ internal partial class Module1
     }
 
     /// <summary>Copies the set's range into the raw storage at _Ptr; returns the end.</summary>
-    internal static unsafe DirectorySize* rwo(std.VectorTree.iterator _First, std.VectorTree.iterator _Last, DirectorySize* _Ptr, std.DirectorySizeAllocator* allocator)
+    internal static unsafe DirectorySize* CopyDirectorySizesFromSet(std.VectorTree.iterator _First, std.VectorTree.iterator _Last, DirectorySize* _Ptr, std.DirectorySizeAllocator* allocator)
     {
         for (byte* node = (byte*)((uint*)&_First)[1]; node != (byte*)((uint*)&_Last)[1]; node = tree_next(node, 89))
         {
@@ -109,7 +109,7 @@ internal partial class Module1
     }
 
     /// <summary>iter_swap: the two records trade their bytes.</summary>
-    internal static unsafe void rwp(DirectorySize* _First, DirectorySize* _Last)
+    internal static unsafe void SwapDirectorySizes(DirectorySize* _First, DirectorySize* _Last)
     {
         for (int i = 0; i < 18; i++)
         {
@@ -120,7 +120,7 @@ internal partial class Module1
     }
 
     /// <summary>The list's order: folders before files, then names in natural order.</summary>
-    internal static unsafe bool rxb(FileListIndex.FileSorter* comp, InitialFileInfo* left, InitialFileInfo* right)
+    internal static unsafe bool FileSorterLess(FileListIndex.FileSorter* comp, InitialFileInfo* left, InitialFileInfo* right)
     {
         bool folder = IsDirectory((FileAttributes*)((nint)left + 28));
         if (folder != IsDirectory((FileAttributes*)((nint)right + 28)))
@@ -132,7 +132,7 @@ internal partial class Module1
     /// The sorted index's construction arguments: its key (the record itself) and its FileSorter,
     /// neither of which owns anything to release.
     /// </summary>
-    internal static unsafe void rxf(boost.tuples.BbaTuple* tuple)
+    internal static unsafe void DestroySortedIndexArgs(boost.tuples.BbaTuple* tuple)
     {
     }
 
@@ -140,7 +140,7 @@ internal partial class Module1
     /// erase(i) by the index by name: the node leaves both indices and is freed; the result is the
     /// node after it by name.
     /// </summary>
-    internal static unsafe void rxv(boost.multi_index.detail.AtjIndexBase* index, boost.multi_index.detail.AxcIndexEntry* result, boost.multi_index.detail.AxcIndexEntry i)
+    internal static unsafe void EraseFromNameIndex(boost.multi_index.detail.AtjIndexBase* index, boost.multi_index.detail.AxcIndexEntry* result, boost.multi_index.detail.AxcIndexEntry i)
     {
         byte* list = (byte*)index - 12, header = pointer_at(list + 4), node = pointer_at(&i);
         *(int*)result = (int)(link_next(node + index_by_name) - index_by_name);
@@ -152,7 +152,7 @@ internal partial class Module1
     }
 
     /// <summary>clear(): every node is freed and both indices' header links point at themselves.</summary>
-    internal static unsafe void rxx(boost.multi_index.ArzIndexNode* list)
+    internal static unsafe void ClearFileIndexNodes(boost.multi_index.ArzIndexNode* list)
     {
         byte* header = pointer_at((byte*)list + 4);
         delete_index_nodes(link_parent(header + index_by_name));
@@ -166,7 +166,7 @@ internal partial class Module1
     }
 
     /// <summary>find(name) in the index by name: the node, or the header (end) when none has it.</summary>
-    internal static unsafe void ryw(boost.multi_index.detail.AtjIndexBase* index, boost.multi_index.detail.AxcIndexEntry* result, FileName* name)
+    internal static unsafe void FindInNameIndex(boost.multi_index.detail.AtjIndexBase* index, boost.multi_index.detail.AxcIndexEntry* result, FileName* name)
     {
         byte* header = pointer_at((byte*)index - 12 + 4), root = link_parent(header + index_by_name);
         *(int*)result = (int)FindFileNameInsertPoint(root == null ? null : (boost.multi_index.detail.AyiNode*)(root - index_by_name), (boost.multi_index.detail.AyiNode*)header, null, name, null);
@@ -178,10 +178,10 @@ internal partial class Module1
     /// at +12, +44 colour, +45 set on the head only; the head's left is the first node, its parent
     /// the root, its right the last. The tree is kept in order (FileNameLess), not rebalanced.
     /// </summary>
-    internal static unsafe void rzw(std.FileSet* arg0, FileName* name) => tree_insert((byte*)arg0, 32, (byte*)name, (l, r) => FileNameLess((FileName*)l, (FileName*)r), copy_wstring, destroy_wstring);
+    internal static unsafe void InsertIntoFileSet(std.FileSet* arg0, FileName* name) => tree_insert((byte*)arg0, 32, (byte*)name, (l, r) => FileNameLess((FileName*)l, (FileName*)r), copy_wstring, destroy_wstring);
 
     /// <summary>++ on a set iterator (+0 the set, +4 the node): the next node in order.</summary>
-    internal static unsafe void sba(std.FileSet.const_iterator* iterator)
+    internal static unsafe void IncrementFileSetIterator(std.FileSet.const_iterator* iterator)
     {
         byte* node = node_link((byte*)iterator, 4);
         if (node[45] != 0)
@@ -196,7 +196,7 @@ internal partial class Module1
         *(uint*)((byte*)iterator + 4) = (uint)next;
     }
 
-    internal static unsafe void sbc(std.FileSet.const_iterator* iterator) => sba(iterator);
+    internal static unsafe void IncrementFileSetConstIterator(std.FileSet.const_iterator* iterator) => IncrementFileSetIterator(iterator);
 
     private static unsafe byte* node_link(byte* node, int offset) => (byte*)*(uint*)(node + offset);
 
@@ -244,14 +244,14 @@ internal partial class Module1
         delete(node_link((byte*)set, 24));
     }
 
-    internal static unsafe void sbj(ListIconsCache.BitmapWithChecksum* _Ptr, ListIconsCache.BitmapWithChecksum* _Val)
+    internal static unsafe void CopyConstructBitmapWithChecksum(ListIconsCache.BitmapWithChecksum* _Ptr, ListIconsCache.BitmapWithChecksum* _Val)
     {
         CloneHandle((boost._bi.anj*)_Ptr, (boost._bi.anj*)_Val);
         *(uint*)((nint)_Ptr + 4) = *(uint*)((nint)_Val + 4);
     }
 
     /// <summary>The cache's rule: one bitmap for each image of the collection, at the same index.</summary>
-    internal static unsafe void sbq(ListIconsCache* cache)
+    internal static unsafe void CheckIconCacheInvariant(ListIconsCache* cache)
     {
         uint bitmaps = (uint)(*(int*)((nint)cache + 16) - *(int*)((nint)cache + 12)) / 8u;
         if (bitmaps != (uint)GetIconImages((ImageCollectionHolder*)((nint)cache + 24)).Count)
@@ -259,7 +259,7 @@ internal partial class Module1
     }
 
     /// <summary>Empties the cache's bitmaps: each entry's GCHandle is freed; the storage stays.</summary>
-    internal static unsafe void sbv(std.PmHolder* arg0)
+    internal static unsafe void FreeCachedBitmaps(std.PmHolder* arg0)
     {
         uint first = *(uint*)((byte*)arg0 + 12), last = *(uint*)((byte*)arg0 + 16);
         for (uint entry = first; entry != last; entry += 8)
@@ -269,9 +269,9 @@ internal partial class Module1
     }
 
     /// <summary>The range is a deque of pointers, laid out as the deque of ints.</summary>
-    internal static unsafe void sge(std.BciRange* range, std.BcfView _Where, std.BcfView _First, std.BcfView _Last, std.input_iterator_tag tag)
+    internal static unsafe void InsertPointerDequeRange(std.BciRange* range, std.BcfView _Where, std.BcfView _First, std.BcfView _Last, std.input_iterator_tag tag)
     {
-        pey((std.IntDeque*)range, *(std.IntDequeIterator*)&_Where, *(std.IntDequeIterator*)&_First, *(std.IntDequeIterator*)&_Last, tag);
+        InsertDequeRange((std.IntDeque*)range, *(std.IntDequeIterator*)&_Where, *(std.IntDequeIterator*)&_First, *(std.IntDequeIterator*)&_Last, tag);
     }
 
     /// <summary>~thread(): detaches; the thread runs on, unreferenced.</summary>

@@ -33,18 +33,18 @@ internal partial class Module1
     internal static unsafe bool AreCursorsEqual(std.IterCursor* arg0, std.IterCursor* arg1) => IsEqualPosition(arg0, arg1);
 
     /// <summary>The two matches (iterator_range) hold the same characters.</summary>
-    internal static unsafe bool AreFunctionsEqual(boost.FinderFunction* arg0, boost.FinderFunction* arg1) => oqa((boost.BoundStorage*)arg0, (boost.BoundStorage*)arg1);
+    internal static unsafe bool AreFunctionsEqual(boost.FinderFunction* arg0, boost.FinderFunction* arg1) => RangesHoldSameChars((boost.BoundStorage*)arg0, (boost.BoundStorage*)arg1);
 
     /// <summary>The finder held in the function's buffer finds its match in [a0, a1) into a.</summary>
     internal static unsafe void AssignFunctor(boost.algorithm.detail.FunctionBuffer* arg0, boost.FinderFunction* a, std.InputIter a0, std.InputIter a1)
     {
-        oos(arg0, (boost.BoundStorage*)a, *(std.IterCursor*)&a0, *(std.IterCursor*)&a1);
+        FindAnyOfToken(arg0, (boost.BoundStorage*)a, *(std.IterCursor*)&a0, *(std.IterCursor*)&a1);
     }
 
     /// <summary>split_iterator's assignment: the finder, then the match, positions and end flag.</summary>
     internal static unsafe void AssignSplitIterator(boost.algorithm.SplitIterator* arg0, boost.algorithm.SplitIterator* arg1)
     {
-        ooc((boost.algorithm.StringState*)arg0, (boost.algorithm.StringState*)arg1);
+        AssignBoostFunction((boost.algorithm.StringState*)arg0, (boost.algorithm.StringState*)arg1);
         Buffer.MemoryCopy((byte*)arg1 + 32, (byte*)arg0 + 32, 36, 36);
     }
 
@@ -115,7 +115,7 @@ internal partial class Module1
     }
 
     /// <summary>split_iterator's destructor: its finder function is cleared.</summary>
-    internal static unsafe void DestroyFinder(boost.FinderStorage* arg0) => onz((boost.FunctionBase*)arg0);
+    internal static unsafe void DestroyFinder(boost.FinderStorage* arg0) => DestroyBoostFunction((boost.FunctionBase*)arg0);
 
     internal static unsafe void DestroyRelativePaths(RelativePath* _First, RelativePath* _Last, std.RelativePathAllocator* arg2, std._Nonscalar_ptr_iterator_tag __unused)
     {
@@ -154,7 +154,7 @@ internal partial class Module1
     /// <summary>deque::insert(_Where, _First, _Last) of 4-byte elements, as for std.IntDeque.</summary>
     internal static unsafe void InsertSliceRange(std.SliceRange* a, std.SliceCursor _Where, std.SliceCursor _First, std.SliceCursor _Last, std.input_iterator_tag _Itag)
     {
-        pey((std.IntDeque*)a, *(std.IntDequeIterator*)&_Where, *(std.IntDequeIterator*)&_First, *(std.IntDequeIterator*)&_Last, _Itag);
+        InsertDequeRange((std.IntDeque*)a, *(std.IntDequeIterator*)&_Where, *(std.IntDequeIterator*)&_First, *(std.IntDequeIterator*)&_Last, _Itag);
     }
 
     /// <summary>Orders *_First, *_Mid, *_Last so that the median ends at _Mid.</summary>

@@ -74,7 +74,7 @@ internal partial class Module1
 
     internal static unsafe void CopyConstructFoundFile(FoundFile* _Ptr, FoundFile* _Val)
     {
-        oyp((FindFileData*)_Ptr, (FindFileData*)_Val);
+        ConstructFindDataFrom((FindFileData*)_Ptr, (FindFileData*)_Val);
         ConstructAbsolutePath((AbsolutePath*)((byte*)_Ptr + 104), (AbsolutePath*)((byte*)_Val + 104));
     }
 

@@ -10,7 +10,7 @@ internal partial class Module1
     /// edge for 300 ms, the control scrolls a line, and again every 100 ms while the pointer stays;
     /// away from the edge, the time restarts.
     /// </summary>
-    internal static unsafe void qan(AutoScrollHelper.Scroller* arg0, System.Drawing.Point p)
+    internal static unsafe void UpdateEdgeScroller(AutoScrollHelper.Scroller* arg0, System.Drawing.Point p)
     {
         System.Windows.Forms.Control control = (System.Windows.Forms.Control)((GCHandle)new IntPtr(*(int*)arg0)).Target;
         System.Drawing.Size size = control.ClientSize;
@@ -28,66 +28,66 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// A bind list's bound value, a gcroot, lets go of its handle; so do qcy, qcz, qkv, qlh and qlv.
-    /// qdd and qde assign such lists.
+    /// A bind list's bound value, a gcroot, lets go of its handle; so do FreeAssignableBoundGcRootA, FreeAssignableBoundGcRootB, FreeBoundGcRootC, FreeBoundGcRootB and FreeBoundGcRootD.
+    /// AssignAssignableBoundGcRootB and AssignAssignableBoundGcRootA assign such lists.
     /// </summary>
-    internal static unsafe void qcq(boost._bi.BoundGcRootA* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
+    internal static unsafe void FreeBoundGcRootA(boost._bi.BoundGcRootA* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
 
-    internal static unsafe void qcy(boost._bi.AssignableBoundGcRootA* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
+    internal static unsafe void FreeAssignableBoundGcRootA(boost._bi.AssignableBoundGcRootA* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
 
-    internal static unsafe void qcz(boost._bi.AssignableBoundGcRootB* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
+    internal static unsafe void FreeAssignableBoundGcRootB(boost._bi.AssignableBoundGcRootB* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
 
-    internal static unsafe void qdd(boost._bi.AssignableBoundGcRootB* target, boost._bi.AssignableBoundGcRootB* source)
+    internal static unsafe void AssignAssignableBoundGcRootB(boost._bi.AssignableBoundGcRootB* target, boost._bi.AssignableBoundGcRootB* source)
     {
         gcroot_assign(target, source);
     }
 
-    internal static unsafe void qde(boost._bi.AssignableBoundGcRootA* target, boost._bi.AssignableBoundGcRootA* source)
+    internal static unsafe void AssignAssignableBoundGcRootA(boost._bi.AssignableBoundGcRootA* target, boost._bi.AssignableBoundGcRootA* source)
     {
         gcroot_assign(target, source);
     }
 
-    internal static unsafe void qfk(boost._bi.FunctionBufferGcRootBinder* holder)
+    internal static unsafe void DestroyFunctionBufferGcRootBinder(boost._bi.FunctionBufferGcRootBinder* holder)
     {
         ReleaseNestedSlotC(holder);
     }
 
     /// <summary>The three boxed times' handles, at 8, 4 and 0, are freed.</summary>
-    internal static unsafe void qgr(FileParameters.Time* time)
+    internal static unsafe void FreeFileTimeHandles(FileParameters.Time* time)
     {
         for (int offset = 8; offset >= 0; offset -= 4)
             FreeHandleValue((boost._bi.GcRootHandle*)((nint)time + offset));
     }
 
     /// <summary>The set of columns has the nodes of set&lt;unsigned&gt;.</summary>
-    internal static unsafe void qhh(std.ColumnSet.const_iterator* iterator)
+    internal static unsafe void IncrementColumnSetIterator(std.ColumnSet.const_iterator* iterator)
     {
         AdjustConstIterator((std.ConstIteratorBase.const_iterator*)iterator);
     }
 
     /// <summary>Copy construction: the times get handles of their own to the same boxes.</summary>
-    internal static unsafe void qib(DelayedIconJobs.DelayedIconJob* _Ptr, DelayedIconJobs.DelayedIconJob* val)
+    internal static unsafe void CopyConstructDelayedIconJob(DelayedIconJobs.DelayedIconJob* _Ptr, DelayedIconJobs.DelayedIconJob* val)
     {
         initial_file_info_copy((InitialFileInfo*)_Ptr, (InitialFileInfo*)val);
         CloneHandle((boost._bi.anj*)((nint)_Ptr + 112), (boost._bi.anj*)((nint)val + 112));
         CloneHandle((boost._bi.anj*)((nint)_Ptr + 116), (boost._bi.anj*)((nint)val + 116));
     }
 
-    internal static unsafe void qil(DelayedIconJobs.DelayedIconJob* current)
+    internal static unsafe void DestroyDelayedIconJob(DelayedIconJobs.DelayedIconJob* current)
     {
         FreeHandleValue((boost._bi.GcRootHandle*)((nint)current + 116));
         FreeHandleValue((boost._bi.GcRootHandle*)((nint)current + 112));
         initial_file_info_destroy((InitialFileInfo*)current);
     }
 
-    internal static unsafe void qjc(InitialFileInfo* target, InitialFileInfo* source)
+    internal static unsafe void AssignInitialFileInfo(InitialFileInfo* target, InitialFileInfo* source)
     {
         AssignWideString((std.NativeWideString*)target, (std.NativeWideString*)source);
         Buffer.MemoryCopy((byte*)source + 28, (byte*)target + 28, 84, 84);
     }
 
     /// <summary>unique_lock::lock: waits until the mutex's lock word goes from 0 to 1, then owns it.</summary>
-    internal static unsafe void qkn(boost.MutexGuard* guard)
+    internal static unsafe void LockMutexGuard(boost.MutexGuard* guard)
     {
         int* mutex = (int*)*(int*)guard;
         SpinWait wait = default(SpinWait);
@@ -96,11 +96,11 @@ internal partial class Module1
         *(sbyte*)((nint)guard + 4) = 1;
     }
 
-    internal static unsafe void qkv(boost._bi.BoundGcRootC* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
+    internal static unsafe void FreeBoundGcRootC(boost._bi.BoundGcRootC* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
 
-    internal static unsafe void qlh(boost._bi.BoundGcRootB* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
+    internal static unsafe void FreeBoundGcRootB(boost._bi.BoundGcRootB* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
 
-    internal static unsafe void qlv(boost._bi.BoundGcRootD* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
+    internal static unsafe void FreeBoundGcRootD(boost._bi.BoundGcRootD* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
 
     /// <summary>Unlocks the mutex at the address.</summary>
     internal static unsafe void wxu(int mutex)

@@ -7,7 +7,7 @@ internal partial class Module1
     /// AbsolutePath's destructor: the optional RelativePath at +28 (flag byte, vector of FileNames
     /// at +32) goes first, then the root string at +0.
     /// </summary>
-    internal static unsafe void mkj(AbsolutePath* ptr)
+    internal static unsafe void DestroyAbsolutePath(AbsolutePath* ptr)
     {
         if (*((byte*)ptr + 28) != 0)
         {
@@ -32,38 +32,38 @@ internal partial class Module1
         fields[5] = 0;
     }
 
-    internal static unsafe void mri(std.OutStream* os, char* text) => StreamInsert(os, text);
+    internal static unsafe void StreamInsertWideText(std.OutStream* os, char* text) => StreamInsert(os, text);
 
     /// <summary>The bound value: a GCHandle, as in the other bind holders.</summary>
-    internal static unsafe void ows(boost._bi.BoundGcRootE* arg0) => FreeHandleValue((boost._bi.GcRootHandle*)arg0);
+    internal static unsafe void FreeBoundGcRootE(boost._bi.BoundGcRootE* arg0) => FreeHandleValue((boost._bi.GcRootHandle*)arg0);
 
-    internal static void ozz() => ThrowIconVectorTooLong();
+    internal static void ThrowItemIdsTooLong() => ThrowIconVectorTooLong();
 
-    internal static void peg() => ThrowIconVectorTooLong();
+    internal static void ThrowSharedPointersTooLong() => ThrowIconVectorTooLong();
 
-    internal static unsafe ItemIdList* pab(std.ItemIdAllocatorAlt* allocator, uint _Capacity) => (ItemIdList*)allocate_elements(_Capacity, 4u);
+    internal static unsafe ItemIdList* AllocateItemIdBuffer(std.ItemIdAllocatorAlt* allocator, uint _Capacity) => (ItemIdList*)allocate_elements(_Capacity, 4u);
 
-    internal static unsafe SharedPointer* peh(std.PrefixImageAllocator* allocator, uint _Capacity) => (SharedPointer*)allocate_elements(_Capacity, 8u);
+    internal static unsafe SharedPointer* AllocateSharedPointerBuffer(std.PrefixImageAllocator* allocator, uint _Capacity) => (SharedPointer*)allocate_elements(_Capacity, 8u);
 
     /// <summary>
     /// tie(folder, item, items) = k: the targets are referenced at +0, +4 and +8; k holds a shared
     /// folder handle at +0, an item id at +8 and an item id list at +12.
     /// </summary>
-    internal static unsafe void pam(boost.tuples.FolderItemsTieCons* tuple, boost.tuples.FolderItemsTuple* k)
+    internal static unsafe void AssignFolderItemItemsTie(boost.tuples.FolderItemsTieCons* tuple, boost.tuples.FolderItemsTuple* k)
     {
-        pco((boost.tuples.FolderItemTieCons*)tuple, (boost.tuples.FolderItemTuple*)k);
+        AssignFolderItemTie((boost.tuples.FolderItemTieCons*)tuple, (boost.tuples.FolderItemTuple*)k);
         AssignItemList((std.ItemIdVectorAlt*)*(uint*)((byte*)tuple + 8), (std.ItemIdVectorAlt*)((byte*)k + 12));
     }
 
-    /// <summary>tie(folder, item) = k, laid out as in pam.</summary>
-    internal static unsafe void pco(boost.tuples.FolderItemTieCons* tuple, boost.tuples.FolderItemTuple* k)
+    /// <summary>tie(folder, item) = k, laid out as in AssignFolderItemItemsTie.</summary>
+    internal static unsafe void AssignFolderItemTie(boost.tuples.FolderItemTieCons* tuple, boost.tuples.FolderItemTuple* k)
     {
         AssignElementHandle((boost.ElementHandle*)*(uint*)tuple, (boost.ElementHandle*)k);
         wlj((ItemIdList*)*(uint*)((byte*)tuple + 4), (ItemIdList*)((byte*)k + 8));
     }
 
     /// <summary>vector&lt;ItemIdList&gt;::clear: the ids are freed, the storage is kept.</summary>
-    internal static unsafe void pbm(std.ItemIdVectorAlt* self)
+    internal static unsafe void ClearItemIdVector(std.ItemIdVectorAlt* self)
     {
         int* fields = (int*)self;
         ReleaseRange(self, (ItemIdList*)fields[3], (ItemIdList*)fields[4]);
@@ -71,7 +71,7 @@ internal partial class Module1
     }
 
     /// <summary>Copy-constructs [first, last) into the raw slots at dest; returns the end.</summary>
-    internal static unsafe ItemIdList* pbq(std.ItemIdVectorAlt* self, ItemIdList* first, ItemIdList* last, ItemIdList* dest)
+    internal static unsafe ItemIdList* CopyConstructItemIds(std.ItemIdVectorAlt* self, ItemIdList* first, ItemIdList* last, ItemIdList* dest)
     {
         for (; first != last; first = (ItemIdList*)((byte*)first + 4), dest = (ItemIdList*)((byte*)dest + 4))
             ConstructItem((std.ItemIdAllocatorAlt*)((byte*)self + 8), dest, first);
@@ -79,7 +79,7 @@ internal partial class Module1
     }
 
     /// <summary>vector&lt;int&gt;::clear.</summary>
-    internal static unsafe void pdw(std.IntVector* self) => ((int*)self)[4] = ((int*)self)[3];
+    internal static unsafe void ClearIntVector(std.IntVector* self) => ((int*)self)[4] = ((int*)self)[3];
 
     /// <summary>ItemIdList assignment: the target frees its list and keeps a copy of the source's.</summary>
     internal static unsafe void wlj(ItemIdList* dest, ItemIdList* source)
@@ -161,7 +161,7 @@ internal partial class Module1
     /// <summary>
     /// deque::insert(where, first, last): the values are appended, then rotated into place.
     /// </summary>
-    internal static unsafe void pey(std.IntDeque* deque, std.IntDequeIterator _Where, std.IntDequeIterator _First, std.IntDequeIterator _Last, std.input_iterator_tag tag)
+    internal static unsafe void InsertDequeRange(std.IntDeque* deque, std.IntDequeIterator _Where, std.IntDequeIterator _First, std.IntDequeIterator _Last, std.input_iterator_tag tag)
     {
         int* self = (int*)deque;
         int* source = deque_of(&_First);
@@ -178,7 +178,7 @@ internal partial class Module1
     /// moves to a block half as large again (or just large enough); with room the values are
     /// appended and rotated into place.
     /// </summary>
-    internal static unsafe void pfk(std.IntVector* vector, std.IntVectorIterator _Where, std.IntDequeConstIterator _First, std.IntDequeConstIterator _Last, std.forward_iterator_tag tag)
+    internal static unsafe void InsertDequeRangeIntoIntVector(std.IntVector* vector, std.IntVectorIterator _Where, std.IntDequeConstIterator _First, std.IntDequeConstIterator _Last, std.forward_iterator_tag tag)
     {
         int* fields = (int*)vector;
         uint count = ((uint*)&_Last)[1] - ((uint*)&_First)[1];
@@ -196,7 +196,7 @@ internal partial class Module1
                 capacity = size + count;
             int* buffer = (int*)allocate_elements(capacity, 4u);
             int* next = MoveIntsForward(vector, (int*)fields[3], position, buffer);
-            next = pfo(_First, _Last, next, (std.IntAllocator*)((byte*)vector + 8));
+            next = CopyDequeRangeToInts(_First, _Last, next, (std.IntAllocator*)((byte*)vector + 8));
             MoveIntsForward(vector, position, (int*)fields[4], next);
             delete(fields[3]);
             fields[3] = (int)buffer;
@@ -206,7 +206,7 @@ internal partial class Module1
         else
         {
             int* last = (int*)fields[4];
-            pfo(_First, _Last, last, (std.IntAllocator*)((byte*)vector + 8));
+            CopyDequeRangeToInts(_First, _Last, last, (std.IntAllocator*)((byte*)vector + 8));
             ReverseRange(vector, position, last);
             ReverseRange(vector, last, last + count);
             ReverseRange(vector, position, last + count);
@@ -215,7 +215,7 @@ internal partial class Module1
     }
 
     /// <summary>Copies a deque range into the raw ints at _Ptr; returns the end.</summary>
-    internal static unsafe int* pfo(std.IntDequeConstIterator _First, std.IntDequeConstIterator _Last, int* _Ptr, std.IntAllocator* allocator)
+    internal static unsafe int* CopyDequeRangeToInts(std.IntDequeConstIterator _First, std.IntDequeConstIterator _Last, int* _Ptr, std.IntAllocator* allocator)
     {
         int* source = deque_of(&_First);
         for (uint offset = ((uint*)&_First)[1]; offset != ((uint*)&_Last)[1]; offset++)

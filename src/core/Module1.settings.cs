@@ -15,53 +15,53 @@ internal partial class Module1
     }
 
     /// <summary>GeneralSettings holds plain values only, so there is nothing to free.</summary>
-    internal static unsafe void mei(GeneralSettings* settings)
+    internal static unsafe void DestroyGeneralSettings(GeneralSettings* settings)
     {
     }
 
-    internal static unsafe void mel(PriorityGroups* groups)
+    internal static unsafe void DestroyPriorityGroups(PriorityGroups* groups)
     {
         tree_free((byte*)groups, 32, destroy_string_pair);
         vector_free((byte*)groups + 32, 52, destroy_group);
         vector_free((byte*)groups + 56, 52, destroy_group);
     }
 
-    internal static unsafe void mem(PicturesToIconInfo* info) => tree_free((byte*)info, 32, destroy_string_pair);
+    internal static unsafe void DestroyPicturesToIconInfo(PicturesToIconInfo* info) => tree_free((byte*)info, 32, destroy_string_pair);
 
-    internal static unsafe void men(ViewsPicturesManager* pictures) => tree_free((byte*)pictures, 8, destroy_picture);
+    internal static unsafe void DestroyPicturesManager(ViewsPicturesManager* pictures) => tree_free((byte*)pictures, 8, destroy_picture);
 
-    internal static unsafe void ndl(std.PriorityGroupsTree* target, std.PriorityGroupsTree* source) => tree_assign((byte*)target, (byte*)source, 32, string_pair_less, copy_string_pair, destroy_string_pair);
+    internal static unsafe void AssignPriorityGroupMap(std.PriorityGroupsTree* target, std.PriorityGroupsTree* source) => tree_assign((byte*)target, (byte*)source, 32, string_pair_less, copy_string_pair, destroy_string_pair);
 
-    internal static unsafe void nmc(std.PicturesToIconInfoTree* target, std.PicturesToIconInfoTree* source) => tree_assign((byte*)target, (byte*)source, 32, string_pair_less, copy_string_pair, destroy_string_pair);
-
-    /// <summary>Copy construction: target is raw storage.</summary>
-    internal static unsafe void pnc(std.PicturesToIconInfoTree* target, std.PicturesToIconInfoTree* source)
-    {
-        *(ulong*)((byte*)target + 24) = 0;
-        nmc(target, source);
-    }
-
-    internal static unsafe void pne(std.ViewsPicturesTree* target, std.ViewsPicturesTree* source) => tree_assign((byte*)target, (byte*)source, 8, picture_less, copy_picture, destroy_picture);
+    internal static unsafe void AssignPicturesToIconInfo(std.PicturesToIconInfoTree* target, std.PicturesToIconInfoTree* source) => tree_assign((byte*)target, (byte*)source, 32, string_pair_less, copy_string_pair, destroy_string_pair);
 
     /// <summary>Copy construction: target is raw storage.</summary>
-    internal static unsafe void ppj(std.ViewsPicturesTree* target, std.ViewsPicturesTree* source)
+    internal static unsafe void CopyConstructPicturesToIconInfo(std.PicturesToIconInfoTree* target, std.PicturesToIconInfoTree* source)
     {
         *(ulong*)((byte*)target + 24) = 0;
-        pne(target, source);
+        AssignPicturesToIconInfo(target, source);
     }
 
-    internal static unsafe void npr(std.ShortcutFileList* list, AbsolutePath* absolute_path) => ConstructAbsolutePath((AbsolutePath*)vector_append_slot(list, 56), absolute_path);
+    internal static unsafe void AssignPicturesMap(std.ViewsPicturesTree* target, std.ViewsPicturesTree* source) => tree_assign((byte*)target, (byte*)source, 8, picture_less, copy_picture, destroy_picture);
 
-    internal static unsafe void pfs() => throw new InvalidOperationException("vector<T> too long");
+    /// <summary>Copy construction: target is raw storage.</summary>
+    internal static unsafe void CopyConstructPictures(std.ViewsPicturesTree* target, std.ViewsPicturesTree* source)
+    {
+        *(ulong*)((byte*)target + 24) = 0;
+        AssignPicturesMap(target, source);
+    }
 
-    internal static unsafe void pob() => throw new InvalidOperationException("vector<T> too long");
+    internal static unsafe void AppendStartupPath(std.ShortcutFileList* list, AbsolutePath* absolute_path) => ConstructAbsolutePath((AbsolutePath*)vector_append_slot(list, 56), absolute_path);
 
-    internal static unsafe int* pft(std.IntAllocator* arg0, uint _Capacity) => (int*)@new(_Capacity * 4);
+    internal static unsafe void ThrowIntVectorTooLong() => throw new InvalidOperationException("vector<T> too long");
 
-    internal static unsafe boost.SharedPresentationParameters* poc(std.SharedPresentationParametersAllocator* arg0, uint _Capacity) => (boost.SharedPresentationParameters*)@new(_Capacity * 8);
+    internal static unsafe void ThrowSharedPointerVectorTooLong() => throw new InvalidOperationException("vector<T> too long");
+
+    internal static unsafe int* AllocateIntBuffer(std.IntAllocator* arg0, uint _Capacity) => (int*)@new(_Capacity * 4);
+
+    internal static unsafe boost.SharedPresentationParameters* AllocateSharedPointers(std.SharedPresentationParametersAllocator* arg0, uint _Capacity) => (boost.SharedPresentationParameters*)@new(_Capacity * 8);
 
     /// <summary>Reads the settings file into custom, over what it holds.</summary>
-    internal static unsafe void pmz(CustomSettings* custom, AbsolutePath* file)
+    internal static unsafe void LoadSettingsFile(CustomSettings* custom, AbsolutePath* file)
     {
         int holder;
         StoreFileStreamHandle((FileStreamHandle*)&holder, new FileStream(absolute_path_to_cli(file), FileMode.Open, FileAccess.Read));
@@ -75,28 +75,28 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void pnx(std.SharedPresentationParametersVector* target) => vector_clear(target, 8, destroy_shared_pointer);
+    internal static unsafe void ClearSharedPointerVector(std.SharedPresentationParametersVector* target) => vector_clear(target, 8, destroy_shared_pointer);
 
     /// <summary>Assigns the shared pointers of [sourceBegin, sourceEnd) over those at targetBegin.</summary>
-    internal static unsafe boost.SharedPresentationParameters* ppa(int sourceBegin, int sourceEnd, int targetBegin)
+    internal static unsafe boost.SharedPresentationParameters* AssignSharedPointerRange(int sourceBegin, int sourceEnd, int targetBegin)
     {
         return (boost.SharedPresentationParameters*)CopyElementHandles((boost.ElementHandle*)sourceBegin, (boost.ElementHandle*)sourceEnd, (boost.ElementHandle*)targetBegin);
     }
 
-    internal static unsafe void ppa(int rightBegin, boost.SharedPresentationParameters* sourceMiddle, int targetBegin) => ppa(rightBegin, (int)sourceMiddle, targetBegin);
+    internal static unsafe void AssignSharedPointerRange(int rightBegin, boost.SharedPresentationParameters* sourceMiddle, int targetBegin) => AssignSharedPointerRange(rightBegin, (int)sourceMiddle, targetBegin);
 
     /// <summary>Copies the shared pointers of [first, last) into raw storage at dest; returns its end.</summary>
-    internal static unsafe int ppb(std.SharedPresentationParametersVector* target, int first, int last, int dest)
+    internal static unsafe int CopyConstructSharedPointers(std.SharedPresentationParametersVector* target, int first, int last, int dest)
     {
         for (; first != last; first += 8, dest += 8)
             copy_shared_pointer((byte*)dest, (byte*)first);
         return dest;
     }
 
-    internal static unsafe int ppb(std.SharedPresentationParametersVector* target, boost.SharedPresentationParameters* sourceMiddle, int arg2, int arg3) => ppb(target, (int)sourceMiddle, arg2, arg3);
+    internal static unsafe int CopyConstructSharedPointers(std.SharedPresentationParametersVector* target, boost.SharedPresentationParameters* sourceMiddle, int arg2, int arg3) => CopyConstructSharedPointers(target, (int)sourceMiddle, arg2, arg3);
 
     /// <summary>Writes the pictures to file in the isolated store with SOAP; a failure is shown under title.</summary>
-    internal static unsafe void ppw(SerializableViewsPicturesManager pictures, std.NativeWideString* title, std.NativeWideString* file)
+    internal static unsafe void SavePicturesToIsolatedStore(SerializableViewsPicturesManager pictures, std.NativeWideString* title, std.NativeWideString* file)
     {
         try
         {
@@ -110,29 +110,29 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void prn(GeneralSettings* target, GeneralSettings* settings) => Buffer.MemoryCopy(settings, target, 36, 36);
+    internal static unsafe void CopyGeneralSettings(GeneralSettings* target, GeneralSettings* settings) => Buffer.MemoryCopy(settings, target, 36, 36);
 
-    internal static unsafe void ptg(std.PicturesToIconInfoTree.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)map_next(pointer_at((byte*)iterator + 4), 32);
+    internal static unsafe void IncrementIconInfoIterator(std.PicturesToIconInfoTree.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)map_next(pointer_at((byte*)iterator + 4), 32);
 
-    internal static unsafe void pvi(std.PriorityGroupsTree.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)map_next(pointer_at((byte*)iterator + 4), 32);
+    internal static unsafe void IncrementPriorityMapIterator(std.PriorityGroupsTree.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)map_next(pointer_at((byte*)iterator + 4), 32);
 
-    internal static unsafe void pyv(std.ViewsPicturesTree.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)map_next(pointer_at((byte*)iterator + 4), 8);
+    internal static unsafe void IncrementPicturesIterator(std.ViewsPicturesTree.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)map_next(pointer_at((byte*)iterator + 4), 8);
 
-    internal static unsafe void ptp(PresentationParametersList* arg0, std.NativeViewList* new_parameters, uint default_parameters_index)
+    internal static unsafe void SetPresentationParametersList(PresentationParametersList* arg0, std.NativeViewList* new_parameters, uint default_parameters_index)
     {
         AssignVector((std.SharedPresentationParametersVector*)arg0, (std.SharedPresentationParametersVector*)new_parameters);
         *(uint*)((byte*)arg0 + 24) = default_parameters_index;
     }
 
     /// <summary>The pictures become those of new_bitmaps, each under its view's index.</summary>
-    internal static unsafe void pyl(ViewsPicturesManager* arg0, std.NativeViewIconList* new_bitmaps)
+    internal static unsafe void ReplaceViewPictures(ViewsPicturesManager* arg0, std.NativeViewIconList* new_bitmaps)
     {
         tree_clear((byte*)arg0, 8, destroy_picture);
         for (uint i = 0; i < vector_count(new_bitmaps, 8); i++)
             set_view_picture(arg0, i, ((GCHandle)(IntPtr)(*(int*)vector_at(new_bitmaps, 8, i))).Target);
     }
 
-    internal static unsafe void pzh(boost.optional_detail.OptionalPresentationParametersListBase* arg0, PresentationParametersList* val)
+    internal static unsafe void AssignOptionalPresentationParameters(boost.optional_detail.OptionalPresentationParametersListBase* arg0, PresentationParametersList* val)
     {
         if (*(byte*)arg0 == 0)
         {
@@ -188,11 +188,11 @@ internal partial class Module1
     private static unsafe void deque_reverse(byte* deque, uint first, uint last)
     {
         for (; first + 1 < last; first++, last--)
-            pwu(deque_at(deque, first), deque_at(deque, last - 1));
+            SwapAbsolutePaths(deque_at(deque, first), deque_at(deque, last - 1));
     }
 
     /// <summary>insert(_Where, _First, _Last): the copies go to the back, then rotate into place.</summary>
-    internal static unsafe void pwk(std.AbsolutePathDeque* container, std.AbsolutePathDequeIterator _Where, std.AbsolutePathDequeIterator _First, std.AbsolutePathDequeIterator _Last, std.input_iterator_tag category)
+    internal static unsafe void InsertPathDequeRange(std.AbsolutePathDeque* container, std.AbsolutePathDequeIterator _Where, std.AbsolutePathDequeIterator _First, std.AbsolutePathDequeIterator _Last, std.input_iterator_tag category)
     {
         byte* deque = (byte*)container;
         uint where = *(uint*)((byte*)&_Where + 4), old_end = *(uint*)(deque + 24) + *(uint*)(deque + 28);
@@ -205,7 +205,7 @@ internal partial class Module1
         deque_reverse(deque, where, end);
     }
 
-    internal static unsafe void pwu(AbsolutePath* _First, AbsolutePath* _Last)
+    internal static unsafe void SwapAbsolutePaths(AbsolutePath* _First, AbsolutePath* _Last)
     {
         byte* buffer = stackalloc byte[56];
         Buffer.MemoryCopy(_First, buffer, 56, 56);
@@ -214,7 +214,7 @@ internal partial class Module1
     }
 
     /// <summary>insert(_Where, _First, _Last) on a vector of paths from a deque's range.</summary>
-    internal static unsafe void pww(std.ShortcutFileList* list, std.ShortcutFileListIterator _Where, std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last, std.forward_iterator_tag category)
+    internal static unsafe void InsertPathsFromDeque(std.ShortcutFileList* list, std.ShortcutFileListIterator _Where, std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last, std.forward_iterator_tag category)
     {
         uint offset = (*(uint*)((byte*)&_Where + 4) - ((uint*)list)[3]) / 56, old_count = vector_count(list, 56);
         byte* source = (byte*)deque_of(&_First);
@@ -226,7 +226,7 @@ internal partial class Module1
         ReverseAbsolutePaths(list, first, last);
     }
 
-    internal static unsafe AbsolutePath* pwz(std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last, AbsolutePath* _Ptr, std.ShortcutFileListAllocator* arg3)
+    internal static unsafe AbsolutePath* CopyPathsFromDeque(std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last, AbsolutePath* _Ptr, std.ShortcutFileListAllocator* arg3)
     {
         byte* source = (byte*)deque_of(&_First);
         for (uint p = *(uint*)((byte*)&_First + 4); p != *(uint*)((byte*)&_Last + 4); p++, _Ptr++)

@@ -12,13 +12,13 @@ internal partial class Module1
             text[i] = char.ToLowerInvariant(text[i]);
     }
 
-    internal static unsafe void nav(boost.optional_detail.OptionalPath* arg0, boost.OptionalRelativePath* arg1) => AssignOptionalPath(arg0, arg1);
+    internal static unsafe void AssignOptionalRelativePath(boost.optional_detail.OptionalPath* arg0, boost.OptionalRelativePath* arg1) => AssignOptionalPath(arg0, arg1);
 
     /// <summary>
     /// A size as a filter gives it (36 bytes): the 8-byte number at +0, its unit as typed, a wide
     /// string, at +8 (hence its 8-byte place in an optional). The destructor frees the unit.
     /// </summary>
-    internal static unsafe void nvi(DimensionalSize* arg0)
+    internal static unsafe void DestroyDimensionalSize(DimensionalSize* arg0)
     {
         DestroyWideString((std.NativeWideString*)((byte*)arg0 + 8));
     }
@@ -93,7 +93,7 @@ internal partial class Module1
     /// <summary>The bound state's text at +4, as ReleaseBindTarget releases it.</summary>
     internal static unsafe void ReleaseBoundStateText(boost._bi.BoundTextState* arg0) => DestroyWideString((std.NativeWideString*)((byte*)arg0 + 4));
 
-    /// <summary>Copy-constructs a DimensionalSize (see nvi): the number, then the unit.</summary>
+    /// <summary>Copy-constructs a DimensionalSize (see DestroyDimensionalSize): the number, then the unit.</summary>
     internal static unsafe void CopyConstructDimensionalSize(boost.DimensionalSizeValue* v, boost.DimensionalSizeValue* val)
     {
         *(double*)v = *(double*)val;
@@ -103,13 +103,13 @@ internal partial class Module1
     /// <summary>deque::insert(_Where, _First, _Last): the deque holds 4-byte elements (see PopFront), as std.IntDeque.</summary>
     internal static unsafe void InsertIntDequeRange(std.IntDequeAlt* deque, std.IntDequeIteratorAlt _Where, std.IntDequeIteratorAlt _First, std.IntDequeIteratorAlt _Last, std.input_iterator_tag tag)
     {
-        pey((std.IntDeque*)deque, *(std.IntDequeIterator*)&_Where, *(std.IntDequeIterator*)&_First, *(std.IntDequeIterator*)&_Last, tag);
+        InsertDequeRange((std.IntDeque*)deque, *(std.IntDequeIterator*)&_Where, *(std.IntDequeIterator*)&_First, *(std.IntDequeIterator*)&_Last, tag);
     }
 
     /// <summary>vector::insert(_Where, _First, _Last) of the 4-byte elements of a deque range (see InsertIntDequeRange).</summary>
     internal static unsafe void InsertDequeRangeIntoVector(std.VectorBase* vector, std.IntVectorIteratorAlt _Where, std.IntDequeConstIteratorAlt _First, std.IntDequeConstIteratorAlt _Last, std.forward_iterator_tag tag)
     {
-        pfk((std.IntVector*)vector, *(std.IntVectorIterator*)&_Where, *(std.IntDequeConstIterator*)&_First, *(std.IntDequeConstIterator*)&_Last, tag);
+        InsertDequeRangeIntoIntVector((std.IntVector*)vector, *(std.IntVectorIterator*)&_Where, *(std.IntDequeConstIterator*)&_First, *(std.IntDequeConstIterator*)&_Last, tag);
     }
 
     /// <summary>A filter node: its kind at +0, its text at +4.</summary>
@@ -121,7 +121,7 @@ internal partial class Module1
     /// <summary>Copies the 4-byte elements of a deque range into the raw slots at _Ptr; returns the end.</summary>
     internal static unsafe std.NativeWideString* UninitializedCopyDequeRange(std.IntDequeConstIteratorAlt _First, std.IntDequeConstIteratorAlt _Last, std.NativeWideString* _Ptr, std.IntAllocatorAlt* arg3)
     {
-        return (std.NativeWideString*)pfo(*(std.IntDequeConstIterator*)&_First, *(std.IntDequeConstIterator*)&_Last, (int*)_Ptr, (std.IntAllocator*)arg3);
+        return (std.NativeWideString*)CopyDequeRangeToInts(*(std.IntDequeConstIterator*)&_First, *(std.IntDequeConstIterator*)&_Last, (int*)_Ptr, (std.IntAllocator*)arg3);
     }
 
     /// <summary>A group: the literal at +0.</summary>

@@ -6,7 +6,7 @@ internal partial class Module1
     /// <summary>The pointer of a checked iterator: +0 its container, +4 the position.</summary>
     private static unsafe byte* cursor_position(void* iterator) => (byte*)*(uint*)((byte*)iterator + 4);
 
-    internal static unsafe bool mss(std.IterCursor* arg0, std.IterCursor* arg1)
+    internal static unsafe bool IsSameCursorPosition(std.IterCursor* arg0, std.IterCursor* arg1)
     {
         return IsEqualPosition(arg0, arg1);
     }
@@ -15,7 +15,7 @@ internal partial class Module1
     /// Assigns a 96-byte new-file type record: the wide strings at +0, +28 and +56, then the plain
     /// values at +84..+95.
     /// </summary>
-    internal static unsafe void nki(FileTypeCreateInfo* arg0, FileTypeCreateInfo* current)
+    internal static unsafe void AssignFileTypeCreateInfo(FileTypeCreateInfo* arg0, FileTypeCreateInfo* current)
     {
         for (int offset = 0; offset < 84; offset += 28)
             AssignWideString((std.NativeWideString*)((byte*)arg0 + offset), (std.NativeWideString*)((byte*)current + offset));
@@ -23,13 +23,13 @@ internal partial class Module1
     }
 
     /// <summary>Copy-constructs the held value: 8 bytes, as the 8-byte aligned storage shows.</summary>
-    internal static unsafe void nkm(boost.HeldValueType* arg0, boost.HeldValueType* val)
+    internal static unsafe void CopyConstructHeldValue(boost.HeldValueType* arg0, boost.HeldValueType* val)
     {
         *(long*)arg0 = *(long*)val;
     }
 
     /// <summary>Copy-constructs a byte vector in raw storage.</summary>
-    internal static unsafe void oix(std.Adjustment* target, std.Adjustment* val)
+    internal static unsafe void CopyConstructByteVector(std.Adjustment* target, std.Adjustment* val)
     {
         byte* first = (byte*)*(uint*)((byte*)val + 12);
         if (ReserveBytes(target, GetSize(val)))
@@ -37,19 +37,19 @@ internal partial class Module1
     }
 
     /// <summary>Destroys a range of 32-byte boost::function objects.</summary>
-    internal static unsafe void onv(boost.ElementPtr* _First, boost.ElementPtr* _Last, std.Allocator* arg2, std._Nonscalar_ptr_iterator_tag arg3)
+    internal static unsafe void DestroyBoostFunctionRange(boost.ElementPtr* _First, boost.ElementPtr* _Last, std.Allocator* arg2, std._Nonscalar_ptr_iterator_tag arg3)
     {
         for (byte* function = (byte*)_First; function != (byte*)_Last; function += 32)
             ClearFunctionBase((boost.FunctionHolder*)function);
     }
 
-    internal static unsafe void onz(boost.FunctionBase* arg0)
+    internal static unsafe void DestroyBoostFunction(boost.FunctionBase* arg0)
     {
         ClearFunctionBase((boost.FunctionHolder*)arg0);
     }
 
     /// <summary>boost::function's assignment; assigning a function to itself leaves it as it is.</summary>
-    internal static unsafe void ooc(boost.algorithm.StringState* arg0, boost.algorithm.StringState* arg1)
+    internal static unsafe void AssignBoostFunction(boost.algorithm.StringState* arg0, boost.algorithm.StringState* arg1)
     {
         if (arg0 != arg1)
             AssignFunctionBase((boost.FunctionHolder*)arg0, (boost.FunctionHolder*)arg1);
@@ -60,7 +60,7 @@ internal partial class Module1
     /// _Ideal (1.5 log2 N halvings) lasts, then heap sort for what is still large, insertion sort for
     /// the small rest.
     /// </summary>
-    internal static unsafe void oop(char* _First, char* _Last, int _Ideal)
+    internal static unsafe void IntroSortChars(char* _First, char* _Last, int _Ideal)
     {
         byte* middle = stackalloc byte[16];
         while (_Last - _First > 32 && _Ideal > 0)
@@ -72,12 +72,12 @@ internal partial class Module1
             _Ideal += _Ideal / 2;
             if (equal_first - _First < _Last - equal_last)
             {
-                oop(_First, equal_first, _Ideal);
+                IntroSortChars(_First, equal_first, _Ideal);
                 _First = equal_last;
             }
             else
             {
-                oop(equal_last, _Last, _Ideal);
+                IntroSortChars(equal_last, _Last, _Ideal);
                 _Last = equal_first;
             }
         }
@@ -101,7 +101,7 @@ internal partial class Module1
     /// range of that token; with token_compress_on (0 at +20) the range runs over every following
     /// char of the set. Without one, the range is empty at a1.
     /// </summary>
-    internal static unsafe void oos(boost.algorithm.detail.FunctionBuffer* arg0, boost.BoundStorage* result, std.IterCursor a0, std.IterCursor a1)
+    internal static unsafe void FindAnyOfToken(boost.algorithm.detail.FunctionBuffer* arg0, boost.BoundStorage* result, std.IterCursor a0, std.IterCursor a1)
     {
         uint count = *(uint*)((byte*)arg0 + 16);
         char* set = count <= 8u ? (char*)arg0 : (char*)*(uint*)arg0;
@@ -124,7 +124,7 @@ internal partial class Module1
     }
 
     /// <summary>iterator_range equality: the two ranges hold the same chars.</summary>
-    internal static unsafe bool oqa(boost.BoundStorage* arg0, boost.BoundStorage* arg1)
+    internal static unsafe bool RangesHoldSameChars(boost.BoundStorage* arg0, boost.BoundStorage* arg1)
     {
         char* a = (char*)cursor_position(arg0), a_end = (char*)cursor_position((byte*)arg0 + 8);
         char* b = (char*)cursor_position(arg1), b_end = (char*)cursor_position((byte*)arg1 + 8);
@@ -136,7 +136,7 @@ internal partial class Module1
         return true;
     }
 
-    internal static unsafe void orh(boost._bi.BoundRef* arg0)
+    internal static unsafe void ReleaseBoundByteVector(boost._bi.BoundRef* arg0)
     {
         ReleaseBuffer((std.Adjustment*)arg0);
     }
@@ -171,19 +171,19 @@ internal partial class Module1
     }
 
     /// <summary>Inserts the chars [_First, _Last) into a vector of chars before _Where.</summary>
-    internal static unsafe void ouc(std.CharSequence* sequence, std.InsertPos _Where, std.InputIter _First, std.InputIter _Last, std.forward_iterator_tag arg4)
+    internal static unsafe void InsertChars(std.CharSequence* sequence, std.InsertPos _Where, std.InputIter _First, std.InputIter _Last, std.forward_iterator_tag arg4)
     {
         insert_elements(sequence, cursor_position(&_Where), cursor_position(&_First), cursor_position(&_Last), 2);
     }
 
     /// <summary>Inserts the bytes [_First, _Last) into a byte vector before _Where.</summary>
-    internal static unsafe void oue(std.Adjustment* sequence, std.SequenceCursor _Where, std.InsertIter _First, std.InsertIter _Last, std.forward_iterator_tag arg4)
+    internal static unsafe void InsertBytes(std.Adjustment* sequence, std.SequenceCursor _Where, std.InsertIter _First, std.InsertIter _Last, std.forward_iterator_tag arg4)
     {
         insert_elements(sequence, cursor_position(&_Where), cursor_position(&_First), cursor_position(&_Last), 1);
     }
 
     /// <summary>Replaces the chars [_Where, _Where2) of text with the chars [_First, _Last).</summary>
-    internal static unsafe void ovq(std.NativeWideString* text, std.IterCursor _Where, std.IterCursor _Where2, std.InputRange _First, std.InputRange _Last, std.input_iterator_tag arg5)
+    internal static unsafe void ReplaceChars(std.NativeWideString* text, std.IterCursor _Where, std.IterCursor _Where2, std.InputRange _First, std.InputRange _Last, std.input_iterator_tag arg5)
     {
         char* first = (char*)cursor_position(&_First), where = (char*)cursor_position(&_Where);
         int offset = (int)(where - wide_data(text));

@@ -48,7 +48,7 @@ internal partial class Module1
     /// Variant assignment. The same alternative is assigned in place; another one is destroyed
     /// (the destroyer visitor) and the right side's value copied into the storage.
     /// </summary>
-    internal static unsafe void mzx(boost.PathVariant* arg0, boost.PathVariant* path)
+    internal static unsafe void AssignServerPathVariant(boost.PathVariant* arg0, boost.PathVariant* path)
     {
         if (arg0 == path)
         {
@@ -66,7 +66,7 @@ internal partial class Module1
     }
 
     /// <summary>ostream &lt;&lt; const char*: the bytes up to the terminator.</summary>
-    internal static unsafe void omp(std.OutputStream* os, sbyte* arg1)
+    internal static unsafe void StreamInsertNarrowText(std.OutputStream* os, sbyte* arg1)
     {
         var text = new StringBuilder();
         for (; *arg1 != 0; arg1++)
@@ -77,7 +77,7 @@ internal partial class Module1
     }
 
     /// <summary>vector&lt;wchar_t&gt;::push_back (the back_insert_iterator's container).</summary>
-    internal static unsafe void orm(std.CharSequence* arg0, char* _Val)
+    internal static unsafe void PushBackChar(std.CharSequence* arg0, char* _Val)
     {
         char value = *_Val;
         void* old;
@@ -301,11 +301,11 @@ internal partial class Module1
     {
         if (internal_which >= 0)
         {
-            mkj((AbsolutePath*)storage);
+            DestroyAbsolutePath((AbsolutePath*)storage);
         }
         else if ((void*)*(uint*)storage != null)
         {
-            mkj((AbsolutePath*)*(uint*)storage);
+            DestroyAbsolutePath((AbsolutePath*)*(uint*)storage);
             delete((void*)*(uint*)storage);
         }
     }

@@ -17,18 +17,18 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe void myp(FindFileData* arg0) => DestroyFindData(arg0);
+    internal static unsafe void DestroyFindDataValue(FindFileData* arg0) => DestroyFindData(arg0);
 
     /// <summary>The filter's bounds are plain values: only the mask has storage to free.</summary>
-    internal static unsafe void npa(SearchFilter* arg0) => DestroyWideString((std.NativeWideString*)arg0);
+    internal static unsafe void DestroySearchFilter(SearchFilter* arg0) => DestroyWideString((std.NativeWideString*)arg0);
 
     /// <summary>AtlThrow: the failure code as an exception.</summary>
-    internal static unsafe void oim(int result)
+    internal static unsafe void ThrowHResult(int result)
     {
         throw Marshal.GetExceptionForHR(result);
     }
 
-    internal static unsafe void oyp(FindFileData* arg0, FindFileData* val) => CopyConstructFindData(arg0, val);
+    internal static unsafe void ConstructFindDataFrom(FindFileData* arg0, FindFileData* val) => CopyConstructFindData(arg0, val);
 
     /// <summary>The vector's length_error: more elements than it can hold.</summary>
     internal static unsafe void ThrowVectorTooLong()
@@ -51,7 +51,7 @@ internal partial class Module1
     private static unsafe void destroy_path_content(int type, void* content)
     {
         if (type == 0)
-            mkj((AbsolutePath*)content);
+            DestroyAbsolutePath((AbsolutePath*)content);
         else
             FreeItemId((ItemIdList*)content);
     }

@@ -8,12 +8,12 @@ internal partial class Module1
     /// <summary>
     /// Destroys a boost::shared_ptr (+0 the pointer, +4 the shared count); optional's reset uses it.
     /// </summary>
-    internal static unsafe void mka(boost.PointerElement* arg0)
+    internal static unsafe void ReleaseOptionalSharedPointer(boost.PointerElement* arg0)
     {
-        muk((boost.ObjectBase*)arg0);
+        ReleaseSharedPointer((boost.ObjectBase*)arg0);
     }
 
-    internal static unsafe void mnl(boost.io.detail.MoveOperations* hmPtr3)
+    internal static unsafe void DestroyFormatItem(boost.io.detail.MoveOperations* hmPtr3)
     {
         DestroyNative(hmPtr3);
     }
@@ -22,7 +22,7 @@ internal partial class Module1
     /// Copy-constructs a format item in raw storage: the argument number, the two strings, the
     /// format state with its locale, and the truncation and padding words at +92 and +96.
     /// </summary>
-    internal static unsafe void mnn(boost.io.detail.MoveOperations* _Ptr, boost.io.detail.MoveOperations* _Val)
+    internal static unsafe void CopyConstructFormatItem(boost.io.detail.MoveOperations* _Ptr, boost.io.detail.MoveOperations* _Val)
     {
         *(int*)_Ptr = *(int*)_Val;
         ConstructWideString((std.NativeWideString*)((byte*)_Ptr + 4), (std.NativeWideString*)((byte*)_Val + 4));
@@ -36,7 +36,7 @@ internal partial class Module1
     /// A vector&lt;bool&gt; reference or iterator: +0 its container, +4 the 32-bit word, +8 the bit.
     /// Returns the word; one that belongs to no container is an invalid parameter.
     /// </summary>
-    internal static unsafe uint* moa(std.FlagSet* self)
+    internal static unsafe uint* GetBitReferenceWord(std.FlagSet* self)
     {
         uint* word = (uint*)*(uint*)((byte*)self + 4);
         if (*(int*)self == 0 || word == null)
@@ -45,20 +45,20 @@ internal partial class Module1
     }
 
     /// <summary>Moves a vector&lt;bool&gt; iterator by off bits, either way.</summary>
-    internal static unsafe void mof(std.CharRange* arg0, int off)
+    internal static unsafe void AdvanceBitIterator(std.CharRange* arg0, int off)
     {
         long bit = *(uint*)((byte*)arg0 + 8) + off;
         *(int*)((byte*)arg0 + 4) += (int)(bit >> 5) * 4;
         *(int*)((byte*)arg0 + 8) = (int)(bit & 31);
     }
 
-    internal static unsafe void mqt(boost.ie* arg0)
+    internal static unsafe void ReleaseStateBufferPointer(boost.ie* arg0)
     {
-        muk((boost.ObjectBase*)arg0);
+        ReleaseSharedPointer((boost.ObjectBase*)arg0);
     }
 
     /// <summary>Assigns an optional locale (flag at +0, locale at +4) whatever either side holds.</summary>
-    internal static unsafe void mrm(boost.optional_detail.OptionalFlag4* arg0, boost.LocaleHolder* arg1)
+    internal static unsafe void AssignOptionalLocale(boost.optional_detail.OptionalFlag4* arg0, boost.LocaleHolder* arg1)
     {
         std.locale* target = (std.locale*)((byte*)arg0 + 4), source = (std.locale*)((byte*)arg1 + 4);
         if (*(byte*)arg0 != 0 && (*(byte*)arg1 == 0 || *(uint*)target != *(uint*)source))
@@ -74,22 +74,22 @@ internal partial class Module1
     }
 
     /// <summary>Destroys a boost::shared_ptr: the count at +4, when there is one, drops a reference.</summary>
-    internal static unsafe void muk(boost.ObjectBase* arg0) => ReleaseElementHandle((boost.ElementHandle*)arg0);
+    internal static unsafe void ReleaseSharedPointer(boost.ObjectBase* arg0) => ReleaseElementHandle((boost.ElementHandle*)arg0);
 
     /// <summary>
     /// Destroys a range of 84-byte title infos: the folder at 0 and the prefix images at 56 (8-byte
-    /// items released with muk).
+    /// items released with ReleaseSharedPointer).
     /// </summary>
-    internal static unsafe void mvk(TreeTabPageTitleInfo* _First, TreeTabPageTitleInfo* _Last, std.TitleInfoAllocator* allocator, std._Nonscalar_ptr_iterator_tag forData)
+    internal static unsafe void DestroyTitleInfos(TreeTabPageTitleInfo* _First, TreeTabPageTitleInfo* _Last, std.TitleInfoAllocator* allocator, std._Nonscalar_ptr_iterator_tag forData)
     {
         for (; _First != _Last; _First = (TreeTabPageTitleInfo*)((byte*)_First + 84))
         {
-            mkj((AbsolutePath*)_First);
+            DestroyAbsolutePath((AbsolutePath*)_First);
             uint* images = (uint*)((byte*)_First + 56);
             if (images[3] != 0)
             {
                 for (uint item = images[3]; item != images[4]; item += 8)
-                    muk((boost.ObjectBase*)item);
+                    ReleaseSharedPointer((boost.ObjectBase*)item);
                 delete((void*)images[3]);
             }
             images[3] = images[4] = images[5] = 0;
@@ -100,14 +100,14 @@ internal partial class Module1
     /// Destroys a 140-byte title position: its text at 20 and its folder at 48 (see
     /// TreeTabPageTitles).
     /// </summary>
-    internal static unsafe void mvo(TreeTabPageTitlePositionVertex* vertex)
+    internal static unsafe void DestroyTitlePositionVertex(TreeTabPageTitlePositionVertex* vertex)
     {
         DestroyWideString((std.NativeWideString*)((byte*)vertex + 20));
         DestroyWideString((std.NativeWideString*)((byte*)vertex + 48));
     }
 
     /// <summary>Constructs the value of an optional absolute path from val and marks it present.</summary>
-    internal static unsafe void mwz(boost.optional_detail.OptionalFlagMi* arg0, AbsolutePath* val)
+    internal static unsafe void ConstructOptionalPath(boost.optional_detail.OptionalFlagMi* arg0, AbsolutePath* val)
     {
         byte* path = (byte*)arg0 + 4;
         ConstructWideString((std.NativeWideString*)path, (std.NativeWideString*)val);
@@ -115,13 +115,13 @@ internal partial class Module1
         *(byte*)arg0 = 1;
     }
 
-    internal static unsafe void mxi(boost.optional_detail.OptionalFlagMi* arg0, AbsolutePath* arg1)
+    internal static unsafe void CopyConstructOptionalPath(boost.optional_detail.OptionalFlagMi* arg0, AbsolutePath* arg1)
     {
-        mwz(arg0, arg1);
+        ConstructOptionalPath(arg0, arg1);
     }
 
     /// <summary>Copy-constructs a vector of 28-byte names in raw storage.</summary>
-    internal static unsafe void mxn(std.FileList* arg0, std.FileList* arg1) => file_list_copy(arg0, arg1);
+    internal static unsafe void ConstructFileListFrom(std.FileList* arg0, std.FileList* arg1) => file_list_copy(arg0, arg1);
 
     /// <summary>locale::facet's destructor: a facet owns nothing; its count belongs to its locale.</summary>
     internal static unsafe void wra(std.locale.facet* self)

@@ -15,7 +15,7 @@ internal partial class Module1
 {
     private const int file_type_size = 96;
 
-    internal static unsafe std.NativeWideString* njh(std.FileTypeRange* arg0, uint arg1)
+    internal static unsafe std.NativeWideString* GetFileTypeNewFileName(std.FileTypeRange* arg0, uint arg1)
     {
         return (std.NativeWideString*)((byte*)file_type_at(arg0, arg1) + 28);
     }

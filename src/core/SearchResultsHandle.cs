@@ -8,7 +8,7 @@ internal partial class Module1
     /// SearchProgressControlPathInfo, each a path (wide string) and where it was drawn. Bit 0 of
     /// the flags deletes the vector itself.
     /// </summary>
-    internal static unsafe void nfs(std.NativeResultList* m_ptr, uint arg1)
+    internal static unsafe void DestroyProgressPathList(std.NativeResultList* m_ptr, uint arg1)
     {
         destroy_vector(m_ptr, 36, &destroy_path_info);
         if ((arg1 & 1u) != 0)

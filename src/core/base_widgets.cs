@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 internal partial class Module1
 {
     /// <summary>Lets go of the control and of each scroller's control and time (see files.cs).</summary>
-    internal static unsafe void mwo(AutoScrollHelper* ptr)
+    internal static unsafe void FreeAutoScrollHandles(AutoScrollHelper* ptr)
     {
         ((GCHandle)new IntPtr(*(int*)ptr)).Free();
         for (int scroller = 8; scroller < 264; scroller += 64)

@@ -56,13 +56,13 @@ internal partial class Module1
         destroy_highlight_timer(presenter);
         destroy_contents(GetContents(presenter));
         ((GCHandle)new IntPtr(*(int*)presenter)).Free();
-        mkj(GetDirectory(manager));
+        DestroyAbsolutePath(GetDirectory(manager));
         delete(manager);
     }
 
     internal static unsafe void set_directory(DirectoryManager* manager, AbsolutePath* directory)
     {
-        mkj(GetDirectory(manager));
+        DestroyAbsolutePath(GetDirectory(manager));
         ConstructAbsolutePath(GetDirectory(manager), directory);
     }
 
@@ -178,9 +178,9 @@ internal partial class Module1
 
     private static unsafe void RefreshContentsOf(FileInfoLoader* loader, std.FileInfoVector* contents, bool second_pass)
     {
-        rrg(loader, contents);
+        FillSizesOnDisk(loader, contents);
         if (second_pass)
-            rrh(loader, contents);
+            FillFolderSizes(loader, contents);
     }
 
     /// <summary>Whether the worker is still loading.</summary>
@@ -433,7 +433,7 @@ internal partial class Module1
     /// <summary>
     /// Fills in each file's size on disk, from the volume's cluster size (read once).
     /// </summary>
-    internal static unsafe void rrg(FileInfoLoader* loader, std.FileInfoVector* contents)
+    internal static unsafe void FillSizesOnDisk(FileInfoLoader* loader, std.FileInfoVector* contents)
     {
         string directory = loader_directory(loader);
         if (*(uint*)loader == 0)
@@ -455,7 +455,7 @@ internal partial class Module1
             }
             finally
             {
-                mkj(file);
+                DestroyAbsolutePath(file);
                 delete(file);
             }
         }
@@ -464,7 +464,7 @@ internal partial class Module1
     /// <summary>
     /// The second pass: each folder's size is the sum of the sizes of the files below it.
     /// </summary>
-    internal static unsafe void rrh(FileInfoLoader* loader, std.FileInfoVector* contents)
+    internal static unsafe void FillFolderSizes(FileInfoLoader* loader, std.FileInfoVector* contents)
     {
         string directory = loader_directory(loader);
         uint count = contents_count(contents);
@@ -490,7 +490,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe bool suc(FileAttributes* attributes, uint attribute) => HasAttribute(attributes, attribute);
+    internal static unsafe bool HasFileAttribute(FileAttributes* attributes, uint attribute) => HasAttribute(attributes, attribute);
 
     internal static unsafe void DestroyFindData(FindFileData* _Entry)
     {
@@ -519,23 +519,23 @@ internal partial class Module1
     }
 
     /// <summary>Stops the loader: it lets go of the picture icon info and the folder it borrowed.</summary>
-    internal static unsafe void rrf(FileInfoLoader* loader)
+    internal static unsafe void StopFileInfoLoader(FileInfoLoader* loader)
     {
         *(int*)((byte*)loader + 4) = 0;
         *(int*)((byte*)loader + 8) = 0;
     }
 
-    internal static unsafe void rro(FileInfoLoader* loader, PicturesToIconInfo* pictures_info)
+    internal static unsafe void SetLoaderPicturesInfo(FileInfoLoader* loader, PicturesToIconInfo* pictures_info)
     {
         *(int*)((byte*)loader + 4) = (int)pictures_info;
     }
 
-    internal static unsafe void qzs(DirectoryPresenter* presenter, PriorityGroups* priorities)
+    internal static unsafe void SetPresenterPriorityGroups(DirectoryPresenter* presenter, PriorityGroups* priorities)
     {
         *(int*)((byte*)presenter + 32) = (int)priorities;
     }
 
-    internal static unsafe void ral(DirectoryPresenter* presenter, uint files_highlighting_duration_ms)
+    internal static unsafe void SetPresenterHighlightDuration(DirectoryPresenter* presenter, uint files_highlighting_duration_ms)
     {
         *(uint*)((byte*)presenter + 28) = files_highlighting_duration_ms;
     }
@@ -546,7 +546,7 @@ internal partial class Module1
     }
 
     /// <summary>Selects the file in the list and scrolls it into view.</summary>
-    internal static unsafe void rag(DirectoryPresenter* presenter, AbsolutePath* file)
+    internal static unsafe void SelectAndRevealFile(DirectoryPresenter* presenter, AbsolutePath* file)
     {
         std.FileList* parts = absolute_path_parts(file);
         if (parts == null)
@@ -565,7 +565,7 @@ internal partial class Module1
     }
 
     /// <summary>Selects every item.</summary>
-    internal static unsafe void rat(DirectoryPresenter* presenter)
+    internal static unsafe void SelectAllListItems(DirectoryPresenter* presenter)
     {
         BaseFileListView list = presenter_list(presenter);
         list.BeginUpdate();
@@ -575,7 +575,7 @@ internal partial class Module1
     }
 
     /// <summary>Selects the files and leaves the folders out.</summary>
-    internal static unsafe void rau(DirectoryPresenter* presenter)
+    internal static unsafe void SelectFilesOnly(DirectoryPresenter* presenter)
     {
         BaseFileListView list = presenter_list(presenter);
         std.FileInfoVector* contents = GetContents(presenter);
@@ -591,14 +591,14 @@ internal partial class Module1
     /// reaches the list, and the folder is read again for the changes made while no one watched;
     /// off, the watcher is stopped and freed.
     /// </summary>
-    internal static unsafe void qmf(DirectoryManager* manager, bool enable)
+    internal static unsafe void SetDirectoryMonitoring(DirectoryManager* manager, bool enable)
     {
         DirectoryWatcher* watcher = (DirectoryWatcher*)*(int*)((byte*)manager + 8);
         if (!enable)
         {
             if (watcher != null)
             {
-                soo(watcher);
+                StopDirectoryWatcher(watcher);
                 delete(watcher);
                 *(int*)((byte*)manager + 8) = 0;
             }
@@ -630,7 +630,7 @@ internal partial class Module1
     }
 
     /// <summary>Stops the watcher and lets go of its FileSystemWatcher.</summary>
-    internal static unsafe void soo(DirectoryWatcher* watcher)
+    internal static unsafe void StopDirectoryWatcher(DirectoryWatcher* watcher)
     {
         int handle = *(int*)((byte*)watcher + 244);
         if (handle == 0)
@@ -647,7 +647,7 @@ internal partial class Module1
     /// Stops the shell's change notifications for the folder; the handle registered with the
     /// shell sits at +0 and is released here.
     /// </summary>
-    internal static unsafe void svc(ShellDirectoryWatcher* watcher)
+    internal static unsafe void StopShellDirectoryWatcher(ShellDirectoryWatcher* watcher)
     {
         int handle = *(int*)watcher;
         if (handle != 0)

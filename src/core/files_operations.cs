@@ -8,11 +8,11 @@ internal partial class Module1
     /// parameters at 56, a shared pointer to the view at 120, then 76 bytes of plain values. This is
     /// the assignment: thisRef takes obj0's values.
     /// </summary>
-    internal static unsafe void mvs(DetachedFileListListParams* obj0, DetachedFileListListParams* thisRef)
+    internal static unsafe void AssignDetachedParams(DetachedFileListListParams* obj0, DetachedFileListListParams* thisRef)
     {
         if (obj0 == thisRef)
             return;
-        mvx(thisRef);
+        DestroyDetachedParams(thisRef);
         construct_detached_params(thisRef, obj0);
     }
 
@@ -25,13 +25,13 @@ internal partial class Module1
     }
 
     /// <summary>The detached list's parameters' destructor.</summary>
-    internal static unsafe void mvx(DetachedFileListListParams* thisRef)
+    internal static unsafe void DestroyDetachedParams(DetachedFileListListParams* thisRef)
     {
-        mkj((AbsolutePath*)thisRef);
-        mvt((PresentationParameters*)((byte*)thisRef + 56));
-        mkh((boost.SharedPresentationParameters*)((byte*)thisRef + 120));
+        DestroyAbsolutePath((AbsolutePath*)thisRef);
+        DestroyViewParameters((PresentationParameters*)((byte*)thisRef + 56));
+        ReleaseSharedView((boost.SharedPresentationParameters*)((byte*)thisRef + 120));
     }
 
     /// <summary>A shared pointer's destructor.</summary>
-    internal static unsafe void mwn(boost.SmartPointerStruct* thisRef) => ReleaseElementHandle((boost.ElementHandle*)thisRef);
+    internal static unsafe void ReleaseSmartPointer(boost.SmartPointerStruct* thisRef) => ReleaseElementHandle((boost.ElementHandle*)thisRef);
 }

@@ -91,13 +91,13 @@ internal partial class Module1
         return path;
     }
 
-    /// <summary>A new path on the native heap; the caller destroys it with mkj and deletes it.</summary>
+    /// <summary>A new path on the native heap; the caller destroys it with DestroyAbsolutePath and deletes it.</summary>
     internal static unsafe AbsolutePath* new_absolute_path(string text)
     {
         return absolute_path_from_cli((AbsolutePath*)@new(56), text);
     }
 
-    /// <summary>A new copy of source on the native heap; the caller destroys it with mkj and deletes it.</summary>
+    /// <summary>A new copy of source on the native heap; the caller destroys it with DestroyAbsolutePath and deletes it.</summary>
     internal static unsafe AbsolutePath* new_absolute_path(AbsolutePath* source)
     {
         AbsolutePath* copy = (AbsolutePath*)@new(56);

@@ -104,7 +104,7 @@ internal partial class Module1
                             if ((attributes & 0x410u) == 0x10u)
                                 folders.Push(name);
                             if (matches)
-                                oyp((FindFileData*)found, data);
+                                ConstructFindDataFrom((FindFileData*)found, data);
                             byte* progress = c + 180 + ((attributes & 0x10u) != 0 ? 0 : 24);
                             lock (guard)
                             {
@@ -128,7 +128,7 @@ internal partial class Module1
                 catch (System.Security.SecurityException)
                 {
                 }
-                mkj((AbsolutePath*)((byte*)found + 104));
+                DestroyAbsolutePath((AbsolutePath*)((byte*)found + 104));
             }
         }
         finally
@@ -155,12 +155,12 @@ internal partial class Module1
         fields[3] = fields[4] = fields[5] = 0;
     }
 
-    private static unsafe void destroy_path(void* path) => mkj((AbsolutePath*)path);
+    private static unsafe void destroy_path(void* path) => DestroyAbsolutePath((AbsolutePath*)path);
 
     private static unsafe void destroy_found_file(void* file)
     {
         DestroyFindData((FindFileData*)file);
-        mkj((AbsolutePath*)((byte*)file + 104));
+        DestroyAbsolutePath((AbsolutePath*)((byte*)file + 104));
     }
 
     internal static unsafe void destroy_search_progress(SearchProgress* progress)
@@ -223,8 +223,8 @@ internal partial class Module1
         GCHandle worker = (GCHandle)new IntPtr(*(int*)c);
         ((Thread)worker.Target).Join();
         worker.Free();
-        npa((SearchFilter*)(c + 8));
-        mkj((AbsolutePath*)(c + 100));
+        DestroySearchFilter((SearchFilter*)(c + 8));
+        DestroyAbsolutePath((AbsolutePath*)(c + 100));
         destroy_vector(c + 156, found_file_size, &destroy_found_file);
         destroy_search_progress((SearchProgress*)(c + 180));
         ((GCHandle)new IntPtr(*(int*)(c + 276))).Free();

@@ -122,7 +122,7 @@ internal partial class Module1
                     break;
                 case "views":
                     PresentationParametersList* views = GetPresentationParameters(custom);
-                    pnx((std.SharedPresentationParametersVector*)views);
+                    ClearSharedPointerVector((std.SharedPresentationParametersVector*)views);
                     foreach (XmlNode node in section.ChildNodes)
                     {
                         if (node.Name == "view")
@@ -208,7 +208,7 @@ internal partial class Module1
     /// Saves every setting to the isolated store, the pictures with SOAP and the rest as XML; each
     /// setter calls it after its change.
     /// </summary>
-    internal static unsafe void pmy(CustomSettings* custom)
+    internal static unsafe void SaveSettings(CustomSettings* custom)
     {
         XmlDocument xml = new XmlDocument();
         XmlNode root = xml.AppendChild(xml.CreateElement("settings"));
@@ -423,7 +423,7 @@ internal partial class Module1
 
     private static readonly unsafe ValueCopy copy_wstring = (t, s) => ConstructWideString((std.NativeWideString*)t, (std.NativeWideString*)s);
     private static readonly unsafe ValueDestroy destroy_wstring = v => DestroyWideString((std.NativeWideString*)v);
-    internal static readonly unsafe ValueDestroy destroy_absolute_path = v => mkj((AbsolutePath*)v);
+    internal static readonly unsafe ValueDestroy destroy_absolute_path = v => DestroyAbsolutePath((AbsolutePath*)v);
 
     /// <summary>A wide string with a 4-byte number after it (PictureIconInfo).</summary>
     private static readonly unsafe ValueCopy copy_string_pair = (t, s) =>
@@ -465,7 +465,7 @@ internal partial class Module1
     }
 
     private static readonly unsafe ValueCopy copy_shared_pointer = (t, s) => ConstructElementHandle((boost.ElementHandle*)t, (boost.ElementHandle*)s);
-    private static readonly unsafe ValueDestroy destroy_shared_pointer = v => mkh((boost.SharedPresentationParameters*)v);
+    private static readonly unsafe ValueDestroy destroy_shared_pointer = v => ReleaseSharedView((boost.SharedPresentationParameters*)v);
 
     internal static unsafe void server_path_from_cli(AbsoluteServerPath* path, string text)
     {
@@ -498,7 +498,7 @@ internal partial class Module1
     internal static readonly unsafe ValueDestroy destroy_server_path = v =>
     {
         if (*(int*)v == 0)
-            mkj((AbsolutePath*)(v + 4));
+            DestroyAbsolutePath((AbsolutePath*)(v + 4));
         else
             DestroyWideString((std.NativeWideString*)(v + 4));
     };

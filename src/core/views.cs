@@ -35,7 +35,7 @@ internal partial class Module1
 
     internal static unsafe void set_view_column_ids(PresentationParameters* view, int[] ids)
     {
-        pdw(view_columns(view));
+        ClearIntVector(view_columns(view));
         foreach (int id in ids)
             *(int*)vector_append_slot(view_columns(view), 4) = id;
     }
@@ -63,7 +63,7 @@ internal partial class Module1
     }
 
     /// <summary>PresentationParameters' destructor: the name and the columns.</summary>
-    internal static unsafe void mvt(PresentationParameters* ptr)
+    internal static unsafe void DestroyViewParameters(PresentationParameters* ptr)
     {
         DestroyWideString((std.NativeWideString*)ptr);
         int* columns = (int*)view_columns(ptr);
@@ -73,7 +73,7 @@ internal partial class Module1
     }
 
     /// <summary>A shared pointer's destructor.</summary>
-    internal static unsafe void mkh(boost.SharedPresentationParameters* ptr) => ReleaseElementHandle((boost.ElementHandle*)ptr);
+    internal static unsafe void ReleaseSharedView(boost.SharedPresentationParameters* ptr) => ReleaseElementHandle((boost.ElementHandle*)ptr);
 
     /// <summary>Makes slot (8 bytes) the only shared pointer to view.</summary>
     internal static unsafe void share_view(boost.SharedPresentationParameters* slot, PresentationParameters* view)
@@ -120,13 +120,13 @@ internal partial class Module1
     }
 
     /// <summary>The vector of views' destructor: each shared pointer is released, then the block.</summary>
-    internal static unsafe void ngc(std.NativeViewList* views)
+    internal static unsafe void DestroyViewList(std.NativeViewList* views)
     {
         int* fields = (int*)views;
         if (fields[3] != 0)
         {
             for (int slot = fields[3]; slot != fields[4]; slot += 8)
-                mkh((boost.SharedPresentationParameters*)slot);
+                ReleaseSharedView((boost.SharedPresentationParameters*)slot);
             delete((void*)fields[3]);
         }
         fields[3] = fields[4] = fields[5] = 0;
