@@ -55,7 +55,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void DisposeThreadLock(FileInfoLoader.Thread* thread)
 	{
-		wyf((boost.thread*)((nint)thread + 168));
+		DetachBoostThread((boost.thread*)((nint)thread + 168));
 	}
 
 	/// <summary>
@@ -151,7 +151,7 @@ internal partial class Module1
 				// delete would touch released memory.
 				node = (std.DirectorySizeTree._Node*)(*(int*)node);
 				DirectorySize* value = (DirectorySize*)((nint)_Rootnode + 16);
-				wrw((std.NativeWideString*)value);
+				FreeWideString((std.NativeWideString*)value);
 				delete(_Rootnode);
 				_Rootnode = node;
 			}
@@ -238,7 +238,7 @@ internal partial class Module1
 	internal static unsafe void DestroyTreeValue(std.BajAllocator* allocator, std.DirectorySizeTree._Node* _Ptr)
 	{
 		DirectorySize* value = (DirectorySize*)((nint)_Ptr + 16);
-		wrw((std.NativeWideString*)value);
+		FreeWideString((std.NativeWideString*)value);
 	}
 
 	/// <summary>
@@ -758,7 +758,7 @@ internal partial class Module1
 
 	internal static unsafe void DisposeBbrValue(std.FileNameHolder* holder)
 	{
-		wrw((std.NativeWideString*)holder);
+		FreeWideString((std.NativeWideString*)holder);
 	}
 
 	internal static unsafe void FreeBbsBuffer(std.BbsBuffer* buffer)
@@ -810,7 +810,7 @@ internal partial class Module1
 				DestroyFileTree(set, (std.FileNameTree._Node*)(*(int*)((nint)node + 8)));
 				node = (std.FileNameTree._Node*)(*(int*)node);
 				std.FileNameHolder* value = (std.FileNameHolder*)((nint)_Rootnode + 12);
-				wrw((std.NativeWideString*)value);
+				FreeWideString((std.NativeWideString*)value);
 				delete(_Rootnode);
 				_Rootnode = node;
 			}
@@ -836,7 +836,7 @@ internal partial class Module1
 	internal static unsafe void DestroyFileTreeValue(std.BbvAllocator* allocator, std.FileNameTree._Node* _Ptr)
 	{
 		std.FileNameHolder* value = (std.FileNameHolder*)((nint)_Ptr + 12);
-		wrw((std.NativeWideString*)value);
+		FreeWideString((std.NativeWideString*)value);
 	}
 
 	internal static unsafe std.FileSet.const_iterator* AdvanceFileIterator(std.FileSet.const_iterator* iterator)
@@ -988,7 +988,7 @@ internal partial class Module1
 			{
 				DestroyAydTree(tree, (std.AydTree._Node*)(*(int*)((nint)node + 8)));
 				node = (std.AydTree._Node*)(*(int*)node);
-				wrw((std.NativeWideString*)((nint)_Rootnode + 12));
+				FreeWideString((std.NativeWideString*)((nint)_Rootnode + 12));
 				delete(_Rootnode);
 				_Rootnode = node;
 			}
@@ -998,7 +998,7 @@ internal partial class Module1
 
 	internal static unsafe void DestroyAydValue(std.BcdAllocator* allocator, std.AydTree._Node* _Ptr)
 	{
-		wrw((std.NativeWideString*)((nint)_Ptr + 12));
+		FreeWideString((std.NativeWideString*)((nint)_Ptr + 12));
 	}
 
 	internal static unsafe void ReleaseSizeColumnInfo(SizeColumnInfo* info)

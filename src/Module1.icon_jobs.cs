@@ -56,7 +56,7 @@ internal partial class Module1
 
     internal static unsafe void WriteColumn(std.OutStream* os, ColumnsManager.Column* x)
     {
-        wuv(os, *(int*)x);
+        StreamInsertNumber(os, *(int*)x);
     }
 
     internal static unsafe void NotifyScrollAndStamp(AutoScrollHelper.Scroller* scroller)
@@ -700,7 +700,7 @@ internal partial class Module1
         // Offset 4 is the owns flag set up by InitMutexGuard. The mutex address is at offset 0.
         if (*(byte*)((nint)guard + 4) != 0)
         {
-            wxu(*(int*)guard);
+            UnlockMutex(*(int*)guard);
         }
     }
 
@@ -718,15 +718,15 @@ internal partial class Module1
     {
         // This value is tested before the two infinities. It is one below the positive-infinity
         // value, so it can never equal either infinity.
-        if (v == wxz() - 1L)
+        if (v == PosInfinityValue() - 1L)
         {
             return boost.date_time.special_values.not_a_date_time;
         }
-        if (v == wxy())
+        if (v == NegInfinityValue())
         {
             return boost.date_time.special_values.neg_infin;
         }
-        if (v == wxz())
+        if (v == PosInfinityValue())
         {
             return boost.date_time.special_values.pos_infin;
         }
@@ -753,13 +753,13 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsPosInfinity(long v)
     {
-        return v == wxz();
+        return v == PosInfinityValue();
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsNegInfinity(long v)
     {
-        return v == wxy();
+        return v == NegInfinityValue();
     }
 
     internal static unsafe uint ToJulianDayNumber(boost.date_time.YearMonthDay* ymd)

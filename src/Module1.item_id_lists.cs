@@ -211,7 +211,7 @@ internal partial class Module1
 
 	internal static unsafe void delete_stream(std.NativeWideString* file)
 	{
-		if (DeleteFileW(wuw(file)) == 0)
+		if (DeleteFileW(GetWideStringData(file)) == 0)
 		{
 			// Reports the Win32 error code from DeleteFileW instead of returning a status.
 			throw new Win32Exception((int)GetLastError());
@@ -233,7 +233,7 @@ internal partial class Module1
 			{
 				if (storage != null)
 				{
-					wru((std.NativeWideString*)storage, (std.NativeWideString*)((byte*)rhs + 4));
+					CopyConstructWideString((std.NativeWideString*)storage, (std.NativeWideString*)((byte*)rhs + 4));
 				}
 				constructed = true;
 			}
@@ -605,7 +605,7 @@ internal partial class Module1
 		ItemIdList* dest = _Dest;
 		for (ItemIdList* source = _First; source != _Last; source = (ItemIdList*)((byte*)source + 4))
 		{
-			wlj(dest, source);
+			AssignItemIdList(dest, source);
 			dest = (ItemIdList*)((byte*)dest + 4);
 		}
 		return result;
@@ -628,7 +628,7 @@ internal partial class Module1
 		{
 			if (_Ptr != null)
 			{
-				wli(_Ptr, _Val);
+				ConstructClonedItemIdList(_Ptr, _Val);
 			}
 			constructed = true;
 		}
@@ -727,7 +727,7 @@ internal partial class Module1
 
 	internal static unsafe boost.tuples.ItemIdTie* AssignTuple1(boost.tuples.ItemIdTie* tuple, boost.tuples.ItemIdValueTuple* u)
 	{
-		wlj((ItemIdList*)(*(int*)tuple), (ItemIdList*)u);
+		AssignItemIdList((ItemIdList*)(*(int*)tuple), (ItemIdList*)u);
 		return tuple;
 	}
 

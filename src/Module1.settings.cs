@@ -98,17 +98,17 @@ internal partial class Module1
 
 	internal static unsafe void WriteByte(OutStream* os, byte* value)
 	{
-		wuv(os, *value);
+		StreamInsertNumber(os, *value);
 	}
 
 	internal static unsafe void WriteUInt32(OutStream* os, uint* value)
 	{
-		xrb(os, (uint)(*(int*)value));
+		StreamInsertUnsigned(os, (uint)(*(int*)value));
 	}
 
 	internal static unsafe void WriteUInt64(OutStream* os, ulong* value)
 	{
-		wuv(os, (ulong)(*(long*)value));
+		StreamInsertNumber(os, (ulong)(*(long*)value));
 	}
 
 	/// <summary>
@@ -670,7 +670,7 @@ internal partial class Module1
 	{
 		// The value is parsed only when the keys match. A non-numeric or out-of-range value is
 		// ignored, leaving *target unchanged.
-		if (wxk(actualKey, targetKey))
+		if (AreWideStringsEqual(actualKey, targetKey))
 		{
 			try
 			{
@@ -692,8 +692,8 @@ internal partial class Module1
 			SettingValue* valueField = (SettingValue*)((nint)_Val + 28);
 			do
 			{
-				wtd((NativeWideString*)current, (NativeWideString*)_Val);
-				wtd((NativeWideString*)((nint)current + 28), (NativeWideString*)valueField);
+				CopyAssignWideString((NativeWideString*)current, (NativeWideString*)_Val);
+				CopyAssignWideString((NativeWideString*)((nint)current + 28), (NativeWideString*)valueField);
 				current = (SettingValue*)((nint)current + 56);
 			} while (current != _Last);
 		}
@@ -714,9 +714,9 @@ internal partial class Module1
 			do
 			{
 				source = (SettingValue*)((nint)source - 56);
-				wtd((NativeWideString*)((nint)offset + (nint)source), (NativeWideString*)source);
+				CopyAssignWideString((NativeWideString*)((nint)offset + (nint)source), (NativeWideString*)source);
 				valueField = (SettingValue*)((nint)source + 28);
-				wtd((NativeWideString*)((nint)offset + (nint)valueField), (NativeWideString*)valueField);
+				CopyAssignWideString((NativeWideString*)((nint)offset + (nint)valueField), (NativeWideString*)valueField);
 			} while (source != _First);
 		}
 		return destFirst;
@@ -733,7 +733,7 @@ internal partial class Module1
 	{
 		int result;
 		// Two entries are equal only when both the string and the 4-byte value at offset 28 match.
-		if (wxk((NativeWideString*)lhs, (NativeWideString*)rhs) && *(int*)((nint)lhs + 28) == *(int*)((nint)rhs + 28))
+		if (AreWideStringsEqual((NativeWideString*)lhs, (NativeWideString*)rhs) && *(int*)((nint)lhs + 28) == *(int*)((nint)rhs + 28))
 		{
 			result = 1;
 		}
@@ -752,7 +752,7 @@ internal partial class Module1
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 	internal static unsafe bool CompareKeys(std.WideStringLess* comparer, NativeWideString* _Left, NativeWideString* _Right)
 	{
-		return wuy(_Left, _Right);
+		return WideStringOrdinalLess(_Left, _Right);
 	}
 
 	internal static unsafe NativeWideString* AsStringPointer(std.PicturesToIconInfoTreeValue* _Val)
@@ -780,7 +780,7 @@ internal partial class Module1
 			do
 			{
 				source = (PictureIconInfo*)((nint)source - 32);
-				wtd((NativeWideString*)((nint)offset + (nint)source), (NativeWideString*)source);
+				CopyAssignWideString((NativeWideString*)((nint)offset + (nint)source), (NativeWideString*)source);
 				*(int*)((nint)offset + ((nint)source + 28)) = *(int*)((nint)source + 28);
 			} while (source != _First);
 		}
@@ -846,7 +846,7 @@ internal partial class Module1
 			PriorityGroups.Group* extensionsField = (PriorityGroups.Group*)((nint)_Val + 28);
 			do
 			{
-				wtd((NativeWideString*)current, (NativeWideString*)_Val);
+				CopyAssignWideString((NativeWideString*)current, (NativeWideString*)_Val);
 				AssignVector((VectorBase*)((nint)current + 28), (VectorBase*)extensionsField);
 				current = (PriorityGroups.Group*)((nint)current + 52);
 			} while (current != _Last);
@@ -868,7 +868,7 @@ internal partial class Module1
 			do
 			{
 				source = (PriorityGroups.Group*)((nint)source - 52);
-				wtd((NativeWideString*)((nint)offset + (nint)source), (NativeWideString*)source);
+				CopyAssignWideString((NativeWideString*)((nint)offset + (nint)source), (NativeWideString*)source);
 				extensionsField = (PriorityGroups.Group*)((nint)source + 28);
 				AssignVector((VectorBase*)((nint)offset + (nint)extensionsField), (VectorBase*)extensionsField);
 			} while (source != _First);
@@ -1029,7 +1029,7 @@ internal partial class Module1
 
 	internal static unsafe void WriteBool(OutStream* os, bool* value)
 	{
-		wuv(os, *(byte*)value != 0);
+		StreamInsertNumber(os, *(byte*)value != 0);
 	}
 
 	internal static unsafe System.Xml.XmlNode CreateGroupNode(System.Xml.XmlDocument xml, NativeWideString* name)
@@ -1073,7 +1073,7 @@ internal partial class Module1
 
 	internal static unsafe void ThrowSurfException(SurfException* exception)
 	{
-		vxt((std.exception*)exception);
+		RaiseSurfException((std.exception*)exception);
 	}
 
 	internal static unsafe PointerElement* GetAtPosition(NativeColumnList* list, uint _Pos)

@@ -82,7 +82,7 @@ internal partial class Module1 {
       // empty range returns _Dest unchanged.
       if (_First != _Last) {
          do {
-            wtd((std.NativeWideString*)_Dest, (std.NativeWideString*)_First);
+            CopyAssignWideString((std.NativeWideString*)_Dest, (std.NativeWideString*)_First);
             AssignOptionalRelativePath((boost.optional_detail.OptionalPath*)((nint)_Dest + 28), (boost.OptionalRelativePath*)((nint)_First + 28));
             CopyFromVector((std.NativeKm*)((nint)_Dest + 56), (std.NativeKm*)((nint)_First + 56));
             *(byte*)((nint)_Dest + 80) = *(byte*)((nint)_First + 80);
@@ -203,10 +203,10 @@ internal partial class Module1 {
 
    internal static System.Drawing.Color
    AdjustColorBrightness (System.Drawing.Color c, byte amount) {
-      // Each channel is raised by amount but capped at wzm(). Any channel at or above max - amount
+      // Each channel is raised by amount but capped at MaxColorChannel(). Any channel at or above max - amount
       // goes straight to max. With max 255 and amount 40, B = 230 gives 255 and B = 100 gives 140.
       // Alpha is not carried over, so the result is opaque.
-      byte max = wzm();
+      byte max = MaxColorChannel();
       int limit = max - amount;
       int green, blue;
       if (c.B >= limit) {
@@ -405,12 +405,12 @@ internal partial class Module1 {
 
    internal static unsafe void
    ReleaseStringOwner (boost.spirit.bpm* owner) {
-      wrw((std.NativeWideString*)owner);
+      FreeWideString((std.NativeWideString*)owner);
    }
 
    internal static unsafe void
    ReleaseEvalName (NameEvaluation.EvalName* name) {
-      wrw((std.NativeWideString *)((nint)name + 4));
+      FreeWideString((std.NativeWideString *)((nint)name + 4));
    }
 
    internal static unsafe void
@@ -420,7 +420,7 @@ internal partial class Module1 {
 
    internal static unsafe void
    ReleaseSpiritSlot (boost.spirit.bpp* slot) {
-      wrw((std.NativeWideString*)slot);
+      FreeWideString((std.NativeWideString*)slot);
    }
 
    internal static unsafe boost.spirit.impl.GrammarHelperBase**
@@ -565,7 +565,7 @@ internal partial class Module1 {
       boost._bi.NestedTextBuffer* text;
       boost._bi.TextBindTarget* target = (boost._bi.TextBindTarget*)((nint)bind + 4);
       text = (boost._bi.NestedTextBuffer*)((nint)target + 4);
-      wrw((std.NativeWideString*)text);
+      FreeWideString((std.NativeWideString*)text);
    }
 
    internal static unsafe void
@@ -576,13 +576,13 @@ internal partial class Module1 {
    internal static unsafe void
    ReleaseBindTarget (boost._bi.TextBindTarget* target) {
       boost._bi.NestedTextBuffer* text = (boost._bi.NestedTextBuffer*)((nint)target + 4);
-      wrw((std.NativeWideString*)text);
+      FreeWideString((std.NativeWideString*)text);
    }
 
    internal static unsafe void
    ReleaseBindArgument (boost._bi.TextBindArgument* argument) {
       boost._bi.NestedTextBuffer* text = (boost._bi.NestedTextBuffer*)((nint)argument + 8);
-      wrw((std.NativeWideString*)text);
+      FreeWideString((std.NativeWideString*)text);
    }
 
    internal static unsafe void
@@ -593,7 +593,7 @@ internal partial class Module1 {
    internal static unsafe void
    ReleaseBindValue (boost._bi.TextBindValue* value) {
       boost._bi.NestedTextBuffer* text = (boost._bi.NestedTextBuffer*)((nint)value + 4);
-      wrw((std.NativeWideString*)text);
+      FreeWideString((std.NativeWideString*)text);
    }
 
    internal static unsafe FilterParsing.ParsedExpression*
@@ -760,7 +760,7 @@ internal partial class Module1 {
       boost._bi.NestedTextBuffer* text;
       boost._bi.TextBindTarget* target = (boost._bi.TextBindTarget*)((nint)bind + 4);
       text = (boost._bi.NestedTextBuffer*)((nint)target + 4);
-      wrw((std.NativeWideString*)text);
+      FreeWideString((std.NativeWideString*)text);
       // Bit 0 of flags decides whether the object's own memory is freed after its string is
       // released. Either way the original pointer is returned.
       if ((flags & 1u) != 0u) {
@@ -796,7 +796,7 @@ internal partial class Module1 {
 
    internal static unsafe void
    ReleaseSpiritTarget (boost.spirit.bta* target) {
-      wrw((std.NativeWideString*)target);
+      FreeWideString((std.NativeWideString*)target);
    }
 
    internal static unsafe boost.spirit.impl.FilterGrammarHelperBase**
@@ -915,7 +915,7 @@ internal partial class Module1 {
 
    internal static unsafe void
    ReleaseLocaleFacet (boost.algorithm.detail.is_classifiedF* predicate) {
-      wur((std.locale*)((nint)predicate + 4));
+      ReleaseLocale((std.locale*)((nint)predicate + 4));
    }
 
    internal static unsafe void

@@ -12,7 +12,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void WritePadded(std.NarrowStdString* res, sbyte* beg, uint size, int w, sbyte fill_char, int f, sbyte prefix_space, [MarshalAs(UnmanagedType.U1)] bool center)
     {
-        wwe(res, 0u);
+        ResizeNarrowString(res, 0u);
         int prefixLength = prefix_space != 0 ? 1 : 0;
         if (w > 0 && (uint)w > size)
         {
@@ -22,7 +22,7 @@ internal partial class Module1
             int after = 0;
             int before = 0;
             // w equals before + prefix + size + after, the exact count written below.
-            wwg(res, (uint)w);
+            ReserveNarrowString(res, (uint)w);
             if (center)
             {
                 // When centered, an odd padding puts the extra char before the text: padding 5
@@ -42,40 +42,40 @@ internal partial class Module1
 
             if (before != 0)
             {
-                wvj(res, (uint)before, fill_char);
+                AppendNarrowChars(res, (uint)before, fill_char);
             }
             if (prefix_space != 0)
             {
-                wvj(res, 1u, prefix_space);
+                AppendNarrowChars(res, 1u, prefix_space);
             }
             if (size != 0u)
             {
-                wvj(res, beg, size);
+                AppendNarrowChars(res, beg, size);
             }
             if (after != 0)
             {
-                wvj(res, (uint)after, fill_char);
+                AppendNarrowChars(res, (uint)after, fill_char);
             }
         }
         else
         {
             // No padding in this branch. A w at or below size is ignored, and the output is prefix
             // plus text.
-            wwg(res, (uint)prefixLength + size);
+            ReserveNarrowString(res, (uint)prefixLength + size);
             if (prefix_space != 0)
             {
-                wvj(res, 1u, prefix_space);
+                AppendNarrowChars(res, 1u, prefix_space);
             }
             if (size != 0u)
             {
-                wvj(res, beg, size);
+                AppendNarrowChars(res, beg, size);
             }
         }
     }
 
     internal static unsafe void WriteIntFromPointer(std.OutStream* os, uint* x)
     {
-        wuv(os, *x);
+        StreamInsertNumber(os, *x);
     }
 
     internal static unsafe void NoOpAdvance(boost.detail.DetailAdvancer* advancer)
@@ -131,7 +131,7 @@ internal partial class Module1
             uint heap = (uint)*(int*)buffer;
             if (heap != 0u)
             {
-                wrx(heap);
+                DeleteHeapBlock(heap);
             }
         }
     }
@@ -187,7 +187,7 @@ internal partial class Module1
             uint heap = (uint)*(int*)buffer;
             if (heap != 0u)
             {
-                wrx(heap);
+                DeleteHeapBlock(heap);
             }
         }
     }
@@ -214,7 +214,7 @@ internal partial class Module1
             // Byte count is twice the char count, so 12 chars need 24 bytes. It saturates at
             // uint.MaxValue instead of wrapping.
             uint byteCount = (uint)count <= 2147483647u ? (uint)count << 1 : uint.MaxValue;
-            void* allocated = wxh(byteCount);
+            void* allocated = NewHeapBlock(byteCount);
             *(uint*)target = (uint)allocated;
             buffer = (char*)allocated;
         }
@@ -490,7 +490,7 @@ internal partial class Module1
 
     /// <summary>
     /// Pairs each 28-byte element from the front with its mirror from the back and passes both to
-    /// wux, meeting in the middle. With an odd count, the middle element is left alone.
+    /// IterSwapWideStrings, meeting in the middle. With an odd count, the middle element is left alone.
     /// </summary>
     internal static unsafe void DestroyRecordRange(std.VectorBase* vector, std.NativeWideString* _First, std.NativeWideString* _Last)
     {
@@ -501,7 +501,7 @@ internal partial class Module1
             {
                 break;
             }
-            wux(_First, _Last);
+            IterSwapWideStrings(_First, _Last);
             _First = (std.NativeWideString*)((byte*)_First + 28);
         }
     }
@@ -722,12 +722,12 @@ internal partial class Module1
 
     internal static unsafe void DestroyBoundBase(boost._bi.BoundFunctionAlt* function)
     {
-        wrw((std.NativeWideString*)((byte*)function + 4));
+        FreeWideString((std.NativeWideString*)((byte*)function + 4));
     }
 
     internal static unsafe void DestroyBoundState(boost._bi.BoundState* state)
     {
-        wrw((std.NativeWideString*)((byte*)state + 4));
+        FreeWideString((std.NativeWideString*)((byte*)state + 4));
     }
 
     internal static unsafe void ResetBoundAdapter(boost._bi.BoundAdapter* adapter)
@@ -745,30 +745,30 @@ internal partial class Module1
 
     internal static unsafe void DestroyBoundRef(boost._bi.BoundBase* bound)
     {
-        wrw((std.NativeWideString*)bound);
+        FreeWideString((std.NativeWideString*)bound);
     }
 
     [SpecialName]
     internal static unsafe boost._bi.BoundFunctionAlt* AssignBoundRef(boost._bi.BoundFunctionAlt* target, boost._bi.BoundFunctionAlt* source)
     {
         *(int*)target = *(int*)source;
-        wru((std.NativeWideString*)((byte*)target + 4), (std.NativeWideString*)((byte*)source + 4));
+        CopyConstructWideString((std.NativeWideString*)((byte*)target + 4), (std.NativeWideString*)((byte*)source + 4));
         return target;
     }
 
     internal static unsafe void DestroyBoundPart(boost._bi.BoundPart* part)
     {
-        wrw((std.NativeWideString*)part);
+        FreeWideString((std.NativeWideString*)part);
     }
 
     internal static unsafe void DestroyBoundHolder(boost._bi.BoundHolder* holder)
     {
-        wrw((std.NativeWideString*)holder);
+        FreeWideString((std.NativeWideString*)holder);
     }
 
     internal static unsafe void DestroyBoundSlot(boost._bi.BoundSlot* slot)
     {
-        wrw((std.NativeWideString*)slot);
+        FreeWideString((std.NativeWideString*)slot);
     }
 
     /// <summary>
@@ -956,7 +956,7 @@ internal partial class Module1
 
     internal static unsafe void* DestroyBoundFunctionAndFree(boost._bi.BoundFunctionAlt* function, uint flags)
     {
-        wrw((std.NativeWideString*)((byte*)function + 4));
+        FreeWideString((std.NativeWideString*)((byte*)function + 4));
         // Bit 1 of flags frees the memory after the member at offset 4 is destroyed; without it,
         // only the destruction happens. The pointer is returned either way.
         if ((flags & 1u) != 0u)
@@ -968,7 +968,7 @@ internal partial class Module1
 
     internal static unsafe void* DestroyBoundStateAndFree(boost._bi.BoundState* state, uint flags)
     {
-        wrw((std.NativeWideString*)((byte*)state + 4));
+        FreeWideString((std.NativeWideString*)((byte*)state + 4));
         if ((flags & 1u) != 0u)
         {
             delete(state);

@@ -47,13 +47,13 @@ unsafe internal partial class Module1
 
     internal static unsafe string NarrowStringToCli(std.NarrowStdString* _from_obj)
     {
-        return NarrowCharsToCli(wrr(_from_obj), wzp(_from_obj));
+        return NarrowCharsToCli(GetNarrowStringData(_from_obj), GetNarrowStringLength(_from_obj));
     }
 
 
     internal static unsafe string WideStringPtrToCli(std.NativeWideString* _from_obj)
     {
-        return MakeStringFromChars(wuw(_from_obj), wvf(_from_obj));
+        return MakeStringFromChars(GetWideStringData(_from_obj), GetWideStringLength(_from_obj));
     }
     internal static unsafe string wstring_to_cli(std.NativeWideString* s)
     {
@@ -67,11 +67,11 @@ unsafe internal partial class Module1
     {
         // Ordinal order ignoring case, so "abc" and "ABC" compare equal and neither is less than
         // the other.
-        return StrCmpIW(wuw(s1), wuw(s2)) < 0;
+        return StrCmpIW(GetWideStringData(s1), GetWideStringData(s2)) < 0;
     }
     internal static unsafe bool case_insensitive_equal(std.NativeWideString* s1, std.NativeWideString* s2)
     {
-        return StrCmpIW(wuw(s1), wuw(s2)) == 0;
+        return StrCmpIW(GetWideStringData(s1), GetWideStringData(s2)) == 0;
     }
     internal static unsafe std.WideCharHolder* AssignWidePointer(std.WideCharHolder* a, char* _Ptr)
     {
@@ -150,7 +150,7 @@ unsafe internal partial class Module1
         if ((sbyte*)*(uint*)((byte*)a + 12) != null)
         {
             DeallocateRange(a, (sbyte*)*(uint*)((byte*)a + 12), (sbyte*)*(uint*)((byte*)a + 16));
-            wxi((std.VectorAllocator*)((byte*)a + 8), (sbyte*)*(uint*)((byte*)a + 12), (uint)((sbyte*)*(uint*)((byte*)a + 20) - (sbyte*)*(uint*)((byte*)a + 12)));
+            DeallocateByteStorage((std.VectorAllocator*)((byte*)a + 8), (sbyte*)*(uint*)((byte*)a + 12), (uint)((sbyte*)*(uint*)((byte*)a + 20) - (sbyte*)*(uint*)((byte*)a + 12)));
         } 
         *(uint*)((byte*)a + 12) = 0u;
         *(uint*)((byte*)a + 16) = 0u;
@@ -177,7 +177,7 @@ unsafe internal partial class Module1
             }
             else
             {
-                *(uint*)((byte*)a + 12) = (uint)wvh((std.VectorAllocator*)((byte*)a + 8), _Capacity);
+                *(uint*)((byte*)a + 12) = (uint)AllocateByteStorage((std.VectorAllocator*)((byte*)a + 8), _Capacity);
                 *(uint*)((byte*)a + 16) = *(uint*)((byte*)a + 12);
                 *(uint*)((byte*)a + 20) = (uint)((sbyte*)*(uint*)((byte*)a + 12) + _Capacity);
             }
@@ -193,7 +193,7 @@ unsafe internal partial class Module1
     internal static unsafe sbyte* FillCountAndAdvance(std.ByteVector* a, sbyte* _Ptr, uint _Count, sbyte* _Val)
     {
         sbyte* ptr;
-        vvn(_Ptr, _Count, _Val, (std.VectorAllocator*)((byte*)a + 8));
+        UninitializedFillBytes(_Ptr, _Count, _Val, (std.VectorAllocator*)((byte*)a + 8));
         // The return value points just past the last filled byte, for example _Ptr + 3 after
         // filling 3 bytes.
         ptr = _Ptr + _Count;
@@ -202,7 +202,7 @@ unsafe internal partial class Module1
 
     internal static unsafe uint GetVectorCapacity(std.ByteVector* a)
     {
-        return wzr((std.VectorAllocator*)((byte*)a + 8));
+        return ByteAllocatorMaxSize((std.VectorAllocator*)((byte*)a + 8));
     }
     internal static unsafe std.IteratorHolder* ConstructWithContainer(std.IteratorHolder* a, std.CharSequence* _Cont)
     {
@@ -239,7 +239,7 @@ unsafe internal partial class Module1
     }
     internal static unsafe void FillRangeChecked(sbyte* _First, uint _Count, sbyte* _Val, std.VectorAllocator* __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
     {
-        vwh(_First, _Count, _Val);
+        FillByteCount(_First, _Count, _Val);
     }
     internal static unsafe std.IteratorHolder* PushCharValue(std.IteratorHolder* a, char* _Val)
     {
@@ -328,19 +328,19 @@ unsafe internal partial class Module1
     internal static unsafe char* CopyWideRange(std.CharSequence* a, std.IterCursor _First, std.IterCursor _Last, char* _Ptr)
     {
         char* ptr;
-        ptr = vwv(_First, _Last, _Ptr, (std.CharacterAllocator*)((byte*)a + 8));
+        ptr = UninitializedCopyWideChars(_First, _Last, _Ptr, (std.CharacterAllocator*)((byte*)a + 8));
         return ptr;
     }
     internal static unsafe sbyte* CopyByteRange(std.ByteVector* a, sbyte* _First, sbyte* _Last, sbyte* _Ptr)
     {
         sbyte* ptr;
-        ptr = vww(_First, _Last, _Ptr, (std.VectorAllocator*)((byte*)a + 8));
+        ptr = UninitializedCopyBytes(_First, _Last, _Ptr, (std.VectorAllocator*)((byte*)a + 8));
         return ptr;
     }
     internal static unsafe sbyte* CopyIteratorRange(std.ByteVector* a, std.ByteIterator _First, std.ByteIterator _Last, sbyte* _Ptr)
     {
         sbyte* ptr;
-        ptr = vwx(_First, _Last, _Ptr, (std.VectorAllocator*)((byte*)a + 8));
+        ptr = UninitializedCopyIteratorBytes(_First, _Last, _Ptr, (std.VectorAllocator*)((byte*)a + 8));
         return ptr;
     }
     internal static unsafe sbyte* GetUncheckedIterator(sbyte** _It)
@@ -382,7 +382,7 @@ unsafe internal partial class Module1
     internal static unsafe sbyte* MoveRangeChecked(sbyte* _First, sbyte* _Last, sbyte* _Dest, std.VectorAllocator* _Al, std._Undefined_move_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
     {
         sbyte* ptr;
-        ptr = vxd(_First, _Last, _Dest, _Al);
+        ptr = UninitializedMoveBytes(_First, _Last, _Dest, _Al);
         return ptr;
     }
     internal static unsafe std._Scalar_ptr_iterator_tag SelectScalarTagIterator(std.ByteIterator* a, sbyte** b)
@@ -439,13 +439,13 @@ unsafe internal partial class Module1
     internal static unsafe boost.BoostPathBuilder* AppendBoostPathString(boost.BoostPathBuilder* a, sbyte** x)
     {
         boost.BoostPathBuilder* adi;
-        adi = vxj(a, x);
+        adi = FeedFormatNarrowText(a, x);
         return adi;
     }
     internal static unsafe boost.BoostPathBuilder* AppendBoostPathInt(boost.BoostPathBuilder* a, int* x)
     {
         boost.BoostPathBuilder* adi;
-        adi = vxk(a, x);
+        adi = FeedFormatInt(a, x);
         return adi;
     }
     internal static unsafe void WriteNothingString(std.OutputStream* a, sbyte** b)
@@ -462,13 +462,13 @@ unsafe internal partial class Module1
     }
     internal static unsafe void WriteIntOrdinal(std.OutputStream* os, int* x)
     {
-        wvm(os, *x);
+        StreamInsertInt(os, *x);
         return;
     }
 
     internal static unsafe bool IsRootOrUncPath(std.NativeWideString* path)
     {
-        return vxw(path) || vxx(path);
+        return IsLocalRootPath(path) || IsShareRootPath(path);
     }
     internal static unsafe bool HasEmptyServer(AbsolutePath* a)
     {
@@ -477,7 +477,7 @@ unsafe internal partial class Module1
     internal static unsafe bool StartsWithBackslash(AbsolutePath* a)
     {
         // Only the first character is looked at, and a single backslash is enough.
-        return *xra((std.NativeWideString*)a, 0u) == '\\';
+        return *WideStringCharAt((std.NativeWideString*)a, 0u) == '\\';
     }
     internal static unsafe bool DoesNotStartWithBackslash(AbsolutePath* a)
     {
@@ -487,7 +487,7 @@ unsafe internal partial class Module1
     {
         // Equality needs both parts to match. StrCmpLogicalW compares the path text in natural
         // order ignoring case, and the optional server parts at offset 28 must also be equal.
-        return (StrCmpLogicalW(wuw((std.NativeWideString*)a), wuw((std.NativeWideString*)rhs)) == 0) && OptionalEquals((boost.OptionalRelativePath*)((byte*)a + 28), (boost.OptionalRelativePath*)((byte*)rhs + 28));
+        return (StrCmpLogicalW(GetWideStringData((std.NativeWideString*)a), GetWideStringData((std.NativeWideString*)rhs)) == 0) && OptionalEquals((boost.OptionalRelativePath*)((byte*)a + 28), (boost.OptionalRelativePath*)((byte*)rhs + 28));
     }
     internal static unsafe bool AbsolutePathNotEquals(AbsolutePath* a, AbsolutePath* rhs)
     {
@@ -508,7 +508,7 @@ unsafe internal partial class Module1
             // Within the same group, the text is compared in natural order, so "file2" sorts
             // before "file10". Only a result of -1 counts as less. When the texts are equal, the
             // optional server parts decide the order.
-            if (((num = StrCmpLogicalW(wuw((std.NativeWideString*)a), wuw((std.NativeWideString*)rhs))) != -1) && ((num != 0) || !(ServerNameLess((boost.OptionalRelativePath*)((byte*)a + 28), (boost.OptionalRelativePath*)((byte*)rhs + 28)))))
+            if (((num = StrCmpLogicalW(GetWideStringData((std.NativeWideString*)a), GetWideStringData((std.NativeWideString*)rhs))) != -1) && ((num != 0) || !(ServerNameLess((boost.OptionalRelativePath*)((byte*)a + 28), (boost.OptionalRelativePath*)((byte*)rhs + 28)))))
             {
                 return false;
             }
@@ -552,18 +552,18 @@ unsafe internal partial class Module1
     }
     internal static unsafe bool IsRootLikePath(std.NativeWideString* path)
     {
-        // True when either of the first two checks holds or when wdq holds. The checks are tried
+        // True when either of the first two checks holds or when IsServerRootPath holds. The checks are tried
         // in that order and stop at the first true result.
-        return IsRootOrUncPath(path) || wdq(path);
+        return IsRootOrUncPath(path) || IsServerRootPath(path);
     }
     internal static unsafe AbsoluteServerPath* AssignPath(AbsoluteServerPath* a, AbsolutePath* path)
     {
-        vzh((boost.PathVariant*)a, path);
+        AssignServerVariantAbsolutePath((boost.PathVariant*)a, path);
         return a;
     }
     internal static unsafe AbsoluteServerPath* AssignPath(AbsoluteServerPath* a, ServerName* path)
     {
-        vzi((boost.PathVariant*)a, path);
+        AssignServerVariantServerName((boost.PathVariant*)a, path);
         return a;
     }
 
@@ -574,11 +574,11 @@ unsafe internal partial class Module1
     }
     internal static unsafe bool ServerPathEquals(AbsoluteServerPath* a, AbsoluteServerPath* other)
     {
-        return vze((boost.PathVariant*)a, (boost.PathVariant*)other);
+        return ServerPathVariantEquals((boost.PathVariant*)a, (boost.PathVariant*)other);
     }
     internal static unsafe bool ServerPathNotEquals(AbsoluteServerPath* a, AbsoluteServerPath* other)
     {
-        return !(vze((boost.PathVariant*)a, (boost.PathVariant*)other));
+        return !(ServerPathVariantEquals((boost.PathVariant*)a, (boost.PathVariant*)other));
     }
     internal static unsafe bool IsServerPathEmpty(AbsoluteServerPath* a)
     {
@@ -601,34 +601,34 @@ unsafe internal partial class Module1
     }
     internal static unsafe void AssignAbsoluteOperand(boost.PathVariant* a, AbsolutePath* operand, int __unnamed001, boost.mpl.ObjectTag __unnamed002)
     {
-        // The storage is at offset 4 and the index at offset 0. The index is set from vzv's result
+        // The storage is at offset 4 and the index at offset 0. The index is set from ConstructServerVariantAbsolutePath's result
         // after the value has been placed into the storage.
-        SetWhichIndex(a, vzv(AsVoidPointer((boost.VariantStorage*)((byte*)a + 4)), operand));
+        SetWhichIndex(a, ConstructServerVariantAbsolutePath(AsVoidPointer((boost.VariantStorage*)((byte*)a + 4)), operand));
     }
     internal static unsafe void AssignServerOperand(boost.PathVariant* a, ServerName* operand, int __unnamed001, boost.mpl.ObjectTag __unnamed002)
     {
-        SetWhichIndex(a, vzu(AsVoidPointer((boost.VariantStorage*)((byte*)a + 4)), operand));
+        SetWhichIndex(a, ConstructServerVariantServerName(AsVoidPointer((boost.VariantStorage*)((byte*)a + 4)), operand));
     }
     internal static unsafe bool ApplyConstVisitor(boost.PathVariant* a, boost.detail.variant.ConstVisitor* visitor)
     {
         // The raw index at offset 0 and the logical ordinal are passed separately, because the
         // dispatchers below switch on the logical one.
-        return vzz(*(int*)a, ToOrdinal(a), visitor, GetStoragePointer((boost.VariantStorage*)((byte*)a + 4)));
+        return ServerVariantConstVisitation(*(int*)a, ToOrdinal(a), visitor, GetStoragePointer((boost.VariantStorage*)((byte*)a + 4)));
     }
     internal static unsafe void ApplyMutableVisitor(boost.PathVariant* a, boost.detail.variant.MutableVisitor* visitor)
     {
-        wac(*(int*)a, ToOrdinal(a), visitor, GetStoragePointer((boost.VariantStorage*)((byte*)a + 4)));
+        ServerVariantMutableVisitation(*(int*)a, ToOrdinal(a), visitor, GetStoragePointer((boost.VariantStorage*)((byte*)a + 4)));
     }
     internal static unsafe AbsolutePath* ApplyPathVisitor(boost.PathVariant* a, boost.detail.variant.PathVisitor* visitor)
     {
         AbsolutePath* path;
-        path = wae(*(int*)a, ToOrdinal(a), visitor, GetStoragePointer((boost.VariantStorage*)((byte*)a + 4)));
+        path = ServerVariantPathVisitation(*(int*)a, ToOrdinal(a), visitor, GetStoragePointer((boost.VariantStorage*)((byte*)a + 4)));
         return path;
     }
     internal static unsafe ServerName* ApplyServerVisitor(boost.PathVariant* a, boost.detail.variant.ServerVisitor* visitor)
     {
         ServerName* name;
-        name = waf(*(int*)a, ToOrdinal(a), visitor, GetStoragePointer((boost.VariantStorage*)((byte*)a + 4)));
+        name = ServerVariantNameVisitation(*(int*)a, ToOrdinal(a), visitor, GetStoragePointer((boost.VariantStorage*)((byte*)a + 4)));
         return name;
     }
     internal static unsafe bool DispatchConstVisitor(int internal_which, int logical_which, boost.detail.variant.ConstVisitor* visitor, void* storage, boost.mpl.ObjectTag __unnamed004, boost.PathVariant.has_fallback_type_ no_backup_flag, boost.mpl.UnusedTagB* __unnamed006, boost.detail.variant.UnusedTagC* __unnamed007)
@@ -639,11 +639,11 @@ unsafe internal partial class Module1
         switch (logical_which)
         {
             case 0:
-                flag = wah(internal_which, visitor, storage, null, no_backup_flag, 1);
+                flag = CompareServerVariantAbsolutePath(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
 
             case 1:
-                flag = wai(internal_which, visitor, storage, null, no_backup_flag, 1);
+                flag = CompareServerVariantServerName(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
 
             case 2:
@@ -735,11 +735,11 @@ unsafe internal partial class Module1
         switch (logical_which)
         {
             case 0:
-                wan(internal_which, visitor, storage, null, no_backup_flag, 1);
+                DestroyServerVariantAbsolutePath(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
 
             case 1:
-                wao(internal_which, visitor, storage, null, no_backup_flag, 1);
+                DestroyServerVariantServerName(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
 
             case 2:
@@ -839,11 +839,11 @@ unsafe internal partial class Module1
         switch (logical_which)
         {
             case 0:
-                path = wat(internal_which, visitor, storage, null, no_backup_flag, 1);
+                path = GetServerVariantAbsolutePath(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
 
             case 1:
-                path = wau(internal_which, visitor, storage, null, no_backup_flag, 1);
+                path = GetNullPathForServerName(internal_which, visitor, storage, null, no_backup_flag, 1);
                 break;
 
             case 2:

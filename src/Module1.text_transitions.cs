@@ -310,7 +310,7 @@ internal partial class Module1
 		// storage, and only then is the flag raised.
 		if (*(byte*)store != 0)
 		{
-			wtd((std.NativeWideString*)((byte*)store + 4), val);
+			CopyAssignWideString((std.NativeWideString*)((byte*)store + 4), val);
 		}
 		else
 		{
@@ -325,7 +325,7 @@ internal partial class Module1
 				}
 				else
 				{
-					wru(target, val);
+					CopyConstructWideString(target, val);
 					constructed = true;
 				}
 			}
@@ -498,8 +498,8 @@ internal partial class Module1
 			do
 			{
 				*current = *(byte*)_Val;
-				wtd((std.NativeWideString*)(current + 4), firstText);
-				wtd((std.NativeWideString*)(current + 32), secondText);
+				CopyAssignWideString((std.NativeWideString*)(current + 4), firstText);
+				CopyAssignWideString((std.NativeWideString*)(current + 32), secondText);
 				current += 60;
 			}
 			while (current != (byte*)_Last);
@@ -518,8 +518,8 @@ internal partial class Module1
 			do
 			{
 				*target = *source;
-				wtd((std.NativeWideString*)(target + 4), (std.NativeWideString*)(source + 4));
-				wtd((std.NativeWideString*)(target + 32), (std.NativeWideString*)(source + 32));
+				CopyAssignWideString((std.NativeWideString*)(target + 4), (std.NativeWideString*)(source + 4));
+				CopyAssignWideString((std.NativeWideString*)(target + 32), (std.NativeWideString*)(source + 32));
 				source += 60;
 				target += 60;
 			}
@@ -907,7 +907,7 @@ internal partial class Module1
 		*(int*)((byte*)applyScore + 8) = (int)controller;
 		// The lower-case search text is copied into the object at offset 12. ReleaseScoreText must
 		// later destroy that copy.
-		wru((std.NativeWideString*)((byte*)applyScore + 12), lower_search_string);
+		CopyConstructWideString((std.NativeWideString*)((byte*)applyScore + 12), lower_search_string);
 		return applyScore;
 	}
 	
@@ -922,7 +922,7 @@ internal partial class Module1
 	{
 		boost._bi.NestedBindingText* inner = (boost._bi.NestedBindingText*)((byte*)binding + 4);
 		boost._bi.NestedTextBuffer* text = (boost._bi.NestedTextBuffer*)((byte*)inner + 4);
-		wrw((std.NativeWideString*)text);
+		FreeWideString((std.NativeWideString*)text);
 	}
 	
 	internal unsafe static void ReleaseNestedAbsolute(boost._bi.NestedBindingFirst* binding)
@@ -934,12 +934,12 @@ internal partial class Module1
 	internal unsafe static void ReleaseNestedText(boost._bi.NestedBindingText* binding)
 	{
 		boost._bi.NestedTextBuffer* text = (boost._bi.NestedTextBuffer*)((byte*)binding + 4);
-		wrw((std.NativeWideString*)text);
+		FreeWideString((std.NativeWideString*)text);
 	}
 	
 	internal unsafe static void ReleaseScoreText(SearchPathControllerImpl.ApplyScore* applyScore)
 	{
-		wrw((std.NativeWideString*)((byte*)applyScore + 12));
+		FreeWideString((std.NativeWideString*)((byte*)applyScore + 12));
 	}
 	
 	internal unsafe static boost.OptionalRelativePath* InitializeFromRelativePath(boost.OptionalRelativePath* optional, RelativePath* val)

@@ -138,7 +138,7 @@ internal partial class Module1
             }
             else
             {
-                Module1.wli((ItemIdList*)ptr, operand);
+                Module1.ConstructClonedItemIdList((ItemIdList*)ptr, operand);
                 constructed = true;
             }
         }
@@ -175,7 +175,7 @@ internal partial class Module1
                 }
                 else
                 {
-                    Module1.wli(target, (ItemIdList*)storage);
+                    Module1.ConstructClonedItemIdList(target, (ItemIdList*)storage);
                     copied = true;
                 }
             }
@@ -202,7 +202,7 @@ internal partial class Module1
                 {
                     // The backup case reads the real list through the pointer stored in storage.
                     ItemIdList* rhs = (ItemIdList*)(*(int*)storage);
-                    Module1.wli(backupTarget, rhs);
+                    Module1.ConstructClonedItemIdList(backupTarget, rhs);
                     backupCopied = true;
                 }
             }
@@ -644,7 +644,7 @@ internal partial class Module1
             }
             if (index == 0)
             {
-                bool pathLess = Module1.AbsolutePathLess(Module1.xqp((boost.PathOrItemIdVariant*)first), Module1.xqp((boost.PathOrItemIdVariant*)other));
+                bool pathLess = Module1.AbsolutePathLess(Module1.GetVariantAbsolutePath((boost.PathOrItemIdVariant*)first), Module1.GetVariantAbsolutePath((boost.PathOrItemIdVariant*)other));
                 return pathLess;
             }
         }
@@ -687,7 +687,7 @@ internal partial class Module1
         {
             // When both sides hold the same non-path kind, the wide strings at offset 180 of each
             // value are compared.
-            result = Module1.wuy((std.NativeWideString*)((nint)first + 180), (std.NativeWideString*)((nint)other + 180));
+            result = Module1.WideStringOrdinalLess((std.NativeWideString*)((nint)first + 180), (std.NativeWideString*)((nint)other + 180));
         }
         return result;
     }

@@ -70,7 +70,7 @@ internal partial class Module1
 
     /// <summary>
     /// Offsets are in chars. Pointer differences are bytes and get halved, so a 20-byte span is 10
-    /// chars. way 0 measures from wum (or wuj for an output-only seek), 1 from the current
+    /// chars. way 0 measures from GetInputBegin (or GetOutputBegin for an output-only seek), 1 from the current
     /// position, and 2 from the high-water mark at +60. Bit 1 of which selects input and bit 2
     /// output. Failure puts -1 in the first field.
     /// </summary>
@@ -81,18 +81,18 @@ internal partial class Module1
       int way,
       int which)
     {
-        // Raise the high-water mark at +60 to wuo first, so end-relative seeks and the bound
+        // Raise the high-water mark at +60 to GetOutputNext first, so end-relative seeks and the bound
         // checks include text written since the last update.
-        if (wuo((std.CharBuffer*)self) != null && (uint)*(int*)((IntPtr)self + 60) < (uint)wuo((std.CharBuffer*)self))
-            *(int*)((IntPtr)self + 60) = (int)wuo((std.CharBuffer*)self);
-        if ((which & 1) != 0 && wun((std.CharBuffer*)self) != null)
+        if (GetOutputNext((std.CharBuffer*)self) != null && (uint)*(int*)((IntPtr)self + 60) < (uint)GetOutputNext((std.CharBuffer*)self))
+            *(int*)((IntPtr)self + 60) = (int)GetOutputNext((std.CharBuffer*)self);
+        if ((which & 1) != 0 && GetInputNext((std.CharBuffer*)self) != null)
         {
             // When both bits of which are set, only way 0 and 2 are accepted; a relative seek
             // returns -1.
             if (way == 2)
-                off = ((*(int*)((IntPtr)self + 60) - (int)wun((std.CharBuffer*)self)) >> 1) + off;
+                off = ((*(int*)((IntPtr)self + 60) - (int)GetInputNext((std.CharBuffer*)self)) >> 1) + off;
             else if (way == 0)
-                off = (((int)wum((std.CharBuffer*)self) - (int)wun((std.CharBuffer*)self)) >> 1) + off;
+                off = (((int)GetInputBegin((std.CharBuffer*)self) - (int)GetInputNext((std.CharBuffer*)self)) >> 1) + off;
             else if (way != 1 || (which & 2) != 0)
             {
                 *(int*)result = -1;
@@ -100,34 +100,34 @@ internal partial class Module1
                 *(int*)((IntPtr)result + 16) = 0;
                 return result;
             }
-            char* ptr = (char*)(off * 2 + (int)wun((std.CharBuffer*)self));
-            // The target must lie from wum up to the high-water mark, both ends included. For
+            char* ptr = (char*)(off * 2 + (int)GetInputNext((std.CharBuffer*)self));
+            // The target must lie from GetInputBegin up to the high-water mark, both ends included. For
             // example, 10 chars of text allow targets 0 through 10.
-            if ((uint)wum((std.CharBuffer*)self) <= (uint)ptr && (uint)((int)wun((std.CharBuffer*)self) + off * 2) <= (uint)*(int*)((IntPtr)self + 60))
+            if ((uint)GetInputBegin((std.CharBuffer*)self) <= (uint)ptr && (uint)((int)GetInputNext((std.CharBuffer*)self) + off * 2) <= (uint)*(int*)((IntPtr)self + 60))
             {
-                // Here off is a displacement from the position wun returns; the way 0 and way 2
+                // Here off is a displacement from the position GetInputNext returns; the way 0 and way 2
                 // cases were converted to it above.
-                wul((std.CharBuffer*)self, off);
-                // When output is also sought, it is moved by the distance from wuo to the new
+                AdvanceInputNext((std.CharBuffer*)self, off);
+                // When output is also sought, it is moved by the distance from GetOutputNext to the new
                 // input position, so both end on the same char.
                 if ((which & 2) != 0)
                 {
                     std.CharBuffer* hpPtr = (std.CharBuffer*)self;
-                    if (wuo(hpPtr) != null)
-                        wuk(hpPtr, ((int)wun(hpPtr) - (int)wuo(hpPtr)) >> 1);
+                    if (GetOutputNext(hpPtr) != null)
+                        AdvanceOutputNext(hpPtr, ((int)GetInputNext(hpPtr) - (int)GetOutputNext(hpPtr)) >> 1);
                 }
             }
             else
                 off = -1;
         }
-        else if ((which & 2) != 0 && wuo((std.CharBuffer*)self) != null)
+        else if ((which & 2) != 0 && GetOutputNext((std.CharBuffer*)self) != null)
         {
-            // Output-only seek: relative seeks always fail here, and targets must lie from wuj up
+            // Output-only seek: relative seeks always fail here, and targets must lie from GetOutputBegin up
             // to the high-water mark.
             if (way == 2)
-                off = ((*(int*)((IntPtr)self + 60) - (int)wuo((std.CharBuffer*)self)) >> 1) + off;
+                off = ((*(int*)((IntPtr)self + 60) - (int)GetOutputNext((std.CharBuffer*)self)) >> 1) + off;
             else if (way == 0)
-                off = (((int)wuj((std.CharBuffer*)self) - (int)wuo((std.CharBuffer*)self)) >> 1) + off;
+                off = (((int)GetOutputBegin((std.CharBuffer*)self) - (int)GetOutputNext((std.CharBuffer*)self)) >> 1) + off;
             else
             {
                 *(int*)result = -1;
@@ -135,9 +135,9 @@ internal partial class Module1
                 *(int*)((IntPtr)result + 16) = 0;
                 return result;
             }
-            char* ptr = (char*)(off * 2 + (int)wuo((std.CharBuffer*)self));
-            if ((uint)wuj((std.CharBuffer*)self) <= (uint)ptr && (uint)((int)wuo((std.CharBuffer*)self) + off * 2) <= (uint)*(int*)((IntPtr)self + 60))
-                wuk((std.CharBuffer*)self, off);
+            char* ptr = (char*)(off * 2 + (int)GetOutputNext((std.CharBuffer*)self));
+            if ((uint)GetOutputBegin((std.CharBuffer*)self) <= (uint)ptr && (uint)((int)GetOutputNext((std.CharBuffer*)self) + off * 2) <= (uint)*(int*)((IntPtr)self + 60))
+                AdvanceOutputNext((std.CharBuffer*)self, off);
             else
                 off = -1;
         }
@@ -150,58 +150,58 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Returns wug of the current input char. It returns wui() when there is no input area, or when
+    /// Returns WideCharToIntType of the current input char. It returns WideCharEof() when there is no input area, or when
     /// nothing is left and no written text can be exposed.
     /// </summary>
     internal static unsafe ushort UnderflowChar(boost.io.StreamBuffer2* self)
     {
-        if (wun((std.CharBuffer*)self) == null)
-            return wui();
-        if ((uint)wun((std.CharBuffer*)self) < (uint)wuh((std.CharBuffer*)self))
-            return wug(wun((std.CharBuffer*)self));
+        if (GetInputNext((std.CharBuffer*)self) == null)
+            return WideCharEof();
+        if ((uint)GetInputNext((std.CharBuffer*)self) < (uint)GetInputEnd((std.CharBuffer*)self))
+            return WideCharToIntType(GetInputNext((std.CharBuffer*)self));
         // When bit 1 at +68 is set and output exists, text written past the input end becomes
         // readable by moving the input end up to the high-water mark.
-        if ((*(int*)((IntPtr)self + 68) & 1) != 0 && wuo((std.CharBuffer*)self) != null)
+        if ((*(int*)((IntPtr)self + 68) & 1) != 0 && GetOutputNext((std.CharBuffer*)self) != null)
         {
-            char* charPtr1 = wun((std.CharBuffer*)self);
-            char* charPtr2 = wuo((std.CharBuffer*)self);
+            char* charPtr1 = GetInputNext((std.CharBuffer*)self);
+            char* charPtr2 = GetOutputNext((std.CharBuffer*)self);
             if (charPtr1 < charPtr2 || (uint)charPtr1 < (uint)*(int*)((IntPtr)self + 60))
             {
                 std.CharBuffer* hpPtr1 = (std.CharBuffer*)self;
                 std.CharBuffer* hpPtr2 = hpPtr1;
-                // The mark must be raised before it is passed to wuf; otherwise the newest written
+                // The mark must be raised before it is passed to SetInputArea; otherwise the newest written
                 // chars would stay out of reach.
-                if ((uint)*(int*)((IntPtr)self + 60) < (uint)wuo(hpPtr1))
-                    *(int*)((IntPtr)self + 60) = (int)wuo(hpPtr2);
-                wuf(hpPtr2, wum(hpPtr1), wun(hpPtr1), *(int*)((IntPtr)self + 60));
-                return wug(wun(hpPtr2));
+                if ((uint)*(int*)((IntPtr)self + 60) < (uint)GetOutputNext(hpPtr1))
+                    *(int*)((IntPtr)self + 60) = (int)GetOutputNext(hpPtr2);
+                SetInputArea(hpPtr2, GetInputBegin(hpPtr1), GetInputNext(hpPtr1), *(int*)((IntPtr)self + 60));
+                return WideCharToIntType(GetInputNext(hpPtr2));
             }
         }
 
-        return wui();
+        return WideCharEof();
     }
 
     /// <summary>
     /// The char array is freed only when the byte at +64 is set. It goes through the allocator at
-    /// +72, with a char count running up to wua if output exists, or up to wuh otherwise.
+    /// +72, with a char count running up to GetOutputEnd if output exists, or up to GetInputEnd otherwise.
     /// </summary>
     internal static unsafe void ResetStreamBuffer(boost.io.StreamBuffer2* self)
     {
         if (*(sbyte*)((IntPtr)self + 64) != 0)
         {
-            char* charPtr = wuo((std.CharBuffer*)self) == null ? wuh((std.CharBuffer*)self) : wua((std.CharBuffer*)self);
-            wut((std.CharacterAllocator*)((IntPtr)self + 72), wum((std.CharBuffer*)self), (uint)(((int)charPtr - (int)wum((std.CharBuffer*)self)) >> 1));
+            char* charPtr = GetOutputNext((std.CharBuffer*)self) == null ? GetInputEnd((std.CharBuffer*)self) : GetOutputEnd((std.CharBuffer*)self);
+            DeallocateWideChars((std.CharacterAllocator*)((IntPtr)self + 72), GetInputBegin((std.CharBuffer*)self), (uint)(((int)charPtr - (int)GetInputBegin((std.CharBuffer*)self)) >> 1));
         }
 
         *(sbyte*)((IntPtr)self + 64) = 0;
         // All pointers and the mark are cleared, so a second call frees nothing.
-        wuf((std.CharBuffer*)self, null, null, 0);
-        wtw((std.CharBuffer*)self, null, null);
+        SetInputArea((std.CharBuffer*)self, null, null, 0);
+        SetOutputArea((std.CharBuffer*)self, null, null);
         *(int*)((IntPtr)self + 60) = 0;
     }
 
     /// <summary>
-    /// The byte at +24 says whether the locale at +28 is present. wur runs only then, and the flag
+    /// The byte at +24 says whether the locale at +28 is present. ReleaseLocale runs only then, and the flag
     /// is cleared afterwards.
     /// </summary>
     internal static unsafe void ReleaseLocaleHolder(boost.io.detail.FormatState* self)
@@ -209,7 +209,7 @@ internal partial class Module1
         boost.LocaleHolder* a1 = (boost.LocaleHolder*)((IntPtr)self + 24);
         if (*(sbyte*)a1 == 0)
             return;
-        wur((std.locale*)((IntPtr)a1 + 4));
+        ReleaseLocale((std.locale*)((IntPtr)a1 + 4));
         *(sbyte*)a1 = 0;
     }
 
@@ -230,7 +230,7 @@ internal partial class Module1
         {
             std.locale* locale = (std.locale*)((IntPtr)targetHolder + 4);
             if (locale != null)
-                wtj(locale, (std.locale*)((IntPtr)sourceHolder + 4));
+                CopyConstructLocale(locale, (std.locale*)((IntPtr)sourceHolder + 4));
             *(sbyte*)targetHolder = 1;
         }
 
@@ -469,10 +469,10 @@ internal partial class Module1
       [MarshalAs(UnmanagedType.U2)] char fill)
     {
         *(int*)self = -1;
-        *(int*)((IntPtr)self + 92) = wtk();
+        *(int*)((IntPtr)self + 92) = MaxStreamSize();
         *(int*)((IntPtr)self + 96) = 0;
-        wti((std.NativeWideString*)((IntPtr)self + 4), 0U);
-        wti((std.NativeWideString*)((IntPtr)self + 32), 0U);
+        ResizeWideString((std.NativeWideString*)((IntPtr)self + 4), 0U);
+        ResizeWideString((std.NativeWideString*)((IntPtr)self + 32), 0U);
         *(int*)((IntPtr)self + 60) = 0;
         *(int*)((IntPtr)self + 60 + 4) = 6;
         *(char*)((IntPtr)self + 60 + 8) = fill;
@@ -486,7 +486,7 @@ internal partial class Module1
       std.CharFacet* fac,
       [MarshalAs(UnmanagedType.U2)] char c)
     {
-        return wtp(fac, 4, c);
+        return CharHasClass(fac, 4, c);
     }
 
     internal static unsafe sbyte NarrowChar(
@@ -494,7 +494,7 @@ internal partial class Module1
       [MarshalAs(UnmanagedType.U2)] char c,
       sbyte deflt)
     {
-        return wth(fac, c, deflt);
+        return NarrowWideChar(fac, c, deflt);
     }
 
     internal static unsafe std.locale* GetOptionalLocale(boost.LocaleHolder* opt)
@@ -543,8 +543,8 @@ internal partial class Module1
       boost.io.detail.MoveOperations* source)
     {
         *(int*)self = *(int*)source;
-        wtd((std.NativeWideString*)((IntPtr)self + 4), (std.NativeWideString*)((IntPtr)source + 4));
-        wtd((std.NativeWideString*)((IntPtr)self + 32), (std.NativeWideString*)((IntPtr)source + 32));
+        CopyAssignWideString((std.NativeWideString*)((IntPtr)self + 4), (std.NativeWideString*)((IntPtr)source + 4));
+        CopyAssignWideString((std.NativeWideString*)((IntPtr)self + 32), (std.NativeWideString*)((IntPtr)source + 32));
         boost.io.detail.FormatState* sourceState = (boost.io.detail.FormatState*)((IntPtr)source + 60);
         boost.io.detail.FormatState* targetState = (boost.io.detail.FormatState*)((IntPtr)self + 60);
         *(int*)targetState = *(int*)sourceState;
@@ -594,7 +594,7 @@ internal partial class Module1
 
     internal static unsafe uint GetBufferLength(boost.io.StreamBuffer2* self)
     {
-        return (uint)(((int)wuo((std.CharBuffer*)self) - (int)wuj((std.CharBuffer*)self)) >> 1);
+        return (uint)(((int)GetOutputNext((std.CharBuffer*)self) - (int)GetOutputBegin((std.CharBuffer*)self)) >> 1);
     }
 
     internal static unsafe uint* SelectSmallerValue(uint* _Left, uint* _Right)
@@ -616,7 +616,7 @@ internal partial class Module1
       [MarshalAs(UnmanagedType.U2)] char prefix_space,
       [MarshalAs(UnmanagedType.U1)] bool center)
     {
-        wti(res, 0U);
+        ResizeWideString(res, 0U);
         if (w > 0 && (uint)w > size)
         {
             // The prefix counts toward the width. With w=10, size=5 and a prefix, num is 6 and 4
@@ -624,7 +624,7 @@ internal partial class Module1
             int num = (prefix_space == 0 ? 0 : 1) + (int)size;
             int i = w - num;
             int num2 = 0;
-            wsd(res, (uint)w);
+            ReserveWideString(res, (uint)w);
             // Centering puts the smaller half after the text: i=3 gives two fill chars before and
             // one after.
             if (center)
@@ -640,27 +640,27 @@ internal partial class Module1
                 i = 0;
             }
             if (i != 0)
-                wsf(res, (uint)i, fill_char);
+                AppendWideChars(res, (uint)i, fill_char);
             // The order is fill, prefix, text, fill, so the prefix always sits next to the text
             // and is never split from it by fill.
             if (prefix_space != 0)
-                wsf(res, 1U, prefix_space);
+                AppendWideChars(res, 1U, prefix_space);
             if (size != 0U)
-                wsf(res, beg, size);
+                AppendWideChars(res, beg, size);
             if (num2 == 0)
                 return;
-            wsf(res, (uint)num2, fill_char);
+            AppendWideChars(res, (uint)num2, fill_char);
         }
         else
         {
             // With no padding, the output is exactly prefix plus text. A width of zero or less
             // never pads.
-            wsd(res, (uint)((prefix_space == 0 ? 0 : 1) + (int)size));
+            ReserveWideString(res, (uint)((prefix_space == 0 ? 0 : 1) + (int)size));
             if (prefix_space != 0)
-                wsf(res, 1U, prefix_space);
+                AppendWideChars(res, 1U, prefix_space);
             if (size == 0U)
                 return;
-            wsf(res, beg, size);
+            AppendWideChars(res, beg, size);
         }
     }
 
@@ -677,7 +677,7 @@ internal partial class Module1
 
     internal static unsafe void ThrowTooManyArgs(boost.io.too_many_args* self)
     {
-        wry((std.exception*)self);
+        DestroyStdException((std.exception*)self);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -709,22 +709,22 @@ internal partial class Module1
 
     internal static unsafe void ThrowTooFewArgs(boost.io.too_few_args* self)
     {
-        wry((std.exception*)self);
+        DestroyStdException((std.exception*)self);
     }
 
     internal static unsafe void ThrowBadFormatString(boost.io.bad_format_string* self)
     {
-        wry((std.exception*)self);
+        DestroyStdException((std.exception*)self);
     }
 
     internal static unsafe void ThrowFormatError(boost.io.format_error* self)
     {
-        wry((std.exception*)self);
+        DestroyStdException((std.exception*)self);
     }
 
     internal static unsafe void ReleaseFacet(std.locale.facet* self)
     {
-        wra(self);
+        DestroyLocaleFacet(self);
     }
 
     internal static unsafe void DisposeHandle(KkItem* self)
@@ -993,7 +993,7 @@ internal partial class Module1
 
     internal static unsafe void WriteInt64(std.OutStream* os, long* x)
     {
-        wuv(os, *x);
+        StreamInsertNumber(os, *x);
     }
 
     /// <summary>

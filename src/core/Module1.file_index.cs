@@ -275,7 +275,7 @@ internal partial class Module1
     }
 
     /// <summary>~thread(): detaches; the thread runs on, unreferenced.</summary>
-    internal static unsafe void wyf(boost.thread* thread)
+    internal static unsafe void DetachBoostThread(boost.thread* thread)
     {
         int handle = *(int*)thread;
         if (handle != 0)

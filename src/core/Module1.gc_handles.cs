@@ -78,7 +78,7 @@ internal partial class Module1
         ConstructAbsolutePath((AbsolutePath*)((byte*)_Ptr + 104), (AbsolutePath*)((byte*)_Val + 104));
     }
 
-    internal static unsafe void CopyConstructItemIdList(ItemIdList* arg0, ItemIdList* source) => wli(arg0, source);
+    internal static unsafe void CopyConstructItemIdList(ItemIdList* arg0, ItemIdList* source) => ConstructClonedItemIdList(arg0, source);
 
     internal static unsafe void CopyConstructPathEntry(std.PathEntry* _Ptr, std.PathEntry* _Val)
     {
@@ -169,7 +169,7 @@ internal partial class Module1
     internal static unsafe bool MatchesFileNameMask(FileNameMask* arg0, FileName* arg1)
     {
         char* mask = GetWideChars((std.NativeWideString*)arg0), name = GetWideChars((std.NativeWideString*)arg1);
-        uint mask_length = wvf((std.NativeWideString*)arg0), name_length = wvf((std.NativeWideString*)arg1);
+        uint mask_length = GetWideStringLength((std.NativeWideString*)arg0), name_length = GetWideStringLength((std.NativeWideString*)arg1);
         uint m = 0, n = 0, star = uint.MaxValue, resume = 0;
         while (n < name_length)
         {

@@ -103,19 +103,19 @@ internal partial class Module1
     internal static unsafe void FreeBoundGcRootD(boost._bi.BoundGcRootD* part) => FreeHandleValue((boost._bi.GcRootHandle*)part);
 
     /// <summary>Unlocks the mutex at the address.</summary>
-    internal static unsafe void wxu(int mutex)
+    internal static unsafe void UnlockMutex(int mutex)
     {
         Interlocked.Exchange(ref *(int*)mutex, 0);
     }
 
     /// <summary>boost::date_time's negative infinity: the least 64-bit value.</summary>
-    internal static long wxy()
+    internal static long NegInfinityValue()
     {
         return long.MinValue;
     }
 
     /// <summary>Positive infinity: the greatest 64-bit value (one below it is not-a-date-time).</summary>
-    internal static long wxz()
+    internal static long PosInfinityValue()
     {
         return long.MaxValue;
     }

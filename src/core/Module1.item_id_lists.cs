@@ -59,7 +59,7 @@ internal partial class Module1
     internal static unsafe void AssignFolderItemTie(boost.tuples.FolderItemTieCons* tuple, boost.tuples.FolderItemTuple* k)
     {
         AssignElementHandle((boost.ElementHandle*)*(uint*)tuple, (boost.ElementHandle*)k);
-        wlj((ItemIdList*)*(uint*)((byte*)tuple + 4), (ItemIdList*)((byte*)k + 8));
+        AssignItemIdList((ItemIdList*)*(uint*)((byte*)tuple + 4), (ItemIdList*)((byte*)k + 8));
     }
 
     /// <summary>vector&lt;ItemIdList&gt;::clear: the ids are freed, the storage is kept.</summary>
@@ -82,7 +82,7 @@ internal partial class Module1
     internal static unsafe void ClearIntVector(std.IntVector* self) => ((int*)self)[4] = ((int*)self)[3];
 
     /// <summary>ItemIdList assignment: the target frees its list and keeps a copy of the source's.</summary>
-    internal static unsafe void wlj(ItemIdList* dest, ItemIdList* source)
+    internal static unsafe void AssignItemIdList(ItemIdList* dest, ItemIdList* source)
     {
         if (dest == source)
             return;

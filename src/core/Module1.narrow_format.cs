@@ -255,9 +255,9 @@ internal partial class Module1
             return;
         uint new_capacity = Math.Max(count | 15u, capacity + capacity / 2);
         sbyte* buffer = (sbyte*)@new(new_capacity + 1);
-        Buffer.MemoryCopy(wrr(s), buffer, new_capacity + 1, wzp(s) + 1);
+        Buffer.MemoryCopy(GetNarrowStringData(s), buffer, new_capacity + 1, GetNarrowStringLength(s) + 1);
         if (capacity > 15)
-            delete(wrr(s));
+            delete(GetNarrowStringData(s));
         *(int*)((byte*)s + 4) = (int)buffer;
         *(uint*)((byte*)s + 24) = new_capacity;
     }
@@ -267,29 +267,29 @@ internal partial class Module1
     {
         if (target == source)
             return;
-        uint size = wzp(source);
+        uint size = GetNarrowStringLength(source);
         narrow_reserve(target, size);
-        Buffer.MemoryCopy(wrr(source), wrr(target), size + 1, size);
+        Buffer.MemoryCopy(GetNarrowStringData(source), GetNarrowStringData(target), size + 1, size);
         *(uint*)((byte*)target + 20) = size;
-        wrr(target)[size] = 0;
+        GetNarrowStringData(target)[size] = 0;
     }
 
     /// <summary>resize: truncates, or pads with zero characters.</summary>
     internal static unsafe void InitNarrowString(std.NarrowStdString* s, uint size)
     {
-        uint old_size = wzp(s);
+        uint old_size = GetNarrowStringLength(s);
         narrow_reserve(s, size);
         for (uint i = old_size; i < size; i++)
-            wrr(s)[i] = 0;
+            GetNarrowStringData(s)[i] = 0;
         *(uint*)((byte*)s + 20) = size;
-        wrr(s)[size] = 0;
+        GetNarrowStringData(s)[size] = 0;
     }
 
     /// <summary>Frees the heap buffer and leaves an empty inline string.</summary>
     internal static unsafe void DestroyNarrowString(std.NarrowStdString* s)
     {
         if (*(uint*)((byte*)s + 24) > 15)
-            delete(wrr(s));
+            delete(GetNarrowStringData(s));
         narrow_init(s);
     }
 
@@ -357,7 +357,7 @@ internal partial class Module1
     internal static unsafe sbyte NarrowCharacter(std.CharacterFacet* fac, sbyte c, sbyte deflt) => c;
 
     /// <summary>operator&lt;&lt;(unsigned short): written as the number it is.</summary>
-    internal static unsafe void WriteUnsignedShort(std.OutputStream* os, ushort value) => wvm(os, value);
+    internal static unsafe void WriteUnsignedShort(std.OutputStream* os, ushort value) => StreamInsertInt(os, value);
 
     /// <summary>The exit handler RegisterExitHandler3 registers: no static object of the program needs tearing down.</summary>
     internal static void OnProcessExit3()

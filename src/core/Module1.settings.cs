@@ -143,22 +143,22 @@ internal partial class Module1
         AssignPresentationParameters((PresentationParametersList*)((byte*)arg0 + 4), val);
     }
 
-    internal static unsafe void vxt(std.exception* arg0) => throw new ExternalException("SurfException", *(int*)((byte*)arg0 + 4));
+    internal static unsafe void RaiseSurfException(std.exception* arg0) => throw new ExternalException("SurfException", *(int*)((byte*)arg0 + 4));
 
-    internal static unsafe void wuv(std.OutStream* os, int arg1) => stream_write(os, arg1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+    internal static unsafe void StreamInsertNumber(std.OutStream* os, int arg1) => stream_write(os, arg1.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
-    internal static unsafe void wuv(std.OutStream* os, uint arg1) => stream_write(os, arg1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+    internal static unsafe void StreamInsertNumber(std.OutStream* os, uint arg1) => stream_write(os, arg1.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
-    internal static unsafe void wuv(std.OutStream* os, long arg1) => stream_write(os, arg1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+    internal static unsafe void StreamInsertNumber(std.OutStream* os, long arg1) => stream_write(os, arg1.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
-    internal static unsafe void wuv(std.OutStream* os, ulong arg1) => stream_write(os, arg1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+    internal static unsafe void StreamInsertNumber(std.OutStream* os, ulong arg1) => stream_write(os, arg1.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
     /// <summary>As an ostream without boolalpha: 1 or 0.</summary>
-    internal static unsafe void wuv(std.OutStream* os, bool arg1) => stream_write(os, arg1 ? "1" : "0");
+    internal static unsafe void StreamInsertNumber(std.OutStream* os, bool arg1) => stream_write(os, arg1 ? "1" : "0");
 
-    internal static unsafe void xrb(std.OutStream* os, uint arg1) => wuv(os, arg1);
+    internal static unsafe void StreamInsertUnsigned(std.OutStream* os, uint arg1) => StreamInsertNumber(os, arg1);
 
-    internal static unsafe bool wxk(std.NativeWideString* actualKey, std.NativeWideString* targetKey) => WideStringEquals(actualKey, targetKey);
+    internal static unsafe bool AreWideStringsEqual(std.NativeWideString* actualKey, std.NativeWideString* targetKey) => WideStringEquals(actualKey, targetKey);
 
     // std::deque<AbsolutePath> (std.AbsolutePathDeque), laid out as deque<int> in Module1.item_id_lists.cs with one path a
     // block: the map of blocks at 16, its size at 20, the first position at 24 and the size at 28.

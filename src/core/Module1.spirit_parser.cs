@@ -8,7 +8,7 @@ internal partial class Module1
     {
         ConstructWideString(arg0, mask);
         char* text = GetWideChars(arg0);
-        for (uint i = 0, count = wvf(arg0); i < count; i++)
+        for (uint i = 0, count = GetWideStringLength(arg0); i < count; i++)
             text[i] = char.ToLowerInvariant(text[i]);
     }
 
@@ -145,8 +145,8 @@ internal partial class Module1
     private static unsafe int match_literal(boost.spirit.Scanner* scan, std.NativeWideString* literal)
     {
         char* position = scan_position(scan), end = (char*)*(uint*)((byte*)scan + 4);
-        uint length = wvf(literal);
-        if (end - position < length || memcmp(position, wuw(literal), length * 2) != 0)
+        uint length = GetWideStringLength(literal);
+        if (end - position < length || memcmp(position, GetWideStringData(literal), length * 2) != 0)
             return -1;
         *(uint*)*(uint*)scan = (uint)(position + length);
         return (int)length;
@@ -172,7 +172,7 @@ internal partial class Module1
     }
 
     /// <summary>The largest value of a colour channel.</summary>
-    internal static unsafe byte wzm()
+    internal static unsafe byte MaxColorChannel()
     {
         return byte.MaxValue;
     }

@@ -193,8 +193,8 @@ internal partial class Module1
             wide_assign(text, chars, (uint)replaced.Length);
     }
 
-    /// <summary>Frees a block from wxh (operator delete[]).</summary>
-    internal static unsafe void wrx(uint heap)
+    /// <summary>Frees a block from NewHeapBlock (operator delete[]).</summary>
+    internal static unsafe void DeleteHeapBlock(uint heap)
     {
         delete(heap);
     }
@@ -205,10 +205,10 @@ internal partial class Module1
     /// <summary>Appends count chars from text, or count times fill when text is null; text may lie in s.</summary>
     private static unsafe void narrow_append(std.NarrowStdString* s, sbyte* text, uint count, sbyte fill)
     {
-        uint size = wzp(s);
-        long inside = text != null && text >= wrr(s) && text <= wrr(s) + size ? text - wrr(s) : -1;
+        uint size = GetNarrowStringLength(s);
+        long inside = text != null && text >= GetNarrowStringData(s) && text <= GetNarrowStringData(s) + size ? text - GetNarrowStringData(s) : -1;
         narrow_reserve(s, size + count);
-        sbyte* data = wrr(s);
+        sbyte* data = GetNarrowStringData(s);
         if (inside >= 0)
             text = data + inside;
         for (uint i = 0; i < count; i++)
@@ -218,34 +218,34 @@ internal partial class Module1
     }
 
     /// <summary>append(count, fill_char).</summary>
-    internal static unsafe void wvj(std.NarrowStdString* res, uint count, sbyte fill_char)
+    internal static unsafe void AppendNarrowChars(std.NarrowStdString* res, uint count, sbyte fill_char)
     {
         narrow_append(res, null, count, fill_char);
     }
 
     /// <summary>append(beg, size).</summary>
-    internal static unsafe void wvj(std.NarrowStdString* res, sbyte* beg, uint size)
+    internal static unsafe void AppendNarrowChars(std.NarrowStdString* res, sbyte* beg, uint size)
     {
         narrow_append(res, beg, size, 0);
     }
 
     /// <summary>resize(count): truncates, or pads with zero chars.</summary>
-    internal static unsafe void wwe(std.NarrowStdString* res, uint count)
+    internal static unsafe void ResizeNarrowString(std.NarrowStdString* res, uint count)
     {
-        if (count > wzp(res))
-            narrow_append(res, null, count - wzp(res), 0);
+        if (count > GetNarrowStringLength(res))
+            narrow_append(res, null, count - GetNarrowStringLength(res), 0);
         *(uint*)((byte*)res + 20) = count;
-        wrr(res)[count] = 0;
+        GetNarrowStringData(res)[count] = 0;
     }
 
     /// <summary>reserve(count).</summary>
-    internal static unsafe void wwg(std.NarrowStdString* res, uint count)
+    internal static unsafe void ReserveNarrowString(std.NarrowStdString* res, uint count)
     {
         narrow_reserve(res, count);
     }
 
     /// <summary>operator new[].</summary>
-    internal static unsafe void* wxh(uint byteCount)
+    internal static unsafe void* NewHeapBlock(uint byteCount)
     {
         return @new(byteCount);
     }

@@ -57,11 +57,11 @@ internal partial class Module1
         void* content = path_variant_content(path);
         if (ToOrdinal(path) == 0)
         {
-            vzh(arg0, (AbsolutePath*)content);
+            AssignServerVariantAbsolutePath(arg0, (AbsolutePath*)content);
         }
         else
         {
-            vzi(arg0, (ServerName*)content);
+            AssignServerVariantServerName(arg0, (ServerName*)content);
         }
     }
 
@@ -121,74 +121,74 @@ internal partial class Module1
         DestroyRange(_First, _Last, arg2, default(std._Scalar_ptr_iterator_tag));
     }
 
-    internal static unsafe void vvn(sbyte* _Ptr, uint _Count, sbyte* _Val, std.VectorAllocator* arg3)
+    internal static unsafe void UninitializedFillBytes(sbyte* _Ptr, uint _Count, sbyte* _Val, std.VectorAllocator* arg3)
     {
         FillRangeChecked(_Ptr, _Count, _Val, arg3, default(std._Scalar_ptr_iterator_tag), default(std._Range_checked_iterator_tag));
     }
 
-    internal static unsafe void vwh(sbyte* _First, uint _Count, sbyte* _Val)
+    internal static unsafe void FillByteCount(sbyte* _First, uint _Count, sbyte* _Val)
     {
         FillRangeUnchecked(_First, _Count, _Val, default(std._Range_checked_iterator_tag));
     }
 
     /// <summary>Copies the characters between two string iterators (position at +4) to _Ptr.</summary>
-    internal static unsafe char* vwv(std.IterCursor _First, std.IterCursor _Last, char* _Ptr, std.CharacterAllocator* arg3)
+    internal static unsafe char* UninitializedCopyWideChars(std.IterCursor _First, std.IterCursor _Last, char* _Ptr, std.CharacterAllocator* arg3)
     {
         return CopyCharsForward(GetIterBase(&_First), GetIterBase(&_Last), _Ptr, default(std.random_access_iterator_tag), default(std._Scalar_ptr_iterator_tag), default(std._Range_checked_iterator_tag));
     }
 
-    internal static unsafe sbyte* vww(sbyte* _First, sbyte* _Last, sbyte* _Ptr, std.VectorAllocator* arg3)
+    internal static unsafe sbyte* UninitializedCopyBytes(sbyte* _First, sbyte* _Last, sbyte* _Ptr, std.VectorAllocator* arg3)
     {
         return CopyBytesForward(_First, _Last, _Ptr, arg3, default(std._Scalar_ptr_iterator_tag), default(std._Range_checked_iterator_tag));
     }
 
     /// <summary>Copies the bytes between two checked iterators (position at +4) to _Ptr.</summary>
-    internal static unsafe sbyte* vwx(std.ByteIterator _First, std.ByteIterator _Last, sbyte* _Ptr, std.VectorAllocator* arg3)
+    internal static unsafe sbyte* UninitializedCopyIteratorBytes(std.ByteIterator _First, std.ByteIterator _Last, sbyte* _Ptr, std.VectorAllocator* arg3)
     {
-        return vww((sbyte*)*(uint*)((byte*)&_First + 4), (sbyte*)*(uint*)((byte*)&_Last + 4), _Ptr, arg3);
+        return UninitializedCopyBytes((sbyte*)*(uint*)((byte*)&_First + 4), (sbyte*)*(uint*)((byte*)&_Last + 4), _Ptr, arg3);
     }
 
-    internal static unsafe sbyte* vxd(sbyte* _First, sbyte* _Last, sbyte* _Dest, std.VectorAllocator* _Al)
+    internal static unsafe sbyte* UninitializedMoveBytes(sbyte* _First, sbyte* _Last, sbyte* _Dest, std.VectorAllocator* _Al)
     {
-        return vww(_First, _Last, _Dest, _Al);
+        return UninitializedCopyBytes(_First, _Last, _Dest, _Al);
     }
 
     /// <summary>format % const char*.</summary>
-    internal static unsafe boost.BoostPathBuilder* vxj(boost.BoostPathBuilder* a, sbyte** x)
+    internal static unsafe boost.BoostPathBuilder* FeedFormatNarrowText(boost.BoostPathBuilder* a, sbyte** x)
     {
         format_feed(a, false, os => WriteStringOrdinal((std.OutputStream*)os, x));
         return a;
     }
 
     /// <summary>format % int.</summary>
-    internal static unsafe boost.BoostPathBuilder* vxk(boost.BoostPathBuilder* a, int* x)
+    internal static unsafe boost.BoostPathBuilder* FeedFormatInt(boost.BoostPathBuilder* a, int* x)
     {
         format_feed(a, false, os => WriteIntOrdinal((std.OutputStream*)os, x));
         return a;
     }
 
     /// <summary>A local root: a drive root such as C:\, or / on Linux.</summary>
-    internal static unsafe bool vxw(std.NativeWideString* path)
+    internal static unsafe bool IsLocalRootPath(std.NativeWideString* path)
     {
-        char* text = wuw(path);
-        uint length = wvf(path);
+        char* text = GetWideStringData(path);
+        uint length = GetWideStringLength(path);
         return length == 1 ? text[0] == '/' : length == 3 && char.IsLetter(text[0]) && text[0] < 128 && text[1] == ':' && text[2] == '\\';
     }
 
     /// <summary>A share root: \\server\share.</summary>
-    internal static unsafe bool vxx(std.NativeWideString* path)
+    internal static unsafe bool IsShareRootPath(std.NativeWideString* path)
     {
-        char* text = wuw(path);
-        uint length = wvf(path);
+        char* text = GetWideStringData(path);
+        uint length = GetWideStringLength(path);
         uint server = unc_name_end(text, length, 2);
         return server > 2 && server < length && text[server] == '\\' && unc_name_end(text, length, server + 1) == length && length > server + 1;
     }
 
     /// <summary>A server root: \\server.</summary>
-    internal static unsafe bool wdq(std.NativeWideString* path)
+    internal static unsafe bool IsServerRootPath(std.NativeWideString* path)
     {
-        char* text = wuw(path);
-        uint length = wvf(path);
+        char* text = GetWideStringData(path);
+        uint length = GetWideStringLength(path);
         return length > 2 && unc_name_end(text, length, 2) == length;
     }
 
@@ -213,7 +213,7 @@ internal partial class Module1
     /// Variant equality: the same alternative, then the comparer visitor, which holds the left
     /// variant, applied to the right one.
     /// </summary>
-    internal static unsafe bool vze(boost.PathVariant* arg0, boost.PathVariant* arg1)
+    internal static unsafe bool ServerPathVariantEquals(boost.PathVariant* arg0, boost.PathVariant* arg1)
     {
         if (ToOrdinal(arg0) != ToOrdinal(arg1))
         {
@@ -225,7 +225,7 @@ internal partial class Module1
     }
 
     /// <summary>variant = AbsolutePath.</summary>
-    internal static unsafe void vzh(boost.PathVariant* arg0, AbsolutePath* path)
+    internal static unsafe void AssignServerVariantAbsolutePath(boost.PathVariant* arg0, AbsolutePath* path)
     {
         if (ToOrdinal(arg0) == 0)
         {
@@ -239,7 +239,7 @@ internal partial class Module1
     }
 
     /// <summary>variant = ServerName.</summary>
-    internal static unsafe void vzi(boost.PathVariant* arg0, ServerName* path)
+    internal static unsafe void AssignServerVariantServerName(boost.PathVariant* arg0, ServerName* path)
     {
         if (ToOrdinal(arg0) == 1)
         {
@@ -253,51 +253,51 @@ internal partial class Module1
     }
 
     /// <summary>Copies a ServerName into the variant's storage; it is alternative 1.</summary>
-    internal static unsafe int vzu(void* storage, ServerName* operand)
+    internal static unsafe int ConstructServerVariantServerName(void* storage, ServerName* operand)
     {
         ConstructWideString((std.NativeWideString*)storage, (std.NativeWideString*)operand);
         return 1;
     }
 
     /// <summary>Copies an AbsolutePath into the variant's storage; it is alternative 0.</summary>
-    internal static unsafe int vzv(void* storage, AbsolutePath* operand)
+    internal static unsafe int ConstructServerVariantAbsolutePath(void* storage, AbsolutePath* operand)
     {
         ConstructAbsolutePath((AbsolutePath*)storage, operand);
         return 0;
     }
 
-    internal static unsafe bool vzz(int internal_which, int logical_which, boost.detail.variant.ConstVisitor* visitor, void* storage)
+    internal static unsafe bool ServerVariantConstVisitation(int internal_which, int logical_which, boost.detail.variant.ConstVisitor* visitor, void* storage)
     {
         return DispatchConstVisitor(internal_which, logical_which, visitor, storage, default(boost.mpl.ObjectTag), default(boost.PathVariant.has_fallback_type_), null, null);
     }
 
-    internal static unsafe void wac(int internal_which, int logical_which, boost.detail.variant.MutableVisitor* visitor, void* storage)
+    internal static unsafe void ServerVariantMutableVisitation(int internal_which, int logical_which, boost.detail.variant.MutableVisitor* visitor, void* storage)
     {
         DispatchMutableVisitor(internal_which, logical_which, visitor, storage, default(boost.mpl.ObjectTag), default(boost.PathVariant.has_fallback_type_), null, null);
     }
 
-    internal static unsafe AbsolutePath* wae(int internal_which, int logical_which, boost.detail.variant.PathVisitor* visitor, void* storage)
+    internal static unsafe AbsolutePath* ServerVariantPathVisitation(int internal_which, int logical_which, boost.detail.variant.PathVisitor* visitor, void* storage)
     {
         return DispatchPathVisitor(internal_which, logical_which, visitor, storage, default(boost.mpl.ObjectTag), default(boost.PathVariant.has_fallback_type_), null, null);
     }
 
-    internal static unsafe ServerName* waf(int internal_which, int logical_which, boost.detail.variant.ServerVisitor* visitor, void* storage)
+    internal static unsafe ServerName* ServerVariantNameVisitation(int internal_which, int logical_which, boost.detail.variant.ServerVisitor* visitor, void* storage)
     {
         return VisitServerNameByIndex(internal_which, logical_which, visitor, storage, default(boost.mpl.ObjectTag), default(boost.PathVariant.has_fallback_type_), null, null);
     }
 
-    internal static unsafe bool wah(int internal_which, boost.detail.variant.ConstVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe bool CompareServerVariantAbsolutePath(int internal_which, boost.detail.variant.ConstVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
     {
         return TryVisitAbsolutePath(internal_which, visitor, storage, null, default(boost.mpl.ObjectTag));
     }
 
-    internal static unsafe bool wai(int internal_which, boost.detail.variant.ConstVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe bool CompareServerVariantServerName(int internal_which, boost.detail.variant.ConstVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
     {
         return TryVisitServerName(internal_which, visitor, storage, null, default(boost.mpl.ObjectTag));
     }
 
     /// <summary>The destroyer on an AbsolutePath; a backup copy (negative index) is also freed.</summary>
-    internal static unsafe void wan(int internal_which, boost.detail.variant.MutableVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe void DestroyServerVariantAbsolutePath(int internal_which, boost.detail.variant.MutableVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
     {
         if (internal_which >= 0)
         {
@@ -311,7 +311,7 @@ internal partial class Module1
     }
 
     /// <summary>The destroyer on a ServerName; a backup copy (negative index) is also freed.</summary>
-    internal static unsafe void wao(int internal_which, boost.detail.variant.MutableVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe void DestroyServerVariantServerName(int internal_which, boost.detail.variant.MutableVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
     {
         if (internal_which >= 0)
         {
@@ -325,36 +325,36 @@ internal partial class Module1
     }
 
     /// <summary>get&lt;AbsolutePath&gt; on alternative 0: the stored path.</summary>
-    internal static unsafe AbsolutePath* wat(int internal_which, boost.detail.variant.PathVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe AbsolutePath* GetServerVariantAbsolutePath(int internal_which, boost.detail.variant.PathVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
     {
         return GetAbsolutePathStorage(internal_which, (boost.detail.variant.AbsolutePathGetter*)visitor, storage, null, default(boost.mpl.ObjectTag));
     }
 
     /// <summary>get&lt;AbsolutePath&gt; on alternative 1, a ServerName: none.</summary>
-    internal static unsafe AbsolutePath* wau(int internal_which, boost.detail.variant.PathVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe AbsolutePath* GetNullPathForServerName(int internal_which, boost.detail.variant.PathVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
     {
         return GetAbsolutePathFallback(internal_which, (boost.detail.variant.AbsolutePathGetter*)visitor, storage, null, default(boost.mpl.ObjectTag));
     }
 
     /// <summary>allocator&lt;char&gt;::allocate.</summary>
-    internal static unsafe sbyte* wvh(std.VectorAllocator* arg0, uint _Capacity)
+    internal static unsafe sbyte* AllocateByteStorage(std.VectorAllocator* arg0, uint _Capacity)
     {
         return (sbyte*)@new(_Capacity);
     }
 
     /// <summary>ostream &lt;&lt; int.</summary>
-    internal static unsafe void wvm(std.OutputStream* os, int arg1)
+    internal static unsafe void StreamInsertInt(std.OutputStream* os, int arg1)
     {
         stream_integer(os, arg1, true);
     }
 
-    internal static unsafe void wxi(std.VectorAllocator* arg0, sbyte* arg1, uint arg2)
+    internal static unsafe void DeallocateByteStorage(std.VectorAllocator* arg0, sbyte* arg1, uint arg2)
     {
         delete(arg1);
     }
 
     /// <summary>allocator&lt;char&gt;::max_size.</summary>
-    internal static unsafe uint wzr(std.VectorAllocator* arg0)
+    internal static unsafe uint ByteAllocatorMaxSize(std.VectorAllocator* arg0)
     {
         return uint.MaxValue;
     }
@@ -622,11 +622,11 @@ internal partial class Module1
             {
                 if (wide)
                 {
-                    wti((std.NativeWideString*)(item + 4), 0);
+                    ResizeWideString((std.NativeWideString*)(item + 4), 0);
                 }
                 else
                 {
-                    wwe((std.NarrowStdString*)(item + 4), 0);
+                    ResizeNarrowString((std.NarrowStdString*)(item + 4), 0);
                 }
             }
         }

@@ -45,7 +45,7 @@ internal partial class Module1
         if (type == 0)
             ConstructAbsolutePath((AbsolutePath*)target, (AbsolutePath*)source);
         else
-            wli((ItemIdList*)target, (ItemIdList*)source);
+            ConstructClonedItemIdList((ItemIdList*)target, (ItemIdList*)source);
     }
 
     private static unsafe void destroy_path_content(int type, void* content)
@@ -156,13 +156,13 @@ internal partial class Module1
     internal static unsafe void StoreFoundBackupItemIdList(boost.detail.variant.PathOrItemIdGetter* arg0, boost.detail.variant.ItemIdListStorage* arg1, boost.mpl.ObjectTag pos) => *((int*)arg0 + 1) = *(int*)arg1;
 
     /// <summary>ItemIdList's copy construction: the copy owns a clone of the id list.</summary>
-    internal static unsafe void wli(ItemIdList* _Ptr, ItemIdList* _Val)
+    internal static unsafe void ConstructClonedItemIdList(ItemIdList* _Ptr, ItemIdList* _Val)
     {
         *(int*)_Ptr = (int)ILClone((_ITEMIDLIST*)*(uint*)_Val);
     }
 
     /// <summary>get&lt;AbsolutePath&gt;: the variant's path, or null when it holds an item id list.</summary>
-    internal static unsafe AbsolutePath* xqp(boost.PathOrItemIdVariant* arg0)
+    internal static unsafe AbsolutePath* GetVariantAbsolutePath(boost.PathOrItemIdVariant* arg0)
     {
         int* found = stackalloc int[2];
         found[0] = found[1] = 0;

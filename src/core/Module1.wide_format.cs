@@ -63,12 +63,12 @@ internal partial class Module1
         std.locale* target = (std.locale*)((byte*)arg0 + 4), source = (std.locale*)((byte*)arg1 + 4);
         if (*(byte*)arg0 != 0 && (*(byte*)arg1 == 0 || *(uint*)target != *(uint*)source))
         {
-            wur(target);
+            ReleaseLocale(target);
             *(byte*)arg0 = 0;
         }
         if (*(byte*)arg0 == 0 && *(byte*)arg1 != 0)
         {
-            wtj(target, source);
+            CopyConstructLocale(target, source);
             *(byte*)arg0 = 1;
         }
     }
@@ -124,12 +124,12 @@ internal partial class Module1
     internal static unsafe void ConstructFileListFrom(std.FileList* arg0, std.FileList* arg1) => file_list_copy(arg0, arg1);
 
     /// <summary>locale::facet's destructor: a facet owns nothing; its count belongs to its locale.</summary>
-    internal static unsafe void wra(std.locale.facet* self)
+    internal static unsafe void DestroyLocaleFacet(std.locale.facet* self)
     {
     }
 
     /// <summary>std::exception's destructor: the message at +4 is freed when the flag at +8 says it is owned.</summary>
-    internal static unsafe void wry(std.exception* arg0)
+    internal static unsafe void DestroyStdException(std.exception* arg0)
     {
         if (*(int*)((byte*)arg0 + 8) != 0)
             delete(*(uint*)((byte*)arg0 + 4));
@@ -138,7 +138,7 @@ internal partial class Module1
     }
 
     /// <summary>ctype&lt;wchar_t&gt;::narrow: the one byte of c in the system code page, or deflt.</summary>
-    internal static unsafe sbyte wth(std.CharFacet* fac, char c, sbyte deflt)
+    internal static unsafe sbyte NarrowWideChar(std.CharFacet* fac, char c, sbyte deflt)
     {
         byte[] bytes = Encoding.Default.GetBytes(new[] { c });
         return bytes.Length == 1 && Encoding.Default.GetString(bytes) == c.ToString() ? (sbyte)bytes[0] : deflt;
@@ -148,7 +148,7 @@ internal partial class Module1
     /// std::locale's copy constructor. A locale holds its implementation, a facet with its count at
     /// +4, its facet table at +8 and their number at +12.
     /// </summary>
-    internal static unsafe void wtj(std.locale* locale, std.locale* arg1)
+    internal static unsafe void CopyConstructLocale(std.locale* locale, std.locale* arg1)
     {
         uint implementation = *(uint*)arg1;
         *(uint*)locale = implementation;
@@ -157,7 +157,7 @@ internal partial class Module1
     }
 
     /// <summary>std::numeric_limits&lt;std::streamsize&gt;::max(), the format items' "no truncation".</summary>
-    internal static unsafe int wtk()
+    internal static unsafe int MaxStreamSize()
     {
         return int.MaxValue;
     }
@@ -166,7 +166,7 @@ internal partial class Module1
     /// ctype&lt;wchar_t&gt;::is: whether c has any class of mask (1 upper, 2 lower, 4 digit, 8 space,
     /// 16 punctuation, 32 control, 64 blank, 128 hex digit, 256 alphabetic).
     /// </summary>
-    internal static unsafe bool wtp(std.CharFacet* fac, int arg1, char c)
+    internal static unsafe bool CharHasClass(std.CharFacet* fac, int arg1, char c)
     {
         int classes = (char.IsUpper(c) ? 1 : 0) | (char.IsLower(c) ? 2 : 0) | (char.IsDigit(c) ? 4 : 0) | (char.IsWhiteSpace(c) ? 8 : 0)
             | (char.IsPunctuation(c) || char.IsSymbol(c) ? 16 : 0) | (char.IsControl(c) ? 32 : 0) | (c == ' ' || c == '\t' ? 64 : 0)
@@ -179,20 +179,20 @@ internal partial class Module1
     // gptr to egptr, +44 those from pptr to epptr.
 
     /// <summary>setp(first, last).</summary>
-    internal static unsafe void wtw(std.CharBuffer* self, char* first, char* last)
+    internal static unsafe void SetOutputArea(std.CharBuffer* self, char* first, char* last)
     {
         *(int*)((byte*)self + 12) = *(int*)((byte*)self + 28) = (int)first;
         *(int*)((byte*)self + 44) = (int)(last - first);
     }
 
     /// <summary>epptr().</summary>
-    internal static unsafe char* wua(std.CharBuffer* self)
+    internal static unsafe char* GetOutputEnd(std.CharBuffer* self)
     {
-        return wuo(self) + *(int*)((byte*)self + 44);
+        return GetOutputNext(self) + *(int*)((byte*)self + 44);
     }
 
     /// <summary>setg(first, next, last).</summary>
-    internal static unsafe void wuf(std.CharBuffer* self, char* first, char* next, int last)
+    internal static unsafe void SetInputArea(std.CharBuffer* self, char* first, char* next, int last)
     {
         *(int*)((byte*)self + 8) = (int)first;
         *(int*)((byte*)self + 24) = (int)next;
@@ -200,57 +200,57 @@ internal partial class Module1
     }
 
     /// <summary>char_traits&lt;wchar_t&gt;::to_int_type.</summary>
-    internal static unsafe ushort wug(char* arg0)
+    internal static unsafe ushort WideCharToIntType(char* arg0)
     {
         return *arg0;
     }
 
     /// <summary>egptr().</summary>
-    internal static unsafe char* wuh(std.CharBuffer* self)
+    internal static unsafe char* GetInputEnd(std.CharBuffer* self)
     {
-        return wun(self) + *(int*)((byte*)self + 40);
+        return GetInputNext(self) + *(int*)((byte*)self + 40);
     }
 
     /// <summary>char_traits&lt;wchar_t&gt;::eof(), WEOF.</summary>
-    internal static unsafe ushort wui()
+    internal static unsafe ushort WideCharEof()
     {
         return 0xFFFF;
     }
 
     /// <summary>pbase().</summary>
-    internal static unsafe char* wuj(std.CharBuffer* self)
+    internal static unsafe char* GetOutputBegin(std.CharBuffer* self)
     {
         return (char*)*(uint*)((byte*)self + 12);
     }
 
     /// <summary>pbump(off).</summary>
-    internal static unsafe void wuk(std.CharBuffer* hpPtr, int off)
+    internal static unsafe void AdvanceOutputNext(std.CharBuffer* hpPtr, int off)
     {
         *(int*)((byte*)hpPtr + 44) -= off;
         *(int*)((byte*)hpPtr + 28) += off * 2;
     }
 
     /// <summary>gbump(off).</summary>
-    internal static unsafe void wul(std.CharBuffer* arg0, int off)
+    internal static unsafe void AdvanceInputNext(std.CharBuffer* arg0, int off)
     {
         *(int*)((byte*)arg0 + 40) -= off;
         *(int*)((byte*)arg0 + 24) += off * 2;
     }
 
     /// <summary>eback().</summary>
-    internal static unsafe char* wum(std.CharBuffer* self)
+    internal static unsafe char* GetInputBegin(std.CharBuffer* self)
     {
         return (char*)*(uint*)((byte*)self + 8);
     }
 
     /// <summary>gptr().</summary>
-    internal static unsafe char* wun(std.CharBuffer* self)
+    internal static unsafe char* GetInputNext(std.CharBuffer* self)
     {
         return (char*)*(uint*)((byte*)self + 24);
     }
 
     /// <summary>pptr().</summary>
-    internal static unsafe char* wuo(std.CharBuffer* self)
+    internal static unsafe char* GetOutputNext(std.CharBuffer* self)
     {
         return (char*)*(uint*)((byte*)self + 28);
     }
@@ -259,7 +259,7 @@ internal partial class Module1
     /// std::locale's destructor: drops a reference to the implementation (counts of 0 and -1 are
     /// not counted, as facet::_Decref does); at none left, its facets drop theirs and it is freed.
     /// </summary>
-    internal static unsafe void wur(std.locale* arg0)
+    internal static unsafe void ReleaseLocale(std.locale* arg0)
     {
         uint implementation = *(uint*)arg0;
         if (implementation == 0 || !release_facet(implementation))
@@ -279,7 +279,7 @@ internal partial class Module1
         return *count == -1 ? false : *count == 0 || Interlocked.Decrement(ref *count) == 0;
     }
 
-    internal static unsafe void wut(std.CharacterAllocator* allocator, char* ptr, uint count)
+    internal static unsafe void DeallocateWideChars(std.CharacterAllocator* allocator, char* ptr, uint count)
     {
         delete(ptr);
     }

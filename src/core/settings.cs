@@ -432,7 +432,7 @@ internal partial class Module1
         *(uint*)(t + 28) = *(uint*)(s + 28);
     };
     private static readonly unsafe ValueDestroy destroy_string_pair = v => DestroyWideString((std.NativeWideString*)v);
-    private static readonly unsafe ValueLess string_pair_less = (l, r) => wuy((std.NativeWideString*)l, (std.NativeWideString*)r);
+    private static readonly unsafe ValueLess string_pair_less = (l, r) => WideStringOrdinalLess((std.NativeWideString*)l, (std.NativeWideString*)r);
 
     private static readonly unsafe ValueCopy copy_group = (t, s) =>
     {

@@ -97,14 +97,14 @@ internal partial class Module1
         return cli_to_wstring((std.NativeWideString*)@new(28), text);
     }
 
-    internal static unsafe char* wuw(std.NativeWideString* _from_obj) => wide_data(_from_obj);
+    internal static unsafe char* GetWideStringData(std.NativeWideString* _from_obj) => wide_data(_from_obj);
 
     internal static unsafe char* GetWideChars(std.NativeWideString* text) => wide_data(text);
 
-    internal static unsafe uint wvf(std.NativeWideString* _from_obj) => *wide_size(_from_obj);
+    internal static unsafe uint GetWideStringLength(std.NativeWideString* _from_obj) => *wide_size(_from_obj);
 
     /// <summary>operator[]: past the end only the terminator position is allowed.</summary>
-    internal static unsafe char* xra(std.NativeWideString* text, uint _Off)
+    internal static unsafe char* WideStringCharAt(std.NativeWideString* text, uint _Off)
     {
         if (_Off > *wide_size(text))
             _invalid_parameter_noinfo();
@@ -118,7 +118,7 @@ internal partial class Module1
         wide_assign(target, wide_data(source), *wide_size(source));
     }
 
-    internal static unsafe void wru(std.NativeWideString* target, std.NativeWideString* val) => ConstructWideString(target, val);
+    internal static unsafe void CopyConstructWideString(std.NativeWideString* target, std.NativeWideString* val) => ConstructWideString(target, val);
 
     internal static unsafe void CopyWideString(std.NativeWideString* target, std.NativeWideString* source) => ConstructWideString(target, source);
 
@@ -128,7 +128,7 @@ internal partial class Module1
             wide_assign(target, wide_data(text), *wide_size(text));
     }
 
-    internal static unsafe void wtd(std.NativeWideString* target, std.NativeWideString* val) => AssignWideString(target, val);
+    internal static unsafe void CopyAssignWideString(std.NativeWideString* target, std.NativeWideString* val) => AssignWideString(target, val);
 
     /// <summary>Frees the heap buffer and leaves an empty inline string.</summary>
     internal static unsafe void DestroyWideString(std.NativeWideString* text)
@@ -138,10 +138,10 @@ internal partial class Module1
         wide_init(text);
     }
 
-    internal static unsafe void wrw(std.NativeWideString* text) => DestroyWideString(text);
+    internal static unsafe void FreeWideString(std.NativeWideString* text) => DestroyWideString(text);
 
     /// <summary>iter_swap of two strings, as the reversal in DestroyRecordRange uses it.</summary>
-    internal static unsafe void wux(std.NativeWideString* _First, std.NativeWideString* _Last) => SwapWideStrings(_First, _Last);
+    internal static unsafe void IterSwapWideStrings(std.NativeWideString* _First, std.NativeWideString* _Last) => SwapWideStrings(_First, _Last);
 
     internal static unsafe void ClearWideString(std.NativeWideString* text)
     {
@@ -150,7 +150,7 @@ internal partial class Module1
     }
 
     /// <summary>resize: truncates, or pads with zero characters.</summary>
-    internal static unsafe void wti(std.NativeWideString* res, uint count)
+    internal static unsafe void ResizeWideString(std.NativeWideString* res, uint count)
     {
         uint size = *wide_size(res);
         if (count <= size)
@@ -159,14 +159,14 @@ internal partial class Module1
             wide_data(res)[count] = '\0';
         }
         else
-            wsf(res, count - size, '\0');
+            AppendWideChars(res, count - size, '\0');
     }
 
     /// <summary>reserve.</summary>
-    internal static unsafe void wsd(std.NativeWideString* res, uint count) => wide_reserve(res, count);
+    internal static unsafe void ReserveWideString(std.NativeWideString* res, uint count) => wide_reserve(res, count);
 
     /// <summary>append(count, c).</summary>
-    internal static unsafe void wsf(std.NativeWideString* res, uint count, char fill_char)
+    internal static unsafe void AppendWideChars(std.NativeWideString* res, uint count, char fill_char)
     {
         uint size = *wide_size(res);
         wide_reserve(res, size + count);
@@ -178,7 +178,7 @@ internal partial class Module1
     }
 
     /// <summary>append(beg, size).</summary>
-    internal static unsafe void wsf(std.NativeWideString* res, char* beg, uint size) => wide_append(res, beg, size);
+    internal static unsafe void AppendWideChars(std.NativeWideString* res, char* beg, uint size) => wide_append(res, beg, size);
 
     internal static unsafe void AppendWideString(std.NativeWideString* text, std.NativeWideString* other) => wide_append(text, wide_data(other), *wide_size(other));
 
@@ -204,7 +204,7 @@ internal partial class Module1
     internal static unsafe bool WideStringsEqual(std.NativeWideString* left, std.NativeWideString* right) => WideStringEquals(left, right);
 
     /// <summary>operator&lt;: ordinal comparison of the characters, then of the lengths.</summary>
-    internal static unsafe bool wuy(std.NativeWideString* _Left, std.NativeWideString* _Right)
+    internal static unsafe bool WideStringOrdinalLess(std.NativeWideString* _Left, std.NativeWideString* _Right)
     {
         uint left_size = *wide_size(_Left), right_size = *wide_size(_Right);
         char* a = wide_data(_Left), b = wide_data(_Right);
@@ -217,12 +217,12 @@ internal partial class Module1
 
     // std::string: the same layout with 16 narrow characters inline.
 
-    internal static unsafe sbyte* wrr(std.NarrowStdString* _from_obj)
+    internal static unsafe sbyte* GetNarrowStringData(std.NarrowStdString* _from_obj)
     {
         return *(uint*)((byte*)_from_obj + 24) < 16 ? (sbyte*)((byte*)_from_obj + 4) : (sbyte*)*(uint*)((byte*)_from_obj + 4);
     }
 
-    internal static unsafe uint wzp(std.NarrowStdString* _from_obj) => *(uint*)((byte*)_from_obj + 20);
+    internal static unsafe uint GetNarrowStringLength(std.NarrowStdString* _from_obj) => *(uint*)((byte*)_from_obj + 20);
 
     /// <summary>marshal_as&lt;String^&gt; of count narrow characters in the system code page.</summary>
     internal static unsafe string NarrowCharsToCli(sbyte* data, uint count)
