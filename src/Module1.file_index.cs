@@ -45,9 +45,9 @@ internal partial class Module1
 		return FileNameLess((FileName*)lhs, (FileName*)rhs);
 	}
 
-	internal static unsafe void ReleaseAzoBase(WaitHandleBase* handle)
+	internal static unsafe void ReleaseWaitHandleBase(WaitHandleBase* handle)
 	{
-		FreeWaitHandleRoot((boost.AzoHandle*)handle);
+		FreeWaitHandleRoot((boost.WaitHandleRoot*)handle);
 	}
 
 	/// <summary>
@@ -230,12 +230,12 @@ internal partial class Module1
 		return (std.DirectorySizeTree._Node**)((nint)_Pnode + 4);
 	}
 
-	internal static unsafe void FreeTreeNode(std.BajAllocator* allocator, std.DirectorySizeTree._Node* _Ptr, uint count)
+	internal static unsafe void FreeTreeNode(std.DirectorySizeTreeAllocator* allocator, std.DirectorySizeTree._Node* _Ptr, uint count)
 	{
 		delete(_Ptr);
 	}
 
-	internal static unsafe void DestroyTreeValue(std.BajAllocator* allocator, std.DirectorySizeTree._Node* _Ptr)
+	internal static unsafe void DestroyTreeValue(std.DirectorySizeTreeAllocator* allocator, std.DirectorySizeTree._Node* _Ptr)
 	{
 		DirectorySize* value = (DirectorySize*)((nint)_Ptr + 16);
 		FreeWideString((std.NativeWideString*)value);
@@ -258,7 +258,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void FreeBoostBlock(std.BaeAllocator* allocator, boost.BoostElement* _Ptr, uint count)
+	internal static unsafe void FreeBoostBlock(std.LoaderThreadPointerAllocator* allocator, boost.BoostElement* _Ptr, uint count)
 	{
 		delete(_Ptr);
 	}
@@ -274,16 +274,16 @@ internal partial class Module1
 		return *(int*)((nint)iterator + 4) != *(int*)((nint)_Right + 4);
 	}
 
-	internal static unsafe void DisposeBanInner(boost.detail.BanHolder* holder)
+	internal static unsafe void DisposeThreadFunctionData(boost.detail.ThreadFunctionData* holder)
 	{
-		FreeThreadFunctionRoot((boost._bi.AzqBinder*)((nint)holder + 32));
+		FreeThreadFunctionRoot((boost._bi.ThreadFunctionBinder*)((nint)holder + 32));
 	}
 
 	/// <summary>
 	/// The owned pointer sits at 12. DestroyLoaderThread runs on it before its memory is released, and a null
 	/// pointer is left alone.
 	/// </summary>
-	internal static unsafe void DisposeBaoThread(boost.detail.ThreadHolder* holder)
+	internal static unsafe void DisposeHeldLoaderThread(boost.detail.ThreadHolder* holder)
 	{
 		FileInfoLoader.Thread* thread = (FileInfoLoader.Thread*)(*(int*)((nint)holder + 12));
 		if (thread != null)
@@ -296,25 +296,25 @@ internal partial class Module1
 	/// <summary>
 	/// Null is returned for every type that is asked for.
 	/// </summary>
-	internal static unsafe void* GetBaoTypeInfo(boost.detail.ThreadHolder* holder, type_info* type)
+	internal static unsafe void* GetThreadHolderTypeInfo(boost.detail.ThreadHolder* holder, type_info* type)
 	{
 		return null;
 	}
 
 	/// <summary>
-	/// Same pattern as the thread holder, with ReleaseAznWaitHandle run before the delete.
+	/// Same pattern as the thread holder, with ReleaseSharedEvent run before the delete.
 	/// </summary>
-	internal static unsafe void DisposeBapHandle(boost.detail.EventHolder* holder)
+	internal static unsafe void DisposeHeldEvent(boost.detail.EventHolder* holder)
 	{
-		WaitHandleBase.AznHandle* handle = (WaitHandleBase.AznHandle*)(*(int*)((nint)holder + 12));
+		WaitHandleBase.SharedEvent* handle = (WaitHandleBase.SharedEvent*)(*(int*)((nint)holder + 12));
 		if (handle != null)
 		{
-			ReleaseAznWaitHandle(handle);
+			ReleaseSharedEvent(handle);
 			delete(handle);
 		}
 	}
 
-	internal static unsafe void* GetBapTypeInfo(boost.detail.EventHolder* holder, type_info* type)
+	internal static unsafe void* GetEventHolderTypeInfo(boost.detail.EventHolder* holder, type_info* type)
 	{
 		return null;
 	}
@@ -333,11 +333,11 @@ internal partial class Module1
 		InsertDirectorySizesFromSet(vector, _Where, _First, _Last, default(std.forward_iterator_tag));
 	}
 
-	internal static unsafe void DisposeAznIfAlive(WaitHandleBase.AznHandle* x)
+	internal static unsafe void DisposeSharedEventIfAlive(WaitHandleBase.SharedEvent* x)
 	{
 		if (x != null)
 		{
-			ReleaseAznWaitHandle(x);
+			ReleaseSharedEvent(x);
 			delete(x);
 		}
 	}
@@ -393,7 +393,7 @@ internal partial class Module1
 		return _gmtime64(_Time);
 	}
 
-	internal static unsafe void ReleaseTupleBay(boost.tuples.BayTuple* tuple)
+	internal static unsafe void DestroyFileIndexArgs(boost.tuples.FileIndexArgsTuple* tuple)
 	{
 		DestroySortedIndexArgs((boost.tuples.BbaTuple*)tuple);
 	}
@@ -402,7 +402,7 @@ internal partial class Module1
 	/// Adding 12 and then subtracting 12 lands back on the list itself. The entry returned is the
 	/// word at offset 4.
 	/// </summary>
-	internal static unsafe boost.multi_index.detail.AxdIndexPointer* GetFirstIndexEntry(FileListIndex* list, boost.multi_index.detail.AxdIndexPointer* result)
+	internal static unsafe boost.multi_index.detail.SortedIndexIterator* GetFirstIndexEntry(FileListIndex* list, boost.multi_index.detail.SortedIndexIterator* result)
 	{
 		boost.multi_index.detail.IndexHeader* header;
 		boost.multi_index.detail.IndexHeader* index = (boost.multi_index.detail.IndexHeader*)((nint)list + 12);
@@ -421,7 +421,7 @@ internal partial class Module1
 	/// <summary>
 	/// A null list passes null through instead of the address 12.
 	/// </summary>
-	internal static unsafe boost.multi_index.detail.AxcIndexEntry* InsertFileNameIndex(FileListIndex* list, boost.multi_index.detail.AxcIndexEntry* result, FileName* name)
+	internal static unsafe boost.multi_index.detail.NameIndexIterator* InsertFileNameIndex(FileListIndex* list, boost.multi_index.detail.NameIndexIterator* result, FileName* name)
 	{
 		nint index;
 		if (list != null)
@@ -432,11 +432,11 @@ internal partial class Module1
 		{
 			index = 0;
 		}
-		FindInNameIndex((boost.multi_index.detail.AtjIndexBase*)index, result, name);
+		FindInNameIndex((boost.multi_index.detail.NameIndex*)index, result, name);
 		return result;
 	}
 
-	internal static unsafe boost.multi_index.detail.AxcIndexEntry* InsertFileNameIndexCopy(FileListIndex* list, boost.multi_index.detail.AxcIndexEntry* result, FileName* name)
+	internal static unsafe boost.multi_index.detail.NameIndexIterator* InsertFileNameIndexCopy(FileListIndex* list, boost.multi_index.detail.NameIndexIterator* result, FileName* name)
 	{
 		nint index;
 		if (list != null)
@@ -447,14 +447,14 @@ internal partial class Module1
 		{
 			index = 0;
 		}
-		FindInNameIndex((boost.multi_index.detail.AtjIndexBase*)index, result, name);
+		FindInNameIndex((boost.multi_index.detail.NameIndex*)index, result, name);
 		return result;
 	}
 
 	/// <summary>
 	/// With a non-null list, this reads the same word at 4 that GetFirstIndexEntry returns.
 	/// </summary>
-	internal static unsafe boost.multi_index.detail.AxcIndexEntry* GetIndexSuccessorEntry(FileListIndex* list, boost.multi_index.detail.AxcIndexEntry* result)
+	internal static unsafe boost.multi_index.detail.NameIndexIterator* GetIndexSuccessorEntry(FileListIndex* list, boost.multi_index.detail.NameIndexIterator* result)
 	{
 		FileListIndex* header = null;
 		if (list != null)
@@ -469,7 +469,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe boost.multi_index.detail.AxcIndexEntry* GetIndexPredecessorEntry(FileListIndex* list, boost.multi_index.detail.AxcIndexEntry* result)
+	internal static unsafe boost.multi_index.detail.NameIndexIterator* GetIndexPredecessorEntry(FileListIndex* list, boost.multi_index.detail.NameIndexIterator* result)
 	{
 		FileListIndex* header = null;
 		if (list != null)
@@ -484,7 +484,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe boost.multi_index.detail.AxcIndexEntry* EraseIndexEntry(FileListIndex* list, boost.multi_index.detail.AxcIndexEntry* result, boost.multi_index.detail.AxcIndexEntry i)
+	internal static unsafe boost.multi_index.detail.NameIndexIterator* EraseIndexEntry(FileListIndex* list, boost.multi_index.detail.NameIndexIterator* result, boost.multi_index.detail.NameIndexIterator i)
 	{
 		nint index;
 		if (list != null)
@@ -495,7 +495,7 @@ internal partial class Module1
 		{
 			index = 0;
 		}
-		EraseFromNameIndex((boost.multi_index.detail.AtjIndexBase*)index, result, i);
+		EraseFromNameIndex((boost.multi_index.detail.NameIndex*)index, result, i);
 		return result;
 	}
 
@@ -511,7 +511,7 @@ internal partial class Module1
 		{
 			container = 0;
 		}
-		ClearFileIndexNodes((boost.multi_index.ArzIndexNode*)container);
+		ClearFileIndexNodes((boost.multi_index.FileIndexContainer*)container);
 	}
 
 	/// <summary>
@@ -583,7 +583,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool CompareFileNames(std.AyoComparer* comparer, FileName* _Left, FileName* _Right)
+	internal static unsafe bool CompareFileNames(std.FileNameComparer* comparer, FileName* _Left, FileName* _Right)
 	{
 		return FileNameLess(_Left, _Right);
 	}
@@ -593,7 +593,7 @@ internal partial class Module1
 	/// stays as passed when top is null. The links at 132 and 136 point 128 bytes into a node, so
 	/// 128 is subtracted to reach its start.
 	/// </summary>
-	internal static unsafe boost.multi_index.detail.IndexNode* FindInsertionPointForFile(boost.multi_index.detail.IndexNode* top, boost.multi_index.detail.IndexNode* y, boost.multi_index.AymKey* key, InitialFileInfo* x, FileListIndex.FileSorter* comp)
+	internal static unsafe boost.multi_index.detail.IndexNode* FindInsertionPointForFile(boost.multi_index.detail.IndexNode* top, boost.multi_index.detail.IndexNode* y, boost.multi_index.SortedIndexKey* key, InitialFileInfo* x, FileListIndex.FileSorter* comp)
 	{
 		if (top != null)
 		{
@@ -629,9 +629,9 @@ internal partial class Module1
 	/// neither key is less than the other; otherwise the y passed in is returned. The links at 116
 	/// and 120 point 112 bytes into a node.
 	/// </summary>
-	internal static unsafe boost.multi_index.detail.AyiNode* FindFileNameInsertPoint(boost.multi_index.detail.AyiNode* top, boost.multi_index.detail.AyiNode* y, boost.multi_index.AynKey* key, FileName* x, std.AyoComparer* comp)
+	internal static unsafe boost.multi_index.detail.NameIndexNode* FindFileNameInsertPoint(boost.multi_index.detail.NameIndexNode* top, boost.multi_index.detail.NameIndexNode* y, boost.multi_index.NameIndexKey* key, FileName* x, std.FileNameComparer* comp)
 	{
-		boost.multi_index.detail.AyiNode* end = y;
+		boost.multi_index.detail.NameIndexNode* end = y;
 		if (top != null)
 		{
 			do
@@ -644,7 +644,7 @@ internal partial class Module1
 					{
 						break;
 					}
-					top = (boost.multi_index.detail.AyiNode*)((nint)left - 112);
+					top = (boost.multi_index.detail.NameIndexNode*)((nint)left - 112);
 				}
 				else
 				{
@@ -653,7 +653,7 @@ internal partial class Module1
 					{
 						break;
 					}
-					top = (boost.multi_index.detail.AyiNode*)((nint)right - 112);
+					top = (boost.multi_index.detail.NameIndexNode*)((nint)right - 112);
 				}
 			}
 			while (top != null);
@@ -966,12 +966,12 @@ internal partial class Module1
 		delete(*(int*)buffer);
 	}
 
-	internal static unsafe sbyte* GetAydNodeFlag(std.AydTree._Node* _Pnode)
+	internal static unsafe sbyte* GetWideStringNodeFlag(std.WideStringTree._Node* _Pnode)
 	{
 		return (sbyte*)((nint)_Pnode + 40);
 	}
 
-	internal static unsafe void FreeAydNode(std.BcdAllocator* allocator, std.AydTree._Node* _Ptr, uint count)
+	internal static unsafe void FreeWideStringNode(std.BcdAllocator* allocator, std.WideStringTree._Node* _Ptr, uint count)
 	{
 		delete(_Ptr);
 	}
@@ -979,15 +979,15 @@ internal partial class Module1
 	/// <summary>
 	/// Same pattern again, with the stop byte at 41 and the value at 12.
 	/// </summary>
-	internal static unsafe void DestroyAydTree(std.AxyTree* tree, std.AydTree._Node* _Rootnode)
+	internal static unsafe void DestroyWideStringTree(std.WideStringSet* tree, std.WideStringTree._Node* _Rootnode)
 	{
-		std.AydTree._Node* node = _Rootnode;
+		std.WideStringTree._Node* node = _Rootnode;
 		if (*(sbyte*)((nint)_Rootnode + 41) == 0)
 		{
 			do
 			{
-				DestroyAydTree(tree, (std.AydTree._Node*)(*(int*)((nint)node + 8)));
-				node = (std.AydTree._Node*)(*(int*)node);
+				DestroyWideStringTree(tree, (std.WideStringTree._Node*)(*(int*)((nint)node + 8)));
+				node = (std.WideStringTree._Node*)(*(int*)node);
 				FreeWideString((std.NativeWideString*)((nint)_Rootnode + 12));
 				delete(_Rootnode);
 				_Rootnode = node;
@@ -996,7 +996,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void DestroyAydValue(std.BcdAllocator* allocator, std.AydTree._Node* _Ptr)
+	internal static unsafe void DestroyWideStringNodeValue(std.BcdAllocator* allocator, std.WideStringTree._Node* _Ptr)
 	{
 		FreeWideString((std.NativeWideString*)((nint)_Ptr + 12));
 	}

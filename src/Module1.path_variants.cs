@@ -267,7 +267,7 @@ internal unsafe partial class Module1
 		return context;
 	}
 
-	internal static unsafe uint LoadAcd(tbb.@internal.AtomicCounter* counter)
+	internal static unsafe uint LoadAtomicCounter(tbb.@internal.AtomicCounter* counter)
 	{
 		return LoadWithAcquire((uint*)counter);
 	}

@@ -534,7 +534,7 @@ internal partial class Module1
 
     internal static unsafe void WriteHandle(std.OutStream* os, tbb.AtomicCount* x)
     {
-        WriteToStream(os, LoadAcd((tbb.@internal.AtomicCounter*)x));
+        WriteToStream(os, LoadAtomicCounter((tbb.@internal.AtomicCounter*)x));
     }
 
     /// <summary>

@@ -975,9 +975,9 @@ internal static int ConvertToInt(double arg)
 }
 
 // --------------------------------------------------------------
-internal static unsafe boost.BoostPathBuilder* ConvertAdi(boost.BoostPathBuilder* builder, double* x)
+internal static unsafe boost.BoostPathBuilder* FeedFormatDouble(boost.BoostPathBuilder* builder, double* x)
 {
-  boost.BoostPathBuilder* result = ConvertAdiValue(builder, x);
+  boost.BoostPathBuilder* result = FeedFormatDoubleValue(builder, x);
   return result;
 }
 // --------------------------------------------------------------

@@ -161,7 +161,7 @@ namespace boost
         internal unsafe partial struct PresentationBinder { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
         internal unsafe partial struct PresentationBindList { }
-        internal unsafe partial struct AzqBinder { }
+        internal unsafe partial struct ThreadFunctionBinder { }
         [StructLayout(LayoutKind.Sequential, Size = 12)]
         internal unsafe partial struct BindHolder { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
@@ -240,7 +240,7 @@ namespace boost
     internal unsafe partial struct OptionalFileTime { }
     [StructLayout(LayoutKind.Sequential, Size = 3372)]
     internal unsafe partial struct OptionalDelayedIconJob { }
-    internal unsafe partial struct AzoHandle { }
+    internal unsafe partial struct WaitHandleRoot { }
     internal unsafe partial struct ParserBufferOwner { }
     [StructLayout(LayoutKind.Sequential, Size = 172)]
     internal unsafe partial struct BoostElement { }
@@ -274,7 +274,7 @@ namespace boost
         internal unsafe partial struct aps { }
         internal unsafe partial struct apt { }
         [StructLayout(LayoutKind.Sequential, Size = 36)]
-        internal unsafe partial struct BanHolder { }
+        internal unsafe partial struct ThreadFunctionData { }
         [StructLayout(LayoutKind.Sequential, Size = 36)]
         internal unsafe partial struct BoundThreadData { }
         [StructLayout(LayoutKind.Sequential, Size = 16)]
@@ -424,17 +424,17 @@ namespace boost
     }
     namespace multi_index
     {
-        internal unsafe partial struct ArzIndexNode { }
-        internal unsafe partial struct AymKey { }
-        internal unsafe partial struct AynKey { }
+        internal unsafe partial struct FileIndexContainer { }
+        internal unsafe partial struct SortedIndexKey { }
+        internal unsafe partial struct NameIndexKey { }
         namespace detail
         {
-            internal unsafe partial struct AtjIndexBase { }
+            internal unsafe partial struct NameIndex { }
             [StructLayout(LayoutKind.Sequential, Size = 4)]
-            internal unsafe partial struct AxcIndexEntry { }
-            internal unsafe partial struct AxdIndexPointer { }
+            internal unsafe partial struct NameIndexIterator { }
+            internal unsafe partial struct SortedIndexIterator { }
             [StructLayout(LayoutKind.Sequential, Size = 124)]
-            internal unsafe partial struct AyiNode { }
+            internal unsafe partial struct NameIndexNode { }
             [StructLayout(LayoutKind.Sequential, Size = 1180)]
             internal unsafe partial struct EntryNode { }
             [StructLayout(LayoutKind.Sequential, Size = 8)]
@@ -599,7 +599,7 @@ namespace boost
         internal unsafe partial struct FolderItemTie { }
         internal unsafe partial struct FolderItemTieCons { }
         internal unsafe partial struct ItemIdTie { }
-        internal unsafe partial struct BayTuple { }
+        internal unsafe partial struct FileIndexArgsTuple { }
         internal unsafe partial struct BbaTuple { }
         internal unsafe partial struct ItemTuple { }
         [StructLayout(LayoutKind.Sequential, Size = 16)]
@@ -876,13 +876,13 @@ namespace std
     internal unsafe partial struct AskPosition { }
     internal unsafe partial struct AuxContainerAllocator { }
     internal unsafe partial struct AuxContainerHolder { }
-    internal unsafe partial struct AxyTree { }
-    namespace AydTree
+    internal unsafe partial struct WideStringSet { }
+    namespace WideStringTree
     {
         [StructLayout(LayoutKind.Sequential, Size = 324)]
         internal unsafe partial struct _Node { }
     }
-    internal unsafe partial struct AyoComparer { }
+    internal unsafe partial struct FileNameComparer { }
     namespace AyrTree
     {
         internal unsafe partial struct const_iterator { }
@@ -896,9 +896,9 @@ namespace std
     internal unsafe partial struct BacBuffer { }
     internal unsafe partial struct bad_cast { }
     internal unsafe partial struct BadBuffer { }
-    internal unsafe partial struct BaeAllocator { }
+    internal unsafe partial struct LoaderThreadPointerAllocator { }
     internal unsafe partial struct BafBuffer { }
-    internal unsafe partial struct BajAllocator { }
+    internal unsafe partial struct DirectorySizeTreeAllocator { }
     internal unsafe partial struct BaseIterator { }
     internal unsafe partial struct BbsBuffer { }
     internal unsafe partial struct BbvAllocator { }
@@ -1417,7 +1417,7 @@ internal unsafe partial struct type_info { }
 internal unsafe partial struct ViewsPicturesManager { }
 internal unsafe partial struct WaitHandleBase
 {
-    internal unsafe partial struct AznHandle { }
+    internal unsafe partial struct SharedEvent { }
 }
 internal unsafe partial struct WatcherRoot { }
 internal unsafe partial struct WorkerThread

@@ -21,7 +21,7 @@ internal partial class Module1
     }
 
     /// <summary>The wait handle's gcroot of its event lets go.</summary>
-    internal static unsafe void FreeWaitHandleRoot(boost.AzoHandle* handle)
+    internal static unsafe void FreeWaitHandleRoot(boost.WaitHandleRoot* handle)
     {
         FreeGcHandle((GcHandleHolder2*)handle);
     }
@@ -31,7 +31,7 @@ internal partial class Module1
     {
         DisposeThreadLock(thread);
         ResetDelayedJob((boost.OptionalDelayedIconJob*)GetThreadJob(thread));
-        ReleaseAzoBase((WaitHandleBase*)((nint)thread + 8));
+        ReleaseWaitHandleBase((WaitHandleBase*)((nint)thread + 8));
     }
 
     /// <summary>The loader's threads are shared pointers.</summary>
@@ -46,14 +46,14 @@ internal partial class Module1
     }
 
     /// <summary>The thread's function holds a gcroot.</summary>
-    internal static unsafe void FreeThreadFunctionRoot(boost._bi.AzqBinder* binder)
+    internal static unsafe void FreeThreadFunctionRoot(boost._bi.ThreadFunctionBinder* binder)
     {
         FreeHandleValue((boost._bi.GcRootHandle*)binder);
     }
 
-    internal static unsafe void ReleaseAznWaitHandle(WaitHandleBase.AznHandle* handle)
+    internal static unsafe void ReleaseSharedEvent(WaitHandleBase.SharedEvent* handle)
     {
-        ReleaseAzoBase((WaitHandleBase*)handle);
+        ReleaseWaitHandleBase((WaitHandleBase*)handle);
     }
 
     /// <summary>
@@ -140,7 +140,7 @@ internal partial class Module1
     /// erase(i) by the index by name: the node leaves both indices and is freed; the result is the
     /// node after it by name.
     /// </summary>
-    internal static unsafe void EraseFromNameIndex(boost.multi_index.detail.AtjIndexBase* index, boost.multi_index.detail.AxcIndexEntry* result, boost.multi_index.detail.AxcIndexEntry i)
+    internal static unsafe void EraseFromNameIndex(boost.multi_index.detail.NameIndex* index, boost.multi_index.detail.NameIndexIterator* result, boost.multi_index.detail.NameIndexIterator i)
     {
         byte* list = (byte*)index - 12, header = pointer_at(list + 4), node = pointer_at(&i);
         *(int*)result = (int)(link_next(node + index_by_name) - index_by_name);
@@ -152,7 +152,7 @@ internal partial class Module1
     }
 
     /// <summary>clear(): every node is freed and both indices' header links point at themselves.</summary>
-    internal static unsafe void ClearFileIndexNodes(boost.multi_index.ArzIndexNode* list)
+    internal static unsafe void ClearFileIndexNodes(boost.multi_index.FileIndexContainer* list)
     {
         byte* header = pointer_at((byte*)list + 4);
         delete_index_nodes(link_parent(header + index_by_name));
@@ -166,10 +166,10 @@ internal partial class Module1
     }
 
     /// <summary>find(name) in the index by name: the node, or the header (end) when none has it.</summary>
-    internal static unsafe void FindInNameIndex(boost.multi_index.detail.AtjIndexBase* index, boost.multi_index.detail.AxcIndexEntry* result, FileName* name)
+    internal static unsafe void FindInNameIndex(boost.multi_index.detail.NameIndex* index, boost.multi_index.detail.NameIndexIterator* result, FileName* name)
     {
         byte* header = pointer_at((byte*)index - 12 + 4), root = link_parent(header + index_by_name);
-        *(int*)result = (int)FindFileNameInsertPoint(root == null ? null : (boost.multi_index.detail.AyiNode*)(root - index_by_name), (boost.multi_index.detail.AyiNode*)header, null, name, null);
+        *(int*)result = (int)FindFileNameInsertPoint(root == null ? null : (boost.multi_index.detail.NameIndexNode*)(root - index_by_name), (boost.multi_index.detail.NameIndexNode*)header, null, name, null);
     }
 
     /// <summary>

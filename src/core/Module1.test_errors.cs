@@ -79,7 +79,7 @@ internal partial class Module1
     }
 
     /// <summary>format % x on a narrow format.</summary>
-    internal static unsafe boost.BoostPathBuilder* ConvertAdiValue(boost.BoostPathBuilder* builder, double* x)
+    internal static unsafe boost.BoostPathBuilder* FeedFormatDoubleValue(boost.BoostPathBuilder* builder, double* x)
     {
         format_feed(builder, false, os => WriteDouble((std.OutputStream*)os, x));
         return builder;
