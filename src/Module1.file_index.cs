@@ -8,7 +8,7 @@ internal partial class Module1
 	/// All layouts here assume a 32-bit process. Pointer-sized fields are read and written as
 	/// 4-byte ints, and every offset below depends on that.
 	/// </summary>
-	internal static unsafe std.NativeWideString* ViewAsDh(std.ViewHandle* _Val)
+	internal static unsafe std.NativeWideString* ViewAsWideString(std.ViewHandle* _Val)
 	{
 		return (std.NativeWideString*)_Val;
 	}
@@ -395,7 +395,7 @@ internal partial class Module1
 
 	internal static unsafe void DestroyFileIndexArgs(boost.tuples.FileIndexArgsTuple* tuple)
 	{
-		DestroySortedIndexArgs((boost.tuples.BbaTuple*)tuple);
+		DestroySortedIndexArgs((boost.tuples.SortedIndexArgsTuple*)tuple);
 	}
 
 	/// <summary>
@@ -756,7 +756,7 @@ internal partial class Module1
 		return *(int*)((nint)iterator + 4) == *(int*)((nint)_Right + 4);
 	}
 
-	internal static unsafe void DisposeBbrValue(std.FileNameHolder* holder)
+	internal static unsafe void DisposeFileNameHolder(std.FileNameHolder* holder)
 	{
 		FreeWideString((std.NativeWideString*)holder);
 	}
@@ -828,12 +828,12 @@ internal partial class Module1
 		return (std.FileNameTree._Node**)(*(int*)((nint)set + 24) + 4);
 	}
 
-	internal static unsafe void FreeFileTreeNode(std.BbvAllocator* allocator, std.FileNameTree._Node* _Ptr, uint count)
+	internal static unsafe void FreeFileTreeNode(std.FileNameTreeNodeAllocator* allocator, std.FileNameTree._Node* _Ptr, uint count)
 	{
 		delete(_Ptr);
 	}
 
-	internal static unsafe void DestroyFileTreeValue(std.BbvAllocator* allocator, std.FileNameTree._Node* _Ptr)
+	internal static unsafe void DestroyFileTreeValue(std.FileNameTreeNodeAllocator* allocator, std.FileNameTree._Node* _Ptr)
 	{
 		std.FileNameHolder* value = (std.FileNameHolder*)((nint)_Ptr + 12);
 		FreeWideString((std.NativeWideString*)value);
@@ -891,7 +891,7 @@ internal partial class Module1
 		CheckIconCacheInvariant(cache);
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)((nint)cache + 24));
 		((System.Windows.Forms.ImageList.ImageCollection)handle.Target).Clear();
-		FreeCachedBitmaps((std.PmHolder*)cache);
+		FreeCachedBitmaps((std.CachedBitmapVector*)cache);
 		CheckIconCacheInvariant(cache);
 	}
 
@@ -922,7 +922,7 @@ internal partial class Module1
 	/// A null target does nothing. If CopyConstructBitmapWithChecksum throws, the finally block frees the memory, so no
 	/// half-built object is left behind. On success the memory is kept.
 	/// </summary>
-	internal static unsafe void ConstructBitmapWithChecksum(std.QcGuard* guard, ListIconsCache.BitmapWithChecksum* _Ptr, ListIconsCache.BitmapWithChecksum* _Val)
+	internal static unsafe void ConstructBitmapWithChecksum(std.CachedBitmapAllocator* guard, ListIconsCache.BitmapWithChecksum* _Ptr, ListIconsCache.BitmapWithChecksum* _Val)
 	{
 		ListIconsCache.BitmapWithChecksum* target = _Ptr;
 		void* memory = _Ptr;
@@ -971,7 +971,7 @@ internal partial class Module1
 		return (sbyte*)((nint)_Pnode + 40);
 	}
 
-	internal static unsafe void FreeWideStringNode(std.BcdAllocator* allocator, std.WideStringTree._Node* _Ptr, uint count)
+	internal static unsafe void FreeWideStringNode(std.WideStringTreeNodeAllocator* allocator, std.WideStringTree._Node* _Ptr, uint count)
 	{
 		delete(_Ptr);
 	}
@@ -996,7 +996,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void DestroyWideStringNodeValue(std.BcdAllocator* allocator, std.WideStringTree._Node* _Ptr)
+	internal static unsafe void DestroyWideStringNodeValue(std.WideStringTreeNodeAllocator* allocator, std.WideStringTree._Node* _Ptr)
 	{
 		FreeWideString((std.NativeWideString*)((nint)_Ptr + 12));
 	}
@@ -1023,7 +1023,7 @@ internal partial class Module1
 	/// The check fails only when start plus the value at 28 wraps past uint.MaxValue in 32-bit
 	/// arithmetic. The view keeps the word at 0 and the start position.
 	/// </summary>
-	internal static unsafe std.BcgView* BuildBcgSpan(std.BciRange* range, std.BcgView* result)
+	internal static unsafe std.PointerDequeConstIterator* GetPointerDequeConstBegin(std.PointerDeque* range, std.PointerDequeConstIterator* result)
 	{
 		uint start = (uint)(*(int*)((nint)range + 24));
 		*(int*)result = 0;
@@ -1036,7 +1036,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe std.BcfView* BuildBcfSpan(std.BciRange* range, std.BcfView* result)
+	internal static unsafe std.PointerDequeIterator* GetPointerDequeBegin(std.PointerDeque* range, std.PointerDequeIterator* result)
 	{
 		uint start = (uint)(*(int*)((nint)range + 24));
 		*(int*)result = 0;
@@ -1053,7 +1053,7 @@ internal partial class Module1
 	/// Unlike the other span builders, the view is positioned at start plus the value at 28. A
 	/// start of 4 with 3 at 28 gives position 7.
 	/// </summary>
-	internal static unsafe std.BcfView* BuildBcfSpanWithEnd(std.BciRange* range, std.BcfView* result)
+	internal static unsafe std.PointerDequeIterator* GetPointerDequeEnd(std.PointerDeque* range, std.PointerDequeIterator* result)
 	{
 		uint start = (uint)(*(int*)((nint)range + 24));
 		uint end = (uint)(*(int*)((nint)range + 28)) + start;
@@ -1067,7 +1067,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe void InsertBcfRange(std.BciRange* range, std.BcfView _Where, std.BcfView _First, std.BcfView _Last)
+	internal static unsafe void InsertIntoPointerDeque(std.PointerDeque* range, std.PointerDequeIterator _Where, std.PointerDequeIterator _First, std.PointerDequeIterator _Last)
 	{
 		InsertPointerDequeRange(range, _Where, _First, _Last, default(std.input_iterator_tag));
 	}
@@ -1076,7 +1076,7 @@ internal partial class Module1
 	/// The return value is one past the copied block. Five pointers take 20 bytes, so the result is
 	/// _Dest plus 20. An empty range returns _Dest unchanged.
 	/// </summary>
-	internal static unsafe std.NativeWideString** MoveBcfRangeForward(std.NativeWideString** _First, std.NativeWideString** _Last, std.NativeWideString** _Dest, std.BckAllocator* _Al)
+	internal static unsafe std.NativeWideString** MoveWideStringPointersForward(std.NativeWideString** _First, std.NativeWideString** _Last, std.NativeWideString** _Dest, std.WideStringPointerAllocator* _Al)
 	{
 		uint count = (uint)(int)(((nint)_Last - (nint)_First) >> 2);
 		int byteCount = (int)count * 4;
@@ -1089,7 +1089,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool AreBcfEqual(std.BcfView* view, std.BcfView* _Right)
+	internal static unsafe bool ArePointerDequeIteratorsEqual(std.PointerDequeIterator* view, std.PointerDequeIterator* _Right)
 	{
 		uint container = (uint)(*(int*)view);
 		if (container == 0 || (int)container != *(int*)_Right)
@@ -1104,7 +1104,7 @@ internal partial class Module1
 	/// ints at offset 4 decide.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool AreOptionalKfEqual(boost.NativeOptionalIndex* x, boost.NativeOptionalIndex* y)
+	internal static unsafe bool AreOptionalIndexesEqual(boost.NativeOptionalIndex* x, boost.NativeOptionalIndex* y)
 	{
 		bool result;
 		byte initialized = *(byte*)x;
@@ -1129,7 +1129,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// This is the same byte arithmetic as MoveBcfRangeForward, with 4 bytes per element.
+	/// This is the same byte arithmetic as MoveWideStringPointersForward, with 4 bytes per element.
 	/// </summary>
 	internal static unsafe KkItem** MoveKkRangeForward(KkItem** _First, KkItem** _Last, KkItem** _Dest, std.BctAllocator* _Al)
 	{

@@ -27,9 +27,9 @@ internal partial class Module1
         return *(int*)((byte*)a + 4) != *(int*)((byte*)_Right + 4);
     }
 
-    internal static unsafe void InsertRangeAt(global::std.NativeKm* a, global::std.BlockPosition _Where, global::std.BlockCursor _First, global::std.BlockCursor _Last) { global::std.forward_iterator_tag _Itag = default(global::std.forward_iterator_tag); InsertBlocks(a, _Where, _First, _Last, _Itag); }
+    internal static unsafe void InsertRangeAt(global::std.PrefixImageVector* a, global::std.BlockPosition _Where, global::std.BlockCursor _First, global::std.BlockCursor _Last) { global::std.forward_iterator_tag _Itag = default(global::std.forward_iterator_tag); InsertBlocks(a, _Where, _First, _Last, _Itag); }
 
-    internal static unsafe void DestroyRange(global::std.NativeKm* a, global::BlockEntry* _First, global::BlockEntry* _Last)
+    internal static unsafe void DestroyRange(global::std.PrefixImageVector* a, global::BlockEntry* _First, global::BlockEntry* _Last)
     {
         if (_First != _Last)
         {
@@ -47,12 +47,12 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe global::BlockEntry* LowerBoundFor(global::std.NativeKm* a, global::std.BlockCursor _First, global::std.BlockCursor _Last, global::BlockEntry* _Ptr) => UninitializedMoveBlocks(_First, _Last, _Ptr, (global::std.BlockAllocator*)((byte*)a + 8));
+    internal static unsafe global::BlockEntry* LowerBoundFor(global::std.PrefixImageVector* a, global::std.BlockCursor _First, global::std.BlockCursor _Last, global::BlockEntry* _Ptr) => UninitializedMoveBlocks(_First, _Last, _Ptr, (global::std.BlockAllocator*)((byte*)a + 8));
 
     [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsDifferentEnd(global::std.BlockEndCursor* a, global::std.BlockEndCursor* _Right) => *(int*)((byte*)a + 4) != *(int*)((byte*)_Right + 4);
 
-    internal static unsafe global::std.NativeKm* CopyFromVector(global::std.NativeKm* a, global::std.NativeKm* _Right)
+    internal static unsafe global::std.PrefixImageVector* CopyFromVector(global::std.PrefixImageVector* a, global::std.PrefixImageVector* _Right)
     {
         if (a != _Right)
         {

@@ -825,7 +825,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe std.BlockEntryIterator* GetDequeBegin(std.NativeKm* container, std.BlockEntryIterator* result)
+	internal static unsafe std.BlockEntryIterator* GetDequeBegin(std.PrefixImageVector* container, std.BlockEntryIterator* result)
 	{
 		int* fields = (int*)container;
 		int* iterator = (int*)result;
@@ -890,7 +890,7 @@ internal partial class Module1
 	/// This has the same layout as AllocateItems but with 8-byte elements, so the limit is
 	/// 536870911.
 	/// </summary>
-	internal static unsafe bool AllocateDeque(std.NativeKm* container, uint _Capacity)
+	internal static unsafe bool AllocateDeque(std.PrefixImageVector* container, uint _Capacity)
 	{
 		int* fields = (int*)container;
 		fields[3] = 0;

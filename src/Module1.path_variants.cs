@@ -316,7 +316,7 @@ internal unsafe partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool IsBhSet(tbb.AtomicFlag* flag)
+	internal static unsafe bool IsAtomicFlagSet(tbb.AtomicFlag* flag)
 	{
 		return LoadBoolWithAcquire((bool*)flag);
 	}
@@ -534,7 +534,7 @@ internal unsafe partial class Module1
 		return (SurfException.CODE)(*(int*)((nint)exception + 4));
 	}
 
-	internal static unsafe void ReleaseBki(HandleOwner* owner)
+	internal static unsafe void ReleaseHandleOwner(HandleOwner* owner)
 	{
 		ReleaseSharedHandle((boost.SharedHandle*)owner);
 	}
@@ -552,7 +552,7 @@ internal unsafe partial class Module1
 		*(int*)holder = 0;
 	}
 
-	internal static unsafe void ReleaseBkmHandle(boost.detail.PayloadData* data)
+	internal static unsafe void ReleasePayloadHandle(boost.detail.PayloadData* data)
 	{
 		HandleOwner.Payload* payload = (HandleOwner.Payload*)(*(int*)((nint)data + 12));
 		if (payload != null)
@@ -562,12 +562,12 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static unsafe void* TryGetBkmTypeInfo(boost.detail.PayloadData* data, type_info* type)
+	internal static unsafe void* TryGetPayloadTypeInfo(boost.detail.PayloadData* data, type_info* type)
 	{
 		return null;
 	}
 
-	internal static unsafe void DeleteBkj(HandleOwner.Payload* x)
+	internal static unsafe void DeletePayload(HandleOwner.Payload* x)
 	{
 		if (x != null)
 		{
@@ -647,12 +647,12 @@ internal unsafe partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool BksDiffer(boost.RawBlock* lhs, boost.RawBlock* rhs)
+	internal static unsafe bool RawBlocksDiffer(boost.RawBlock* lhs, boost.RawBlock* rhs)
 	{
 		return !RawBlockEquals(lhs, rhs);
 	}
 
-	internal static unsafe void ReleaseBku(boost.VariantBase* variant)
+	internal static unsafe void ReleaseVariantBase(boost.VariantBase* variant)
 	{
 	}
 
@@ -660,7 +660,7 @@ internal unsafe partial class Module1
 	/// A negative which marks a value held in backup (heap) storage. -1 - which recovers the
 	/// logical index, so -1 maps to 0 and -3 maps to 2.
 	/// </summary>
-	internal static unsafe int GetBksIndex(boost.RawBlock* block)
+	internal static unsafe int GetRawBlockWhich(boost.RawBlock* block)
 	{
 		int which = *(int*)block;
 		if (which < 0)
@@ -670,7 +670,7 @@ internal unsafe partial class Module1
 		return which;
 	}
 
-	internal static unsafe boost.VariantBase* IdentityBku(boost.VariantBase* variant)
+	internal static unsafe boost.VariantBase* IdentityVariantBase(boost.VariantBase* variant)
 	{
 		return variant;
 	}
@@ -698,21 +698,21 @@ internal unsafe partial class Module1
 		return false;
 	}
 
-	internal static unsafe boost.detail.variant.AbsolutePathComparer* GetBkyRef(boost.detail.variant.AbsolutePathComparer* comparer)
+	internal static unsafe boost.detail.variant.AbsolutePathComparer* GetAbsolutePathComparerRef(boost.detail.variant.AbsolutePathComparer* comparer)
 	{
 		return comparer;
 	}
 
-	internal static unsafe void ReleaseBky(boost.detail.variant.AbsolutePathComparer* comparer)
+	internal static unsafe void ReleaseAbsolutePathComparer(boost.detail.variant.AbsolutePathComparer* comparer)
 	{
 	}
 
-	internal static unsafe boost.detail.variant.ServerNameComparer* GetBkzRef(boost.detail.variant.ServerNameComparer* comparer)
+	internal static unsafe boost.detail.variant.ServerNameComparer* GetServerNameComparerRef(boost.detail.variant.ServerNameComparer* comparer)
 	{
 		return comparer;
 	}
 
-	internal static unsafe void ReleaseBkz(boost.detail.variant.ServerNameComparer* comparer)
+	internal static unsafe void ReleaseServerNameComparer(boost.detail.variant.ServerNameComparer* comparer)
 	{
 	}
 
@@ -728,13 +728,13 @@ internal unsafe partial class Module1
 		return ServerNameEquals(lhs, rhs);
 	}
 
-	internal static unsafe boost.detail.variant.AbsolutePathGetter* AssignVisitorBla(boost.detail.variant.AbsolutePathGetter* getter, boost.detail.variant.AbsolutePathComparer* visitor)
+	internal static unsafe boost.detail.variant.AbsolutePathGetter* AssignVisitorToAbsolutePathGetter(boost.detail.variant.AbsolutePathGetter* getter, boost.detail.variant.AbsolutePathComparer* visitor)
 	{
 		*(int*)getter = (int)visitor;
 		return getter;
 	}
 
-	internal static unsafe boost.detail.variant.ServerNameGetter* AssignVisitorBlc(boost.detail.variant.ServerNameGetter* getter, boost.detail.variant.ServerNameComparer* visitor)
+	internal static unsafe boost.detail.variant.ServerNameGetter* AssignVisitorToServerNameGetter(boost.detail.variant.ServerNameGetter* getter, boost.detail.variant.ServerNameComparer* visitor)
 	{
 		*(int*)getter = (int)visitor;
 		return getter;

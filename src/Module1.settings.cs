@@ -744,7 +744,7 @@ internal partial class Module1
 		return ((byte)result) != 0;
 	}
 
-	internal static unsafe NativeWideString* GetNodeKey(std.eu._Node* _Pnode)
+	internal static unsafe NativeWideString* GetNodeKey(std.PicturesToIconInfoTreeNodes._Node* _Pnode)
 	{
 		return (NativeWideString*)((nint)_Pnode + 12);
 	}
@@ -820,7 +820,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe NativeWideString* GetNodeValue(std.et._Node* _Pnode)
+	internal static unsafe NativeWideString* GetNodeValue(std.PriorityGroupsTreeNodes._Node* _Pnode)
 	{
 		return (NativeWideString*)((nint)_Pnode + 12);
 	}
@@ -1055,7 +1055,7 @@ internal partial class Module1
 		return target;
 	}
 
-	internal static unsafe NativeWideString* GetEvNodeKey(std.ev._Node* _Pnode)
+	internal static unsafe NativeWideString* GetViewsPicturesNodeKey(std.ViewsPicturesTreeNodes._Node* _Pnode)
 	{
 		return (NativeWideString*)((nint)_Pnode + 12);
 	}

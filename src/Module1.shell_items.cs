@@ -29,11 +29,11 @@ internal partial class Module1
         WriteDoubleValue(os, *x);
     }
 
-    internal static unsafe void ResetDoubleSinkIh(std.OutStream* os, double* x)
+    internal static unsafe void ResetDoubleSinkWide(std.OutStream* os, double* x)
     {
     }
 
-    internal static unsafe void WriteDoubleIh(std.OutStream* os, double* x)
+    internal static unsafe void WriteDoubleWide(std.OutStream* os, double* x)
     {
         WriteDoubleToStream(os, *x);
     }

@@ -84,7 +84,7 @@ internal partial class Module1 {
          do {
             CopyAssignWideString((std.NativeWideString*)_Dest, (std.NativeWideString*)_First);
             AssignOptionalRelativePath((boost.optional_detail.OptionalPath*)((nint)_Dest + 28), (boost.OptionalRelativePath*)((nint)_First + 28));
-            CopyFromVector((std.NativeKm*)((nint)_Dest + 56), (std.NativeKm*)((nint)_First + 56));
+            CopyFromVector((std.PrefixImageVector*)((nint)_Dest + 56), (std.PrefixImageVector*)((nint)_First + 56));
             *(byte*)((nint)_Dest + 80) = *(byte*)((nint)_First + 80);
             _Dest = (TreeTabPageTitleInfo*)((nint)_Dest + 84);
             _First = (TreeTabPageTitleInfo*)((nint)_First + 84);

@@ -592,7 +592,7 @@ unsafe internal partial class Module1
     }
     internal static unsafe void ReleaseVisitor(boost.detail.variant.VariantVisitor* a)
     {
-        ReleaseBku((boost.VariantBase*)a);
+        ReleaseVariantBase((boost.VariantBase*)a);
     }
     internal static unsafe boost.detail.variant.ConstVisitor* SetVisitor(boost.detail.variant.ConstVisitor* a, boost.detail.variant.VariantVisitor* visitor)
     {

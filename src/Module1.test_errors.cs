@@ -410,7 +410,7 @@ internal static unsafe bool RelativePathEquals(RelativePath* path, RelativePath*
 {
   // Equality and ordering of relative paths reduce to the element-wise FileName comparisons below,
   // so they follow natural-order rules, not ordinal string compares.
-  bool result = FvEquals(((std.FileList*) path), ((std.FileList*) rhs));
+  bool result = FileListEquals(((std.FileList*) path), ((std.FileList*) rhs));
   return result;
 }
 
@@ -418,7 +418,7 @@ internal static unsafe bool RelativePathEquals(RelativePath* path, RelativePath*
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool RelativePathNotEquals(RelativePath* path, RelativePath* rhs)
 {
-  bool result = FvNotEquals(((std.FileList*) path), ((std.FileList*) rhs));
+  bool result = FileListNotEquals(((std.FileList*) path), ((std.FileList*) rhs));
   return result;
 }
 
@@ -426,7 +426,7 @@ internal static unsafe bool RelativePathNotEquals(RelativePath* path, RelativePa
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool RelativePathLess(RelativePath* path, RelativePath* rhs)
 {
-  bool result = FvLess(((std.FileList*) path), ((std.FileList*) rhs));
+  bool result = FileListLess(((std.FileList*) path), ((std.FileList*) rhs));
   return result;
 }
 
@@ -439,9 +439,9 @@ internal static unsafe FileName* ToFileName(std.ArrayIterator* iterator)
 
 // --------------------------------------------------------------
 [return: MarshalAs(UnmanagedType.U1)]
-internal static unsafe bool FvNotEquals(std.FileList* _Left, std.FileList* _Right)
+internal static unsafe bool FileListNotEquals(std.FileList* _Left, std.FileList* _Right)
 {
-  bool result = !FvEquals(_Left, _Right);
+  bool result = !FileListEquals(_Left, _Right);
   return result;
 }
 
@@ -799,7 +799,7 @@ internal static unsafe void DestroyTreeNodes(std.ListPointerBase* list)
 // --------------------------------------------------------------
 internal static unsafe void DestroyTreeHead(std.ListNodeBase* list)
 {
-  FreeEyStorage(((std.ContainerBase*) list));
+  FreeContainerProxy(((std.ContainerBase*) list));
 }
 // --------------------------------------------------------------
 internal static unsafe std.ListNodeBase._Node** GetNodeLeftLink4(std.ListNodeBase._Node* _Pnode)
@@ -981,9 +981,9 @@ internal static unsafe boost.BoostPathBuilder* FeedFormatDouble(boost.BoostPathB
   return result;
 }
 // --------------------------------------------------------------
-internal static unsafe boost.DoubleConverter* ConvertHc(boost.DoubleConverter* converter, double* x)
+internal static unsafe boost.DoubleConverter* FeedWideFormatDouble(boost.DoubleConverter* converter, double* x)
 {
-  boost.DoubleConverter* result = ConvertHcValue(converter, x);
+  boost.DoubleConverter* result = FeedWideFormatDoubleValue(converter, x);
   return result;
 }
 

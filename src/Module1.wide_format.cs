@@ -781,7 +781,7 @@ internal partial class Module1
     /// <summary>
     /// Same teardown as ReleaseFormatItems, but with 8-byte items passed to ReleaseSharedPointer.
     /// </summary>
-    internal static unsafe void ReleaseHandleVector(std.NativeKm* self)
+    internal static unsafe void ReleaseHandleVector(std.PrefixImageVector* self)
     {
         KkItem* kkPtr1 = null;
         uint result = (uint)(*(int*)((IntPtr)self + 12));
@@ -895,7 +895,7 @@ internal partial class Module1
     }
 
     internal static unsafe void DestroyHandleRange(
-      std.NativeKm* self,
+      std.PrefixImageVector* self,
       KkItem* _First,
       KkItem* _Last)
     {
@@ -1049,7 +1049,7 @@ internal partial class Module1
 
     internal static unsafe boost.BoostNativeObject* InitializeFromAbsolutePath(boost.BoostNativeObject* self, AbsolutePath* val)
     {
-        ConstructOptionalPath((boost.optional_detail.OptionalFlagMi*)self, val);
+        ConstructOptionalPath((boost.optional_detail.OptionalAbsolutePathBase*)self, val);
         return self;
     }
 
@@ -1062,7 +1062,7 @@ internal partial class Module1
     {
         *(sbyte*)self = 0;
         if (*(byte*)rhs != 0)
-            CopyConstructOptionalPath((boost.optional_detail.OptionalFlagMi*)self, (AbsolutePath*)((IntPtr)rhs + 4));
+            CopyConstructOptionalPath((boost.optional_detail.OptionalAbsolutePathBase*)self, (AbsolutePath*)((IntPtr)rhs + 4));
         return self;
     }
 

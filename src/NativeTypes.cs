@@ -485,7 +485,7 @@ namespace boost
         internal unsafe partial struct OptionalFlag2 { }
         internal unsafe partial struct OptionalFlag3 { }
         internal unsafe partial struct OptionalFlag4 { }
-        internal unsafe partial struct OptionalFlagMi { }
+        internal unsafe partial struct OptionalAbsolutePathBase { }
         internal unsafe partial struct OptionalLocale { }
         [StructLayout(LayoutKind.Sequential, Size = 24)]
         internal unsafe partial struct OptionalPath { }
@@ -600,7 +600,7 @@ namespace boost
         internal unsafe partial struct FolderItemTieCons { }
         internal unsafe partial struct ItemIdTie { }
         internal unsafe partial struct FileIndexArgsTuple { }
-        internal unsafe partial struct BbaTuple { }
+        internal unsafe partial struct SortedIndexArgsTuple { }
         internal unsafe partial struct ItemTuple { }
         [StructLayout(LayoutKind.Sequential, Size = 16)]
         internal unsafe partial struct ItemTupleCons { }
@@ -901,17 +901,17 @@ namespace std
     internal unsafe partial struct DirectorySizeTreeAllocator { }
     internal unsafe partial struct BaseIterator { }
     internal unsafe partial struct BbsBuffer { }
-    internal unsafe partial struct BbvAllocator { }
+    internal unsafe partial struct FileNameTreeNodeAllocator { }
     internal unsafe partial struct BccBuffer { }
-    internal unsafe partial struct BcdAllocator { }
+    internal unsafe partial struct WideStringTreeNodeAllocator { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct BcfView { }
+    internal unsafe partial struct PointerDequeIterator { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal unsafe partial struct BcgView { }
+    internal unsafe partial struct PointerDequeConstIterator { }
     [StructLayout(LayoutKind.Sequential, Size = 32)]
-    internal unsafe partial struct BciRange { }
+    internal unsafe partial struct PointerDeque { }
     internal unsafe partial struct BcjBuffer { }
-    internal unsafe partial struct BckAllocator { }
+    internal unsafe partial struct WideStringPointerAllocator { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct BcnView { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
@@ -1052,17 +1052,17 @@ namespace std
     internal unsafe partial struct ElementAllocator { }
     [StructLayout(LayoutKind.Sequential, Size = 316)]
     internal unsafe partial struct ElementIterator { }
-    namespace et
+    namespace PriorityGroupsTreeNodes
     {
         [StructLayout(LayoutKind.Sequential, Size = 324)]
         internal unsafe partial struct _Node { }
     }
-    namespace eu
+    namespace PicturesToIconInfoTreeNodes
     {
         [StructLayout(LayoutKind.Sequential, Size = 324)]
         internal unsafe partial struct _Node { }
     }
-    namespace ev
+    namespace ViewsPicturesTreeNodes
     {
         [StructLayout(LayoutKind.Sequential, Size = 324)]
         internal unsafe partial struct _Node { }
@@ -1179,7 +1179,7 @@ namespace std
     [StructLayout(LayoutKind.Sequential, Size = 20)]
     internal unsafe partial struct NativeColumnList { }
     [StructLayout(LayoutKind.Sequential, Size = 24)]
-    internal unsafe partial struct NativeKm { }
+    internal unsafe partial struct PrefixImageVector { }
     [StructLayout(LayoutKind.Sequential, Size = 24)]
     internal unsafe partial struct NativePageVector { }
     [StructLayout(LayoutKind.Sequential, Size = 24)]
@@ -1235,14 +1235,14 @@ namespace std
     internal unsafe partial struct PluginHandleAllocator { }
     [StructLayout(LayoutKind.Sequential, Size = 24)]
     internal unsafe partial struct PluginHandleVector { }
-    internal unsafe partial struct PmHolder { }
+    internal unsafe partial struct CachedBitmapVector { }
     internal unsafe partial struct PointerAllocator { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct PointerIterator2 { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
     internal unsafe partial struct PointerRange { }
     internal unsafe partial struct ProxyHolder { }
-    internal unsafe partial struct QcGuard { }
+    internal unsafe partial struct CachedBitmapAllocator { }
     internal unsafe partial struct random_access_iterator_tag { }
     internal unsafe partial struct RandomIteratorBase { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]

@@ -9,7 +9,7 @@ internal class NewFileDialog : Form
     private readonly AbsolutePathHandle current_directory;
     private readonly OwnedBoostHandle new_file_path;
     private UIStrings ui_strings;
-    private readonly PcNativeHandle new_file_types;
+    private readonly FileTypesNativeHandle new_file_types;
     private uint warning_tooltip_display_time_ms;
 
     /// <summary>
@@ -40,7 +40,7 @@ internal class NewFileDialog : Form
         warning_tooltip_display_time_ms = *Module1.general_value(settings, GeneralValue.warning_tooltip_ms);
         current_directory = new AbsolutePathHandle(Module1.new_absolute_path(directory));
         new_file_path = new OwnedBoostHandle((boost.BoostNativeObject*)Module1.@new(60));
-        new_file_types = new PcNativeHandle(Module1.load_new_file_types());
+        new_file_types = new FileTypesNativeHandle(Module1.load_new_file_types());
         DialogHelper helper = new DialogHelper(this);
         helper.autoscale();
         Text = Module1.wstring_to_cli(ui_strings.text("New file"));

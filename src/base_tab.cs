@@ -11,7 +11,7 @@ partial class NativeListHandle : IDisposable
   /// Native list owned by this handle. ReleaseHandle is defined in another part of this partial
   /// class.
   /// </summary>
-  private unsafe std.NativeKm* m_ptr;
+  private unsafe std.PrefixImageVector* m_ptr;
 
   protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
@@ -25,19 +25,19 @@ partial class NativeListHandle : IDisposable
     GC.SuppressFinalize(this);
   }
 
-  public unsafe NativeListHandle(std.NativeKm* ptr)
+  public unsafe NativeListHandle(std.PrefixImageVector* ptr)
   {
     this.m_ptr = ptr;
   }
 
   [SpecialName]
-  public unsafe std.NativeKm* op_PointerDereference()
+  public unsafe std.PrefixImageVector* op_PointerDereference()
   {
     return this.m_ptr;
   }
 
   [SpecialName]
-  public unsafe std.NativeKm* op_MemberSelection()
+  public unsafe std.PrefixImageVector* op_MemberSelection()
   {
     return this.m_ptr;
   }
@@ -136,7 +136,7 @@ partial class BaseFileTabPage
     this.tab_manager = tab_manager;
     this.ui_strings = ui_strings;
     this.images = new ImageList2();
-    this.prefix_images = new NativeListHandle((std.NativeKm*)Module1.@new(24));
+    this.prefix_images = new NativeListHandle((std.PrefixImageVector*)Module1.@new(24));
     AbsolutePath* path = Module1.new_absolute_path(directory);
     try
     {
@@ -176,7 +176,7 @@ partial class NativeListHandle
   /// <summary>Releases each 8-byte item, then the vector.</summary>
   private unsafe void ReleaseHandle()
   {
-    std.NativeKm* list = this.m_ptr;
+    std.PrefixImageVector* list = this.m_ptr;
     if (list == null)
       return;
     int* fields = (int*)list;

@@ -10,7 +10,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void DestroyListIconsCache(ListIconsCache* m_ptr)
     {
-        FreeCachedBitmaps((std.PmHolder*)m_ptr);
+        FreeCachedBitmaps((std.CachedBitmapVector*)m_ptr);
         delete(*(int*)((byte*)m_ptr + 12));
         *(int*)((byte*)m_ptr + 12) = *(int*)((byte*)m_ptr + 16) = *(int*)((byte*)m_ptr + 20) = 0;
         if (*(int*)((byte*)m_ptr + 24) != 0)

@@ -132,7 +132,7 @@ internal partial class Module1
     /// The sorted index's construction arguments: its key (the record itself) and its FileSorter,
     /// neither of which owns anything to release.
     /// </summary>
-    internal static unsafe void DestroySortedIndexArgs(boost.tuples.BbaTuple* tuple)
+    internal static unsafe void DestroySortedIndexArgs(boost.tuples.SortedIndexArgsTuple* tuple)
     {
     }
 
@@ -259,7 +259,7 @@ internal partial class Module1
     }
 
     /// <summary>Empties the cache's bitmaps: each entry's GCHandle is freed; the storage stays.</summary>
-    internal static unsafe void FreeCachedBitmaps(std.PmHolder* arg0)
+    internal static unsafe void FreeCachedBitmaps(std.CachedBitmapVector* arg0)
     {
         uint first = *(uint*)((byte*)arg0 + 12), last = *(uint*)((byte*)arg0 + 16);
         for (uint entry = first; entry != last; entry += 8)
@@ -269,7 +269,7 @@ internal partial class Module1
     }
 
     /// <summary>The range is a deque of pointers, laid out as the deque of ints.</summary>
-    internal static unsafe void InsertPointerDequeRange(std.BciRange* range, std.BcfView _Where, std.BcfView _First, std.BcfView _Last, std.input_iterator_tag tag)
+    internal static unsafe void InsertPointerDequeRange(std.PointerDeque* range, std.PointerDequeIterator _Where, std.PointerDequeIterator _First, std.PointerDequeIterator _Last, std.input_iterator_tag tag)
     {
         InsertDequeRange((std.IntDeque*)range, *(std.IntDequeIterator*)&_Where, *(std.IntDequeIterator*)&_First, *(std.IntDequeIterator*)&_Last, tag);
     }

@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 /// - a folder's contents (DirectoryContents, std.FindRangeHolder): a vector of 104-byte FindFileData
 ///   (see directory.cs) whose names at +40 and +68 are wide strings;
 /// - vectors of RelativePath (24 bytes, a vector of FileName);
-/// - the prefix images of a title (std.NativeKm): a vector of 8-byte boost::shared_ptr (BlockEntry,
+/// - the prefix images of a title (std.PrefixImageVector): a vector of 8-byte boost::shared_ptr (BlockEntry,
 ///   the object at +0, its counter at +4);
 /// - vectors of AbsoluteServerPath (60 bytes): the variant's which at +0 (0 an AbsolutePath, 1 a
 ///   ServerName, -1 - which for a copy kept behind a pointer) and its storage at +4, copied from a
@@ -105,7 +105,7 @@ internal partial class Module1
                 throw new Win32Exception((int)GetLastError());
     }
 
-    internal static unsafe void DestroyBlocks(std.NativeKm* a, BlockEntry* _Copied, BlockEntry* _Mylast) => DestroyHandleRange(a, (KkItem*)_Copied, (KkItem*)_Mylast);
+    internal static unsafe void DestroyBlocks(std.PrefixImageVector* a, BlockEntry* _Copied, BlockEntry* _Mylast) => DestroyHandleRange(a, (KkItem*)_Copied, (KkItem*)_Mylast);
 
     /// <summary>A watcher event's file: its name at +0 and, for a rename, the old name at +32.</summary>
     internal static unsafe void DestroyEventInfo(DirectoryWatcher.EventFileInfo* arg0)
@@ -127,7 +127,7 @@ internal partial class Module1
     internal static unsafe void DestroyTreeNode(boost.TreeNode* _Node) => DestroyWideString((std.NativeWideString*)((byte*)_Node + 12));
 
     /// <summary>Inserts copies of the handles [_First, _Last) before _Where; each copy adds a use.</summary>
-    internal static unsafe void InsertBlocks(std.NativeKm* a, std.BlockPosition _Where, std.BlockCursor _First, std.BlockCursor _Last, std.forward_iterator_tag _Itag)
+    internal static unsafe void InsertBlocks(std.PrefixImageVector* a, std.BlockPosition _Where, std.BlockCursor _First, std.BlockCursor _Last, std.forward_iterator_tag _Itag)
     {
         uint offset = (uint)cursor_position(&_Where) - *(uint*)((byte*)a + 12);
         byte* first = cursor_position(&_First), last = cursor_position(&_Last);
@@ -219,11 +219,11 @@ internal partial class Module1
 
     internal static void ThrowPathsTooLong() => ThrowIconVectorTooLong();
 
-    internal static unsafe void TidyBlocks(std.NativeKm* a) => ReleaseHandleVector(a);
+    internal static unsafe void TidyBlocks(std.PrefixImageVector* a) => ReleaseHandleVector(a);
 
     internal static unsafe void TidyEntries(std.FindRangeHolder* a) => destroy_contents((std.FileInfoVector*)a);
 
-    internal static unsafe BlockEntry* UninitializedCopyBlocks(std.NativeKm* a, BlockEntry* _Mid, BlockEntry* arg2, BlockEntry* arg3)
+    internal static unsafe BlockEntry* UninitializedCopyBlocks(std.PrefixImageVector* a, BlockEntry* _Mid, BlockEntry* arg2, BlockEntry* arg3)
     {
         return (BlockEntry*)CopyConstructElementHandles(null, (boost.ElementHandle*)_Mid, (boost.ElementHandle*)arg2, (boost.ElementHandle*)arg3);
     }

@@ -98,10 +98,10 @@ internal partial class Module1
         *_Right = temp;
     }
 
-    /// <summary>which(): a negative index marks a backup copy, the same rule as GetBksIndex.</summary>
+    /// <summary>which(): a negative index marks a backup copy, the same rule as GetRawBlockWhich.</summary>
     internal static unsafe int ToOrdinal(boost.PathVariant* a)
     {
-        return GetBksIndex((boost.RawBlock*)a);
+        return GetRawBlockWhich((boost.RawBlock*)a);
     }
 
     /// <summary>~vector&lt;char&gt;.</summary>

@@ -86,9 +86,9 @@ internal partial class Module1
     }
 
     /// <summary>wformat % x.</summary>
-    internal static unsafe boost.DoubleConverter* ConvertHcValue(boost.DoubleConverter* converter, double* x)
+    internal static unsafe boost.DoubleConverter* FeedWideFormatDoubleValue(boost.DoubleConverter* converter, double* x)
     {
-        format_feed(converter, true, os => WriteDoubleIh((std.OutStream*)os, x));
+        format_feed(converter, true, os => WriteDoubleWide((std.OutStream*)os, x));
         return converter;
     }
 
@@ -104,14 +104,14 @@ internal partial class Module1
     }
 
     /// <summary>The container base's destructor frees the iterator proxy.</summary>
-    internal static unsafe void FreeEyStorage(std.ContainerBase* arg0)
+    internal static unsafe void FreeContainerProxy(std.ContainerBase* arg0)
     {
         ReleaseBuffer((std.ProxyHolder*)arg0);
     }
 
     /// <summary>Same size and equal names, position by position.</summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool FvEquals(std.FileList* _Left, std.FileList* _Right)
+    internal static unsafe bool FileListEquals(std.FileList* _Left, std.FileList* _Right)
     {
         FileName* first = (FileName*)*(uint*)((nint)_Left + 12);
         FileName* last = (FileName*)*(uint*)((nint)_Left + 16);
@@ -121,7 +121,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool FvLess(std.FileList* _Left, std.FileList* _Right)
+    internal static unsafe bool FileListLess(std.FileList* _Left, std.FileList* _Right)
     {
         return CompareFileNameRanges((FileName*)*(uint*)((nint)_Left + 12), (FileName*)*(uint*)((nint)_Left + 16), (FileName*)*(uint*)((nint)_Right + 12), (FileName*)*(uint*)((nint)_Right + 16));
     }

@@ -107,7 +107,7 @@ internal partial class Module1
     }
 
     /// <summary>Constructs the value of an optional absolute path from val and marks it present.</summary>
-    internal static unsafe void ConstructOptionalPath(boost.optional_detail.OptionalFlagMi* arg0, AbsolutePath* val)
+    internal static unsafe void ConstructOptionalPath(boost.optional_detail.OptionalAbsolutePathBase* arg0, AbsolutePath* val)
     {
         byte* path = (byte*)arg0 + 4;
         ConstructWideString((std.NativeWideString*)path, (std.NativeWideString*)val);
@@ -115,7 +115,7 @@ internal partial class Module1
         *(byte*)arg0 = 1;
     }
 
-    internal static unsafe void CopyConstructOptionalPath(boost.optional_detail.OptionalFlagMi* arg0, AbsolutePath* arg1)
+    internal static unsafe void CopyConstructOptionalPath(boost.optional_detail.OptionalAbsolutePathBase* arg0, AbsolutePath* arg1)
     {
         ConstructOptionalPath(arg0, arg1);
     }

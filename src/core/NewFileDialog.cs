@@ -52,7 +52,7 @@ internal partial class Module1
         return key != null && (key.GetValue("NullFile") != null || key.GetValue("Data") != null || key.GetValue("FileName") != null);
     }
 
-    /// <summary>The registered types that make new files, by description; the caller frees them (PcNativeHandle).</summary>
+    /// <summary>The registered types that make new files, by description; the caller frees them (FileTypesNativeHandle).</summary>
     internal static unsafe std.FileTypeRange* load_new_file_types()
     {
         List<Tuple<string, string, bool>> types = new List<Tuple<string, string, bool>>();

@@ -1,6 +1,6 @@
 using System;
 
-internal partial class PcNativeHandle : IDisposable
+internal partial class FileTypesNativeHandle : IDisposable
 {
     private unsafe std.FileTypeRange* m_ptr;
 
@@ -9,12 +9,12 @@ internal partial class PcNativeHandle : IDisposable
     /// </summary>
     protected virtual void Dispose(bool disposing) { if (disposing) { release(); } }
     public void Dispose() { Dispose(true); GC.SuppressFinalize(this); }
-    public unsafe PcNativeHandle(std.FileTypeRange* ptr) => m_ptr = ptr;
+    public unsafe FileTypesNativeHandle(std.FileTypeRange* ptr) => m_ptr = ptr;
     public unsafe std.FileTypeRange* op_PointerDereference() => m_ptr;
     public unsafe std.FileTypeRange* op_MemberSelection() => m_ptr;
 }
 
-internal partial class PcNativeHandle
+internal partial class FileTypesNativeHandle
 {
     private unsafe void release()
     {
