@@ -946,8 +946,7 @@ internal partial class Module1 {
 
         // The extra unit makes room for a terminator after the converted text.
         length = length + 1u;
-        uint result = length;
-        return result;
+        return length;
     }
 
 }

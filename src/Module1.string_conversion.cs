@@ -226,13 +226,11 @@ unsafe internal partial class Module1
     }
     internal static unsafe std._Nonscalar_ptr_iterator_tag SelectNonscalarPtrTag(std.IterCursor* a, std.IteratorHolder* b)
     {
-        std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-        return tag;
+        return default(std._Nonscalar_ptr_iterator_tag);
     }
     internal static unsafe std._Scalar_ptr_iterator_tag SelectScalarPtrTag(sbyte** a, sbyte** b)
     {
-        std._Scalar_ptr_iterator_tag tag = default(std._Scalar_ptr_iterator_tag);
-        return tag;
+        return default(std._Scalar_ptr_iterator_tag);
     }
     internal static unsafe void DestroyRange(sbyte* _First, sbyte* _Last, std.VectorAllocator* _Al, std._Scalar_ptr_iterator_tag __unnamed003)
     {
@@ -371,13 +369,11 @@ unsafe internal partial class Module1
     }
     internal static unsafe std._Scalar_ptr_iterator_tag SelectScalarCharTag(std.IterCursor* a, char** b)
     {
-        std._Scalar_ptr_iterator_tag tag = default(std._Scalar_ptr_iterator_tag);
-        return tag;
+        return default(std._Scalar_ptr_iterator_tag);
     }
     internal static unsafe std._Undefined_move_tag SelectUndefinedMoveTag(sbyte** a)
     {
-        std._Undefined_move_tag tag = default(std._Undefined_move_tag);
-        return tag;
+        return default(std._Undefined_move_tag);
     }
     internal static unsafe sbyte* MoveRangeChecked(sbyte* _First, sbyte* _Last, sbyte* _Dest, std.VectorAllocator* _Al, std._Undefined_move_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
     {
@@ -387,8 +383,7 @@ unsafe internal partial class Module1
     }
     internal static unsafe std._Scalar_ptr_iterator_tag SelectScalarTagIterator(std.ByteIterator* a, sbyte** b)
     {
-        std._Scalar_ptr_iterator_tag tag = default(std._Scalar_ptr_iterator_tag);
-        return tag;
+        return default(std._Scalar_ptr_iterator_tag);
     }
     internal static unsafe sbyte* CopyBytesForward(sbyte* _First, sbyte* _Last, sbyte* _Dest, std.VectorAllocator* __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
     {

@@ -138,29 +138,25 @@ internal static unsafe bool TryVisitServerName(int internal_which, boost.detail.
 // --------------------------------------------------------------
 internal static unsafe AbsolutePath* CreateEmptyAbsolutePath(int which, boost.detail.variant.PathVisitor* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* tag, boost.PathVariant.has_fallback_type_ fallback, int flag)
 {
-  AbsolutePath* result = ReturnNullAbsolutePath();
-  return result;
+  return ReturnNullAbsolutePath();
 }
 
 // --------------------------------------------------------------
 internal static unsafe AbsolutePath* CreateEmptyAbsolutePathByIndex(int internalWhich, int logicalWhich, boost.detail.variant.PathVisitor* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.PathVariant.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
 {
-  AbsolutePath* result = ReturnNullAbsolutePath();
-  return result;
+  return ReturnNullAbsolutePath();
 }
 
 // --------------------------------------------------------------
 internal static unsafe ServerName* CreateEmptyServerName(int which, boost.detail.variant.ServerVisitor* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* tag, boost.PathVariant.has_fallback_type_ fallback, int flag)
 {
-  ServerName* result = ReturnNullServerName();
-  return result;
+  return ReturnNullServerName();
 }
 
 // --------------------------------------------------------------
 internal static unsafe ServerName* CreateEmptyServerNameByIndex(int internalWhich, int logicalWhich, boost.detail.variant.ServerVisitor* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.PathVariant.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
 {
-  ServerName* result = ReturnNullServerName();
-  return result;
+  return ReturnNullServerName();
 }
 
 // --------------------------------------------------------------
@@ -169,8 +165,7 @@ internal static unsafe bool CompareAbsolutePathSlot(boost.detail.variant.ConstVi
 {
   // The visitor's first int is taken as the value to compare against. The visitor layout must keep
   // that field at offset 0.
-  bool result = CompareAbsolutePath(*((int*) visitor), operand);
-  return result;
+  return CompareAbsolutePath(*((int*) visitor), operand);
 }
 
 // --------------------------------------------------------------
@@ -179,24 +174,21 @@ internal static unsafe bool CompareAbsolutePathWrapper(boost.detail.variant.Cons
 {
   // This unwraps the stored value and then reuses the direct-slot comparison, so both storage
   // forms compare the same way.
-  bool result = CompareAbsolutePathSlot(visitor, ReadAbsolutePath(operand), 1);
-  return result;
+  return CompareAbsolutePathSlot(visitor, ReadAbsolutePath(operand), 1);
 }
 
 // --------------------------------------------------------------
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool CompareServerNameSlot(boost.detail.variant.ConstVisitor* visitor, ServerName* operand, int flag)
 {
-  bool result = CompareServerName(*((int*) visitor), operand);
-  return result;
+  return CompareServerName(*((int*) visitor), operand);
 }
 
 // --------------------------------------------------------------
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool CompareServerNameWrapper(boost.detail.variant.ConstVisitor* visitor, boost.detail.variant.ServerNameStorage* operand, int flag)
 {
-  bool result = CompareServerNameSlot(visitor, ReadServerName(operand), 1);
-  return result;
+  return CompareServerNameSlot(visitor, ReadServerName(operand), 1);
 }
 
 // --------------------------------------------------------------
@@ -204,15 +196,13 @@ internal static unsafe AbsolutePath* GetAbsolutePathFromVariant(boost.PathVarian
 {
   // The variant keeps its discriminator int at offset 0 and its storage 4 bytes further on. Both
   // offsets must match the PathVariant layout.
-  AbsolutePath* result = VisitAbsolutePathVariant(*((int*) variant), ToOrdinal(variant), visitor, GetStoragePointer((boost.VariantStorage*) ((nint) variant + 4)));
-  return result;
+  return VisitAbsolutePathVariant(*((int*) variant), ToOrdinal(variant), visitor, GetStoragePointer((boost.VariantStorage*) ((nint) variant + 4)));
 }
 
 // --------------------------------------------------------------
 internal static unsafe ServerName* GetServerNameFromVariant(boost.PathVariant* variant, boost.detail.variant.ServerNameGetter* visitor)
 {
-  ServerName* result = VisitServerNameVariant(*((int*) variant), ToOrdinal(variant), visitor, GetStoragePointer((boost.VariantStorage*) ((nint) variant + 4)));
-  return result;
+  return VisitServerNameVariant(*((int*) variant), ToOrdinal(variant), visitor, GetStoragePointer((boost.VariantStorage*) ((nint) variant + 4)));
 }
 
 // --------------------------------------------------------------
@@ -370,29 +360,25 @@ internal static unsafe ServerName* VisitServerNameByIndexWithFallback(int intern
 // --------------------------------------------------------------
 internal static unsafe AbsolutePath* CreateDefaultAbsolutePath(int which, boost.detail.variant.AbsolutePathGetter* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* tag, boost.PathVariant.has_fallback_type_ fallback, int flag)
 {
-  AbsolutePath* result = NullAbsolutePath();
-  return result;
+  return NullAbsolutePath();
 }
 
 // --------------------------------------------------------------
 internal static unsafe AbsolutePath* CreateDefaultAbsolutePathByIndex(int internalWhich, int logicalWhich, boost.detail.variant.AbsolutePathGetter* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.PathVariant.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
 {
-  AbsolutePath* result = NullAbsolutePath();
-  return result;
+  return NullAbsolutePath();
 }
 
 // --------------------------------------------------------------
 internal static unsafe ServerName* CreateDefaultServerName(int which, boost.detail.variant.ServerNameGetter* visitor, void* storage, boost.detail.variant.apply_visitor_unrolled* tag, boost.PathVariant.has_fallback_type_ fallback, int flag)
 {
-  ServerName* result = NullServerName();
-  return result;
+  return NullServerName();
 }
 
 // --------------------------------------------------------------
 internal static unsafe ServerName* CreateDefaultServerNameByIndex(int internalWhich, int logicalWhich, boost.detail.variant.ServerNameGetter* visitor, void* storage, boost.mpl.EmptyTag emptyTag, boost.PathVariant.has_fallback_type_ fallback, boost.mpl.ReturnTag* returnTag, boost.detail.variant.VariantResultTag* resultTag)
 {
-  ServerName* result = NullServerName();
-  return result;
+  return NullServerName();
 }
 
 // --------------------------------------------------------------
@@ -410,53 +396,46 @@ internal static unsafe bool RelativePathEquals(RelativePath* path, RelativePath*
 {
   // Equality and ordering of relative paths reduce to the element-wise FileName comparisons below,
   // so they follow natural-order rules, not ordinal string compares.
-  bool result = FileListEquals(((std.FileList*) path), ((std.FileList*) rhs));
-  return result;
+  return FileListEquals(((std.FileList*) path), ((std.FileList*) rhs));
 }
 
 // --------------------------------------------------------------
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool RelativePathNotEquals(RelativePath* path, RelativePath* rhs)
 {
-  bool result = FileListNotEquals(((std.FileList*) path), ((std.FileList*) rhs));
-  return result;
+  return FileListNotEquals(((std.FileList*) path), ((std.FileList*) rhs));
 }
 
 // --------------------------------------------------------------
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool RelativePathLess(RelativePath* path, RelativePath* rhs)
 {
-  bool result = FileListLess(((std.FileList*) path), ((std.FileList*) rhs));
-  return result;
+  return FileListLess(((std.FileList*) path), ((std.FileList*) rhs));
 }
 
 // --------------------------------------------------------------
 internal static unsafe FileName* ToFileName(std.ArrayIterator* iterator)
 {
-  FileName* result = DereferenceArrayIterator(iterator);
-  return result;
+  return DereferenceArrayIterator(iterator);
 }
 
 // --------------------------------------------------------------
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool FileListNotEquals(std.FileList* _Left, std.FileList* _Right)
 {
-  bool result = !FileListEquals(_Left, _Right);
-  return result;
+  return !FileListEquals(_Left, _Right);
 }
 
 // --------------------------------------------------------------
 internal static unsafe std.random_access_iterator_tag* ReturnIteratorTag(std.random_access_iterator_tag* tag, std.ArrayIterator* iterator)
 {
-  std.random_access_iterator_tag* result = tag;
-  return result;
+  return tag;
 }
 
 // --------------------------------------------------------------
 internal static unsafe std.random_access_iterator_tag* ReturnIteratorTagPair(std.random_access_iterator_tag* tag, std.ArrayIterator* first, std.ArrayIterator* last)
 {
-  std.random_access_iterator_tag* result = tag;
-  return result;
+  return tag;
 }
 
 // --------------------------------------------------------------
@@ -482,15 +461,13 @@ internal static unsafe bool CompareFileNameRanges(FileName* _First1, FileName* _
   }
   // When one range is a prefix of the other, the shorter one is less. So {"a","b"} <
   // {"a","b","c"}, while two equal ranges are not less than each other.
-  bool result = ((_First1 == _Last1) && (_First2 != _Last2));
-  return result;
+  return ((_First1 == _Last1) && (_First2 != _Last2));
 }
 
 // --------------------------------------------------------------
 internal static unsafe std.random_access_iterator_tag* ReturnIteratorTagWithChars(std.random_access_iterator_tag* tag, std.IterCursor* cursor, char** chars)
 {
-  std.random_access_iterator_tag* result = tag;
-  return result;
+  return tag;
 }
 
 // --------------------------------------------------------------
@@ -518,16 +495,14 @@ internal static unsafe bool FileNameEquals(FileName* name, FileName* rhs)
   // StrCmpLogicalW compares in the natural order Windows Explorer uses: digit runs compare by
   // value and case is ignored. Under this rule "File2" equals "file2", and "file2" sorts before
   // "file10".
-  bool result = (StrCmpLogicalW(GetWideChars(((std.NativeWideString*) name)), GetWideChars(((std.NativeWideString*) rhs))) == 0);
-  return result;
+  return (StrCmpLogicalW(GetWideChars(((std.NativeWideString*) name)), GetWideChars(((std.NativeWideString*) rhs))) == 0);
 }
 
 // --------------------------------------------------------------
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool FileNameNotEquals(FileName* name, FileName* rhs)
 {
-  bool result = (StrCmpLogicalW(GetWideChars(((std.NativeWideString*) name)), GetWideChars(((std.NativeWideString*) rhs))) != 0);
-  return result;
+  return (StrCmpLogicalW(GetWideChars(((std.NativeWideString*) name)), GetWideChars(((std.NativeWideString*) rhs))) != 0);
 }
 
 // --------------------------------------------------------------
@@ -536,8 +511,7 @@ internal static unsafe bool FileNameLess(FileName* name, FileName* rhs)
 {
   // StrCmpLogicalW returns -1, 0 or 1, so comparing against -1 is a strict less-than. "file9" is
   // less than "file10" here, though an ordinal compare would put it after.
-  bool result = (StrCmpLogicalW(GetWideChars(((std.NativeWideString*) name)), GetWideChars(((std.NativeWideString*) rhs))) == -1);
-  return result;
+  return (StrCmpLogicalW(GetWideChars(((std.NativeWideString*) name)), GetWideChars(((std.NativeWideString*) rhs))) == -1);
 }
 
 // --------------------------------------------------------------
@@ -546,16 +520,14 @@ internal static unsafe bool ServerNameEquals(ServerName* name, ServerName* other
 {
   // Server names follow the same case-insensitive natural-order rule, so "\\Host1" and "\\host1"
   // count as equal.
-  bool result = (StrCmpLogicalW(GetWideChars(((std.NativeWideString*) name)), GetWideChars(((std.NativeWideString*) other))) == 0);
-  return result;
+  return (StrCmpLogicalW(GetWideChars(((std.NativeWideString*) name)), GetWideChars(((std.NativeWideString*) other))) == 0);
 }
 
 // --------------------------------------------------------------
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool ServerNameNotEquals(ServerName* name, ServerName* other)
 {
-  bool result = (StrCmpLogicalW(GetWideChars(((std.NativeWideString*) name)), GetWideChars(((std.NativeWideString*) other))) != 0);
-  return result;
+  return (StrCmpLogicalW(GetWideChars(((std.NativeWideString*) name)), GetWideChars(((std.NativeWideString*) other))) != 0);
 }
 
 // --------------------------------------------------------------
@@ -579,8 +551,7 @@ internal static unsafe double ElapsedSeconds(boost.timer* timer)
 // --------------------------------------------------------------
 internal static unsafe int MessageBox(HWND__* hWnd, char* lpText, char* lpCaption, uint uType)
 {
-  int result = MessageBoxW(hWnd, lpText, lpCaption, uType);
-  return result;
+  return MessageBoxW(hWnd, lpText, lpCaption, uType);
 }
 
 // ---------------------------- Testing ----------------------------
@@ -589,8 +560,7 @@ internal static unsafe bool HasErrors(TestErrors* errors)
 {
   // The error collection counts as failed as soon as its text is non-empty. Errors are kept as one
   // growing wide string, not as a count.
-  bool result = WideStringHasText(((std.NativeWideString*) errors));
-  return result;
+  return WideStringHasText(((std.NativeWideString*) errors));
 }
 // --------------------------------------------------------------
 internal static unsafe void AppendErrors(TestErrors* errors, TestErrors* other)
@@ -718,8 +688,7 @@ internal static unsafe std.NodeList.ListIteratorBase* InsertBeforeEnd(std.NodeLi
     // Offset 20 of the list holds the sentinel head node. Its first link points at the first
     // element, so the iterator is built there.
     InsertNodeIntoList(iterator, (std.ListNodeBase._Node*) *((int*) GetNodeLeftLink4((std.ListNodeBase._Node*) *((int*) ((nint) list + 20)))), list);
-    std.NodeList.ListIteratorBase* result = iterator;
-    return result;
+    return iterator;
   }
 }
 // --------------------------------------------------------------
@@ -728,8 +697,7 @@ internal static unsafe std.NodeList.ListIteratorBase* InsertAfterHead(std.NodeLi
   {
     // The iterator is built on the sentinel itself, which acts as the list's end position.
     InsertNodeIntoList(iterator, (std.ListNodeBase._Node*) *((int*) ((nint) list + 20)), list);
-    std.NodeList.ListIteratorBase* result = iterator;
-    return result;
+    return iterator;
   }
 }
 // --------------------------------------------------------------
@@ -772,8 +740,7 @@ internal static unsafe std.NodeList.ListIterator* AdvanceIterator(std.NodeList.L
   }
   *((int*) ((nint) iterator + 4)) = *((int*) GetNodeLeftLink4((std.ListNodeBase._Node*) *((int*) ((nint) iterator + 4))));
   {
-    std.NodeList.ListIterator* result = iterator;
-    return result;
+    return iterator;
   }
 }
 // --------------------------------------------------------------
@@ -807,16 +774,14 @@ internal static unsafe std.ListNodeBase._Node** GetNodeLeftLink4(std.ListNodeBas
   {
     // A node's forward link is at offset 0 and its backward link is at offset 4. Both helpers
     // assume that layout.
-    std.ListNodeBase._Node** result = checked(((std.ListNodeBase._Node**) _Pnode));
-    return result;
+    return checked(((std.ListNodeBase._Node**) _Pnode));
   }
 }
 // --------------------------------------------------------------
 internal static unsafe std.NativeWideString* GetNodeValue2(std.ListNodeBase._Node* _Pnode)
 {
   {
-    std.NativeWideString* result = checked(((std.NativeWideString*) ((nint) _Pnode + 8)));
-    return result;
+    return checked(((std.NativeWideString*) ((nint) _Pnode + 8)));
   }
 }
 // --------------------------------------------------------------
@@ -855,16 +820,14 @@ internal static unsafe std.NodeList.ListIteratorBase* StepIteratorBack(std.NodeL
 {
   {
     DecrementIterator(((std.NodeList.ListIterator*) iterator));
-    std.NodeList.ListIteratorBase* result = checked((iterator));
-    return result;
+    return checked((iterator));
   }
 }
 // --------------------------------------------------------------
 internal static unsafe std.ListNodeBase._Node** GetNodeRightLink4(std.ListNodeBase._Node* _Pnode)
 {
   {
-    std.ListNodeBase._Node** result = checked(((std.ListNodeBase._Node**) ((nint) _Pnode + 4)));
-    return result;
+    return checked(((std.ListNodeBase._Node**) ((nint) _Pnode + 4)));
   }
 }
 // --------------------------------------------------------------
@@ -900,8 +863,7 @@ internal static unsafe void FreeNodeMemory(std.NodeAllocator* allocator, std.Lis
 internal static unsafe std.ListNodeBase._Node* AllocateNodes(std.NodeAllocator* allocator, uint _Count)
 {
   {
-    std.ListNodeBase._Node* result = AllocateNodeArray(_Count, 0);
-    return result;
+    return AllocateNodeArray(_Count, 0);
   }
 }
 // --------------------------------------------------------------
@@ -948,16 +910,14 @@ internal static unsafe std.NodeList.ListIterator* DecrementIterator(std.NodeList
     _invalid_parameter_noinfo();
   }
   {
-    std.NodeList.ListIterator* result = checked((iterator));
-    return result;
+    return checked((iterator));
   }
 }
 // --------------------------------------------------------------
 internal static unsafe std.ListNodeBase._Node* GetIteratorNode(std.NodeList.ListIterator* iterator)
 {
   {
-    std.ListNodeBase._Node* result = checked(((std.ListNodeBase._Node*) *((int*) ((nint) iterator + 4))));
-    return result;
+    return checked(((std.ListNodeBase._Node*) *((int*) ((nint) iterator + 4))));
   }
 }
 // --------------------------------------------------------------
@@ -977,14 +937,12 @@ internal static int ConvertToInt(double arg)
 // --------------------------------------------------------------
 internal static unsafe boost.BoostPathBuilder* FeedFormatDouble(boost.BoostPathBuilder* builder, double* x)
 {
-  boost.BoostPathBuilder* result = FeedFormatDoubleValue(builder, x);
-  return result;
+  return FeedFormatDoubleValue(builder, x);
 }
 // --------------------------------------------------------------
 internal static unsafe boost.DoubleConverter* FeedWideFormatDouble(boost.DoubleConverter* converter, double* x)
 {
-  boost.DoubleConverter* result = FeedWideFormatDoubleValue(converter, x);
-  return result;
+  return FeedWideFormatDoubleValue(converter, x);
 }
 
 // --------------------------------------------------------------
@@ -1037,8 +995,7 @@ internal static unsafe void* FreeNodeWithFlag(std.ListNodeBase._Node* node, uint
   {
     delete((node));
   }
-  void* result = node;
-  return result;
+  return node;
 }
 // --------------------------------------------------------------
 internal static unsafe void DestroyNodeValue(std.ListNodeBase._Node* node)
@@ -1058,8 +1015,7 @@ internal static int ConvertDoubleChecked(double s)
 // --------------------------------------------------------------
 internal static int TruncateToInt(double s)
 {
-  int _Result = ((int) s);
-  return _Result;
+  return ((int) s);
 }
 // --------------------------------------------------------------
 internal static boost.numeric.range_check_result CheckDoubleRange(double s)
@@ -1078,7 +1034,6 @@ internal static boost.numeric.range_check_result CheckDoubleRangeDetailed(double
 // --------------------------------------------------------------
 internal static boost.numeric.range_check_result CheckDoubleBelowMax(double s)
 {
-  boost.numeric.range_check_result _Result = (s <= (GetCurrentSize() - 1d)) ? boost.numeric.range_check_result.cNegOverflow : boost.numeric.range_check_result.cInRange;
-  return _Result;
+  return (s <= (GetCurrentSize() - 1d)) ? boost.numeric.range_check_result.cNegOverflow : boost.numeric.range_check_result.cInRange;
 }
 }

@@ -644,8 +644,7 @@ internal partial class Module1
             }
             if (index == 0)
             {
-                bool pathLess = Module1.AbsolutePathLess(Module1.GetVariantAbsolutePath((boost.PathOrItemIdVariant*)first), Module1.GetVariantAbsolutePath((boost.PathOrItemIdVariant*)other));
-                return pathLess;
+                return Module1.AbsolutePathLess(Module1.GetVariantAbsolutePath((boost.PathOrItemIdVariant*)first), Module1.GetVariantAbsolutePath((boost.PathOrItemIdVariant*)other));
             }
         }
         index = 0;
