@@ -14,17 +14,17 @@ using System.Runtime.InteropServices;
 /// </summary>
 internal partial class Module1
 {
-    internal static unsafe std.PathEntry* AllocatePathEntries(std.PathEntryAllocator* arg0, uint _Capacity) => (std.PathEntry*)allocate_elements(_Capacity, 168u);
+    internal static unsafe std.PathEntry* AllocatePathEntries(std.PathEntryAllocator* allocator, uint _Capacity) => (std.PathEntry*)allocate_elements(_Capacity, 168u);
 
-    internal static unsafe GcHandleSlot* AllocatePluginHandles(std.PluginHandleAllocator* arg0, uint _Capacity) => (GcHandleSlot*)allocate_elements(_Capacity, 4u);
+    internal static unsafe GcHandleSlot* AllocatePluginHandles(std.PluginHandleAllocator* allocator, uint _Capacity) => (GcHandleSlot*)allocate_elements(_Capacity, 4u);
 
     /// <summary>The callbacks' assignment: the target lets go of its handles and gets new ones to the source's objects.</summary>
-    internal static unsafe void AssignCallbackList(std.CallbackList* arg0, std.CallbackList* t)
+    internal static unsafe void AssignCallbackList(std.CallbackList* callbacks, std.CallbackList* t)
     {
-        if (arg0 == t)
+        if (callbacks == t)
             return;
-        ClearGcHandleVector((std.InvokeProxyHandleVector*)arg0);
-        uint* target = (uint*)arg0, source = (uint*)t;
+        ClearGcHandleVector((std.InvokeProxyHandleVector*)callbacks);
+        uint* target = (uint*)callbacks, source = (uint*)t;
         if (source[3] == source[4])
             return;
         target[3] = target[4] = (uint)allocate_elements((source[4] - source[3]) / 4u, 4u);
@@ -33,41 +33,41 @@ internal partial class Module1
             ConstructHandleFrom(null, (InvokeProxyHandle*)target[4], (InvokeProxyHandle*)slot);
     }
 
-    internal static unsafe void AssignOptionalEntryHeader(boost.optional_detail.OptionalEntryHeaderBase* arg0, boost.OptionalEntryHeader* arg1)
+    internal static unsafe void AssignOptionalEntryHeader(boost.optional_detail.OptionalEntryHeaderBase* target, boost.OptionalEntryHeader* source)
     {
-        if (arg0 == arg1)
+        if (target == source)
             return;
-        ResetFindResult((boost.OptionalFindFileData*)arg0);
-        if (!IsFindResultEmpty((boost.OptionalFindFileData*)arg1))
-            InitFindResult((boost.OptionalFindFileData*)arg0, GetFoundFileData((boost.OptionalFindFileData*)arg1));
+        ResetFindResult((boost.OptionalFindFileData*)target);
+        if (!IsFindResultEmpty((boost.OptionalFindFileData*)source))
+            InitFindResult((boost.OptionalFindFileData*)target, GetFoundFileData((boost.OptionalFindFileData*)source));
     }
 
     /// <summary>optional&lt;RelativePath&gt;'s assignment (flag byte, the vector of names at +4).</summary>
-    internal static unsafe void AssignOptionalPath(boost.optional_detail.OptionalPath* arg0, boost.OptionalRelativePath* arg1)
+    internal static unsafe void AssignOptionalPath(boost.optional_detail.OptionalPath* target, boost.OptionalRelativePath* source)
     {
-        if (arg0 == arg1)
+        if (target == source)
             return;
-        if (*(byte*)arg0 != 0)
+        if (*(byte*)target != 0)
         {
-            DestroyFileList((std.FileList*)((byte*)arg0 + 4));
-            *(byte*)arg0 = 0;
+            DestroyFileList((std.FileList*)((byte*)target + 4));
+            *(byte*)target = 0;
         }
-        if (*(byte*)arg1 != 0)
+        if (*(byte*)source != 0)
         {
-            file_list_copy((std.FileList*)((byte*)arg0 + 4), (std.FileList*)((byte*)arg1 + 4));
-            *(byte*)arg0 = 1;
+            file_list_copy((std.FileList*)((byte*)target + 4), (std.FileList*)((byte*)source + 4));
+            *(byte*)target = 1;
         }
     }
 
     /// <summary>The assignment of a vector of AbsolutePath.</summary>
-    internal static unsafe void AssignPathVector(std.ShortcutFileList* arg0, std.ShortcutFileList* arg1)
+    internal static unsafe void AssignPathVector(std.ShortcutFileList* target, std.ShortcutFileList* sourceVector)
     {
-        if (arg0 == arg1)
+        if (target == sourceVector)
             return;
-        destroy_vector(arg0, 56, &destroy_path);
-        uint* source = (uint*)arg1;
+        destroy_vector(target, 56, &destroy_path);
+        uint* source = (uint*)sourceVector;
         for (uint path = source[3]; path != source[4]; path += 56)
-            ConstructAbsolutePath((AbsolutePath*)vector_append_slot(arg0, 56), (AbsolutePath*)path);
+            ConstructAbsolutePath((AbsolutePath*)vector_append_slot(target, 56), (AbsolutePath*)path);
     }
 
     internal static unsafe void ClearPluginVector(std.PluginHandleVector* target) => ClearGcHandleVector((std.InvokeProxyHandleVector*)target);
@@ -78,7 +78,7 @@ internal partial class Module1
         ConstructAbsolutePath((AbsolutePath*)((byte*)_Ptr + 104), (AbsolutePath*)((byte*)_Val + 104));
     }
 
-    internal static unsafe void CopyConstructItemIdList(ItemIdList* arg0, ItemIdList* source) => ConstructClonedItemIdList(arg0, source);
+    internal static unsafe void CopyConstructItemIdList(ItemIdList* target, ItemIdList* source) => ConstructClonedItemIdList(target, source);
 
     internal static unsafe void CopyConstructPathEntry(std.PathEntry* _Ptr, std.PathEntry* _Val)
     {
@@ -100,21 +100,21 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe GcHandleSlot* CopyPluginRange(GcHandleSlot* arg0, GcHandleSlot* middle, GcHandleSlot* arg2) => CopyPluginTargetsForward(arg0, middle, arg2, default, default, default);
+    internal static unsafe GcHandleSlot* CopyPluginRange(GcHandleSlot* first, GcHandleSlot* middle, GcHandleSlot* destination) => CopyPluginTargetsForward(first, middle, destination, default, default, default);
 
-    internal static unsafe void DestroyAbsolutePathData(SearchController.AbsolutePathData* arg0)
+    internal static unsafe void DestroyAbsolutePathData(SearchController.AbsolutePathData* data)
     {
-        int which = *(int*)arg0;
-        void* content = which >= 0 ? (byte*)arg0 + 4 : (void*)*(uint*)((byte*)arg0 + 4);
+        int which = *(int*)data;
+        void* content = which >= 0 ? (byte*)data + 4 : (void*)*(uint*)((byte*)data + 4);
         destroy_path_content(logical_which(which), content);
         if (which < 0)
             delete(content);
-        DestroyWideString((std.NativeWideString*)((byte*)arg0 + 180));
+        DestroyWideString((std.NativeWideString*)((byte*)data + 180));
     }
 
     internal static unsafe void DestroyExecutionInfo(WorkerThread.ExecutionInfo* info) => DisposeAutoResetEvent((AutoResetEvent*)info);
 
-    internal static unsafe void DestroyPathEntryRange(std.PathEntry* _First, std.PathEntry* _Last, std.PathEntryAllocator* arg2, std._Nonscalar_ptr_iterator_tag tag)
+    internal static unsafe void DestroyPathEntryRange(std.PathEntry* _First, std.PathEntry* _Last, std.PathEntryAllocator* allocator, std._Nonscalar_ptr_iterator_tag tag)
     {
         for (byte* entry = (byte*)_First; entry != _Last; entry += 168)
         {
@@ -126,35 +126,35 @@ internal partial class Module1
     }
 
     /// <summary>Closes the thread's handle and its interruption event, where they are open.</summary>
-    internal static unsafe void DestroyThreadDataBase(boost.detail.thread_data_base* arg0)
+    internal static unsafe void DestroyThreadDataBase(boost.detail.thread_data_base* threadData)
     {
         for (int offset = 8; offset <= 12; offset += 4)
         {
-            uint handle = *(uint*)((byte*)arg0 + offset);
+            uint handle = *(uint*)((byte*)threadData + offset);
             if (handle != 0 && handle != uint.MaxValue)
                 CloseHandle(handle);
         }
     }
 
-    internal static unsafe void DisposeBoundArguments(boost._bi.BoundArguments* arg0)
+    internal static unsafe void DisposeBoundArguments(boost._bi.BoundArguments* boundArguments)
     {
     }
 
-    internal static unsafe void DisposeBoundWorker(boost._bi.BoundWorker* arg0)
+    internal static unsafe void DisposeBoundWorker(boost._bi.BoundWorker* boundWorker)
     {
     }
 
-    internal static unsafe void DisposeThreadState(boost.ThreadState* arg0) => ReleaseElementHandle((boost.ElementHandle*)arg0);
+    internal static unsafe void DisposeThreadState(boost.ThreadState* thread) => ReleaseElementHandle((boost.ElementHandle*)thread);
 
     /// <summary>
     /// The write time and size against the filter's bounds (see search.cs); a bound that is not
     /// set lets everything through, and a set one is inclusive.
     /// </summary>
-    internal static unsafe bool MatchesDataFilter(FindFileDataFilter* arg0, FindFileData* data)
+    internal static unsafe bool MatchesDataFilter(FindFileDataFilter* filter, FindFileData* data)
     {
         for (int i = 0; i < 4; i++)
         {
-            byte* bound = (byte*)arg0 + 16 * i;
+            byte* bound = (byte*)filter + 16 * i;
             ulong value = i < 2 ? find_data_size_of(data) : *(ulong*)((byte*)data + 20);
             if (*bound != 0 && (i % 2 == 0 ? value < *(ulong*)(bound + 8) : value > *(ulong*)(bound + 8)))
                 return false;
@@ -166,10 +166,10 @@ internal partial class Module1
     /// The whole name against the mask (already in lower case), ignoring case: '*' stands for any
     /// run of characters, none included, and '?' for any one character.
     /// </summary>
-    internal static unsafe bool MatchesFileNameMask(FileNameMask* arg0, FileName* arg1)
+    internal static unsafe bool MatchesFileNameMask(FileNameMask* fileNameMask, FileName* fileName)
     {
-        char* mask = GetWideChars((std.NativeWideString*)arg0), name = GetWideChars((std.NativeWideString*)arg1);
-        uint mask_length = GetWideStringLength((std.NativeWideString*)arg0), name_length = GetWideStringLength((std.NativeWideString*)arg1);
+        char* mask = GetWideChars((std.NativeWideString*)fileNameMask), name = GetWideChars((std.NativeWideString*)fileName);
+        uint mask_length = GetWideStringLength((std.NativeWideString*)fileNameMask), name_length = GetWideStringLength((std.NativeWideString*)fileName);
         uint m = 0, n = 0, star = uint.MaxValue, resume = 0;
         while (n < name_length)
         {
@@ -197,30 +197,30 @@ internal partial class Module1
         return m == mask_length;
     }
 
-    internal static unsafe void MoveAssignFoundFile(FoundFile* arg0, FoundFile* current)
+    internal static unsafe void MoveAssignFoundFile(FoundFile* target, FoundFile* current)
     {
-        if (arg0 == current)
+        if (target == current)
             return;
-        destroy_found_file(arg0);
-        CopyConstructFoundFile(arg0, current);
+        destroy_found_file(target);
+        CopyConstructFoundFile(target, current);
     }
 
-    internal static unsafe void ReleaseGcHandleRange(std.PluginHandleVector* target, GcHandleSlot* copiedEnd, GcHandleSlot* arg2) => FreeGcHandleRange((std.InvokeProxyHandleVector*)target, (InvokeProxyHandle*)copiedEnd, (InvokeProxyHandle*)arg2);
+    internal static unsafe void ReleaseGcHandleRange(std.PluginHandleVector* target, GcHandleSlot* copiedEnd, GcHandleSlot* last) => FreeGcHandleRange((std.InvokeProxyHandleVector*)target, (InvokeProxyHandle*)copiedEnd, (InvokeProxyHandle*)last);
 
     internal static unsafe void ThrowPathEntryLengthError() => ThrowVectorTooLong();
 
     internal static unsafe void ThrowPluginVectorLengthError() => ThrowVectorTooLong();
 
-    /// <summary>New handles to the objects of [middle, arg2) in the raw slots from arg3; returns the end of the slots built.</summary>
-    internal static unsafe GcHandleSlot* UninitializedCopyPluginRange(std.PluginHandleVector* target, GcHandleSlot* middle, GcHandleSlot* arg2, GcHandleSlot* arg3)
+    /// <summary>New handles to the objects of [middle, last) in the raw slots from destination; returns the end of the slots built.</summary>
+    internal static unsafe GcHandleSlot* UninitializedCopyPluginRange(std.PluginHandleVector* target, GcHandleSlot* middle, GcHandleSlot* last, GcHandleSlot* destination)
     {
-        for (; middle != arg2; middle = (GcHandleSlot*)((byte*)middle + 4), arg3 = (GcHandleSlot*)((byte*)arg3 + 4))
-            ConstructPluginHandle((std.PluginHandleAllocator*)((byte*)target + 8), arg3, middle);
-        return arg3;
+        for (; middle != last; middle = (GcHandleSlot*)((byte*)middle + 4), destination = (GcHandleSlot*)((byte*)destination + 4))
+            ConstructPluginHandle((std.PluginHandleAllocator*)((byte*)target + 8), destination, middle);
+        return destination;
     }
 
     /// <summary>convert_copy_into met an AbsolutePath: a copy goes to the visitor's storage, as alternative 0.</summary>
-    internal static unsafe int VisitFirstAlternative(int internal_which, boost.PathVariant.convert_copy_into* visitor, void* storage, int arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe int VisitFirstAlternative(int internal_which, boost.PathVariant.convert_copy_into* visitor, void* storage, int typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadRank)
     {
         AbsolutePath* target = (AbsolutePath*)*(uint*)visitor;
         if (target != null)
@@ -228,7 +228,7 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int VisitSecondAlternative(int internal_which, boost.PathVariant.convert_copy_into* visitor, void* storage, int arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe int VisitSecondAlternative(int internal_which, boost.PathVariant.convert_copy_into* visitor, void* storage, int typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadRank)
     {
         return CopyVariantContent(internal_which, visitor, storage, null, default);
     }

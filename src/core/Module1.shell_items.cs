@@ -159,7 +159,7 @@ internal partial class Module1
     }
 
     /// <summary>allocator&lt;boost::function&gt;::allocate: 32-byte elements.</summary>
-    internal static unsafe boost.ElementPtr* AllocateElements(uint _Count, void* arg1)
+    internal static unsafe boost.ElementPtr* AllocateElements(uint _Count, void* hint)
     {
         if (_Count > GetMaxAllocationCount(null))
         {
@@ -169,13 +169,13 @@ internal partial class Module1
     }
 
     /// <summary>vector&lt;boost::function&gt;::push_back.</summary>
-    internal static unsafe void AppendElement(std.StringStorage* arg0, boost.ElementPtr* test)
+    internal static unsafe void AppendElement(std.StringStorage* vector, boost.ElementPtr* test)
     {
         void* old;
-        boost.ElementPtr* slot = (boost.ElementPtr*)vector_append_slot(arg0, 32u, GetAllocatorMax(arg0), out old);
-        FillUninitialized(arg0, slot, 1u, test);
+        boost.ElementPtr* slot = (boost.ElementPtr*)vector_append_slot(vector, 32u, GetAllocatorMax(vector), out old);
+        FillUninitialized(vector, slot, 1u, test);
         delete(old);
-        *(uint*)((byte*)arg0 + 16) += 32;
+        *(uint*)((byte*)vector + 16) += 32;
     }
 
     internal static unsafe void AssignElement(boost.ElementPtr* _First, boost.ElementPtr* _Val)
@@ -211,16 +211,16 @@ internal partial class Module1
     /// shared_ptr assignment (+0 the pointer, +4 the count): the right side's count gains a
     /// reference before the left side's gives one up.
     /// </summary>
-    internal static unsafe void AssignPidl(boost.PidlHandle* arg0, boost.PidlHandle* arg1)
+    internal static unsafe void AssignPidl(boost.PidlHandle* target, boost.PidlHandle* source)
     {
-        int* count = (int*)*(uint*)((byte*)arg1 + 4);
+        int* count = (int*)*(uint*)((byte*)source + 4);
         if (count != null)
         {
             Interlocked.Increment(ref count[1]);
         }
-        int old = *(int*)((byte*)arg0 + 4);
-        *(int*)arg0 = *(int*)arg1;
-        *(uint*)((byte*)arg0 + 4) = (uint)count;
+        int old = *(int*)((byte*)target + 4);
+        *(int*)target = *(int*)source;
+        *(uint*)((byte*)target + 4) = (uint)count;
         ReleaseCount((boost.detail.sp_counted_base*)&old);
     }
 
@@ -248,9 +248,9 @@ internal partial class Module1
     }
 
     /// <summary>Copy construction of an ItemIdList: it owns a copy of the list.</summary>
-    internal static unsafe void ConstructItemId(ItemIdList* arg0, ItemIdList* t1)
+    internal static unsafe void ConstructItemId(ItemIdList* target, ItemIdList* t1)
     {
-        *(uint*)arg0 = (uint)ILClone(GetItemIdPointer(t1));
+        *(uint*)target = (uint)ILClone(GetItemIdPointer(t1));
     }
 
     internal static unsafe void ConstructOptional(boost.optional_detail.OptionalBase* optional, ItemIdList* val)
@@ -271,21 +271,21 @@ internal partial class Module1
     }
 
     /// <summary>Copy construction of a vector&lt;ItemIdList&gt;.</summary>
-    internal static unsafe void CopyItemSequence(std.ItemIdVector* arg0, std.ItemIdVector* t1)
+    internal static unsafe void CopyItemSequence(std.ItemIdVector* target, std.ItemIdVector* t1)
     {
         std.ItemIdConstIterator first, last;
-        *(int*)arg0 = 0;
-        if (AllocateItems((std.ItemIdVectorAlt*)arg0, (uint)(*(int*)((byte*)t1 + 16) - *(int*)((byte*)t1 + 12)) / 4u))
+        *(int*)target = 0;
+        if (AllocateItems((std.ItemIdVectorAlt*)target, (uint)(*(int*)((byte*)t1 + 16) - *(int*)((byte*)t1 + 12)) / 4u))
         {
-            *(uint*)((byte*)arg0 + 16) = (uint)FindInItems(arg0, *InitSequence(t1, &first), *InitSequenceEnd(t1, &last), (ItemIdList*)*(uint*)((byte*)arg0 + 12));
+            *(uint*)((byte*)target + 16) = (uint)FindInItems(target, *InitSequence(t1, &first), *InitSequenceEnd(t1, &last), (ItemIdList*)*(uint*)((byte*)target + 12));
         }
     }
 
     /// <summary>task::destroy: frees the task and takes it off its parent's count.</summary>
-    internal static unsafe void DestroyTask(tbb.task* arg0)
+    internal static unsafe void DestroyTask(tbb.task* task)
     {
-        tbb.task* parent = (tbb.task*)*(uint*)((byte*)GetTaskPrefix(arg0, null) + 12);
-        task_free(arg0);
+        tbb.task* parent = (tbb.task*)*(uint*)((byte*)GetTaskPrefix(task, null) + 12);
+        task_free(task);
         if (parent != null)
         {
             Interlocked.Decrement(ref *(int*)((byte*)GetTaskPrefix(parent, null) + 16));
@@ -293,17 +293,17 @@ internal partial class Module1
     }
 
     /// <summary>~tuple&lt;shared_ptr, ItemIdList, ItemIdList&gt;: the last element first.</summary>
-    internal static unsafe void DestroyTupleElements(boost.tuples.ItemTupleCons* arg0)
+    internal static unsafe void DestroyTupleElements(boost.tuples.ItemTupleCons* tuple)
     {
-        FreeItemId((ItemIdList*)((byte*)arg0 + 12));
-        FreeItemId((ItemIdList*)((byte*)arg0 + 8));
-        ReleaseSharedCount((boost.detail.SharedCount*)((byte*)arg0 + 4));
+        FreeItemId((ItemIdList*)((byte*)tuple + 12));
+        FreeItemId((ItemIdList*)((byte*)tuple + 8));
+        ReleaseSharedCount((boost.detail.SharedCount*)((byte*)tuple + 4));
     }
 
     /// <summary>~tuple&lt;vector&lt;ItemIdList&gt;&gt;.</summary>
-    internal static unsafe void DestroyTupleHolderElements(boost.tuples.ItemTupleHolderCons* arg0)
+    internal static unsafe void DestroyTupleHolderElements(boost.tuples.ItemTupleHolderCons* tuple)
     {
-        ReleaseItems((std.ItemIdVectorAlt*)arg0);
+        ReleaseItems((std.ItemIdVectorAlt*)tuple);
     }
 
     internal static unsafe _ITEMIDLIST* GetItemIdPointer(ItemIdList* item)
@@ -312,9 +312,9 @@ internal partial class Module1
     }
 
     /// <summary>The container of an iterator: its auxiliary object points back at it.</summary>
-    internal static unsafe std._Container_base_aux* GetIteratorContainer(std._Iterator_base_aux* arg0)
+    internal static unsafe std._Container_base_aux* GetIteratorContainer(std._Iterator_base_aux* iterator)
     {
-        int* aux = (int*)*(uint*)arg0;
+        int* aux = (int*)*(uint*)iterator;
         return aux == null ? null : (std._Container_base_aux*)*aux;
     }
 
@@ -324,9 +324,9 @@ internal partial class Module1
         return int.MaxValue;
     }
 
-    internal static unsafe bool IsIteratorBaseValid(std._Iterator_base_aux* arg0)
+    internal static unsafe bool IsIteratorBaseValid(std._Iterator_base_aux* iterator)
     {
-        return GetIteratorContainer(arg0) != null;
+        return GetIteratorContainer(iterator) != null;
     }
 
     /// <summary>A task runs on another thread than the one its parent belongs to.</summary>
@@ -337,9 +337,9 @@ internal partial class Module1
         return parent != null && *(int*)(prefix + 8) != *(int*)((byte*)GetTaskPrefix(parent, null) + 8);
     }
 
-    internal static unsafe bool IteratorBaseEquals(std._Iterator_base_aux* arg0, std._Iterator_base_aux* arg1)
+    internal static unsafe bool IteratorBaseEquals(std._Iterator_base_aux* left, std._Iterator_base_aux* right)
     {
-        return *(int*)arg0 == *(int*)arg1;
+        return *(int*)left == *(int*)right;
     }
 
     /// <summary>bounds&lt;int&gt;::lowest().</summary>
@@ -353,9 +353,9 @@ internal partial class Module1
     /// object's address; +4 the use count; +8 the weak count) is disposed with the last use and
     /// freed with the last weak reference.
     /// </summary>
-    internal static unsafe void ReleaseCount(boost.detail.sp_counted_base* arg0)
+    internal static unsafe void ReleaseCount(boost.detail.sp_counted_base* sharedCount)
     {
-        byte* counted = (byte*)*(uint*)arg0;
+        byte* counted = (byte*)*(uint*)sharedCount;
         if (counted == null || Interlocked.Decrement(ref *(int*)(counted + 4)) != 0)
         {
             return;
@@ -369,19 +369,19 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void ReleaseEnumInterface(ATL.EnumIDListPtrBase* arg0)
+    internal static unsafe void ReleaseEnumInterface(ATL.EnumIDListPtrBase* enumIdList)
     {
-        if ((void*)*(uint*)arg0 != null)
+        if ((void*)*(uint*)enumIdList != null)
         {
-            IUnknown_Release((void*)*(uint*)arg0);
+            IUnknown_Release((void*)*(uint*)enumIdList);
         }
     }
 
-    internal static unsafe void ReleaseInterface(ATL.ShellFolderPtrBase* arg0)
+    internal static unsafe void ReleaseInterface(ATL.ShellFolderPtrBase* shellFolder)
     {
-        if ((void*)*(uint*)arg0 != null)
+        if ((void*)*(uint*)shellFolder != null)
         {
-            IUnknown_Release((void*)*(uint*)arg0);
+            IUnknown_Release((void*)*(uint*)shellFolder);
         }
     }
 
@@ -437,16 +437,16 @@ internal partial class Module1
         ThreadPool.QueueUserWorkItem(task => task_run((tbb.task*)(IntPtr)task), (IntPtr)second);
     }
 
-    internal static unsafe boost.ElementPtr* UninitializedCopy(boost.ElementPtr* _First, boost.ElementPtr* _Last, boost.ElementPtr* _Ptr, std.Allocator* arg3)
+    internal static unsafe boost.ElementPtr* UninitializedCopy(boost.ElementPtr* _First, boost.ElementPtr* _Last, boost.ElementPtr* _Ptr, std.Allocator* allocator)
     {
         for (; _First != _Last; _First = (boost.ElementPtr*)((byte*)_First + 32), _Ptr = (boost.ElementPtr*)((byte*)_Ptr + 32))
         {
-            ConstructAt(arg3, _Ptr, _First);
+            ConstructAt(allocator, _Ptr, _First);
         }
         return _Ptr;
     }
 
-    internal static unsafe ItemIdList* UninitializedCopyItemRange(ItemIdList* _First, ItemIdList* _Last, ItemIdList* _Ptr, std.ItemIdAllocator* arg3)
+    internal static unsafe ItemIdList* UninitializedCopyItemRange(ItemIdList* _First, ItemIdList* _Last, ItemIdList* _Ptr, std.ItemIdAllocator* allocator)
     {
         for (; _First != _Last; _First = (ItemIdList*)((byte*)_First + 4), _Ptr = (ItemIdList*)((byte*)_Ptr + 4))
         {
@@ -455,20 +455,20 @@ internal partial class Module1
         return _Ptr;
     }
 
-    internal static unsafe ItemIdList* UninitializedCopyItems(std.ItemIdConstIterator _First, std.ItemIdConstIterator _Last, ItemIdList* _Ptr, std.ItemIdAllocator* arg3)
+    internal static unsafe ItemIdList* UninitializedCopyItems(std.ItemIdConstIterator _First, std.ItemIdConstIterator _Last, ItemIdList* _Ptr, std.ItemIdAllocator* allocator)
     {
-        return UninitializedCopyItemRange(GetItemFromIterator(&_First), GetItemFromIterator(&_Last), _Ptr, arg3);
+        return UninitializedCopyItemRange(GetItemFromIterator(&_First), GetItemFromIterator(&_Last), _Ptr, allocator);
     }
 
-    internal static unsafe void UninitializedFill(boost.ElementPtr* _Ptr, uint _Count, boost.ElementPtr* _Val, std.Allocator* arg3)
+    internal static unsafe void UninitializedFill(boost.ElementPtr* _Ptr, uint _Count, boost.ElementPtr* _Val, std.Allocator* allocator)
     {
         for (; _Count > 0u; _Count--, _Ptr = (boost.ElementPtr*)((byte*)_Ptr + 32))
         {
-            ConstructAt(arg3, _Ptr, _Val);
+            ConstructAt(allocator, _Ptr, _Val);
         }
     }
 
-    internal static unsafe void UninitializedFillItems(ItemIdList* _Ptr, uint _Count, ItemIdList* _Val, std.ItemIdAllocator* arg3)
+    internal static unsafe void UninitializedFillItems(ItemIdList* _Ptr, uint _Count, ItemIdList* _Val, std.ItemIdAllocator* allocator)
     {
         for (; _Count > 0u; _Count--, _Ptr = (ItemIdList*)((byte*)_Ptr + 4))
         {
@@ -477,21 +477,21 @@ internal partial class Module1
     }
 
     /// <summary>wostream &lt;&lt; double.</summary>
-    internal static unsafe void WriteDoubleToStream(std.OutStream* os, double arg1)
+    internal static unsafe void WriteDoubleToStream(std.OutStream* os, double value)
     {
-        stream_double(os, arg1);
+        stream_double(os, value);
     }
 
     /// <summary>ostream &lt;&lt; double.</summary>
-    internal static unsafe void WriteDoubleValue(std.OutputStream* os, double arg1)
+    internal static unsafe void WriteDoubleValue(std.OutputStream* os, double value)
     {
-        stream_double(os, arg1);
+        stream_double(os, value);
     }
 
     /// <summary>wostream &lt;&lt; unsigned.</summary>
-    internal static unsafe void WriteToStream(std.OutStream* os, uint arg1)
+    internal static unsafe void WriteToStream(std.OutStream* os, uint value)
     {
-        stream_integer(os, arg1, false);
+        stream_integer(os, value, false);
     }
 
     /// <summary>function_base::clear: drops the delegate's handle.</summary>

@@ -104,9 +104,9 @@ internal partial class Module1
     }
 
     /// <summary>The container base's destructor frees the iterator proxy.</summary>
-    internal static unsafe void FreeContainerProxy(std.ContainerBase* arg0)
+    internal static unsafe void FreeContainerProxy(std.ContainerBase* container)
     {
-        ReleaseBuffer((std.ProxyHolder*)arg0);
+        ReleaseBuffer((std.ProxyHolder*)container);
     }
 
     /// <summary>Same size and equal names, position by position.</summary>
@@ -131,7 +131,7 @@ internal partial class Module1
     internal static unsafe boost.detail.variant.AbsolutePathStorage* GetGcStorage(void* storage) => (boost.detail.variant.AbsolutePathStorage*)storage;
 
     /// <summary>max_size of a list of wide strings: the count of 28-byte strings in 4 GB.</summary>
-    internal static unsafe uint GetMaxElementCount(std.ValueAllocator* arg0)
+    internal static unsafe uint GetMaxElementCount(std.ValueAllocator* allocator)
     {
         uint count = uint.MaxValue / 28u;
         return 0u < count ? count : 1u;
@@ -197,12 +197,12 @@ internal partial class Module1
 
     // PathVariant is variant<AbsolutePath, ServerName>: the getters below answer slot 0 and slot 1.
 
-    internal static unsafe AbsolutePath* VisitAbsolutePathFirst(int internal_which, boost.detail.variant.AbsolutePathGetter* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe AbsolutePath* VisitAbsolutePathFirst(int internal_which, boost.detail.variant.AbsolutePathGetter* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadRank)
     {
         return GetAbsolutePathStorage(internal_which, visitor, storage, null, default(boost.mpl.ObjectTag));
     }
 
-    internal static unsafe AbsolutePath* VisitAbsolutePathSecond(int internal_which, boost.detail.variant.AbsolutePathGetter* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe AbsolutePath* VisitAbsolutePathSecond(int internal_which, boost.detail.variant.AbsolutePathGetter* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadRank)
     {
         return GetAbsolutePathFallback(internal_which, visitor, storage, null, default(boost.mpl.ObjectTag));
     }
@@ -212,22 +212,22 @@ internal partial class Module1
         return VisitAbsolutePathByIndex(internal_which, logical_which, visitor, storage, default(boost.mpl.ObjectTag), default(boost.PathVariant.has_fallback_type_), null, null);
     }
 
-    internal static unsafe ServerName* VisitServerNameFirst(int internal_which, boost.detail.variant.ServerVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe ServerName* VisitServerNameFirst(int internal_which, boost.detail.variant.ServerVisitor* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadRank)
     {
-        return VisitServerNameFirstWithFallback(internal_which, (boost.detail.variant.ServerNameGetter*)visitor, storage, arg3, no_backup_flag, arg5);
+        return VisitServerNameFirstWithFallback(internal_which, (boost.detail.variant.ServerNameGetter*)visitor, storage, typeTag, no_backup_flag, overloadRank);
     }
 
-    internal static unsafe ServerName* VisitServerNameFirstWithFallback(int internal_which, boost.detail.variant.ServerNameGetter* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe ServerName* VisitServerNameFirstWithFallback(int internal_which, boost.detail.variant.ServerNameGetter* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadRank)
     {
         return GetServerNameFallback(internal_which, visitor, storage, null, default(boost.mpl.ObjectTag));
     }
 
-    internal static unsafe ServerName* VisitServerNameSecond(int internal_which, boost.detail.variant.ServerVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe ServerName* VisitServerNameSecond(int internal_which, boost.detail.variant.ServerVisitor* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadRank)
     {
-        return VisitServerNameSecondWithFallback(internal_which, (boost.detail.variant.ServerNameGetter*)visitor, storage, arg3, no_backup_flag, arg5);
+        return VisitServerNameSecondWithFallback(internal_which, (boost.detail.variant.ServerNameGetter*)visitor, storage, typeTag, no_backup_flag, overloadRank);
     }
 
-    internal static unsafe ServerName* VisitServerNameSecondWithFallback(int internal_which, boost.detail.variant.ServerNameGetter* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe ServerName* VisitServerNameSecondWithFallback(int internal_which, boost.detail.variant.ServerNameGetter* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadRank)
     {
         return GetServerNameStorage(internal_which, visitor, storage, null, default(boost.mpl.ObjectTag));
     }
