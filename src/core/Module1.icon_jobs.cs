@@ -10,21 +10,21 @@ internal partial class Module1
     /// edge for 300 ms, the control scrolls a line, and again every 100 ms while the pointer stays;
     /// away from the edge, the time restarts.
     /// </summary>
-    internal static unsafe void UpdateEdgeScroller(AutoScrollHelper.Scroller* arg0, System.Drawing.Point p)
+    internal static unsafe void UpdateEdgeScroller(AutoScrollHelper.Scroller* scroller, System.Drawing.Point p)
     {
-        System.Windows.Forms.Control control = (System.Windows.Forms.Control)((GCHandle)new IntPtr(*(int*)arg0)).Target;
+        System.Windows.Forms.Control control = (System.Windows.Forms.Control)((GCHandle)new IntPtr(*(int*)scroller)).Target;
         System.Drawing.Size size = control.ClientSize;
-        int edge = *(int*)((byte*)arg0 + 12);
+        int edge = *(int*)((byte*)scroller + 12);
         int distance = edge == 0 ? p.Y : edge == 1 ? size.Height - 1 - p.Y : edge == 2 ? p.X : size.Width - 1 - p.X;
         bool near = p.X >= 0 && p.Y >= 0 && p.X < size.Width && p.Y < size.Height && distance < scroll_zone;
-        GCHandle time = (GCHandle)new IntPtr(*(int*)((byte*)arg0 + 60));
+        GCHandle time = (GCHandle)new IntPtr(*(int*)((byte*)scroller + 60));
         if (!near)
         {
-            *((byte*)arg0 + 56) = 0;
+            *((byte*)scroller + 56) = 0;
             time.Target = DateTime.Now;
         }
-        else if ((DateTime.Now - (DateTime)time.Target).TotalMilliseconds >= (*((byte*)arg0 + 56) != 0 ? 100 : 300))
-            NotifyScrollAndStamp(arg0);
+        else if ((DateTime.Now - (DateTime)time.Target).TotalMilliseconds >= (*((byte*)scroller + 56) != 0 ? 100 : 300))
+            NotifyScrollAndStamp(scroller);
     }
 
     /// <summary>

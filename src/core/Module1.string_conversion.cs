@@ -7,9 +7,9 @@ using System.Threading;
 internal partial class Module1
 {
     /// <summary>aligned_storage::address(), the same operation as for the optionals.</summary>
-    internal static unsafe void* AsVoidPointer(boost.VariantStorage* arg0)
+    internal static unsafe void* AsVoidPointer(boost.VariantStorage* storage)
     {
-        return AsVoidStorage((boost.optional_detail.OptionalStorage*)arg0);
+        return AsVoidStorage((boost.optional_detail.OptionalStorage*)storage);
     }
 
     /// <summary>
@@ -17,7 +17,7 @@ internal partial class Module1
     /// container's first word that points back at the container (AllocateContainerAux). A container
     /// built with zeroed first words gets that block here, once, whichever thread comes first.
     /// </summary>
-    internal static unsafe void CopyIteratorBaseFrom(std._Iterator_base_aux* arg0, std._Container_base_aux* _Pvector)
+    internal static unsafe void CopyIteratorBaseFrom(std._Iterator_base_aux* iterator, std._Container_base_aux* _Pvector)
     {
         if (*(int*)_Pvector == 0)
         {
@@ -29,7 +29,7 @@ internal partial class Module1
                 }
             }
         }
-        *(int*)arg0 = *(int*)_Pvector;
+        *(int*)iterator = *(int*)_Pvector;
     }
 
     private static readonly object container_aux_lock = new object();
@@ -48,42 +48,42 @@ internal partial class Module1
     /// Variant assignment. The same alternative is assigned in place; another one is destroyed
     /// (the destroyer visitor) and the right side's value copied into the storage.
     /// </summary>
-    internal static unsafe void AssignServerPathVariant(boost.PathVariant* arg0, boost.PathVariant* path)
+    internal static unsafe void AssignServerPathVariant(boost.PathVariant* target, boost.PathVariant* path)
     {
-        if (arg0 == path)
+        if (target == path)
         {
             return;
         }
         void* content = path_variant_content(path);
         if (ToOrdinal(path) == 0)
         {
-            AssignServerVariantAbsolutePath(arg0, (AbsolutePath*)content);
+            AssignServerVariantAbsolutePath(target, (AbsolutePath*)content);
         }
         else
         {
-            AssignServerVariantServerName(arg0, (ServerName*)content);
+            AssignServerVariantServerName(target, (ServerName*)content);
         }
     }
 
     /// <summary>ostream &lt;&lt; const char*: the bytes up to the terminator.</summary>
-    internal static unsafe void StreamInsertNarrowText(std.OutputStream* os, sbyte* arg1)
+    internal static unsafe void StreamInsertNarrowText(std.OutputStream* os, sbyte* chars)
     {
         var text = new StringBuilder();
-        for (; *arg1 != 0; arg1++)
+        for (; *chars != 0; chars++)
         {
-            text.Append((char)(byte)*arg1);
+            text.Append((char)(byte)*chars);
         }
         stream_put(os, "", text.ToString(), false);
     }
 
     /// <summary>vector&lt;wchar_t&gt;::push_back (the back_insert_iterator's container).</summary>
-    internal static unsafe void PushBackChar(std.CharSequence* arg0, char* _Val)
+    internal static unsafe void PushBackChar(std.CharSequence* vector, char* _Val)
     {
         char value = *_Val;
         void* old;
-        *(char*)vector_append_slot(arg0, 2, 2147483647u, out old) = value;
+        *(char*)vector_append_slot(vector, 2, 2147483647u, out old) = value;
         delete(old);
-        *(uint*)((byte*)arg0 + 16) += 2;
+        *(uint*)((byte*)vector + 16) += 2;
     }
 
     internal static unsafe void SetWhichIndex(boost.PathVariant* a, int which)
@@ -105,9 +105,9 @@ internal partial class Module1
     }
 
     /// <summary>~vector&lt;char&gt;.</summary>
-    internal static unsafe void DestroyByteVector(std.ByteVectorAlt* arg0)
+    internal static unsafe void DestroyByteVector(std.ByteVectorAlt* vector)
     {
-        ClearVector((std.ByteVector*)arg0);
+        ClearVector((std.ByteVector*)vector);
     }
 
     /// <summary>_Xlen: the vector cannot grow that far.</summary>
@@ -116,14 +116,14 @@ internal partial class Module1
         ThrowLengthError();
     }
 
-    internal static unsafe void DestroyByteRange(sbyte* _First, sbyte* _Last, std.VectorAllocator* arg2)
+    internal static unsafe void DestroyByteRange(sbyte* _First, sbyte* _Last, std.VectorAllocator* allocator)
     {
-        DestroyRange(_First, _Last, arg2, default(std._Scalar_ptr_iterator_tag));
+        DestroyRange(_First, _Last, allocator, default(std._Scalar_ptr_iterator_tag));
     }
 
-    internal static unsafe void UninitializedFillBytes(sbyte* _Ptr, uint _Count, sbyte* _Val, std.VectorAllocator* arg3)
+    internal static unsafe void UninitializedFillBytes(sbyte* _Ptr, uint _Count, sbyte* _Val, std.VectorAllocator* allocator)
     {
-        FillRangeChecked(_Ptr, _Count, _Val, arg3, default(std._Scalar_ptr_iterator_tag), default(std._Range_checked_iterator_tag));
+        FillRangeChecked(_Ptr, _Count, _Val, allocator, default(std._Scalar_ptr_iterator_tag), default(std._Range_checked_iterator_tag));
     }
 
     internal static unsafe void FillByteCount(sbyte* _First, uint _Count, sbyte* _Val)
@@ -132,20 +132,20 @@ internal partial class Module1
     }
 
     /// <summary>Copies the characters between two string iterators (position at +4) to _Ptr.</summary>
-    internal static unsafe char* UninitializedCopyWideChars(std.IterCursor _First, std.IterCursor _Last, char* _Ptr, std.CharacterAllocator* arg3)
+    internal static unsafe char* UninitializedCopyWideChars(std.IterCursor _First, std.IterCursor _Last, char* _Ptr, std.CharacterAllocator* allocator)
     {
         return CopyCharsForward(GetIterBase(&_First), GetIterBase(&_Last), _Ptr, default(std.random_access_iterator_tag), default(std._Scalar_ptr_iterator_tag), default(std._Range_checked_iterator_tag));
     }
 
-    internal static unsafe sbyte* UninitializedCopyBytes(sbyte* _First, sbyte* _Last, sbyte* _Ptr, std.VectorAllocator* arg3)
+    internal static unsafe sbyte* UninitializedCopyBytes(sbyte* _First, sbyte* _Last, sbyte* _Ptr, std.VectorAllocator* allocator)
     {
-        return CopyBytesForward(_First, _Last, _Ptr, arg3, default(std._Scalar_ptr_iterator_tag), default(std._Range_checked_iterator_tag));
+        return CopyBytesForward(_First, _Last, _Ptr, allocator, default(std._Scalar_ptr_iterator_tag), default(std._Range_checked_iterator_tag));
     }
 
     /// <summary>Copies the bytes between two checked iterators (position at +4) to _Ptr.</summary>
-    internal static unsafe sbyte* UninitializedCopyIteratorBytes(std.ByteIterator _First, std.ByteIterator _Last, sbyte* _Ptr, std.VectorAllocator* arg3)
+    internal static unsafe sbyte* UninitializedCopyIteratorBytes(std.ByteIterator _First, std.ByteIterator _Last, sbyte* _Ptr, std.VectorAllocator* allocator)
     {
-        return UninitializedCopyBytes((sbyte*)*(uint*)((byte*)&_First + 4), (sbyte*)*(uint*)((byte*)&_Last + 4), _Ptr, arg3);
+        return UninitializedCopyBytes((sbyte*)*(uint*)((byte*)&_First + 4), (sbyte*)*(uint*)((byte*)&_Last + 4), _Ptr, allocator);
     }
 
     internal static unsafe sbyte* UninitializedMoveBytes(sbyte* _First, sbyte* _Last, sbyte* _Dest, std.VectorAllocator* _Al)
@@ -213,42 +213,42 @@ internal partial class Module1
     /// Variant equality: the same alternative, then the comparer visitor, which holds the left
     /// variant, applied to the right one.
     /// </summary>
-    internal static unsafe bool ServerPathVariantEquals(boost.PathVariant* arg0, boost.PathVariant* arg1)
+    internal static unsafe bool ServerPathVariantEquals(boost.PathVariant* lhs, boost.PathVariant* rhs)
     {
-        if (ToOrdinal(arg0) != ToOrdinal(arg1))
+        if (ToOrdinal(lhs) != ToOrdinal(rhs))
         {
             return false;
         }
         int comparer;
-        SetVisitor((boost.detail.variant.ConstVisitor*)&comparer, (boost.detail.variant.VariantVisitor*)arg0);
-        return ApplyConstVisitor(arg1, (boost.detail.variant.ConstVisitor*)&comparer);
+        SetVisitor((boost.detail.variant.ConstVisitor*)&comparer, (boost.detail.variant.VariantVisitor*)lhs);
+        return ApplyConstVisitor(rhs, (boost.detail.variant.ConstVisitor*)&comparer);
     }
 
     /// <summary>variant = AbsolutePath.</summary>
-    internal static unsafe void AssignServerVariantAbsolutePath(boost.PathVariant* arg0, AbsolutePath* path)
+    internal static unsafe void AssignServerVariantAbsolutePath(boost.PathVariant* variant, AbsolutePath* path)
     {
-        if (ToOrdinal(arg0) == 0)
+        if (ToOrdinal(variant) == 0)
         {
-            AssignAbsolutePath((AbsolutePath*)path_variant_content(arg0), path);
+            AssignAbsolutePath((AbsolutePath*)path_variant_content(variant), path);
         }
         else
         {
-            path_variant_destroy(arg0);
-            AssignAbsoluteOperand(arg0, path, 0, default(boost.mpl.ObjectTag));
+            path_variant_destroy(variant);
+            AssignAbsoluteOperand(variant, path, 0, default(boost.mpl.ObjectTag));
         }
     }
 
     /// <summary>variant = ServerName.</summary>
-    internal static unsafe void AssignServerVariantServerName(boost.PathVariant* arg0, ServerName* path)
+    internal static unsafe void AssignServerVariantServerName(boost.PathVariant* variant, ServerName* path)
     {
-        if (ToOrdinal(arg0) == 1)
+        if (ToOrdinal(variant) == 1)
         {
-            AssignWideString((std.NativeWideString*)path_variant_content(arg0), (std.NativeWideString*)path);
+            AssignWideString((std.NativeWideString*)path_variant_content(variant), (std.NativeWideString*)path);
         }
         else
         {
-            path_variant_destroy(arg0);
-            AssignServerOperand(arg0, path, 0, default(boost.mpl.ObjectTag));
+            path_variant_destroy(variant);
+            AssignServerOperand(variant, path, 0, default(boost.mpl.ObjectTag));
         }
     }
 
@@ -286,18 +286,18 @@ internal partial class Module1
         return VisitServerNameByIndex(internal_which, logical_which, visitor, storage, default(boost.mpl.ObjectTag), default(boost.PathVariant.has_fallback_type_), null, null);
     }
 
-    internal static unsafe bool CompareServerVariantAbsolutePath(int internal_which, boost.detail.variant.ConstVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe bool CompareServerVariantAbsolutePath(int internal_which, boost.detail.variant.ConstVisitor* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadTag)
     {
         return TryVisitAbsolutePath(internal_which, visitor, storage, null, default(boost.mpl.ObjectTag));
     }
 
-    internal static unsafe bool CompareServerVariantServerName(int internal_which, boost.detail.variant.ConstVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe bool CompareServerVariantServerName(int internal_which, boost.detail.variant.ConstVisitor* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadTag)
     {
         return TryVisitServerName(internal_which, visitor, storage, null, default(boost.mpl.ObjectTag));
     }
 
     /// <summary>The destroyer on an AbsolutePath; a backup copy (negative index) is also freed.</summary>
-    internal static unsafe void DestroyServerVariantAbsolutePath(int internal_which, boost.detail.variant.MutableVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe void DestroyServerVariantAbsolutePath(int internal_which, boost.detail.variant.MutableVisitor* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadTag)
     {
         if (internal_which >= 0)
         {
@@ -311,7 +311,7 @@ internal partial class Module1
     }
 
     /// <summary>The destroyer on a ServerName; a backup copy (negative index) is also freed.</summary>
-    internal static unsafe void DestroyServerVariantServerName(int internal_which, boost.detail.variant.MutableVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe void DestroyServerVariantServerName(int internal_which, boost.detail.variant.MutableVisitor* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadTag)
     {
         if (internal_which >= 0)
         {
@@ -325,36 +325,36 @@ internal partial class Module1
     }
 
     /// <summary>get&lt;AbsolutePath&gt; on alternative 0: the stored path.</summary>
-    internal static unsafe AbsolutePath* GetServerVariantAbsolutePath(int internal_which, boost.detail.variant.PathVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe AbsolutePath* GetServerVariantAbsolutePath(int internal_which, boost.detail.variant.PathVisitor* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadTag)
     {
         return GetAbsolutePathStorage(internal_which, (boost.detail.variant.AbsolutePathGetter*)visitor, storage, null, default(boost.mpl.ObjectTag));
     }
 
     /// <summary>get&lt;AbsolutePath&gt; on alternative 1, a ServerName: none.</summary>
-    internal static unsafe AbsolutePath* GetNullPathForServerName(int internal_which, boost.detail.variant.PathVisitor* visitor, void* storage, void* arg3, boost.PathVariant.has_fallback_type_ no_backup_flag, int arg5)
+    internal static unsafe AbsolutePath* GetNullPathForServerName(int internal_which, boost.detail.variant.PathVisitor* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadTag)
     {
         return GetAbsolutePathFallback(internal_which, (boost.detail.variant.AbsolutePathGetter*)visitor, storage, null, default(boost.mpl.ObjectTag));
     }
 
     /// <summary>allocator&lt;char&gt;::allocate.</summary>
-    internal static unsafe sbyte* AllocateByteStorage(std.VectorAllocator* arg0, uint _Capacity)
+    internal static unsafe sbyte* AllocateByteStorage(std.VectorAllocator* allocator, uint _Capacity)
     {
         return (sbyte*)@new(_Capacity);
     }
 
     /// <summary>ostream &lt;&lt; int.</summary>
-    internal static unsafe void StreamInsertInt(std.OutputStream* os, int arg1)
+    internal static unsafe void StreamInsertInt(std.OutputStream* os, int value)
     {
-        stream_integer(os, arg1, true);
+        stream_integer(os, value, true);
     }
 
-    internal static unsafe void DeallocateByteStorage(std.VectorAllocator* arg0, sbyte* arg1, uint arg2)
+    internal static unsafe void DeallocateByteStorage(std.VectorAllocator* allocator, sbyte* ptr, uint count)
     {
-        delete(arg1);
+        delete(ptr);
     }
 
     /// <summary>allocator&lt;char&gt;::max_size.</summary>
-    internal static unsafe uint ByteAllocatorMaxSize(std.VectorAllocator* arg0)
+    internal static unsafe uint ByteAllocatorMaxSize(std.VectorAllocator* allocator)
     {
         return uint.MaxValue;
     }
