@@ -17,19 +17,19 @@ internal partial class Module1
     }
 
     /// <summary>auto_gcroot's destructor: the event is disposed and its handle freed.</summary>
-    internal static unsafe void DisposeEventHandleHolder(msclr.EventHandleHolder* arg0)
+    internal static unsafe void DisposeEventHandleHolder(msclr.EventHandleHolder* holder)
     {
-        if (*(int*)arg0 == 0)
+        if (*(int*)holder == 0)
             return;
-        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)arg0));
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)holder));
         ((IDisposable)handle.Target)?.Dispose();
         handle.Free();
-        *(int*)arg0 = 0;
+        *(int*)holder = 0;
     }
 
-    internal static unsafe void RemoveReparsePoint(AbsolutePath* path, uint arg1)
+    internal static unsafe void RemoveReparsePoint(AbsolutePath* path, uint tag)
     {
-        SetReparseTag(path, arg1);
+        SetReparseTag(path, tag);
     }
 
     // std::set<FileName> (32 bytes): +0 the iterator proxy, +8 the comparer, +24 the head node, +28
@@ -88,13 +88,13 @@ internal partial class Module1
     }
 
     /// <summary>operator=: the names are dropped, then the source tree is copied node by node.</summary>
-    internal static unsafe void AssignChangedFileSet(std.ChangedFileSetContainer* arg0, std.ChangedFileSetContainer* arg1)
+    internal static unsafe void AssignChangedFileSet(std.ChangedFileSetContainer* target, std.ChangedFileSetContainer* source)
     {
-        if (arg0 == arg1)
+        if (target == source)
             return;
-        byte* head = (byte*)*(uint*)((nint)arg0 + 24);
+        byte* head = (byte*)*(uint*)((nint)target + 24);
         name_set_erase(name_set_link(head, 4));
-        byte* root = name_set_copy(name_set_link((byte*)*(uint*)((nint)arg1 + 24), 4), head, head);
+        byte* root = name_set_copy(name_set_link((byte*)*(uint*)((nint)source + 24), 4), head, head);
         *(int*)(head + 4) = (int)root;
         byte* leftmost = root, rightmost = root;
         while (root[41] == 0 && name_set_link(leftmost, 0)[41] == 0)
@@ -103,8 +103,8 @@ internal partial class Module1
             rightmost = name_set_link(rightmost, 8);
         *(int*)head = (int)leftmost;
         *(int*)(head + 8) = (int)rightmost;
-        *(byte*)((nint)arg0 + 8) = *(byte*)((nint)arg1 + 8);
-        *(int*)((nint)arg0 + 28) = *(int*)((nint)arg1 + 28);
+        *(byte*)((nint)target + 8) = *(byte*)((nint)source + 8);
+        *(int*)((nint)target + 28) = *(int*)((nint)source + 28);
     }
 
     /// <summary>The names of list with items inserted before position where.</summary>
@@ -136,7 +136,7 @@ internal partial class Module1
         return _Ptr;
     }
 
-    internal static unsafe FileName* CopyNamesFromSet(std.ChangedFileSetContainer.const_iterator _First, std.ChangedFileSetContainer.const_iterator _Last, FileName* _Ptr, std.AllocatorRef* arg3)
+    internal static unsafe FileName* CopyNamesFromSet(std.ChangedFileSetContainer.const_iterator _First, std.ChangedFileSetContainer.const_iterator _Last, FileName* _Ptr, std.AllocatorRef* allocator)
     {
         return copy_names_to(name_set_items(&_First, &_Last), _Ptr);
     }
@@ -201,14 +201,14 @@ internal partial class Module1
         replace_names(list, names_inserted(list, &_Where, name_deque_items(&_First, &_Last)));
     }
 
-    internal static unsafe FileName* CopyNamesFromDeque(std.PointerRange _First, std.PointerRange _Last, FileName* _Ptr, std.AllocatorRef* arg3)
+    internal static unsafe FileName* CopyNamesFromDeque(std.PointerRange _First, std.PointerRange _Last, FileName* _Ptr, std.AllocatorRef* allocator)
     {
         return copy_names_to(name_deque_items(&_First, &_Last), _Ptr);
     }
 
-    internal static unsafe void AssignFileIconSet(std.FileIconSetContainer* arg0, std.FileIconSetContainer* arg1)
+    internal static unsafe void AssignFileIconSet(std.FileIconSetContainer* target, std.FileIconSetContainer* source)
     {
-        AssignChangedFileSet((std.ChangedFileSetContainer*)arg0, (std.ChangedFileSetContainer*)arg1);
+        AssignChangedFileSet((std.ChangedFileSetContainer*)target, (std.ChangedFileSetContainer*)source);
     }
 
     // The file helper's self-tests. Each checks one rule and records a failure in errors under the
@@ -463,7 +463,7 @@ internal partial class Module1
         ThrowLengthError();
     }
 
-    internal static unsafe ShareInfo* AllocateShareInfos(std.DequeAllocator* arg0, uint _Capacity)
+    internal static unsafe ShareInfo* AllocateShareInfos(std.DequeAllocator* allocator, uint _Capacity)
     {
         if (_Capacity > uint.MaxValue / 60u)
             throw new OutOfMemoryException();
@@ -495,10 +495,10 @@ internal partial class Module1
     }
 
     /// <summary>optional&lt;ServerIP&gt; = val: the 4-byte address is stored and the flag raised.</summary>
-    internal static unsafe void StoreServerIpValue(boost.optional_detail.ServerIpOptionalStore* arg0, ServerIP* val)
+    internal static unsafe void StoreServerIpValue(boost.optional_detail.ServerIpOptionalStore* optional, ServerIP* val)
     {
-        *(int*)((nint)arg0 + 4) = *(int*)val;
-        *(sbyte*)arg0 = 1;
+        *(int*)((nint)optional + 4) = *(int*)val;
+        *(sbyte*)optional = 1;
     }
 
     /// <summary>
@@ -515,9 +515,9 @@ internal partial class Module1
         return *(int*)c * 1024 + c[9] * 512 + c[8] * 256 + c[10] * 128 + c[11] * 64 - Math.Min(*(int*)(c + 4) + *(int*)(c + 12), 63);
     }
 
-    internal static unsafe void AdvanceBufferView(std.StringBufferView* view, int arg1)
+    internal static unsafe void AdvanceBufferView(std.StringBufferView* view, int off)
     {
-        AdvanceBuffer(view, arg1);
+        AdvanceBuffer(view, off);
     }
 
     internal static unsafe void ThrowBufferStorageLengthError()
@@ -554,30 +554,30 @@ internal partial class Module1
     // The text transitions model (see RaiseModelChanged).
 
     /// <summary>Back to rest: no step, no reset and no waiting change.</summary>
-    internal static unsafe void ClearTransitionsModelFlags(TextTransitionsModel* arg0)
+    internal static unsafe void ClearTransitionsModelFlags(TextTransitionsModel* model)
     {
-        *(byte*)arg0 = 0;
-        *(byte*)((nint)arg0 + 1) = 0;
-        *(byte*)((nint)arg0 + 2) = 0;
+        *(byte*)model = 0;
+        *(byte*)((nint)model + 1) = 0;
+        *(byte*)((nint)model + 2) = 0;
     }
 
     /// <summary>A new path is a change of the model.</summary>
-    internal static unsafe void OnTransitionsModelPathSet(TextTransitionsModel* arg0, boost.TransitionsPath* path)
+    internal static unsafe void OnTransitionsModelPathSet(TextTransitionsModel* model, boost.TransitionsPath* path)
     {
-        NotifyModelChanged(arg0);
+        NotifyModelChanged(model);
     }
 
     /// <summary>A step runs: changes wait until it completes.</summary>
-    internal static unsafe void BeginTransitionsModelStep(TextTransitionsModel* arg0)
+    internal static unsafe void BeginTransitionsModelStep(TextTransitionsModel* model)
     {
-        *(byte*)arg0 = 1;
+        *(byte*)model = 1;
     }
 
     /// <summary>The step is over; a change that waited is raised now.</summary>
-    internal static unsafe void EndTransitionsModelStep(TextTransitionsModel* arg0)
+    internal static unsafe void EndTransitionsModelStep(TextTransitionsModel* model)
     {
-        *(byte*)arg0 = 0;
-        if (*(byte*)((nint)arg0 + 2) != 0)
-            NotifyModelChanged(arg0);
+        *(byte*)model = 0;
+        if (*(byte*)((nint)model + 2) != 0)
+            NotifyModelChanged(model);
     }
 }

@@ -178,7 +178,7 @@ internal partial class Module1
     /// at +12, +44 colour, +45 set on the head only; the head's left is the first node, its parent
     /// the root, its right the last. The tree is kept in order (FileNameLess), not rebalanced.
     /// </summary>
-    internal static unsafe void InsertIntoFileSet(std.FileSet* arg0, FileName* name) => tree_insert((byte*)arg0, 32, (byte*)name, (l, r) => FileNameLess((FileName*)l, (FileName*)r), copy_wstring, destroy_wstring);
+    internal static unsafe void InsertIntoFileSet(std.FileSet* set, FileName* name) => tree_insert((byte*)set, 32, (byte*)name, (l, r) => FileNameLess((FileName*)l, (FileName*)r), copy_wstring, destroy_wstring);
 
     /// <summary>++ on a set iterator (+0 the set, +4 the node): the next node in order.</summary>
     internal static unsafe void IncrementFileSetIterator(std.FileSet.const_iterator* iterator)
@@ -259,13 +259,13 @@ internal partial class Module1
     }
 
     /// <summary>Empties the cache's bitmaps: each entry's GCHandle is freed; the storage stays.</summary>
-    internal static unsafe void FreeCachedBitmaps(std.CachedBitmapVector* arg0)
+    internal static unsafe void FreeCachedBitmaps(std.CachedBitmapVector* bitmaps)
     {
-        uint first = *(uint*)((byte*)arg0 + 12), last = *(uint*)((byte*)arg0 + 16);
+        uint first = *(uint*)((byte*)bitmaps + 12), last = *(uint*)((byte*)bitmaps + 16);
         for (uint entry = first; entry != last; entry += 8)
             if (*(int*)entry != 0)
                 ((GCHandle)new IntPtr(*(int*)entry)).Free();
-        *(uint*)((byte*)arg0 + 16) = first;
+        *(uint*)((byte*)bitmaps + 16) = first;
     }
 
     /// <summary>The range is a deque of pointers, laid out as the deque of ints.</summary>

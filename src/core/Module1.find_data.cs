@@ -26,43 +26,43 @@ internal partial class Module1
         Buffer.MemoryCopy(temporary, right, size, size);
     }
 
-    internal static unsafe FindFileData* AllocateFindData(std.FindFileAllocator* arg0, uint _Capacity) => (FindFileData*)allocate_elements(_Capacity, find_data_size);
+    internal static unsafe FindFileData* AllocateFindData(std.FindFileAllocator* allocator, uint _Capacity) => (FindFileData*)allocate_elements(_Capacity, find_data_size);
 
-    internal static unsafe RelativePath* AllocateRelativePathBuffer(std.RelativePathAllocator* arg0, uint _Capacity) => (RelativePath*)allocate_elements(_Capacity, 24u);
+    internal static unsafe RelativePath* AllocateRelativePathBuffer(std.RelativePathAllocator* allocator, uint _Capacity) => (RelativePath*)allocate_elements(_Capacity, 24u);
 
-    internal static unsafe bool AreCursorsEqual(std.IterCursor* arg0, std.IterCursor* arg1) => IsEqualPosition(arg0, arg1);
+    internal static unsafe bool AreCursorsEqual(std.IterCursor* left, std.IterCursor* right) => IsEqualPosition(left, right);
 
     /// <summary>The two matches (iterator_range) hold the same characters.</summary>
-    internal static unsafe bool AreFunctionsEqual(boost.FinderFunction* arg0, boost.FinderFunction* arg1) => RangesHoldSameChars((boost.BoundStorage*)arg0, (boost.BoundStorage*)arg1);
+    internal static unsafe bool AreFunctionsEqual(boost.FinderFunction* left, boost.FinderFunction* right) => RangesHoldSameChars((boost.BoundStorage*)left, (boost.BoundStorage*)right);
 
     /// <summary>The finder held in the function's buffer finds its match in [a0, a1) into a.</summary>
-    internal static unsafe void AssignFunctor(boost.algorithm.detail.FunctionBuffer* arg0, boost.FinderFunction* a, std.InputIter a0, std.InputIter a1)
+    internal static unsafe void AssignFunctor(boost.algorithm.detail.FunctionBuffer* buffer, boost.FinderFunction* a, std.InputIter a0, std.InputIter a1)
     {
-        FindAnyOfToken(arg0, (boost.BoundStorage*)a, *(std.IterCursor*)&a0, *(std.IterCursor*)&a1);
+        FindAnyOfToken(buffer, (boost.BoundStorage*)a, *(std.IterCursor*)&a0, *(std.IterCursor*)&a1);
     }
 
     /// <summary>split_iterator's assignment: the finder, then the match, positions and end flag.</summary>
-    internal static unsafe void AssignSplitIterator(boost.algorithm.SplitIterator* arg0, boost.algorithm.SplitIterator* arg1)
+    internal static unsafe void AssignSplitIterator(boost.algorithm.SplitIterator* target, boost.algorithm.SplitIterator* source)
     {
-        AssignBoostFunction((boost.algorithm.StringState*)arg0, (boost.algorithm.StringState*)arg1);
-        Buffer.MemoryCopy((byte*)arg1 + 32, (byte*)arg0 + 32, 36, 36);
+        AssignBoostFunction((boost.algorithm.StringState*)target, (boost.algorithm.StringState*)source);
+        Buffer.MemoryCopy((byte*)source + 32, (byte*)target + 32, 36, 36);
     }
 
     /// <summary>The owner's vector of words is freed and left empty.</summary>
-    internal static unsafe void ClearBufferStorage(boost.BufferStorage* arg0) => ReleaseBuffer((std.BufferStorage*)arg0);
+    internal static unsafe void ClearBufferStorage(boost.BufferStorage* storage) => ReleaseBuffer((std.BufferStorage*)storage);
 
-    internal static unsafe void ConstructEntryVector(std.FindRangeHolder* arg0)
+    internal static unsafe void ConstructEntryVector(std.FindRangeHolder* vector)
     {
-        file_list_init((std.FileList*)arg0);
+        file_list_init((std.FileList*)vector);
     }
 
     /// <summary>Copy construction of a folder's contents.</summary>
-    internal static unsafe void ConstructEntryVector(std.FindRangeHolder* arg0, std.FindRangeHolder* contents)
+    internal static unsafe void ConstructEntryVector(std.FindRangeHolder* vector, std.FindRangeHolder* contents)
     {
-        file_list_init((std.FileList*)arg0);
+        file_list_init((std.FileList*)vector);
         FindFileData* first = (FindFileData*)*(uint*)((byte*)contents + 12), last = (FindFileData*)*(uint*)((byte*)contents + 16);
-        if (AllocateEntries(arg0, (uint)((byte*)last - (byte*)first) / find_data_size))
-            *(uint*)((byte*)arg0 + 16) = (uint)UninitializedCopyEntries(arg0, first, last, (FindFileData*)*(uint*)((byte*)arg0 + 12));
+        if (AllocateEntries(vector, (uint)((byte*)last - (byte*)first) / find_data_size))
+            *(uint*)((byte*)vector + 16) = (uint)UninitializedCopyEntries(vector, first, last, (FindFileData*)*(uint*)((byte*)vector + 12));
     }
 
     /// <summary>Assigns [_Right_first, _Right_last) over the live handles at _Myfirst; returns the end of the copy.</summary>
@@ -71,7 +71,7 @@ internal partial class Module1
         return (BlockEntry*)CopyElementHandles((boost.ElementHandle*)_Right_first, (boost.ElementHandle*)_Right_last, (boost.ElementHandle*)_Myfirst);
     }
 
-    internal static unsafe void CopyConstructFileList(std.FileList* arg0, std.FileList* arg1) => file_list_copy(arg0, arg1);
+    internal static unsafe void CopyConstructFileList(std.FileList* target, std.FileList* source) => file_list_copy(target, source);
 
     /// <summary>FindFileData's copy construction into raw storage.</summary>
     internal static unsafe void CopyConstructFindData(FindFileData* _Ptr, FindFileData* _Val)
@@ -108,16 +108,16 @@ internal partial class Module1
     internal static unsafe void DestroyBlocks(std.PrefixImageVector* a, BlockEntry* _Copied, BlockEntry* _Mylast) => DestroyHandleRange(a, (KkItem*)_Copied, (KkItem*)_Mylast);
 
     /// <summary>A watcher event's file: its name at +0 and, for a rename, the old name at +32.</summary>
-    internal static unsafe void DestroyEventInfo(DirectoryWatcher.EventFileInfo* arg0)
+    internal static unsafe void DestroyEventInfo(DirectoryWatcher.EventFileInfo* info)
     {
-        DestroyWideString((std.NativeWideString*)arg0);
-        DestroyWideString((std.NativeWideString*)((byte*)arg0 + 32));
+        DestroyWideString((std.NativeWideString*)info);
+        DestroyWideString((std.NativeWideString*)((byte*)info + 32));
     }
 
     /// <summary>split_iterator's destructor: its finder function is cleared.</summary>
-    internal static unsafe void DestroyFinder(boost.FinderStorage* arg0) => DestroyBoostFunction((boost.FunctionBase*)arg0);
+    internal static unsafe void DestroyFinder(boost.FinderStorage* iterator) => DestroyBoostFunction((boost.FunctionBase*)iterator);
 
-    internal static unsafe void DestroyRelativePaths(RelativePath* _First, RelativePath* _Last, std.RelativePathAllocator* arg2, std._Nonscalar_ptr_iterator_tag __unused)
+    internal static unsafe void DestroyRelativePaths(RelativePath* _First, RelativePath* _Last, std.RelativePathAllocator* allocator, std._Nonscalar_ptr_iterator_tag __unused)
     {
         for (; _First != _Last; _First = (RelativePath*)((byte*)_First + 24))
             DestroyFileList((std.FileList*)_First);
@@ -173,7 +173,7 @@ internal partial class Module1
     /// hole left at the top sinks to a leaf (taking the larger child each step) before the old last
     /// value rises from there to its place.
     /// </summary>
-    internal static unsafe void PopHeap(AbsoluteServerPath* _First, AbsoluteServerPath* _Last, ServerPathLess _My_pred, int arg3)
+    internal static unsafe void PopHeap(AbsoluteServerPath* _First, AbsoluteServerPath* _Last, ServerPathLess _My_pred, int valueTag)
     {
         byte* first = (byte*)_First, value = stackalloc byte[(int)server_path_size];
         int bottom = (int)(((byte*)_Last - first) / server_path_size) - 1, hole = 0, child = 2;
@@ -204,10 +204,10 @@ internal partial class Module1
     /// link) from path: the folder (or file) stays, empty. A path that is no reparse point fails with
     /// a Win32Exception.
     /// </summary>
-    internal static unsafe void SetReparseTag(AbsolutePath* path, uint arg1)
+    internal static unsafe void SetReparseTag(AbsolutePath* path, uint tag)
     {
         fixed (char* name = absolute_path_to_cli(path))
-            if (delete_reparse_point(name, arg1) == 0)
+            if (delete_reparse_point(name, tag) == 0)
                 throw new Win32Exception((int)GetLastError());
     }
 
@@ -223,21 +223,21 @@ internal partial class Module1
 
     internal static unsafe void TidyEntries(std.FindRangeHolder* a) => destroy_contents((std.FileInfoVector*)a);
 
-    internal static unsafe BlockEntry* UninitializedCopyBlocks(std.PrefixImageVector* a, BlockEntry* _Mid, BlockEntry* arg2, BlockEntry* arg3)
+    internal static unsafe BlockEntry* UninitializedCopyBlocks(std.PrefixImageVector* a, BlockEntry* _Mid, BlockEntry* last, BlockEntry* dest)
     {
-        return (BlockEntry*)CopyConstructElementHandles(null, (boost.ElementHandle*)_Mid, (boost.ElementHandle*)arg2, (boost.ElementHandle*)arg3);
+        return (BlockEntry*)CopyConstructElementHandles(null, (boost.ElementHandle*)_Mid, (boost.ElementHandle*)last, (boost.ElementHandle*)dest);
     }
 
-    /// <summary>Copy-constructs the entries [_Mid, arg2) into the raw slots at arg3; returns the end.</summary>
-    internal static unsafe FindFileData* UninitializedCopyEntries(std.FindRangeHolder* a, FindFileData* _Mid, FindFileData* arg2, FindFileData* arg3)
+    /// <summary>Copy-constructs the entries [_Mid, last) into the raw slots at dest; returns the end.</summary>
+    internal static unsafe FindFileData* UninitializedCopyEntries(std.FindRangeHolder* a, FindFileData* _Mid, FindFileData* last, FindFileData* dest)
     {
-        for (; _Mid != arg2; _Mid = (FindFileData*)((byte*)_Mid + find_data_size), arg3 = (FindFileData*)((byte*)arg3 + find_data_size))
-            CopyConstructFindData(arg3, _Mid);
-        return arg3;
+        for (; _Mid != last; _Mid = (FindFileData*)((byte*)_Mid + find_data_size), dest = (FindFileData*)((byte*)dest + find_data_size))
+            CopyConstructFindData(dest, _Mid);
+        return dest;
     }
 
     /// <summary>Copy-constructs the list's paths [_First, _Last) into the raw slots at _Ptr; returns the end.</summary>
-    internal static unsafe AbsoluteServerPath* UninitializedCopyServerPaths(std.ServerPathRange.Cursor _First, std.ServerPathRange.Cursor _Last, AbsoluteServerPath* _Ptr, std.ServerPathAllocator* arg3)
+    internal static unsafe AbsoluteServerPath* UninitializedCopyServerPaths(std.ServerPathRange.Cursor _First, std.ServerPathRange.Cursor _Last, AbsoluteServerPath* _Ptr, std.ServerPathAllocator* allocator)
     {
         for (byte* node = cursor_position(&_First); node != cursor_position(&_Last); node = (byte*)*(uint*)node, _Ptr = (AbsoluteServerPath*)((byte*)_Ptr + server_path_size))
         {
@@ -251,7 +251,7 @@ internal partial class Module1
         return _Ptr;
     }
 
-    internal static unsafe BlockEntry* UninitializedMoveBlocks(std.BlockCursor _First, std.BlockCursor _Last, BlockEntry* _Ptr, std.BlockAllocator* arg3)
+    internal static unsafe BlockEntry* UninitializedMoveBlocks(std.BlockCursor _First, std.BlockCursor _Last, BlockEntry* _Ptr, std.BlockAllocator* allocator)
     {
         return (BlockEntry*)CopyConstructElementHandles(null, (boost.ElementHandle*)cursor_position(&_First), (boost.ElementHandle*)cursor_position(&_Last), (boost.ElementHandle*)_Ptr);
     }

@@ -8,9 +8,9 @@ internal partial class Module1
     /// <summary>
     /// Destroys a boost::shared_ptr (+0 the pointer, +4 the shared count); optional's reset uses it.
     /// </summary>
-    internal static unsafe void ReleaseOptionalSharedPointer(boost.PointerElement* arg0)
+    internal static unsafe void ReleaseOptionalSharedPointer(boost.PointerElement* pointer)
     {
-        ReleaseSharedPointer((boost.ObjectBase*)arg0);
+        ReleaseSharedPointer((boost.ObjectBase*)pointer);
     }
 
     internal static unsafe void DestroyFormatItem(boost.io.detail.MoveOperations* hmPtr3)
@@ -45,36 +45,36 @@ internal partial class Module1
     }
 
     /// <summary>Moves a vector&lt;bool&gt; iterator by off bits, either way.</summary>
-    internal static unsafe void AdvanceBitIterator(std.CharRange* arg0, int off)
+    internal static unsafe void AdvanceBitIterator(std.CharRange* iterator, int off)
     {
-        long bit = *(uint*)((byte*)arg0 + 8) + off;
-        *(int*)((byte*)arg0 + 4) += (int)(bit >> 5) * 4;
-        *(int*)((byte*)arg0 + 8) = (int)(bit & 31);
+        long bit = *(uint*)((byte*)iterator + 8) + off;
+        *(int*)((byte*)iterator + 4) += (int)(bit >> 5) * 4;
+        *(int*)((byte*)iterator + 8) = (int)(bit & 31);
     }
 
-    internal static unsafe void ReleaseStateBufferPointer(boost.ie* arg0)
+    internal static unsafe void ReleaseStateBufferPointer(boost.ie* pointer)
     {
-        ReleaseSharedPointer((boost.ObjectBase*)arg0);
+        ReleaseSharedPointer((boost.ObjectBase*)pointer);
     }
 
     /// <summary>Assigns an optional locale (flag at +0, locale at +4) whatever either side holds.</summary>
-    internal static unsafe void AssignOptionalLocale(boost.optional_detail.OptionalFlag4* arg0, boost.LocaleHolder* arg1)
+    internal static unsafe void AssignOptionalLocale(boost.optional_detail.OptionalFlag4* optional, boost.LocaleHolder* other)
     {
-        std.locale* target = (std.locale*)((byte*)arg0 + 4), source = (std.locale*)((byte*)arg1 + 4);
-        if (*(byte*)arg0 != 0 && (*(byte*)arg1 == 0 || *(uint*)target != *(uint*)source))
+        std.locale* target = (std.locale*)((byte*)optional + 4), source = (std.locale*)((byte*)other + 4);
+        if (*(byte*)optional != 0 && (*(byte*)other == 0 || *(uint*)target != *(uint*)source))
         {
             ReleaseLocale(target);
-            *(byte*)arg0 = 0;
+            *(byte*)optional = 0;
         }
-        if (*(byte*)arg0 == 0 && *(byte*)arg1 != 0)
+        if (*(byte*)optional == 0 && *(byte*)other != 0)
         {
             CopyConstructLocale(target, source);
-            *(byte*)arg0 = 1;
+            *(byte*)optional = 1;
         }
     }
 
     /// <summary>Destroys a boost::shared_ptr: the count at +4, when there is one, drops a reference.</summary>
-    internal static unsafe void ReleaseSharedPointer(boost.ObjectBase* arg0) => ReleaseElementHandle((boost.ElementHandle*)arg0);
+    internal static unsafe void ReleaseSharedPointer(boost.ObjectBase* pointer) => ReleaseElementHandle((boost.ElementHandle*)pointer);
 
     /// <summary>
     /// Destroys a range of 84-byte title infos: the folder at 0 and the prefix images at 56 (8-byte
@@ -107,21 +107,21 @@ internal partial class Module1
     }
 
     /// <summary>Constructs the value of an optional absolute path from val and marks it present.</summary>
-    internal static unsafe void ConstructOptionalPath(boost.optional_detail.OptionalAbsolutePathBase* arg0, AbsolutePath* val)
+    internal static unsafe void ConstructOptionalPath(boost.optional_detail.OptionalAbsolutePathBase* optional, AbsolutePath* val)
     {
-        byte* path = (byte*)arg0 + 4;
+        byte* path = (byte*)optional + 4;
         ConstructWideString((std.NativeWideString*)path, (std.NativeWideString*)val);
         CopyOptionalPath((boost.OptionalRelativePath*)(path + 28), (boost.OptionalRelativePath*)((byte*)val + 28));
-        *(byte*)arg0 = 1;
+        *(byte*)optional = 1;
     }
 
-    internal static unsafe void CopyConstructOptionalPath(boost.optional_detail.OptionalAbsolutePathBase* arg0, AbsolutePath* arg1)
+    internal static unsafe void CopyConstructOptionalPath(boost.optional_detail.OptionalAbsolutePathBase* optional, AbsolutePath* source)
     {
-        ConstructOptionalPath(arg0, arg1);
+        ConstructOptionalPath(optional, source);
     }
 
     /// <summary>Copy-constructs a vector of 28-byte names in raw storage.</summary>
-    internal static unsafe void ConstructFileListFrom(std.FileList* arg0, std.FileList* arg1) => file_list_copy(arg0, arg1);
+    internal static unsafe void ConstructFileListFrom(std.FileList* target, std.FileList* source) => file_list_copy(target, source);
 
     /// <summary>locale::facet's destructor: a facet owns nothing; its count belongs to its locale.</summary>
     internal static unsafe void DestroyLocaleFacet(std.locale.facet* self)
@@ -129,12 +129,12 @@ internal partial class Module1
     }
 
     /// <summary>std::exception's destructor: the message at +4 is freed when the flag at +8 says it is owned.</summary>
-    internal static unsafe void DestroyStdException(std.exception* arg0)
+    internal static unsafe void DestroyStdException(std.exception* exception)
     {
-        if (*(int*)((byte*)arg0 + 8) != 0)
-            delete(*(uint*)((byte*)arg0 + 4));
-        *(int*)((byte*)arg0 + 4) = 0;
-        *(int*)((byte*)arg0 + 8) = 0;
+        if (*(int*)((byte*)exception + 8) != 0)
+            delete(*(uint*)((byte*)exception + 4));
+        *(int*)((byte*)exception + 4) = 0;
+        *(int*)((byte*)exception + 8) = 0;
     }
 
     /// <summary>ctype&lt;wchar_t&gt;::narrow: the one byte of c in the system code page, or deflt.</summary>
@@ -148,9 +148,9 @@ internal partial class Module1
     /// std::locale's copy constructor. A locale holds its implementation, a facet with its count at
     /// +4, its facet table at +8 and their number at +12.
     /// </summary>
-    internal static unsafe void CopyConstructLocale(std.locale* locale, std.locale* arg1)
+    internal static unsafe void CopyConstructLocale(std.locale* locale, std.locale* source)
     {
-        uint implementation = *(uint*)arg1;
+        uint implementation = *(uint*)source;
         *(uint*)locale = implementation;
         if (implementation != 0 && *(uint*)(implementation + 4) != uint.MaxValue)
             Interlocked.Increment(ref *(int*)(implementation + 4));
@@ -166,12 +166,12 @@ internal partial class Module1
     /// ctype&lt;wchar_t&gt;::is: whether c has any class of mask (1 upper, 2 lower, 4 digit, 8 space,
     /// 16 punctuation, 32 control, 64 blank, 128 hex digit, 256 alphabetic).
     /// </summary>
-    internal static unsafe bool CharHasClass(std.CharFacet* fac, int arg1, char c)
+    internal static unsafe bool CharHasClass(std.CharFacet* fac, int mask, char c)
     {
         int classes = (char.IsUpper(c) ? 1 : 0) | (char.IsLower(c) ? 2 : 0) | (char.IsDigit(c) ? 4 : 0) | (char.IsWhiteSpace(c) ? 8 : 0)
             | (char.IsPunctuation(c) || char.IsSymbol(c) ? 16 : 0) | (char.IsControl(c) ? 32 : 0) | (c == ' ' || c == '\t' ? 64 : 0)
             | (Uri.IsHexDigit(c) ? 128 : 0) | (char.IsLetter(c) ? 256 : 0);
-        return (classes & arg1) != 0;
+        return (classes & mask) != 0;
     }
 
     // The wide stream buffer (basic_streambuf<wchar_t>, 32-bit MSVC) holds its areas in fields the
@@ -200,9 +200,9 @@ internal partial class Module1
     }
 
     /// <summary>char_traits&lt;wchar_t&gt;::to_int_type.</summary>
-    internal static unsafe ushort WideCharToIntType(char* arg0)
+    internal static unsafe ushort WideCharToIntType(char* character)
     {
-        return *arg0;
+        return *character;
     }
 
     /// <summary>egptr().</summary>
@@ -231,10 +231,10 @@ internal partial class Module1
     }
 
     /// <summary>gbump(off).</summary>
-    internal static unsafe void AdvanceInputNext(std.CharBuffer* arg0, int off)
+    internal static unsafe void AdvanceInputNext(std.CharBuffer* self, int off)
     {
-        *(int*)((byte*)arg0 + 40) -= off;
-        *(int*)((byte*)arg0 + 24) += off * 2;
+        *(int*)((byte*)self + 40) -= off;
+        *(int*)((byte*)self + 24) += off * 2;
     }
 
     /// <summary>eback().</summary>
@@ -259,9 +259,9 @@ internal partial class Module1
     /// std::locale's destructor: drops a reference to the implementation (counts of 0 and -1 are
     /// not counted, as facet::_Decref does); at none left, its facets drop theirs and it is freed.
     /// </summary>
-    internal static unsafe void ReleaseLocale(std.locale* arg0)
+    internal static unsafe void ReleaseLocale(std.locale* locale)
     {
-        uint implementation = *(uint*)arg0;
+        uint implementation = *(uint*)locale;
         if (implementation == 0 || !release_facet(implementation))
             return;
         uint* facets = (uint*)*(uint*)(implementation + 8);
