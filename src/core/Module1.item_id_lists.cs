@@ -35,7 +35,7 @@ internal partial class Module1
     internal static unsafe void StreamInsertWideText(std.OutStream* os, char* text) => StreamInsert(os, text);
 
     /// <summary>The bound value: a GCHandle, as in the other bind holders.</summary>
-    internal static unsafe void FreeBoundGcRootE(boost._bi.BoundGcRootE* arg0) => FreeHandleValue((boost._bi.GcRootHandle*)arg0);
+    internal static unsafe void FreeBoundGcRootE(boost._bi.BoundGcRootE* holder) => FreeHandleValue((boost._bi.GcRootHandle*)holder);
 
     internal static void ThrowItemIdsTooLong() => ThrowIconVectorTooLong();
 

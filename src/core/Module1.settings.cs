@@ -56,9 +56,9 @@ internal partial class Module1
 
     internal static unsafe void ThrowSharedPointerVectorTooLong() => throw new InvalidOperationException("vector<T> too long");
 
-    internal static unsafe int* AllocateIntBuffer(std.IntAllocator* arg0, uint _Capacity) => (int*)@new(_Capacity * 4);
+    internal static unsafe int* AllocateIntBuffer(std.IntAllocator* allocator, uint _Capacity) => (int*)@new(_Capacity * 4);
 
-    internal static unsafe boost.SharedPresentationParameters* AllocateSharedPointers(std.SharedPresentationParametersAllocator* arg0, uint _Capacity) => (boost.SharedPresentationParameters*)@new(_Capacity * 8);
+    internal static unsafe boost.SharedPresentationParameters* AllocateSharedPointers(std.SharedPresentationParametersAllocator* allocator, uint _Capacity) => (boost.SharedPresentationParameters*)@new(_Capacity * 8);
 
     /// <summary>Reads the settings file into custom, over what it holds.</summary>
     internal static unsafe void LoadSettingsFile(CustomSettings* custom, AbsolutePath* file)
@@ -93,7 +93,7 @@ internal partial class Module1
         return dest;
     }
 
-    internal static unsafe int CopyConstructSharedPointers(std.SharedPresentationParametersVector* target, boost.SharedPresentationParameters* sourceMiddle, int arg2, int arg3) => CopyConstructSharedPointers(target, (int)sourceMiddle, arg2, arg3);
+    internal static unsafe int CopyConstructSharedPointers(std.SharedPresentationParametersVector* target, boost.SharedPresentationParameters* sourceMiddle, int last, int dest) => CopyConstructSharedPointers(target, (int)sourceMiddle, last, dest);
 
     /// <summary>Writes the pictures to file in the isolated store with SOAP; a failure is shown under title.</summary>
     internal static unsafe void SavePicturesToIsolatedStore(SerializableViewsPicturesManager pictures, std.NativeWideString* title, std.NativeWideString* file)
@@ -118,45 +118,45 @@ internal partial class Module1
 
     internal static unsafe void IncrementPicturesIterator(std.ViewsPicturesTree.const_iterator* iterator) => *(uint*)((byte*)iterator + 4) = (uint)map_next(pointer_at((byte*)iterator + 4), 8);
 
-    internal static unsafe void SetPresentationParametersList(PresentationParametersList* arg0, std.NativeViewList* new_parameters, uint default_parameters_index)
+    internal static unsafe void SetPresentationParametersList(PresentationParametersList* list, std.NativeViewList* new_parameters, uint default_parameters_index)
     {
-        AssignVector((std.SharedPresentationParametersVector*)arg0, (std.SharedPresentationParametersVector*)new_parameters);
-        *(uint*)((byte*)arg0 + 24) = default_parameters_index;
+        AssignVector((std.SharedPresentationParametersVector*)list, (std.SharedPresentationParametersVector*)new_parameters);
+        *(uint*)((byte*)list + 24) = default_parameters_index;
     }
 
     /// <summary>The pictures become those of new_bitmaps, each under its view's index.</summary>
-    internal static unsafe void ReplaceViewPictures(ViewsPicturesManager* arg0, std.NativeViewIconList* new_bitmaps)
+    internal static unsafe void ReplaceViewPictures(ViewsPicturesManager* pictures, std.NativeViewIconList* new_bitmaps)
     {
-        tree_clear((byte*)arg0, 8, destroy_picture);
+        tree_clear((byte*)pictures, 8, destroy_picture);
         for (uint i = 0; i < vector_count(new_bitmaps, 8); i++)
-            set_view_picture(arg0, i, ((GCHandle)(IntPtr)(*(int*)vector_at(new_bitmaps, 8, i))).Target);
+            set_view_picture(pictures, i, ((GCHandle)(IntPtr)(*(int*)vector_at(new_bitmaps, 8, i))).Target);
     }
 
-    internal static unsafe void AssignOptionalPresentationParameters(boost.optional_detail.OptionalPresentationParametersListBase* arg0, PresentationParametersList* val)
+    internal static unsafe void AssignOptionalPresentationParameters(boost.optional_detail.OptionalPresentationParametersListBase* optional, PresentationParametersList* val)
     {
-        if (*(byte*)arg0 == 0)
+        if (*(byte*)optional == 0)
         {
             for (int i = 1; i <= 7; i++)
-                ((uint*)arg0)[i] = 0;
-            *(byte*)arg0 = 1;
+                ((uint*)optional)[i] = 0;
+            *(byte*)optional = 1;
         }
-        AssignPresentationParameters((PresentationParametersList*)((byte*)arg0 + 4), val);
+        AssignPresentationParameters((PresentationParametersList*)((byte*)optional + 4), val);
     }
 
-    internal static unsafe void RaiseSurfException(std.exception* arg0) => throw new ExternalException("SurfException", *(int*)((byte*)arg0 + 4));
+    internal static unsafe void RaiseSurfException(std.exception* exception) => throw new ExternalException("SurfException", *(int*)((byte*)exception + 4));
 
-    internal static unsafe void StreamInsertNumber(std.OutStream* os, int arg1) => stream_write(os, arg1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+    internal static unsafe void StreamInsertNumber(std.OutStream* os, int value) => stream_write(os, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
-    internal static unsafe void StreamInsertNumber(std.OutStream* os, uint arg1) => stream_write(os, arg1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+    internal static unsafe void StreamInsertNumber(std.OutStream* os, uint value) => stream_write(os, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
-    internal static unsafe void StreamInsertNumber(std.OutStream* os, long arg1) => stream_write(os, arg1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+    internal static unsafe void StreamInsertNumber(std.OutStream* os, long value) => stream_write(os, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
-    internal static unsafe void StreamInsertNumber(std.OutStream* os, ulong arg1) => stream_write(os, arg1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+    internal static unsafe void StreamInsertNumber(std.OutStream* os, ulong value) => stream_write(os, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
     /// <summary>As an ostream without boolalpha: 1 or 0.</summary>
-    internal static unsafe void StreamInsertNumber(std.OutStream* os, bool arg1) => stream_write(os, arg1 ? "1" : "0");
+    internal static unsafe void StreamInsertNumber(std.OutStream* os, bool value) => stream_write(os, value ? "1" : "0");
 
-    internal static unsafe void StreamInsertUnsigned(std.OutStream* os, uint arg1) => StreamInsertNumber(os, arg1);
+    internal static unsafe void StreamInsertUnsigned(std.OutStream* os, uint value) => StreamInsertNumber(os, value);
 
     internal static unsafe bool AreWideStringsEqual(std.NativeWideString* actualKey, std.NativeWideString* targetKey) => WideStringEquals(actualKey, targetKey);
 
@@ -226,7 +226,7 @@ internal partial class Module1
         ReverseAbsolutePaths(list, first, last);
     }
 
-    internal static unsafe AbsolutePath* CopyPathsFromDeque(std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last, AbsolutePath* _Ptr, std.ShortcutFileListAllocator* arg3)
+    internal static unsafe AbsolutePath* CopyPathsFromDeque(std.AbsolutePathDequeConstIterator _First, std.AbsolutePathDequeConstIterator _Last, AbsolutePath* _Ptr, std.ShortcutFileListAllocator* allocator)
     {
         byte* source = (byte*)deque_of(&_First);
         for (uint p = *(uint*)((byte*)&_First + 4); p != *(uint*)((byte*)&_Last + 4); p++, _Ptr++)

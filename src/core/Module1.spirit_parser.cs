@@ -3,24 +3,24 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-    /// <summary>Constructs arg0 as mask in lower case.</summary>
-    internal static unsafe void lower_string(std.NativeWideString* arg0, std.NativeWideString* mask)
+    /// <summary>Constructs target as mask in lower case.</summary>
+    internal static unsafe void lower_string(std.NativeWideString* target, std.NativeWideString* mask)
     {
-        ConstructWideString(arg0, mask);
-        char* text = GetWideChars(arg0);
-        for (uint i = 0, count = GetWideStringLength(arg0); i < count; i++)
+        ConstructWideString(target, mask);
+        char* text = GetWideChars(target);
+        for (uint i = 0, count = GetWideStringLength(target); i < count; i++)
             text[i] = char.ToLowerInvariant(text[i]);
     }
 
-    internal static unsafe void AssignOptionalRelativePath(boost.optional_detail.OptionalPath* arg0, boost.OptionalRelativePath* arg1) => AssignOptionalPath(arg0, arg1);
+    internal static unsafe void AssignOptionalRelativePath(boost.optional_detail.OptionalPath* target, boost.OptionalRelativePath* source) => AssignOptionalPath(target, source);
 
     /// <summary>
     /// A size as a filter gives it (36 bytes): the 8-byte number at +0, its unit as typed, a wide
     /// string, at +8 (hence its 8-byte place in an optional). The destructor frees the unit.
     /// </summary>
-    internal static unsafe void DestroyDimensionalSize(DimensionalSize* arg0)
+    internal static unsafe void DestroyDimensionalSize(DimensionalSize* size)
     {
-        DestroyWideString((std.NativeWideString*)((byte*)arg0 + 8));
+        DestroyWideString((std.NativeWideString*)((byte*)size + 8));
     }
 
     /// <summary>Swaps two 84-byte title infos.</summary>
@@ -36,10 +36,10 @@ internal partial class Module1
     }
 
     /// <summary>The parser's buffer holder: frees the block it owns at +0.</summary>
-    internal static unsafe void FreeParserBufferBlock(boost.ParserBufferOwner* arg0)
+    internal static unsafe void FreeParserBufferBlock(boost.ParserBufferOwner* owner)
     {
-        delete(*(uint*)arg0);
-        *(uint*)arg0 = 0;
+        delete(*(uint*)owner);
+        *(uint*)owner = 0;
     }
 
     /// <summary>
@@ -57,41 +57,41 @@ internal partial class Module1
     internal static unsafe void ReleaseGrammarNodeName(NameEvaluation.Grammar.GrammarNode* node) => DestroyWideString((std.NativeWideString*)((byte*)node + 4));
 
     /// <summary>A sequence parser: its two literals at +0 and +28.</summary>
-    internal static unsafe void ReleaseSequenceLiterals(boost.spirit.SequenceParser* arg0)
+    internal static unsafe void ReleaseSequenceLiterals(boost.spirit.SequenceParser* parser)
     {
-        DestroyWideString((std.NativeWideString*)arg0);
-        DestroyWideString((std.NativeWideString*)((byte*)arg0 + 28));
+        DestroyWideString((std.NativeWideString*)parser);
+        DestroyWideString((std.NativeWideString*)((byte*)parser + 28));
     }
 
     /// <summary>An alternative: the literal at +0, else the one at +28.</summary>
-    internal static unsafe void MatchAlternativeLiterals(boost.spirit.AlternativeParser* arg0, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan)
+    internal static unsafe void MatchAlternativeLiterals(boost.spirit.AlternativeParser* parser, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan)
     {
-        int length = match_literal(scan, (std.NativeWideString*)arg0);
-        *(int*)result = length >= 0 ? length : match_literal(scan, (std.NativeWideString*)((byte*)arg0 + 28));
+        int length = match_literal(scan, (std.NativeWideString*)parser);
+        *(int*)result = length >= 0 ? length : match_literal(scan, (std.NativeWideString*)((byte*)parser + 28));
     }
 
     /// <summary>A repeat: the literal at +0 as many times as it matches, none included.</summary>
-    internal static unsafe void MatchRepeatedLiteral(boost.spirit.RepeatParser* arg0, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan)
+    internal static unsafe void MatchRepeatedLiteral(boost.spirit.RepeatParser* parser, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan)
     {
         int total = 0, length;
-        while ((length = match_literal(scan, (std.NativeWideString*)arg0)) > 0)
+        while ((length = match_literal(scan, (std.NativeWideString*)parser)) > 0)
             total += length;
         *(int*)result = total;
     }
 
     /// <summary>A sequence: the literal at +0, then the one at +28; the match is both or none.</summary>
-    internal static unsafe void MatchSequenceLiterals(boost.spirit.ParseMatch* result, boost.spirit.SequenceParser* arg1, boost.spirit.Scanner* scan, boost.spirit.ScannerBase* arg3)
+    internal static unsafe void MatchSequenceLiterals(boost.spirit.ParseMatch* result, boost.spirit.SequenceParser* parser, boost.spirit.Scanner* scan, boost.spirit.ScannerBase* scannerBase)
     {
         char* start = scan_position(scan);
-        int first = match_literal(scan, (std.NativeWideString*)arg1);
-        int second = first < 0 ? -1 : match_literal(scan, (std.NativeWideString*)((byte*)arg1 + 28));
+        int first = match_literal(scan, (std.NativeWideString*)parser);
+        int second = first < 0 ? -1 : match_literal(scan, (std.NativeWideString*)((byte*)parser + 28));
         if (second < 0)
             *(uint*)*(uint*)scan = (uint)start;
         *(int*)result = second < 0 ? -1 : first + second;
     }
 
     /// <summary>The bound state's text at +4, as ReleaseBindTarget releases it.</summary>
-    internal static unsafe void ReleaseBoundStateText(boost._bi.BoundTextState* arg0) => DestroyWideString((std.NativeWideString*)((byte*)arg0 + 4));
+    internal static unsafe void ReleaseBoundStateText(boost._bi.BoundTextState* state) => DestroyWideString((std.NativeWideString*)((byte*)state + 4));
 
     /// <summary>Copy-constructs a DimensionalSize (see DestroyDimensionalSize): the number, then the unit.</summary>
     internal static unsafe void CopyConstructDimensionalSize(boost.DimensionalSizeValue* v, boost.DimensionalSizeValue* val)
@@ -116,24 +116,24 @@ internal partial class Module1
     internal static unsafe void ReleaseFilterNodeText(FilterParsing.FilterGrammar.FilterNode* node) => DestroyWideString((std.NativeWideString*)((byte*)node + 4));
 
     /// <summary>An optional parser: its literal at +0.</summary>
-    internal static unsafe void ReleaseOptionalParserLiteral(boost.spirit.OptionalParser* arg0) => DestroyWideString((std.NativeWideString*)arg0);
+    internal static unsafe void ReleaseOptionalParserLiteral(boost.spirit.OptionalParser* parser) => DestroyWideString((std.NativeWideString*)parser);
 
     /// <summary>Copies the 4-byte elements of a deque range into the raw slots at _Ptr; returns the end.</summary>
-    internal static unsafe std.NativeWideString* UninitializedCopyDequeRange(std.IntDequeConstIteratorAlt _First, std.IntDequeConstIteratorAlt _Last, std.NativeWideString* _Ptr, std.IntAllocatorAlt* arg3)
+    internal static unsafe std.NativeWideString* UninitializedCopyDequeRange(std.IntDequeConstIteratorAlt _First, std.IntDequeConstIteratorAlt _Last, std.NativeWideString* _Ptr, std.IntAllocatorAlt* allocator)
     {
-        return (std.NativeWideString*)CopyDequeRangeToInts(*(std.IntDequeConstIterator*)&_First, *(std.IntDequeConstIterator*)&_Last, (int*)_Ptr, (std.IntAllocator*)arg3);
+        return (std.NativeWideString*)CopyDequeRangeToInts(*(std.IntDequeConstIterator*)&_First, *(std.IntDequeConstIterator*)&_Last, (int*)_Ptr, (std.IntAllocator*)allocator);
     }
 
     /// <summary>A group: the literal at +0.</summary>
-    internal static unsafe void MatchGroupLiteral(boost.spirit.GroupParser* arg0, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan)
+    internal static unsafe void MatchGroupLiteral(boost.spirit.GroupParser* parser, boost.spirit.ParseMatch* result, boost.spirit.Scanner* scan)
     {
-        *(int*)result = match_literal(scan, (std.NativeWideString*)arg0);
+        *(int*)result = match_literal(scan, (std.NativeWideString*)parser);
     }
 
     /// <summary>An optional: the literal at +0, or an empty match.</summary>
-    internal static unsafe void MatchOptionalLiteral(boost.spirit.ParseMatch* result, boost.spirit.OptionalParser* arg1, boost.spirit.Scanner* scan, boost.spirit.ScannerBase* arg3)
+    internal static unsafe void MatchOptionalLiteral(boost.spirit.ParseMatch* result, boost.spirit.OptionalParser* parser, boost.spirit.Scanner* scan, boost.spirit.ScannerBase* scannerBase)
     {
-        *(int*)result = Math.Max(0, match_literal(scan, (std.NativeWideString*)arg1));
+        *(int*)result = Math.Max(0, match_literal(scan, (std.NativeWideString*)parser));
     }
 
     // The parsers' scanner: +0 the address of the iterator at the current character, +4 the end.

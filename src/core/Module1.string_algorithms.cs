@@ -6,26 +6,26 @@ internal partial class Module1
     /// <summary>The pointer of a checked iterator: +0 its container, +4 the position.</summary>
     private static unsafe byte* cursor_position(void* iterator) => (byte*)*(uint*)((byte*)iterator + 4);
 
-    internal static unsafe bool IsSameCursorPosition(std.IterCursor* arg0, std.IterCursor* arg1)
+    internal static unsafe bool IsSameCursorPosition(std.IterCursor* left, std.IterCursor* right)
     {
-        return IsEqualPosition(arg0, arg1);
+        return IsEqualPosition(left, right);
     }
 
     /// <summary>
     /// Assigns a 96-byte new-file type record: the wide strings at +0, +28 and +56, then the plain
     /// values at +84..+95.
     /// </summary>
-    internal static unsafe void AssignFileTypeCreateInfo(FileTypeCreateInfo* arg0, FileTypeCreateInfo* current)
+    internal static unsafe void AssignFileTypeCreateInfo(FileTypeCreateInfo* target, FileTypeCreateInfo* current)
     {
         for (int offset = 0; offset < 84; offset += 28)
-            AssignWideString((std.NativeWideString*)((byte*)arg0 + offset), (std.NativeWideString*)((byte*)current + offset));
-        Buffer.MemoryCopy((byte*)current + 84, (byte*)arg0 + 84, 12, 12);
+            AssignWideString((std.NativeWideString*)((byte*)target + offset), (std.NativeWideString*)((byte*)current + offset));
+        Buffer.MemoryCopy((byte*)current + 84, (byte*)target + 84, 12, 12);
     }
 
     /// <summary>Copy-constructs the held value: 8 bytes, as the 8-byte aligned storage shows.</summary>
-    internal static unsafe void CopyConstructHeldValue(boost.HeldValueType* arg0, boost.HeldValueType* val)
+    internal static unsafe void CopyConstructHeldValue(boost.HeldValueType* target, boost.HeldValueType* val)
     {
-        *(long*)arg0 = *(long*)val;
+        *(long*)target = *(long*)val;
     }
 
     /// <summary>Copy-constructs a byte vector in raw storage.</summary>
@@ -37,22 +37,22 @@ internal partial class Module1
     }
 
     /// <summary>Destroys a range of 32-byte boost::function objects.</summary>
-    internal static unsafe void DestroyBoostFunctionRange(boost.ElementPtr* _First, boost.ElementPtr* _Last, std.Allocator* arg2, std._Nonscalar_ptr_iterator_tag arg3)
+    internal static unsafe void DestroyBoostFunctionRange(boost.ElementPtr* _First, boost.ElementPtr* _Last, std.Allocator* allocator, std._Nonscalar_ptr_iterator_tag tag)
     {
         for (byte* function = (byte*)_First; function != (byte*)_Last; function += 32)
             ClearFunctionBase((boost.FunctionHolder*)function);
     }
 
-    internal static unsafe void DestroyBoostFunction(boost.FunctionBase* arg0)
+    internal static unsafe void DestroyBoostFunction(boost.FunctionBase* function)
     {
-        ClearFunctionBase((boost.FunctionHolder*)arg0);
+        ClearFunctionBase((boost.FunctionHolder*)function);
     }
 
     /// <summary>boost::function's assignment; assigning a function to itself leaves it as it is.</summary>
-    internal static unsafe void AssignBoostFunction(boost.algorithm.StringState* arg0, boost.algorithm.StringState* arg1)
+    internal static unsafe void AssignBoostFunction(boost.algorithm.StringState* target, boost.algorithm.StringState* source)
     {
-        if (arg0 != arg1)
-            AssignFunctionBase((boost.FunctionHolder*)arg0, (boost.FunctionHolder*)arg1);
+        if (target != source)
+            AssignFunctionBase((boost.FunctionHolder*)target, (boost.FunctionHolder*)source);
     }
 
     /// <summary>
@@ -101,15 +101,15 @@ internal partial class Module1
     /// range of that token; with token_compress_on (0 at +20) the range runs over every following
     /// char of the set. Without one, the range is empty at a1.
     /// </summary>
-    internal static unsafe void FindAnyOfToken(boost.algorithm.detail.FunctionBuffer* arg0, boost.BoundStorage* result, std.IterCursor a0, std.IterCursor a1)
+    internal static unsafe void FindAnyOfToken(boost.algorithm.detail.FunctionBuffer* finder, boost.BoundStorage* result, std.IterCursor a0, std.IterCursor a1)
     {
-        uint count = *(uint*)((byte*)arg0 + 16);
-        char* set = count <= 8u ? (char*)arg0 : (char*)*(uint*)arg0;
+        uint count = *(uint*)((byte*)finder + 16);
+        char* set = count <= 8u ? (char*)finder : (char*)*(uint*)finder;
         char* end = (char*)cursor_position(&a1), first = (char*)cursor_position(&a0);
         while (first != end && !is_in_set(set, count, *first))
             first++;
         char* last = first == end ? end : first + 1;
-        while (*(int*)((byte*)arg0 + 20) == 0 && last != end && is_in_set(set, count, *last))
+        while (*(int*)((byte*)finder + 20) == 0 && last != end && is_in_set(set, count, *last))
             last++;
         int* range = (int*)result;
         range[0] = range[2] = *(int*)&a0;
@@ -124,10 +124,10 @@ internal partial class Module1
     }
 
     /// <summary>iterator_range equality: the two ranges hold the same chars.</summary>
-    internal static unsafe bool RangesHoldSameChars(boost.BoundStorage* arg0, boost.BoundStorage* arg1)
+    internal static unsafe bool RangesHoldSameChars(boost.BoundStorage* left, boost.BoundStorage* right)
     {
-        char* a = (char*)cursor_position(arg0), a_end = (char*)cursor_position((byte*)arg0 + 8);
-        char* b = (char*)cursor_position(arg1), b_end = (char*)cursor_position((byte*)arg1 + 8);
+        char* a = (char*)cursor_position(left), a_end = (char*)cursor_position((byte*)left + 8);
+        char* b = (char*)cursor_position(right), b_end = (char*)cursor_position((byte*)right + 8);
         if (a_end - a != b_end - b)
             return false;
         for (; a != a_end; a++, b++)
@@ -136,9 +136,9 @@ internal partial class Module1
         return true;
     }
 
-    internal static unsafe void ReleaseBoundByteVector(boost._bi.BoundRef* arg0)
+    internal static unsafe void ReleaseBoundByteVector(boost._bi.BoundRef* vector)
     {
-        ReleaseBuffer((std.Adjustment*)arg0);
+        ReleaseBuffer((std.Adjustment*)vector);
     }
 
     /// <summary>
@@ -171,19 +171,19 @@ internal partial class Module1
     }
 
     /// <summary>Inserts the chars [_First, _Last) into a vector of chars before _Where.</summary>
-    internal static unsafe void InsertChars(std.CharSequence* sequence, std.InsertPos _Where, std.InputIter _First, std.InputIter _Last, std.forward_iterator_tag arg4)
+    internal static unsafe void InsertChars(std.CharSequence* sequence, std.InsertPos _Where, std.InputIter _First, std.InputIter _Last, std.forward_iterator_tag tag)
     {
         insert_elements(sequence, cursor_position(&_Where), cursor_position(&_First), cursor_position(&_Last), 2);
     }
 
     /// <summary>Inserts the bytes [_First, _Last) into a byte vector before _Where.</summary>
-    internal static unsafe void InsertBytes(std.Adjustment* sequence, std.SequenceCursor _Where, std.InsertIter _First, std.InsertIter _Last, std.forward_iterator_tag arg4)
+    internal static unsafe void InsertBytes(std.Adjustment* sequence, std.SequenceCursor _Where, std.InsertIter _First, std.InsertIter _Last, std.forward_iterator_tag tag)
     {
         insert_elements(sequence, cursor_position(&_Where), cursor_position(&_First), cursor_position(&_Last), 1);
     }
 
     /// <summary>Replaces the chars [_Where, _Where2) of text with the chars [_First, _Last).</summary>
-    internal static unsafe void ReplaceChars(std.NativeWideString* text, std.IterCursor _Where, std.IterCursor _Where2, std.InputRange _First, std.InputRange _Last, std.input_iterator_tag arg5)
+    internal static unsafe void ReplaceChars(std.NativeWideString* text, std.IterCursor _Where, std.IterCursor _Where2, std.InputRange _First, std.InputRange _Last, std.input_iterator_tag tag)
     {
         char* first = (char*)cursor_position(&_First), where = (char*)cursor_position(&_Where);
         int offset = (int)(where - wide_data(text));

@@ -17,10 +17,10 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe void DestroyFindDataValue(FindFileData* arg0) => DestroyFindData(arg0);
+    internal static unsafe void DestroyFindDataValue(FindFileData* data) => DestroyFindData(data);
 
     /// <summary>The filter's bounds are plain values: only the mask has storage to free.</summary>
-    internal static unsafe void DestroySearchFilter(SearchFilter* arg0) => DestroyWideString((std.NativeWideString*)arg0);
+    internal static unsafe void DestroySearchFilter(SearchFilter* filter) => DestroyWideString((std.NativeWideString*)filter);
 
     /// <summary>AtlThrow: the failure code as an exception.</summary>
     internal static unsafe void ThrowHResult(int result)
@@ -28,7 +28,7 @@ internal partial class Module1
         throw Marshal.GetExceptionForHR(result);
     }
 
-    internal static unsafe void ConstructFindDataFrom(FindFileData* arg0, FindFileData* val) => CopyConstructFindData(arg0, val);
+    internal static unsafe void ConstructFindDataFrom(FindFileData* target, FindFileData* val) => CopyConstructFindData(target, val);
 
     /// <summary>The vector's length_error: more elements than it can hold.</summary>
     internal static unsafe void ThrowVectorTooLong()
@@ -36,7 +36,7 @@ internal partial class Module1
         throw new InvalidOperationException("vector<T> too long");
     }
 
-    internal static unsafe boost.PathOrItemIdVariant* AllocatePathVariants(std.PathOrItemIdVariantAllocator* arg0, uint _Capacity) => (boost.PathOrItemIdVariant*)@new(_Capacity * 60u);
+    internal static unsafe boost.PathOrItemIdVariant* AllocatePathVariants(std.PathOrItemIdVariantAllocator* allocator, uint _Capacity) => (boost.PathOrItemIdVariant*)@new(_Capacity * 60u);
 
     private static uint path_content_size(int type) => type == 0 ? 56u : 4u;
 
@@ -75,9 +75,9 @@ internal partial class Module1
             DispatchItemIdBackupAssignerVisitor(*lhs, logical_which(*lhs), (boost.detail.variant.ItemIdBackupAssigner*)assigner, lhs + 1, default, flag, null, null);
     }
 
-    internal static unsafe void AssignAbsolutePathAlternative(int internal_which, boost.PathOrItemIdVariant.assigner* visitor, void* storage, void* arg3, boost.PathOrItemIdVariant.has_fallback_type_ no_backup_flag, int arg5) => assign_path_content(internal_which, visitor, storage, no_backup_flag, 0);
+    internal static unsafe void AssignAbsolutePathAlternative(int internal_which, boost.PathOrItemIdVariant.assigner* visitor, void* storage, void* typeTag, boost.PathOrItemIdVariant.has_fallback_type_ no_backup_flag, int tag) => assign_path_content(internal_which, visitor, storage, no_backup_flag, 0);
 
-    internal static unsafe void AssignItemIdListAlternative(int internal_which, boost.PathOrItemIdVariant.assigner* visitor, void* storage, void* arg3, boost.PathOrItemIdVariant.has_fallback_type_ no_backup_flag, int arg5) => assign_path_content(internal_which, visitor, storage, no_backup_flag, 1);
+    internal static unsafe void AssignItemIdListAlternative(int internal_which, boost.PathOrItemIdVariant.assigner* visitor, void* storage, void* typeTag, boost.PathOrItemIdVariant.has_fallback_type_ no_backup_flag, int tag) => assign_path_content(internal_which, visitor, storage, no_backup_flag, 1);
 
     /// <summary>
     /// Backup assignment over content of alternative lhs_type (held in place, or through a backup
@@ -111,21 +111,21 @@ internal partial class Module1
         delete(backup);
     }
 
-    internal static unsafe void AssignPathOverPath(boost.detail.variant.PathBackupAssigner* arg0, AbsolutePath* arg1, boost.mpl.ObjectTag pos) => backup_assign(arg0, 0, arg1, false, 0);
+    internal static unsafe void AssignPathOverPath(boost.detail.variant.PathBackupAssigner* assigner, AbsolutePath* content, boost.mpl.ObjectTag pos) => backup_assign(assigner, 0, content, false, 0);
 
-    internal static unsafe void AssignPathOverBackupPath(boost.detail.variant.PathBackupAssigner* arg0, boost.detail.variant.AbsolutePathStorage* arg1, boost.mpl.ObjectTag pos) => backup_assign(arg0, 0, arg1, true, 0);
+    internal static unsafe void AssignPathOverBackupPath(boost.detail.variant.PathBackupAssigner* assigner, boost.detail.variant.AbsolutePathStorage* backup, boost.mpl.ObjectTag pos) => backup_assign(assigner, 0, backup, true, 0);
 
-    internal static unsafe void AssignPathOverItemIdList(boost.detail.variant.PathBackupAssigner* arg0, ItemIdList* arg1, boost.mpl.ObjectTag pos) => backup_assign(arg0, 1, arg1, false, 0);
+    internal static unsafe void AssignPathOverItemIdList(boost.detail.variant.PathBackupAssigner* assigner, ItemIdList* content, boost.mpl.ObjectTag pos) => backup_assign(assigner, 1, content, false, 0);
 
-    internal static unsafe void AssignPathOverBackupItemIdList(boost.detail.variant.PathBackupAssigner* arg0, boost.detail.variant.ItemIdListStorage* arg1, boost.mpl.ObjectTag pos) => backup_assign(arg0, 1, arg1, true, 0);
+    internal static unsafe void AssignPathOverBackupItemIdList(boost.detail.variant.PathBackupAssigner* assigner, boost.detail.variant.ItemIdListStorage* backup, boost.mpl.ObjectTag pos) => backup_assign(assigner, 1, backup, true, 0);
 
-    internal static unsafe void AssignItemIdListOverPath(boost.detail.variant.ItemIdBackupAssigner* arg0, AbsolutePath* arg1, boost.mpl.ObjectTag pos) => backup_assign(arg0, 0, arg1, false, 1);
+    internal static unsafe void AssignItemIdListOverPath(boost.detail.variant.ItemIdBackupAssigner* assigner, AbsolutePath* content, boost.mpl.ObjectTag pos) => backup_assign(assigner, 0, content, false, 1);
 
-    internal static unsafe void AssignItemIdListOverBackupPath(boost.detail.variant.ItemIdBackupAssigner* arg0, boost.detail.variant.AbsolutePathStorage* arg1, boost.mpl.ObjectTag pos) => backup_assign(arg0, 0, arg1, true, 1);
+    internal static unsafe void AssignItemIdListOverBackupPath(boost.detail.variant.ItemIdBackupAssigner* assigner, boost.detail.variant.AbsolutePathStorage* backup, boost.mpl.ObjectTag pos) => backup_assign(assigner, 0, backup, true, 1);
 
-    internal static unsafe void AssignItemIdListOverItemIdList(boost.detail.variant.ItemIdBackupAssigner* arg0, ItemIdList* arg1, boost.mpl.ObjectTag pos) => backup_assign(arg0, 1, arg1, false, 1);
+    internal static unsafe void AssignItemIdListOverItemIdList(boost.detail.variant.ItemIdBackupAssigner* assigner, ItemIdList* content, boost.mpl.ObjectTag pos) => backup_assign(assigner, 1, content, false, 1);
 
-    internal static unsafe void AssignItemIdListOverBackupItemIdList(boost.detail.variant.ItemIdBackupAssigner* arg0, boost.detail.variant.ItemIdListStorage* arg1, boost.mpl.ObjectTag pos) => backup_assign(arg0, 1, arg1, true, 1);
+    internal static unsafe void AssignItemIdListOverBackupItemIdList(boost.detail.variant.ItemIdBackupAssigner* assigner, boost.detail.variant.ItemIdListStorage* backup, boost.mpl.ObjectTag pos) => backup_assign(assigner, 1, backup, true, 1);
 
     /// <summary>Swaps content with the other variant's; both contents move bitwise.</summary>
     private static unsafe void swap_path_content(void* visitor, int type, void* content)
@@ -139,21 +139,21 @@ internal partial class Module1
         Buffer.MemoryCopy(buffer, theirs, size, size);
     }
 
-    internal static unsafe void SwapAbsolutePathContent(boost.detail.variant.PathOrItemIdSwapper* arg0, AbsolutePath* arg1, boost.mpl.ObjectTag pos) => swap_path_content(arg0, 0, arg1);
+    internal static unsafe void SwapAbsolutePathContent(boost.detail.variant.PathOrItemIdSwapper* swapper, AbsolutePath* content, boost.mpl.ObjectTag pos) => swap_path_content(swapper, 0, content);
 
-    internal static unsafe void SwapBackupAbsolutePathContent(boost.detail.variant.PathOrItemIdSwapper* arg0, boost.detail.variant.AbsolutePathStorage* arg1, boost.mpl.ObjectTag pos) => swap_path_content(arg0, 0, (void*)*(uint*)arg1);
+    internal static unsafe void SwapBackupAbsolutePathContent(boost.detail.variant.PathOrItemIdSwapper* swapper, boost.detail.variant.AbsolutePathStorage* backup, boost.mpl.ObjectTag pos) => swap_path_content(swapper, 0, (void*)*(uint*)backup);
 
-    internal static unsafe void SwapItemIdListContent(boost.detail.variant.PathOrItemIdSwapper* arg0, ItemIdList* arg1, boost.mpl.ObjectTag pos) => swap_path_content(arg0, 1, arg1);
+    internal static unsafe void SwapItemIdListContent(boost.detail.variant.PathOrItemIdSwapper* swapper, ItemIdList* content, boost.mpl.ObjectTag pos) => swap_path_content(swapper, 1, content);
 
-    internal static unsafe void SwapBackupItemIdListContent(boost.detail.variant.PathOrItemIdSwapper* arg0, boost.detail.variant.ItemIdListStorage* arg1, boost.mpl.ObjectTag pos) => swap_path_content(arg0, 1, (void*)*(uint*)arg1);
+    internal static unsafe void SwapBackupItemIdListContent(boost.detail.variant.PathOrItemIdSwapper* swapper, boost.detail.variant.ItemIdListStorage* backup, boost.mpl.ObjectTag pos) => swap_path_content(swapper, 1, (void*)*(uint*)backup);
 
-    internal static unsafe void StoreFoundAbsolutePath(boost.detail.variant.PathOrItemIdGetter* arg0, AbsolutePath* arg1, boost.mpl.ObjectTag pos) => *(int*)arg0 = (int)arg1;
+    internal static unsafe void StoreFoundAbsolutePath(boost.detail.variant.PathOrItemIdGetter* getter, AbsolutePath* content, boost.mpl.ObjectTag pos) => *(int*)getter = (int)content;
 
-    internal static unsafe void StoreFoundBackupAbsolutePath(boost.detail.variant.PathOrItemIdGetter* arg0, boost.detail.variant.AbsolutePathStorage* arg1, boost.mpl.ObjectTag pos) => *(int*)arg0 = *(int*)arg1;
+    internal static unsafe void StoreFoundBackupAbsolutePath(boost.detail.variant.PathOrItemIdGetter* getter, boost.detail.variant.AbsolutePathStorage* backup, boost.mpl.ObjectTag pos) => *(int*)getter = *(int*)backup;
 
-    internal static unsafe void StoreFoundItemIdList(boost.detail.variant.PathOrItemIdGetter* arg0, ItemIdList* arg1, boost.mpl.ObjectTag pos) => *((int*)arg0 + 1) = (int)arg1;
+    internal static unsafe void StoreFoundItemIdList(boost.detail.variant.PathOrItemIdGetter* getter, ItemIdList* content, boost.mpl.ObjectTag pos) => *((int*)getter + 1) = (int)content;
 
-    internal static unsafe void StoreFoundBackupItemIdList(boost.detail.variant.PathOrItemIdGetter* arg0, boost.detail.variant.ItemIdListStorage* arg1, boost.mpl.ObjectTag pos) => *((int*)arg0 + 1) = *(int*)arg1;
+    internal static unsafe void StoreFoundBackupItemIdList(boost.detail.variant.PathOrItemIdGetter* getter, boost.detail.variant.ItemIdListStorage* backup, boost.mpl.ObjectTag pos) => *((int*)getter + 1) = *(int*)backup;
 
     /// <summary>ItemIdList's copy construction: the copy owns a clone of the id list.</summary>
     internal static unsafe void ConstructClonedItemIdList(ItemIdList* _Ptr, ItemIdList* _Val)
@@ -162,12 +162,12 @@ internal partial class Module1
     }
 
     /// <summary>get&lt;AbsolutePath&gt;: the variant's path, or null when it holds an item id list.</summary>
-    internal static unsafe AbsolutePath* GetVariantAbsolutePath(boost.PathOrItemIdVariant* arg0)
+    internal static unsafe AbsolutePath* GetVariantAbsolutePath(boost.PathOrItemIdVariant* variant)
     {
         int* found = stackalloc int[2];
         found[0] = found[1] = 0;
-        int which = *(int*)arg0;
-        DispatchPathOrItemIdGetterVisitor(which, logical_which(which), (boost.detail.variant.PathOrItemIdGetter*)found, (byte*)arg0 + 4, default, default, null, null);
+        int which = *(int*)variant;
+        DispatchPathOrItemIdGetterVisitor(which, logical_which(which), (boost.detail.variant.PathOrItemIdGetter*)found, (byte*)variant + 4, default, default, null, null);
         return (AbsolutePath*)found[0];
     }
 }

@@ -15,9 +15,9 @@ internal partial class Module1
 {
     private const int file_type_size = 96;
 
-    internal static unsafe std.NativeWideString* GetFileTypeNewFileName(std.FileTypeRange* arg0, uint arg1)
+    internal static unsafe std.NativeWideString* GetFileTypeNewFileName(std.FileTypeRange* types, uint index)
     {
-        return (std.NativeWideString*)((byte*)file_type_at(arg0, arg1) + 28);
+        return (std.NativeWideString*)((byte*)file_type_at(types, index) + 28);
     }
 
     internal static unsafe FileTypeCreateInfo* file_type_at(std.FileTypeRange* types, uint index)

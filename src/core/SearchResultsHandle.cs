@@ -8,10 +8,10 @@ internal partial class Module1
     /// SearchProgressControlPathInfo, each a path (wide string) and where it was drawn. Bit 0 of
     /// the flags deletes the vector itself.
     /// </summary>
-    internal static unsafe void DestroyProgressPathList(std.NativeResultList* m_ptr, uint arg1)
+    internal static unsafe void DestroyProgressPathList(std.NativeResultList* m_ptr, uint flags)
     {
         destroy_vector(m_ptr, 36, &destroy_path_info);
-        if ((arg1 & 1u) != 0)
+        if ((flags & 1u) != 0)
             delete(m_ptr);
     }
 
