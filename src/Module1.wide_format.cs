@@ -283,11 +283,11 @@ internal partial class Module1
 
     internal static unsafe std.ItemRange* BeginIterator(std.ItemContainer* self, std.ItemRange* result)
     {
-        uint num1 = *(uint*)((IntPtr)self + 12 + 12);
-        if (num1 > (uint)*(int*)((IntPtr)self + 12 + 16))
+        uint begin = *(uint*)((IntPtr)self + 12 + 12);
+        if (begin > (uint)*(int*)((IntPtr)self + 12 + 16))
             _invalid_parameter_noinfo();
         *(int*)result = 0;
-        *(uint*)((IntPtr)result + 4) = num1;
+        *(uint*)((IntPtr)result + 4) = begin;
         *(int*)((IntPtr)result + 8) = 0;
         if (self == null)
             _invalid_parameter_noinfo();
@@ -570,8 +570,6 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ConstructItemAt(std.MoveAssignTag* self, boost.io.detail.MoveOperations* _Ptr, boost.io.detail.MoveOperations* _Val)
     {
-        boost.io.detail.MoveOperations* obj1 = _Ptr;
-        void* num1 = _Ptr;
         bool flag = false;
         try
         {
@@ -588,7 +586,7 @@ internal partial class Module1
         finally
         {
             if (!flag)
-                delete(obj1, num1);
+                delete(_Ptr, _Ptr);
         }
     }
 
@@ -623,20 +621,20 @@ internal partial class Module1
             // fill chars are added. Because w > size, i is never negative.
             int num = (prefix_space == 0 ? 0 : 1) + (int)size;
             int i = w - num;
-            int num2 = 0;
+            int after = 0;
             ReserveWideString(res, (uint)w);
             // Centering puts the smaller half after the text: i=3 gives two fill chars before and
             // one after.
             if (center)
             {
-                num2 = i / 2;
-                i -= num2;
+                after = i / 2;
+                i -= after;
             }
             else if ((f & 64) != 0)
             {
                 // Flag 64 in f moves all padding after the text. Without it, and without
                 // centering, all padding goes before.
-                num2 = i;
+                after = i;
                 i = 0;
             }
             if (i != 0)
@@ -647,9 +645,9 @@ internal partial class Module1
                 AppendWideChars(res, 1U, prefix_space);
             if (size != 0U)
                 AppendWideChars(res, beg, size);
-            if (num2 == 0)
+            if (after == 0)
                 return;
-            AppendWideChars(res, (uint)num2, fill_char);
+            AppendWideChars(res, (uint)after, fill_char);
         }
         else
         {

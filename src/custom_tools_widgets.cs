@@ -233,8 +233,7 @@ partial class FileGroupsDialog : Form
   private void on_select(object sender, TreeViewEventArgs e)
   {
     // A new group can be added anywhere except under other_files.
-    int num1 = e.Node == this.other_files ? 0 : 1;
-    this.new_group.Enabled = num1 != 0;
+    this.new_group.Enabled = e.Node != this.other_files;
     // Root nodes are fixed sections, so they cannot be moved, renamed or deleted.
     if (e.Node.Parent == null)
     {
@@ -247,10 +246,8 @@ partial class FileGroupsDialog : Form
     {
       this.rename.Enabled = true;
       this.delete_group.Enabled = true;
-      int num2 = e.Node.PrevNode == null ? 0 : 1;
-      this.up.Enabled = num2 != 0;
-      int num3 = e.Node.NextNode == null ? 0 : 1;
-      this.down.Enabled = num3 != 0;
+      this.up.Enabled = e.Node.PrevNode != null;
+      this.down.Enabled = e.Node.NextNode != null;
     }
   }
 

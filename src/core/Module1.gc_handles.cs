@@ -220,7 +220,7 @@ internal partial class Module1
     }
 
     /// <summary>convert_copy_into met an AbsolutePath: a copy goes to the visitor's storage, as alternative 0.</summary>
-    internal static unsafe int VisitFirstAlternative(int internal_which, boost.PathVariant.convert_copy_into* visitor, void* storage, int typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadRank)
+    internal static unsafe int VisitFirstAlternative(int internal_which, boost.PathVariant.convert_copy_into* visitor, void* storage, int typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadTag)
     {
         AbsolutePath* target = (AbsolutePath*)*(uint*)visitor;
         if (target != null)
@@ -228,7 +228,7 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int VisitSecondAlternative(int internal_which, boost.PathVariant.convert_copy_into* visitor, void* storage, int typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadRank)
+    internal static unsafe int VisitSecondAlternative(int internal_which, boost.PathVariant.convert_copy_into* visitor, void* storage, int typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadTag)
     {
         return CopyVariantContent(internal_which, visitor, storage, null, default);
     }

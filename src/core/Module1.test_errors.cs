@@ -197,12 +197,12 @@ internal partial class Module1
 
     // PathVariant is variant<AbsolutePath, ServerName>: the getters below answer slot 0 and slot 1.
 
-    internal static unsafe AbsolutePath* VisitAbsolutePathFirst(int internal_which, boost.detail.variant.AbsolutePathGetter* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadRank)
+    internal static unsafe AbsolutePath* VisitAbsolutePathFirst(int internal_which, boost.detail.variant.AbsolutePathGetter* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadTag)
     {
         return GetAbsolutePathStorage(internal_which, visitor, storage, null, default(boost.mpl.ObjectTag));
     }
 
-    internal static unsafe AbsolutePath* VisitAbsolutePathSecond(int internal_which, boost.detail.variant.AbsolutePathGetter* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadRank)
+    internal static unsafe AbsolutePath* VisitAbsolutePathSecond(int internal_which, boost.detail.variant.AbsolutePathGetter* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadTag)
     {
         return GetAbsolutePathFallback(internal_which, visitor, storage, null, default(boost.mpl.ObjectTag));
     }
@@ -212,22 +212,22 @@ internal partial class Module1
         return VisitAbsolutePathByIndex(internal_which, logical_which, visitor, storage, default(boost.mpl.ObjectTag), default(boost.PathVariant.has_fallback_type_), null, null);
     }
 
-    internal static unsafe ServerName* VisitServerNameFirst(int internal_which, boost.detail.variant.ServerVisitor* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadRank)
+    internal static unsafe ServerName* VisitServerNameFirst(int internal_which, boost.detail.variant.ServerVisitor* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadTag)
     {
-        return VisitServerNameFirstWithFallback(internal_which, (boost.detail.variant.ServerNameGetter*)visitor, storage, typeTag, no_backup_flag, overloadRank);
+        return VisitServerNameFirstWithFallback(internal_which, (boost.detail.variant.ServerNameGetter*)visitor, storage, typeTag, no_backup_flag, overloadTag);
     }
 
-    internal static unsafe ServerName* VisitServerNameFirstWithFallback(int internal_which, boost.detail.variant.ServerNameGetter* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadRank)
+    internal static unsafe ServerName* VisitServerNameFirstWithFallback(int internal_which, boost.detail.variant.ServerNameGetter* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadTag)
     {
         return GetServerNameFallback(internal_which, visitor, storage, null, default(boost.mpl.ObjectTag));
     }
 
-    internal static unsafe ServerName* VisitServerNameSecond(int internal_which, boost.detail.variant.ServerVisitor* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadRank)
+    internal static unsafe ServerName* VisitServerNameSecond(int internal_which, boost.detail.variant.ServerVisitor* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadTag)
     {
-        return VisitServerNameSecondWithFallback(internal_which, (boost.detail.variant.ServerNameGetter*)visitor, storage, typeTag, no_backup_flag, overloadRank);
+        return VisitServerNameSecondWithFallback(internal_which, (boost.detail.variant.ServerNameGetter*)visitor, storage, typeTag, no_backup_flag, overloadTag);
     }
 
-    internal static unsafe ServerName* VisitServerNameSecondWithFallback(int internal_which, boost.detail.variant.ServerNameGetter* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadRank)
+    internal static unsafe ServerName* VisitServerNameSecondWithFallback(int internal_which, boost.detail.variant.ServerNameGetter* visitor, void* storage, void* typeTag, boost.PathVariant.has_fallback_type_ no_backup_flag, int overloadTag)
     {
         return GetServerNameStorage(internal_which, visitor, storage, null, default(boost.mpl.ObjectTag));
     }
