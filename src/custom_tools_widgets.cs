@@ -137,7 +137,7 @@ partial class GridDragHelper
     if (!this.is_valid_drag_for_target(e))
       return;
     int target = this.target_row(e);
-    DataGridViewRow row = this.grid.Rows[((ai.GridDragHelperData) e.Data.GetData(typeof (ai.GridDragHelperData))).row_index];
+    DataGridViewRow row = this.grid.Rows[((GridDragDrop.GridDragHelperData) e.Data.GetData(typeof (GridDragDrop.GridDragHelperData))).row_index];
     this.grid.Rows.Remove(row);
     this.grid.Rows.Insert(target, row);
     this.grid.CurrentCell = row.Cells[0];
@@ -167,7 +167,7 @@ partial class GridDragHelper
     // placeholder are excluded.
     if (e.Button != MouseButtons.Left || e.RowIndex < 0 || (e.RowIndex >= this.grid.RowCount || this.grid.Rows[e.RowIndex].IsNewRow))
       return;
-    this.grid.DoDragDrop(new ai.GridDragHelperData(e.RowIndex), DragDropEffects.Move);
+    this.grid.DoDragDrop(new GridDragDrop.GridDragHelperData(e.RowIndex), DragDropEffects.Move);
   }
 }
 
@@ -573,7 +573,7 @@ partial class GridDragHelper
   /// <summary>Only a row of this grid, over another of its rows that is not the new-row placeholder.</summary>
   private bool is_valid_drag_for_target(DragEventArgs e)
   {
-    ai.GridDragHelperData data = e.Data.GetData(typeof (ai.GridDragHelperData)) as ai.GridDragHelperData;
+    GridDragDrop.GridDragHelperData data = e.Data.GetData(typeof (GridDragDrop.GridDragHelperData)) as GridDragDrop.GridDragHelperData;
     int target = this.target_row(e);
     return data != null && target >= 0 && target < this.grid.RowCount && !this.grid.Rows[target].IsNewRow && target != data.row_index;
   }

@@ -87,7 +87,7 @@ namespace j
     internal unsafe delegate void NativeCallback(FavoritesMenu* instance, AbsoluteServerPath* parameter);
 }
 
-namespace ai
+namespace GridDragDrop
 {
     internal class GridDragHelperData
     {
