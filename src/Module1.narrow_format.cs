@@ -969,7 +969,7 @@ internal partial class Module1
         if ((padScheme & 1u) != 0u)
         {
             int flags = *(int*)((nint)record + 72);
-            if ((flags & 64) != 0)
+            if ((flags & ios_left) != 0)
             {
                 *(int*)((nint)record + 96) = (int)padScheme & -2;
             }

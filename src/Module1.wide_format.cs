@@ -325,7 +325,7 @@ internal partial class Module1
     {
         if ((*(int*)((IntPtr)self + 96) & 1) != 0)
         {
-            if ((*(int*)((IntPtr)self + 72) & 64) != 0)
+            if ((*(int*)((IntPtr)self + 72) & ios_left) != 0)
                 *(int*)((IntPtr)self + 96) = *(int*)((IntPtr)self + 96) & -2;
             else
             {
@@ -630,9 +630,9 @@ internal partial class Module1
                 after = i / 2;
                 i -= after;
             }
-            else if ((f & 64) != 0)
+            else if ((f & ios_left) != 0)
             {
-                // Flag 64 in f moves all padding after the text. Without it, and without
+                // The left flag in f moves all padding after the text. Without it, and without
                 // centering, all padding goes before.
                 after = i;
                 i = 0;

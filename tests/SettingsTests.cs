@@ -75,7 +75,7 @@ public class SettingsTests : IDisposable
             form.Show();
             Rectangle cell = grid.GetCellDisplayRectangle(0, 2, false);
             Point target = grid.PointToScreen(new Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
-            var drop = new DragEventArgs(new DataObject(new ai.GridDragHelperData(0)), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move);
+            var drop = new DragEventArgs(new DataObject(new GridDragDrop.GridDragHelperData(0)), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move);
             typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { drop });
             Assert.Equal(new[] { "/b", "/c", "/a" }, new[] { grid.Rows[0].Cells[0].Value, grid.Rows[1].Cells[0].Value, grid.Rows[2].Cells[0].Value });
         }
