@@ -48,7 +48,7 @@ partial class BaseFileTabPage : TreeTabPage, IBaseFileListViewHost
   private BaseFileListView list;
   private readonly NativeListHandle prefix_images;
   private UIStrings ui_strings;
-  private readonly ImageList2 images;
+  private readonly ImageList images;
   private TabManager tab_manager;
 
   public event TabBrowseEventHandler browse;
@@ -135,7 +135,7 @@ partial class BaseFileTabPage
   {
     this.tab_manager = tab_manager;
     this.ui_strings = ui_strings;
-    this.images = new ImageList2();
+    this.images = new ImageList();
     this.prefix_images = new NativeListHandle((std.PrefixImageVector*)Module1.@new(24));
     AbsolutePath* path = Module1.new_absolute_path(directory);
     try

@@ -71,13 +71,6 @@ internal partial class FadeTimer : Timer
 {
 }
 
-internal partial class ImageList2 : IDisposable
-{
-    public void Dispose()
-    {
-    }
-}
-
 internal partial class InvokeProxyBase
 {
 }
