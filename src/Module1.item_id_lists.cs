@@ -840,7 +840,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe bool IsEqualRange(std.ajp* self, std.ajp* _Right)
+	internal static unsafe bool IsNotEqualIterator(std.ajp* self, std.ajp* _Right)
 	{
 		int* left = (int*)self;
 		int* right = (int*)_Right;

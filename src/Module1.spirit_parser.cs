@@ -738,7 +738,7 @@ internal partial class Module1 {
 
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
    internal static unsafe bool
-   IsEqualRange (std.IntDequeIteratorAlt* iterator, std.IntDequeIteratorAlt* _Right) {
+   IsNotEqualIterator (std.IntDequeIteratorAlt* iterator, std.IntDequeIteratorAlt* _Right) {
       uint container = (uint)(*(int *)iterator);
       int valid;
       if (container == 0u) {
@@ -815,7 +815,7 @@ internal partial class Module1 {
    }
 
    internal static unsafe void
-   FreeSpiritNodePointers (std.FilterNodePointerAllocator* allocator, FilterParsing.FilterGrammar.FilterNode** _Ptr, uint count) {
+   FreeFilterNodePointers (std.FilterNodePointerAllocator* allocator, FilterParsing.FilterGrammar.FilterNode** _Ptr, uint count) {
       delete(_Ptr);
    }
 
@@ -908,7 +908,7 @@ internal partial class Module1 {
 
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
    internal static unsafe bool
-   IsSameKey (std.bti* key, std.bti* _Right) {
+   IsDifferentKey (std.bti* key, std.bti* _Right) {
       // True when the values at offset 4 differ.
       return (byte)((byte)(*(int*)((nint)key + 4) == *(int*)((nint)_Right + 4) ? 1 : 0) == 0 ? 1 : 0) != 0;
    }
