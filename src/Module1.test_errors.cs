@@ -687,7 +687,7 @@ internal static unsafe std.NodeList.ListIteratorBase* InsertBeforeEnd(std.NodeLi
   {
     // Offset 20 of the list holds the sentinel head node. Its first link points at the first
     // element, so the iterator is built there.
-    InsertNodeIntoList(iterator, (std.ListNodeBase._Node*) *((int*) GetNodeLeftLink4((std.ListNodeBase._Node*) *((int*) ((nint) list + 20)))), list);
+    InsertNodeIntoList(iterator, (std.ListNodeBase._Node*) *((int*) GetNextNodeLink((std.ListNodeBase._Node*) *((int*) ((nint) list + 20)))), list);
     return iterator;
   }
 }
@@ -724,7 +724,7 @@ internal static unsafe std.NativeWideString* GetIteratorValue(std.NodeList.ListI
   }
   {
     // The node's value, a wide string, starts 8 bytes in, after the two link pointers.
-    return GetNodeValue2((std.ListNodeBase._Node*) *((int*) ((nint) iterator + 4)));
+    return GetListNodeValue((std.ListNodeBase._Node*) *((int*) ((nint) iterator + 4)));
   }
 }
 // --------------------------------------------------------------
@@ -738,7 +738,7 @@ internal static unsafe std.NodeList.ListIterator* AdvanceIterator(std.NodeList.L
   {
     _invalid_parameter_noinfo();
   }
-  *((int*) ((nint) iterator + 4)) = *((int*) GetNodeLeftLink4((std.ListNodeBase._Node*) *((int*) ((nint) iterator + 4))));
+  *((int*) ((nint) iterator + 4)) = *((int*) GetNextNodeLink((std.ListNodeBase._Node*) *((int*) ((nint) iterator + 4))));
   {
     return iterator;
   }
@@ -769,7 +769,7 @@ internal static unsafe void DestroyTreeHead(std.ListNodeBase* list)
   FreeContainerProxy(((std.ContainerBase*) list));
 }
 // --------------------------------------------------------------
-internal static unsafe std.ListNodeBase._Node** GetNodeLeftLink4(std.ListNodeBase._Node* _Pnode)
+internal static unsafe std.ListNodeBase._Node** GetNextNodeLink(std.ListNodeBase._Node* _Pnode)
 {
   {
     // A node's forward link is at offset 0 and its backward link is at offset 4. Both helpers
@@ -778,7 +778,7 @@ internal static unsafe std.ListNodeBase._Node** GetNodeLeftLink4(std.ListNodeBas
   }
 }
 // --------------------------------------------------------------
-internal static unsafe std.NativeWideString* GetNodeValue2(std.ListNodeBase._Node* _Pnode)
+internal static unsafe std.NativeWideString* GetListNodeValue(std.ListNodeBase._Node* _Pnode)
 {
   {
     return checked(((std.NativeWideString*) ((nint) _Pnode + 8)));
@@ -790,8 +790,8 @@ internal static unsafe void ClearList(std.NodeList* list)
   FreeAllNodes(list);
   // The list is emptied of elements first. Only then are the sentinel's links and memory released,
   // and the head pointer is zeroed so the list cannot reach freed memory again.
-  DestroyNodeLinks(((std.NodeLinkAllocator*) ((nint) list + 12)), GetNodeLeftLink4((std.ListNodeBase._Node*) *((int*) ((nint) list + 20))));
-  DestroyNodeLinks(((std.NodeLinkAllocator*) ((nint) list + 12)), GetNodeRightLink4((std.ListNodeBase._Node*) *((int*) ((nint) list + 20))));
+  DestroyNodeLinks(((std.NodeLinkAllocator*) ((nint) list + 12)), GetNextNodeLink((std.ListNodeBase._Node*) *((int*) ((nint) list + 20))));
+  DestroyNodeLinks(((std.NodeLinkAllocator*) ((nint) list + 12)), GetPreviousNodeLink((std.ListNodeBase._Node*) *((int*) ((nint) list + 20))));
   FreeNodeMemory(((std.NodeAllocator*) ((nint) list + 8)), (std.ListNodeBase._Node*) *((int*) ((nint) list + 20)), 1);
   *((int*) ((nint) list + 20)) = 0;
 }
@@ -824,7 +824,7 @@ internal static unsafe std.NodeList.ListIteratorBase* StepIteratorBack(std.NodeL
   }
 }
 // --------------------------------------------------------------
-internal static unsafe std.ListNodeBase._Node** GetNodeRightLink4(std.ListNodeBase._Node* _Pnode)
+internal static unsafe std.ListNodeBase._Node** GetPreviousNodeLink(std.ListNodeBase._Node* _Pnode)
 {
   {
     return checked(((std.ListNodeBase._Node**) ((nint) _Pnode + 4)));
@@ -836,9 +836,9 @@ internal static unsafe void FreeAllNodes(std.NodeList* list)
   {
     // The first element is saved before the sentinel is relinked to itself and the count is set to
     // 0. The list is thus already empty and consistent while the detached chain is freed.
-    std.ListNodeBase._Node* at = (std.ListNodeBase._Node*) *((int*) GetNodeLeftLink4((std.ListNodeBase._Node*) *((int*) ((nint) list + 20))));
-    *((int*) GetNodeLeftLink4((std.ListNodeBase._Node*) *((int*) ((nint) list + 20)))) = *((int*) ((nint) list + 20));
-    *((int*) GetNodeRightLink4((std.ListNodeBase._Node*) *((int*) ((nint) list + 20)))) = *((int*) ((nint) list + 20));
+    std.ListNodeBase._Node* at = (std.ListNodeBase._Node*) *((int*) GetNextNodeLink((std.ListNodeBase._Node*) *((int*) ((nint) list + 20))));
+    *((int*) GetNextNodeLink((std.ListNodeBase._Node*) *((int*) ((nint) list + 20)))) = *((int*) ((nint) list + 20));
+    *((int*) GetPreviousNodeLink((std.ListNodeBase._Node*) *((int*) ((nint) list + 20)))) = *((int*) ((nint) list + 20));
     *((int*) ((nint) list + 24)) = 0;
     // The walk stops on reaching the sentinel again, which closes the circular chain. With no
     // elements, at starts equal to the sentinel and nothing is freed.
@@ -846,7 +846,7 @@ internal static unsafe void FreeAllNodes(std.NodeList* list)
     {
       // The next pointer must be read before the node is destroyed, because its links are gone
       // afterwards.
-      std.ListNodeBase._Node* nextAt = (std.ListNodeBase._Node*) *((int*) GetNodeLeftLink4(at));
+      std.ListNodeBase._Node* nextAt = (std.ListNodeBase._Node*) *((int*) GetNextNodeLink(at));
       // The node's string value is destroyed first, and then its memory is released separately.
       FreeNode(((std.NodeAllocator*) ((nint) list + 8)), at);
       FreeNodeMemory(((std.NodeAllocator*) ((nint) list + 8)), at, 1);
@@ -904,7 +904,7 @@ internal static unsafe std.NodeList.ListIterator* DecrementIterator(std.NodeList
   {
     _invalid_parameter_noinfo();
   }
-  *((int*) ((nint) iterator + 4)) = *((int*) GetNodeRightLink4((std.ListNodeBase._Node*) *((int*) ((nint) iterator + 4))));
+  *((int*) ((nint) iterator + 4)) = *((int*) GetPreviousNodeLink((std.ListNodeBase._Node*) *((int*) ((nint) iterator + 4))));
   if ((*((int*) ((nint) iterator + 4)) == *((int*) ((nint) GetIteratorContainer(((std._Iterator_base_aux*) iterator)) + 20))))
   {
     _invalid_parameter_noinfo();

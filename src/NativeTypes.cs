@@ -1,4 +1,4 @@
-// Generated: native types the code reads by byte offset.
+// The native types that the code reads by byte offset.
 using System.Runtime.InteropServices;
 internal unsafe partial struct _ITEMIDLIST { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]

@@ -15,8 +15,8 @@ internal partial class Module1
         std.NodeList* prefixes = (std.NodeList*)((nint)errors + 56);
         AllocateControlBlock((std.ProxyHolder*)prefixes, null);
         std.ListNodeBase._Node* head = AllocateNodes((std.NodeAllocator*)((nint)prefixes + 8), 1);
-        ConstructNodeLinks((std.NodeLinkAllocator*)((nint)prefixes + 12), GetNodeLeftLink4(head), &head);
-        ConstructNodeLinks((std.NodeLinkAllocator*)((nint)prefixes + 12), GetNodeRightLink4(head), &head);
+        ConstructNodeLinks((std.NodeLinkAllocator*)((nint)prefixes + 12), GetNextNodeLink(head), &head);
+        ConstructNodeLinks((std.NodeLinkAllocator*)((nint)prefixes + 12), GetPreviousNodeLink(head), &head);
         *(int*)((nint)prefixes + 20) = (int)head;
         *(int*)((nint)prefixes + 24) = 0;
         return errors;
@@ -40,9 +40,9 @@ internal partial class Module1
         std.NativeWideString* text = (std.NativeWideString*)errors;
         std.NativeWideString* separator = new_wstring(": ");
         std.ListNodeBase._Node* head = (std.ListNodeBase._Node*)*(int*)((nint)errors + 56 + 20);
-        for (std.ListNodeBase._Node* node = (std.ListNodeBase._Node*)*(uint*)GetNodeLeftLink4(head); node != head; node = (std.ListNodeBase._Node*)*(uint*)GetNodeLeftLink4(node))
+        for (std.ListNodeBase._Node* node = (std.ListNodeBase._Node*)*(uint*)GetNextNodeLink(head); node != head; node = (std.ListNodeBase._Node*)*(uint*)GetNextNodeLink(node))
         {
-            AppendWideString(text, GetNodeValue2(node));
+            AppendWideString(text, GetListNodeValue(node));
             AppendWideString(text, separator);
         }
         AppendWideString(text, error);
@@ -148,14 +148,14 @@ internal partial class Module1
         if (GetListSize(list) - 1u < (uint)*(int*)((nint)list + 24))
             ThrowLengthError();
         std.ListNodeBase._Node* head = (std.ListNodeBase._Node*)*(int*)((nint)list + 20);
-        std.ListNodeBase._Node* last = (std.ListNodeBase._Node*)*(uint*)GetNodeRightLink4(head);
+        std.ListNodeBase._Node* last = (std.ListNodeBase._Node*)*(uint*)GetPreviousNodeLink(head);
         std.ListNodeBase._Node* node = AllocateNodes((std.NodeAllocator*)((nint)list + 8), 1);
-        ConstructNodeLinks((std.NodeLinkAllocator*)((nint)list + 12), GetNodeLeftLink4(node), &head);
-        ConstructNodeLinks((std.NodeLinkAllocator*)((nint)list + 12), GetNodeRightLink4(node), &last);
-        ConstructWideString(GetNodeValue2(node), prefix);
+        ConstructNodeLinks((std.NodeLinkAllocator*)((nint)list + 12), GetNextNodeLink(node), &head);
+        ConstructNodeLinks((std.NodeLinkAllocator*)((nint)list + 12), GetPreviousNodeLink(node), &last);
+        ConstructWideString(GetListNodeValue(node), prefix);
         *(int*)((nint)list + 24) += 1;
-        *(int*)GetNodeRightLink4(head) = (int)node;
-        *(int*)GetNodeLeftLink4(last) = (int)node;
+        *(int*)GetPreviousNodeLink(head) = (int)node;
+        *(int*)GetNextNodeLink(last) = (int)node;
     }
 
     internal static unsafe AbsolutePath* ReadAbsolutePath(boost.detail.variant.AbsolutePathStorage* operand) => (AbsolutePath*)*(uint*)operand;
@@ -169,10 +169,10 @@ internal partial class Module1
         if (IsListEmpty(list))
             _invalid_parameter_noinfo();
         std.ListNodeBase._Node* head = (std.ListNodeBase._Node*)*(int*)((nint)list + 20);
-        std.ListNodeBase._Node* node = (std.ListNodeBase._Node*)*(uint*)GetNodeRightLink4(head);
-        std.ListNodeBase._Node* previous = (std.ListNodeBase._Node*)*(uint*)GetNodeRightLink4(node);
-        *(int*)GetNodeLeftLink4(previous) = (int)head;
-        *(int*)GetNodeRightLink4(head) = (int)previous;
+        std.ListNodeBase._Node* node = (std.ListNodeBase._Node*)*(uint*)GetPreviousNodeLink(head);
+        std.ListNodeBase._Node* previous = (std.ListNodeBase._Node*)*(uint*)GetPreviousNodeLink(node);
+        *(int*)GetNextNodeLink(previous) = (int)head;
+        *(int*)GetPreviousNodeLink(head) = (int)previous;
         FreeNode((std.NodeAllocator*)((nint)list + 8), node);
         FreeNodeMemory((std.NodeAllocator*)((nint)list + 8), node, 1);
         *(int*)((nint)list + 24) -= 1;
