@@ -113,7 +113,7 @@ partial class BaseFileTabPage : TreeTabPage, IBaseFileListViewHost
       {
         try
         {
-          ((IDisposable) this.images).Dispose();
+          this.images.Dispose();
         }
         finally
         {
